@@ -1,0 +1,15 @@
+/*
+ * Names the comparer a sortable column uses; IBetreff's BetreffExt uses
+ * NumericAndAlphanumericSortComparer.
+ */
+namespace PeldeRel.Configuration.Interface
+{
+    public enum SortComparer
+    {
+        Default,
+        NumericAndAlphanumericSortComparer,
+        ClientTypeImageSortComparer,
+        LawFileNumberComparer,
+        PeriodTypeImageSortComparer
+    }
+}

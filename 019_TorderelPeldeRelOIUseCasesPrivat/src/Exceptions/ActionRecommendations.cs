@@ -1,0 +1,14 @@
+/*
+ * Combinable flags; for example, RepeatUseCase | TerminateOfficeApp has the value 3.
+ */
+using System;
+
+namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Exceptions {
+    [Flags]
+    public enum ActionRecommendations {
+        None = 0,
+        RepeatUseCase = 0x001,
+        TerminateOfficeApp = 0x002,
+        TerminateAllOfficeApps = 0x004
+    }
+}

@@ -1,0 +1,85 @@
+namespace Torderel.PeldeRel.DQTool.PlugIn.DeletedMandantData
+{
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources
+    {
+
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources()
+        {
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if ((resourceMan == null))
+                {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Torderel.PeldeRel.DQTool.PlugIn.DeletedMandantData.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture
+        {
+            get
+            {
+                return resourceCulture;
+            }
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+
+        internal static string DescriptionText
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionText", resourceCulture);
+            }
+        }
+
+        internal static string DispayNameText
+        {
+            get
+            {
+                return ResourceManager.GetString("DispayNameText", resourceCulture);
+            }
+        }
+
+        internal static string PlugInId
+        {
+            get
+            {
+                return ResourceManager.GetString("PlugInId", resourceCulture);
+            }
+        }
+
+        internal static string PlugInNameText
+        {
+            get
+            {
+                return ResourceManager.GetString("PlugInNameText", resourceCulture);
+            }
+        }
+
+        internal static string ProtocolPluginText
+        {
+            get
+            {
+                return ResourceManager.GetString("ProtocolPluginText", resourceCulture);
+            }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+/*
+ * Defines the trace op codes recorded by InvalidCharsManager. Each one combines the RealTimeTrace
+ * domain, the DocumentQualityTool product, the plug-in component, the InvalidCharsManagerModule
+ * module and a per-method code.
+ */
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
+using Torderel.Framework.Diagnostics.RealTimeTracing;
+using static Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes.PlugInInvalidCharsComponent;
+using assCode = Torderel.Framework.Diagnostics.RealTimeTracing.OPCode;
+using assCodeTags = Torderel.Framework.Diagnostics.RealTimeTracing.OPCodeTags;
+using assomain = Torderel.Framework.Diagnostics.RealTimeTracing.OPDomain;
+
+
+namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes
+{
+     public sealed class InvalidCharsManagerModule : PlugInInvalidCharsComponent
+     {
+         private const Module MODULE = Module.InvalidCharsManagerModule;        
+         /// <summary>
+         /// Product, component and module are the same for every field in this class, so the code
+         /// argument alone tells its op codes apart.
+         /// </summary>
+         private static OPCode Create(int code, assCodeTags tags = assCodeTags.Default)
+         {
+             return new OPCode(assomain.RealTimeTrace, (int) DmsApplication.Product.DocumentQualityTool, (int) COMPONENT, (int) MODULE, code, tags);
+         }        
+
+         /// <summary>
+         /// Codes 1 to 5 belong to CleanUpInvalidChars, HandleIssueGroups and the three column-name
+         /// lookups, in that order.
+         /// </summary>
+         public static readonly assCode CleanUpInvalidChars = Create(1);
+         public static readonly assCode HandleIssueGroups = Create(2);
+         public static readonly assCode GetBetreffColumnNameByTable = Create(3);
+         public static readonly assCode GetBemerkungColumnNameByTable = Create(4);
+         public static readonly assCode GetWiBezColumnNameByTable = Create(5);
+     }
+}
