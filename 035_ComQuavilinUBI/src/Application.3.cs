@@ -3,7 +3,7 @@
  * UBIApp_ call and turn its output into managed values. Every method takes the same path: make the
  * call inside a try, rethrow any managed exception from it as UBIRTException, then throw
  * UBIRCException with the return code and ErrText() when the code is not ERR_OK. Text results pass
- * through a StringBuilder sized to AbstractUBIObject.defaultBufferSize, with at most one retry at
+ * through a StringBuilder sized to defaultBufferSize, with at most one retry at
  * the size the native side reports. List results arrive as a pointer that UBICollection copies
  * into a string array or that Collection<T> wraps, and integer flags map to Boolean as 1 and 0.
  * The class is partial and derives from UBIObject; every method reads the shared hObj and keeps no
@@ -65,7 +65,7 @@ namespace Com.Quavilin.UBI
             // Starts at the shared default capacity, and bufLen is passed next to the buffer so
             // the native side knows its size. The native side reports the size it needs in
             // bufNeeded.
-            int bufLen = AbstractUBIObject.defaultBufferSize;
+            int bufLen = defaultBufferSize;
             StringBuilder buf = new StringBuilder(bufLen);
 
             int bufNeeded = 0;
@@ -103,7 +103,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string FileCreateDlg()
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -170,7 +170,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string FileOpenDlg(string defaultName)
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -199,7 +199,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string FileOpenDlg()
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -228,7 +228,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string FileText(string fileName)
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -296,7 +296,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string GetFolderRights(string tableName, string folderId)
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -377,7 +377,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string GetFullTextOptions()
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -426,7 +426,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string GetACLRights(string aclName)
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -592,7 +592,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string GetIndexMask()
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -752,7 +752,7 @@ namespace Com.Quavilin.UBI
       /// </summary>
       public string LoadString(Int32 idNr)
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;
@@ -780,7 +780,7 @@ namespace Com.Quavilin.UBI
         /// </summary>
         public string LocalizeString(string sLang, string sKey)
         {
-            int bufLen = AbstractUBIObject.defaultBufferSize;
+            int bufLen = defaultBufferSize;
             StringBuilder buf = new StringBuilder(bufLen);
 
             int bufNeeded = 0;
@@ -809,7 +809,7 @@ namespace Com.Quavilin.UBI
         /// </summary>
         public string LocalizeStringU(string sLang, string sKey)
       {
-          int bufLen = AbstractUBIObject.defaultBufferSize;
+          int bufLen = defaultBufferSize;
           StringBuilder buf = new StringBuilder(bufLen);
 
           int bufNeeded = 0;

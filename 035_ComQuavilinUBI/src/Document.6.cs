@@ -16,109 +16,8 @@ namespace Com.Quavilin.UBI
     /// <summary>
     /// This class enables retrieving or modifying a document in Quavilin.
     /// </summary>
-    public class Document : UBIObject
+    public partial class Document : UBIObject
     {
-        #region declared functions from C library
-        /// <summary>
-        /// All declarations share the same settings: ANSI strings, exact entry-point names so no A
-        /// or W suffix is searched, the cdecl calling convention, and SetLastError so the OS error
-        /// code is kept after each call. This release call is used only by Dispose.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        private static extern UBIReturnCode UBIDoc_releaseObject(IntPtr hObj);
-
-        /// <summary>
-        /// Writes the link into url, whose capacity is passed in maxLng, and reports the full
-        /// result length in effLng; buildStructure arrives as 1 or 0.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_URL(IntPtr hObj, string script, string user, string pwd, int buildStructure, [Out] StringBuilder url, int maxLng, out int effLng);
-
-        /// <summary>
-        /// Same capacity and effLng protocol as UBIDoc_URL; GetUser relies on it for its retry.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_getUser(IntPtr hObj, [Out][MarshalAs(UnmanagedType.LPTStr)]StringBuilder userName, int maxLng, out int effLng);
-
-        /// <summary>
-        /// Hands back through hFields a handle that Validate wraps as a field collection;
-        /// ignoreCounters is a 1 or 0 flag.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_validate(IntPtr hObj, int ignoreCounters, out IntPtr hFields);
-
-        /// <summary>
-        /// isOK receives the outcome as an int, and VerifySignature treats only the value 1 as
-        /// valid.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_VerifySignature(IntPtr hObj, int signNr, out int isOK);
-
-        /// <summary>
-        /// The three int flags take 1 or 0, and hPageObj receives the page handle that View returns
-        /// unchanged.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_View(IntPtr hObj, int elem, int useExistingViewer, int displayPage, int viewMDI, out IntPtr hPageObj);
-
-        /// <summary>
-        /// The error class, message and token getters all use the capacity and effLng protocol, so
-        /// their wrappers share one retry pattern.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_getWfErrorClass(IntPtr hObj, [Out]StringBuilder errClass, int maxLng, out int effLng);
-
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_getWfErrorCode(IntPtr hObj, out int errCode);
-
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_getWfErrorMsg(IntPtr hObj, [Out]StringBuilder errMsg, int maxLng, out int effLng);
-
-        /// <summary>
-        /// The four instance-cooperation calls return handles through out parameters, which the
-        /// wrappers turn into Collection&lt;Document&gt; or Document.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_WfGetChildren(IntPtr hObj, out IntPtr instances);
-
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_WfGetInstances(IntPtr hObj, out IntPtr instances);
-
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_WfGetMainInstance(IntPtr hObj, out IntPtr mainInstance);
-
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_WfGetParent(IntPtr hObj, out IntPtr parent);
-
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_WfGetTokenId(IntPtr hObj, [Out]StringBuilder tokenId, int maxLng, out int effLng);
-
-        /// <summary>
-        /// Returns through hColl a handle that WFMenu wraps as a collection of WfAction.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_WFMenu(IntPtr hObj, out IntPtr hColl);
-
-        /// <summary>
-        /// Takes the request options as ints and strings and writes the reply into outStr, using
-        /// the same capacity and effLng protocol as the string getters.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        private static extern UBIReturnCode UBIDoc_WfRequest(IntPtr hObj, int requestKind, string mainParam, string nextUser, string alias, int sync, string userComment, int delayed, int workingTime, int contextCheck, [Out]StringBuilder outStr, int maxLng, out int effLng);
-
-        /// <summary>
-        /// logType is passed as a plain int; the one-argument WriteLog sends 6.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-		private static extern UBIReturnCode UBIDoc_WriteLog(IntPtr hObj, string note, int logType);
-
-        /// <summary>
-        /// conditions is passed through as an ANSI string with no checks on this side.
-        /// </summary>
-        [DllImport("saubi32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.Cdecl)]
-        private static extern UBIReturnCode UBIDoc_Highlight(IntPtr hObj, string conditions); 
-        #endregion
-
         #region wrapper functions for declared functions, some with default parameters
 
 		/// <summary>
@@ -133,7 +32,7 @@ namespace Com.Quavilin.UBI
 		{
 			// Starts with the shared default capacity; the buffer only grows when the library
 			// reports that the result did not fit.
-			int mLen = UBIObject.defaultBufferSize;
+			int mLen = defaultBufferSize;
 			StringBuilder sb = new StringBuilder(mLen);
 			int effLen = 0;
 			UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -192,7 +91,7 @@ namespace Com.Quavilin.UBI
 		{
 			// Same two-try buffer logic as URL: a second call with a buffer of effLen characters
 			// happens only when the first call both failed and reported more than mLen.
-			int mLen = UBIObject.defaultBufferSize;
+			int mLen = defaultBufferSize;
 			StringBuilder sb = new StringBuilder(mLen);
 			int effLen = 0;
 			UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -324,7 +223,7 @@ namespace Com.Quavilin.UBI
 		{
 			// Same two-try buffer logic as URL: a retry with an effLen-sized buffer happens only
 			// when the first call failed and reported a longer result.
-			int mLen = UBIObject.defaultBufferSize;
+			int mLen = defaultBufferSize;
 			StringBuilder sb = new StringBuilder(mLen);
 			int effLen = 0;
 			UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -385,7 +284,7 @@ namespace Com.Quavilin.UBI
 		public string GetWfErrorMsg()
 		{
 			// Same two-try buffer logic as URL, with the message read into the StringBuilder.
-			int mLen = UBIObject.defaultBufferSize;
+			int mLen = defaultBufferSize;
 			StringBuilder sb = new StringBuilder(mLen);
 			int effLen = 0;
 			UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -512,7 +411,7 @@ namespace Com.Quavilin.UBI
 		public string WfGetTokenId()
 		{
 			// Same two-try buffer logic as URL, with the token id read into the StringBuilder.
-			int mLen = UBIObject.defaultBufferSize;
+			int mLen = defaultBufferSize;
 			StringBuilder sb = new StringBuilder(mLen);
 			int effLen = 0;
 			UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -580,7 +479,7 @@ namespace Com.Quavilin.UBI
 		{
 			// Only the reply buffer is managed here; all request arguments go to the library
 			// unchanged, and null strings are passed as null pointers.
-			int mLen = UBIObject.defaultBufferSize;
+			int mLen = defaultBufferSize;
 			StringBuilder sb = new StringBuilder(mLen);
 			int effLen = 0;
 			UBIReturnCode rc = UBIReturnCode.ERR_OK;

@@ -180,7 +180,7 @@ namespace Com.Quavilin.UBI
     {
       // The first attempt uses the shared default capacity. Most texts fit, so one native call is
       // usually enough.
-      int maxLng = UBIObject.defaultBufferSize;
+      int maxLng = defaultBufferSize;
       StringBuilder buffer = new StringBuilder(maxLng);
       int effLng = 0;
       UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -272,7 +272,7 @@ namespace Com.Quavilin.UBI
       // Follows the same two-pass buffer scheme as ErrText: a default-size buffer first, and one
       // more call with capacity effLng if the native side reports a longer name together with a
       // non-OK code.
-      int maxLng = UBIObject.defaultBufferSize;
+      int maxLng = defaultBufferSize;
       StringBuilder buffer = new StringBuilder(maxLng);
       int effLng = 0;
       UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -465,7 +465,7 @@ namespace Com.Quavilin.UBI
     /// <exception cref="Com.Quavilin.UBI.UBIException">See <see cref="Com.Quavilin.UBI.UBIException"/></exception>
     public String GetText() 
     {
-      int maxLng = UBIObject.defaultBufferSize;
+      int maxLng = defaultBufferSize;
       StringBuilder buffer = new StringBuilder(maxLng);
       int effLng = 0;
       UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -526,7 +526,7 @@ namespace Com.Quavilin.UBI
     /// <exception cref="Com.Quavilin.UBI.UBIException">See <see cref="Com.Quavilin.UBI.UBIException"/></exception>
     public String GetTextFont() 
     {
-      int maxLng = UBIObject.defaultBufferSize;
+      int maxLng = defaultBufferSize;
       StringBuilder buffer = new StringBuilder(maxLng);
       int effLng = 0;
       UBIReturnCode rc = UBIReturnCode.ERR_OK;

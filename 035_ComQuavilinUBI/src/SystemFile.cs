@@ -125,7 +125,7 @@ namespace Com.Quavilin.UBI
     /// <exception cref="Com.Quavilin.UBI.UBIException">See <see cref="Com.Quavilin.UBI.UBIException"/></exception>
     public string ErrText() 
     {
-      int maxLng = UBIObject.defaultBufferSize;
+      int maxLng = defaultBufferSize;
       StringBuilder buffer = new StringBuilder(maxLng);
       int effLng = 0;
       UBIReturnCode rc = UBIReturnCode.ERR_OK;
@@ -158,7 +158,7 @@ namespace Com.Quavilin.UBI
     /// <exception cref="Com.Quavilin.UBI.UBIException">See <see cref="Com.Quavilin.UBI.UBIException"/></exception>
     public string GetName() 
     {
-      int maxLng = UBIObject.defaultBufferSize;
+      int maxLng = defaultBufferSize;
       StringBuilder buffer = new StringBuilder(maxLng);
       int effLng = 0;
       UBIReturnCode rc = UBIReturnCode.ERR_OK;
