@@ -141,15 +141,14 @@ namespace Torderel.SqlServerReplacement
                     var bytes = ReadPartial(reader);
                     return bytes == null ? null : Encoding.Unicode.GetString(bytes);
                 }
-                case 0x63: case 0x23: case 0x22: // NTEXT, TEXT, IMAGE
+                case 0x63: case 0x23: case 0x22: // NTEXT, TEXT, IMAGE (long statements come as NTEXT)
                 {
                     reader.ReadInt32();
                     if (token != 0x22) reader.ReadBytes(5);
                     type = token == 0x22 ? new SqlType(SqlTypeKind.Binary, -1) : SqlType.NVarCharMax;
-                    var pointerLength = reader.ReadByte();
-                    if (pointerLength == 0) return null;
-                    reader.ReadBytes(pointerLength + 8);
-                    var bytes = reader.ReadBytes(reader.ReadInt32());
+                    var length = reader.ReadInt32();
+                    if (length < 0) return null;
+                    var bytes = reader.ReadBytes(length);
                     return token == 0x63 ? Encoding.Unicode.GetString(bytes) : token == 0x23 ? (object)Encoding.Latin1.GetString(bytes) : bytes;
                 }
                 default:
