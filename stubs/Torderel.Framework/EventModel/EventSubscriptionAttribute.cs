@@ -1,0 +1,28 @@
+/*
+ * Stand-in for the host framework's event subscription mark (Torderel.Framework.EventModel
+ * .EventSubscriptionAttribute): the marked method (object sender, TArgs e) is called whenever its
+ * topic fires, on the thread Thread names.
+ */
+using System;
+
+namespace Torderel.Framework.EventModel
+{
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class EventSubscriptionAttribute : Attribute
+    {
+        public EventSubscriptionAttribute(string topic)
+            : this(topic, ThreadOption.Publisher)
+        {
+        }
+
+        public EventSubscriptionAttribute(string topic, ThreadOption thread)
+        {
+            Topic = topic;
+            Thread = thread;
+        }
+
+        public string Topic { get; }
+
+        public ThreadOption Thread { get; }
+    }
+}

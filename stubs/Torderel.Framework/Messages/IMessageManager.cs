@@ -1,0 +1,19 @@
+/*
+ * Stand-in for the host framework's message manager (Torderel.Framework.Messages.IMessageManager):
+ * it shows the message stored under a key (DMS...) with its arguments and returns the answer.
+ */
+using Torderel.Framework.WorkItemModel;
+
+namespace Torderel.Framework.Messages
+{
+    public interface IMessageManager
+    {
+        void Show(string key, params object[] args);
+
+        void Show(WorkItem owner, string key, params object[] args);
+
+        TResult Show<TResult>(string key, params object[] args);
+
+        TResult Show<TResult>(WorkItem owner, string key, params object[] args);
+    }
+}

@@ -1,0 +1,66 @@
+/*
+ * Stand-in implementation of the host's message manager (see IMessageManager). The message texts
+ * are not part of the stand-in: it shows the key and its arguments in a message box, with Yes, No
+ * and Cancel when an answer is asked for. Every message is recorded in Shown; when Answer is set
+ * (as tests do), no box is shown and Answer is returned.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Torderel.Framework.PlugInModel;
+using Torderel.Framework.WorkItemModel;
+
+namespace Torderel.Framework.Messages
+{
+    [Service(typeof(IMessageManager))]
+    public sealed class MessageManager : IMessageManager
+    {
+        /// <summary>Every message shown: its key and arguments.</summary>
+        public IList<KeyValuePair<string, object[]>> Shown { get; } = new List<KeyValuePair<string, object[]>>();
+
+        /// <summary>When set, the answer given to every message without showing it.</summary>
+        public MessageResult? Answer { get; set; }
+
+        public void Show(string key, params object[] args)
+        {
+            Ask(key, args, MessageBoxButtons.OK);
+        }
+
+        public void Show(WorkItem owner, string key, params object[] args)
+        {
+            Ask(key, args, MessageBoxButtons.OK);
+        }
+
+        public TResult Show<TResult>(string key, params object[] args)
+        {
+            return (TResult)(object)Ask(key, args, MessageBoxButtons.YesNoCancel);
+        }
+
+        public TResult Show<TResult>(WorkItem owner, string key, params object[] args)
+        {
+            return Show<TResult>(key, args);
+        }
+
+        private MessageResult Ask(string key, object[] args, MessageBoxButtons buttons)
+        {
+            Shown.Add(new KeyValuePair<string, object[]>(key, args ?? new object[0]));
+            if (Answer.HasValue)
+                return Answer.Value;
+            string text = key + (args == null || args.Length == 0 ? string.Empty : Environment.NewLine + string.Join(Environment.NewLine, args.Select(arg => Convert.ToString(arg))));
+            switch (MessageBox.Show(text, key, buttons))
+            {
+                case DialogResult.OK:
+                    return MessageResult.OK;
+                case DialogResult.Yes:
+                    return MessageResult.Yes;
+                case DialogResult.No:
+                    return MessageResult.No;
+                case DialogResult.Cancel:
+                    return MessageResult.Cancel;
+                default:
+                    return MessageResult.None;
+            }
+        }
+    }
+}

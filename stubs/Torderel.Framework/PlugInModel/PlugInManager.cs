@@ -1,0 +1,107 @@
+/*
+ * Stand-in implementation of the host's plug-in manager (see IPlugInManager). A plug-in name is an
+ * assembly name; it is loaded from the application folder or the folder of this assembly. On
+ * activation every [Service(typeof(I...))] class becomes a service of the root work item (one
+ * already registered stays) and is built at once unless AddOnDemand, and every [WorkItem] and
+ * [SmartPart] class enters the type catalog under its key.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Torderel.Framework.Collections;
+using Torderel.Framework.ConfigurationModel;
+using Torderel.Framework.PresentationModel.SmartParts;
+using Torderel.Framework.WorkItemModel;
+
+namespace Torderel.Framework.PlugInModel
+{
+    public sealed class PlugInManager : IPlugInManager
+    {
+        private readonly WorkItem rootWorkItem;
+        private readonly TypeCatalog typeCatalog;
+        private readonly List<Assembly> loaded = new List<Assembly>();
+        private readonly List<Assembly> pending = new List<Assembly>();
+
+        public PlugInManager(WorkItem rootWorkItem, TypeCatalog typeCatalog)
+        {
+            this.rootWorkItem = rootWorkItem;
+            this.typeCatalog = typeCatalog;
+        }
+
+        public ICollection<string> PlugIns => loaded.Select(assembly => assembly.GetName().Name).ToList();
+
+        public void LoadPlugIn(string plugInName)
+        {
+            LoadPlugIn(null, plugInName, false);
+        }
+
+        public void LoadPlugIn(IConfigurationContext context, string plugInName)
+        {
+            LoadPlugIn(context, plugInName, false);
+        }
+
+        public void LoadPlugIn(IConfigurationContext context, string plugInName, bool activate)
+        {
+            if (!IsPlugInLoaded(plugInName))
+                LoadPlugIn(Find(plugInName));
+            if (activate)
+                ActivatePlugIns();
+        }
+
+        /// <summary>Loads an assembly the host already holds.</summary>
+        public void LoadPlugIn(Assembly assembly)
+        {
+            if (loaded.Contains(assembly))
+                return;
+            loaded.Add(assembly);
+            pending.Add(assembly);
+        }
+
+        public bool IsPlugInLoaded(string plugInName)
+        {
+            return PlugIns.Contains(plugInName);
+        }
+
+        public void ActivatePlugIns()
+        {
+            var activating = pending.ToList();
+            pending.Clear();
+            var built = new List<Type>();
+            foreach (Assembly assembly in activating)
+            {
+                typeCatalog.AddAssembly(assembly);
+                foreach (Type type in assembly.GetTypes().Where(type => type.IsClass && !type.IsAbstract))
+                {
+                    foreach (ServiceAttribute service in type.GetCustomAttributes(typeof(ServiceAttribute), false))
+                    {
+                        if (rootWorkItem.Services.Contains(service.RegisterAs))
+                            continue;
+                        rootWorkItem.Services.AddOnDemand(service.RegisterAs, type);
+                        if (!service.AddOnDemand)
+                            built.Add(service.RegisterAs);
+                    }
+                    foreach (WorkItemAttribute workItem in type.GetCustomAttributes(typeof(WorkItemAttribute), false))
+                        typeCatalog.Add(workItem.Key, type);
+                    foreach (SmartPartAttribute smartPart in type.GetCustomAttributes(typeof(SmartPartAttribute), false))
+                        typeCatalog.Add(smartPart.Key, type);
+                }
+            }
+            // Built after all are registered, so that services may depend on each other.
+            foreach (Type serviceType in built)
+                rootWorkItem.Services.Get(serviceType);
+        }
+
+        private static Assembly Find(string plugInName)
+        {
+            foreach (string folder in new[] { AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(typeof(PlugInManager).Assembly.Location) })
+            {
+                string path = Path.Combine(folder ?? string.Empty, plugInName + ".dll");
+                if (File.Exists(path))
+                    return Assembly.LoadFrom(path);
+            }
+            return Assembly.Load(plugInName);
+        }
+    }
+}

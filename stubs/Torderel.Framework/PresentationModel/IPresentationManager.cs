@@ -1,0 +1,15 @@
+/*
+ * Stand-in for the host framework's presentation manager (Torderel.Framework.PresentationModel
+ * .IPresentationManager): it closes a tool's main window and redraws the open windows.
+ */
+using Torderel.Framework.PresentationModel.Workspaces;
+
+namespace Torderel.Framework.PresentationModel
+{
+    public interface IPresentationManager
+    {
+        void CloseShell(IShellWorkspace shell);
+
+        void UpdatePresentations();
+    }
+}

@@ -1,0 +1,27 @@
+/*
+ * The host stand-in's smart part: the handle of one Windows Forms control (see ISmartPart).
+ */
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Torderel.Framework.PresentationModel.SmartParts
+{
+    public sealed class SmartPart : ISmartPart
+    {
+        public SmartPart(string key, Control control)
+        {
+            Key = key;
+            PlatformObject = control;
+        }
+
+        public string Key { get; }
+
+        public object PlatformObject { get; }
+
+        public object PropertyRead(string propertyName)
+        {
+            PropertyInfo property = PlatformObject.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance);
+            return property == null ? null : property.GetValue(PlatformObject, null);
+        }
+    }
+}

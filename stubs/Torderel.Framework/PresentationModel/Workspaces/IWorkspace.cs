@@ -1,0 +1,20 @@
+/*
+ * Stand-in for the host framework's workspace (Torderel.Framework.PresentationModel.Workspaces
+ * .IWorkspace): a place that shows smart parts (Windows Forms controls, or ISmartPart handles of
+ * them).
+ */
+using Torderel.Framework.PresentationModel.SmartParts;
+
+namespace Torderel.Framework.PresentationModel.Workspaces
+{
+    public interface IWorkspace
+    {
+        void Show(object smartPart);
+
+        void Show(object smartPart, ISmartPartInfo smartPartInfo);
+
+        void Activate(object smartPart);
+
+        void Close(object smartPart);
+    }
+}

@@ -1,0 +1,87 @@
+/*
+ * The host stand-in's window workspace: it shows each smart part in a window of its own, set up
+ * from a WindowSmartPartInfo (modal windows are shown as dialogs).
+ */
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Torderel.Framework.PresentationModel.SmartParts;
+using Torderel.Framework.Windows.Forms;
+
+namespace Torderel.Framework.PresentationModel.Workspaces
+{
+    public class WindowWorkspace : IWorkspace
+    {
+        private readonly Dictionary<Control, Form> windows = new Dictionary<Control, Form>();
+
+        public void Show(object smartPart)
+        {
+            Show(smartPart, null);
+        }
+
+        public void Show(object smartPart, ISmartPartInfo smartPartInfo)
+        {
+            Control control = ControlOf(smartPart);
+            Form window;
+            if (!windows.TryGetValue(control, out window))
+            {
+                window = new Form { Text = smartPartInfo?.Title ?? control.Text };
+                var info = smartPartInfo as WindowSmartPartInfo;
+                if (info != null)
+                {
+                    window.ControlBox = info.ControlBox;
+                    window.MinimizeBox = info.MinimizeBox;
+                    window.MaximizeBox = info.MaximizeBox;
+                    window.ShowIcon = info.ShowIcon;
+                    window.ShowInTaskbar = info.ShowInTaskbar;
+                    window.FormBorderStyle = info.BorderStyle;
+                    window.StartPosition = info.StartPosition;
+                    window.AcceptButton = info.AcceptButton;
+                    window.CancelButton = info.CancelButton;
+                    if (info.Icon != null)
+                        window.Icon = info.Icon;
+                    if (info.Size.HasValue)
+                        window.ClientSize = info.Size.Value;
+                    if (info.MinimumSize.HasValue)
+                        window.MinimumSize = info.MinimumSize.Value;
+                    if (info.MaximumSize.HasValue)
+                        window.MaximumSize = info.MaximumSize.Value;
+                    if (info.Location.HasValue)
+                        window.Location = info.Location.Value;
+                }
+                else
+                {
+                    window.ClientSize = control.Size;
+                }
+                control.Dock = DockStyle.Fill;
+                window.Controls.Add(control);
+                window.FormClosed += (sender, e) => windows.Remove(control);
+                windows[control] = window;
+                if (info != null && info.Modal)
+                {
+                    window.ShowDialog();
+                    return;
+                }
+            }
+            window.Show();
+        }
+
+        public void Activate(object smartPart)
+        {
+            Form window;
+            if (windows.TryGetValue(ControlOf(smartPart), out window))
+                window.Activate();
+        }
+
+        public void Close(object smartPart)
+        {
+            Form window;
+            if (windows.TryGetValue(ControlOf(smartPart), out window))
+                window.Close();
+        }
+
+        internal static Control ControlOf(object smartPart)
+        {
+            return (smartPart as ISmartPart)?.PlatformObject as Control ?? (Control)smartPart;
+        }
+    }
+}
