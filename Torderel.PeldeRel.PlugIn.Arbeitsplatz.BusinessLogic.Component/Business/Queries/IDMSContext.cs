@@ -1,0 +1,12 @@
+/*
+ * A DMS context of the workplace: a document list, which belongs to one user role.
+ */
+using Torderel.PeldeRel.Interface.Business.Repository;
+
+namespace Torderel.PeldeRel.Business.Queries
+{
+    public interface IDMSContext
+    {
+        IUserRole UserRole { get; }
+    }
+}

@@ -1,0 +1,85 @@
+/*
+ * The shell program of the workplace stand-in (see README): it starts the workplace with the plug-in
+ * assemblies given with --plugins (else all of its folder) and runs what its arguments name. Every
+ * trace line of the run is printed as well.
+ */
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Torderel.Framework.Diagnostics;
+
+namespace Torderel.Arbeitsplatz.Shell
+{
+    public static class Program
+    {
+        private const string Usage =
+            "Torderel.Arbeitsplatz.Shell.exe [--plugins a.dll,b.dll] <entry> [arguments]\n" +
+            "  IPrerequisitesEntryPoint                    check the plug-ins' prerequisites and print them\n" +
+            "  IUIWorkItemEntryPoint <command> [...]       check, start the entry work items, execute each command\n" +
+            "  RequestExecuteKey <instance key> [Name=Value ...]  ask for the execute key of a view with these properties\n" +
+            "  IShellWorkItem                              run the tool registered as IShellWorkItem in the main window\n" +
+            "  <work item key>                             run the work item registered under the key in the main window";
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            var arguments = args.ToList();
+            string folder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+            var plugIns = Enumerable.Empty<Assembly>();
+            int option = arguments.IndexOf("--plugins");
+            if (option >= 0 && option + 1 < arguments.Count)
+            {
+                plugIns = arguments[option + 1].Split(',')
+                                               .Select(name => Assembly.LoadFrom(Path.IsPathRooted(name) ? name : Path.Combine(folder, name)))
+                                               .ToList();
+                arguments.RemoveRange(option, 2);
+            }
+            else
+            {
+                plugIns = Workplace.PlugInsIn(folder).ToList();
+            }
+            if (arguments.Count == 0)
+            {
+                Console.Error.WriteLine(Usage);
+                return 2;
+            }
+
+            Tracer.Echo = Console.Out;
+            Workplace workplace = Workplace.Start(plugIns);
+            switch (arguments[0])
+            {
+                case "IPrerequisitesEntryPoint":
+                    foreach (var prerequisite in workplace.CheckPrerequisites())
+                    {
+                        Console.WriteLine("{0} {1}: {2}, locks {3} function keys on failure", prerequisite.GetType().Name, prerequisite.ComponentId,
+                            prerequisite.IsFulfilled ? "fulfilled" : "not fulfilled", prerequisite.FunctionKeysToLockOnFailure.Count);
+                    }
+                    break;
+                case "IUIWorkItemEntryPoint":
+                    workplace.StartEntryPoints(workplace.CheckPrerequisites());
+                    foreach (string command in arguments.Skip(1))
+                    {
+                        Console.WriteLine("Execute {0}", command);
+                        workplace.Execute(command);
+                    }
+                    break;
+                case "RequestExecuteKey":
+                    workplace.StartEntryPoints(workplace.CheckPrerequisites());
+                    var view = new ViewProperties(arguments.Skip(2).Select(pair => pair.Split(new[] { '=' }, 2))
+                                                           .ToDictionary(pair => pair[0], pair => pair.Length > 1 ? pair[1] : string.Empty));
+                    var request = workplace.RequestExecuteKey(arguments.ElementAtOrDefault(1), view);
+                    Console.WriteLine("ExecuteKey: {0}", request.ExecuteKey);
+                    Console.WriteLine("DapEntry: {0}", request.DapEntry);
+                    break;
+                case "IShellWorkItem":
+                    workplace.RunShellWorkItem();
+                    break;
+                default:
+                    workplace.RunWorkItem(arguments[0]);
+                    break;
+            }
+            return 0;
+        }
+    }
+}
