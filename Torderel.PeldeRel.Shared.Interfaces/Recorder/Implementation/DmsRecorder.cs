@@ -27,6 +27,11 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             return new Scope(null, opUid, null, null, null);
         }
 
+        public static IRecorderScope RecordScope(OPCode opUid, string text, params object[] args)
+        {
+            return new Scope(null, opUid, null, Text(text, args), null);
+        }
+
         public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid)
         {
             return new Scope(currentReason, opUid, null, null, null);
@@ -121,9 +126,19 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             Write("Error", null, null, opUid, Text(message, args));
         }
 
+        public static void RecordError(Reasons currentReason, OPCode opUid)
+        {
+            Write("Error", null, currentReason, opUid, string.Empty);
+        }
+
         public static void RecordError(Reasons currentReason, OPCode opUid, Exception exception)
         {
             Write("Error", null, currentReason, opUid, Convert.ToString(exception));
+        }
+
+        public static void RecordError(Reasons currentReason, OPCode opUid, string message)
+        {
+            Write("Error", null, currentReason, opUid, message);
         }
 
         public static void RecordError(Reasons currentReason, OPCode opUid, string message, Exception exception)
@@ -131,14 +146,10 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             Write("Error", null, currentReason, opUid, Text(message, null) + " " + exception);
         }
 
-        public static void RecordError(Reasons currentReason, OPCode opUid, string message, params object[] args)
+        /// <summary>The message may be a text or an object; it is formatted with the arguments.</summary>
+        public static void RecordError(Reasons currentReason, OPCode opUid, string traceCategory, object message, params object[] args)
         {
-            Write("Error", null, currentReason, opUid, Text(message, args));
-        }
-
-        public static void RecordError(Reasons currentReason, OPCode opUid, string traceCategory, string message, params object[] args)
-        {
-            Write("Error", traceCategory, currentReason, opUid, Text(message, args));
+            Write("Error", traceCategory, currentReason, opUid, Text(Convert.ToString(message), args));
         }
 
         #endregion

@@ -48,15 +48,18 @@ namespace Torderel.Framework.ActionModel
         {
             statuses.Clear();
             foreach (var context in activeContexts.ToList())
+                QueryStatus(context);
+        }
+
+        public void QueryStatus(object actionContext)
+        {
+            foreach (var method in actionContext.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
             {
-                foreach (var method in context.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+                foreach (ActionStatusAttribute attribute in method.GetCustomAttributes(typeof(ActionStatusAttribute), true))
                 {
-                    foreach (ActionStatusAttribute attribute in method.GetCustomAttributes(typeof(ActionStatusAttribute), true))
-                    {
-                        var status = new CommandStatusQueryResult(attribute.Action);
-                        Invoke(method, context, status);
-                        statuses[attribute.Action] = status;
-                    }
+                    var status = new CommandStatusQueryResult(attribute.Action);
+                    Invoke(method, actionContext, status);
+                    statuses[attribute.Action] = status;
                 }
             }
         }

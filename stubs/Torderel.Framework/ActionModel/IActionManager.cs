@@ -11,6 +11,9 @@ namespace Torderel.Framework.ActionModel
         /// <summary>Asks every active context for the status of its actions.</summary>
         void QueryStatus();
 
+        /// <summary>Asks the one context for the status of its actions.</summary>
+        void QueryStatus(object actionContext);
+
         /// <summary>The status of the action found by the last query, or null.</summary>
         CommandStatusQueryResult GetStatus(string action);
 

@@ -11,5 +11,7 @@ namespace Torderel.Framework.Diagnostics
     {
         /// <summary>The value written with the leaving line.</summary>
         object ReturnValue { get; set; }
+
+        void SetMethodReturnValue(object value);
     }
 }

@@ -167,6 +167,11 @@ namespace Torderel.Framework.Diagnostics
 
             public object ReturnValue { get; set; }
 
+            public void SetMethodReturnValue(object value)
+            {
+                ReturnValue = value;
+            }
+
             public void Dispose()
             {
                 if (disposed)

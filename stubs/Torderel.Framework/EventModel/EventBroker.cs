@@ -38,7 +38,7 @@ namespace Torderel.Framework.EventModel
             foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
             {
                 foreach (EventSubscriptionAttribute mark in method.GetCustomAttributes(typeof(EventSubscriptionAttribute), true))
-                    subscriptions.Add(new Subscription(mark.Topic, mark.Thread, owner, item, method));
+                    subscriptions.Add(new Subscription(mark.Topic, mark.ThreadOption, owner, item, method));
             }
         }
 

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the host framework's event subscription mark (Torderel.Framework.EventModel
  * .EventSubscriptionAttribute): the marked method (object sender, TArgs e) is called whenever its
- * topic fires, on the thread Thread names.
+ * topic fires, on the thread ThreadOption names.
  */
 using System;
 
@@ -15,14 +15,14 @@ namespace Torderel.Framework.EventModel
         {
         }
 
-        public EventSubscriptionAttribute(string topic, ThreadOption thread)
+        public EventSubscriptionAttribute(string topic, ThreadOption threadOption)
         {
             Topic = topic;
-            Thread = thread;
+            ThreadOption = threadOption;
         }
 
         public string Topic { get; }
 
-        public ThreadOption Thread { get; }
+        public ThreadOption ThreadOption { get; set; }
     }
 }

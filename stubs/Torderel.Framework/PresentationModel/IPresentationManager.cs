@@ -1,6 +1,7 @@
 /*
  * Stand-in for the host framework's presentation manager (Torderel.Framework.PresentationModel
- * .IPresentationManager): it closes a tool's main window and redraws the open windows.
+ * .IPresentationManager): it closes a tool's main window and redraws the open windows, also after
+ * the texts of a resource set changed.
  */
 using Torderel.Framework.PresentationModel.Workspaces;
 
@@ -11,5 +12,9 @@ namespace Torderel.Framework.PresentationModel
         void CloseShell(IShellWorkspace shell);
 
         void UpdatePresentations();
+
+        void UpdatePresentations(string resourceSet);
+
+        void UpdatePresentations(string resourceSet, bool recursive);
     }
 }

@@ -15,6 +15,16 @@ namespace Torderel.Framework.PresentationModel
             shell?.Close();
         }
 
+        public void UpdatePresentations(string resourceSet)
+        {
+            UpdatePresentations();
+        }
+
+        public void UpdatePresentations(string resourceSet, bool recursive)
+        {
+            UpdatePresentations();
+        }
+
         public void UpdatePresentations()
         {
             foreach (Form form in Application.OpenForms)

@@ -16,5 +16,8 @@ namespace Torderel.Framework.WorkItemModel
         T GetWorkItem<T>(WorkItem parent);
 
         object GetWorkItem(WorkItem parent, Type type);
+
+        /// <summary>The same for the work item registered under the key.</summary>
+        WorkItem GetWorkItem(WorkItem parent, string key);
     }
 }

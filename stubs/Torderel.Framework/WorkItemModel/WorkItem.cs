@@ -1,7 +1,8 @@
 /*
  * Stand-in for the host framework's work item (Torderel.Framework.WorkItemModel.WorkItem): the unit
- * a plug-in runs in. It holds Services, Items, child WorkItems, Workspaces and State, and knows its
- * Parent and RootWorkItem. Objects built in it are wired to the root's event broker and its state.
+ * a plug-in runs in. It holds Services, Items, child WorkItems, SmartParts, Workspaces and State,
+ * and knows its Parent and RootWorkItem. Objects built in it are wired to the root's event broker
+ * and its state.
  * Life cycle: built (OnInitialized), Run (OnRunStarted), Activate/Deactivate (OnActivated,
  * OnDeactivated), Terminate (OnTerminating may cancel; children first; OnTerminated; Dispose).
  */
@@ -32,6 +33,7 @@ namespace Torderel.Framework.WorkItemModel
             Services = new ServiceCollection(this);
             Items = new ManagedObjectCollection<object>(this);
             WorkItems = new ManagedObjectCollection<WorkItem>(this);
+            SmartParts = new ManagedObjectCollection<object>(this);
             Workspaces = new ManagedObjectCollection<IWorkspace>(this);
             State = new StateCollection();
             State.StateChanged += OnStateChanged;
@@ -50,6 +52,9 @@ namespace Torderel.Framework.WorkItemModel
         public ManagedObjectCollection<object> Items { get; }
 
         public ManagedObjectCollection<WorkItem> WorkItems { get; }
+
+        /// <summary>The views (Windows Forms controls) of the work item, under their keys.</summary>
+        public ManagedObjectCollection<object> SmartParts { get; }
 
         public ManagedObjectCollection<IWorkspace> Workspaces { get; }
 

@@ -35,5 +35,11 @@ namespace Torderel.Framework.WorkItemModel
                                 (typeof(WorkItem).IsAssignableFrom(type) && !type.IsAbstract ? type : null);
             return workItemType == null ? null : parent.WorkItems.AddNew(workItemType);
         }
+
+        public WorkItem GetWorkItem(WorkItem parent, string key)
+        {
+            Type type = typeCatalog.GetRegisteredType(key);
+            return type == null ? null : (WorkItem)GetWorkItem(parent, type);
+        }
     }
 }

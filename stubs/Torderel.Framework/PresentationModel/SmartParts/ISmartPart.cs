@@ -4,7 +4,7 @@
  */
 namespace Torderel.Framework.PresentationModel.SmartParts
 {
-    public interface ISmartPart : ISmartPartBase
+    public interface ISmartPart
     {
         string Key { get; }
 

@@ -1,12 +1,13 @@
 /*
- * The host stand-in's smart part: the handle of one Windows Forms control (see ISmartPart).
+ * The host stand-in's smart part: the handle of one Windows Forms control (see ISmartPart), whose
+ * properties the host reads by name (ISmartPartBase).
  */
 using System.Reflection;
 using System.Windows.Forms;
 
 namespace Torderel.Framework.PresentationModel.SmartParts
 {
-    public sealed class SmartPart : ISmartPart
+    public sealed class SmartPart : ISmartPart, ISmartPartBase
     {
         public SmartPart(string key, Control control)
         {
