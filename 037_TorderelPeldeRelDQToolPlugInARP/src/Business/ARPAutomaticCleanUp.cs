@@ -130,7 +130,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
                     {
                         SetFolderProposedDataByAreaId(document: document);
                     }
-                    else if (SharedLayerAccess.GetRegisterDescriptionsRelatedByBereich(bereich: bereichBez).Contains(value: registerBez))
+                    else if (SharedLayerAccess.GetRegisterDescriptionsRelatedByBereich(bereichBez).Contains(value: registerBez))
                     {
                         int ordnerId = SharedLayerAccess.GetOrdnerIdByBereichBezAndRegisterBez(bereichBez: bereichBez, registerBez: registerBez);
                         // A folder ID of 0 means no folder was found. The document is then left
@@ -297,14 +297,14 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
                         // area.
                         if (string.IsNullOrWhiteSpace(tmpRegisterBez) && tmpRegisterId == 0 && !string.IsNullOrWhiteSpace(tmpOrdnerBez) && tmpOrdnerId == 0)
                         {
-                            var ordnerBezList = SharedLayerAccess.GetOrdnerDescriptionsRelatedByBereich(bereich: tmpBereichBez);
+                            var ordnerBezList = SharedLayerAccess.GetOrdnerDescriptionsRelatedByBereich(tmpBereichBez);
                             // Counts exact name matches among the area's folders. Example: list
                             // [A, B, A] and name A gives 2, so no proposal is made; only exactly
                             // one match is unambiguous.
                             var ordnerStatus = ordnerBezList.Where(c => c == tmpOrdnerBez).Count();
                             if (ordnerStatus == 1)
                             {
-                                var ordnerProposedId = SharedLayerAccess.GetOrdnerIdByBez(ordnerBez: tmpOrdnerBez, bereichId: tmpBereichId);
+                                var ordnerProposedId = SharedLayerAccess.GetOrdnerIdByBez(tmpOrdnerBez, tmpBereichId);
                                 document.Validation.ValidationType = DQToolValidationType.SingleSelection;
                                 if (!document.Validation.ProposedData.ContainsKey("ARP_ORDNER_ID")) document.Validation.ProposedData["ARP_ORDNER_ID"] = ordnerProposedId.ToString();
                                 if (!document.Validation.ProposedData.ContainsKey("ARP_ORDNER_BEZ")) document.Validation.ProposedData["ARP_ORDNER_BEZ"] = tmpOrdnerBez;
@@ -314,7 +314,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
                                 if (!document.Validation.ProposedData.ContainsKey("ARP_REGISTER_BEZ")) document.Validation.ProposedData["ARP_REGISTER_BEZ"] = "";
                             }
                         }
-                        else if (tmpRegisterId == 0 && SharedLayerAccess.IsOrdnerValid(ordnerId: tmpOrdnerId, ordnerBez: tmpOrdnerBez))
+                        else if (tmpRegisterId == 0 && SharedLayerAccess.IsOrdnerValid(tmpOrdnerId, tmpOrdnerBez))
                         {
                             if (string.IsNullOrWhiteSpace(tmpRegisterBez))
                             {
@@ -327,14 +327,14 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
                                 // Register names are looked up within both the area and the
                                 // folder. Duplicates raise the count above 1, and then nothing is
                                 // proposed for the register.
-                                var registerBEzList = SharedLayerAccess.GetRegisterDescriptionsRelatedByBereichAndOrdner(bereich: tmpBereichBez, ordner: tmpOrdnerBez);
+                                var registerBEzList = SharedLayerAccess.GetRegisterDescriptionsRelatedByBereichAndOrdner(tmpBereichBez, tmpOrdnerBez);
                                 var registerStatus = registerBEzList.Where(r => r == tmpRegisterBez).Count();
                                 if (registerStatus == 1)
                                 {
                                     // Exactly one match, so the register ID is looked up from its
                                     // name and the folder ID, and the folder values are confirmed
                                     // as they are.
-                                    var registerId = SharedLayerAccess.GetRegisterIdByBezAndFolderLink(registerBez: tmpRegisterBez, ordnerId: tmpOrdnerId);
+                                    var registerId = SharedLayerAccess.GetRegisterIdByBezAndFolderLink(tmpRegisterBez, tmpOrdnerId);
                                     document.Validation.ValidationType = DQToolValidationType.SingleSelection;
                                     if(!document.Validation.ProposedData.ContainsKey("ARP_ORDNER_ID")) document.Validation.ProposedData["ARP_ORDNER_ID"] = tmpOrdnerId.ToString();
                                     if (!document.Validation.ProposedData.ContainsKey("ARP_ORDNER_BEZ")) document.Validation.ProposedData["ARP_ORDNER_BEZ"] = tmpOrdnerBez;
@@ -351,20 +351,20 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
                                 }
                             }
                         }
-                        else if (tmpRegisterId != 0 && SharedLayerAccess.IsOrdnerValid(ordnerId: tmpOrdnerId, ordnerBez: tmpOrdnerBez) && string.IsNullOrWhiteSpace(tmpRegisterBez))
+                        else if (tmpRegisterId != 0 && SharedLayerAccess.IsOrdnerValid(tmpOrdnerId, tmpOrdnerBez) && string.IsNullOrWhiteSpace(tmpRegisterBez))
                         {
                             bool registerStatus = SharedLayerAccess.ExistRegisterId(tmpRegisterId);
                             // Together with the folder name check below, this ensures the register
                             // ID exists, has a folder linked to it, and sits under a folder whose
                             // name matches the document's.
                             bool registerLinkStatus = SharedLayerAccess.ExistsOrdnerByRegisterId(tmpRegisterId);
-                            string ordnerBez = SharedLayerAccess.GetOrdnerBezById(ordnerId: tmpOrdnerId.ToString());
+                            string ordnerBez = SharedLayerAccess.GetOrdnerBezById(tmpOrdnerId.ToString());
                             // Every outcome of this case is a proposal, so SingleSelection is set
                             // before branching.
                             document.Validation.ValidationType = DQToolValidationType.SingleSelection;
                             if (registerStatus && registerLinkStatus && ordnerBez == tmpOrdnerBez)
                             {
-                                string registerBez = SharedLayerAccess.GetRegisterBezById(registerId: tmpRegisterId.ToString());
+                                string registerBez = SharedLayerAccess.GetRegisterBezById(tmpRegisterId.ToString());
                                 document.Validation.ValidationType = DQToolValidationType.SingleSelection;
                                 if (!document.Validation.ProposedData.ContainsKey("ARP_ORDNER_ID")) document.Validation.ProposedData["ARP_ORDNER_ID"] = tmpOrdnerId.ToString();
                                 if (!document.Validation.ProposedData.ContainsKey("ARP_ORDNER_BEZ")) document.Validation.ProposedData["ARP_ORDNER_BEZ"] = tmpOrdnerBez;
@@ -402,7 +402,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
             {
                 // The link lookup runs before the guard below, so it is performed even when the
                 // method then returns without writing anything.
-                int ordnerLinkId = SharedLayerAccess.GetOrdnerLinkByRegisterIdRegisterDescriptionAndFolderDescription(registerId: int.Parse(document.Validation.IncorrectData["ARP_REGISTER_ID"].Value), registerBez: document.Validation.IncorrectData["ARP_REGISTER_BEZ"].Value, folderId: document.Validation.IncorrectData["ARP_ORDNER_BEZ"].Value);
+                int ordnerLinkId = SharedLayerAccess.GetOrdnerLinkByRegisterIdRegisterDescriptionAndFolderDescription(int.Parse(document.Validation.IncorrectData["ARP_REGISTER_ID"].Value), document.Validation.IncorrectData["ARP_REGISTER_BEZ"].Value, document.Validation.IncorrectData["ARP_ORDNER_BEZ"].Value);
                 // If either register key is already proposed, the method returns, keeping the
                 // earlier proposal. This also keeps the Add calls below from meeting an existing
                 // key.
@@ -438,7 +438,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
             using (DmsRecorder.RecordScope(currentReason: Reasons.FailureDetection, opUid: AutomaticCleanUpModule.SetFolderProposedDataByAreaDescription,
            args: "", "Torderel.PeldeRel.DQTool.PlugIn", arg1: this))
             {
-                int bereichLinkId = SharedLayerAccess.GetBereichLinkByOrdnerIdAndDescription(ordnerId: int.Parse(document.Validation.IncorrectData["ARP_ORDNER_ID"].Value), bereichDescription: document.Validation.IncorrectData["ARP_ORDNER_BEZ"].Value);
+                int bereichLinkId = SharedLayerAccess.GetBereichLinkByOrdnerIdAndDescription(int.Parse(document.Validation.IncorrectData["ARP_ORDNER_ID"].Value), document.Validation.IncorrectData["ARP_ORDNER_BEZ"].Value);
                 // Leaves existing folder proposals untouched and keeps Add from meeting a
                 // duplicate key.
                 if (document.Validation.ProposedData.ContainsKey("ARP_ORDNER_ID") || document.Validation.ProposedData.ContainsKey("ARP_ORDNER_BEZ")) return;
@@ -473,7 +473,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
            args: "", "Torderel.PeldeRel.DQTool.PlugIn", arg1: this))
             {
                 if (document.Validation.ProposedData.ContainsKey("ARP_ORDNER_ID") || document.Validation.ProposedData.ContainsKey("ARP_ORDNER_BEZ")) return;
-                var ordnerBez = SharedLayerAccess.GetOrdnerBezById(ordnerId: ordnerId.ToString());
+                var ordnerBez = SharedLayerAccess.GetOrdnerBezById(ordnerId.ToString());
                 document.Validation.ValidationType = DQToolValidationType.SingleSelection;
                 document.Validation.ProposedData.Add("ARP_ORDNER_ID", ordnerId.ToString());
                 document.Validation.ProposedData.Add("ARP_ORDNER_BEZ", ordnerBez);

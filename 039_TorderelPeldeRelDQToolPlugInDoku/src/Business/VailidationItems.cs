@@ -60,7 +60,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Business
         public IList<DQToolDocumentResult> CreateValidationItems(IList<DQToolDocumentResult> issueDocuments)
         {
             // The list is changed in place, not copied.
-            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, PrinciplesModule.CreateValidationItems, string.Empty, Resource.PlugInName, this))
+            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, PrinciplesModule.CreateValidationItems, string.Empty, Resource.PlugInNameText, this))
             {
 
                 foreach (DQToolDocumentResult docResult in issueDocuments)

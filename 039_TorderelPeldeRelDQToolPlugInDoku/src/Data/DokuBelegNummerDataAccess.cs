@@ -90,7 +90,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         [SuppressMessage("Microsoft.Security", "CA2100:Review SQL queries for security vulnerabilities")]
         public IList<DQToolDocumentResult> ExecuteDokuBelegNumberIsZero(IList<string> tableNames)
         {
-            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.ExecuteDokuBelegNumberIsZero, string.Empty, Resource.PlugInName, this))
+            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.ExecuteDokuBelegNumberIsZero, string.Empty, Resource.PlugInNameText, this))
             {
                 // Rows from all tables collect in one list, in the order of tableNames and then in
                 // reader order; an empty tableNames yields an empty list.
@@ -149,7 +149,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         {
             // Same flow as the zero scan, differing only in the query builder, the issue key
             // prefix and the recorder module code.
-            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.ExecuteDuplicateDokuBelegNumber, string.Empty, Resource.PlugInName, this))
+            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.ExecuteDuplicateDokuBelegNumber, string.Empty, Resource.PlugInNameText, this))
             {
                 IList<DQToolDocumentResult> tableResults = new List<DQToolDocumentResult>();
 
@@ -197,7 +197,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         public int GetNextFreeDocumentNumber(string tableName)
         {
             // A null table name is logged as an empty string.
-            using (DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.ExecuteNextFreeDocumentNumber, tableName ?? string.Empty, Resource.PlugInName, this))
+            using (DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.ExecuteNextFreeDocumentNumber, tableName ?? string.Empty, Resource.PlugInNameText, this))
             {
                 try
                 {
@@ -233,7 +233,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         /// <returns></returns>
         private string GetDokuBelegNummerIsZero(string tableNames)
         {
-            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetDokuBelegNummerIsZero, string.Empty, Resource.PlugInName, this))
+            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetDokuBelegNummerIsZero, string.Empty, Resource.PlugInNameText, this))
             {
                 string returnValue = string.Empty;
                 
@@ -278,7 +278,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         /// <returns></returns>
         private string GetDuplicateDokuBelegNummer(string tableNames)
         {
-            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetDuplicateDokuBelegNummer, tableNames ?? string.Empty, Resource.PlugInName, this))
+            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetDuplicateDokuBelegNummer, tableNames ?? string.Empty, Resource.PlugInNameText, this))
             {
                 string returnValue = string.Empty;
 
@@ -335,7 +335,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         {
             // Only XXSYSID and XHDOC are read, by name, so every query must select both; the name
             // indexer of SqlDataReader throws IndexOutOfRangeException for a missing column.
-            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.MapToDocResult, "{0}--{1}", Resource.PlugInName, this, reader, table))
+            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.MapToDocResult, "{0}--{1}", Resource.PlugInNameText, this, reader, table))
             {
 
                 DQToolDocumentResult tableResult = new DQToolDocumentResult();
@@ -359,7 +359,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         /// <param name="fieldValue">DataBase Field Value</param>
         private int GetIntValuesFromField(object fieldValue)
         {
-            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetIntValuesFromField, string.Empty, Resource.PlugInName, this))
+            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetIntValuesFromField, string.Empty, Resource.PlugInNameText, this))
             {
                 int result;
                 string parseValue;

@@ -52,6 +52,17 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             return new Scope(currentReason, opUid, null, Text(null, args), null);
         }
 
+        public static IRecorderScope RecordScope(OPCode opUid, object instance)
+        {
+            return new Scope(null, opUid, null, null, instance);
+        }
+
+        /// <summary>The form that names the text args and the instance arg1.</summary>
+        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, object args, string traceCategory, object arg1, params object[] values)
+        {
+            return new Scope(currentReason, opUid, traceCategory, Text(Convert.ToString(args), values), arg1);
+        }
+
         #endregion
 
         #region Lines
