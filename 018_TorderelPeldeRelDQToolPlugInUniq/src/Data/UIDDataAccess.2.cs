@@ -411,6 +411,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
                 // row.
                 documentResult.DDCName = table;
                 documentResult.UniqueDocId = reader["UNIQUE_DOK_ID"].ToString();
+                documentResult.DocumentNumber = this.GetIntValueFromField(reader["NUMMER"]);
                 // Int32.Parse throws if the resource is not an integer; inside the Execute loops
                 // that becomes the wrapped DQPlugInException.
                 documentResult.PlugInId = Int32.Parse(Resource.PlugInId);

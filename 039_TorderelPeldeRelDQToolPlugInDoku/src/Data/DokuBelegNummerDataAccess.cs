@@ -344,6 +344,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
                 tableResult.DDCName = table;
                 // A database NULL arrives as DBNull, whose ToString gives an empty string.
                 tableResult.XHDoc = reader["XHDOC"].ToString();
+                tableResult.DocumentNumber = GetIntValuesFromField(reader["DOKU_NR"]);
                 // Parsed for every row; a non-numeric resource value throws FormatException, which
                 // aborts the scan.
                 tableResult.PlugInId = int.Parse(Resource.PlugInId);
