@@ -3,7 +3,7 @@
  * appends one line "time [level] category: text" to the log file: the file named by the variable
  * TORDEREL_TRACE_FILE, else Torderel.Trace.log in the temp folder. A writer set in Echo receives
  * the same lines (the shell sets the console). Method traces write an entering line and, when
- * disposed, a leaving line with the return value.
+ * disposed, a leaving line with the return value. An exception report to send is only traced.
  */
 using System;
 using System.Collections.Generic;
@@ -99,6 +99,15 @@ namespace Torderel.Framework.Diagnostics
         public static void Critical(string category, Exception exception)
         {
             Write("Critical", category, Convert.ToString(exception));
+        }
+
+        /// <summary>
+        /// Traces the exception with its report appendix as an exception report; the report is not
+        /// sent anywhere, as the stand-in has no error-report service.
+        /// </summary>
+        public static void ForceDefaultExceptionTraceAndSend(Exceptions.ExceptionTraceAndSendInformation information)
+        {
+            Write("Error", "ExceptionReport", information.Trigger + ": " + information.Exception + information.ExceptionReportAppendix);
         }
 
         /// <summary>
