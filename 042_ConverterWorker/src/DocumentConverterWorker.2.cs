@@ -15,7 +15,6 @@ using Aspose.Pdf.Text;
 using Aspose.Slides;
 using Aspose.Slides.Export;
 using Aspose.Words;
-using Aspose.Words.Drawing;
 using Document = Aspose.Words.Document;
 using LoadFormat = Aspose.Words.LoadFormat;
 using LoadOptions = Aspose.Words.LoadOptions;

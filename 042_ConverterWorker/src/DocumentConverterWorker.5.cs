@@ -10,7 +10,6 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Drawing;
 using System.Threading;
-using TORDEREL.Tools.Imaging;
 
 using Aspose.Words;
 using Aspose.Words.Saving;

@@ -14,8 +14,6 @@ using Converter.Worker;
 using GdPicture14;
 using Aspose.Pdf.Devices;
 using Aspose.Words;
-using Aspose.Words.Drawing;
-using Aspose.Cells.Drawing;
 using Aspose.Cells;
 using Aspose.Pdf;
 using Aspose.Pdf.Text;
@@ -26,9 +24,7 @@ using System.Text.RegularExpressions;
 using Aspose.Email;
 using Aspose.Email.Mapi;
 using System.Linq;
-using Aspose.Words.Layout;
 using Aspose.Slides;
-using TORDEREL.Tools.Aspose.License;
 using System.Windows;
 
 namespace Converter.Worker

@@ -20,6 +20,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using PeldeRel.MobileClient.Business.BusinesObjects.Allgemein;
 using PeldeRel.MobileClient.Business.BusinesObjects.Alle_Archive;
+using PeldeRel.MobileClient.Interface;
 using PeldeRel.MobileClient.Interface.Objects;
 
 namespace PeldeRel.MobileClient.Business

@@ -205,11 +205,11 @@ namespace PeldeRel.MobileClient.Business
         if (!_targetFile.Exists)
         {
           // create the target
-          _rc = _documentConverterWorker.CanConvert(source, DocumentConverterWorker.TargetFormat.TIF);
+          _rc = _documentConverterWorker.CanConvert(source, DocumentConverterWorker.TargetFormat.Tif);
           if (_rc == 0)
           {
             _rc = _documentConverterWorker.ConvertFile(source, _targetFile,
-                DocumentConverterWorker.TargetFormat.TIF,
+                DocumentConverterWorker.TargetFormat.Tif,
                 ref _convertInfo, ref _pageCount, MaxPageAbort,
                 TimeOut, Dpi);
 

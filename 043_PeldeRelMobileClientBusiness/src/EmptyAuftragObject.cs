@@ -3,6 +3,7 @@
  * SearchString are empty, and SearchCriterias is null, so it adds no condition.
  */
 using PeldeRel.MobileClient.Business.BusinesObjects;
+using PeldeRel.MobileClient.Interface;
 using System.Collections.Generic;
 
 namespace PeldeRel.MobileClient.Business

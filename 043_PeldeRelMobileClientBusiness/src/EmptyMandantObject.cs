@@ -3,6 +3,7 @@
  * SearchString contributes no filter condition and SearchCriterias is null.
  */
 using PeldeRel.MobileClient.Business.BusinesObjects;
+using PeldeRel.MobileClient.Interface;
 using System.Collections.Generic;
 
 namespace PeldeRel.MobileClient.Business

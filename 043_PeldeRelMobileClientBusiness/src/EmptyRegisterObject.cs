@@ -3,6 +3,7 @@
  * empty, and SearchCriterias is null, so it adds no condition.
  */
 using PeldeRel.MobileClient.Business.BusinesObjects;
+using PeldeRel.MobileClient.Interface;
 
 namespace PeldeRel.MobileClient.Business
 {

@@ -5,6 +5,7 @@
  * stored but never enters the condition.
  */
 using PeldeRel.MobileClient.Business.BusinesObjects;
+using PeldeRel.MobileClient.Interface;
 using System.Collections.Generic;
 
 namespace PeldeRel.MobileClient.Business

@@ -3,6 +3,7 @@
  * is stored but plays no part in the condition, and DisplayValue is the name itself.
  */
 using PeldeRel.MobileClient.Business.BusinesObjects;
+using PeldeRel.MobileClient.Interface;
 using System.Collections.Generic;
 
 namespace PeldeRel.MobileClient.Business

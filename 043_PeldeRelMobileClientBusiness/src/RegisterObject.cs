@@ -3,6 +3,7 @@
  * name only and shows the name as DisplayValue, while RegisterId is carried but not filtered.
  */
 using PeldeRel.MobileClient.Business.BusinesObjects;
+using PeldeRel.MobileClient.Interface;
 using System.Collections.Generic;
 
 namespace PeldeRel.MobileClient.Business

@@ -15,9 +15,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using Aspose.Email.Mapi;
 using Microsoft.Win32;
-using pdftron.SDF;
 using System.Xml;
-using TORDEREL.Tools.Aspose.License;
 
 
 namespace Converter

@@ -1,0 +1,21 @@
+/*
+ * Stand-in for Aspose.Slides: a presentation (loaded from a file or stream, saved in a format,
+ * its slides counted). Every member needs the engine and throws.
+ */
+using System.IO;
+using Aspose.Slides.Export;
+
+namespace Aspose.Slides
+{
+  public class Presentation
+  {
+    public Presentation(string fileName) { throw Engine.NotRebuilt(); }
+    public Presentation(Stream stream) { throw Engine.NotRebuilt(); }
+
+    public SlideCollection Slides { get { throw Engine.NotRebuilt(); } }
+    public void Save(string fileName, SaveFormat saveFormat) { throw Engine.NotRebuilt(); }
+    public void Save(Stream stream, SaveFormat saveFormat) { throw Engine.NotRebuilt(); }
+    public void Save(string fileName, SaveFormat saveFormat, PdfOptions options) { throw Engine.NotRebuilt(); }
+    public void Save(Stream stream, SaveFormat saveFormat, PdfOptions options) { throw Engine.NotRebuilt(); }
+  }
+}

@@ -1,0 +1,11 @@
+/*
+ * Stand-in for EvoPdf HtmlToPdf: the page orientations the program names.
+ */
+namespace EvoPdf.HtmlToPdf
+{
+  public enum PdfPageOrientation
+  {
+    Portrait,
+    Landscape
+  }
+}

@@ -1,0 +1,30 @@
+/*
+ * Stand-in for GdPicture.NET 14: a PDF being built or read. The program uses it only on paths
+ * that its licence check closes, so it is not rebuilt: every call throws.
+ */
+using System;
+using System.IO;
+
+namespace GdPicture14
+{
+  public class GdPicturePDF
+  {
+    private static Exception NotRebuilt()
+    {
+      return new NotSupportedException("GdPicture stand-in: GdPicturePDF is not rebuilt.");
+    }
+
+    public GdPictureStatus NewPDF() { throw NotRebuilt(); }
+    public GdPictureStatus LoadFromFile(string fileName, bool loadInMemory) { throw NotRebuilt(); }
+    public GdPictureStatus LoadFromStream(Stream stream) { throw NotRebuilt(); }
+    public GdPictureStatus SaveToStream(Stream stream) { throw NotRebuilt(); }
+    public GdPictureStatus CloseDocument() { throw NotRebuilt(); }
+    public GdPictureStatus SelectPage(int page) { throw NotRebuilt(); }
+    public int RenderPageToGdPictureImageEx(float dpi, bool renderFormFields) { throw NotRebuilt(); }
+    public string AddImageFromGdPictureImage(int imageId, bool imageMask, bool drawImage) { throw NotRebuilt(); }
+    public GdPictureStatus SetMeasurementUnit(PdfMeasurementUnit unit) { throw NotRebuilt(); }
+    public GdPictureStatus SetOrigin(PdfOrigin origin) { throw NotRebuilt(); }
+    public GdPictureStatus InsertPage(float width, float height, int position) { throw NotRebuilt(); }
+    public GdPictureStatus DrawImage(string imageResourceName, float dstX, float dstY, float width, float height) { throw NotRebuilt(); }
+  }
+}

@@ -1,0 +1,9 @@
+/*
+ * Stand-in for PDFTron PDFNet: a page of a document.
+ */
+namespace pdftron.PDF
+{
+  public class Page
+  {
+  }
+}
