@@ -2305,7 +2305,7 @@ namespace PeldeRel.MobileClient.Presentation
       this.tableLayoutPanel4.Controls.Add(this.arpSearchFieldsGroupBox, 2, 5);
       this.tableLayoutPanel4.Controls.Add(this.buttonClearSearchFields, 4, 9);
       this.tableLayoutPanel4.Controls.Add(this.buttonSearchConditionsOpen, 4, 10);
-      this.tableLayoutPanel4.Controls.Add(this.buttonStartSearch, 4, 9);
+      this.tableLayoutPanel4.Controls.Add(this.buttonStartSearch, 3, 9);
       this.tableLayoutPanel4.Controls.Add(this.label1, 0, 11);
       this.tableLayoutPanel4.Controls.Add(this.groupBox1, 0, 9);
       this.tableLayoutPanel4.Controls.Add(this.buttonSearchConditionsDelete, 5, 10);

@@ -1,0 +1,11 @@
+/*
+ * Stand-in for Infragistics.Win: the gradient alignments the program names.
+ */
+namespace Infragistics.Win
+{
+  public enum GradientAlignment
+  {
+    Default,
+    Element
+  }
+}
