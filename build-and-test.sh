@@ -1,8 +1,14 @@
 #!/bin/bash
 # Builds the whole solution into bin/ and runs every test assembly (bin/*.Tests.dll) with the
-# xunit console runner under Mono and Xvfb. Exits non-zero when the build or a test fails.
+# xunit console runner under Mono and Xvfb, each in a process of its own (Mono's runtime fails when
+# one runner process runs the tests of a second assembly) and with HOME (user settings, Mono's
+# registry) in a new temporary folder. Exits non-zero when the build or a test fails.
 set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build PeldeRel.slnx -nologo -v q -clp:ErrorsOnly
-xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" bin/*.Tests.dll -noshadow
+status=0
+for tests in bin/*.Tests.dll; do
+  HOME="$(mktemp -d)" xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" "$tests" -noshadow || status=1
+done
+exit $status

@@ -71,7 +71,7 @@ namespace PeldeRel.MobileClient.Tests
     public void TheDocumentTreeListsRevisionsNewestFirstAndARevisionShowsItsDetails()
     {
       _logic.GetIndexData(_export);
-      var tree = new TreeView { TreeViewNodeSorter = new DocumentTreeViewNodeSorter() };
+      using var tree = new TreeView { TreeViewNodeSorter = new DocumentTreeViewNodeSorter() };
       tree.Nodes.Add(_logic.SelectedDocumentStructure(Path.Combine(_export, "Musterbau GmbH", "00002")));
       tree.Nodes.Add(_logic.SelectedDocumentStructure(Path.Combine(_export, "Nordhandel KG", "00003")));
       tree.Sort();
