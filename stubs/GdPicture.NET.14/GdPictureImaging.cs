@@ -105,7 +105,7 @@ namespace GdPicture14
 
     /// <summary>
     /// Writes the image's current page as a one-page PDF whose page has the image's size at its
-    /// resolution; the PDF/A flag is not honoured.
+    /// resolution (96 dpi when the image has none); the PDF/A flag is not honoured.
     /// </summary>
     public GdPictureStatus SaveAsPDF(int imageId, Stream stream, bool pdfA, string title, string author, string subject, string keywords, string creator)
     {
@@ -117,7 +117,7 @@ namespace GdPicture14
       var page = new MemoryStream();
       using (var frame = new Bitmap(image))
       {
-        frame.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+        frame.SetResolution(image.HorizontalResolution > 0 ? image.HorizontalResolution : 96, image.VerticalResolution > 0 ? image.VerticalResolution : 96);
         frame.Save(page, ImageFormat.Png);
       }
       page.Position = 0;
