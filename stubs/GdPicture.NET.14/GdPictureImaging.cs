@@ -8,6 +8,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 
@@ -105,7 +106,7 @@ namespace GdPicture14
 
     /// <summary>
     /// Writes the image's current page as a one-page PDF whose page has the image's size at its
-    /// resolution (96 dpi when the image has none); the PDF/A flag is not honoured.
+    /// resolution (96 dpi when the image has none), as a JPEG image; the PDF/A flag is not honoured.
     /// </summary>
     public GdPictureStatus SaveAsPDF(int imageId, Stream stream, bool pdfA, string title, string author, string subject, string keywords, string creator)
     {
@@ -118,12 +119,17 @@ namespace GdPicture14
       using (var frame = new Bitmap(image))
       {
         frame.SetResolution(image.HorizontalResolution > 0 ? image.HorizontalResolution : 96, image.VerticalResolution > 0 ? image.VerticalResolution : 96);
-        frame.Save(page, ImageFormat.Png);
+        // JPEG goes into the PDF as it is, and nothing is compressed: PDFsharp's Flate streams
+        // fail their checksum when it runs on Mono.
+        var quality = new EncoderParameters(1);
+        quality.Param[0] = new EncoderParameter(Encoder.Quality, 95L);
+        frame.Save(page, ImageCodecInfo.GetImageEncoders().First(codec => codec.FormatID == ImageFormat.Jpeg.Guid), quality);
       }
       page.Position = 0;
       using (var document = new PdfDocument())
       using (XImage pageImage = XImage.FromStream(page))
       {
+        document.Options.CompressContentStreams = false;
         document.Info.Title = title;
         document.Info.Author = author;
         document.Info.Subject = subject;
