@@ -79,7 +79,7 @@ namespace PeldeRel.MobileClient.Tests
       TreeNode revisions = tree.Nodes[0];
       Assert.Equal(new[] { "Revision 2", "Revision 1" }, revisions.Nodes.Cast<TreeNode>().Select(n => n.Text));
       Assert.Equal(new[] { "Werkvertrag.png" }, revisions.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
-      Assert.Equal(new[] { "Schreiben.png", "Anlage.png", "Notiz.txt" }, tree.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
+      Assert.Equal(new[] { "Schreiben.png", "Anlage.jpg", "Notiz.txt" }, tree.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
 
       var details = _logic.GetRevisionDetails(((RevisionDocumentTreeEntry)revisions.Nodes[0].Tag).DirectoryInfo.FullName);
       Assert.Equal(2, details.RevisionNr);
