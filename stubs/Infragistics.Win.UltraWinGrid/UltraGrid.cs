@@ -1,8 +1,8 @@
 /*
  * Stand-in for Infragistics.Win.UltraWinGrid: the data grid, on a DataGridView that fills it. It
  * binds a DataSource, shows its columns with their captions, hides and chooses columns, selects
- * one or more whole rows, shows row error texts, keeps the active row, and saves and loads its
- * column layout as XML. Grouping, cards and the other looks of the original are not rebuilt;
+ * one or more whole rows, shows row error texts, keeps the active row and, when the source
+ * changes, the column settings, and saves and loads its column layout as XML. Grouping, cards and the other looks of the original are not rebuilt;
  * their settings are kept as plain data.
  */
 using System;
@@ -68,7 +68,22 @@ namespace Infragistics.Win.UltraWinGrid
       get { return View.DataSource; }
       set
       {
+        // The columns of a new source keep the caption, visibility, chooser setting and width
+        // of the column of the same key, as the grid's layout does.
+        var kept = DisplayLayout.Bands[0].Columns.ToDictionary(column => column.Key);
         View.DataSource = value;
+        foreach (UltraGridColumn column in DisplayLayout.Bands[0].Columns)
+        {
+          UltraGridColumn old;
+          if (kept.TryGetValue(column.Key, out old))
+          {
+            column.Header.Caption = old.Header.Caption;
+            column.Hidden = old.Hidden;
+            column.ExcludeFromColumnChooser = old.ExcludeFromColumnChooser;
+            column.CellActivation = old.CellActivation;
+            column.Column.Width = old.Column.Width;
+          }
+        }
         DisplayLayout.ApplyLook();
       }
     }

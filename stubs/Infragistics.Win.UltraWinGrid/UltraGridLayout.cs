@@ -7,6 +7,7 @@
  */
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -37,8 +38,13 @@ namespace Infragistics.Win.UltraWinGrid
     public ScrollStyle ScrollStyle { get; set; }
     public ViewStyleBand ViewStyleBand { get; set; }
 
+    /// <summary>
+    /// Makes the file's folder if it is missing (under Mono the per-user configuration folder that
+    /// the program names is not the one its settings are saved in).
+    /// </summary>
     public void SaveAsXml(string fileName)
     {
+      Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
       new XElement("GridLayout", Bands[0].Columns.Cast<UltraGridColumn>().Select(column =>
         new XElement("Column",
           new XAttribute("Key", column.Key),
