@@ -1189,12 +1189,12 @@ namespace PeldeRel.MobileClient.Presentation
       try
       {
         // GetAccessControl throws UnauthorizedAccessException when the working directory's ACL
-        // cannot be read. The fallback opens the per-user config again to build the path. Both
+        // cannot be read, and PlatformNotSupportedException where there are no ACLs. The fallback opens the per-user config again to build the path. Both
         // branches place searchconditions.xml in the config file's folder.
         Directory.GetAccessControl(Directory.GetCurrentDirectory());
         return Directory.GetParent(this._path).FullName + "\\searchconditions.xml";
       }
-      catch (UnauthorizedAccessException)
+      catch (Exception exception) when (exception is UnauthorizedAccessException || exception is PlatformNotSupportedException)
       {
         return Directory.GetParent(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath).FullName + "\\searchconditions.xml";
       }
@@ -2305,7 +2305,7 @@ namespace PeldeRel.MobileClient.Presentation
       this.tableLayoutPanel4.Controls.Add(this.arpSearchFieldsGroupBox, 2, 5);
       this.tableLayoutPanel4.Controls.Add(this.buttonClearSearchFields, 4, 9);
       this.tableLayoutPanel4.Controls.Add(this.buttonSearchConditionsOpen, 4, 10);
-      this.tableLayoutPanel4.Controls.Add(this.buttonStartSearch, 4, 9);
+      this.tableLayoutPanel4.Controls.Add(this.buttonStartSearch, 3, 9);
       this.tableLayoutPanel4.Controls.Add(this.label1, 0, 11);
       this.tableLayoutPanel4.Controls.Add(this.groupBox1, 0, 9);
       this.tableLayoutPanel4.Controls.Add(this.buttonSearchConditionsDelete, 5, 10);
