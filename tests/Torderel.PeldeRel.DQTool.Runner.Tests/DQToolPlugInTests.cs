@@ -22,6 +22,7 @@ using Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Xunit;
+using static Torderel.PeldeRel.DQTool.Runner.Tests.TestDataModelAccess;
 
 namespace Torderel.PeldeRel.DQTool.Runner.Tests
 {
@@ -195,14 +196,12 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
         [Fact]
         public void DeletedMandantData_ProposesTheChosenClientWithItsOnlyCostCentre_AndTheChosenOrder()
         {
-            var company = new Company { Identifier = 7, Number = "1", Name = "Kanzlei Muster" };
-            var client = new Client
-            {
-                Identifier = "MD00000001", Number = "10001", Name = "Beispiel GmbH", Group = "Gruppe A", Company = company,
-                Branch = new Unit { Identifier = "NL1", Number = "10", Name = "Mitte" }, SubjectGroup = new Unit { Identifier = "SG1", Number = "20", Name = "Steuern" }
-            };
-            var access = new TestDataModelAccess(client, company, new CostCentre { Identifier = "KS1", Number = "30", Name = "Kostenstelle 30", Company = company },
-                new Order { YearNumber = "2024100001", Name = "Jahresabschluss 2024" });
+            var company = Dto<ICompany>(c => c.Identifier == 7 && c.Number == "1" && c.Name == "Kanzlei Muster");
+            var client = Dto<IClient>(c => c.Identifier == "MD00000001" && c.Number == "10001" && c.Name == "Beispiel GmbH" && c.Group == "Gruppe A" && c.Company == company
+                                           && c.Branch == Dto<IBranch>(b => b.Identifier == "NL1" && b.Number == "10" && b.Name == "Mitte")
+                                           && c.SubjectGroup == Dto<ISubjectGroup>(g => g.Identifier == "SG1" && g.Number == "20" && g.Name == "Steuern"));
+            var access = new TestDataModelAccess(client, company, Dto<ICostCentre>(k => k.Identifier == "KS1" && k.Number == "30" && k.Name == "Kostenstelle 30" && k.Company == company),
+                Dto<IOrder>(o => o.YearNumber == "2024100001" && o.Name == "Jahresabschluss 2024"));
             var runner = Start(typeof(DeletedMandantDataEntryPoint), null, access);
             var plugIn = runner.PlugIns.Single();
             plugIn.Initialize(runner.RootWorkItem);
@@ -220,10 +219,10 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
 
         private static TestDataModelAccess FilingStructure()
         {
-            var area = new Area { Identifier = 990001, Description = "DQ Bereich" };
-            var folder = new Folder { Identifier = 990002, Name = "DQ Ordner", Area = area };
-            var otherFolder = new Folder { Identifier = 990004, Name = "DQ Ablage", Area = area };
-            return new TestDataModelAccess(area, folder, otherFolder, new Register { Identifier = 990003, Name = "DQ Register", Folder = folder });
+            var area = Dto<IArea>(a => a.Identifier == 990001 && a.Description == "DQ Bereich");
+            var folder = Dto<IFolder>(f => f.Identifier == 990002 && f.Name == "DQ Ordner" && f.Area == area);
+            var otherFolder = Dto<IFolder>(f => f.Identifier == 990004 && f.Name == "DQ Ablage" && f.Area == area);
+            return new TestDataModelAccess(area, folder, otherFolder, Dto<IRegister>(r => r.Identifier == 990003 && r.Name == "DQ Register" && r.Folder == folder));
         }
 
         [Fact]

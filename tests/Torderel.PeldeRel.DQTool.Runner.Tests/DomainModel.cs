@@ -1,12 +1,13 @@
 /*
- * Domain objects that a test builds and the data model access that reads them, in place of the
- * shared layer's access to the DMS database: Read applies the filter expressions to the objects of
- * the asked type.
+ * Domain objects that a test builds (Moq objects with the values the test gives) and the data
+ * model access that reads them, in place of the shared layer's access to the DMS database: Read
+ * applies the filter expressions to the objects of the asked type.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using Moq;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 
@@ -23,81 +24,15 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
 
         public IDmsDataModelAccess<TDto> AsDataModelAccess<TDto>(IDictionary<string, string> contextInfos = null) where TDto : class, IDmsBaseDto
         {
-            return new Access<TDto>(objects.OfType<TDto>().ToList());
+            var access = new Mock<IDmsDataModelAccess<TDto>>();
+            access.Setup(a => a.Read(It.IsAny<Expression<Func<TDto, bool>>[]>()))
+                  .Returns((Expression<Func<TDto, bool>>[] filters) => objects.OfType<TDto>().Where(o => filters.All(filter => filter.Compile()(o))).ToList());
+            return access.Object;
         }
 
-        private sealed class Access<TDto> : IDmsDataModelAccess<TDto> where TDto : class, IDmsBaseDto
+        public static T Dto<T>(Expression<Func<T, bool>> values) where T : class, IDmsBaseDto
         {
-            private readonly IList<TDto> objects;
-
-            public Access(IList<TDto> objects)
-            {
-                this.objects = objects;
-            }
-
-            public IEnumerable<TDto> Read(params Expression<Func<TDto, bool>>[] filterExpressions)
-            {
-                return objects.Where(o => filterExpressions.All(filter => filter.Compile()(o))).ToList();
-            }
+            return Mock.Of(values);
         }
-    }
-
-    internal sealed class Area : IArea
-    {
-        public int Identifier { get; set; }
-        public string Description { get; set; }
-    }
-
-    internal sealed class Folder : IFolder
-    {
-        public int Identifier { get; set; }
-        public string Name { get; set; }
-        public IArea Area { get; set; }
-    }
-
-    internal sealed class Register : IRegister
-    {
-        public int Identifier { get; set; }
-        public string Name { get; set; }
-        public IFolder Folder { get; set; }
-    }
-
-    internal sealed class Company : ICompany
-    {
-        public int Identifier { get; set; }
-        public string Number { get; set; }
-        public string Name { get; set; }
-    }
-
-    internal sealed class Unit : IBranch, ISubjectGroup
-    {
-        public string Identifier { get; set; }
-        public string Number { get; set; }
-        public string Name { get; set; }
-    }
-
-    internal sealed class Client : IClient
-    {
-        public string Identifier { get; set; }
-        public string Number { get; set; }
-        public string Name { get; set; }
-        public string Group { get; set; }
-        public IBranch Branch { get; set; }
-        public ISubjectGroup SubjectGroup { get; set; }
-        public ICompany Company { get; set; }
-    }
-
-    internal sealed class CostCentre : ICostCentre
-    {
-        public string Identifier { get; set; }
-        public string Number { get; set; }
-        public string Name { get; set; }
-        public ICompany Company { get; set; }
-    }
-
-    internal sealed class Order : IOrder
-    {
-        public string YearNumber { get; set; }
-        public string Name { get; set; }
     }
 }
