@@ -4,7 +4,9 @@
  * provider finds these classes in the loaded assemblies and in the assemblies of the program's
  * folder that use this library, once per process. GetService creates one instance per service type
  * and argument and hands the same one out on every later call; GetServiceComponent creates a new
- * instance on each call. A service that no class provides is returned as null.
+ * instance on each call. A service that no class provides is returned as null. GetDto creates a
+ * new data transfer object on each call: an instance of the class marked [DmsService(typeof(T))]
+ * without argument, built with the given context infos when it has a constructor that takes them.
  */
 using System;
 using System.Collections.Generic;
@@ -63,6 +65,38 @@ namespace Torderel.PeldeRel.Shared.Interfaces
             {
                 return CreateInstance(MakeKey(typeof(T), null)) as T;
             }
+        }
+
+        public static T GetDto<T>() where T : class
+        {
+            return GetDto(typeof(T), null) as T;
+        }
+
+        public static T GetDto<T>(IDictionary<string, string> contextInfos) where T : class
+        {
+            return GetDto(typeof(T), contextInfos) as T;
+        }
+
+        public static object GetDto(Type dtoType)
+        {
+            return GetDto(dtoType, null);
+        }
+
+        public static object GetDto(Type dtoType, IDictionary<string, string> contextInfos)
+        {
+            if (dtoType == null)
+                throw new ArgumentNullException(nameof(dtoType));
+
+            Type implementation;
+            lock (SyncRoot)
+            {
+                if (_implementations == null)
+                    _implementations = FindImplementations();
+                if (!_implementations.TryGetValue(MakeKey(dtoType, null), out implementation))
+                    return null;
+            }
+            var withContext = contextInfos == null ? null : implementation.GetConstructor(new[] { typeof(IDictionary<string, string>) });
+            return withContext != null ? withContext.Invoke(new object[] { contextInfos }) : Activator.CreateInstance(implementation, true);
         }
 
         private static string MakeKey(Type serviceType, string argument)

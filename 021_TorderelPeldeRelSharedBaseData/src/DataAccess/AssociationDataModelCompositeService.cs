@@ -21,11 +21,11 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataAccess
     #region constructors
 
     /// <summary>
-    /// Binds this service to the I_BELEG context, so its manager is looked up under the key
-    /// IDmsDocument_DataManager_I_BELEG.
+    /// Binds this service to the I_KAMMER context, so its manager is looked up under the key
+    /// IDmsDocument_DataManager_I_KAMMER.
     /// </summary>
     public AssociationDataModelCompositeService()
-      : base("I_BELEG")
+      : base("I_KAMMER")
       {
       }
 

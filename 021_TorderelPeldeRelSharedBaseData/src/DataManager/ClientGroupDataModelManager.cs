@@ -33,7 +33,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
             {
                 // Only the two group columns and the four SYS columns are selected. A null params
                 // array goes on as null instead of into ToArray, which would throw.
-                var result = Read<IClientGroup>(
+                var result = Read(
                     @"
                     SELECT  [MANDANT_GRUPPE_ACL], [MANDANT_GRUPPE],
                             [SYSTIMESTAMP], [SYSMODIFYUSER], [SYSINDEXSTATE], [SYSROWID]

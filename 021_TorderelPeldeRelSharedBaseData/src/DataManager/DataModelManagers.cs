@@ -3,7 +3,8 @@
  * manager derives from BaseDataModelManager and follows one pattern: open a SQL timing scope, pass
  * a fixed statement plus the caller's filters or DTO to the matching base method, then record the
  * returned or affected count on the scope. Only ExtendedTopicDataModelManager overrides Update,
- * Insert and Delete, and the other managers override Read alone. Before it writes, that manager
+ * Insert and Delete; the other managers override Read alone and derive from
+ * ReadOnlyDataModelManager, whose writes throw NotSupportedException. Before it writes, that manager
  * stamps the DTO with a second-precision timestamp, and an insert also gets a new SysRowId. The
  * caller's object is therefore changed by the call itself.
  */
@@ -20,11 +21,23 @@ using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
 {
     /// <summary>
+    /// The base of the read-only lookup managers: Insert, Update and Delete (and so Save) throw.
+    /// </summary>
+    public abstract class ReadOnlyDataModelManager<TDto> : BaseDataModelManager<TDto> where TDto : class, IDmsBaseDto
+    {
+        public override void Insert(TDto dto) { throw new NotSupportedException(); }
+
+        public override void Update(TDto dto) { throw new NotSupportedException(); }
+
+        public override int Delete(Expression<Func<TDto, bool>> filterExpression) { throw new NotSupportedException(); }
+    }
+
+    /// <summary>
     /// Reads dbo.N_DEBKRED. Unlike the other lookup readers here, its SELECT has no SYSROWID
     /// column.
     /// </summary>
     [DmsService(typeof(IDebCred), Argument = "IDebCred_DataManager")]
-    public sealed class DebCredDataModelManager : BaseDataModelManager<IDebCred>
+    public sealed class DebCredDataModelManager : ReadOnlyDataModelManager<IDebCred>
     {
         #region IDataModelManager<IDebCred> members
 
@@ -233,7 +246,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
     /// and BELEG_ prefixes.
     /// </summary>
     [DmsService(typeof(IDocumentState), Argument = "IDocumentState_DataManager")]
-    public sealed class DocumentStateDataModelManager : BaseDataModelManager<IDocumentState>
+    public sealed class DocumentStateDataModelManager : ReadOnlyDataModelManager<IDocumentState>
     {
         #region IDataModelManager<IDocumentState> members
 
@@ -258,7 +271,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
     /// prefix.
     /// </summary>
     [DmsService(typeof(IRecordState), Argument = "IRecordState_DataManager")]
-    public sealed class RecordStateDataModelManager : BaseDataModelManager<IRecordState>
+    public sealed class RecordStateDataModelManager : ReadOnlyDataModelManager<IRecordState>
     {
         #region IDataModelManager<IRecordState> members
 
@@ -282,7 +295,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
     /// BELEG_ART_BEZ.
     /// </summary>
     [DmsService(typeof(IRecordType), Argument = "IRecordType_DataManager")]
-    public sealed class RecordTypeDataModelManager : BaseDataModelManager<IRecordType>
+    public sealed class RecordTypeDataModelManager : ReadOnlyDataModelManager<IRecordType>
     {
         #region IDataModelManager<IRecordType> members
 
@@ -306,7 +319,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
     /// Object02DataModelManager except for the table and the column prefix.
     /// </summary>
     [DmsService(typeof(IObject03), Argument = "IObject03_DataManager")]
-    public sealed class Object03DataModelManager : BaseDataModelManager<IObject03>
+    public sealed class Object03DataModelManager : ReadOnlyDataModelManager<IObject03>
     {
         #region IDataModelManager<IObject03> members
 
@@ -330,7 +343,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
     /// Reads dbo.N_OBJEKT_02 in the same way that the Object03 manager reads its table.
     /// </summary>
     [DmsService(typeof(IObject02), Argument = "IObject02_DataManager")]
-    public sealed class Object02DataModelManager : BaseDataModelManager<IObject02>
+    public sealed class Object02DataModelManager : ReadOnlyDataModelManager<IObject02>
     {
         #region IDataModelManager<IObject02> members
 

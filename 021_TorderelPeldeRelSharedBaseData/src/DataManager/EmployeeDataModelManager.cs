@@ -35,7 +35,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                 // The statement names twelve columns and no WHERE clause; any narrowing comes from
                 // the filters passed with it. The null test keeps an explicitly null params array
                 // from reaching ToArray, which would throw.
-                var result = Read<IEmployee>(
+                var result = Read(
                     @"
                     SELECT [MANDANT_ID], [MANDANT_NR], [PERSONAL_AUSTRITT], [PERSONAL_EINTRITT], 
                             [PERSONAL_GEBURT], [PERSONAL_NAME], [PERSONAL_NR], [PERSONAL_GUID],

@@ -36,7 +36,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                 // The statement has no WHERE clause; any narrowing comes from the filters passed
                 // beside it. A caller may pass null as the params array itself, and the check
                 // forwards null because ToArray would throw on a null source.
-                var result = Read<IInboundDocumentType>(
+                var result = Read(
                     @"
                     SELECT  [PE_DOKUART_FRI_CHECK], [PE_DOKUART_NR], [PE_DOKUART_BEZ], [PE_DOKUART_GUID],
                             [SYSTIMESTAMP], [SYSMODIFYUSER], [SYSINDEXSTATE], [SYSROWID]

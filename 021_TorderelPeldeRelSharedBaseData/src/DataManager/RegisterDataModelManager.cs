@@ -32,7 +32,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
             {
                 // The query has no WHERE clause; rows are narrowed only by the filters passed with
                 // it. A null params array is forwarded as null because ToArray would throw.
-                var result = Read<IRegister>(
+                var result = Read(
                     @"SELECT [ARP_REGISTER_ID]
                             ,[ARP_REGISTER_ACL]
                             ,[ARP_REGISTER_BEZ]

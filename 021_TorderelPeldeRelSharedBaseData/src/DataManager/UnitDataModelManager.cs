@@ -33,7 +33,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                 // Three unit columns plus the four SYS columns are selected with no WHERE. An
                 // explicitly null params array is passed on as null, avoiding the throw ToArray
                 // raises on a null source.
-                var result = Read<IUnit>(
+                var result = Read(
                     @"
                     SELECT [RA_REFERAT], [RA_REFERAT_NR], [RA_REFERAT_GUID],
                             [SYSTIMESTAMP], [SYSMODIFYUSER], [SYSINDEXSTATE], [SYSROWID]

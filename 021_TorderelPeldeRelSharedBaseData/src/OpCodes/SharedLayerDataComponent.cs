@@ -31,6 +31,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
             /// Zero is the enum's default, the value an unset Module holds.
             /// </summary>
             None = 0,
+            /// <summary>The application part of the codes that name it, as Layer.SharedLayer.</summary>
+            Application = 9,
             DataMappingService = 1,
             DataModelAccessService = 2,
             DmsDataModelCompositeService = 3,

@@ -26,7 +26,7 @@ namespace Torderel.Framework.Diagnostics
 
         /// <summary>The log file every line is appended to.</summary>
         public static string LogFile { get; set; } =
-            Environment.GetEnvironmentVariable("TORDEREL_TRACE_FILE") is string file && file.Length > 0
+            System.Environment.GetEnvironmentVariable("TORDEREL_TRACE_FILE") is string file && file.Length > 0
                 ? file
                 : Path.Combine(Path.GetTempPath(), "Torderel.Trace.log");
 
@@ -127,7 +127,7 @@ namespace Torderel.Framework.Diagnostics
             {
                 try
                 {
-                    File.AppendAllText(LogFile, line + Environment.NewLine);
+                    File.AppendAllText(LogFile, line + System.Environment.NewLine);
                 }
                 catch (IOException)
                 {

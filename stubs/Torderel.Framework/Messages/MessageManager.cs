@@ -47,7 +47,7 @@ namespace Torderel.Framework.Messages
             Shown.Add(new KeyValuePair<string, object[]>(key, args ?? new object[0]));
             if (Answer.HasValue)
                 return Answer.Value;
-            string text = key + (args == null || args.Length == 0 ? string.Empty : Environment.NewLine + string.Join(Environment.NewLine, args.Select(arg => Convert.ToString(arg))));
+            string text = key + (args == null || args.Length == 0 ? string.Empty : System.Environment.NewLine + string.Join(System.Environment.NewLine, args.Select(arg => Convert.ToString(arg))));
             switch (MessageBox.Show(text, key, buttons))
             {
                 case DialogResult.OK:

@@ -3,7 +3,8 @@
  * IInstalledEnvironmentManager). It reads the environment from a settings file of the stand-in on
  * every call: the file named by the variable TORDEREL_INSTALLED_ENVIRONMENT, else
  * InstalledEnvironment.ini beside this assembly. Each line is "Name=Value"; lines starting with #
- * are comments. MasterActiveDMS is taken as it is; IsKammernUndVerbaende is true for "true".
+ * are comments. MasterActiveDMS is taken as it is; IsKammernUndVerbaende, IsPhantasyPro,
+ * IsCompanyStructures, IsEOComfort and IsEOComfortPro are true for "true".
  */
 using System;
 using System.Collections.Generic;
@@ -30,8 +31,19 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager
                              .Select(line => line.Split(new[] { '=' }, 2))
                              .GroupBy(pair => pair[0].Trim())
                              .ToDictionary(group => group.Key, group => group.Last()[1].Trim());
-            return new InstalledEnvironment(Value(values, "MasterActiveDMS"),
-                string.Equals(Value(values, "IsKammernUndVerbaende"), "true", StringComparison.OrdinalIgnoreCase));
+            return new InstalledEnvironment(Value(values, "MasterActiveDMS"))
+            {
+                IsKammernUndVerbaende = Flag(values, "IsKammernUndVerbaende"),
+                IsPhantasyPro = Flag(values, "IsPhantasyPro"),
+                IsCompanyStructures = Flag(values, "IsCompanyStructures"),
+                IsEOComfort = Flag(values, "IsEOComfort"),
+                IsEOComfortPro = Flag(values, "IsEOComfortPro")
+            };
+        }
+
+        private static bool Flag(IDictionary<string, string> values, string name)
+        {
+            return string.Equals(Value(values, name), "true", StringComparison.OrdinalIgnoreCase);
         }
 
         private static string Value(IDictionary<string, string> values, string name)
@@ -42,15 +54,22 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager
 
         private sealed class InstalledEnvironment : IInstalledEnvironment
         {
-            public InstalledEnvironment(string masterActiveDms, bool isKammernUndVerbaende)
+            public InstalledEnvironment(string masterActiveDms)
             {
                 MasterActiveDMS = masterActiveDms;
-                IsKammernUndVerbaende = isKammernUndVerbaende;
             }
 
             public string MasterActiveDMS { get; }
 
-            public bool IsKammernUndVerbaende { get; }
+            public bool IsKammernUndVerbaende { get; set; }
+
+            public bool IsPhantasyPro { get; set; }
+
+            public bool IsCompanyStructures { get; set; }
+
+            public bool IsEOComfort { get; set; }
+
+            public bool IsEOComfortPro { get; set; }
         }
     }
 }

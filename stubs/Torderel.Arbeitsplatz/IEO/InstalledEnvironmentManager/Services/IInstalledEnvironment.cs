@@ -1,7 +1,9 @@
 /*
  * Stand-in for the description of the workplace's installed environment (Torderel.Arbeitsplatz.IEO
  * .InstalledEnvironmentManager.Services.IInstalledEnvironment): the document system that leads
- * ("DMSPro" for this program) and whether the chambers-and-associations work area is installed.
+ * ("DMSPro" for this program), whether the chambers-and-associations work area is installed, and
+ * the installed editions of the master-data system (law firm data base, company structures,
+ * comfort and comfort pro).
  */
 namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services
 {
@@ -10,5 +12,13 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services
         string MasterActiveDMS { get; }
 
         bool IsKammernUndVerbaende { get; }
+
+        bool IsPhantasyPro { get; }
+
+        bool IsCompanyStructures { get; }
+
+        bool IsEOComfort { get; }
+
+        bool IsEOComfortPro { get; }
     }
 }

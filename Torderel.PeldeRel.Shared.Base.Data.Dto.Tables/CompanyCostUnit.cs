@@ -1,0 +1,49 @@
+/*
+ * The stored form of a cost unit of the accounting (Kostenträger, N_KOST2): each mapped property is
+ * stored in the column of N_KOST2 its mark names.
+ */
+using System;
+using Torderel.PeldeRel.Shared.Base.PrivateInterfaces;
+using Torderel.PeldeRel.Shared.Interfaces;
+using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
+
+namespace Torderel.PeldeRel.Shared.Base.Data.Dto.Tables
+{
+    [DmsService(typeof(ICompanyCostUnit))]
+    public sealed class CompanyCostUnit : DmsBaseDto, ICompanyCostUnit
+    {
+        public CompanyCostUnit() : base("N_KOST2")
+        {
+        }
+
+        [DmsDataModelMapping("KOST_ID")]
+        public int Identifier { get => Get<int>(); set => Set(value); }
+
+        [DmsDataModelMapping("KOST_NR")]
+        public string Number { get => Get<string>(); set => Set(value); }
+
+        [DmsDataModelMapping("KOST_KURZBEZ")]
+        public string ShortDescription { get => Get<string>(); set => Set(value); }
+
+        [DmsDataModelMapping("KOST_LANGBEZ")]
+        public string Description { get => Get<string>(); set => Set(value); }
+
+        [DmsDataModelMapping("KOST_MANDANTNR")]
+        public string ClientNumber { get => Get<string>(); set => Set(value); }
+
+        [DmsDataModelMapping("KOST_WJ")]
+        public string FiscalYear { get => Get<string>(); set => Set(value); }
+
+        [DmsDataModelMapping("KOST_TYP")]
+        public string Type { get => Get<string>(); set => Set(value); }
+
+        [DmsDataModelMapping("SYSTIMESTAMP")]
+        public DateTime SysTimeStamp { get => Get<DateTime>(); set => Set(value); }
+
+        [DmsDataModelMapping("SYSMODIFYUSER")]
+        public string SysModifyUser { get => Get<string>(); set => Set(value); }
+
+        [DmsDataModelMapping("SYSINDEXSTATE")]
+        public int SysIndexState { get => Get<int>(); set => Set(value); }
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * A cost unit of the accounting (Kostenträger, N_KOST2), as the data layer reads and writes it.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
+{
+    public interface ICompanyCostUnit : IDmsBaseDto
+    {
+        string Number { get; set; }
+
+        int SysIndexState { get; set; }
+    }
+}

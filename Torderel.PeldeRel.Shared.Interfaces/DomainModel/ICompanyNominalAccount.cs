@@ -1,0 +1,12 @@
+/*
+ * A nominal account (Sachkonto) of a client, as the data layer reads and writes it.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
+{
+    public interface ICompanyNominalAccount : IDmsBaseDto
+    {
+        string AccountNumber { get; set; }
+
+        int SysIndexState { get; set; }
+    }
+}

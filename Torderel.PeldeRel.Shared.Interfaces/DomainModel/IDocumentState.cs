@@ -1,0 +1,14 @@
+/*
+ * A document state (Dokumentstatus), as the data layer reads and writes it.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
+{
+    public interface IDocumentState : IDmsBaseDto
+    {
+        int Identifier { get; set; }
+
+        string Name { get; set; }
+
+        int SysIndexState { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+/*
+ * A kind of inbound post (Posteingangsart), as the data layer reads and writes it.
+ */
+using System;
+
+namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
+{
+    public interface IInboundType : IDmsBaseDto
+    {
+        string Name { get; set; }
+
+        string Active { get; set; }
+
+        string Guid { get; set; }
+
+        DateTime SysTimeStamp { get; set; }
+
+        string SysModifyUser { get; set; }
+
+        int SysIndexState { get; set; }
+
+        string SysRowId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+/*
+ * An object of the free object list 01 (N_OBJEKT_01) of a client, as the data layer reads and writes it.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
+{
+    public interface IObject01 : IDmsBaseDto
+    {
+        string Identifier { get; set; }
+
+        string Name { get; set; }
+
+        int SysIndexState { get; set; }
+    }
+}

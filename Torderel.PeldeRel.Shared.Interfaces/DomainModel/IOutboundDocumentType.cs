@@ -1,0 +1,24 @@
+/*
+ * A document type of outbound post (Postausgang), as the data layer reads and writes it.
+ */
+using System;
+
+namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
+{
+    public interface IOutboundDocumentType : IDmsBaseDto
+    {
+        int Number { get; set; }
+
+        string Name { get; set; }
+
+        string Guid { get; set; }
+
+        DateTime SysTimeStamp { get; set; }
+
+        string SysModifyUser { get; set; }
+
+        int SysIndexState { get; set; }
+
+        string SysRowId { get; set; }
+    }
+}

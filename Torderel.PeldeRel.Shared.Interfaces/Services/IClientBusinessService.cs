@@ -1,0 +1,9 @@
+/*
+ * Checks clients before they are stored.
+ */
+namespace Torderel.PeldeRel.Shared.Interfaces.Services
+{
+    public interface IClientBusinessService
+    {
+    }
+}

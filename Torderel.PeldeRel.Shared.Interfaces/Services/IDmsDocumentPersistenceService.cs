@@ -1,0 +1,23 @@
+/*
+ * Reads documents of the archive by a key of their index row, in a document context (I_ARCHIV when
+ * none is given), and closes and saves them.
+ */
+using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
+
+namespace Torderel.PeldeRel.Shared.Interfaces.Services
+{
+    public interface IDmsDocumentPersistenceService
+    {
+        IDmsDocument GetReadonlyDocumentByXhDoc(string xhDoc, string documentContext = null);
+
+        IDmsDocument GetModifiableDocumentByXhDoc(string xhDoc, string documentContext = null);
+
+        IDmsDocument GetReadonlyDocumentByUniqueDocId(string uniqueDocId, string documentContext = null);
+
+        IDmsDocument GetModifiableDocumentByUniqueDocId(string uniqueDocId, string documentContext = null);
+
+        void CloseModifiableDocument(IDmsDocument document);
+
+        void SaveModifiedDocument(IDmsDocument document);
+    }
+}

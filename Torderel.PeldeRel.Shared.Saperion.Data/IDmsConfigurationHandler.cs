@@ -1,0 +1,14 @@
+/*
+ * Reads the INI settings of the DMS client: the value of a key in a section, or a default value
+ * when the key is not set.
+ */
+namespace Torderel.PeldeRel.Shared.Saperion.Data
+{
+    public interface IDmsConfigurationHandler
+    {
+        /// <summary>The value of the key in the section; null when it is not set.</summary>
+        string GetConfigurationValue(string section, string key);
+
+        string GetConfigurationValue(string section, string key, string defaultValue);
+    }
+}
