@@ -664,7 +664,7 @@ CREATE TABLE dbo."SYS_TORDEREL" (
     "STANDARD_NL" varchar(100),
     "STANDARD_SACHGEBIET" varchar(100),
     "STANDARD_KST" varchar(100),
-    "ORDER_MA" integer,
+    "ORDER_MA" varchar(100),
     "PHX_UEBERNAHME_DATUM" timestamp(3),
     "PH_MANDANT_ID" varchar(10),
     "PH_MANDANT_NR" varchar(10),

@@ -39,12 +39,6 @@ namespace DmsDatabase.Tests
             return command;
         }
 
-        public static object Scalar(SqlConnection connection, string sql, params object[] namesAndValues)
-        {
-            using (var command = Command(connection, sql, null, namesAndValues))
-                return command.ExecuteScalar();
-        }
-
         public static int NonQuery(SqlConnection connection, string sql, params object[] namesAndValues)
         {
             using (var command = Command(connection, sql, null, namesAndValues))

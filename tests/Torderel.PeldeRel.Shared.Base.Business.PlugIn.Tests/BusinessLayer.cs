@@ -1,0 +1,56 @@
+/*
+ * The business and data layers as the program joins them: the shell's workplace loads 003 and 021,
+ * whose services become services of the root work item, once for all tests of the assembly. Sql
+ * runs setup statements that the program itself never sends on the data layer's connection.
+ */
+using System;
+using System.Data.SqlClient;
+using Torderel.Arbeitsplatz.Shell;
+using Torderel.PeldeRel.Shared.Base.Business;
+using Torderel.PeldeRel.Shared.Base.Data.DataAccess;
+using Torderel.PeldeRel.Shared.Interfaces;
+using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+using Torderel.Framework.WorkItemModel;
+
+namespace Torderel.PeldeRel.Shared.Base.Business.PlugIn.Tests
+{
+    internal static class BusinessLayer
+    {
+        private static readonly Lazy<Workplace> Started = new Lazy<Workplace>(() =>
+            Workplace.Start(new[] { typeof(ClientPersistenceService).Assembly, typeof(DmsDataModelAccessService).Assembly }));
+
+        public static WorkItem RootWorkItem => Started.Value.RootWorkItem;
+
+        public static TService Service<TService>()
+        {
+            return RootWorkItem.Services.Get<TService>();
+        }
+
+        public static void Sql(string statement, params object[] namesAndValues)
+        {
+            using (var handler = Service<IDmsDataModelConnectionManager>().GetConnectionHandler())
+            using (var command = new SqlCommand(statement, handler.SqlConnection, handler.SqlTransaction))
+            {
+                for (var i = 0; i < namesAndValues.Length; i += 2)
+                    command.Parameters.AddWithValue((string)namesAndValues[i], namesAndValues[i + 1] ?? DBNull.Value);
+                command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>A value no other test run uses, at most the given length.</summary>
+        public static string Unique(int length)
+        {
+            return Guid.NewGuid().ToString("N").ToUpperInvariant().Substring(0, length);
+        }
+
+        public static IClient NewClient(string name)
+        {
+            var client = DmsServiceProvider.GetDto<IClient>();
+            client.Name = name;
+            client.Number = Unique(10);
+            client.Guid = Guid.NewGuid().ToString();
+            return client;
+        }
+    }
+}
