@@ -23,10 +23,10 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Dto.Tables
         public string Number { get => Get<string>(); set => Set(value); }
 
         [DmsDataModelMapping("KOST_KURZBEZ")]
-        public string ShortDescription { get => Get<string>(); set => Set(value); }
+        public string ShortName { get => Get<string>(); set => Set(value); }
 
         [DmsDataModelMapping("KOST_LANGBEZ")]
-        public string Description { get => Get<string>(); set => Set(value); }
+        public string LongName { get => Get<string>(); set => Set(value); }
 
         [DmsDataModelMapping("KOST_MANDANTNR")]
         public string ClientNumber { get => Get<string>(); set => Set(value); }

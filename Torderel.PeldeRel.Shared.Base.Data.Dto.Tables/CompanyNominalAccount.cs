@@ -23,7 +23,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Dto.Tables
         public string AccountNumber { get => Get<string>(); set => Set(value); }
 
         [DmsDataModelMapping("KONTO_BEZ")]
-        public string Description { get => Get<string>(); set => Set(value); }
+        public string AccountDescription { get => Get<string>(); set => Set(value); }
 
         [DmsDataModelMapping("KONTO_ART")]
         public string Type { get => Get<string>(); set => Set(value); }

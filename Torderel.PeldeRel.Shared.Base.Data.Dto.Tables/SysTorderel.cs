@@ -89,7 +89,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Dto.Tables
         public bool MobileExtension { get => Get<bool>(); set => Set(value); }
 
         [DmsDataModelMapping("GUID_ID_ABGLEICH")]
-        public bool GuidIdMatching { get => Get<bool>(); set => Set(value); }
+        public bool GuidIdMapping { get => Get<bool>(); set => Set(value); }
 
         [DmsDataModelMapping("SYSTIMESTAMP")]
         public DateTime SysTimeStamp { get => Get<DateTime>(); set => Set(value); }

@@ -7,6 +7,10 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
     {
         string Number { get; set; }
 
+        string LongName { get; set; }
+
+        string ClientNumber { get; set; }
+
         int SysIndexState { get; set; }
     }
 }

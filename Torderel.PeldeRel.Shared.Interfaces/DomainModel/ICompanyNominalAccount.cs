@@ -7,6 +7,10 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
     {
         string AccountNumber { get; set; }
 
+        string AccountDescription { get; set; }
+
+        string ClientNumber { get; set; }
+
         int SysIndexState { get; set; }
     }
 }

@@ -25,6 +25,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 
         string PlaceholderOrderName { get; set; }
 
+        bool GuidIdMapping { get; set; }
+
         DateTime SysTimeStamp { get; set; }
     }
 }

@@ -5,6 +5,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 {
     public interface IUserSchema : IDmsBaseDto
     {
+        int Identifier { get; set; }
+
         string LoginName { get; set; }
 
         string LongName { get; set; }
