@@ -4,7 +4,7 @@
  * the related records are copied into their columns: Area (ARP_BEREICH_ID, ARP_BEREICH_BEZ), Folder
  * (ARP_ORDNER_ID, ARP_ORDNER_BEZ), Register (ARP_REGISTER_ID, ARP_REGISTER_BEZ),
  * InboundDocumentType (PE_DOKUART_NR, PE_DOKUART_BEZ), OutboundDocumentType (PA_DOKUART_NR,
- * PA_DOKUART_BEZ). The inbound addressor and the outbound recipient are stored by their names only.
+ * PA_DOKUART_BEZ). The names of the inbound addressor and the outbound recipient are stored only.
  */
 using System;
 using Torderel.PeldeRel.Shared.Base.PrivateInterfaces;
@@ -23,6 +23,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Dto.Tables
             Initialize(nameof(Register), DmsServiceProvider.GetDto<IRegister>());
             Initialize(nameof(InboundDocumentType), DmsServiceProvider.GetDto<IInboundDocumentType>());
             Initialize(nameof(OutboundDocumentType), DmsServiceProvider.GetDto<IOutboundDocumentType>());
+            Initialize(nameof(InboundAddressorRecipient), DmsServiceProvider.GetDto<IAddressorRecipient>());
+            Initialize(nameof(OutboundAddressorRecipient), DmsServiceProvider.GetDto<IAddressorRecipient>());
         }
 
         [DmsDataModelMapping("BETREFF_EXT")]
@@ -55,12 +57,6 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Dto.Tables
         [DmsDataModelMapping("SYSROWID")]
         public string SysRowId { get => Get<string>(); set => Set(value); }
 
-        [DmsDataModelMapping("PE_ABSENDER_BEZ")]
-        public string InboundAddressorRecipientName { get => Get<string>(); set => Set(value); }
-
-        [DmsDataModelMapping("PA_EMPFAENGER_BEZ")]
-        public string OutboundAddressorRecipientName { get => Get<string>(); set => Set(value); }
-
         [DmsDataModelMappings(new[] { "ARP_BEREICH_ID", "ARP_BEREICH_BEZ" }, new[] { "ARP_BEREICH_ID" })]
         public IArea Area { get => Get<IArea>(); set => Set(value); }
 
@@ -76,24 +72,30 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Dto.Tables
         [DmsDataModelMappings(new[] { "PA_DOKUART_NR", "PA_DOKUART_BEZ" }, new[] { "PA_DOKUART_NR" })]
         public IOutboundDocumentType OutboundDocumentType { get => Get<IOutboundDocumentType>(); set => Set(value); }
 
-        public IAddressorRecipient InboundAddressorRecipient
+        [DmsDataModelMapping("PE_ABSENDER_BEZ")]
+        public string InboundAddressorRecipientName
         {
-            get { return AddressorRecipient(InboundAddressorRecipientName); }
-            set { InboundAddressorRecipientName = value?.Name; }
+            get { return InboundAddressorRecipient?.Name; }
+            set
+            {
+                (InboundAddressorRecipient ?? (InboundAddressorRecipient = DmsServiceProvider.GetDto<IAddressorRecipient>())).Name = value;
+                SetState(AlterStates.MARKED_FOR_MODIFICATION);
+            }
         }
 
-        public IAddressorRecipient OutboundAddressorRecipient
+        public IAddressorRecipient InboundAddressorRecipient { get => Get<IAddressorRecipient>(); set => Set(value); }
+
+        [DmsDataModelMapping("PA_EMPFAENGER_BEZ")]
+        public string OutboundAddressorRecipientName
         {
-            get { return AddressorRecipient(OutboundAddressorRecipientName); }
-            set { OutboundAddressorRecipientName = value?.Name; }
+            get { return OutboundAddressorRecipient?.Name; }
+            set
+            {
+                (OutboundAddressorRecipient ?? (OutboundAddressorRecipient = DmsServiceProvider.GetDto<IAddressorRecipient>())).Name = value;
+                SetState(AlterStates.MARKED_FOR_MODIFICATION);
+            }
         }
 
-        /// <summary>A recipient of the name, as the topic stores only the name.</summary>
-        private static IAddressorRecipient AddressorRecipient(string name)
-        {
-            var recipient = DmsServiceProvider.GetDto<IAddressorRecipient>();
-            recipient.Name = name;
-            return recipient;
-        }
+        public IAddressorRecipient OutboundAddressorRecipient { get => Get<IAddressorRecipient>(); set => Set(value); }
     }
 }
