@@ -444,7 +444,8 @@ namespace Torderel.SqlServerReplacement
                 case "SUBSTRING":
                     return "substr(" + string.Join(", ", args.Select(Expression)) + ")";
                 case "OBJECT_ID":
-                    return "\"tsql\".\"object_id\"(" + Expression(args[0]) + ")";
+                    // A subquery, so that PostgreSQL looks the object up once, not once per row.
+                    return "(SELECT \"tsql\".\"object_id\"(" + Expression(args[0]) + "))";
                 case "CEILING":
                     return "ceil(" + Expression(args[0]) + ")";
                 case "COUNT":

@@ -13,6 +13,9 @@ using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Torderel.Framework.WorkItemModel;
 
+// The shared layers are driven from one thread at a time, as the workplace drives them.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
 {
     internal static class DataLayer

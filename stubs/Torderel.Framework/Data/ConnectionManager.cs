@@ -5,7 +5,8 @@
  * the file named by the variable TORDEREL_CONNECTIONS, else Connections.ini beside this assembly.
  * The file holds one section per configuration key, "[key]", with the lines Server=, Port=,
  * Database= and Password=, and optionally User= (else the configuration's user name). Lines
- * starting with # or ; are comments. The settings are read on every Get.
+ * starting with # or ; are comments. The settings are read on every Get. A configuration added
+ * under a key that is registered already takes its place.
  */
 using System;
 using System.Collections.Generic;
@@ -36,7 +37,7 @@ namespace Torderel.Framework.Data
             if (configuration == null)
                 throw new ArgumentNullException(nameof(configuration));
             lock (configurations)
-                configurations.Add(configuration.Key, configuration);
+                configurations[configuration.Key] = configuration;
         }
 
         public void Remove(string key)
