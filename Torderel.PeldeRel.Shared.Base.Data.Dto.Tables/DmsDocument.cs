@@ -62,7 +62,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Dto.Tables
 
         public object NativeDocument { get; set; }
 
-        public IList<DmsDocumentProperty> Properties { get; } = new List<DmsDocumentProperty>();
+        public DmsDocumentProperties Properties { get; } = new DmsDocumentProperties();
 
         public string GetParameterValue(string name)
         {

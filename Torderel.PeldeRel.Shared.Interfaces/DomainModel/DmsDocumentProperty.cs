@@ -1,6 +1,6 @@
 /*
  * One index property of a document: its name, which is the column of the document index table when
- * DataStoreInformation is set, and its stored value.
+ * DataStoreInformation is set, its stored value and its text.
  */
 using System;
 
@@ -20,6 +20,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 
         public object DatastoreValue { get; private set; }
 
+        public string StringValue { get; private set; }
+
         Type IDmsDocumentPropertyModifiable.DatastoreType { get; set; }
 
         object IDmsDocumentPropertyModifiable.DatastoreValueProperty
@@ -28,7 +30,11 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
             set { DatastoreValue = value; }
         }
 
-        string IDmsDocumentPropertyModifiable.StringValueProperty { get; set; }
+        string IDmsDocumentPropertyModifiable.StringValueProperty
+        {
+            get { return StringValue; }
+            set { StringValue = value; }
+        }
 
         bool IDmsDocumentPropertyModifiable.ModifiedProperty { get; set; }
     }

@@ -4,7 +4,6 @@
  * and the context infos it was created for. Disposing it releases the archive's document.
  */
 using System;
-using System.Collections.Generic;
 
 namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 {
@@ -32,7 +31,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 
         bool ReadOnly { get; }
 
-        IList<DmsDocumentProperty> Properties { get; }
+        DmsDocumentProperties Properties { get; }
 
         /// <summary>The value of the context info of the name, e.g. "CtxtDocument"; null when not given.</summary>
         string GetParameterValue(string name);
