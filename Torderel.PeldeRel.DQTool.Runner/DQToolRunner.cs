@@ -1,9 +1,9 @@
 /*
  * The data-quality tool as far as its plug-ins need it. It builds the root work item through the
- * host framework, loads the plug-in assemblies with the plug-in manager (their [Service] classes
- * become services of the root), adds the issue-document holder, the system manager and, when no
- * assembly registered one, the DMS database connection manager, and creates each class marked with
- * DQToolPlugInAttribute that implements IDQToolPlugIn. Run hands a plug-in the root work item, reads
+ * host framework, loads the shared data layer (part 021, whose connection manager and data-model
+ * access the plug-ins use) and the plug-in assemblies with the plug-in manager (their [Service]
+ * classes become services of the root), adds the issue-document holder and the system manager, and
+ * creates each class marked with DQToolPlugInAttribute that implements IDQToolPlugIn. Run hands a plug-in the root work item, reads
  * its status and executes it: once, or package by package, moving the document position on by the
  * package size and finishing each archive whose highest document number the position has reached.
  */
@@ -18,6 +18,7 @@ using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface.Helper;
 using Torderel.PeldeRel.Shared.Interfaces;
+using Torderel.PeldeRel.Shared.Base.Data.DataAccess;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 
 namespace Torderel.PeldeRel.DQTool.Runner
@@ -33,6 +34,7 @@ namespace Torderel.PeldeRel.DQTool.Runner
             RootWorkItem.Services.Add<ITypeCatalog>(typeCatalog);
             var plugInManager = new PlugInManager(RootWorkItem, typeCatalog);
             RootWorkItem.Services.Add<IPlugInManager>(plugInManager);
+            plugInManager.LoadPlugIn(typeof(DmsDataModelConnectionManager).Assembly);
             foreach (var assembly in assemblies)
                 plugInManager.LoadPlugIn(assembly);
             plugInManager.ActivatePlugIns();
@@ -41,8 +43,6 @@ namespace Torderel.PeldeRel.DQTool.Runner
             RootWorkItem.Services.Add<IDQToolIssueDocumentHolderService>(IssueDocumentHolder);
             SystemManager = new DQToolSystemManager(RootWorkItem);
             RootWorkItem.Services.Add<IDQToolSystemManager>(SystemManager);
-            if (!RootWorkItem.Services.Contains(typeof(IDmsDataModelConnectionManager)))
-                RootWorkItem.Services.Add(DmsServiceProvider.GetService<IDmsDataModelConnectionManager>());
 
             PlugIns = assemblies.SelectMany(assembly => assembly.GetTypes())
                                 .Where(type => type.IsClass && !type.IsAbstract && typeof(IDQToolPlugIn).IsAssignableFrom(type)

@@ -1,22 +1,50 @@
 /*
- * A case file (Akte, N_AKTE) with its reference, partner, project, unit and accounting clerk.
+ * A law case file (Akte), as the data layer reads and writes it.
  */
+using System;
+
 namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 {
     public interface ICaseFile : IDmsBaseDto
     {
-        string Guid { get; }
+        string ProjectNumber { get; set; }
 
-        ICaseFileReference CaseFileReference { get; }
+        string AccountingClerkName { get; set; }
 
-        string Partner { get; }
+        int? AccountingClerkNumber { get; set; }
 
-        string ProjectNumber { get; }
+        string AccountingClerkGuid { get; set; }
 
-        string UnitName { get; }
+        string Partner { get; set; }
 
-        string AccountingClerkName { get; }
+        int? PartnerNumber { get; set; }
 
-        int? AccountingClerkNumber { get; }
+        string PartnerGuid { get; set; }
+
+        string UnitName { get; set; }
+
+        string UnitNumber { get; set; }
+
+        string CastOff { get; set; }
+
+        string Guid { get; set; }
+
+        DateTime SysTimeStamp { get; set; }
+
+        string SysModifyUser { get; set; }
+
+        int SysIndexState { get; set; }
+
+        string SysRowId { get; set; }
+
+        ICaseFileReference CaseFileReference { get; set; }
+
+        IOrder Order { get; set; }
+
+        IClient Client { get; set; }
+
+        IBranch Branch { get; set; }
+
+        ICompany Company { get; set; }
     }
 }

@@ -32,6 +32,19 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
             return this;
         }
 
+        // The test's own transaction spans the plug-ins' work and is rolled back at the end.
+        public void BeginTransaction()
+        {
+        }
+
+        public void CommitTransaction()
+        {
+        }
+
+        public void RollbackTransaction()
+        {
+        }
+
         /// <summary>Runs the statement with the parameters given as name, value, name, value ...</summary>
         public void Execute(string sql, params object[] namesAndValues)
         {

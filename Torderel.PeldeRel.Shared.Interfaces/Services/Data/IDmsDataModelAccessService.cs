@@ -1,6 +1,6 @@
 /*
- * Hands out the data model access of a DTO type of the domain model (clients, orders, case files,
- * the filing structure ...), through which the DTOs are read from the DMS database.
+ * Hands out the typed data model access for a DTO type, optionally for a context (such as the
+ * document context {"CtxtDocument", "I_ARCHIV"}).
  */
 using System.Collections.Generic;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;

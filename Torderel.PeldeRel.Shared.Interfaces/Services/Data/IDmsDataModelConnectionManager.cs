@@ -1,6 +1,5 @@
 /*
- * Hands out the connection handler of the DMS database: the open SQL connection, and the
- * transaction running on it, that a command of the program runs on.
+ * Hands out connection handlers for the DMS database.
  */
 namespace Torderel.PeldeRel.Shared.Interfaces.Services.Data
 {
