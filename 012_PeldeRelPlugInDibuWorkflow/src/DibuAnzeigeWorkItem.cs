@@ -7,7 +7,7 @@
  * created, is removed again.
  */
 using System.ComponentModel;
-using Torderel.DmsBase.Interfaces.Recorder.Implementation;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;

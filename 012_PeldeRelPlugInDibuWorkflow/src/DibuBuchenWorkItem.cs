@@ -15,7 +15,7 @@ using System.Linq;
 using PeldeRel.PlugIn.Dibu.Documents.Interface;
 using Torderel.Framework.Diagnostics;
 using PeldeRel.PlugIn.Dibu.Workflow.OpCodes;
-using Torderel.DmsBase.Interfaces.Recorder.Implementation;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.Framework.Collections;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PlugInModel;

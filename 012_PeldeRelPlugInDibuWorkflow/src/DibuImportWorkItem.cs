@@ -9,15 +9,15 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
-using Torderel.DmsBase.Interfaces;
+using Torderel.PeldeRel.Shared.Interfaces;
 
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.WorkItemModel;
 
 using PeldeRel.PlugIn.Dibu.Workflow.OpCodes;
-using DmsRecorder = Torderel.DmsBase.Interfaces.Recorder.Implementation.DmsRecorder;
-using IRecorderScope = Torderel.DmsBase.Interfaces.Recorder.Implementation.IRecorderScope;
-using Reasons = Torderel.DmsBase.Interfaces.Recorder.Implementation.Reasons;
+using DmsRecorder = Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.DmsRecorder;
+using IRecorderScope = Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.IRecorderScope;
+using Reasons = Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.Reasons;
 
 using IIrwDibuInterface = Torderel.Irw.BusinessComponents.Common.External.Buchen.Interface.IDibuImport;
 using Torderel.Irw.BusinessComponents.Common.External.Buchen.Interface;

@@ -12,7 +12,7 @@ using Torderel.Framework.PlugInModel;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.WorkItemModel;
 using PeldeRel.Base.Client.Shared.Util;
-using Torderel.DmsBase.Interfaces.Recorder.Implementation;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 
 namespace PeldeRel.PlugIn.Dibu.Workflow
 {

@@ -13,7 +13,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
-using Torderel.DmsBase.Interfaces.Recorder.Implementation;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using PeldeRel.PlugIn.Dibu.Presentation.OpCodes;
 using Torderel.DocumentViewer.Contracts;
 using Torderel.DocumentViewer.Contracts.Controls.Enums;

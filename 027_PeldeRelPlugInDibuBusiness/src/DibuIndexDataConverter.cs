@@ -10,7 +10,7 @@ namespace PeldeRel.PlugIn.Dibu.Business
     using System;
     using System.Collections.Generic;
     using PeldeRel.PlugIn.Dibu.Business.OpCodes;
-    using Torderel.DmsBase.Interfaces.Recorder.Implementation;
+    using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
     using Torderel.Framework.Diagnostics;
     using Torderel.Framework.PlugInModel;
     using Torderel.Framework.ResourceDataModel;
@@ -87,7 +87,7 @@ namespace PeldeRel.PlugIn.Dibu.Business
             var voucherInfo = new VoucherInfo();
             // Unlike DocumentData, only TorderelInfo is parsed here, not Stichworte, so keywords
             // found only in Stichworte produce no OCR element.
-            voucherInfo.Parse(dibuIndexData.TorderelInfo);
+            voucherInfo.Parse(dibuIndexData.TorderelInfo, null);
             var ocrElements = new List<OcrElement>();
 
             // Without a Belegtyp keyword the list stays empty, even if other keywords exist.

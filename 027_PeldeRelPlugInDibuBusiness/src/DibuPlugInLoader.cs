@@ -12,7 +12,7 @@ namespace PeldeRel.PlugIn.Dibu.Business
     using Torderel.Framework.ConfigurationModel;
     using Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services;
     using PeldeRel.PlugIn.Dibu.Business.OpCodes;
-    using Torderel.DmsBase.Interfaces.Recorder.Implementation;
+    using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
     using Torderel.Framework.WorkItemModel;
     using Torderel.Framework.ServiceModel;
     using System;

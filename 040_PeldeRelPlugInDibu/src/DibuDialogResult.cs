@@ -1,6 +1,6 @@
 /*
  * Outcome of the index and settings dialogs; None is the default value zero, Ok is returned when
- * changes are taken over, and Cancel when they are not.
+ * changes are taken over, Cancel when they are not, and Abort when no dialog could be shown.
  */
 namespace PeldeRel.PlugIn.Dibu
 {
@@ -8,6 +8,7 @@ namespace PeldeRel.PlugIn.Dibu
 	{
 		None,
 		Ok,
-		Cancel
+		Cancel,
+		Abort
 	}
 }

@@ -13,6 +13,16 @@ namespace PeldeRel.PlugIn.Dibu
 		/// <summary>
 		/// Einstellungen für den Importdialog.
 		/// </summary>
-		Import
+		Import,
+
+		/// <summary>
+		/// Anzeigeeinstellungen beim Buchen (die Steuerungsdaten).
+		/// </summary>
+		DisplaySetting = Accounting,
+
+		/// <summary>
+		/// Einstellungen für das Holen der Belege (der Import).
+		/// </summary>
+		Download = Import
 	}
 }

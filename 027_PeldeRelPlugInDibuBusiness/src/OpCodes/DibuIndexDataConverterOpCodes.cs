@@ -26,7 +26,7 @@ namespace PeldeRel.PlugIn.Dibu.Business.OpCodes
         {
             // The number passed in is the only part that differs between codes of this class, and
             // BuildOcrElements uses 1.
-            return new OPCode(OPDomain.Workplace, MainArea, (int)COMPONENT, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Workplace, (int)APPLICATION, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace PeldeRel.PlugIn.Dibu.Business.OpCodes
         /// This follows the same Create pattern as the converter codes but uses this module, so the
         /// numbers 1 to 4 here pair with DmsPlugInLoader rather than DibuIndexDataConverter.
         /// </summary>
-        private const Module MODULE = Module.DmsPlugInLoader;
+        private const Module MODULE = Module.DibuPlugInLoader;
 
         /// <summary>
         /// Creates a new OpCode with for the DiBu area.
@@ -31,7 +31,7 @@ namespace PeldeRel.PlugIn.Dibu.Business.OpCodes
         private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
             // tags defaults to OPCodeTags.None, and all four codes here rely on that default.
-            return new OPCode(OPDomain.Workplace, MainArea, (int)COMPONENT, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Workplace, (int)APPLICATION, (int)COMPONENT, (int)MODULE, code, tags);
         }
 
         /// <summary>

@@ -15,5 +15,7 @@ namespace Torderel.Framework.Messages
         TResult Show<TResult>(string key, params object[] args);
 
         TResult Show<TResult>(WorkItem owner, string key, params object[] args);
+
+        void Show(WorkItem owner, IMessageObject messageObject);
     }
 }

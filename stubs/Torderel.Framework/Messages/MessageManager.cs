@@ -42,6 +42,11 @@ namespace Torderel.Framework.Messages
             return Show<TResult>(key, args);
         }
 
+        public void Show(WorkItem owner, IMessageObject messageObject)
+        {
+            Ask(messageObject.FormattedTextWithReplacedParameters, null, MessageBoxButtons.OK);
+        }
+
         private MessageResult Ask(string key, object[] args, MessageBoxButtons buttons)
         {
             Shown.Add(new KeyValuePair<string, object[]>(key, args ?? new object[0]));

@@ -22,6 +22,9 @@ namespace Torderel.Framework.PlugInModel
 
         bool IsPlugInLoaded(string plugInName);
 
+        /// <summary>Loads the plug-ins of a package (a named list of plug-ins).</summary>
+        void LoadPlugInPackage(IConfigurationContext context, string packageName);
+
         /// <summary>Activates every plug-in loaded since the last call.</summary>
         void ActivatePlugIns();
     }

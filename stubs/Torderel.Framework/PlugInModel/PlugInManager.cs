@@ -3,7 +3,8 @@
  * assembly name; it is loaded from the application folder or the folder of this assembly. On
  * activation every [Service(typeof(I...))] class becomes a service of the root work item (one
  * already registered stays) and is built at once unless AddOnDemand, and every [WorkItem] and
- * [SmartPart] class enters the type catalog under its key.
+ * [SmartPart] class enters the type catalog under its key. A plug-in package is a file listing
+ * plug-in names.
  */
 using System;
 using System.Collections.Generic;
@@ -59,6 +60,19 @@ namespace Torderel.Framework.PlugInModel
             pending.Add(assembly);
         }
 
+        /// <summary>
+        /// Loads the plug-ins that the package file "&lt;package&gt;.package" (one plug-in name a
+        /// line) beside the plug-ins names.
+        /// </summary>
+        public void LoadPlugInPackage(IConfigurationContext context, string packageName)
+        {
+            string file = Folders().Select(folder => Path.Combine(folder, packageName + ".package")).FirstOrDefault(File.Exists);
+            if (file == null)
+                throw new PlugInException("Das PlugIn-Paket " + packageName + " ist nicht vorhanden.");
+            foreach (string plugIn in File.ReadAllLines(file).Select(line => line.Trim()).Where(line => line.Length > 0 && !line.StartsWith("#")))
+                LoadPlugIn(context, plugIn);
+        }
+
         public bool IsPlugInLoaded(string plugInName)
         {
             return PlugIns.Contains(plugInName);
@@ -93,9 +107,14 @@ namespace Torderel.Framework.PlugInModel
                 rootWorkItem.Services.Get(serviceType);
         }
 
+        private static IEnumerable<string> Folders()
+        {
+            return new[] { AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(typeof(PlugInManager).Assembly.Location) ?? string.Empty };
+        }
+
         private static Assembly Find(string plugInName)
         {
-            foreach (string folder in new[] { AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(typeof(PlugInManager).Assembly.Location) })
+            foreach (string folder in Folders())
             {
                 string path = Path.Combine(folder ?? string.Empty, plugInName + ".dll");
                 if (File.Exists(path))

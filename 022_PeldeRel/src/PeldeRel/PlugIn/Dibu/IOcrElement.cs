@@ -16,6 +16,9 @@ namespace PeldeRel.PlugIn.Dibu
   {
     None = 0,
     Medium = 1,
-    High = 2
+    High = 2,
+    Low = Medium,
+    OK = Medium,
+    Confident = High
   }
 }
