@@ -13,7 +13,7 @@ namespace PeldeRel.PlugIn.Dibu.Workflow.OpCodes
     public sealed class DibuAnzeigeWorkItemOpCodes :
     DibuComponent
     {
-        const Module MODULE = Module.DibuAnzeigeWorkItem;
+        const Module MODULE = Module.DibuAnzeigenWorkItem;
 
         static OPCode Create( int code, OPCodeTags tags = OPCodeTags.Default )
         {

@@ -13,7 +13,7 @@ namespace PeldeRel.PlugIn.Dibu.Workflow.OpCodes
     public sealed class DibuImportWorkItemOpCodes :
     DibuComponent
     {
-        const Module MODULE = Module.DibuImportWorkitem;
+        const Module MODULE = Module.DibuImportWorkItem;
 
         static OPCode Create( int code, OPCodeTags tags = OPCodeTags.Default )
         {

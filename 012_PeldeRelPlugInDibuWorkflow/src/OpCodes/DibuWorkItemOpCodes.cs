@@ -13,7 +13,7 @@ namespace PeldeRel.PlugIn.Dibu.Workflow.OpCodes
     public sealed class DibuWorkItemOpCodes :
     DibuComponent
     {
-        const Module MODULE = Module.Workflow;
+        const Module MODULE = Module.DibuWorkItem;
 
         static OPCode Create( int code, OPCodeTags tags = OPCodeTags.Default )
         {

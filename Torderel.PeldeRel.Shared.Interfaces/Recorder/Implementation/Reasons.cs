@@ -24,6 +24,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         BusinessLogic,
         BusinessScope,
         Cache,
+        Call,
         CalledByLowLevelApi,
         Common,
         Communication,
