@@ -8,7 +8,10 @@
  * code unwrap a wrapper so the raw object can be passed back into COM calls.
  */
 using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Infrastructure;
 using Torderel.PeldeRel.Shared.Interfaces;
 
@@ -41,8 +44,34 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
         /// of the specified COM-type.
         /// </summary>
         /// <param name="progId">The programmatic identifier of the COM-type.</param>
-        protected LateBoundComObject(string progId):this(Type.GetTypeFromProgID(progId, true))
+        protected LateBoundComObject(string progId):this(GetTypeFromProgId(progId))
         {
+        }
+
+        /// <summary>
+        /// The class registered under the ProgID. Where the platform has no COM (Mono), the class
+        /// is a managed one marked with that ProgID, in the assembly named after the ProgID's
+        /// library part (the text before the first dot, in any case) in this library's folder.
+        /// </summary>
+        private static Type GetTypeFromProgId(string progId)
+        {
+            try
+            {
+                return Type.GetTypeFromProgID(progId, true);
+            }
+            catch (NotImplementedException)
+            {
+                var library = progId.Split('.')[0] + ".dll";
+                var folder = Path.GetDirectoryName(typeof(LateBoundComObject).Assembly.Location);
+                var file = Directory.GetFiles(folder, "*.dll").FirstOrDefault(f => string.Equals(Path.GetFileName(f), library, StringComparison.OrdinalIgnoreCase));
+                var type = file == null ? null : Assembly.LoadFrom(file).GetTypes().FirstOrDefault(t =>
+                    t.GetCustomAttributes(typeof(ProgIdAttribute), false).Cast<ProgIdAttribute>().Any(a => string.Equals(a.Value, progId, StringComparison.OrdinalIgnoreCase)));
+                if (type == null)
+                {
+                    throw new COMException("Class not registered: " + progId, unchecked((int)0x80040154));
+                }
+                return type;
+            }
         }
 
         /// <summary>

@@ -8,6 +8,7 @@
  */
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
+using Torderel.PeldeRel.Shared.Saperion.OpCodes;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces;
 
 namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
@@ -282,7 +283,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
         {
             using (var scope = DmsRecorder.RecordScope(Reasons.API, MasksModule.SearchCursor))
             {
-                var res = (Cursor) Invoke("SearchCursor");
+                var res = Api.Cursor.CreateObject(Invoke("SearchCursor"));
                 scope.SetScopeReturnValue(res != null ? "success" : "fail");
                 return res;
             }
@@ -294,7 +295,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
             // the scope opens or COM is called.
             using (var scope = DmsRecorder.RecordScope(Reasons.API, MasksModule.SearchSqlCursor, ShortenQuery(query)))
             {
-                var res = (Cursor) Invoke("SearchSQLCursor", query);
+                var res = Api.Cursor.CreateObject(Invoke("SearchSQLCursor", query));
                 scope.SetScopeReturnValue(res != null ? "success" : "fail");
                 return res;
             }
@@ -306,7 +307,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
                 var scope = DmsRecorder.RecordScope(Reasons.API, MasksModule.SearchSqlCursor, "{0} ({1})",
                     ShortenQuery(query), useField ? "useField" : ""))
             {
-                var res = (Cursor) Invoke("SearchSQLCursor", query, useField);
+                var res = Api.Cursor.CreateObject(Invoke("SearchSQLCursor", query, useField));
                 scope.SetScopeReturnValue(res != null ? "success" : "fail");
                 return res;
             }

@@ -6,8 +6,8 @@
  */
 namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
 {
-	using Interfaces.Recorder;
-	using Interfaces.Recorder.Implementation;
+	using Shared.Interfaces.Recorder;
+	using Shared.Interfaces.Recorder.Implementation;
 
 	public class ServerPool:LateBoundComObject,IServerPool
 	{

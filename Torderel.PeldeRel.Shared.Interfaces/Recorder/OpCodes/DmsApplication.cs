@@ -25,7 +25,8 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes
             DQToolUID = 11,
             PlugIn_Status = 12,
             PlugIn6 = 16,
-            PlugInDokuBelegNummer = 62
+            PlugInDokuBelegNummer = 62,
+            Saperion = 70
         }
 
         public enum Product

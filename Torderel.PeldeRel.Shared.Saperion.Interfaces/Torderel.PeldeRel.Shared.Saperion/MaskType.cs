@@ -1,0 +1,9 @@
+/*
+ * The kind of an archive mask, as the client numbers it.
+ */
+namespace Torderel.PeldeRel.Shared.Saperion
+{
+    public enum MaskType
+    {
+    }
+}
