@@ -1,7 +1,7 @@
 /*
  * Stand-in for part 021's DmsDataModelConnectionManager until that part is built: the DMS database
- * connection of the runner's settings (DmsDb), opened on first use and kept open, with no
- * transaction. The runner hands it to the plug-ins when no loaded assembly registers a connection
+ * connection of the runner's settings (DmsDb), opened on first use and kept open, with the one
+ * transaction that BeginTransaction starts; disposing the handler rolls back what is left open. The runner hands it to the plug-ins when no loaded assembly registers a connection
  * manager; DmsServiceProvider hands it to the shared layer.
  */
 using System.Data;
@@ -29,7 +29,30 @@ namespace Torderel.PeldeRel.DQTool.Runner
             }
         }
 
-        public SqlTransaction SqlTransaction => null;
+        public SqlTransaction SqlTransaction { get; private set; }
+
+        public void BeginTransaction()
+        {
+            if (SqlTransaction == null)
+                SqlTransaction = SqlConnection.BeginTransaction();
+        }
+
+        public void CommitTransaction()
+        {
+            SqlTransaction?.Commit();
+            SqlTransaction = null;
+        }
+
+        public void RollbackTransaction()
+        {
+            SqlTransaction?.Rollback();
+            SqlTransaction = null;
+        }
+
+        public void Dispose()
+        {
+            RollbackTransaction();
+        }
 
         public IConnectionHandler GetConnectionHandler()
         {

@@ -1,7 +1,8 @@
 /*
  * The DMS database of a test: a connection to the database of the runner's settings with a
  * transaction that the test's rows and the plug-ins' queries run in, rolled back at the end. It is
- * the connection manager that the test hands the plug-ins in place of the runner's.
+ * the connection manager that the test hands the plug-ins in place of the runner's; what they
+ * begin, commit or roll back stays within the test's transaction.
  */
 using System;
 using System.Configuration;
@@ -30,6 +31,18 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
         public IConnectionHandler GetConnectionHandler()
         {
             return this;
+        }
+
+        public void BeginTransaction()
+        {
+        }
+
+        public void CommitTransaction()
+        {
+        }
+
+        public void RollbackTransaction()
+        {
         }
 
         /// <summary>Runs the statement with the parameters given as name, value, name, value ...</summary>

@@ -1,6 +1,6 @@
 /*
- * The host framework's namespace Torderel.Framework.MicroKernel: the DQ plug-ins import it, but
- * call nothing of it, so the stand-in holds no type of it that they could use.
+ * The host framework's namespace Torderel.Framework.MicroKernel: parts import it, but call nothing of it, so the stand-in
+ * holds no type of it that they could use.
  */
 namespace Torderel.Framework.MicroKernel
 {
