@@ -2,7 +2,8 @@
  * The configuration handler of the DMS client: it reads the INI file named by the environment
  * variable PELDEREL_DMS_INI, else dms.ini in the program's folder, on every call. Sections
  * ("[name]") and keys ("key=value") are found in any case; lines starting with ; or # are comments;
- * values are trimmed. A missing file or key gives the default value.
+ * values are trimmed. A missing file or key gives the default value. SaveTopic is the key SaveTopic
+ * of the section "TORDEREL MaskControlSetting", on for 1 or true.
  */
 using System;
 using System.IO;
@@ -19,6 +20,15 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
             Environment.GetEnvironmentVariable(SettingsFileVariable) is string file && file.Length > 0
                 ? file
                 : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dms.ini");
+
+        public bool SaveTopic
+        {
+            get
+            {
+                var value = GetConfigurationValue("TORDEREL MaskControlSetting", "SaveTopic", "0");
+                return value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+            }
+        }
 
         public string GetConfigurationValue(string section, string key)
         {

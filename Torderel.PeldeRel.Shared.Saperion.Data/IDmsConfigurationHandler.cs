@@ -1,6 +1,6 @@
 /*
  * Reads the INI settings of the DMS client: the value of a key in a section, or a default value
- * when the key is not set.
+ * when the key is not set; and the switches that the settings hold.
  */
 namespace Torderel.PeldeRel.Shared.Saperion.Data
 {
@@ -10,5 +10,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
         string GetConfigurationValue(string section, string key);
 
         string GetConfigurationValue(string section, string key, string defaultValue);
+
+        /// <summary>Whether the mask semantics keep the subject in the extension of an extended topic.</summary>
+        bool SaveTopic { get; }
     }
 }

@@ -16,7 +16,7 @@ namespace Saperion
             Name = name;
             Type = type;
             IDNr = FirstId + index;
-            HWnd = Handles.Next();
+            HWnd = Handles.Next(form.HWnd);
             Top = 10 + 25 * index;
         }
 

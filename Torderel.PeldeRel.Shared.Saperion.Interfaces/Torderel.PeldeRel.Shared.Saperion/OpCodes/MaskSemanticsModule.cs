@@ -22,5 +22,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.OpCodes
         public static readonly OPCode DeleteLawfileInfo = Create(11);
         public static readonly OPCode GetLawfileById = Create(12);
         public static readonly OPCode GetUserByClerkNumber = Create(13);
+        public static readonly OPCode ExecuteSemanticForMaskByOrder = Create(14);
+        public static readonly OPCode GetOrderById = Create(15);
+        public static readonly OPCode DeleteOrderInfo = Create(16);
     }
 }

@@ -43,5 +43,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.OpCodes
         public static readonly OPCode SetOrderData = Create(32);
         public static readonly OPCode SetCaseFileData = Create(33);
         public static readonly OPCode InitializeMaskStateObject = Create(34);
+        public static readonly OPCode GetMaskStateObject = Create(35);
+        public static readonly OPCode GetTopLevelHwndFromMask = Create(36);
+        public static readonly OPCode InitializeErledigerVorbelegungForMask = Create(37);
     }
 }
