@@ -7,9 +7,10 @@
  * instance on each call. A service type without such a class and without argument is one that the
  * program's layers register with the host framework ([Service]): it comes from a root work item
  * of the host into which the host framework and the program's assemblies are loaded as plug-ins,
- * built on the first such request. A service that neither provides is returned as null. GetDto creates a
- * new data transfer object on each call: an instance of the class marked [DmsService(typeof(T))]
- * without argument, built with the given context infos when it has a constructor that takes them.
+ * built on the first such request. A service that neither provides is returned as null. GetDto
+ * creates a new data transfer object on each call: an instance of the class marked
+ * [DmsService(typeof(T))] without argument, built with the given context infos when it has a
+ * constructor that takes them.
  */
 using System;
 using System.Collections.Generic;
