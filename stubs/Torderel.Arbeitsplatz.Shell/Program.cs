@@ -4,6 +4,7 @@
  * trace line of the run is printed as well.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,7 +20,7 @@ namespace Torderel.Arbeitsplatz.Shell
             "  IUIWorkItemEntryPoint <command> [...]       check, start the entry work items, execute each command\n" +
             "  RequestExecuteKey <instance key> [Name=Value ...]  ask for the execute key of a view with these properties\n" +
             "  IShellWorkItem                              run the tool registered as IShellWorkItem in the main window\n" +
-            "  <work item key>                             run the work item registered under the key in the main window";
+            "  <work item key> [Name=Value ...]            run the work item registered under the key, with these State values, in the main window";
 
         [STAThread]
         public static int Main(string[] args)
@@ -66,8 +67,7 @@ namespace Torderel.Arbeitsplatz.Shell
                     break;
                 case "RequestExecuteKey":
                     workplace.StartEntryPoints(workplace.CheckPrerequisites());
-                    var view = new ViewProperties(arguments.Skip(2).Select(pair => pair.Split(new[] { '=' }, 2))
-                                                           .ToDictionary(pair => pair[0], pair => pair.Length > 1 ? pair[1] : string.Empty));
+                    var view = new ViewProperties(Values(arguments.Skip(2)));
                     var request = workplace.RequestExecuteKey(arguments.ElementAtOrDefault(1), view);
                     Console.WriteLine("ExecuteKey: {0}", request.ExecuteKey);
                     Console.WriteLine("DapEntry: {0}", request.DapEntry);
@@ -76,10 +76,16 @@ namespace Torderel.Arbeitsplatz.Shell
                     workplace.RunShellWorkItem();
                     break;
                 default:
-                    workplace.RunWorkItem(arguments[0]);
+                    workplace.RunWorkItem(arguments[0], Values(arguments.Skip(1)));
                     break;
             }
             return 0;
+        }
+
+        private static IDictionary<string, string> Values(IEnumerable<string> pairs)
+        {
+            return pairs.Select(pair => pair.Split(new[] { '=' }, 2))
+                        .ToDictionary(pair => pair[0], pair => pair.Length > 1 ? pair[1] : string.Empty);
         }
     }
 }

@@ -146,16 +146,19 @@ namespace Torderel.Arbeitsplatz.Shell
         }
 
         /// <summary>
-        /// Runs the work item registered under the key in the root work item; the views it shows in
-        /// the main window stay until the window is closed.
+        /// Runs the work item registered under the key in the root work item, with the given values
+        /// in its State; the views it shows in the main window stay until the window is closed.
         /// </summary>
-        public void RunWorkItem(string key)
+        public void RunWorkItem(string key, IDictionary<string, string> state = null)
         {
             Type type = typeCatalog.GetRegisteredType(key);
             if (type == null || !typeof(WorkItem).IsAssignableFrom(type))
                 throw new InvalidOperationException("No work item is registered under " + key + ".");
             var shell = NewShellWorkspace(key);
-            RootWorkItem.WorkItems.AddNew(type, key).Run();
+            WorkItem workItem = RootWorkItem.WorkItems.AddNew(type, key);
+            foreach (var value in state ?? new Dictionary<string, string>())
+                workItem.State[value.Key] = value.Value;
+            workItem.Run();
             Show(shell);
         }
 

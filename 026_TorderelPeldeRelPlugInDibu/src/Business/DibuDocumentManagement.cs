@@ -28,8 +28,8 @@ using System.Text;
 
 namespace Torderel.PeldeRel.PlugIn.Dibu.Business
 {
-    [Torderel.Framework.WorkItemModel.WorkItem(typeof(PeldeRel.PlugIn.Dibu.IDibuDocumentManagement))]
-    public sealed class DibuDocumentManagement : Torderel.Framework.WorkItemModel.WorkItem, PeldeRel.PlugIn.Dibu.IDibuDocumentManagement
+    [Torderel.Framework.WorkItemModel.WorkItem(typeof(global::PeldeRel.PlugIn.Dibu.IDibuDocumentManagement))]
+    public sealed class DibuDocumentManagement : Torderel.Framework.WorkItemModel.WorkItem, global::PeldeRel.PlugIn.Dibu.IDibuDocumentManagement
     {
 
         #region Properties
@@ -106,7 +106,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
                     // first, and its result is ignored.
                     if (!DibuDocumentManager.DmsSzenario.DibuSettings.Individual)
                     {
-                        ShowSettingsDialog(PeldeRel.PlugIn.Dibu.DibuSettingsType.Accounting);
+                        ShowSettingsDialog(global::PeldeRel.PlugIn.Dibu.DibuSettingsType.Accounting);
                     }
 
                     var workItem =
@@ -163,7 +163,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
             }
         }
 
-        public PeldeRel.PlugIn.Dibu.DibuDialogResult ShowSettingsDialog(PeldeRel.PlugIn.Dibu.DibuSettingsType type)
+        public global::PeldeRel.PlugIn.Dibu.DibuDialogResult ShowSettingsDialog(global::PeldeRel.PlugIn.Dibu.DibuSettingsType type)
         {
             using (IMethodTrace trace = Tracer.TraceMethod(Level.Method, "Torderel.PeldeRel.PlugIn.Dibu", this, type))
             {
@@ -178,13 +178,13 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
                 }
 
                 // Abort remains the result when login fails or when the type matches neither case.
-                PeldeRel.PlugIn.Dibu.DibuDialogResult result = PeldeRel.PlugIn.Dibu.DibuDialogResult.Abort;
+                global::PeldeRel.PlugIn.Dibu.DibuDialogResult result = global::PeldeRel.PlugIn.Dibu.DibuDialogResult.Abort;
 
                 if (Services.Get<IContextManager>().IsUserAuthenticated)
                 {
                     switch (type)
                     {
-                        case PeldeRel.PlugIn.Dibu.DibuSettingsType.Accounting:
+                        case global::PeldeRel.PlugIn.Dibu.DibuSettingsType.Accounting:
                             var accountingSettingDialogWorkItem = (WorkItem) WorkItem.WorkItems.AddNew<AccountingSettingDialogWorkItem>("Torderel.PeldeRel.PlugIn.Dibu.Interface.TypeCatalogKeys.AccountingSettingDialogWorkItem");
                             accountingSettingDialogWorkItem.Run();
 
@@ -194,7 +194,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
 
                             accountingSettingDialogWorkItem.Dispose();
                             break;
-                        case PeldeRel.PlugIn.Dibu.DibuSettingsType.Download:
+                        case global::PeldeRel.PlugIn.Dibu.DibuSettingsType.Download:
                             var downloadSettingDialogWorkItem = (WorkItem) WorkItem.WorkItems.AddNew<DownloadSettingDialogWorkItem>("Torderel.PeldeRel.PlugIn.Dibu.Interface.TypeCatalogKeys.DownloadSettingDialogWorkItem");
                             downloadSettingDialogWorkItem.Run();
 
@@ -279,7 +279,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
             }
         }
 
-        public void ImportDocuments(string settings, IEnumerable<PeldeRel.PlugIn.Dibu.DibuImportData> documentData)
+        public void ImportDocuments(string settings, IEnumerable<global::PeldeRel.PlugIn.Dibu.DibuImportData> documentData)
         {
             using (Tracer.TraceMethod(Level.Method, "Torderel.PeldeRel.PlugIn.Dibu", this, documentData))
             {
@@ -305,11 +305,11 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
                 // saved.
                 while (string.IsNullOrWhiteSpace(settingsData))
                 {
-                    ShowSettingsDialog(PeldeRel.PlugIn.Dibu.DibuSettingsType.Download);
+                    ShowSettingsDialog(global::PeldeRel.PlugIn.Dibu.DibuSettingsType.Download);
                     settingsData = DibuDocumentManager.ReadSettingsFromProgramIni();
                 }
 
-                foreach (PeldeRel.PlugIn.Dibu.DibuImportData iterator in documentData)
+                foreach (global::PeldeRel.PlugIn.Dibu.DibuImportData iterator in documentData)
                 {
                     try
                     {
@@ -366,7 +366,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
             }
         }
 
-        public PeldeRel.PlugIn.Dibu.DibuIndexData GetIndexData(string id)
+        public global::PeldeRel.PlugIn.Dibu.DibuIndexData GetIndexData(string id)
         {
             using (Tracer.TraceMethod(Level.Method, "Torderel.PeldeRel.PlugIn.Dibu", this, id))
             {
@@ -375,7 +375,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
             }
         }
 
-        public PeldeRel.PlugIn.Dibu.DibuDialogResult ShowIndexDialog(string id)
+        public global::PeldeRel.PlugIn.Dibu.DibuDialogResult ShowIndexDialog(string id)
         {
             using (Tracer.TraceMethod(Level.Method, "Torderel.PeldeRel.PlugIn.Dibu", this, id))
             {
@@ -415,7 +415,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
 
         #region Events
         public event System.EventHandler DoubleClicked;
-        public event System.EventHandler<PeldeRel.PlugIn.Dibu.DibuSelectionChangedEventArgs> SelectionChanged;
+        public event System.EventHandler<global::PeldeRel.PlugIn.Dibu.DibuSelectionChangedEventArgs> SelectionChanged;
 
         [Torderel.Framework.EventModel.EventPublication("topic://SelectNextInGrid")]
         public event System.EventHandler<System.EventArgs> SelectNextEvent;
@@ -442,25 +442,25 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
             using (Tracer.TraceMethod(Level.Method, "Torderel.PeldeRel.PlugIn.Dibu", this, sender, e))
             {
 
-                System.EventHandler<PeldeRel.PlugIn.Dibu.DibuSelectionChangedEventArgs> selectionChanged = this.SelectionChanged;
+                System.EventHandler<global::PeldeRel.PlugIn.Dibu.DibuSelectionChangedEventArgs> selectionChanged = this.SelectionChanged;
 
                 // A non-blank id is resolved to its index data even when no one subscribes. A
                 // blank id raises the event with null, so subscribers can clear what they show.
                 if (!string.IsNullOrWhiteSpace(e.Data))
                 {
-                    PeldeRel.PlugIn.Dibu.DibuIndexData dibuAccountingData =
+                    global::PeldeRel.PlugIn.Dibu.DibuIndexData dibuAccountingData =
                         this.DibuDocumentManager.GetDibuAccountingDataFromDocument(e.Data);
 
                     if (selectionChanged != null)
                     {
-                        selectionChanged(this, new PeldeRel.PlugIn.Dibu.DibuSelectionChangedEventArgs(dibuAccountingData));
+                        selectionChanged(this, new global::PeldeRel.PlugIn.Dibu.DibuSelectionChangedEventArgs(dibuAccountingData));
                     }
                 }
                 else
                 {
                     if (selectionChanged != null)
                     {
-                        selectionChanged(this, new PeldeRel.PlugIn.Dibu.DibuSelectionChangedEventArgs(null));
+                        selectionChanged(this, new global::PeldeRel.PlugIn.Dibu.DibuSelectionChangedEventArgs(null));
                     }
                 }
             }
@@ -481,7 +481,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
                 // DataEventArgs of the index data.
                 if (id != null)
                 {
-                    PeldeRel.PlugIn.Dibu.DibuIndexData item = this.DibuDocumentManager.GetDibuAccountingDataFromDocument(id);
+                    global::PeldeRel.PlugIn.Dibu.DibuIndexData item = this.DibuDocumentManager.GetDibuAccountingDataFromDocument(id);
 
 
                     System.EventHandler eventHandler = this.DoubleClicked;
@@ -489,7 +489,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
                     if (eventHandler != null)
                     {
                         eventHandler(this,
-                                     new Torderel.Framework.EventModel.DataEventArgs<PeldeRel.PlugIn.Dibu.DibuIndexData>(
+                                     new Torderel.Framework.EventModel.DataEventArgs<global::PeldeRel.PlugIn.Dibu.DibuIndexData>(
                                          item));
                     }
                 }
@@ -499,11 +499,11 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
         /// <summary>
         /// The explicit interface members forward to the base work item's Run and Terminate.
         /// </summary>
-        void PeldeRel.PlugIn.Dibu.IDibuDocumentManagement.Run()
+        void global::PeldeRel.PlugIn.Dibu.IDibuDocumentManagement.Run()
         {
             base.Run();
         }
-        void PeldeRel.PlugIn.Dibu.IDibuDocumentManagement.Terminate()
+        void global::PeldeRel.PlugIn.Dibu.IDibuDocumentManagement.Terminate()
         {
             base.Terminate();
         }

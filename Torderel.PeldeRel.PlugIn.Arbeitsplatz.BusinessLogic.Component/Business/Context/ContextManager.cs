@@ -1,7 +1,9 @@
 /*
  * The workplace plug-in's context manager (see IContextManager). The DMS contexts, the role each
- * belongs to and the role the user works in are read from DmsContexts.xml beside this assembly.
- * The login takes the user logged in to this machine as the DMS user.
+ * belongs to, the role the user works in, the install scenario and the workplace (AP) contexts with
+ * their default DMS context are read from DmsContexts.xml beside this assembly, or from the file
+ * that PELDEREL_DMS_CONTEXTS names. The login takes the user logged in to this machine as the DMS
+ * user.
  */
 using System;
 using System.IO;
@@ -9,6 +11,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Torderel.Framework.PlugInModel;
 using Torderel.PeldeRel.Business.Queries;
+using Torderel.PeldeRel.Interface.Dms;
 using Torderel.PeldeRel.Interface.Business.Repository;
 
 namespace Torderel.PeldeRel.Business.Context
@@ -16,8 +19,10 @@ namespace Torderel.PeldeRel.Business.Context
     [Service(typeof(IContextManager))]
     public sealed class ContextManager : IContextManager
     {
-        private static readonly string ContextsFile =
-            Path.Combine(Path.GetDirectoryName(typeof(ContextManager).Assembly.Location) ?? string.Empty, "DmsContexts.xml");
+        internal static string ContextsFile =>
+            Environment.GetEnvironmentVariable("PELDEREL_DMS_CONTEXTS") is string file && file.Length > 0
+                ? file
+                : Path.Combine(Path.GetDirectoryName(typeof(ContextManager).Assembly.Location) ?? string.Empty, "DmsContexts.xml");
 
         public bool IsUserAuthenticated { get; private set; }
 
@@ -40,6 +45,62 @@ namespace Torderel.PeldeRel.Business.Context
                             .Where(context => (int)context.Attribute("ID") == id)
                             .Select(context => (IDMSContext)new DmsContext(id, new UserRole((int)context.Attribute("UserRole"))))
                             .FirstOrDefault();
+        }
+
+        public IInstallScenario GetActiveInstallScenario()
+        {
+            return new InstallScenario((int)XDocument.Load(ContextsFile).Root.Attribute("InstallScenario"));
+        }
+
+        public IAPContext GetAPContextByID(int id)
+        {
+            return XDocument.Load(ContextsFile).Root.Elements("APContext")
+                            .Where(context => (int)context.Attribute("ID") == id)
+                            .Select(context => (IAPContext)new APContext(id, (int)context.Attribute("DefaultDMSContext")))
+                            .FirstOrDefault();
+        }
+
+        public IDmsUser GetActiveUser()
+        {
+            return IsUserAuthenticated ? new DmsUser(Environment.UserName) : null;
+        }
+
+        public IDMSContext GetDefaultDMSContextForAPContext(IAPContext apContext, IDmsUser user)
+        {
+            return apContext == null || user == null ? null : GetDMSContextByID(((APContext)apContext).DefaultDMSContext);
+        }
+
+        private sealed class InstallScenario : IInstallScenario
+        {
+            public InstallScenario(int id)
+            {
+                ID = id;
+            }
+
+            public int ID { get; }
+        }
+
+        private sealed class APContext : IAPContext
+        {
+            public APContext(int id, int defaultDmsContext)
+            {
+                ID = id;
+                DefaultDMSContext = defaultDmsContext;
+            }
+
+            public int ID { get; }
+
+            public int DefaultDMSContext { get; }
+        }
+
+        private sealed class DmsUser : IDmsUser
+        {
+            public DmsUser(string name)
+            {
+                Name = name;
+            }
+
+            public string Name { get; }
         }
 
         private sealed class UserRole : IUserRole

@@ -1,8 +1,10 @@
 /*
  * The workplace plug-in's context manager: the login of the DMS user, the user role the user works
- * in and the DMS contexts (the document lists of the workplace) with the role each belongs to.
+ * in, the DMS contexts (the document lists of the workplace) with the role each belongs to, the
+ * install scenario of the program and the workplace (AP) contexts with their default DMS context.
  */
 using Torderel.PeldeRel.Business.Queries;
+using Torderel.PeldeRel.Interface.Dms;
 using Torderel.PeldeRel.Interface.Business.Repository;
 
 namespace Torderel.PeldeRel.Business.Context
@@ -19,5 +21,17 @@ namespace Torderel.PeldeRel.Business.Context
 
         /// <summary>The DMS context with the id, or null.</summary>
         IDMSContext GetDMSContextByID(int id);
+
+        /// <summary>The install scenario (1 to 8) the program runs in.</summary>
+        IInstallScenario GetActiveInstallScenario();
+
+        /// <summary>The workplace context with the id, or null.</summary>
+        IAPContext GetAPContextByID(int id);
+
+        /// <summary>The logged-in DMS user, or null before the login.</summary>
+        IDmsUser GetActiveUser();
+
+        /// <summary>The DMS context a workplace context opens for the user, or null.</summary>
+        IDMSContext GetDefaultDMSContextForAPContext(IAPContext apContext, IDmsUser user);
     }
 }

@@ -7,6 +7,8 @@ namespace Torderel.PeldeRel.Business.Queries
 {
     public interface IDMSContext
     {
+        int ID { get; }
+
         IUserRole UserRole { get; }
     }
 }

@@ -177,6 +177,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         Trying,
         UIReject,
         UnitTestOne,
+        UserAction,
         Unknown,
         Usage,
         UserInteraction,

@@ -186,7 +186,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
       {
         // Cancel discards the selection: nothing is written to the INI, even when the setting is
         // dirty.
-        Controller.DownloadSettingDialogWorkItem.DialogResult = Dms.PlugIn.Dibu.DibuDialogResult.Cancel;
+        Controller.DownloadSettingDialogWorkItem.DialogResult = global::PeldeRel.PlugIn.Dibu.DibuDialogResult.Cancel;
         CloseWindow();
       }
     }
@@ -203,7 +203,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
         // When no change was recorded, OK reports success without writing to the INI.
         if (Controller.IsSettingDirty)
           Controller.WriteSettingsToProgramIni();
-        Controller.DownloadSettingDialogWorkItem.DialogResult = Dms.PlugIn.Dibu.DibuDialogResult.OK;
+        Controller.DownloadSettingDialogWorkItem.DialogResult = global::PeldeRel.PlugIn.Dibu.DibuDialogResult.Ok;
         CloseWindow();
       }
     }
@@ -219,7 +219,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
       {
         // Reached only when the form closes without either button, because CloseWindow removes
         // this handler first; the result here is always Cancel.
-        Controller.DownloadSettingDialogWorkItem.DialogResult = Dms.PlugIn.Dibu.DibuDialogResult.Cancel;
+        Controller.DownloadSettingDialogWorkItem.DialogResult = global::PeldeRel.PlugIn.Dibu.DibuDialogResult.Cancel;
         CloseWindow();
       }
     }

@@ -4,7 +4,7 @@
  * every call: the file named by the variable TORDEREL_INSTALLED_ENVIRONMENT, else
  * InstalledEnvironment.ini beside this assembly. Each line is "Name=Value"; lines starting with #
  * are comments. MasterActiveDMS is taken as it is; IsKammernUndVerbaende, IsPhantasyPro,
- * IsCompanyStructures, IsEOComfort and IsEOComfortPro are true for "true".
+ * IsCompanyStructures, IsEOComfort, IsEOComfortPro, IsMP0, IsMPI and IsMPII are true for "true".
  */
 using System;
 using System.Collections.Generic;
@@ -37,7 +37,10 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager
                 IsPhantasyPro = Flag(values, "IsPhantasyPro"),
                 IsCompanyStructures = Flag(values, "IsCompanyStructures"),
                 IsEOComfort = Flag(values, "IsEOComfort"),
-                IsEOComfortPro = Flag(values, "IsEOComfortPro")
+                IsEOComfortPro = Flag(values, "IsEOComfortPro"),
+                IsMP0 = Flag(values, "IsMP0"),
+                IsMPI = Flag(values, "IsMPI"),
+                IsMPII = Flag(values, "IsMPII")
             };
         }
 
@@ -70,6 +73,12 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager
             public bool IsEOComfort { get; set; }
 
             public bool IsEOComfortPro { get; set; }
+
+            public bool IsMP0 { get; set; }
+
+            public bool IsMPI { get; set; }
+
+            public bool IsMPII { get; set; }
         }
     }
 }

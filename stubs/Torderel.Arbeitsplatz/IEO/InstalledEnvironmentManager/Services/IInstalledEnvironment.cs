@@ -3,7 +3,7 @@
  * .InstalledEnvironmentManager.Services.IInstalledEnvironment): the document system that leads
  * ("DMSPro" for this program), whether the chambers-and-associations work area is installed, and
  * the installed editions of the master-data system (law firm data base, company structures,
- * comfort and comfort pro).
+ * comfort and comfort pro), and the editions of the accounting host for companies (MP0, MPI, MPII).
  */
 namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services
 {
@@ -20,5 +20,11 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services
         bool IsEOComfort { get; }
 
         bool IsEOComfortPro { get; }
+
+        bool IsMP0 { get; }
+
+        bool IsMPI { get; }
+
+        bool IsMPII { get; }
     }
 }

@@ -1,0 +1,62 @@
+/*
+ * The workplace plug-in's query manager (see IQueryManager): the saved queries are the Query
+ * elements (ID, Name) of each DMSContext in the context manager's DmsContexts.xml.
+ */
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using Torderel.Framework.PlugInModel;
+using Torderel.PeldeRel.Business.Context;
+
+namespace Torderel.PeldeRel.Business.Queries
+{
+    [Service(typeof(IQueryManager))]
+    public sealed class QueryManager : IQueryManager
+    {
+        public IQueryCollection GetQueriesByContext(IDMSContext context)
+        {
+            var queries = context == null
+                ? new List<IQuery>()
+                : XDocument.Load(ContextManager.ContextsFile).Root.Elements("DMSContext")
+                           .Where(element => (int)element.Attribute("ID") == context.ID)
+                           .Elements("Query")
+                           .Select(query => (IQuery)new Query((int)query.Attribute("ID"), (string)query.Attribute("Name")))
+                           .ToList();
+            return new QueryCollection(queries);
+        }
+
+        private sealed class Query : IQuery
+        {
+            public Query(int id, string name)
+            {
+                Id = id;
+                Name = name;
+            }
+
+            public int Id { get; }
+
+            public string Name { get; }
+        }
+
+        private sealed class QueryCollection : IQueryCollection
+        {
+            private readonly IList<IQuery> queries;
+
+            public QueryCollection(IList<IQuery> queries)
+            {
+                this.queries = queries;
+            }
+
+            public IEnumerator<IQuery> GetEnumerator()
+            {
+                return queries.GetEnumerator();
+            }
+
+            IEnumerator IEnumerable.GetEnumerator()
+            {
+                return GetEnumerator();
+            }
+        }
+    }
+}
