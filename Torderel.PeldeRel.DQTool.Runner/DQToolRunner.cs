@@ -1,8 +1,9 @@
 /*
  * The data-quality tool as far as its plug-ins need it. It builds the root work item through the
- * host framework, loads the shared data layer (part 021, whose connection manager and data-model
- * access the plug-ins use) and the plug-in assemblies with the plug-in manager (their [Service]
- * classes become services of the root), adds the issue-document holder and the system manager, and
+ * host framework, loads the framework's own services (among them the host's connection manager),
+ * the shared data layer (part 021, whose connection manager and data-model access the plug-ins
+ * use) and the plug-in assemblies with the plug-in manager (their [Service] classes become
+ * services of the root), adds the issue-document holder and the system manager, and
  * creates each class marked with DQToolPlugInAttribute that implements IDQToolPlugIn. Run hands a plug-in the root work item, reads
  * its status and executes it: once, or package by package, moving the document position on by the
  * package size and finishing each archive whose highest document number the position has reached.
@@ -34,6 +35,7 @@ namespace Torderel.PeldeRel.DQTool.Runner
             RootWorkItem.Services.Add<ITypeCatalog>(typeCatalog);
             var plugInManager = new PlugInManager(RootWorkItem, typeCatalog);
             RootWorkItem.Services.Add<IPlugInManager>(plugInManager);
+            plugInManager.LoadPlugIn(typeof(WorkItem).Assembly);
             plugInManager.LoadPlugIn(typeof(DmsDataModelConnectionManager).Assembly);
             foreach (var assembly in assemblies)
                 plugInManager.LoadPlugIn(assembly);

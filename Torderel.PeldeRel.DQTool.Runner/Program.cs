@@ -1,7 +1,7 @@
 /*
  * The runner of the data-quality tool (see README): it loads the check plug-ins named with
  * --plugins (else those of its folder) and lists them, or runs their checks against the DMS
- * database of its settings and prints each plug-in's issue groups with their documents.
+ * database and prints each plug-in's issue groups with their documents.
  */
 using System;
 using System.Collections.Generic;

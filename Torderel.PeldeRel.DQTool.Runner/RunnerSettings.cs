@@ -1,7 +1,6 @@
 /*
  * The runner's settings, read from its configuration file (Torderel.PeldeRel.DQTool.Runner.exe
- * .config beside the runner) in whichever process asks: the DMS database connection and the
- * installed master-data programs.
+ * .config beside the runner) in whichever process asks: the installed master-data programs.
  */
 using System;
 using System.Configuration;
@@ -12,8 +11,6 @@ namespace Torderel.PeldeRel.DQTool.Runner
     {
         private static readonly Lazy<Configuration> Configuration =
             new Lazy<Configuration>(() => ConfigurationManager.OpenExeConfiguration(typeof(RunnerSettings).Assembly.Location));
-
-        public static string DmsDbConnectionString => Configuration.Value.ConnectionStrings.ConnectionStrings["DmsDb"].ConnectionString;
 
         public static bool IsSet(string key)
         {

@@ -4,7 +4,10 @@
  * provider finds these classes in the loaded assemblies and in the assemblies of the program's
  * folder that use this library, once per process. GetService creates one instance per service type
  * and argument and hands the same one out on every later call; GetServiceComponent creates a new
- * instance on each call. A service that no class provides is returned as null. GetDto creates a
+ * instance on each call. A service type without such a class and without argument is one that the
+ * program's layers register with the host framework ([Service]): it comes from a root work item
+ * of the host into which the host framework and the program's assemblies are loaded as plug-ins,
+ * built on the first such request. A service that neither provides is returned as null. GetDto creates a
  * new data transfer object on each call: an instance of the class marked [DmsService(typeof(T))]
  * without argument, built with the given context infos when it has a constructor that takes them.
  */
@@ -13,6 +16,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Torderel.Framework.Collections;
+using Torderel.Framework.PlugInModel;
+using Torderel.Framework.WorkItemModel;
 
 namespace Torderel.PeldeRel.Shared.Interfaces
 {
@@ -21,6 +27,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
         private static readonly object SyncRoot = new object();
         private static readonly Dictionary<string, object> Instances = new Dictionary<string, object>();
         private static Dictionary<string, Type> _implementations;
+        private static WorkItem _hostWorkItem;
 
         public static T GetService<T>() where T : class
         {
@@ -51,7 +58,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
             {
                 if (!Instances.TryGetValue(key, out var instance))
                 {
-                    instance = CreateInstance(key);
+                    instance = CreateInstance(key) ?? (string.IsNullOrEmpty(argument) ? GetHostService(serviceType) : null);
                     if (instance != null)
                         Instances[key] = instance;
                 }
@@ -97,6 +104,22 @@ namespace Torderel.PeldeRel.Shared.Interfaces
             }
             var withContext = contextInfos == null ? null : implementation.GetConstructor(new[] { typeof(IDictionary<string, string>) });
             return withContext != null ? withContext.Invoke(new object[] { contextInfos }) : Activator.CreateInstance(implementation, true);
+        }
+
+        private static object GetHostService(Type serviceType)
+        {
+            if (_hostWorkItem == null)
+            {
+                var root = new WorkItem();
+                root.InitializeRootWorkItem();
+                var plugInManager = new PlugInManager(root, new TypeCatalog());
+                plugInManager.LoadPlugIn(typeof(WorkItem).Assembly);
+                foreach (var assembly in GetServiceAssemblies())
+                    plugInManager.LoadPlugIn(assembly);
+                plugInManager.ActivatePlugIns();
+                _hostWorkItem = root;
+            }
+            return _hostWorkItem.Services.Get(serviceType);
         }
 
         private static string MakeKey(Type serviceType, string argument)

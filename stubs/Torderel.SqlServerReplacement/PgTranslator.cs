@@ -348,6 +348,12 @@ namespace Torderel.SqlServerReplacement
                     return sign + Expression(unary.Expression);
                 case BinaryExpression binary:
                     return BinaryExpression(binary);
+                case ScalarSubquery subquery when subquery.QueryExpression is QuerySpecification { FromClause: { TableReferences: { Count: 1 } from } }
+                                                  && from[0] is NamedTableReference { SchemaObject: { BaseIdentifier: { Value: var view } } }
+                                                  && view.Equals("v_dms_GetNewGUID", StringComparison.OrdinalIgnoreCase):
+                    // SQL Server reads the GUID view anew for each row; PostgreSQL would run the
+                    // uncorrelated subquery once for all rows, so it becomes NEWID() itself.
+                    return "upper(CAST(gen_random_uuid() AS text))";
                 case ScalarSubquery subquery:
                     return "(" + Query(subquery.QueryExpression) + ")";
                 case FunctionCall call:

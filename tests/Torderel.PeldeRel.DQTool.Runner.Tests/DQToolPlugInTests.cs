@@ -1,16 +1,15 @@
 /*
  * Runs the data-quality check plug-ins the way the runner joins them: the runner loads the plug-in
- * assembly, builds the root work item with its issue-document holder and system manager, and runs
- * the plug-in (package by package where it asks for it). The checks' SQL runs against the DMS
- * database (the SQL Server replacement) in a transaction of the test that holds the test's
- * documents; the filing structure and the clients come from domain objects the test builds.
+ * assembly, builds the root work item with the host's services, the shared data layer (part 021),
+ * its issue-document holder and system manager, and runs the plug-in (package by package where it
+ * asks for it). The checks' SQL and the data layer's reads of clients and the filing structure run
+ * against the DMS database (the SQL Server replacement) in a transaction of the test that holds
+ * the test's rows and is rolled back at the end.
  */
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Torderel.PeldeRel.DQTool.PlugIn.ARP;
 using Torderel.PeldeRel.DQTool.PlugIn.DeletedMandantData;
 using Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer;
@@ -19,26 +18,13 @@ using Torderel.PeldeRel.DQTool.PlugIn.Interface.Helper;
 using Torderel.PeldeRel.DQTool.PlugIn.InvalidChars;
 using Torderel.PeldeRel.DQTool.PlugIn.Status;
 using Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId;
-using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
-using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Xunit;
-using static Torderel.PeldeRel.DQTool.Runner.Tests.TestDataModelAccess;
 
 namespace Torderel.PeldeRel.DQTool.Runner.Tests
 {
     public class DQToolPlugInTests
     {
         private const int Id = 2147000000;
-
-        private static DQToolRunner Start(Type entryPoint, TestDatabase database, IDmsDataModelAccessService dataModelAccess = null)
-        {
-            var runner = new DQToolRunner(new[] { entryPoint.Assembly });
-            if (database != null)
-                runner.RootWorkItem.Services.Add<IDmsDataModelConnectionManager>(database);
-            if (dataModelAccess != null)
-                runner.RootWorkItem.Services.Add(dataModelAccess);
-            return runner;
-        }
 
         /// <summary>The test's documents that the plug-in filed, by sys id.</summary>
         private static Dictionary<int, DQToolDocumentResult> Documents(DQToolRunner runner, IDQToolPlugIn plugIn)
@@ -59,7 +45,8 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
         [Fact]
         public void UniqueDocId_ReportsBadlyFormattedEmptyAndDuplicatedIds_EachWithANewId()
         {
-            using (var database = new TestDatabase())
+            var runner = new DQToolRunner(new[] { typeof(UidEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
             {
                 string duplicate = Guid.NewGuid().ToString();
                 database.InsertArchive(Id + 1, 240001, duplicate);
@@ -67,7 +54,6 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                 database.InsertArchive(Id + 3, 240003, "{" + Guid.NewGuid() + "}");
                 database.InsertArchive(Id + 4, 240004, null);
                 database.InsertArchive(Id + 5, 240005, Guid.NewGuid().ToString());
-                var runner = Start(typeof(UidEntryPoint), database);
                 var plugIn = runner.PlugIns.Single();
 
                 runner.Run(plugIn);
@@ -79,6 +65,7 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                 Assert.Equal("EmptyUID_240004_" + (Id + 4), documents[Id + 4].IssueKeys.Single());
                 Assert.Equal(duplicate, documents[Id + 2].Validation.IncorrectData["UNIQUE_DOK_ID"].Value);
                 Assert.All(documents.Values, d => Assert.Matches("^[0-9A-F]{8}(-[0-9A-F]{4}){3}-[0-9A-F]{12}$", d.Validation.ProposedData["UNIQUE_DOK_ID"]));
+                Assert.NotEqual(documents[Id + 1].Validation.ProposedData["UNIQUE_DOK_ID"], documents[Id + 2].Validation.ProposedData["UNIQUE_DOK_ID"]);
                 Assert.All(documents.Values, d => Assert.Equal(DQToolValidationType.FindOnly, d.Validation.ValidationType));
             }
         }
@@ -86,18 +73,13 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
         [Fact]
         public void DokuBelegNummer_ReportsZeroAndDuplicatedNumbers_ProposingTheNextFreeNumbers()
         {
-            int highest;
-            using (var connection = new SqlConnection(TestDatabase.ConnectionString))
+            var runner = new DQToolRunner(new[] { typeof(DokuBelegNummerEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
             {
-                connection.Open();
-                highest = Convert.ToInt32(new SqlCommand("SELECT ISNULL(MAX(DOKU_NR), 0) FROM I_ARCHIV", connection).ExecuteScalar());
-            }
-            using (var database = new TestDatabase())
-            {
+                int highest = Math.Max(runner.SystemManager.GetHighestDocumentNumber("I_ARCHIV"), 240011);
                 database.InsertArchive(Id + 1, 0, Guid.NewGuid().ToString());
                 database.InsertArchive(Id + 2, 240011, Guid.NewGuid().ToString());
                 database.InsertArchive(Id + 3, 240011, Guid.NewGuid().ToString());
-                var runner = Start(typeof(DokuBelegNummerEntryPoint), database);
                 var plugIn = runner.PlugIns.Single();
 
                 runner.Run(plugIn);
@@ -115,12 +97,12 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
         [Fact]
         public void InvalidChars_FilesOneDocumentPerRow_ShowingTheControlCharactersAndProposingTheTextWithout()
         {
-            using (var database = new TestDatabase())
+            var runner = new DQToolRunner(new[] { typeof(InvalidCharsEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
             {
                 database.InsertArchive(Id + 1, 240021, Guid.NewGuid().ToString(), subject: "Rech\u0001nung\tMai", remark: "Notiz\u001F");
                 database.InsertArchive(Id + 2, 240022, Guid.NewGuid().ToString(), subject: "Zeile\r\nzwei");
                 database.InsertReceipt(Id + 3, 240023, bookingText: "Strom\u0007");
-                var runner = Start(typeof(InvalidCharsEntryPoint), database);
                 var plugIn = runner.PlugIns.Single();
 
                 runner.Run(plugIn);
@@ -140,13 +122,13 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
         [Fact]
         public void Status_ReportsNotEditableAndUnknownStates_AndProposesTheChosenState()
         {
-            using (var database = new TestDatabase())
+            var runner = new DQToolRunner(new[] { typeof(StatusEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
             {
                 database.Execute("INSERT INTO N_DOKU_STATUS (DOKU_STATUS_ID, DOKU_STATUS_BEZ, DOKU_STATUS_NICHTEDITIERBAR, SYSINDEXSTATE) VALUES (901, 'DQ offen', 0, 0), (902, 'DQ erledigt', 1, 0)");
                 database.InsertArchive(Id + 1, 240031, Guid.NewGuid().ToString(), state: "DQ erledigt");
                 database.InsertArchive(Id + 2, 240032, Guid.NewGuid().ToString(), state: "DQ unbekannt");
                 database.InsertArchive(Id + 3, 240033, Guid.NewGuid().ToString(), state: "DQ offen");
-                var runner = Start(typeof(StatusEntryPoint), database);
                 var plugIn = runner.PlugIns.Single();
 
                 runner.Run(plugIn);
@@ -167,15 +149,19 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
         }
 
         [Fact]
-        public void DeletedMandantData_ReportsDocumentsOfDeletedClientsInEveryPackage_GroupedByClient()
+        public void DeletedMandantData_ReportsDocumentsOfDeletedClientsInEveryPackage_AndProposesTheChosenClientWithItsOnlyCostCentre()
         {
-            using (var database = new TestDatabase())
+            var runner = new DQToolRunner(new[] { typeof(DeletedMandantDataEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
             {
-                database.Execute("INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, SYSINDEXSTATE) VALUES ('DQ00000001', '90900', 'Beispiel GmbH', 0)");
+                database.Execute("INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, MANDANT_GRUPPE, KZL_UNT_ID, KZL_UNT_NR, MANDANT_UNTERNEHMEN, " +
+                                 "KZL_NL_ID, KZL_NL_NR, MANDANT_NL, KZL_SG_ID, KZL_SG_NR, KZL_SG_BEZ, SYSINDEXSTATE) " +
+                                 "VALUES ('DQ00000001', '90900', 'Neu GmbH', 'Gruppe A', 990007, '7', 'Kanzlei DQ', 'DQNL1', '10', 'Mitte', 'DQSG1', '20', 'Steuern', 0)");
+                database.Execute("INSERT INTO N_KZL_KST (KZL_KST_ID, KZL_KST_NR, KZL_KST_BEZ, KZL_UNT_LINK, SYSINDEXSTATE) VALUES ('DQKS1', '30', 'Kostenstelle 30', 990007, 0)");
+                database.Execute("INSERT INTO N_AUFTRAG (AUFTRAG_AJ_NR, AUFTRAG_BEZ, MANDANT_ID, MANDANT_NR, SYSINDEXSTATE) VALUES ('DQ24100001', 'Jahresabschluss 2024', 'DQ00000001', '90900', 0)");
                 database.InsertArchive(Id + 1, 240041, Guid.NewGuid().ToString(), clientId: "DQ00000099", clientNumber: "90901");
                 database.InsertArchive(Id + 2, 240042, Guid.NewGuid().ToString(), clientId: "DQ00000001", clientNumber: "90900");
                 database.InsertReceipt(Id + 3, 260041, clientId: "DQ00000099", clientNumber: "90901");
-                var runner = Start(typeof(DeletedMandantDataEntryPoint), database);
                 var plugIn = runner.PlugIns.Single();
 
                 var status = runner.Run(plugIn);
@@ -190,45 +176,23 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                 Assert.False(documents[Id + 3].Validation.IncorrectData.ContainsKey("AUFTRAG_AJ_NR"));
                 var group = runner.IssueDocumentHolder.GetIssueGroups(plugIn.PlugInId).Single(g => g.Documents.Contains(documents[Id + 1]));
                 Assert.Contains(documents[Id + 3], group.Documents);
+
+                plugIn.ProposedDataProvider(documents[Id + 1], new Dictionary<string, string> { { "MANDANT_ID", "DQ00000001" }, { "AUFTRAG_AJ_NR", "DQ24100001" } });
+
+                var proposed = documents[Id + 1].Validation.ProposedData;
+                Assert.Equal("90900", proposed["MANDANT_NR"]);
+                Assert.Equal("Mitte", proposed["KZL_NL_BEZ"]);
+                Assert.Equal("990007", proposed["KZL_UNT_ID"]);
+                Assert.Equal("DQKS1", proposed["KZL_KST_ID"]);
+                Assert.Equal("Jahresabschluss 2024", proposed["AUFTRAG_BEZ"]);
             }
         }
 
         [Fact]
-        public void DeletedMandantData_ProposesTheChosenClientWithItsOnlyCostCentre_AndTheChosenOrder()
+        public void ARP_FilesDocumentsWhoseFolderNameDoesNotFitTheFolderId_ProposesTheFolderOfTheId_AndListsTheFoldersOfTheChosenArea()
         {
-            var company = Dto<ICompany>(c => c.Identifier == 7 && c.Number == "1" && c.Name == "Kanzlei Muster");
-            var client = Dto<IClient>(c => c.Identifier == "MD00000001" && c.Number == "10001" && c.Name == "Beispiel GmbH" && c.Group == "Gruppe A" && c.Company == company
-                                           && c.Branch == Dto<IBranch>(b => b.Identifier == "NL1" && b.Number == "10" && b.Name == "Mitte")
-                                           && c.SubjectGroup == Dto<ISubjectGroup>(g => g.Identifier == "SG1" && g.Number == "20" && g.Name == "Steuern"));
-            var access = new TestDataModelAccess(client, company, Dto<ICostCentre>(k => k.Identifier == "KS1" && k.Number == "30" && k.Name == "Kostenstelle 30" && k.Company == company),
-                Dto<IOrder>(o => o.YearNumber == "2024100001" && o.Name == "Jahresabschluss 2024"));
-            var runner = Start(typeof(DeletedMandantDataEntryPoint), null, access);
-            var plugIn = runner.PlugIns.Single();
-            plugIn.Initialize(runner.RootWorkItem);
-            var document = new DQToolDocumentResult { DDCName = "I_ARCHIV", Validation = DQToolValidationItem.CreateNewDQToolValidationItem("", DQToolValidationType.Verify) };
-
-            plugIn.ProposedDataProvider(document, new Dictionary<string, string> { { "MANDANT_ID", "MD00000001" }, { "AUFTRAG_AJ_NR", "2024100001" } });
-
-            var proposed = document.Validation.ProposedData;
-            Assert.Equal("10001", proposed["MANDANT_NR"]);
-            Assert.Equal("Mitte", proposed["KZL_NL_BEZ"]);
-            Assert.Equal("7", proposed["KZL_UNT_ID"]);
-            Assert.Equal("KS1", proposed["KZL_KST_ID"]);
-            Assert.Equal("Jahresabschluss 2024", proposed["AUFTRAG_BEZ"]);
-        }
-
-        private static TestDataModelAccess FilingStructure()
-        {
-            var area = Dto<IArea>(a => a.Identifier == 990001 && a.Description == "DQ Bereich");
-            var folder = Dto<IFolder>(f => f.Identifier == 990002 && f.Name == "DQ Ordner" && f.Area == area);
-            var otherFolder = Dto<IFolder>(f => f.Identifier == 990004 && f.Name == "DQ Ablage" && f.Area == area);
-            return new TestDataModelAccess(area, folder, otherFolder, Dto<IRegister>(r => r.Identifier == 990003 && r.Name == "DQ Register" && r.Folder == folder));
-        }
-
-        [Fact]
-        public void ARP_FilesDocumentsWhoseFolderNameDoesNotFitTheFolderId_AndProposesTheFolderOfTheId()
-        {
-            using (var database = new TestDatabase())
+            var runner = new DQToolRunner(new[] { typeof(ARPEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
             {
                 database.Execute("INSERT INTO N_ARP_BEREICH (ARP_BEREICH_ID, ARP_BEREICH_BEZ, ARP_BEREICH_BEZ_DMS, SYSINDEXSTATE) VALUES (990001, 'DQ Bereich', 'DQ Bereich', 0)");
                 database.Execute("INSERT INTO N_ARP_ORDNER (ARP_ORDNER_ID, ARP_ORDNER_BEZ, ARP_BEREICH_LINK, SYSINDEXSTATE) VALUES (990002, 'DQ Ordner', 990001, 0), (990004, 'DQ Ablage', 990001, 0)");
@@ -239,7 +203,6 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                 database.Execute(filed, "@folder", 990002, "@folderName", "Falscher Ordner", "@register", 990003, "@registerName", "DQ Register", "@id", Id + 1);
                 database.InsertArchive(Id + 2, 240052, Guid.NewGuid().ToString());
                 database.Execute(filed, "@folder", 990002, "@folderName", "DQ Ordner", "@register", 990003, "@registerName", "DQ Register", "@id", Id + 2);
-                var runner = Start(typeof(ARPEntryPoint), database, FilingStructure());
                 var plugIn = runner.PlugIns.Single();
 
                 runner.Run(plugIn);
@@ -252,25 +215,15 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                 Assert.Equal("990002", document.Validation.ProposedData["ARP_ORDNER_ID"]);
                 Assert.Equal("DQ Ordner", document.Validation.ProposedData["ARP_ORDNER_BEZ"]);
                 Assert.Equal("Falscher Ordner", document.Validation.IncorrectData["ARP_ORDNER_BEZ"].Value);
+
+                var filled = new Dictionary<string, string> { { "ARP_BEREICH_ID", "990001" }, { "ARP_ORDNER_ID", "990004" } };
+                var folders = plugIn.DmsDataProvider("ARP_ORDNER_ID", "ARP_BEREICH_ID", new Dictionary<string, string>(filled)).Tables["Result"];
+                Assert.Equal(new[] { "DQ Ablage", "DQ Ordner" }, folders.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["ARP_ORDNER_BEZ"]));
+                Assert.Equal("DQ Bereich", plugIn.TryGetPreallocationData("ARP_BEREICH_ID", "ARP_ORDNER_ID", filled));
+                plugIn.ProposedDataProvider(document, filled);
+                Assert.Equal(new[] { "ARP_BEREICH_ID=990001", "ARP_BEREICH_BEZ=DQ Bereich", "ARP_ORDNER_ID=990004", "ARP_ORDNER_BEZ=DQ Ablage", "ARP_REGISTER_ID=0", "ARP_REGISTER_BEZ=" },
+                             document.Validation.ProposedData.Select(p => p.Key + "=" + p.Value));
             }
-        }
-
-        [Fact]
-        public void ARP_ManualCleansing_ListsTheFoldersOfTheChosenArea_AndProposesTheChosenIdsWithTheirNames()
-        {
-            var runner = Start(typeof(ARPEntryPoint), null, FilingStructure());
-            var plugIn = runner.PlugIns.Single();
-            plugIn.Initialize(runner.RootWorkItem);
-
-            var filled = new Dictionary<string, string> { { "ARP_BEREICH_ID", "990001" }, { "ARP_ORDNER_ID", "990002" } };
-            var folders = plugIn.DmsDataProvider("ARP_ORDNER_ID", "ARP_BEREICH_ID", new Dictionary<string, string>(filled)).Tables["Result"];
-            Assert.Equal(new[] { "DQ Ablage", "DQ Ordner" }, folders.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["ARP_ORDNER_BEZ"]));
-            Assert.Equal("DQ Bereich", plugIn.TryGetPreallocationData("ARP_BEREICH_ID", "ARP_ORDNER_ID", filled));
-
-            var document = new DQToolDocumentResult { Validation = DQToolValidationItem.CreateNewDQToolValidationItem("", DQToolValidationType.UserInput) };
-            plugIn.ProposedDataProvider(document, filled);
-            Assert.Equal(new[] { "ARP_BEREICH_ID=990001", "ARP_BEREICH_BEZ=DQ Bereich", "ARP_ORDNER_ID=990002", "ARP_ORDNER_BEZ=DQ Ordner", "ARP_REGISTER_ID=0", "ARP_REGISTER_BEZ=" },
-                         document.Validation.ProposedData.Select(p => p.Key + "=" + p.Value));
         }
     }
 }

@@ -1,54 +1,30 @@
 /*
- * The DMS database of a test: a connection to the database of the runner's settings with a
- * transaction that the test's rows and the plug-ins' queries run in, rolled back at the end. It is
- * the connection manager that the test hands the plug-ins in place of the runner's.
+ * The DMS database of a test, reached as the runner's plug-ins reach it: a connection handler of
+ * the data layer's connection manager (part 021) in the runner's root work item, with a transaction
+ * begun on it. The data layer shares one connection and one transaction among all handlers of a
+ * thread, so the plug-ins' queries and the data layer's reads on the test's thread see the test's
+ * rows; the transaction is rolled back at the end, and no row stays in the database.
  */
 using System;
-using System.Configuration;
 using System.Data.SqlClient;
-using Torderel.PeldeRel.DQTool.Runner;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 
 namespace Torderel.PeldeRel.DQTool.Runner.Tests
 {
-    internal sealed class TestDatabase : IDmsDataModelConnectionManager, IConnectionHandler, IDisposable
+    internal sealed class TestDatabase : IDisposable
     {
-        public static string ConnectionString => ConfigurationManager.OpenExeConfiguration(typeof(DQToolRunner).Assembly.Location)
-                                                                     .ConnectionStrings.ConnectionStrings["DmsDb"].ConnectionString;
+        private readonly IConnectionHandler handler;
 
-        public TestDatabase()
+        public TestDatabase(DQToolRunner runner)
         {
-            SqlConnection = new SqlConnection(ConnectionString);
-            SqlConnection.Open();
-            SqlTransaction = SqlConnection.BeginTransaction();
-        }
-
-        public SqlConnection SqlConnection { get; }
-
-        public SqlTransaction SqlTransaction { get; }
-
-        public IConnectionHandler GetConnectionHandler()
-        {
-            return this;
-        }
-
-        // The test's own transaction spans the plug-ins' work and is rolled back at the end.
-        public void BeginTransaction()
-        {
-        }
-
-        public void CommitTransaction()
-        {
-        }
-
-        public void RollbackTransaction()
-        {
+            handler = runner.RootWorkItem.Services.Get<IDmsDataModelConnectionManager>(true).GetConnectionHandler();
+            handler.BeginTransaction();
         }
 
         /// <summary>Runs the statement with the parameters given as name, value, name, value ...</summary>
         public void Execute(string sql, params object[] namesAndValues)
         {
-            using (var command = new SqlCommand(sql, SqlConnection, SqlTransaction))
+            using (var command = new SqlCommand(sql, handler.SqlConnection, handler.SqlTransaction))
             {
                 for (int i = 0; i < namesAndValues.Length; i += 2)
                     command.Parameters.AddWithValue((string)namesAndValues[i], namesAndValues[i + 1] ?? DBNull.Value);
@@ -73,10 +49,10 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                 "@clientId", clientId, "@clientNr", clientNumber);
         }
 
+        /// <summary>The handler that began the transaction rolls it back when it is disposed.</summary>
         public void Dispose()
         {
-            SqlTransaction.Rollback();
-            SqlConnection.Dispose();
+            handler.Dispose();
         }
     }
 }
