@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Torderel.PeldeRel.Shared.Base.Business.PlugIn.Tests
 {
-    public class PersistenceServiceTests
+    public class PersistenceServiceTests : RolledBackTest
     {
         [Fact]
         public void TheServicesOfBothLayers_AreRegisteredWhenTheirAssembliesLoad()

@@ -38,13 +38,17 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
         [Fact]
         public void Company_IsSavedWithItsBranches_WhichTakeItsGeneratedId()
         {
-            var company = NewCompany(DataLayer.Unique(20), "N1", "N2");
-            DataLayer.Access<ICompany>().Insert(company);
+            using (var rolledBack = Connection())
+            {
+                rolledBack.BeginTransaction();
+                var company = NewCompany(DataLayer.Unique(20), "N1", "N2");
+                DataLayer.Access<ICompany>().Insert(company);
 
-            var branches = DataLayer.Access<IBranch>().Read(b => b.Company.Identifier == company.Identifier).ToList();
-            Assert.Equal(new[] { "N1", "N2" }, branches.Select(b => b.Number).OrderBy(n => n));
-            Assert.All(branches, b => Assert.Equal(10, b.Identifier.Length));
-            Assert.True(company.Identifier > 0);
+                var branches = DataLayer.Access<IBranch>().Read(b => b.Company.Identifier == company.Identifier).ToList();
+                Assert.Equal(new[] { "N1", "N2" }, branches.Select(b => b.Number).OrderBy(n => n));
+                Assert.All(branches, b => Assert.Equal(10, b.Identifier.Length));
+                Assert.True(company.Identifier > 0);
+            }
         }
 
         [Fact]
@@ -70,9 +74,11 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
             Assert.Equal(ConnectionState.Closed, connection.State);
 
             var companies = DataLayer.Access<ICompany>();
-            Assert.NotNull(companies.ReadSingle(c => c.Name == kept));
+            var keptCompany = companies.ReadSingle(c => c.Name == kept);
+            Assert.NotNull(keptCompany);
             Assert.Null(companies.ReadSingle(c => c.Name == failed.Name));
             Assert.Empty(DataLayer.Access<IBranch>().Read(b => b.Company.Identifier == failed.Identifier));
+            DataLayer.Sql("DELETE FROM N_KZL_NL WHERE KZL_UNT_LINK = @id; DELETE FROM N_KZL_UNTERNEHMEN WHERE KZL_UNT_ID = @id", "@id", keptCompany.Identifier);
         }
 
         [Fact]

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
 {
-    public class DataAccessTests
+    public class DataAccessTests : RolledBackTest
     {
         [Fact]
         public void Client_IsInsertedWithAGeneratedId_ReadWithItsRelatedRecords_UpdatedAndDeleted()
