@@ -86,15 +86,19 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.Tests
             company.Name = "Kanzlei " + Digits(6);
             company.Number = Digits(6);
             var branch = DmsServiceProvider.GetDto<IBranch>();
-            branch.Name = "Nord";
+            branch.Name = "Nord " + Digits(6);
             branch.Number = "11";
             var subjectGroup = DmsServiceProvider.GetDto<ISubjectGroup>();
-            subjectGroup.Name = "Steuern";
+            subjectGroup.Name = "Steuern " + Digits(6);
             subjectGroup.Number = "22";
             company.Branches = new[] { branch };
             company.SubjectGroups = new[] { subjectGroup };
             var companies = Service<ICompanyPersistenceService>();
-            return companies.FillStructures(companies.InsertCompany(company));
+            var stored = companies.FillStructures(companies.InsertCompany(company));
+            // Structures of earlier runs may point at a company number that is free again.
+            stored.Branches = stored.Branches.Where(b => b.Name == branch.Name).ToList();
+            stored.SubjectGroups = stored.SubjectGroups.Where(g => g.Name == subjectGroup.Name).ToList();
+            return stored;
         }
 
         public IClient Client(ICompany company)

@@ -107,9 +107,9 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.Tests
 
                 Assert.Equal(company.Name, form["KZL_UNTERNEHMEN_BEZ"]);
                 Assert.Equal(company.Number, form["KZL_UNT_NR"]);
-                Assert.Equal("Nord", form["KZL_NL_BEZ"]);
+                Assert.Equal(company.Branches.Single().Name, form["KZL_NL_BEZ"]);
                 Assert.Equal("11", form["KZL_NL_NR"]);
-                Assert.Equal("Steuern", form["KZL_SACHGEBIET_BEZ"]);
+                Assert.Equal(company.SubjectGroups.Single().Name, form["KZL_SACHGEBIET_BEZ"]);
 
                 IndexForm.Service<IMaskSemanticBase>("CompanyStructure_MaskSemantic").Execute(string.Empty, form.Mask);
                 Assert.Equal(string.Empty, form["KZL_UNT_ID"]);
