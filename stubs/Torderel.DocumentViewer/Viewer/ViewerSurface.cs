@@ -4,7 +4,8 @@
  * (an image file's page scaled to the surface, with its markers framed: green for confident, orange
  * else; a page naming the file for other files), the note of the page's part below it, and the list
  * of the page's markers beside it unless the OCR pane is hidden. Key releases go to the viewer
- * control as WPF keys.
+ * control as WPF keys. The surface draws on the thread that made it, whichever thread changes the
+ * viewer.
  */
 using System;
 using System.Drawing;
@@ -25,7 +26,9 @@ namespace Torderel.DocumentViewer.Viewer
         private readonly PagePanel page = new PagePanel();
         private readonly Label note = new Label();
         private readonly ListBox markers = new ListBox();
+        private readonly int thread = System.Threading.Thread.CurrentThread.ManagedThreadId;
         private Bitmap pageImage;
+        private bool pending;
 
         public ViewerSurface(DocumentViewerUC viewer)
         {
@@ -54,7 +57,7 @@ namespace Torderel.DocumentViewer.Viewer
 
         public void AddEntry(string text, string hint, Image image, bool isEnabled, Action onClick)
         {
-            Run(() => toolBar.Items.Add(new ToolStripButton(text, image, (s, e) => onClick()) { ToolTipText = hint, Enabled = isEnabled }));
+            toolBar.Items.Add(new ToolStripButton(text, image, (s, e) => onClick()) { ToolTipText = hint, Enabled = isEnabled });
         }
 
         /// <summary>Shows the viewer's state again, on the surface's thread.</summary>
@@ -63,12 +66,28 @@ namespace Torderel.DocumentViewer.Viewer
             Run(Show);
         }
 
+        /// <summary>
+        /// Runs the action on the surface's thread: at once when called there, else later through
+        /// the message loop (a redraw asked for before the surface has its window waits for it).
+        /// </summary>
         private void Run(Action action)
         {
-            if (IsHandleCreated && InvokeRequired)
+            if (System.Threading.Thread.CurrentThread.ManagedThreadId == thread)
+                action();
+            else if (IsHandleCreated)
                 BeginInvoke(action);
             else
-                action();
+                pending = true;
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (pending)
+            {
+                pending = false;
+                Show();
+            }
         }
 
         private void Show()
