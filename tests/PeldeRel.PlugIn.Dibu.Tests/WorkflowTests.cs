@@ -137,6 +137,34 @@ namespace PeldeRel.PlugIn.Dibu.Tests
         }
 
         [Fact]
+        public void Buchen_DetailShowsTheRecognisedFieldsAndForwardsTheViewersBookingCommands()
+        {
+            string id = NewId(), indexFile = Dibu.IndexFile(id, "RE 7", "");
+            Dibu.Import(workplace, client, indexFile);
+            var files = new System.Collections.Generic.List<string> { System.IO.Path.Combine(System.IO.Path.GetDirectoryName(indexFile), "Beleg0.png") };
+            Dibu.Archive(workplace).UpdateDiBuDocument(id, files, new System.Collections.Generic.Dictionary<string, string>
+            {
+                { "TORDEREL_INFO", "Belegtyp RE BetragBrutto 119,50 PosBetragBrutto 0;5;5;40;12 BelegNr? RE-7" }
+            }, "I_BELEG");
+            StoreSettings();
+            var buchen = (IDibuBuchen)Dibu.PlugIn(workplace, "Buchen");
+            bool marked = false;
+            buchen.AlsGebuchtMarkierenClicked += (sender, e) => marked = true;
+            buchen.ContextData = new ContextData { ZmsdNumber = int.Parse(client) };
+            ((WorkItem)buchen).Run();
+            var overview = (Control)buchen.BelegUebersicht.PlatformObject;
+            var detail = (Control)buchen.BelegDetail.PlatformObject;
+            Dibu.Show(overview);
+            Dibu.Show(detail);
+
+            ListBox markers = null;
+            Assert.True(Dibu.WaitFor(() => (markers = Dibu.Find<ListBox>(detail, list => list.Name == "Markers" && list.Items.Count > 0)) != null));
+            Assert.Equal(new[] { "Betrag: 119,50", "Belegnummer: RE-7" }, markers.Items.Cast<string>());
+            Dibu.Find<ToolStrip>(detail, strip => true).Items.Cast<ToolStripItem>().Single(item => item.Text == "Als gebucht markieren").PerformClick();
+            Assert.True(marked);
+        }
+
+        [Fact]
         public void Buchen_WithoutAValidClientNumberShowsTheErrorAndEnds()
         {
             var buchen = (IDibuBuchen)Dibu.PlugIn(workplace, "Buchen");

@@ -92,7 +92,7 @@ namespace Torderel.Irw.Host
                 First()?.Close();
                 return;
             }
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 380 };
+            var split = new SplitContainer { Dock = DockStyle.Fill };
             var overview = (Control)buchen.BelegUebersicht.PlatformObject;
             var detail = (Control)buchen.BelegDetail.PlatformObject;
             overview.Dock = DockStyle.Fill;
@@ -100,6 +100,7 @@ namespace Torderel.Irw.Host
             split.Panel1.Controls.Add(overview);
             split.Panel2.Controls.Add(detail);
             First()?.Show(split);
+            split.SplitterDistance = split.Width / 2;
         }
 
         private IShellWorkspace First()
