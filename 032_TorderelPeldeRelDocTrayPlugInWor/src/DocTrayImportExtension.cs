@@ -15,7 +15,7 @@ using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.ResourceDataModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.WorkItemModel;
-using Framework.Diagnostics;
+using Torderel.Framework.Diagnostics;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 {

@@ -7,7 +7,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 {
 	using System.ComponentModel;
 
-	using PeldeRel.Dokumentekorb.Common;
+	using global::PeldeRel.Dokumentekorb.Common;
 	using Torderel.Framework.ServiceModel;
 	using Torderel.Framework.SettingsModel;
 

@@ -10,7 +10,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 
 	using Torderel.PeldeRel.Data.Saperion;
 	using Torderel.PeldeRel.DocTrayPlugIn.Business;
-	using PeldeRel.Dokumentekorb.Public;
+	using global::PeldeRel.Dokumentekorb.Public;
 	using Torderel.Framework.Diagnostics;
 	using Torderel.Framework.Messages;
 	using Torderel.Framework.PresentationModel;

@@ -2,7 +2,8 @@
  * The program's access to the archive: the login of the workplace user, the archive client's INI
  * settings, the documents of the archive tables (I_ARCHIV, I_BELEG, I_KAMMER) found by their
  * unique document id (UNIQUE_DOK_ID), with their index values and files, and the reference values
- * (clients, filing structure) that archiving writes into the index.
+ * (clients, filing structure) that archiving writes into the index. Initialize prepares the access
+ * before the login; a login made on another thread (the document tray's) reports its outcome.
  */
 using System.Collections.Generic;
 
@@ -11,6 +12,13 @@ namespace Torderel.PeldeRel.Data.Saperion
     public interface ISaperionAccessController
     {
         bool IsUserLogged { get; }
+
+        /// <summary>Prepares the access to the archive before the login.</summary>
+        void Initialize();
+
+        void SetLogInSucceeded();
+
+        void SetLogInFailed();
 
         /// <summary>Logs the workplace user in to the archive; IsUserLogged tells whether it worked.</summary>
         void UserLogin();

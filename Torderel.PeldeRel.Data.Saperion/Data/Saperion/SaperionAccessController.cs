@@ -2,7 +2,8 @@
  * The program's archive access controller (see ISaperionAccessController). The archive is the
  * archive client's application (ISaperionApplication of DmsServiceProvider): the workplace user
  * logs in without a password (the archive knows the user of the machine's login), on the first
- * call that needs the archive unless UserLogin was called before; documents are
+ * call that needs the archive unless UserLogin was called before; the archive client is reached
+ * at Initialize, and the outcome of a login that another thread makes is traced; documents are
  * found by queries on UNIQUE_DOK_ID, archived with their files and index values, and changed as
  * new revisions. Clients and the filing structure (areas, folders, registers) are read from the
  * reference tables of the DMS database through the data layer's connection manager.
@@ -29,6 +30,22 @@ namespace Torderel.PeldeRel.Data.Saperion
 
         [ServiceDependency]
         public WorkItem WorkItem { get; set; }
+
+        /// <summary>Reaches the archive client before its login and announces that login.</summary>
+        public void Initialize()
+        {
+            Tracer.Information(TraceCategory, "Archiv {0}", Application.Version);
+        }
+
+        public void SetLogInSucceeded()
+        {
+            Tracer.Information(TraceCategory, "Anmeldung von {0} erfolgreich", Application.UserName);
+        }
+
+        public void SetLogInFailed()
+        {
+            Tracer.Information(TraceCategory, "Anmeldung gescheitert");
+        }
 
         private static ISaperionApplication Application => DmsServiceProvider.GetService<ISaperionApplication>();
 

@@ -3,8 +3,8 @@
  * assembly name; it is loaded from the application folder or the folder of this assembly. On
  * activation every [Service(typeof(I...))] class becomes a service of the root work item (one
  * already registered stays) and is built at once unless AddOnDemand, and every [WorkItem] and
- * [SmartPart] class enters the type catalog under its key. A plug-in package is a file listing
- * plug-in names.
+ * [SmartPart] class enters the type catalog under its key; then each IPlugIn class is built in
+ * the root work item and connected. A plug-in package is a file listing plug-in names.
  */
 using System;
 using System.Collections.Generic;
@@ -105,6 +105,8 @@ namespace Torderel.Framework.PlugInModel
             // Built after all are registered, so that services may depend on each other.
             foreach (Type serviceType in built)
                 rootWorkItem.Services.Get(serviceType);
+            foreach (Type type in activating.SelectMany(assembly => assembly.GetTypes()).Where(type => type.IsClass && !type.IsAbstract && typeof(IPlugIn).IsAssignableFrom(type)))
+                ((IPlugIn)rootWorkItem.Items.AddNew(type)).Connect();
         }
 
         private static IEnumerable<string> Folders()
