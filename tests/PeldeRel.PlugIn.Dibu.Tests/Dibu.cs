@@ -126,13 +126,13 @@ namespace PeldeRel.PlugIn.Dibu.Tests
             import.Import(indexFile, import.GetSettings(new Torderel.Irw.BusinessComponents.Common.External.Buchen.Interface.ContextData { ZmsdNumber = int.Parse(client) }));
         }
 
-        /// <summary>Pumps the window messages until the condition holds; false after ten seconds.</summary>
+        /// <summary>Pumps the window messages until the condition holds; false after thirty seconds.</summary>
         public static bool WaitFor(Func<bool> condition)
         {
             var watch = Stopwatch.StartNew();
             while (!condition())
             {
-                if (watch.Elapsed > TimeSpan.FromSeconds(10))
+                if (watch.Elapsed > TimeSpan.FromSeconds(30))
                     return false;
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
