@@ -18,6 +18,7 @@ using TORDEREL.DMS.Exchange;
 using TORDEREL.DMS.Exchange.Base.Logging;
 using TORDEREL.DMS.Interop.DVBSTDDDMA001;
 using Torderel.ConfigDB;
+using Help = TORDEREL.DMS.Base.Help;
 
 namespace ExportClient
 {
