@@ -6,7 +6,6 @@
 
 using System;
 using System.Windows.Forms;
-using PeldeRel.Notification.Resources;
 using Torderel.Framework.Diagnostics;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.Windows.Controls;

@@ -158,7 +158,7 @@ namespace PeldeRel.Notification.Presentation
                                 // is never treated as a filter.
                                 if (customData.ContainsKey("LocatorKey.Folder"))
                                 {
-                                    if (customData["LocatorKey.Folder"] is PeldeRel.Business.Context.IDMSContext)
+                                    if (customData["LocatorKey.Folder"] is Torderel.PeldeRel.Business.Queries.IDMSContext)
                                         entryType = ItemExplorerEntryType.Folder;
                                 }
                                 else if (customData.ContainsKey("LocatorKey.Filter"))
@@ -279,7 +279,7 @@ namespace PeldeRel.Notification.Presentation
         /// event. If a nested AfterCheck arrives during a cascade, UpdateCheckBoxes returns at once
         /// because of isUpdating, but the filter sync below still runs for that node.
         /// </summary>
-        private void ExtendedTreeAfterCheck(object sender, Framework.Windows.Controls.ExtendedTreeEventArgs e)
+        private void ExtendedTreeAfterCheck(object sender, Torderel.Framework.Windows.Controls.ExtendedTreeEventArgs e)
         {
             using (Tracer.TraceMethod(Level.Verbose, GetType().ToString() + ".ExtendedTreeAfterCheck", this, sender, e))
             {

@@ -11,7 +11,6 @@
 
 using Torderel.Arbeitsplatz.Core.EventModel;
 using Torderel.Arbeitsplatz.IEO.UserManagement;
-using PeldeRel.TorderelDocumentLayer.EventModel;
 using PeldeRel.Notification.Interface;
 using Torderel.Framework.ActionModel;
 using Torderel.Framework.Collections;
@@ -27,7 +26,6 @@ using Torderel.Framework.WorkItemModel;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using PeldeRel.PeldeRel.Requests.DataCollections;
 
 #endregion
 

@@ -490,6 +490,7 @@ namespace PeldeRel.Notification.Presentation
 			this.windowSmartPartInfo.Size = new System.Drawing.Size(468, 368);
 			this.windowSmartPartInfo.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			((Torderel.Framework.PresentationModel.SmartParts.SmartPartInfo)(this.windowSmartPartInfo)).Title = "Einstellungen zur TORDEREL DMS Desktopbenachrichtigung";
+			this.infoProvider.Items.Add(this.windowSmartPartInfo);
 			// 
 			// pictureBox1
 			// 
@@ -599,7 +600,7 @@ namespace PeldeRel.Notification.Presentation
 
 							if (this.Controller.SettingsSchedulerPresentationData != null)
 							{
-								foreach (ITaskScheduler scheduler in this.Controller.SettingsSchedulerPresentationData)
+								foreach (ITaskScheduler scheduler in this.Controller.SettingsSchedulerPresentationData.Cast<ITaskScheduler>().Where(scheduler => scheduler.Type == Controller.FileType))
 								{
 									this.chkAutoStart.Checked = scheduler.Enabled;
 								}

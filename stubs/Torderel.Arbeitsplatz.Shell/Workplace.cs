@@ -3,9 +3,10 @@
  * root work item, gives it the type catalog and the plug-in manager, loads the host's own
  * assemblies (framework and workplace services) and the given plug-in assemblies, and activates
  * them: their [Service] classes become services of the root, their work items and smart parts
- * enter the type catalog. The other members do what the workplace does with its plug-ins: check
- * their prerequisites, start their entry work items and hand them commands, ask them for the
- * execute key of a view, and run a work item or a tool in the main window.
+ * enter the type catalog; the root then gets the action source host of the main window. The other
+ * members do what the workplace does with its plug-ins: check their prerequisites, start their
+ * entry work items and hand them commands, ask them for the execute key of a view, and run a work
+ * item or a tool in the main window.
  */
 using System;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ using System.Windows.Forms;
 using Torderel.Arbeitsplatz.Core.Interface.PlugIns;
 using Torderel.Arbeitsplatz.Core.PlugInInterfaces;
 using Torderel.Arbeitsplatz.Core.PlugIns;
+using Torderel.Framework.ActionModel;
 using Torderel.Framework.Collections;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.PresentationModel;
@@ -43,6 +45,7 @@ namespace Torderel.Arbeitsplatz.Shell
             foreach (Assembly plugIn in plugIns)
                 plugInManager.LoadPlugIn(plugIn);
             plugInManager.ActivatePlugIns();
+            RootWorkItem.Items.AddNew<ActionSourceHost>();
         }
 
         public WorkItem RootWorkItem { get; }

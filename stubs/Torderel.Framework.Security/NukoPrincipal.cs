@@ -14,5 +14,14 @@ namespace Torderel.Framework.Security
         }
 
         public new NukoIdentity Identity { get; }
+
+        /// <summary>
+        /// Whether the user may use the application of the component. The stand-in's user
+        /// management keeps no rights per application, so every user may use every one.
+        /// </summary>
+        public bool ApplicationAccessAllowed(string componentId)
+        {
+            return true;
+        }
     }
 }

@@ -1,9 +1,11 @@
 /*
  * The workplace plug-in's context manager (see IContextManager). The DMS contexts, the role each
- * belongs to and the role the user works in are read from DmsContexts.xml beside this assembly.
+ * belongs to, their labels and the role the user works in are read from DmsContexts.xml beside
+ * this assembly; the navigation lists the contexts of the role the user works in.
  * The login takes the user logged in to this machine as the DMS user.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -16,7 +18,7 @@ namespace Torderel.PeldeRel.Business.Context
     [Service(typeof(IContextManager))]
     public sealed class ContextManager : IContextManager
     {
-        private static readonly string ContextsFile =
+        internal static readonly string ContextsFile =
             Path.Combine(Path.GetDirectoryName(typeof(ContextManager).Assembly.Location) ?? string.Empty, "DmsContexts.xml");
 
         public bool IsUserAuthenticated { get; private set; }
@@ -38,8 +40,20 @@ namespace Torderel.PeldeRel.Business.Context
         {
             return XDocument.Load(ContextsFile).Root.Elements("DMSContext")
                             .Where(context => (int)context.Attribute("ID") == id)
-                            .Select(context => (IDMSContext)new DmsContext(id, new UserRole((int)context.Attribute("UserRole"))))
+                            .Select(Context)
                             .FirstOrDefault();
+        }
+
+        public IDMSContextCollection GetNavDMSContextCollection()
+        {
+            XElement contexts = XDocument.Load(ContextsFile).Root;
+            int activeRole = (int)contexts.Attribute("ActiveUserRole");
+            return new DmsContextCollection(contexts.Elements("DMSContext").Where(context => (int)context.Attribute("UserRole") == activeRole).Select(Context));
+        }
+
+        private static IDMSContext Context(XElement context)
+        {
+            return new DmsContext((int)context.Attribute("ID"), new UserRole((int)context.Attribute("UserRole")), (string)context.Attribute("Label"));
         }
 
         private sealed class UserRole : IUserRole
@@ -52,17 +66,27 @@ namespace Torderel.PeldeRel.Business.Context
             public int ID { get; }
         }
 
-        private sealed class DmsContext : IDMSContext
+        internal sealed class DmsContext : IDMSContext
         {
-            public DmsContext(int id, IUserRole userRole)
+            public DmsContext(int id, IUserRole userRole, string label)
             {
                 ID = id;
                 UserRole = userRole;
+                Label = label;
             }
 
             public int ID { get; }
 
             public IUserRole UserRole { get; }
+
+            public string Label { get; }
+        }
+
+        private sealed class DmsContextCollection : List<IDMSContext>, IDMSContextCollection
+        {
+            public DmsContextCollection(IEnumerable<IDMSContext> contexts) : base(contexts)
+            {
+            }
         }
     }
 }

@@ -19,5 +19,8 @@ namespace Torderel.PeldeRel.Business.Context
 
         /// <summary>The DMS context with the id, or null.</summary>
         IDMSContext GetDMSContextByID(int id);
+
+        /// <summary>The DMS contexts of the workplace's navigation.</summary>
+        IDMSContextCollection GetNavDMSContextCollection();
     }
 }

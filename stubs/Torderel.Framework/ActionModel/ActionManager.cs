@@ -72,6 +72,11 @@ namespace Torderel.Framework.ActionModel
 
         public bool Execute(string action)
         {
+            return Execute(action, null);
+        }
+
+        public bool Execute(string action, object parameter)
+        {
             QueryStatus();
             var status = GetStatus(action);
             if (status != null && !status.Executable)
@@ -84,7 +89,10 @@ namespace Torderel.Framework.ActionModel
                     if (method.GetCustomAttributes(typeof(ActionTargetAttribute), true)
                               .Cast<ActionTargetAttribute>().Any(attribute => attribute.Action == action))
                     {
-                        Invoke(method, context);
+                        if (method.GetParameters().Length == 1)
+                            Invoke(method, context, parameter);
+                        else
+                            Invoke(method, context);
                         executed = true;
                     }
                 }

@@ -20,5 +20,8 @@ namespace Torderel.Framework.ActionModel
         /// <summary>Runs the action on the active contexts; false when none has a target for it
         /// or its status forbids it.</summary>
         bool Execute(string action);
+
+        /// <summary>Runs the action as Execute does, handing the parameter to targets that take one.</summary>
+        bool Execute(string action, object parameter);
     }
 }

@@ -53,11 +53,19 @@ namespace Torderel.Framework.Diagnostics
             return Open(level, category, instance, args);
         }
 
-        /// <summary>Stores the return value of the innermost open method trace of this thread.</summary>
-        public static void SetMethodReturnValue(object value)
+        /// <summary>Stores the return value of the innermost open method trace of this thread and hands it back.</summary>
+        public static object SetMethodReturnValue(object value)
         {
             if (openTraces != null && openTraces.Count > 0)
                 openTraces.Peek().ReturnValue = value;
+            return value;
+        }
+
+        /// <summary>Stores the value as SetMethodReturnValue(object) does and hands it back typed.</summary>
+        public static T SetMethodReturnValue<T>(T value)
+        {
+            SetMethodReturnValue((object)value);
+            return value;
         }
 
         public static void SetMethodReturnValue(Level level, object value)

@@ -5,7 +5,7 @@
  * [Dependency] or [State], and wires it (BuildUp). A work item built this way becomes a child of
  * the work item it is built in and is then initialized. Wiring registers the object's
  * [EventPublication] events and [EventSubscription] methods with the root's event broker and its
- * [StateChanged] methods with the work item's State.
+ * [StateChanged] methods with the work item's State; an IBuilderAware object is then told its id.
  */
 using System;
 using System.Linq;
@@ -46,6 +46,7 @@ namespace Torderel.Framework.ObjectBuilder
             }
             InjectProperties(context, context, item);
             context.Manage(item);
+            (item as IBuilderAware)?.OnBuiltUp(id);
         }
 
         /// <summary>

@@ -4,7 +4,8 @@
  * and knows its Parent and RootWorkItem. Objects built in it are wired to the root's event broker
  * and its state.
  * Life cycle: built (OnInitialized), Run (OnRunStarted), Activate/Deactivate (OnActivated,
- * OnDeactivated), Terminate (OnTerminating may cancel; children first; OnTerminated; Dispose).
+ * OnDeactivated), Terminate (OnTerminating may cancel; children first; its IBuilderAware objects are
+ * torn down; OnTerminated; Dispose).
  */
 using System;
 using System.Collections.Generic;
@@ -126,6 +127,8 @@ namespace Torderel.Framework.WorkItemModel
             }
             foreach (WorkItem child in WorkItems.ToList())
                 child.Terminate();
+            foreach (IBuilderAware item in managed.OfType<IBuilderAware>().ToList())
+                item.OnTearingDown();
             EventBroker?.Unregister(this);
             stateHandlers.Clear();
             Parent?.WorkItems.Remove(this);

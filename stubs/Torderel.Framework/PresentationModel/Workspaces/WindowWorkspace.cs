@@ -1,9 +1,13 @@
 /*
  * The host stand-in's window workspace: it shows each smart part in a window of its own, set up
- * from a WindowSmartPartInfo (modal windows are shown as dialogs).
+ * from a WindowSmartPartInfo (modal windows are shown as dialogs). A page of the settings dialog
+ * (IPropertyPageBase) is shown as that dialog: it reads its settings first, and the buttons OK
+ * (check and save, then close) and Cancel (close) are added below it.
  */
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
+using Torderel.Framework.MicroParts;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.Windows.Forms;
 
@@ -54,6 +58,9 @@ namespace Torderel.Framework.PresentationModel.Workspaces
                 }
                 control.Dock = DockStyle.Fill;
                 window.Controls.Add(control);
+                var page = control as IPropertyPageBase;
+                if (page != null)
+                    AddDialogButtons(window, page);
                 window.FormClosed += (sender, e) => windows.Remove(control);
                 windows[control] = window;
                 if (info != null && info.Modal)
@@ -77,6 +84,24 @@ namespace Torderel.Framework.PresentationModel.Workspaces
             Form window;
             if (windows.TryGetValue(ControlOf(smartPart), out window))
                 window.Close();
+        }
+
+        private static void AddDialogButtons(Form window, IPropertyPageBase page)
+        {
+            page.ReadData();
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
+            var cancel = new Button { Text = "Abbrechen", Name = "Cancel", DialogResult = DialogResult.Cancel };
+            var ok = new Button { Text = "OK", Name = "OK" };
+            ok.Click += (sender, e) =>
+            {
+                if (page.ValidateData() && page.Persist())
+                    window.DialogResult = DialogResult.OK;
+            };
+            buttons.Controls.AddRange(new Control[] { cancel, ok });
+            window.Controls.Add(buttons);
+            window.ClientSize = new Size(window.ClientSize.Width, window.ClientSize.Height + buttons.Height);
+            window.AcceptButton = window.AcceptButton ?? ok;
+            window.CancelButton = window.CancelButton ?? cancel;
         }
 
         internal static Control ControlOf(object smartPart)

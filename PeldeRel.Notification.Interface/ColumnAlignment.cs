@@ -1,0 +1,13 @@
+/*
+ * The alignment of a column's data; Default leaves the grid's own.
+ */
+namespace PeldeRel.Notification.Interface
+{
+    public enum ColumnAlignment
+    {
+        Default,
+        Left,
+        Center,
+        Right
+    }
+}

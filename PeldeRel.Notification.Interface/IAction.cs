@@ -1,0 +1,9 @@
+/*
+ * What a notification runs when it is due.
+ */
+namespace PeldeRel.Notification.Interface
+{
+    public interface IAction
+    {
+    }
+}

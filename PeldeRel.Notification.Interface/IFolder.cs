@@ -1,0 +1,10 @@
+/*
+ * A folder of the explorer that can be deleted.
+ */
+namespace PeldeRel.Notification.Interface
+{
+    public interface IFolder
+    {
+        void Delete();
+    }
+}

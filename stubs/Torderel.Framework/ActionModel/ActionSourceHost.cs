@@ -1,0 +1,25 @@
+/*
+ * Stand-in implementation of the action source host of the shell's main window (see
+ * IActionSourceHost), an item of the root work item: one source per action key.
+ */
+using System.Collections.Generic;
+using Torderel.Framework.ServiceModel;
+
+namespace Torderel.Framework.ActionModel
+{
+    public sealed class ActionSourceHost : IActionSourceHost
+    {
+        private readonly Dictionary<string, IActionSource> sources = new Dictionary<string, IActionSource>();
+
+        [ServiceDependency]
+        public IActionManager ActionManager { get; set; }
+
+        public IActionSource GetActionSource(string actionKey)
+        {
+            IActionSource source;
+            if (!sources.TryGetValue(actionKey, out source))
+                sources[actionKey] = source = new ActionSource(ActionManager, actionKey);
+            return source;
+        }
+    }
+}

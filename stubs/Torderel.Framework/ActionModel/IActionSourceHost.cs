@@ -1,0 +1,12 @@
+/*
+ * Stand-in for the host of the action sources of a window (Torderel.Framework.ActionModel
+ * .IActionSourceHost): the source of each action, to which controls are bound.
+ */
+namespace Torderel.Framework.ActionModel
+{
+    public interface IActionSourceHost
+    {
+        /// <summary>The source of the action with the key.</summary>
+        IActionSource GetActionSource(string actionKey);
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Stand-in for the data of the host's item explorer (Torderel.Framework.MicroParts.ItemExplorer
+ * .IItemExplorerDataProvider): its entries as a tree.
+ */
+using Torderel.Framework.Collections;
+
+namespace Torderel.Framework.MicroParts.ItemExplorer
+{
+    public interface IItemExplorerDataProvider
+    {
+        HierarchicalCollection ExplorerItems { get; }
+    }
+}

@@ -1,0 +1,17 @@
+/*
+ * Stand-in for the host's item explorer micropart (Torderel.Framework.MicroParts.ItemExplorer
+ * .IItemExplorerWorkItem): a work item that shows its entries as a tree in a workspace.
+ */
+using Torderel.Framework.PresentationModel.Workspaces;
+
+namespace Torderel.Framework.MicroParts.ItemExplorer
+{
+    public interface IItemExplorerWorkItem
+    {
+        IItemExplorerDataItem DataItem { get; }
+
+        IItemExplorerSmartPart ItemExplorerSmartPart { get; }
+
+        void Run(IWorkspace workspace);
+    }
+}

@@ -1,0 +1,31 @@
+/*
+ * Stand-in implementation of the host's item explorer micropart (see IItemExplorerWorkItem): its
+ * entries are filled in by its owner, and Run shows them as a tree in the workspace.
+ */
+using Torderel.Framework.Collections;
+using Torderel.Framework.PresentationModel.Workspaces;
+using Torderel.Framework.WorkItemModel;
+
+namespace Torderel.Framework.MicroParts.ItemExplorer
+{
+    [WorkItem(typeof(IItemExplorerWorkItem))]
+    public class ItemExplorerWorkItem : WorkItem, IItemExplorerWorkItem, IItemExplorerDataItem, IItemExplorerDataProvider
+    {
+        private readonly ItemExplorerView view = new ItemExplorerView();
+
+        public IItemExplorerDataItem DataItem => this;
+
+        public IItemExplorerDataProvider DataProvider => this;
+
+        public HierarchicalCollection ExplorerItems { get; } = new HierarchicalCollection();
+
+        public IItemExplorerSmartPart ItemExplorerSmartPart => view;
+
+        public void Run(IWorkspace workspace)
+        {
+            Run();
+            view.Fill(ExplorerItems);
+            workspace.Show(view);
+        }
+    }
+}

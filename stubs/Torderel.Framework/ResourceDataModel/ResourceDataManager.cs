@@ -1,0 +1,60 @@
+/*
+ * Stand-in implementation of the host's resource data manager (see IResourceDataManager), a
+ * service of the root work item: a resource set is the embedded .resources of that name in one of
+ * the loaded assemblies. A key without a set is looked up in every such resource set; a key or set
+ * that is not there gives the default of the type (the host's common images are not part of the
+ * stand-in).
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using Torderel.Framework.PlugInModel;
+
+namespace Torderel.Framework.ResourceDataModel
+{
+    [Service(typeof(IResourceDataManager))]
+    public sealed class ResourceDataManager : IResourceDataManager
+    {
+        private const string Suffix = ".resources";
+        private readonly Dictionary<string, ResourceManager> sets = new Dictionary<string, ResourceManager>();
+
+        public T Get<T>(string key, string resourceSet)
+        {
+            object value = Find(resourceSet)?.GetObject(key);
+            return value is T ? (T)value : default(T);
+        }
+
+        public T Get<T>(string key)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies().Where(candidate => !candidate.IsDynamic))
+            {
+                foreach (string name in assembly.GetManifestResourceNames().Where(name => name.EndsWith(Suffix, StringComparison.Ordinal)))
+                {
+                    object value = Find(name.Substring(0, name.Length - Suffix.Length))?.GetObject(key);
+                    if (value is T)
+                        return (T)value;
+                }
+            }
+            return default(T);
+        }
+
+        private ResourceManager Find(string resourceSet)
+        {
+            lock (sets)
+            {
+                ResourceManager set;
+                if (!sets.TryGetValue(resourceSet, out set))
+                {
+                    Assembly assembly = AppDomain.CurrentDomain.GetAssemblies()
+                                                 .Where(candidate => !candidate.IsDynamic)
+                                                 .FirstOrDefault(candidate => candidate.GetManifestResourceNames().Contains(resourceSet + Suffix));
+                    set = assembly == null ? null : new ResourceManager(resourceSet, assembly);
+                    sets[resourceSet] = set;
+                }
+                return set;
+            }
+        }
+    }
+}

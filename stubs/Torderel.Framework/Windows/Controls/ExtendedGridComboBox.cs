@@ -1,0 +1,64 @@
+/*
+ * Stand-in for the host control library's combo box with a grid as its drop-down
+ * (Torderel.Framework.Windows.Controls.ExtendedGridComboBox): a Windows Forms combo box whose items
+ * are the rows of its data source; the drop-down grid (DropDownControl, not shown) holds the same
+ * rows and the column settings. An item shows the value of the first visible column of that grid
+ * (else its text), a change of the selected item raises SelectedItemChanged.
+ */
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Torderel.Framework.WorkItemModel;
+
+namespace Torderel.Framework.Windows.Controls
+{
+    public class ExtendedGridComboBox : ComboBox
+    {
+        private int currentGridRowIndex = -1;
+
+        public ExtendedGridComboBox()
+        {
+            DropDownStyle = ComboBoxStyle.DropDownList;
+            FormattingEnabled = true;
+            DropDownControl.BindingContext = new BindingContext();
+            Format += (sender, e) =>
+            {
+                var column = DropDownControl.GetColumns(0).FirstOrDefault(c => c.Visible && c.PlatformObject is DataGridViewColumn);
+                var property = column == null || e.ListItem == null ? null : e.ListItem.GetType().GetProperty(column.Key);
+                if (property != null)
+                    e.Value = Convert.ToString(property.GetValue(e.ListItem, null));
+            };
+        }
+
+        public event EventHandler SelectedItemChanged;
+
+        public ExtendedGrid DropDownControl { get; } = new ExtendedGrid();
+
+        public new object DataSource
+        {
+            get { return base.DataSource; }
+            set
+            {
+                DropDownControl.DataSource = value;
+                base.DataSource = value;
+            }
+        }
+
+        public WorkItem OwnerWorkItem { get; set; }
+
+        public bool PerformColumnsAutoResizeOnDropDown { get; set; }
+
+        public GridRow SelectedRow
+        {
+            get { return SelectedIndex >= 0 && SelectedIndex < DropDownControl.Rows.Count ? new GridRow(DropDownControl.Rows[SelectedIndex]) : null; }
+            set { SelectedIndex = value == null ? -1 : value.Index; }
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            currentGridRowIndex = SelectedIndex;
+            SelectedItemChanged?.Invoke(this, e);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Stand-in for the editor kind of a host grid column (Torderel.Framework.Windows.Controls
+ * .GridColumnStyle).
+ */
+namespace Torderel.Framework.Windows.Controls
+{
+    public enum GridColumnStyle
+    {
+        Default,
+        DateEditor,
+        DateTimeEditor,
+        TimeEditor,
+        CurrencyEditor
+    }
+}
