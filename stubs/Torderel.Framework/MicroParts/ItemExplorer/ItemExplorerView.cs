@@ -11,7 +11,7 @@ namespace Torderel.Framework.MicroParts.ItemExplorer
 {
     public class ItemExplorerView : UserControl, IItemExplorerSmartPart
     {
-        private readonly ExtendedTree tree = new ExtendedTree { Dock = DockStyle.Fill, ImageList = new ImageList() };
+        private readonly ExtendedTree tree = new ExtendedTree { Dock = DockStyle.Fill };
 
         public ItemExplorerView()
         {
@@ -38,6 +38,7 @@ namespace Torderel.Framework.MicroParts.ItemExplorer
                 var node = new ExtendedTreeNode(item.ToString()) { Tag = item, ToolTipText = item.Presentation?.Hint ?? string.Empty };
                 if (item.Presentation?.Image != null)
                 {
+                    tree.ImageList = tree.ImageList ?? new ImageList();
                     tree.ImageList.Images.Add(item.Presentation.Image);
                     node.ImageIndex = node.SelectedImageIndex = tree.ImageList.Images.Count - 1;
                 }

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the host control library's option set (Torderel.Framework.Windows.Controls
- * .ExtendedOptionSet): a panel with a radio button per entry of Items. SelectedValue is the value
+ * .ExtendedOptionSet): a panel with a radio button per entry of Items, in rows. SelectedValue is the value
  * of the checked entry; checking another one, by the user or by SelectedValue, raises
  * SelectedItemChanged.
  */
@@ -18,7 +18,7 @@ namespace Torderel.Framework.Windows.Controls
 
         public ExtendedOptionSet()
         {
-            FlowDirection = FlowDirection.TopDown;
+            WrapContents = true;
             Items.CollectionChanged += (sender, e) => Build();
         }
 
@@ -45,7 +45,7 @@ namespace Torderel.Framework.Windows.Controls
             Controls.Clear();
             foreach (var entry in Items)
             {
-                var button = new RadioButton { Text = entry.Text, Tag = entry, AutoSize = true, Checked = Equals(entry.Value, selectedValue) };
+                var button = new RadioButton { Text = entry.Text, Tag = entry, AutoSize = true, Margin = new Padding(3, 0, 3, 0), Checked = Equals(entry.Value, selectedValue) };
                 button.CheckedChanged += (sender, e) =>
                 {
                     if (button.Checked)
