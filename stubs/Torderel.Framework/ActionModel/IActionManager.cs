@@ -2,7 +2,8 @@
  * Stand-in for the host framework's action manager (Torderel.Framework.ActionModel.IActionManager):
  * it keeps the action contexts the work items activate through the topics
  * topic://IActionManager/ActivateActionContext, DeactivateActionContext and RemoveActionContext,
- * runs an action by name on the active contexts and queries their statuses.
+ * runs an action by name on the active contexts (handing a target that takes one the parameter
+ * it is run with) and queries their statuses.
  */
 namespace Torderel.Framework.ActionModel
 {
