@@ -11,7 +11,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
 {
     public static class DmsExceptionHelper
     {
-        public static bool IsSystemException(Exception exception)
+        public static bool IsSystemException(this Exception exception)
         {
             return exception is OutOfMemoryException || exception is StackOverflowException ||
                    exception is ThreadAbortException || exception is AccessViolationException ||

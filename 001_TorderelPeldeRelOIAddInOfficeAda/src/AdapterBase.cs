@@ -178,7 +178,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         /// otherwise it only logs. A null or empty name does nothing beyond opening the recorder
         /// scope.
         /// </summary>
-        protected void GuardFileDoesAlreadyExist(string fullName, bool delete)
+        protected void GuardFileDoesAlreadyExist(string fullName, bool delete = true)
         {
             using (var scope = DmsRecorder.RecordScope(Reasons.Technical, AdaptersModule.GuardFileDoesAlreadyExist, fullName,
                 nativeArg0: this))

@@ -1087,7 +1087,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         // macro flag.
                         using (var nativeSaveAsGuard = NativeSaveAsGuardian.GetNativeSaveAsGuard())
                         {
-                            this.GuardSaveAsAction(this.NativeSaveAs, saveFullName, beAwareOfMacros);
+                            this.GuardSaveAsAction(this.NativeSaveAs, saveFullName, beAwareOfMacros, false);
                         }
                     }
                     else
@@ -1096,7 +1096,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
                         using (var nativeSaveAsGuard = NativeSaveAsGuardian.GetNativeSaveAsGuard())
                         {
-                            this.GuardSaveAsAction(this.NativeSaveAs, saveFullName, beAwareOfMacros);
+                            this.GuardSaveAsAction(this.NativeSaveAs, saveFullName, beAwareOfMacros, false);
                         }
 
                         scope.RecordInformation("SaveAs DONE");

@@ -105,7 +105,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // and only that adapter goes to AddToDocument; the other two are released unused in
             // the finally block.
             if (selectedItems.Count > 1)
-              this.ShowWarningMessage("Achtung!\n\nSie haben mehrere E-Mails markiert.\nEs wird nur die als Erstes markierte E-Mail mit dem Betreff '" + selectedItems[0].Name + "' an das DMS Dokument angehängt.\nWenn Sie weitere E-Mails anhängen möchten, markieren Sie diese einzeln.", this.OiTitle);
+              this.ShowWarningMessage("Achtung!\n\nSie haben mehrere E-Mails markiert.\nEs wird nur die als Erstes markierte E-Mail mit dem Betreff '" + selectedItems[0].Name + "' an das DMS Dokument angehängt.\nWenn Sie weitere E-Mails anhängen möchten, markieren Sie diese einzeln.", AdapterBase.OiTitle);
             OiEntryPoint.AddToDocument(selectedItems.First<IOfficeDocumentAdapter>());
             scope.RecordInformation("Add-to-doc DONE");
           }
@@ -122,6 +122,42 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           this.CleanUpDocumentAdaptersList(selectedItems);
         }
+      }
+    }
+
+    /// <summary>
+    /// Passes the mails added to the sent-mail folder to OnSentMailsItemAdd and Outlook's quitting
+    /// to OnApplicationQuit.
+    /// </summary>
+    public override void SubscribeOfficeIntegrationEvents()
+    {
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.SubscribeOfficeIntegrationEvents, "Outlook-AppEvents", (string) null, (object) this))
+      {
+        if (this.OutlookApplication != null)
+        {
+          this.SentMailItems = this.OutlookApplication.GetNamespace("MAPI").GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderSentMail).Items;
+          this.SentMailItems.ItemAdd += this.OnSentMailsItemAdd;
+          this.OutlookApplication.Quit += this.OnApplicationQuit;
+          scope.RecordInformation("Outlook events SUBSCRIBED");
+        }
+        else
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.SubscribeOfficeIntegrationEvents, (string) null, "ERROR: OutlookApplication == null!");
+      }
+    }
+
+    public override void UnsubscribeOfficeIntegrationEvents()
+    {
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.UnsubscribeOfficeIntegrationEvents, "Outlook-AppEvents", (string) null, (object) this))
+      {
+        if (this.SentMailItems != null)
+        {
+          this.SentMailItems.ItemAdd -= this.OnSentMailsItemAdd;
+          this.Nar((object) this.SentMailItems);
+          this.SentMailItems = (Microsoft.Office.Interop.Outlook.Items) null;
+        }
+        if (this.OutlookApplication != null)
+          this.OutlookApplication.Quit -= this.OnApplicationQuit;
+        scope.RecordInformation("Outlook events UNSUBSCRIBED");
       }
     }
 
@@ -372,7 +408,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
           DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchivePrerequisites, (string) null, ex);
-          this.ShowErrorMessage("Es ist ein technischer Fehler aufgetreten.\n\n" + ex.Message + "\n\nBitte speichern Sie Ihre Änderungen temporär, beenden Sie dann die Anwendung Microsoft Outlook und wiederholen Sie den Vorgang.", this.OiTitle);
+          this.ShowErrorMessage("Es ist ein technischer Fehler aufgetreten.\n\n" + ex.Message + "\n\nBitte speichern Sie Ihre Änderungen temporär, beenden Sie dann die Anwendung Microsoft Outlook und wiederholen Sie den Vorgang.", AdapterBase.OiTitle);
         }
         scope.SetScopeReturnValue((object) flag);
       }
@@ -514,7 +550,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
           DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchiveSelectedPrerequisites, (string) null, ex);
-          this.ShowErrorMessage("Beim Ermitteln der Voraussetzungen für die Archivierung mehrerer Outlook-Elemente ist ein Fehler aufgetreten.\n\nException: " + ex.GetType().Name + "\n" + ex.Message, this.OiTitle);
+          this.ShowErrorMessage("Beim Ermitteln der Voraussetzungen für die Archivierung mehrerer Outlook-Elemente ist ein Fehler aufgetreten.\n\nException: " + ex.GetType().Name + "\n" + ex.Message, AdapterBase.OiTitle);
         }
         finally
         {
@@ -533,7 +569,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     private void DisplayNoSelectionMessage(IList<IOfficeDocumentAdapter> selectedItems)
     {
       if (selectedItems == null || !selectedItems.Any<IOfficeDocumentAdapter>())
-        this.ShowInformationMessage("Es sind keine Outlook-Elemente zur Archivierung ausgewählt.", this.OiTitle);
+        this.ShowInformationMessage("Es sind keine Outlook-Elemente zur Archivierung ausgewählt.", AdapterBase.OiTitle);
     }
 
     /// <summary>
@@ -545,9 +581,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       if (emaItemCount <= 0)
         return;
       if (emaItemCount == 1)
-        this.ShowInformationMessage("Dieses Mail wurde bereits durch die TORDEREL E-Mail-Archivierung in PELDEREL archiviert.\nEine erneute Ablage über die PELDEREL Office-Integration ist technisch nur möglich, wenn die Mail geöffnet ist.", this.OiTitle);
+        this.ShowInformationMessage("Dieses Mail wurde bereits durch die TORDEREL E-Mail-Archivierung in PELDEREL archiviert.\nEine erneute Ablage über die PELDEREL Office-Integration ist technisch nur möglich, wenn die Mail geöffnet ist.", AdapterBase.OiTitle);
       else
-        this.ShowInformationMessage(string.Format("Einige Mails ({0}) der aktuellen Auswahl wurden bereits durch die ", (object) emaItemCount) + "TORDEREL E-Mail-Archivierung in PELDEREL archiviert.\nEine erneute Ablage über die PELDEREL Office-Integration ist technisch nur möglich, wenn die jeweilige Mail geöffnet ist.", this.OiTitle);
+        this.ShowInformationMessage(string.Format("Einige Mails ({0}) der aktuellen Auswahl wurden bereits durch die ", (object) emaItemCount) + "TORDEREL E-Mail-Archivierung in PELDEREL archiviert.\nEine erneute Ablage über die PELDEREL Office-Integration ist technisch nur möglich, wenn die jeweilige Mail geöffnet ist.", AdapterBase.OiTitle);
     }
 
     /// <summary>

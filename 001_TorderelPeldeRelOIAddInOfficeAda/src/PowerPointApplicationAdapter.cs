@@ -62,6 +62,42 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
         public override OiApplication Application => OiApplication.MicrosoftPowerPoint;
 
+        /// <summary>
+        /// Passes PowerPoint's events of opening, closing and saving a presentation to the
+        /// handlers below.
+        /// </summary>
+        public override void SubscribeOfficeIntegrationEvents()
+        {
+            using (var scope = DmsRecorder.RecordScope(Reasons.Technical, AdaptersModule.SubscribeOfficeIntegrationEvents, "PowerPoint-AppEvents", null, this))
+            {
+                if (PowerPointApplication != null)
+                {
+                    PowerPointApplication.PresentationOpen += PPTApp_PresentationOpen;
+                    PowerPointApplication.PresentationClose += PPTApp_PresentationClose;
+                    PowerPointApplication.PresentationBeforeSave += PPTApp_PresentationBeforeSave;
+                    scope.RecordInformation("PowerPoint events SUBSCRIBED");
+                }
+                else
+                    DmsRecorder.RecordError(Reasons.Technical, AdaptersModule.SubscribeOfficeIntegrationEvents, null, "ERROR: PowerPointApplication == null!");
+            }
+        }
+
+        public override void UnsubscribeOfficeIntegrationEvents()
+        {
+            using (var scope = DmsRecorder.RecordScope(Reasons.Technical, AdaptersModule.UnsubscribeOfficeIntegrationEvents, "PowerPoint-AppEvents", null, this))
+            {
+                if (PowerPointApplication != null)
+                {
+                    PowerPointApplication.PresentationOpen -= PPTApp_PresentationOpen;
+                    PowerPointApplication.PresentationClose -= PPTApp_PresentationClose;
+                    PowerPointApplication.PresentationBeforeSave -= PPTApp_PresentationBeforeSave;
+                    scope.RecordInformation("PowerPoint events UNSUBSCRIBED");
+                }
+                else
+                    DmsRecorder.RecordError(Reasons.Technical, AdaptersModule.UnsubscribeOfficeIntegrationEvents, null, "native PowerPoint-application is <null>!");
+            }
+        }
+
         #endregion Public
 
         #endregion Members/Props

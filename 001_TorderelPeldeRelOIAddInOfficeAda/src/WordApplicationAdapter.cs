@@ -56,6 +56,41 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         #region Public Methods
 
         /// <summary>
+        /// Passes Word's events of opening, closing and saving a document to the handlers below.
+        /// </summary>
+        public override void SubscribeOfficeIntegrationEvents()
+        {
+            using (var scope = DmsRecorder.RecordScope(Reasons.Technical, AdaptersModule.SubscribeOfficeIntegrationEvents, "Word-AppEvents", null, this))
+            {
+                if (WordApplication != null)
+                {
+                    WordApplication.DocumentOpen += DocumentOpen;
+                    WordApplication.DocumentBeforeClose += DocumentBeforeClose;
+                    WordApplication.DocumentBeforeSave += DocumentBeforeSave;
+                    scope.RecordInformation("Word events SUBSCRIBED");
+                }
+                else
+                    DmsRecorder.RecordError(Reasons.Technical, AdaptersModule.SubscribeOfficeIntegrationEvents, null, "ERROR: WordApplication == null!");
+            }
+        }
+
+        public override void UnsubscribeOfficeIntegrationEvents()
+        {
+            using (var scope = DmsRecorder.RecordScope(Reasons.Technical, AdaptersModule.UnsubscribeOfficeIntegrationEvents, "Word-AppEvents", null, this))
+            {
+                if (WordApplication != null)
+                {
+                    WordApplication.DocumentOpen -= DocumentOpen;
+                    WordApplication.DocumentBeforeClose -= DocumentBeforeClose;
+                    WordApplication.DocumentBeforeSave -= DocumentBeforeSave;
+                    scope.RecordInformation("Word events UNSUBSCRIBED");
+                }
+                else
+                    DmsRecorder.RecordError(Reasons.Technical, AdaptersModule.UnsubscribeOfficeIntegrationEvents, null, "native Word-application is <null>!");
+            }
+        }
+
+        /// <summary>
         /// Turns Word's DefaultSaveFormat string into an extension that starts with a dot.
         /// Examples: "Docx" with a trailing newline is normalized to "Docx" and returned as
         /// ".Docx", keeping its case. "MacroEnabledDocument", in any case, becomes ".DOCM". A null
@@ -544,7 +579,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 {
                     adapter = CreateDocumentAdapter(document);
 
-                    OiEntryPoint.DocumentBeforeSave(adapter, NativeSaveAsGuardian.IsInNativeSaveAs, saveAsUi, out cancel);
+                    OiEntryPoint.DocumentBeforeSave(adapter, NativeSaveAsGuardian.IsInNativeSaveAs, saveAsUi, ref cancel);
 
                     scope.RecordInformation($"business finished {saveAsUi} | {cancel}");
                 }

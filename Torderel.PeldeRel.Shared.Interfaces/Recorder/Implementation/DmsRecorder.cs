@@ -57,6 +57,12 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             return new Scope(null, opUid, null, null, instance);
         }
 
+        /// <summary>The form that names the instance as target, nativeArg0 or tag.</summary>
+        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string text = null, object target = null, object nativeArg0 = null, object tag = null)
+        {
+            return new Scope(currentReason, opUid, null, Text(text, null), target ?? nativeArg0 ?? tag);
+        }
+
         /// <summary>The form that names the text args and the instance arg1.</summary>
         public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, object args, string traceCategory, object arg1, params object[] values)
         {

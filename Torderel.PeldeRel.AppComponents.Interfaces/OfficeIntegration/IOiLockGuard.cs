@@ -1,0 +1,12 @@
+/*
+ * Keeps a DMS document in the lock state it was put in while it lives; disposing it sets the
+ * document back.
+ */
+using System;
+
+namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration
+{
+    public interface IOiLockGuard : IDisposable
+    {
+    }
+}

@@ -1,0 +1,22 @@
+/*
+ * A profile for adding an Office document or a mail to an existing DMS document: whether the
+ * revision dialog is left out, and the archive-mail profile whose mail settings apply to an added
+ * mail.
+ */
+namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfileTypes
+{
+    public class OiProfileAdd : OiProfileBase
+    {
+        public OiProfileAdd()
+        {
+        }
+
+        public OiProfileAdd(OiApplication application) : base(application)
+        {
+        }
+
+        public bool HideRevisionComment { get; set; }
+
+        public OiProfileArchiveMail ArchiveMailProfile { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+/*
+ * Stand-in for PowerPoint's object model (Microsoft.Office.Interop.PowerPoint.Application): the
+ * PowerPoint application: its name and path, its presentations, the active presentation, quitting,
+ * and the events of its presentations.
+ */
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public interface Application : EApplication_Event
+    {
+        string Name { get; }
+
+        string Path { get; }
+
+    string Version { get; }
+
+        Presentations Presentations { get; }
+
+        Presentation ActivePresentation { get; }
+
+        void Quit();
+    }
+}
