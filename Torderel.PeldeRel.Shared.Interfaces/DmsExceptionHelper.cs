@@ -18,7 +18,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
                    exception is BadImageFormatException || exception is InvalidProgramException;
         }
 
-        public static bool IsOfType<T>(Exception exception) where T : Exception
+        public static bool IsOfType<T>(this Exception exception) where T : Exception
         {
             for (var current = exception; current != null; current = current.InnerException)
                 if (current is T)

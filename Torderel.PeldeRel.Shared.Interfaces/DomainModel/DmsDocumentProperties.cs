@@ -11,6 +11,9 @@ namespace Torderel.PeldeRel.Shared.Interfaces.DomainModel
 {
     public sealed class DmsDocumentProperties : Collection<DmsDocumentProperty>
     {
+        /// <summary>The property of the name; null when the document has none.</summary>
+        public DmsDocumentProperty this[string name] => Find(name);
+
         public bool Exists(string name)
         {
             return Find(name) != null;

@@ -15,7 +15,6 @@ using System.Globalization;
 
 // Imports for DMS_RECORDER
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using OpCodes = Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
 using Reasons = Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.Reasons;
 
 namespace Torderel.PeldeRel.OI.UseCases.Business.Services

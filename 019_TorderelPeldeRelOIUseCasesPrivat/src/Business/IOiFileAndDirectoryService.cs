@@ -10,7 +10,7 @@ namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Business {
     public interface IOiFileAndDirectoryService {
         string GetOiTemporaryPath();
         string GetOiTemporaryLinksPath();
-        string GuardInvalidFileNameCharacters(string inputName, char replacement);
+        string GuardInvalidFileNameCharacters(string inputName, char replacement = '-');
         void DeleteTemporaryFiles(IReadOnlyList<string> filesToDelete);
         void DeleteFileAsync(string fileName);
         void SetFileAttribute(string fileName, FileAttributes attributes);

@@ -9,6 +9,9 @@ namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Exceptions {
         None = 0,
         RepeatUseCase = 0x001,
         TerminateOfficeApp = 0x002,
-        TerminateAllOfficeApps = 0x004
+        TerminateAllOfficeApps = 0x004,
+        FurtherAnalisysIsNeccessary = 0x008,
+        Report = 0x010,
+        OpenSupport = 0x020
     }
 }

@@ -26,6 +26,11 @@ namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Extensions
             return disposer as IOiProgress<TProgress>;
         }
 
+        public static IOiProgress<string> AsOiProgress(this IDisposable disposer)
+        {
+            return disposer as IOiProgress<string>;
+        }
+
         #endregion
     }
 }

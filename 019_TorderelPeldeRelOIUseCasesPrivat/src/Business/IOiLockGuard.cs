@@ -4,7 +4,7 @@
  */
 using System;
 
-namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration
+namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Business
 {
     public interface IOiLockGuard : IDisposable
     {

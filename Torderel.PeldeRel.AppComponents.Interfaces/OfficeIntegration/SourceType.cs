@@ -3,7 +3,7 @@
  * field of the application's document (merge field, form field, bookmark, named cell, mail field)
  * or a script.
  */
-namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfileTypes
+namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration
 {
     public enum SourceType
     {
