@@ -87,3 +87,12 @@ uint32_t GetPrivateProfileString(const uint16_t *lpAppName, const uint16_t *lpKe
     }
     return (uint32_t)utf8_to_utf16(value, lpReturnedString, nSize);
 }
+
+/* The id of the calling thread (for the office integration's dialogs). */
+#include <sys/syscall.h>
+#include <unistd.h>
+
+uint32_t GetCurrentThreadId(void)
+{
+    return (uint32_t)syscall(SYS_gettid);
+}

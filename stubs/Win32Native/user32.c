@@ -1,5 +1,6 @@
 /*
- * Stand-in for the Windows user32.dll calls on the parents of windows, built into libuser32.so,
+ * Stand-in for the Windows user32.dll calls on the parents of windows (and, at the end, on the
+ * windows the office integration's dialogs look for), built into libuser32.so,
  * where Mono finds it for user32.dll. There are no windows here: SetParent records that a window
  * handle is the child of another (the archive client stand-in does so for the controls of its
  * forms), GetParent answers the recorded parent, and GetAncestor walks up to it (GA_PARENT) or to
@@ -75,3 +76,32 @@ void *GetAncestor(void *hwnd, uint32_t gaFlags)
     pthread_mutex_unlock(&lock);
     return (void *)window;
 }
+
+/*
+ * The calls of the office integration's dialogs on the windows of the Office application (there
+ * are none here): no window is found, enumerated, visible or measured, a window is brought to the
+ * front or activated without effect, and an icon is released.
+ */
+int SetForegroundWindow(void *hWnd) { return hWnd != 0; }
+
+int BringWindowToTop(void *hWnd) { return hWnd != 0; }
+
+void *SetActiveWindow(void *hWnd) { (void)hWnd; return 0; }
+
+int IsWindowVisible(void *hWnd) { (void)hWnd; return 0; }
+
+int GetWindowRect(void *hWnd, void *lpRect) { (void)hWnd; (void)lpRect; return 0; }
+
+int GetClassNameW(void *hWnd, uint16_t *lpClassName, int nMaxCount)
+{
+    (void)hWnd;
+    if (lpClassName && nMaxCount > 0)
+        lpClassName[0] = 0;
+    return 0;
+}
+
+void *FindWindowW(const uint16_t *lpClassName, const uint16_t *lpWindowName) { (void)lpClassName; (void)lpWindowName; return 0; }
+
+int EnumThreadWindows(uint32_t dwThreadId, void *lpfn, intptr_t lParam) { (void)dwThreadId; (void)lpfn; (void)lParam; return 1; }
+
+int DestroyIcon(void *hIcon) { return hIcon != 0; }

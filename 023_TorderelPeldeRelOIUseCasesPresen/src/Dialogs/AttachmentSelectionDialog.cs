@@ -19,6 +19,7 @@ using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Presentation;
 using Torderel.PeldeRel.OI.UseCases.Presentation.Services;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+using OpCodes = Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
 
 namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
 {

@@ -20,6 +20,7 @@ using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Interfaces.Xml.Interface;
 using Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Presentation;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces;
+using OpCodes = Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
 
 namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
 {

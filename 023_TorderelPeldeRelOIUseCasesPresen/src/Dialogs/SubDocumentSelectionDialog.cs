@@ -34,6 +34,7 @@ using Torderel.PeldeRel.Shared.Saperion.Data;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Data;
 using Torderel.Framework.Interop;
 using Torderel.Framework.Interop.ShellApi;
+using OpCodes = Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.OpCodes;
 
 namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
 {

@@ -57,10 +57,13 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             return new Scope(null, opUid, null, null, instance);
         }
 
-        /// <summary>The form that names the instance as target, nativeArg0 or tag.</summary>
-        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string text = null, object target = null, object nativeArg0 = null, object tag = null)
+        /// <summary>
+        /// The form that names the instance as target, nativeArg0, tag, source or instance and the
+        /// trace category as stateDetail.
+        /// </summary>
+        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string text = null, object target = null, object nativeArg0 = null, object tag = null, object source = null, string stateDetail = null, object instance = null)
         {
-            return new Scope(currentReason, opUid, null, Text(text, null), target ?? nativeArg0 ?? tag);
+            return new Scope(currentReason, opUid, stateDetail, Text(text, null), target ?? nativeArg0 ?? tag ?? source ?? instance);
         }
 
         /// <summary>The form that names the text args and the instance arg1.</summary>
