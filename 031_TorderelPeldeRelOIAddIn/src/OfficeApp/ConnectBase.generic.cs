@@ -17,6 +17,7 @@ using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.OI.AddIn.OfficeAdapters;
 using Torderel.PeldeRel.OI.AddIn.OfficeApp.ExceptionHandling;
 using Torderel.PeldeRel.OI.AddIn.OfficeApp.Tracing;
+using OpCodes = Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes;
 
 namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
 {
