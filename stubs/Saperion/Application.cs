@@ -65,6 +65,9 @@ namespace Saperion
 
         public int SysClient => Session.Require().SysClient;
 
+        /// <summary>The suffix the tables of the session's tenant carry; empty, as the stand-in has no tenants.</summary>
+        public string SysClientSuffix => string.Empty;
+
         public string Version => (string)Settings.Root.Attribute("Version") ?? string.Empty;
 
         public string Title => (string)Settings.Root.Attribute("Title") ?? string.Empty;

@@ -209,6 +209,11 @@ namespace Saperion
 
         private bool Write(Session session)
         {
+            // Files inserted into an archived document are copied into its folder as Store does.
+            var folder = Path.Combine(DocumentStore.TableFolder(Dbname), HexUID);
+            Directory.CreateDirectory(folder);
+            files = files.Select((f, i) => References.Contains(f) || string.Equals(Path.GetDirectoryName(f), folder, StringComparison.Ordinal)
+                ? f : Copy(f, FreeName(folder, i + "_" + Path.GetFileName(f)))).ToList();
             revisions.Add(new XElement("Revision", new XAttribute("UID", Guid.NewGuid().ToString("N").ToUpperInvariant()),
                 new XAttribute("Date", DateTime.Now.ToString("s", CultureInfo.InvariantCulture)), new XAttribute("User", session.UserName)));
             var element = new XElement("Document",
@@ -265,6 +270,14 @@ namespace Saperion
             LastError = code;
             LastErrorMsg = message;
             return false;
+        }
+
+        private static string FreeName(string folder, string name)
+        {
+            var target = Path.Combine(folder, name);
+            for (var n = 1; File.Exists(target); n++)
+                target = Path.Combine(folder, n + "_" + name);
+            return target;
         }
 
         private static string Copy(string source, string target)
