@@ -95,9 +95,13 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                 }
                 else
                 {
-                    // The Office document is the DMS document from now on, checked out by the user.
+                    // The Office document is the DMS document from now on, checked out by the user
+                    // into the DMS document's checkout folder.
                     var holder = DocumentHandler.LockDocument(oiDocument.DmsDocument);
                     scope.RecordInformation("locked, holder = " + holder);
+                    var folder = CheckoutFolder(oiDocument.DmsDocument.XhDoc);
+                    documentAdapter.SaveAs(Path.Combine(folder, Path.GetFileName(oiDocument.UseCaseData.SaveAsFullName)), documentAdapter.HasMacros);
+                    Files.DeleteTemporaryFiles(files);
                     TakeIn(oiDocument);
                 }
             }
@@ -253,8 +257,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                     if (!string.IsNullOrEmpty(holder))
                         throw new OiUseCaseException(Messages.MakeMessageNumber(Messages.DocumentAlreadyLockedByUser) + "\n\nDas DMS-Dokument '" + dmsDocument.Subject +
                                                      "' ist durch den Benutzer '" + holder + "' gesperrt.");
-                    var folder = Path.Combine(Files.GetOiTemporaryPath(), CheckoutFolderName, dmsDocument.XhDoc);
-                    Directory.CreateDirectory(folder);
+                    var folder = CheckoutFolder(dmsDocument.XhDoc);
                     var file = Path.Combine(folder, Path.GetFileName(chosen.FileFullName));
                     DocumentHandler.ExportSubDocument(chosen, file);
                     scope.SetScopeReturnValue(file);
@@ -335,6 +338,14 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                 DocumentHandler.GetDmsDocumentInformation(dmsDocument, isReadonly);
                 return dmsDocument;
             }
+        }
+
+        /// <summary>The checkout folder of a DMS document, made when missing.</summary>
+        private static string CheckoutFolder(string xhDoc)
+        {
+            var folder = Path.Combine(Files.GetOiTemporaryPath(), CheckoutFolderName, xhDoc);
+            Directory.CreateDirectory(folder);
+            return folder;
         }
 
         /// <summary>The XHDOC of the checkout folder the file lies in; null for a file elsewhere.</summary>
