@@ -2,13 +2,15 @@
  * The Office host of a test as Word runs the add-in: the archive client stand-in (its settings
  * copied into a new folder, logged in as OCR), the office integration's profiles of
  * examples/OfficeAddIn in its configuration folder, and a Word that loaded the add-in (Connect) and
- * opens documents with the given bytes and title from files of a new folder. Disposing it closes
- * Word's documents and disconnects the add-in.
+ * opens documents with the given bytes and title from files of a new folder; each document carries
+ * a new GUID in its property KAW010995, as another program sets it, which archiving makes its
+ * UNIQUE_DOK_ID. Disposing it closes Word's documents and disconnects the add-in.
  */
 using System;
 using System.IO;
 using System.Xml.Linq;
 using Extensibility;
+using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using Torderel.PeldeRel.OI.AddIn.OfficeApp;
 using Torderel.PeldeRel.Shared.Interfaces;
@@ -56,6 +58,7 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
             File.WriteAllBytes(Path.Combine(folder, fileName), content);
             var document = Word.Documents.Open(Path.Combine(folder, fileName));
             document.BuiltInDocumentProperties["Title"].Value = title;
+            document.CustomDocumentProperties.Add("KAW010995", false, MsoDocProperties.msoPropertyTypeString, Guid.NewGuid().ToString());
             return document;
         }
 
