@@ -1,7 +1,8 @@
 /*
  * The add-in's environment tracer: every line the recorder writes while the add-in is connected
  * is appended to DMSOiAddIn.log in the user log folder of the office integration component
- * (K0000180) that DmsConfigDb names. Disposing it closes the log; later lines are dropped.
+ * (K0000180) that DmsConfigDb names, which the add-ins of several Office applications share.
+ * Disposing it closes the log; later lines are dropped.
  */
 using System;
 using System.IO;
@@ -21,7 +22,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp.Tracing
         {
             var folder = DmsConfigDb.GetComponentUserLogPath(DmsComponentId.Oi3.ToString());
             Directory.CreateDirectory(folder);
-            writer = new StreamWriter(Path.Combine(folder, LogFileName), true) { AutoFlush = true };
+            writer = new StreamWriter(new FileStream(Path.Combine(folder, LogFileName), FileMode.Append, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true };
         }
 
         public void Write(string environment, string line)
