@@ -4,10 +4,14 @@
  * examples/OfficeAddIn in its configuration folder, and a Word that loaded the add-in (Connect) and
  * opens documents with the given bytes and title from files of a new folder; each document carries
  * a new GUID in its property KAW010995, as another program sets it, which archiving makes its
- * UNIQUE_DOK_ID. Disposing it closes Word's documents and disconnects the add-in.
+ * UNIQUE_DOK_ID. Before the first test a Word document is archived and closed: it is the first of
+ * the archive, which the archive client stand-in's query masks select. Disposing a host closes
+ * Word's documents and disconnects the add-in. The tests run one at a time, as one Office user
+ * works.
  */
 using System;
 using System.IO;
+using System.Text;
 using System.Xml.Linq;
 using Extensibility;
 using Microsoft.Office.Core;
@@ -15,6 +19,8 @@ using Microsoft.Office.Interop.Word;
 using Torderel.PeldeRel.OI.AddIn.OfficeApp;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Saperion;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Torderel.PeldeRel.OI.AddIn.Tests
 {
@@ -37,6 +43,11 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
             File.Copy(Path.Combine(bin, "..", "examples", "OfficeAddIn", "OiProfiles.xml"), Path.Combine(configuration, "OiProfiles.xml"), true);
             Archive = DmsServiceProvider.GetService<ISaperionApplication>();
             Archive.Login("OCR", "geheim");
+            using (var host = new OfficeHost())
+            {
+                host.Open("Rahmenvertrag", Encoding.UTF8.GetBytes("Rahmenvertrag"));
+                host.AddIn.Archive(new RibbonControl("cmdArchive"));
+            }
         }
 
         public OfficeHost()

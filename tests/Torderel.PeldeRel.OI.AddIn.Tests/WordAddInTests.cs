@@ -2,7 +2,8 @@
  * The add-in's jobs in Word through its ribbon callbacks, as Word calls them: archiving a
  * document into the DMS (index values from the profile's field mappings, the document then the
  * checked-out DMS document with the index values in its properties), archiving it again as a new
- * revision, opening the DMS document the archive's query mask selects, inserting a link to it,
+ * revision, opening the DMS document the archive's query mask selects (the first of the archive),
+ * inserting a link to it,
  * and closing a DMS document, which gives up its lock; the ribbon and its tooltips.
  */
 using System;
