@@ -155,7 +155,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                         return;
                     }
                     DocumentHandler.SaveModifiedDocument(target);
-                    Files.DeleteTemporaryFiles(files);
+                    if (application.Application == OiApplication.Outlook)
+                        Files.DeleteTemporaryFiles(files);
                 }
                 scope.RecordInformation("ADDED to " + target.XhDoc);
             }

@@ -73,6 +73,18 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
             return document;
         }
 
+        /// <summary>
+        /// Puts the given profiles (the children of OiProfiles) in place of the example's until the
+        /// result is disposed.
+        /// </summary>
+        public static IDisposable UseProfiles(string profiles)
+        {
+            var file = Path.Combine(DmsConfigDb.GetComponentConfigPath(DmsComponentId.Oi3.ToString()), "OiProfiles.xml");
+            var example = File.ReadAllText(file);
+            File.WriteAllText(file, "<OiProfiles>" + profiles + "</OiProfiles>");
+            return new Restorer(() => File.WriteAllText(file, example));
+        }
+
         /// <summary>The archive's document of an Office document that lies in its checkout folder.</summary>
         public static IDocument Archived(Document document)
         {
@@ -86,6 +98,21 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
             Word.Quit(WdSaveOptions.wdDoNotSaveChanges);
             Array custom = null;
             AddIn.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+        }
+
+        private sealed class Restorer : IDisposable
+        {
+            private readonly Action restore;
+
+            public Restorer(Action restore)
+            {
+                this.restore = restore;
+            }
+
+            public void Dispose()
+            {
+                restore();
+            }
         }
     }
 }

@@ -68,6 +68,26 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
             Assert.Equal(2, Find(second.Subject).NumElems);
         }
 
+        [Fact]
+        public void AnIncludeRuleArchivesOnlyTheAttachmentsOfTheListedTypes()
+        {
+            using (OfficeHost.UseProfiles(
+                "<OiProfileArchiveMail Name=\"Nur PDF\" Application=\"Outlook\" Ddc=\"I_ARCHIV\" Mask=\"Archiv\" ArchiveAttachments=\"true\" " +
+                "AttachmentsRule=\"Include\" AttachmentsList=\"PDF\"><FieldMapping SourceType=\"Anwendung\" SourceField=\"Subject\" MaskField=\"BETREFF\" /></OiProfileArchiveMail>"))
+            {
+                var mail = Receive("Bestellung " + Guid.NewGuid(), "bestellung.pdf", Encoding.UTF8.GetBytes("%PDF bestellung"));
+                ((AttachmentsClass)mail.Attachments).Add("notiz.txt", "notiz.txt", Encoding.UTF8.GetBytes("Notiz"));
+                mail.Save();
+                mail.Display();
+
+                addIn.ArchiveNew(new RibbonControl("cmdArchiveNew"));
+
+                var archived = Find(mail.Subject);
+                Assert.Equal(2, archived.NumElems);
+                Assert.EndsWith("bestellung.pdf", archived.SubDocument(1).FileFullName);
+            }
+        }
+
         private MailItemClass Receive(string subject, string attachmentName, byte[] attachment)
         {
             var mail = (MailItemClass)outlook.CreateItem(OlItemType.olMailItem);

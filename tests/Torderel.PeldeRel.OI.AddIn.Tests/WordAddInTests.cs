@@ -115,6 +115,47 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
         }
 
         [Fact]
+        public void AddingADocumentPutsItsFileIntoTheSelectedDmsDocument()
+        {
+            var first = OfficeHost.Archive.SelectQuery("I_ARCHIV");
+            first.First();
+            var files = first.Document.NumElems;
+            var content = Encoding.UTF8.GetBytes("Anlage " + Guid.NewGuid());
+            host.Open("Anlage", content);
+
+            host.AddIn.AddToDoc(new RibbonControl("cmdArchiveAdd"));
+
+            var target = first.Document;
+            target.Load();
+            Assert.Equal(files + 1, target.NumElems);
+            Assert.Equal(content, File.ReadAllBytes(target.SubDocument(files).FileFullName));
+            Assert.Equal(string.Empty, target.CheckedBy());
+        }
+
+        [Fact]
+        public void FieldMappingsComposePropertiesAndConvertTheMonthAndYearCodes()
+        {
+            using (OfficeHost.UseProfiles(
+                "<OiProfileArchive Name=\"Zusammengesetzt\" Application=\"MicrosoftWinWord\" Ddc=\"I_ARCHIV\" Mask=\"Archiv\">" +
+                "<FieldMapping SourceType=\"OfficeDocument\" SourceField=\"Title + &quot; - &quot; + Subject\" MaskField=\"BETREFF\" />" +
+                "<FieldMapping SourceType=\"Const\" SourceField=\"50\" MaskField=\"VM\" />" +
+                "<FieldMapping SourceType=\"Const\" SourceField=\"-1\" MaskField=\"VJ\" />" +
+                "<FieldMapping SourceType=\"Const\" SourceField=\"0\" MaskField=\"DOKU_NR\" /></OiProfileArchive>"))
+            {
+                var document = host.Open("Angebot", Encoding.UTF8.GetBytes("Angebot"));
+                document.BuiltInDocumentProperties["Subject"].Value = "Regale";
+
+                host.AddIn.Archive(new RibbonControl("cmdArchive"));
+
+                var archived = OfficeHost.Archived(document);
+                Assert.Equal("Angebot - Regale", archived.GetProperty("BETREFF"));
+                Assert.Equal(DateTime.Now.Month.ToString(), archived.GetProperty("VM"));
+                Assert.Equal((DateTime.Now.Year - 1).ToString(), archived.GetProperty("VJ"));
+                Assert.Equal(string.Empty, archived.GetProperty("DOKU_NR"));
+            }
+        }
+
+        [Fact]
         public void TheRibbonAndItsTooltipsFollowTheStartupLanguage()
         {
             var settings = Path.Combine(Path.GetTempPath(), "dms-" + Guid.NewGuid().ToString("N") + ".ini");
