@@ -44,9 +44,6 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration
         [UseCase("Dokument schließen")]
         Close = 10,
 
-        [UseCase("Dokument speichern")]
-        Save = 11,
-
         [UseCase("Neu laden")]
         TriggerReload = 12
     }

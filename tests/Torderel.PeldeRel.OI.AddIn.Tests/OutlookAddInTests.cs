@@ -1,7 +1,8 @@
 /*
  * The add-in's jobs in Outlook through its ribbon callbacks: archiving the open mail as a new DMS
  * document (the mail as .msg and its attachments, the subject as index value), and archiving the
- * mails selected in the explorer, each as a DMS document of its own.
+ * mails selected in the explorer, each as a DMS document of its own; sent mails are archived once
+ * the ribbon's toggle switched from sending only to sending and archiving.
  */
 using System;
 using System.IO;
@@ -86,6 +87,33 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
                 Assert.Equal(2, archived.NumElems);
                 Assert.EndsWith("bestellung.pdf", archived.SubDocument(1).FileFullName);
             }
+        }
+
+        [Fact]
+        public void SentMailsAreArchivedOnlyInTheSendAndArchiveMode()
+        {
+            var sentOnly = Compose("Angebot " + Guid.NewGuid());
+            sentOnly.Send();
+            var toggle = new RibbonControl("cmdShowSendMode");
+            Assert.False(addIn.GetToggleButtonPressed(toggle));
+
+            addIn.OnActionTb(toggle, true);
+            var archivedToo = Compose("Auftragsbestätigung " + Guid.NewGuid());
+            archivedToo.Send();
+
+            Assert.True(addIn.GetToggleButtonPressed(toggle));
+            Assert.Equal(1, Find(archivedToo.Subject).NumElems);
+            using (var cursor = OfficeHost.Archive.SelectQuery("I_ARCHIV", "BETREFF = '" + sentOnly.Subject + "'"))
+                Assert.Equal(0, cursor.Count);
+        }
+
+        private MailItemClass Compose(string subject)
+        {
+            var mail = (MailItemClass)outlook.CreateItem(OlItemType.olMailItem);
+            mail.Subject = subject;
+            mail.To = "Nordhandel KG";
+            mail.Body = "Sehr geehrte Damen und Herren,";
+            return mail;
         }
 
         private MailItemClass Receive(string subject, string attachmentName, byte[] attachment)
