@@ -1,8 +1,8 @@
 /*
  * The use cases of the office integration, each with the name that messages show. Archive is the
  * archiving of the active document (also named ARCHIVE_ACTIVE), ArchiveNew that of a new DMS
- * document; OpenDocument, CheckOut and CheckIn take a DMS document into Office and back;
- * TriggerReload asks an open DMS mail to be read again.
+ * document; OpenDocument, CheckOut and CheckIn take a DMS document into Office and back, Close
+ * lets it go; TriggerReload asks an open DMS mail to be read again.
  */
 using Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.MetaData;
 
