@@ -1,6 +1,7 @@
 /*
  * Raised by the data layer when the DMS database cannot be read or written as asked; the cause, such
- * as the SqlException, is the inner exception.
+ * as the SqlException, is the inner exception. An archive error also carries the archive's error
+ * code, its last error and the text of it, and additional data such as the id of the document.
  */
 using System;
 using System.Runtime.Serialization;
@@ -15,5 +16,13 @@ namespace Torderel.PeldeRel.Shared.Interfaces
         public DmsDataAccessException(string message, Exception innerException) : base(message, innerException) {}
 
         protected DmsDataAccessException(SerializationInfo info, StreamingContext context) : base(info, context) {}
+
+        public int ErrorCode { get; set; }
+
+        public int LastError { get; set; }
+
+        public string LastErrorText { get; set; }
+
+        public string AdditionalData { get; set; }
     }
 }

@@ -11,14 +11,14 @@ namespace Torderel.PeldeRel.Shared.Interfaces
 {
     public static class DmsExceptionHelper
     {
-        public static bool IsSystemException(Exception exception)
+        public static bool IsSystemException(this Exception exception)
         {
             return exception is OutOfMemoryException || exception is StackOverflowException ||
                    exception is ThreadAbortException || exception is AccessViolationException ||
                    exception is BadImageFormatException || exception is InvalidProgramException;
         }
 
-        public static bool IsOfType<T>(Exception exception) where T : Exception
+        public static bool IsOfType<T>(this Exception exception) where T : Exception
         {
             for (var current = exception; current != null; current = current.InnerException)
                 if (current is T)

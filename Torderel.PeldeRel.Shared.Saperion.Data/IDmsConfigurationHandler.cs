@@ -1,7 +1,9 @@
 /*
- * Reads the INI settings of the DMS client: the value of a key in a section, or a default value
- * when the key is not set; and the switches that the settings hold.
+ * Reads and writes the INI settings of the DMS client: the value of a key in a section, or a
+ * default value when the key is not set; and the switches that the settings hold.
  */
+using Torderel.PeldeRel.Shared.Saperion;
+
 namespace Torderel.PeldeRel.Shared.Saperion.Data
 {
     public interface IDmsConfigurationHandler
@@ -10,6 +12,9 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
         string GetConfigurationValue(string section, string key);
 
         string GetConfigurationValue(string section, string key, string defaultValue);
+
+        /// <summary>Sets the key of the section to the value in the INI file of the kind given.</summary>
+        void SetConfigurationValue(string section, string key, string value, IniType iniType);
 
         /// <summary>Whether the mask semantics keep the subject in the extension of an extended topic.</summary>
         bool SaveTopic { get; }

@@ -15,6 +15,7 @@ using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.AppComponents.Business;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.Microparts;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.NoteDialog;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Business.Microparts
 {

@@ -16,6 +16,7 @@ using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.AppComponents.Business;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.Microparts;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.ReportDialog;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Business.Microparts
 {

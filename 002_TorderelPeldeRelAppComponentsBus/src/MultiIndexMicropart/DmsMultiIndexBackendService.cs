@@ -19,7 +19,7 @@ using Torderel.PeldeRel.AppComponents.PrivateInterface;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes.MultiIndexDialog;
 using Torderel.PeldeRel.Shared.Interfaces;
-using Torderel.PeldeRel.Shared.Interfaces.DmsProtocol;
+using static Torderel.PeldeRel.Shared.Interfaces.DmsProtocol;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Exceptions;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;

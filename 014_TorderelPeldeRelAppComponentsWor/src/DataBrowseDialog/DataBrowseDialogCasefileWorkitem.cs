@@ -27,6 +27,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 {

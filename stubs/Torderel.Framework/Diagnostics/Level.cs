@@ -1,7 +1,8 @@
 /*
  * Stand-in for the host framework's trace level (Torderel.Framework.Diagnostics.Level): the levels
  * the parts pass to Tracer.TraceMethod and Tracer.SetMethodReturnValue. The stand-in writes every
- * level to its log; the level is written with each line.
+ * level to its log; the level is written with each line. The trace manager is switched to
+ * Unspecified, Detail, Debug, Warning or Error.
  */
 namespace Torderel.Framework.Diagnostics
 {
@@ -18,6 +19,11 @@ namespace Torderel.Framework.Diagnostics
         Info,
         Standard,
         High,
-        NSA
+        NSA,
+        Unspecified,
+        Detail,
+        Debug,
+        Warning,
+        Error
     }
 }

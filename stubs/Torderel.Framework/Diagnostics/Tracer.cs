@@ -33,6 +33,9 @@ namespace Torderel.Framework.Diagnostics
         /// <summary>A writer that receives every line as well, or null.</summary>
         public static TextWriter Echo { get; set; }
 
+        /// <summary>The trace switches of the host.</summary>
+        public static TraceManager TraceManager { get; } = new TraceManager();
+
         public static IMethodTrace TraceMethod(Level level)
         {
             return Open(level, null, null, null);

@@ -8,7 +8,7 @@ using System;
 namespace Torderel.Framework.EventModel
 {
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public sealed class EventSubscriptionAttribute : Attribute
+    public class EventSubscriptionAttribute : Attribute
     {
         public EventSubscriptionAttribute(string topic)
             : this(topic, ThreadOption.Publisher)

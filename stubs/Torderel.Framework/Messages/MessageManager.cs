@@ -42,6 +42,28 @@ namespace Torderel.Framework.Messages
             return Show<TResult>(key, args);
         }
 
+        public void Show(WorkItem owner, IMessageObject message)
+        {
+            var stored = message as MessageObject;
+            Ask(message.Identification, stored?.Parameters, MessageBoxButtons.OK);
+        }
+
+        public void Show(WorkItem owner, IMessageCollection messages)
+        {
+            foreach (IMessageObject message in messages)
+                Show(owner, message);
+        }
+
+        public IMessageObject GetMessageObject(string key)
+        {
+            return new MessageObject(key);
+        }
+
+        public IMessageCollection CreateMessageCollection()
+        {
+            return new MessageCollection();
+        }
+
         private MessageResult Ask(string key, object[] args, MessageBoxButtons buttons)
         {
             Shown.Add(new KeyValuePair<string, object[]>(key, args ?? new object[0]));

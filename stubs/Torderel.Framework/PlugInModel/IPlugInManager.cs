@@ -11,7 +11,7 @@ namespace Torderel.Framework.PlugInModel
     public interface IPlugInManager
     {
         /// <summary>The names of the loaded plug-ins.</summary>
-        ICollection<string> PlugIns { get; }
+        PlugInCollection PlugIns { get; }
 
         void LoadPlugIn(string plugInName);
 

@@ -3,7 +3,8 @@
  * assembly name; it is loaded from the application folder or the folder of this assembly. On
  * activation every [Service(typeof(I...))] class becomes a service of the root work item (one
  * already registered stays) and is built at once unless AddOnDemand, and every [WorkItem] and
- * [SmartPart] class enters the type catalog under its key.
+ * [SmartPart] class enters the type catalog under its key, every class with a catalog item mark
+ * under the full name of its interface.
  */
 using System;
 using System.Collections.Generic;
@@ -30,7 +31,7 @@ namespace Torderel.Framework.PlugInModel
             this.typeCatalog = typeCatalog;
         }
 
-        public ICollection<string> PlugIns => loaded.Select(assembly => assembly.GetName().Name).ToList();
+        public PlugInCollection PlugIns => new PlugInCollection(this, loaded.Select(assembly => assembly.GetName().Name).ToList());
 
         public void LoadPlugIn(string plugInName)
         {
@@ -86,6 +87,8 @@ namespace Torderel.Framework.PlugInModel
                         typeCatalog.Add(workItem.Key, type);
                     foreach (SmartPartAttribute smartPart in type.GetCustomAttributes(typeof(SmartPartAttribute), false))
                         typeCatalog.Add(smartPart.Key, type);
+                    foreach (CatalogItemAttribute item in type.GetCustomAttributes(typeof(CatalogItemAttribute), false))
+                        typeCatalog.Add(item.RegisterAs.FullName, type);
                 }
             }
             // Built after all are registered, so that services may depend on each other.

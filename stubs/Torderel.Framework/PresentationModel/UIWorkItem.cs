@@ -1,12 +1,56 @@
 /*
  * Stand-in for the host framework's work item with a user interface (Torderel.Framework
- * .PresentationModel.UIWorkItem): a work item whose views are shown in workspaces.
+ * .PresentationModel.UIWorkItem): a work item whose views are shown in workspaces. When it is
+ * initialized it creates its workspaces (InitializeWorkspaces) and its smart parts
+ * (InitializeSmartParts); when it terminates, the Release methods and TerminateWorkItems remove
+ * them and end its child work items.
  */
+using System.Linq;
 using Torderel.Framework.WorkItemModel;
 
 namespace Torderel.Framework.PresentationModel
 {
     public class UIWorkItem : WorkItem
     {
+        protected override void OnInitialized()
+        {
+            base.OnInitialized();
+            InitializeWorkspaces();
+            InitializeSmartParts();
+        }
+
+        protected virtual void InitializeWorkspaces()
+        {
+        }
+
+        protected virtual void InitializeSmartParts()
+        {
+        }
+
+        /// <summary>Closes and removes the smart parts of the work item.</summary>
+        protected virtual void ReleaseSmartParts()
+        {
+            foreach (object smartPart in SmartParts.ToList())
+            {
+                foreach (var workspace in Workspaces)
+                    workspace.Close(smartPart);
+                SmartParts.Remove(smartPart);
+                (smartPart as System.IDisposable)?.Dispose();
+            }
+        }
+
+        /// <summary>Removes the workspaces of the work item.</summary>
+        protected virtual void ReleaseWorkspaces()
+        {
+            foreach (var workspace in Workspaces.ToList())
+                Workspaces.Remove(workspace);
+        }
+
+        /// <summary>Terminates the child work items.</summary>
+        protected virtual void TerminateWorkItems()
+        {
+            foreach (WorkItem child in WorkItems.ToList())
+                child.Terminate();
+        }
     }
 }

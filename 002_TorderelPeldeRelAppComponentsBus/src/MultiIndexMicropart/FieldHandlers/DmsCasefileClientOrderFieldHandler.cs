@@ -24,6 +24,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
   using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
   using Torderel.PeldeRel.Shared.Interfaces.Services;
   using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+  using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
   /// <summary>
   /// Erstellt die Ergebnisgruppe zu den Masken-Basisfeldern "Mandantennummer, Auftragsnummer und Aktenzeichen".

@@ -21,6 +21,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
     using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
     using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
     using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+    using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
     #endregion Using
 
     /// <summary>

@@ -31,6 +31,7 @@ using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.Microparts;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.MultiIndexDialog;
 using Torderel.PeldeRel.AppComponents.Interfaces;
 using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers

@@ -17,6 +17,7 @@ using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
 using Torderel.PeldeRel.AppComponents.PrivateInterface;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers
 {

@@ -17,5 +17,11 @@ namespace Torderel.Framework.Diagnostics.Exceptions
         public TriggerForSendingExceptionInformation Trigger { get; set; }
 
         public bool IncludeInformationNotToBeSent { get; set; }
+
+        /// <summary>Whether a failure to send may be shown to the user.</summary>
+        public bool AllowGuiOnSendError { get; set; }
+
+        /// <summary>Whether information that is expensive to gather is added.</summary>
+        public bool IncludeExpensiveInformation { get; set; }
     }
 }

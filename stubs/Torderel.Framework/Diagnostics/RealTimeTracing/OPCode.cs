@@ -17,6 +17,12 @@ namespace Torderel.Framework.Diagnostics.RealTimeTracing
             Tags = tags;
         }
 
+        /// <summary>A code built by name: the component (domain), its module (application), the functional area (component) and the module.</summary>
+        public OPCode(OPDomain component, int compModule, System.Enum functional, System.Enum module, int code, OPCodeTags tags = OPCodeTags.None)
+            : this(component, compModule, System.Convert.ToInt32(functional), System.Convert.ToInt32(module), code, tags)
+        {
+        }
+
         public OPDomain Domain { get; }
 
         public int Application { get; }

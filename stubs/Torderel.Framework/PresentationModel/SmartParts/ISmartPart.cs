@@ -1,6 +1,7 @@
 /*
  * Stand-in for the host framework's smart part (Torderel.Framework.PresentationModel.SmartParts
- * .ISmartPart): the host's handle of a view, whose PlatformObject is the Windows Forms control.
+ * .ISmartPart): the host's handle of a view, whose PlatformObject is the Windows Forms control;
+ * IsAdapter tells a handle from a view that is a smart part itself.
  */
 namespace Torderel.Framework.PresentationModel.SmartParts
 {
@@ -9,5 +10,7 @@ namespace Torderel.Framework.PresentationModel.SmartParts
         string Key { get; }
 
         object PlatformObject { get; }
+
+        bool IsAdapter { get; }
     }
 }

@@ -19,6 +19,8 @@ namespace Torderel.Framework.PresentationModel.SmartParts
 
         public object PlatformObject { get; }
 
+        public bool IsAdapter => true;
+
         public object PropertyRead(string propertyName)
         {
             PropertyInfo property = PlatformObject.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance);

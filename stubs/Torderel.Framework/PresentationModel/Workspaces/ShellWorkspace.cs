@@ -1,22 +1,51 @@
 /*
  * The host stand-in's shell workspace: the main window of the shell program, which shows the
- * smart parts of the tool it runs one above the other, filling the window.
+ * smart parts of the tool it runs one above the other, filling the window. Given the root work
+ * item, it fires the shell workspace topics (Created, Shown, Activated, Deactivated, Closing,
+ * Closed) to the subscribers of the host.
  */
+using System;
+using System.ComponentModel;
 using System.Windows.Forms;
+using Torderel.Framework.ActionModel;
 using Torderel.Framework.PresentationModel.SmartParts;
+using Torderel.Framework.WorkItemModel;
 
 namespace Torderel.Framework.PresentationModel.Workspaces
 {
     public class ShellWorkspace : Form, IShellWorkspace
     {
+        public const string TopicPrefix = "topic://Torderel.Framework.PresentationModel.Workspaces/ShellWorkspace/";
+
+        private readonly WorkItem rootWorkItem;
+
         public ShellWorkspace(string key)
+            : this(key, null)
+        {
+        }
+
+        public ShellWorkspace(string key, WorkItem rootWorkItem)
         {
             Key = key;
             Text = key;
             ClientSize = new System.Drawing.Size(800, 600);
+            this.rootWorkItem = rootWorkItem;
+            MainWindow = new SmartPart(key, this);
         }
 
         public string Key { get; }
+
+        public ISmartPart MainWindow { get; }
+
+        public IActionSourceHost ActionSourceHost { get; } = new ShellActionSourceHost();
+
+        public event EventHandler<WorkspaceEventArgs> ShellWorkspaceClosed;
+
+        /// <summary>Fires the Created topic: the tool's work items are built and may subscribe.</summary>
+        public void PublishCreated()
+        {
+            Publish("Created", new WorkspaceEventArgs(this));
+        }
 
         public void Show(object smartPart)
         {
@@ -45,6 +74,50 @@ namespace Torderel.Framework.PresentationModel.Workspaces
         public void Close(object smartPart)
         {
             Controls.Remove(WindowWorkspace.ControlOf(smartPart));
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            Publish("Shown", new WorkspaceEventArgs(this));
+        }
+
+        protected override void OnActivated(EventArgs e)
+        {
+            base.OnActivated(e);
+            Publish("Activated", new WorkspaceEventArgs(this));
+        }
+
+        protected override void OnDeactivate(EventArgs e)
+        {
+            base.OnDeactivate(e);
+            Publish("Deactivated", new WorkspaceEventArgs(this));
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            var args = new WorkspaceCancelEventArgs(this);
+            Publish("Closing", args);
+            e.Cancel |= args.Cancel;
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            var args = new WorkspaceEventArgs(this);
+            ShellWorkspaceClosed?.Invoke(this, args);
+            Publish("Closed", args);
+        }
+
+        private void Publish(string name, EventArgs args)
+        {
+            rootWorkItem?.PublishEvent(TopicPrefix + name, this, args);
+        }
+
+        private sealed class ShellActionSourceHost : IActionSourceHost
+        {
+            public bool IsActive { get; set; }
         }
     }
 }

@@ -1,0 +1,27 @@
+/*
+ * Which companies a master-data transfer takes over, with their branches, subject groups and cost
+ * centres: all (NoFilter) or one by its GUID or number (SpecificCompany).
+ */
+using System;
+
+namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer
+{
+    public class FilterCompaniesAndStructures
+    {
+        public bool NoFilter { get; set; }
+
+        public bool SpecificCompany { get; set; }
+
+        public Guid SearchCompanyGuid { get; set; }
+
+        public string SearchCompanyNumber { get; set; }
+
+        public void SetFilterSpecificCompanyGuid(Guid companyGuid)
+        {
+            NoFilter = false;
+            SpecificCompany = true;
+            SearchCompanyGuid = companyGuid;
+            SearchCompanyNumber = null;
+        }
+    }
+}

@@ -1,0 +1,51 @@
+/*
+ * IMasterDataTransferEnvironmentService of the app components.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using System;
+using Torderel.Framework.PlugInModel;
+using Torderel.Framework.ServiceModel;
+using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+using Torderel.PeldeRel.Shared.Interfaces.Services;
+
+namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer
+{
+    public interface IMasterDataTransferEnvironmentService
+    {
+        bool IsCompaniesAndStructuresTransferSelectable();
+        bool IsCompaniesAndStructuresTransferPossible();
+        bool IsClientTransferSelectable();
+        bool IsClientTransferPossible();
+        bool IsClientGroupTransferSelectable();
+        bool IsClientGroupTransferPossible();
+        bool IsPfbTransferSelectable();
+        bool IsPfbTransferPossible();
+        bool IsAddressorRecipientsIndividualSelectable();
+        bool IsAddressorRecipientsIndividualTransferPossible();
+        bool IsOrderTransferSelectable();
+        bool IsOrderTransferPossible();
+        bool IsOrderTransferDateAvailable();
+        bool IsCaseFileTransferSelectable();
+        bool IsCaseFileTransferPossible();
+        bool IsCaseFileTransferDateAvailable();
+        DataTransferOptions CreateOptionsForSingleCompanyOnly(Guid companyGuid, bool refreshReferencedDataFromDataProvider);
+        DataTransferOptions CreateOptionsForSingleClientOnlyForCache(Guid clientGuid, bool refreshReferencedDataFromDataProvider);
+        DataTransferOptions CreateOptionsForMultipleClientsOnlyForCache(IEnumerable<Guid> clientGuidList, bool refreshReferencedDataFromDataProvider);
+        DataTransferOptions CreateOptionsForMultipleClientsWithOrders(IEnumerable<Guid> clientGuidList);
+        DataTransferOptions CreateOptionsForSingleClientOnly(Guid clientGuid);
+        DataTransferOptions CreateOptionsForSingleClientByGuidWithOrders(Guid guid);
+        DataTransferOptions CreateOptionsForSingleClientByNumberWithOrders(string clientNumber);
+        DataTransferOptions CreateOptionsForSingleClientByGuidWithOrder(Guid guid, string yearNumber);
+        DataTransferOptions CreateOptionsForSingleOrderOnlyForCache(string yearNumber, bool refreshReferencedDataFromDataProvider);
+        DataTransferOptions CreateOptionsForMultipleOrdersOnlyForCache(IList<string> orderYearNumberList, bool refreshReferencedDataFromDataProvider);
+        DataTransferOptions CreateOptionsForSingleOrderByYearNumberWithClient(string yearNumber);
+        DataTransferOptions CreateOptionsForMultipleOrdersWithClient(IEnumerable<string> orderYearNumberList);
+        DataTransferOptions CreateOptionsForSingleCaseFileByGuidWithClientAndOrder(Guid guid);
+        DataTransferOptions CreateOptionsForSingleCaseFileByRegisterNumberWithClientAndOrder(string registerNumber);
+        DataTransferOptions CreateOptionsForMultipleCaseFilesWithClientAndOrder( IEnumerable<Guid> casefileGuidList);
+        DataTransferOptions CreateOptionsForSingleUnitOnly(int unitNumber, bool refreshReferencedDataFromDataProvider);
+    }
+}

@@ -1,0 +1,23 @@
+/*
+ * IDmsNoteDialogStateHandler of the app components.
+ */
+using System;
+using Torderel.Framework.PlugInModel;
+using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.AppComponents.Interfaces;
+using Torderel.PeldeRel.AppComponents.PrivateInterface;
+using Torderel.PeldeRel.Shared.Interfaces;
+
+namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts
+{
+    public interface IDmsNoteDialogStateHandler
+    {
+        string OriginalNoteText { get; set; }
+        string ModifyStamp { get; set; }
+        NoteDialogMode Mode { get; set; }
+        string Subject { get; set; }
+        string Number { get; set; }
+        string ResultingNoteText { get; set; }
+        void Reset();
+    }
+}

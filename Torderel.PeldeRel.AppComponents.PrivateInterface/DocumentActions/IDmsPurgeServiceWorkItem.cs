@@ -1,0 +1,9 @@
+/*
+ * IDmsPurgeServiceWorkItem of the app components.
+ */
+namespace Torderel.PeldeRel.AppComponents.PrivateInterface.DocumentActions
+{
+    public interface IDmsPurgeServiceWorkItem
+    {
+    }
+}

@@ -1,0 +1,35 @@
+/*
+ * IMasterDataTransferOrchestratorWorkItem of the app components.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using System;
+using Torderel.Framework.Diagnostics;
+using Torderel.Framework.Events.Messages;
+using Torderel.Framework.Messages;
+using Torderel.Framework.PresentationModel;
+using Torderel.Framework.WorkItemModel;
+using Torderel.Framework;
+using Torderel.PeldeRel.AppComponents.Interfaces.WaitDialog;
+using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer;
+using Torderel.PeldeRel.AppComponents.PrivateInterface.Exceptions;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+using Torderel.PeldeRel.Shared.Interfaces;
+
+namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.MasterDataTransfer
+{
+    public interface IMasterDataTransferOrchestratorWorkItem
+    {
+        DataTransferResult RunMasterDataMasterDataTransfer( DataTransferOptions dataTransferOptions);
+        DataTransferResult RunMasterDataTransferSingleClient( string clientNumber);
+        DataTransferResult RunMasterDataTransferSingleClient( Guid guid);
+        DataTransferResult RunMasterDataTransferSingleClientOnly(Guid guid, bool disableParentWorkspaceOnTransfer = true);
+        DataTransferResult RunMasterDataTransferSingleClientAndOrder(Guid guid, string yearNumber, bool disableParentWorkspaceOnTransfer = true);
+        DataTransferResult RunMasterDataTransferForClients( IEnumerable<Guid> guids);
+        DataTransferResult RunMasterDataTransferSingleOrder( string yearNumber);
+        DataTransferResult RunMasterDataTransferForOrders( IEnumerable<string> yearNumberList);
+        DataTransferResult RunMasterDataTransferSingleCaseFile( string registerNumber);
+        DataTransferResult RunMasterDataTransferSingleCaseFile( Guid guid, bool disableParentWorkspaceOnTransfer = true);
+        DataTransferResult RunMasterDataTransferForCaseFiles( IEnumerable<Guid> guids);
+    }
+}

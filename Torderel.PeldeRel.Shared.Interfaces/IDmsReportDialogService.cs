@@ -1,0 +1,22 @@
+/*
+ * IDmsReportDialogService of the app components.
+ */
+using System;
+using Torderel.Framework.PlugInModel;
+using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+
+namespace Torderel.PeldeRel.Shared.Interfaces
+{
+    public interface IDmsReportDialogService
+    {
+        bool Init(string strMakroName, short intCols);
+        bool AddReportItem(short intColNr, string strItemText);
+        bool ShowReport(bool blnShow);
+        bool CloseReport();
+        bool SetColHeaderText(short intColNr, string strColHeaderText);
+        bool SetRemarkText(string strRemark);
+        bool SetTitle(string strTitle);
+        void SetResolveHint(string resolveHint);
+    }
+}

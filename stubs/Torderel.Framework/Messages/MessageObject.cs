@@ -1,0 +1,31 @@
+/*
+ * The message manager stand-in's message (see IMessageObject): the store's texts are not part of
+ * the stand-in, so the text is the key followed by the parameters.
+ */
+using System;
+using System.Linq;
+
+namespace Torderel.Framework.Messages
+{
+    public sealed class MessageObject : IMessageObject
+    {
+        private object[] parameters = new object[0];
+
+        public MessageObject(string identification)
+        {
+            Identification = identification;
+        }
+
+        public string Identification { get; }
+
+        public object[] Parameters => parameters;
+
+        public string TextWithReplacedParameters =>
+            parameters.Length == 0 ? Identification : Identification + ": " + string.Join(", ", parameters.Select(parameter => Convert.ToString(parameter)));
+
+        public void SetTextParams(params object[] parameters)
+        {
+            this.parameters = parameters ?? new object[0];
+        }
+    }
+}
