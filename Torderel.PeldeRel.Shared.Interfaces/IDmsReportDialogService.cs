@@ -12,7 +12,7 @@ namespace Torderel.PeldeRel.Shared.Interfaces
     {
         bool Init(string strMakroName, short intCols);
         bool AddReportItem(short intColNr, string strItemText);
-        bool ShowReport(bool blnShow);
+        bool ShowReport(bool show);
         bool CloseReport();
         bool SetColHeaderText(short intColNr, string strColHeaderText);
         bool SetRemarkText(string strRemark);

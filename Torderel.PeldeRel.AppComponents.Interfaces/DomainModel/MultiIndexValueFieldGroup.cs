@@ -11,7 +11,7 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.DomainModel
     {
         public string GroupName { get; set; }
 
-        public IEnumerable<MultiIndexValueField> ValueFields { get; set; }
+        public IReadOnlyCollection<MultiIndexValueField> ValueFields { get; set; }
 
         public bool ReplaceExistingGroup { get; set; }
 

@@ -1,6 +1,7 @@
 /*
  * Reads documents of the archive by a key of their index row, in a document context (I_ARCHIV when
- * none is given), and closes and saves them.
+ * none is given), and closes and saves them; moves documents to the archive's recycle bin, reads
+ * them from there, saves only their metadata and deletes them for good.
  */
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 
@@ -19,5 +20,13 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Services
         void CloseModifiableDocument(IDmsDocument document);
 
         void SaveModifiedDocument(IDmsDocument document);
+
+        void MoveModifiableDocumentToRecycleBin(IDmsDocument document, IUserSchema modifyUser, IDataQualityInfo dataQualityInfo, string archiveName);
+
+        IDmsDocument GetDeletedDocumentByUniqueDocId(string uniqueDocId, string archiveName, bool isReadonly);
+
+        void SaveModifiedMetadataOnly(IDmsDocument document, string archiveName);
+
+        bool DeleteDocumentByUniqueDocId(string uniqueDocId, string archiveName, string userName);
     }
 }

@@ -57,6 +57,36 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             return new Scope(null, opUid, null, null, instance);
         }
 
+        /// <summary>The form that names the argument text arg1, the category and the sender.</summary>
+        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string arg1 = null, string categoryName = null, object sender = null)
+        {
+            return new Scope(currentReason, opUid, categoryName, arg1, sender);
+        }
+
+        /// <summary>The form that names the category and the object whose type is traced.</summary>
+        public static IRecorderScope RecordScope<TObject>(Reasons currentReason, OPCode opUid, string traceCategory, TObject forObjectType)
+        {
+            return new Scope(currentReason, opUid, traceCategory, null, forObjectType);
+        }
+
+        /// <summary>The form that names the category and the method's owner.</summary>
+        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string category, object methodOwner, params object[] args)
+        {
+            return new Scope(currentReason, opUid, category, Text(null, args), methodOwner);
+        }
+
+        /// <summary>The form that names the category to check (checkEntry) and the first argument a0.</summary>
+        public static IRecorderScope RecordScope<TArgument>(Reasons currentReason, OPCode opUid, string checkEntry, TArgument a0, params object[] args)
+        {
+            return new Scope(currentReason, opUid, checkEntry, Text(null, args), a0);
+        }
+
+        /// <summary>The form that names the scope's message.</summary>
+        public static IRecorderScope RecordScope<TMessage>(Reasons currentReason, OPCode opUid, TMessage scopeMessage) where TMessage : class
+        {
+            return new Scope(currentReason, opUid, null, Convert.ToString(scopeMessage), null);
+        }
+
         /// <summary>The form that names the text args and the instance arg1.</summary>
         public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, object args, string traceCategory, object arg1, params object[] values)
         {
@@ -150,6 +180,12 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         public static void RecordError(Reasons currentReason, OPCode opUid, string message)
         {
             Write("Error", null, currentReason, opUid, message);
+        }
+
+        /// <summary>The form that names the category and the exception ex.</summary>
+        public static void RecordError<TException>(Reasons currentReason, OPCode opUid, string categoryName, TException ex) where TException : Exception
+        {
+            RecordError(currentReason, opUid, categoryName, (object)ex);
         }
 
         public static void RecordError(Reasons currentReason, OPCode opUid, string message, Exception exception)

@@ -35,7 +35,7 @@ namespace Torderel.Framework.PlugInModel
         {
             string file = plugIn.AssemblyFile;
             if (!File.Exists(file))
-                file = Path.Combine(file, plugIn.Name + ".dll");
+                file = Path.Combine(file, plugIn.AssemblyName + ".dll");
             manager.LoadPlugIn(Assembly.LoadFrom(file));
         }
 

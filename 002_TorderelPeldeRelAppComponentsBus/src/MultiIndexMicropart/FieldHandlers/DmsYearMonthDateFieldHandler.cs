@@ -27,6 +27,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                                                      IMultiIndexFieldHandler,
                                                      IMultiIndexFieldValueValidator
   {
+    private const string TraceCategory = "Torderel.PeldeRel.AppComponents.TraceCategory.Microparts";
+
     /// <summary>
     /// Table and column names for the month pick list; the literal display member set in
     /// SetDisplayMemberForMonth matches ColumnMonthNumber's value, so the two must be changed

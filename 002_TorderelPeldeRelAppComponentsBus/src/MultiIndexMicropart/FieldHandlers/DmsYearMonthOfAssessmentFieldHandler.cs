@@ -28,6 +28,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                                                              IMultiIndexFieldHandler,
                                                              IMultiIndexFieldValueValidator
   {
+    private const string TraceCategory = "Torderel.PeldeRel.AppComponents.TraceCategory.Microparts";
+
     /// <summary>
     /// Table and column names; InitializeValueListForMonthOfAssessment writes by column index, so
     /// the columns must stay in the order Wert, then Bezeichnung.

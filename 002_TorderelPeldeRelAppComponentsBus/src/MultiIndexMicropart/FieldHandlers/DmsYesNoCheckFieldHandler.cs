@@ -19,6 +19,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
   public sealed class DmsYesNoCheckFieldHandler : DmsBaseFieldHandler,
                                                   IMultiIndexFieldHandler
   {
+    private const string TraceCategory = "Torderel.PeldeRel.AppComponents.TraceCategory.Microparts";
+
     #region IMultiIndexFieldHandler Implementierung
 
     /// <summary>

@@ -19,6 +19,7 @@ using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Services;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Extensions;
 
 using Torderel.PeldeRel.Shared.Base.PrivateInterfaces;
 
@@ -608,6 +609,52 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 return DocumentDataAccessServices[documentContext];
             }
+        }
+
+        // ---- the archive's recycle bin, through the extended side of the document handler
+        public void MoveModifiableDocumentToRecycleBin(IDmsDocument document, IUserSchema modifyUser, IDataQualityInfo dataQualityInfo, string archiveName)
+        {
+            if (document == null)
+            {
+                throw new ArgumentNullException("document", "NO document given");
+            }
+            GuardModifiableDocument(document);
+            try
+            {
+                DocumentHandler.AsExtended().MoveDocumentToRecycleBin(document, modifyUser?.FullName);
+            }
+            catch (Exception exc) when (!DmsExceptionHelper.IsSystemException(exc))
+            {
+                throw new DmsBusinessException("error moving document to the recycle bin", exc);
+            }
+        }
+
+        public IDmsDocument GetDeletedDocumentByUniqueDocId(string uniqueDocId, string archiveName, bool isReadonly)
+        {
+            if (String.IsNullOrEmpty(uniqueDocId))
+            {
+                throw new ArgumentNullException("uniqueDocId", "NO unique-doc-id given (<null>)!");
+            }
+            return DocumentHandler.AsExtended().GetDeletedDocument(uniqueDocId, EnsureDocumentContext(archiveName), isReadonly);
+        }
+
+        public void SaveModifiedMetadataOnly(IDmsDocument document, string archiveName)
+        {
+            if (document == null)
+            {
+                throw new ArgumentNullException("document", "NO document given");
+            }
+            GuardModifiableDocument(document);
+            DocumentHandler.AsExtended().SaveMetadataOnly(document);
+        }
+
+        public bool DeleteDocumentByUniqueDocId(string uniqueDocId, string archiveName, string userName)
+        {
+            if (String.IsNullOrEmpty(uniqueDocId))
+            {
+                throw new ArgumentNullException("uniqueDocId", "NO unique-doc-id given (<null>)!");
+            }
+            return DocumentHandler.AsExtended().DeleteDocument(uniqueDocId, EnsureDocumentContext(archiveName), userName);
         }
     }
 }

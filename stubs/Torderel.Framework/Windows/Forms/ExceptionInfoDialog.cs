@@ -14,6 +14,11 @@ namespace Torderel.Framework.Windows.Forms
 {
     public static class ExceptionInfoDialog
     {
+        public static void Show(string caption, Icon icon, Exception exception)
+        {
+            Show(caption, icon, null, exception);
+        }
+
         public static void Show(string caption, Icon icon, object owner, Exception exception)
         {
             Tracer.Error("ExceptionInfoDialog", exception);
