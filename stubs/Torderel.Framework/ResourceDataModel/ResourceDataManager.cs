@@ -1,9 +1,12 @@
 /*
  * Stand-in implementation of the host's resource data manager (see IResourceDataManager): a
- * resource set is the embedded .resources of that name in one of the loaded assemblies.
+ * resource set is the embedded .resources of that name in one of the loaded assemblies; an image
+ * or icon of a set may also be an embedded file named <set>.<key>.<extension>.
  */
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
@@ -18,22 +21,44 @@ namespace Torderel.Framework.ResourceDataModel
 
         public T Get<T>(string key, string resourceSet)
         {
-            ResourceManager set = Find(resourceSet);
-            object value = set?.GetObject(key);
+            object value = Find(resourceSet)?.GetObject(key) ?? GetFile(key, resourceSet, typeof(T));
             return value is T ? (T)value : default(T);
         }
 
         private ResourceManager Find(string resourceSet)
         {
             ResourceManager set;
-            if (sets.TryGetValue(resourceSet, out set) && set != null)
+            if (sets.TryGetValue(resourceSet, out set))
                 return set;
-            Assembly assembly = AppDomain.CurrentDomain.GetAssemblies()
-                                         .Where(candidate => !candidate.IsDynamic)
-                                         .FirstOrDefault(candidate => candidate.GetManifestResourceNames().Contains(resourceSet + ".resources"));
+            Assembly assembly = Assemblies().FirstOrDefault(candidate => candidate.GetManifestResourceNames().Contains(resourceSet + ".resources"));
             set = assembly == null ? null : new ResourceManager(resourceSet, assembly);
             sets[resourceSet] = set;
             return set;
+        }
+
+        private static object GetFile(string key, string resourceSet, Type type)
+        {
+            string prefix = resourceSet + "." + key + ".";
+            foreach (Assembly assembly in Assemblies())
+            {
+                string name = assembly.GetManifestResourceNames().FirstOrDefault(candidate => candidate.StartsWith(prefix, StringComparison.Ordinal));
+                if (name == null)
+                    continue;
+                using (Stream stream = assembly.GetManifestResourceStream(name))
+                {
+                    if (type == typeof(Icon))
+                        return new Icon(stream);
+                    var bytes = new MemoryStream();
+                    stream.CopyTo(bytes);
+                    return new Bitmap(bytes);
+                }
+            }
+            return null;
+        }
+
+        private static IEnumerable<Assembly> Assemblies()
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Where(candidate => !candidate.IsDynamic);
         }
     }
 }
