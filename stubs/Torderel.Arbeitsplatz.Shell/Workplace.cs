@@ -161,7 +161,7 @@ namespace Torderel.Arbeitsplatz.Shell
 
         private ShellWorkspace NewShellWorkspace(string key)
         {
-            var shell = new ShellWorkspace(key);
+            var shell = new ShellWorkspace(key, RootWorkItem);
             RootWorkItem.Workspaces.Add(shell, "ShellWorkspace");
             return shell;
         }

@@ -1,8 +1,8 @@
 /*
  * The host stand-in's shell workspace: the main window of the shell program, which shows the
  * smart parts of the tool it runs one above the other, filling the window. Given the root work
- * item, it fires the shell workspace topics (Created, Shown, Activated, Deactivated, Closing,
- * Closed) to the subscribers of the host.
+ * item, it fires the shell workspace topics (Created when its window is made, Shown, Activated,
+ * Deactivated, Closing, Closed) to the subscribers of the host.
  */
 using System;
 using System.ComponentModel;
@@ -41,12 +41,6 @@ namespace Torderel.Framework.PresentationModel.Workspaces
 
         public event EventHandler<WorkspaceEventArgs> ShellWorkspaceClosed;
 
-        /// <summary>Fires the Created topic: the tool's work items are built and may subscribe.</summary>
-        public void PublishCreated()
-        {
-            Publish("Created", new WorkspaceEventArgs(this));
-        }
-
         public void Show(object smartPart)
         {
             Show(smartPart, null);
@@ -74,6 +68,12 @@ namespace Torderel.Framework.PresentationModel.Workspaces
         public void Close(object smartPart)
         {
             Controls.Remove(WindowWorkspace.ControlOf(smartPart));
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            Publish("Created", new WorkspaceEventArgs(this));
         }
 
         protected override void OnShown(EventArgs e)
