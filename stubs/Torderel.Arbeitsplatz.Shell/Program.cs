@@ -1,7 +1,9 @@
 /*
  * The shell program of the workplace stand-in (see README): it starts the workplace with the plug-in
  * assemblies given with --plugins (else all of its folder) and runs what its arguments name. Every
- * trace line of the run is printed as well.
+ * trace line of the run is printed as well. A tool that reads the process command line itself (as
+ * the app container starts it) is run with the entry in TORDEREL_SHELL_ENTRY and the plug-ins in
+ * TORDEREL_SHELL_PLUGINS: then every argument is the tool's own.
  */
 using System;
 using System.IO;
@@ -26,19 +28,27 @@ namespace Torderel.Arbeitsplatz.Shell
         {
             var arguments = args.ToList();
             string folder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+            string toolEntry = Environment.GetEnvironmentVariable("TORDEREL_SHELL_ENTRY");
+            string plugInList = Environment.GetEnvironmentVariable("TORDEREL_SHELL_PLUGINS");
             var plugIns = Enumerable.Empty<Assembly>();
-            int option = arguments.IndexOf("--plugins");
+            int option = string.IsNullOrEmpty(toolEntry) ? arguments.IndexOf("--plugins") : -1;
             if (option >= 0 && option + 1 < arguments.Count)
             {
-                plugIns = arguments[option + 1].Split(',')
-                                               .Select(name => Assembly.LoadFrom(Path.IsPathRooted(name) ? name : Path.Combine(folder, name)))
-                                               .ToList();
+                plugInList = arguments[option + 1];
                 arguments.RemoveRange(option, 2);
+            }
+            if (!string.IsNullOrEmpty(plugInList))
+            {
+                plugIns = plugInList.Split(',')
+                                    .Select(name => Assembly.LoadFrom(Path.IsPathRooted(name) ? name : Path.Combine(folder, name)))
+                                    .ToList();
             }
             else
             {
                 plugIns = Workplace.PlugInsIn(folder).ToList();
             }
+            if (!string.IsNullOrEmpty(toolEntry))
+                arguments = new[] { toolEntry }.ToList();
             if (arguments.Count == 0)
             {
                 Console.Error.WriteLine(Usage);

@@ -8,7 +8,8 @@ namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTr
 {
     public class FilterCompaniesAndStructures
     {
-        public bool NoFilter { get; set; }
+        /// <summary>All companies; what a run takes over unless it names one (no caller sets it).</summary>
+        public bool NoFilter { get; set; } = true;
 
         public bool SpecificCompany { get; set; }
 

@@ -1,0 +1,91 @@
+/*
+ * The app components as the program joins them: the shell's workplace loads the shared business
+ * and data layers (003, 021), the app components' business, workflow and presentation layers and
+ * the master-data system's data providers, once for all tests of the assembly. The settings of a
+ * run (installed components and environment, master-data file) are files in a folder of its own.
+ * Sql runs setup statements that the program itself never sends, on the data layer's connection.
+ */
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Reflection;
+using Torderel.Arbeitsplatz.Shell;
+using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer;
+using Torderel.PeldeRel.AppComponents.Presentation.WaitDialog;
+using Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.WorkItems;
+using Torderel.PeldeRel.Shared.Base.Business;
+using Torderel.PeldeRel.Shared.Base.Data.DataAccess;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+using Torderel.Sdd.DataProvider;
+
+// The layers are driven from one thread at a time, as the workplace drives them.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Torderel.PeldeRel.AppComponents.Tests
+{
+    internal static class AppComponents
+    {
+        public static readonly string Settings = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "AppComponents.Tests." + Guid.NewGuid().ToString("N"))).FullName;
+
+        private static readonly Lazy<Workplace> Started = new Lazy<Workplace>(() =>
+        {
+            Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_COMPONENTS", Write("InstalledComponents.ini", "[K0005000]\n"));
+            Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_ENVIRONMENT", Write("InstalledEnvironment.ini", "MasterActiveDMS=DMSPro\nIsCompanyStructures=true\nIsEOComfort=true\n"));
+            return Workplace.Start(new[]
+            {
+                typeof(ClientPersistenceService).Assembly, typeof(DmsDataModelAccessService).Assembly, typeof(MasterDataTransferManager).Assembly,
+                typeof(MainWorkItem).Assembly, typeof(WaitDialogManager).Assembly, typeof(ClientDataProvider).Assembly
+            });
+        });
+
+        public static WorkItem RootWorkItem => Started.Value.RootWorkItem;
+
+        public static TService Service<TService>()
+        {
+            return RootWorkItem.Services.Get<TService>(true);
+        }
+
+        /// <summary>Writes a settings file of the run and gives its path.</summary>
+        public static string Write(string name, string content)
+        {
+            string path = Path.Combine(Settings, name);
+            File.WriteAllText(path, content);
+            return path;
+        }
+
+        /// <summary>The master-data system's records for the run (see the data providers' stand-in).</summary>
+        public static void MasterData(string records)
+        {
+            Environment.SetEnvironmentVariable("TORDEREL_MASTERDATA", Write("MasterData.xml", "<MasterData>" + records + "</MasterData>"));
+        }
+
+        public static void Sql(string statement, params object[] namesAndValues)
+        {
+            using (var handler = Service<IDmsDataModelConnectionManager>().GetConnectionHandler())
+            using (var command = new SqlCommand(statement, handler.SqlConnection, handler.SqlTransaction))
+            {
+                for (var i = 0; i < namesAndValues.Length; i += 2)
+                    command.Parameters.AddWithValue((string)namesAndValues[i], namesAndValues[i + 1] ?? DBNull.Value);
+                command.ExecuteNonQuery();
+            }
+        }
+
+        public static object Scalar(string statement, params object[] namesAndValues)
+        {
+            using (var handler = Service<IDmsDataModelConnectionManager>().GetConnectionHandler())
+            using (var command = new SqlCommand(statement, handler.SqlConnection, handler.SqlTransaction))
+            {
+                for (var i = 0; i < namesAndValues.Length; i += 2)
+                    command.Parameters.AddWithValue((string)namesAndValues[i], namesAndValues[i + 1] ?? DBNull.Value);
+                return command.ExecuteScalar();
+            }
+        }
+
+        /// <summary>A value no other test run uses, at most the given length.</summary>
+        public static string Unique(int length)
+        {
+            return Guid.NewGuid().ToString("N").ToUpperInvariant().Substring(0, length);
+        }
+    }
+}
