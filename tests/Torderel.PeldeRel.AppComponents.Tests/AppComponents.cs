@@ -2,7 +2,8 @@
  * The app components as the program joins them: the shell's workplace loads the shared business
  * and data layers (003, 021), the app components' business, workflow and presentation layers and
  * the master-data system's data providers, once for all tests of the assembly. The settings of a
- * run (installed components and environment, master-data file) are files in a folder of its own.
+ * run (installed components and environment, master-data file) are files in a folder of its own;
+ * the messages to the user are answered without being shown.
  * Sql runs setup statements that the program itself never sends, on the data layer's connection.
  */
 using System;
@@ -10,6 +11,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Reflection;
 using Torderel.Arbeitsplatz.Shell;
+using Torderel.Framework.Messages;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer;
 using Torderel.PeldeRel.AppComponents.Presentation.WaitDialog;
@@ -32,12 +34,17 @@ namespace Torderel.PeldeRel.AppComponents.Tests
         {
             Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_COMPONENTS", Write("InstalledComponents.ini", "[K0005000]\n"));
             Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_ENVIRONMENT", Write("InstalledEnvironment.ini", "MasterActiveDMS=DMSPro\nIsCompanyStructures=true\nIsEOComfort=true\n"));
-            return Workplace.Start(new[]
+            Workplace workplace = Workplace.Start(new[]
             {
                 typeof(ClientPersistenceService).Assembly, typeof(DmsDataModelAccessService).Assembly, typeof(MasterDataTransferManager).Assembly,
                 typeof(MainWorkItem).Assembly, typeof(WaitDialogManager).Assembly, typeof(ClientDataProvider).Assembly
             });
+            ((MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>()).Answer = MessageResult.OK;
+            return workplace;
         });
+
+        /// <summary>The messages shown to the user: none is shown, each is answered OK.</summary>
+        public static MessageManager Messages => (MessageManager)Service<IMessageManager>();
 
         public static WorkItem RootWorkItem => Started.Value.RootWorkItem;
 
