@@ -2,10 +2,14 @@
  * Stand-in for the services of a host work item (WorkItem.Services). A service is looked up in the
  * work item, then in its parents up to the root: first the services registered there (built when
  * first asked for), then the work item itself when it is of the type asked for, so a work item,
- * its parent work items and interfaces such as IShellWorkItem are handed out as services too.
+ * its parent work items and interfaces such as IShellWorkItem are handed out as services too. An
+ * interface that a work item is registered under ([WorkItem(typeof(I))]) is that work item: the
+ * child of the work item asked, made when first asked for.
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Torderel.Framework.Collections;
 using Torderel.Framework.ObjectBuilder;
 
 namespace Torderel.Framework.WorkItemModel.ServiceModel
@@ -47,6 +51,9 @@ namespace Torderel.Framework.WorkItemModel.ServiceModel
                 if (serviceType.IsInstanceOfType(workItem))
                     return workItem;
             }
+            object registered = RegisteredWorkItem(serviceType);
+            if (registered != null)
+                return registered;
             if (throwException)
                 throw new InvalidOperationException("No service of type " + serviceType.FullName + " is registered.");
             return null;
@@ -92,6 +99,17 @@ namespace Torderel.Framework.WorkItemModel.ServiceModel
         public void UnregisterDependency(DependencyResolutionLocatorKey key)
         {
             Remove(key.Type);
+        }
+
+        private object RegisteredWorkItem(Type serviceType)
+        {
+            if (!serviceType.IsInterface || serviceType == typeof(ITypeCatalog))
+                return null;
+            var catalog = (ITypeCatalog)Get(typeof(ITypeCatalog), false);
+            Type type = catalog?.GetRegisteredType(serviceType);
+            if (type == null || !typeof(WorkItem).IsAssignableFrom(type))
+                return null;
+            return owner.WorkItems.FirstOrDefault(serviceType.IsInstanceOfType) ?? owner.WorkItems.AddNew(type);
         }
 
         private object Find(Type serviceType)
