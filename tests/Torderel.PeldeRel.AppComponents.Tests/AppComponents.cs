@@ -2,7 +2,8 @@
  * The app components as the program joins them: the shell's workplace loads the shared business
  * and data layers (003, 021), the app components' business, workflow and presentation layers and
  * the master-data system's data providers, once for all tests of the assembly. The settings of a
- * run (installed components and environment, master-data file) are files in a folder of its own;
+ * run (installed components and environment, master-data file, dms.ini, the setup of the report
+ * list export) are files in a folder of its own;
  * the messages to the user are answered without being shown.
  * Sql runs setup statements that the program itself never sends, on the data layer's connection.
  */
@@ -34,6 +35,13 @@ namespace Torderel.PeldeRel.AppComponents.Tests
         {
             Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_COMPONENTS", Write("InstalledComponents.ini", "[K0005000]\n"));
             Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_ENVIRONMENT", Write("InstalledEnvironment.ini", "MasterActiveDMS=DMSPro\nIsCompanyStructures=true\nIsEOComfort=true\n"));
+            Environment.SetEnvironmentVariable("PELDEREL_DMS_INI", Write("dms.ini", "[TORDEREL Database]\nDatabase=DMSDB.mdf\n[MultiSelectLog]\nLastPath=" + ExportFolder + "\n"));
+            string exportSetup = Path.Combine(Settings, "Configuration", "Torderel.PeldeRel.AppComponents.ReportDialog.PlugIn");
+            Directory.CreateDirectory(exportSetup);
+            File.WriteAllText(Path.Combine(exportSetup, "DmsReportListExportServiceSetup.xml"),
+                "<ExportService Version='1.0'><OpenAfterExport>false</OpenAfterExport><ExportToCsv>true</ExportToCsv><UseDmsIniPath>true</UseDmsIniPath>" +
+                "<SkipFolderBrowser>true</SkipFolderBrowser><TimestampFormat>yyyyMMdd_HHmmss</TimestampFormat></ExportService>");
+            Environment.SetEnvironmentVariable("TORDEREL_CONFIGURATION", Path.Combine(Settings, "Configuration"));
             Workplace workplace = Workplace.Start(new[]
             {
                 typeof(ClientPersistenceService).Assembly, typeof(DmsDataModelAccessService).Assembly, typeof(MasterDataTransferManager).Assembly,
@@ -45,6 +53,9 @@ namespace Torderel.PeldeRel.AppComponents.Tests
 
         /// <summary>The messages shown to the user: none is shown, each is answered OK.</summary>
         public static MessageManager Messages => (MessageManager)Service<IMessageManager>();
+
+        /// <summary>Where report lists are exported (the last path of dms.ini; the folder browser is skipped).</summary>
+        public static readonly string ExportFolder = Directory.CreateDirectory(Path.Combine(Settings, "Export")).FullName;
 
         public static WorkItem RootWorkItem => Started.Value.RootWorkItem;
 

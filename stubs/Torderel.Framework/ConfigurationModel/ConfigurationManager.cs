@@ -60,7 +60,7 @@ namespace Torderel.Framework.ConfigurationModel
             Type dataType = mark?.DataType ?? typeof(T);
             object data;
             using (var stream = File.OpenRead(file))
-                data = new XmlSerializer(dataType).Deserialize(stream);
+                data = new XmlSerializer(dataType, new XmlAttributeOverrides()).Deserialize(stream);
             value = dataType == typeof(T) ? (T)data : (T)Activator.CreateInstance(typeof(T), data);
             return true;
         }
