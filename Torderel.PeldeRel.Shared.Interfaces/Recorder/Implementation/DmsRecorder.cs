@@ -58,12 +58,36 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         }
 
         /// <summary>
-        /// The form that names the instance as target, nativeArg0, tag, source or instance and the
-        /// trace category as stateDetail.
+        /// The form that names the text (or arg1), the trace category as stateDetail or
+        /// categoryName, and the instance as target, nativeArg0, tag, source, instance or sender.
         /// </summary>
-        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string text = null, object target = null, object nativeArg0 = null, object tag = null, object source = null, string stateDetail = null, object instance = null)
+        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string text = null, object target = null, object nativeArg0 = null, object tag = null, object source = null, string stateDetail = null, object instance = null, string arg1 = null, string categoryName = null, object sender = null)
         {
-            return new Scope(currentReason, opUid, stateDetail, Text(text, null), target ?? nativeArg0 ?? tag ?? source ?? instance);
+            return new Scope(currentReason, opUid, stateDetail ?? categoryName, Text(text ?? arg1, null), target ?? nativeArg0 ?? tag ?? source ?? instance ?? sender);
+        }
+
+        /// <summary>The form that names the category and the object whose type is traced.</summary>
+        public static IRecorderScope RecordScope<TObject>(Reasons currentReason, OPCode opUid, string traceCategory, TObject forObjectType)
+        {
+            return new Scope(currentReason, opUid, traceCategory, null, forObjectType);
+        }
+
+        /// <summary>The form that names the category and the method's owner.</summary>
+        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string category, object methodOwner, params object[] args)
+        {
+            return new Scope(currentReason, opUid, category, Text(null, args), methodOwner);
+        }
+
+        /// <summary>The form that names the category to check (checkEntry) and the first argument a0.</summary>
+        public static IRecorderScope RecordScope<TArgument>(Reasons currentReason, OPCode opUid, string checkEntry, TArgument a0, params object[] args)
+        {
+            return new Scope(currentReason, opUid, checkEntry, Text(null, args), a0);
+        }
+
+        /// <summary>The form that names the scope's message.</summary>
+        public static IRecorderScope RecordScope<TMessage>(Reasons currentReason, OPCode opUid, TMessage scopeMessage) where TMessage : class
+        {
+            return new Scope(currentReason, opUid, null, Convert.ToString(scopeMessage), null);
         }
 
         /// <summary>The form that names the text args and the instance arg1.</summary>
@@ -159,6 +183,12 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
         public static void RecordError(Reasons currentReason, OPCode opUid, string message)
         {
             Write("Error", null, currentReason, opUid, message);
+        }
+
+        /// <summary>The form that names the category and the exception ex.</summary>
+        public static void RecordError<TException>(Reasons currentReason, OPCode opUid, string categoryName, TException ex) where TException : Exception
+        {
+            RecordError(currentReason, opUid, categoryName, (object)ex);
         }
 
         public static void RecordError(Reasons currentReason, OPCode opUid, string message, Exception exception)
