@@ -1,12 +1,13 @@
 /*
  * The workflows of the office integration's use cases:
  * - archiving a document as a new DMS document: the profile of the application (for Outlook an
- *   archive-mail profile) names the archive table and index mask; the field mappings fill the
+ *   archive-mail profile) names the archive table and index mask; a Word document with a lawyer
+ *   context (its companion XML file) gets that context's values, the field mappings fill the
  *   index values, the document is saved under the use case's file name in the integration's
  *   temporary folder (a mail with the attachments the profile takes), its files go into the new
- *   DMS document, which is stored through the index mask; an Office document then stays the DMS
- *   document (checked out by the user), its caption and document properties show the index
- *   values;
+ *   DMS document, which is stored through the index mask (the lawyer context's files go then); an
+ *   Office document then stays the DMS document, checked out by the user into the DMS document's
+ *   checkout folder (see below), and its caption and document properties show the index values;
  * - checking a DMS document in: the document is saved, the revision info asked for (or taken from
  *   the profile), its file replaces the DMS document's file and the DMS document is saved;
  * - adding a document to an existing DMS document, which the user selects with the add profile's
@@ -79,6 +80,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                 var table = DocumentService.GetArchiveTableName(oiDocument);
                 oiDocument.UseCaseData.CurrentDdcName = table;
                 oiDocument.DmsDocument = DmsServiceProvider.GetService<IOiDocumentServicesProvider>().CreateNewEmptyDmsDocument(table);
+                var lawyerContext = DmsServiceProvider.GetService<IOiDocumentLawyerPropertiesProvider>();
+                lawyerContext?.CreateLawyerDocumentProperties(oiDocument, oiDocument.DmsDocument);
                 DmsServiceProvider.GetService<IOiFieldMappingService>().ProcessFieldMappings(oiDocument);
                 scope.RecordInformation("field mappings PROCESSED");
 
@@ -87,6 +90,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Workflows
                     Composer.InsertPhysicalFile(oiDocument.DmsDocument, file);
                 DocumentHandler.StoreNewDocument(oiDocument.DmsDocument, profile.Mask, false);
                 scope.RecordInformation("ARCHIVED as " + oiDocument.DmsDocument.XhDoc);
+                lawyerContext?.PerformInitialFilingFinalization(oiDocument);
 
                 if (application.Application == OiApplication.Outlook)
                 {
