@@ -1,6 +1,7 @@
 /*
  * Stand-in implementation of the action source host of the shell's main window (see
- * IActionSourceHost), an item of the root work item: one source per action key.
+ * IActionSourceHost), an item of the root work item: one source per action key, and whether the
+ * window's menus and tool bars answer actions.
  */
 using System.Collections.Generic;
 using Torderel.Framework.ServiceModel;
@@ -13,6 +14,8 @@ namespace Torderel.Framework.ActionModel
 
         [ServiceDependency]
         public IActionManager ActionManager { get; set; }
+
+        public bool IsActive { get; set; }
 
         public IActionSource GetActionSource(string actionKey)
         {

@@ -7,6 +7,7 @@ namespace Torderel.Framework.ResourceDataModel
 {
     public interface IResourceDataManager
     {
+        /// <summary>The resource of the key in the set, or default when the set holds none.</summary>
         T Get<T>(string key, string resourceSet);
 
         T Get<T>(string key);

@@ -17,6 +17,7 @@ using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
 using Torderel.PeldeRel.AppComponents.PrivateInterface;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers
 {
@@ -27,6 +28,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                                                              IMultiIndexFieldHandler,
                                                              IMultiIndexFieldValueValidator
   {
+    private const string TraceCategory = "Torderel.PeldeRel.AppComponents.TraceCategory.Microparts";
+
     /// <summary>
     /// Table and column names; InitializeValueListForMonthOfAssessment writes by column index, so
     /// the columns must stay in the order Wert, then Bezeichnung.

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
 using Torderel.PeldeRel.AppComponents.PrivateInterface;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+using OpCodes = Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
 
 namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHandlers
 {
@@ -18,6 +19,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
   public sealed class DmsYesNoCheckFieldHandler : DmsBaseFieldHandler,
                                                   IMultiIndexFieldHandler
   {
+    private const string TraceCategory = "Torderel.PeldeRel.AppComponents.TraceCategory.Microparts";
+
     #region IMultiIndexFieldHandler Implementierung
 
     /// <summary>

@@ -1,9 +1,10 @@
 /*
- * Stand-in implementation of the host's smart part manager (see ISmartPartManager): the view class
- * comes from the type catalog, is built in the owner's SmartParts (its controller and dependencies
- * filled) and handed out as a SmartPart; removing it takes it out of the work item and disposes it.
+ * Stand-in implementation of the host's smart part manager (see ISmartPartManager): the view is
+ * the Windows Forms control registered under the type key in the type catalog, built in the work
+ * item (so that it gets its services and state) and entered in its SmartParts.
  */
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Torderel.Framework.Collections;
 using Torderel.Framework.ObjectBuilder;
@@ -24,19 +25,27 @@ namespace Torderel.Framework.PresentationModel.SmartParts
             this.typeCatalog = typeCatalog;
         }
 
-        public ISmartPart AddNewSmartPart(string id, string smartPartKey, WorkItem owner)
+        public ISmartPart AddNewSmartPart(string id, string typeKey, WorkItem workItem)
         {
-            Type type = typeCatalog.GetRegisteredType(smartPartKey);
-            if (type == null)
-                throw new InvalidOperationException("No smart part is registered under " + smartPartKey + ".");
-            return new SmartPart(smartPartKey, (Control)owner.SmartParts.AddNew(type, id));
+            Type type = typeCatalog.GetRegisteredType(typeKey);
+            if (type == null || !typeof(Control).IsAssignableFrom(type))
+                throw new InvalidOperationException("No view is registered under " + typeKey + ".");
+            id = id ?? Guid.NewGuid().ToString();
+            var control = (Control)workItem.Items.AddNew(type, id);
+            workItem.SmartParts.Add(control, id);
+            return control as ISmartPart ?? new SmartPart(typeKey, control);
         }
 
-        public void RemoveSmartPart(ISmartPart smartPart, WorkItem owner)
+        public void RemoveSmartPart(ISmartPart smartPart, WorkItem workItem)
         {
-            var control = (Control)smartPart.PlatformObject;
-            owner.SmartParts.Remove(control);
-            control.Dispose();
+            if (smartPart == null)
+                return;
+            object control = smartPart.PlatformObject;
+            foreach (var workspace in workItem.Workspaces.ToList())
+                workspace.Close(control);
+            workItem.SmartParts.Remove(control);
+            workItem.Items.Remove(control);
+            (control as IDisposable)?.Dispose();
         }
     }
 }
