@@ -2,7 +2,7 @@
  * The quick-info list of the receipt booking: the receipts (I_BELEG) or the documents (I_ARCHIV)
  * of one client in the archive, as the work item's State names them when the view is made
  * (QuickInfoType "Belege" or "Dokumente", FilterNumber: the client number), read with the
- * workplace user logged in to the archive. Selecting a row
+ * workplace user logged in to the archive. Selecting another row
  * publishes its unique document id (topic://SelectionChangedInGrid), a double click publishes it
  * again (topic://DoubleClickInGrid). The list follows the topics of the document management
  * addressed to its quick info (the sender is the quick info's name): select the next or previous
@@ -36,6 +36,7 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DmsQuickInfoLoader
         private readonly ISaperionAccessController accessController;
         private readonly string clientNumber;
         private int rememberedRow = -1;
+        private string publishedId;
 
         public QuickInfoView([ServiceDependency] UIWorkItem workItem, [ServiceDependency] ISaperionAccessController accessController)
         {
@@ -48,7 +49,7 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DmsQuickInfoLoader
             grid.AllowUserToAddRows = false;
             grid.MultiSelect = false;
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            grid.SelectionChanged += (sender, e) => Publish(SelectionChangedInGrid);
+            grid.SelectionChanged += (sender, e) => PublishSelection();
             grid.CellDoubleClick += (sender, e) => Publish(DoubleClickInGrid);
             Controls.Add(grid);
             Name = "QuickInfoView";
@@ -160,6 +161,15 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DmsQuickInfoLoader
         {
             if (index >= 0 && index < grid.Rows.Count)
                 grid.CurrentCell = grid.Rows[index].Cells[0];
+        }
+
+        /// <summary>The grid reports a selection again while it binds its rows; only a change is published.</summary>
+        private void PublishSelection()
+        {
+            if (SelectedId == publishedId)
+                return;
+            publishedId = SelectedId;
+            Publish(SelectionChangedInGrid);
         }
 
         private void Publish(EventHandler<DataEventArgs<string>> topic)

@@ -33,5 +33,8 @@ namespace Torderel.PeldeRel.Business.Context
 
         /// <summary>The DMS context a workplace context opens for the user, or null.</summary>
         IDMSContext GetDefaultDMSContextForAPContext(IAPContext apContext, IDmsUser user);
+
+        /// <summary>The DMS contexts of the workplace's navigation.</summary>
+        IDMSContextCollection GetNavDMSContextCollection();
     }
 }

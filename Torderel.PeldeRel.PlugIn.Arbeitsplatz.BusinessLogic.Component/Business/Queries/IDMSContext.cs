@@ -1,5 +1,6 @@
 /*
- * A DMS context of the workplace: a document list, which belongs to one user role.
+ * A DMS context of the workplace: a document list, which belongs to one user role and is shown
+ * under its label.
  */
 using Torderel.PeldeRel.Interface.Business.Repository;
 
@@ -10,5 +11,7 @@ namespace Torderel.PeldeRel.Business.Queries
         int ID { get; }
 
         IUserRole UserRole { get; }
+
+        string Label { get; }
     }
 }

@@ -1,12 +1,21 @@
 /*
- * A saved query (filter) of a DMS context, by id and name.
+ * A saved query (filter) of a DMS context: its id and Guid, name and description, and whether it
+ * belongs to its user rather than to the office.
  */
+using System;
+
 namespace Torderel.PeldeRel.Business.Queries
 {
     public interface IQuery
     {
         int Id { get; }
 
+        Guid Guid { get; }
+
         string Name { get; }
+
+        string Description { get; }
+
+        bool UserOwner { get; }
     }
 }

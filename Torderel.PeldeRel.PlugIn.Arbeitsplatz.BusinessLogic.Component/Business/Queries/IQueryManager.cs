@@ -1,5 +1,5 @@
 /*
- * The query manager of the workplace plug-in: the saved queries of a DMS context.
+ * The query manager of the workplace plug-in: the saved queries (filters) of a DMS context.
  */
 namespace Torderel.PeldeRel.Business.Queries
 {

@@ -1,7 +1,9 @@
 /*
  * The workplace plug-in's query manager (see IQueryManager): the saved queries are the Query
- * elements (ID, Name) of each DMSContext in the context manager's DmsContexts.xml.
+ * elements (ID, Guid, Name, Description, UserOwner) of each DMSContext in the context manager's
+ * DmsContexts.xml, in their order.
  */
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,22 +23,32 @@ namespace Torderel.PeldeRel.Business.Queries
                 : XDocument.Load(ContextManager.ContextsFile).Root.Elements("DMSContext")
                            .Where(element => (int)element.Attribute("ID") == context.ID)
                            .Elements("Query")
-                           .Select(query => (IQuery)new Query((int)query.Attribute("ID"), (string)query.Attribute("Name")))
+                           .Select(query => (IQuery)new Query((int)query.Attribute("ID"), Guid.Parse((string)query.Attribute("Guid")), (string)query.Attribute("Name"),
+                                                              (string)query.Attribute("Description") ?? string.Empty, (bool?)query.Attribute("UserOwner") ?? false))
                            .ToList();
             return new QueryCollection(queries);
         }
 
         private sealed class Query : IQuery
         {
-            public Query(int id, string name)
+            public Query(int id, Guid guid, string name, string description, bool userOwner)
             {
                 Id = id;
+                Guid = guid;
                 Name = name;
+                Description = description;
+                UserOwner = userOwner;
             }
 
             public int Id { get; }
 
+            public Guid Guid { get; }
+
             public string Name { get; }
+
+            public string Description { get; }
+
+            public bool UserOwner { get; }
         }
 
         private sealed class QueryCollection : IQueryCollection

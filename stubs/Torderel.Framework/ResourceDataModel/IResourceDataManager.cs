@@ -1,11 +1,15 @@
 /*
- * Stand-in for the host framework's resource manager (Torderel.Framework.ResourceDataModel
- * .IResourceDataManager): a text, image or other value of a plug-in's resource set, by key.
+ * Stand-in for the host framework's resource data manager (Torderel.Framework.ResourceDataModel
+ * .IResourceDataManager): the text, image or icon stored under a key in a named resource set, or
+ * in any resource set of the loaded plug-ins.
  */
 namespace Torderel.Framework.ResourceDataModel
 {
     public interface IResourceDataManager
     {
+        /// <summary>The resource of the key in the set, or default when the set holds none.</summary>
         T Get<T>(string key, string resourceSet);
+
+        T Get<T>(string key);
     }
 }

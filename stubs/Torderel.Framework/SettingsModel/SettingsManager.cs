@@ -1,8 +1,9 @@
 /*
- * Stand-in implementation of the host's settings manager (see ISettingsManager): each settings
- * object is an XML file (XmlSerializer) <context>/<key>.xml in the folder that TORDEREL_SETTINGS
- * names, else ~/.config/TORDEREL/Settings. The stand-in reads the file on every call, so the
- * reload flag changes nothing.
+ * Stand-in implementation of the host's settings manager (see ISettingsManager), a service of the
+ * root work item: each settings object is an XML file (XmlSerializer) <context>/<key>.xml in the
+ * folder that TORDEREL_SETTINGS names, else ~/.config/TORDEREL/Settings. The stand-in reads the
+ * file on every call, so the reload flag changes nothing; its one settings context in use is
+ * "Default".
  */
 using System;
 using System.IO;
@@ -14,6 +15,8 @@ namespace Torderel.Framework.SettingsModel
     [Service(typeof(ISettingsManager))]
     public sealed class SettingsManager : ISettingsManager
     {
+        public string ActiveSettingsContextKey => "Default";
+
         public static string Folder =>
             System.Environment.GetEnvironmentVariable("TORDEREL_SETTINGS") is string folder && folder.Length > 0
                 ? folder

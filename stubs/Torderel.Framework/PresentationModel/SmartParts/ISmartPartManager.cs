@@ -1,7 +1,7 @@
 /*
  * Stand-in for the host framework's smart part manager (Torderel.Framework.PresentationModel
- * .SmartParts.ISmartPartManager): it creates the view registered under a key as a smart part of a
- * work item, and removes it again.
+ * .SmartParts.ISmartPartManager): it creates the view registered under a type key as a smart part
+ * of a work item, under an id (or a new one), and removes it again.
  */
 using Torderel.Framework.WorkItemModel;
 
@@ -9,9 +9,8 @@ namespace Torderel.Framework.PresentationModel.SmartParts
 {
     public interface ISmartPartManager
     {
-        /// <param name="id">The id of the view in the work item's SmartParts; a new one when null.</param>
-        ISmartPart AddNewSmartPart(string id, string smartPartKey, WorkItem owner);
+        ISmartPart AddNewSmartPart(string id, string typeKey, WorkItem workItem);
 
-        void RemoveSmartPart(ISmartPart smartPart, WorkItem owner);
+        void RemoveSmartPart(ISmartPart smartPart, WorkItem workItem);
     }
 }

@@ -6,6 +6,7 @@ namespace Torderel.Framework.Windows.Controls
 {
     public enum CaptionAlignment
     {
+        None,
         Left,
         Top
     }
