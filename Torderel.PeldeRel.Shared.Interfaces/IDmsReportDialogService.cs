@@ -1,10 +1,6 @@
 /*
  * IDmsReportDialogService of the app components.
  */
-using System;
-using Torderel.Framework.PlugInModel;
-using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 
 namespace Torderel.PeldeRel.Shared.Interfaces
 {

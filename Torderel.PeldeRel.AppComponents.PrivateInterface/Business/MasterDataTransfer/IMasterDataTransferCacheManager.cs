@@ -2,18 +2,8 @@
  * IMasterDataTransferCacheManager of the app components.
  */
 using System.Collections.Generic;
-using System.Threading;
 using System;
-using Torderel.Framework.Diagnostics.RealTimeTracing;
-using Torderel.Framework.PlugInModel;
-using Torderel.Framework.ServiceModel;
-using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.AppComponents.PrivateInterface.Presentation;
-using Torderel.PeldeRel.AppComponents.PrivateInterface;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder;
-using Torderel.PeldeRel.Shared.Interfaces.Services;
 using Torderel.PeldeRel.Shared.Interfaces;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer

@@ -2,14 +2,7 @@
  * IMasterDataTransferEnvironmentService of the app components.
  */
 using System.Collections.Generic;
-using System.Linq;
 using System;
-using Torderel.Framework.PlugInModel;
-using Torderel.Framework.ServiceModel;
-using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using Torderel.PeldeRel.Shared.Interfaces.Services;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer
 {

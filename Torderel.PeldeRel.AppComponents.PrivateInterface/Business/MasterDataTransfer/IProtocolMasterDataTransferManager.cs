@@ -1,18 +1,8 @@
 /*
  * IProtocolMasterDataTransferManager of the app components.
  */
-using System.Diagnostics;
-using System.IO;
 using System;
 using Torderel.Framework.Diagnostics.RealTimeTracing;
-using Torderel.Framework.PlugInModel;
-using Torderel.Framework.ResourceDataModel;
-using Torderel.Framework.ServiceModel;
-using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.AppComponents.PrivateInterface.Exceptions.MasterDataTransfer;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder;
-using Torderel.PeldeRel.Shared.Interfaces;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer
 {

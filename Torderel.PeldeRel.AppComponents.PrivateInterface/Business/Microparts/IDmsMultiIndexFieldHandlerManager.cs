@@ -1,18 +1,8 @@
 /*
  * IDmsMultiIndexFieldHandlerManager of the app components.
  */
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Globalization;
-using System;
-using Torderel.Framework.PlugInModel;
 using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
-using Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes.MultiIndexDialog;
-using Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
-using Torderel.PeldeRel.AppComponents.PrivateInterface;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder;
-using Torderel.PeldeRel.Shared.Interfaces;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts
 {

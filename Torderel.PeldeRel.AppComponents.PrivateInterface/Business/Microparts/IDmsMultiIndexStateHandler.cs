@@ -2,13 +2,7 @@
  * IDmsMultiIndexStateHandler of the app components.
  */
 using System.Collections.Generic;
-using System.Linq;
-using System;
-using Torderel.Framework.Messages;
-using Torderel.Framework.PlugInModel;
 using Torderel.PeldeRel.AppComponents.Interfaces.DomainModel;
-using Torderel.PeldeRel.AppComponents.PrivateInterface;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Interfaces;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts

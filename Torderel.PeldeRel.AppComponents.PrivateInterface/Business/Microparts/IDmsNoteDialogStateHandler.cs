@@ -1,11 +1,6 @@
 /*
  * IDmsNoteDialogStateHandler of the app components.
  */
-using System;
-using Torderel.Framework.PlugInModel;
-using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.AppComponents.Interfaces;
-using Torderel.PeldeRel.AppComponents.PrivateInterface;
 using Torderel.PeldeRel.Shared.Interfaces;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts

@@ -1,9 +1,6 @@
 /*
  * IDmsReportListExportServiceSetup of the app components.
  */
-using System.Xml.Serialization;
-using System;
-using Torderel.Framework.ConfigurationModel;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts
 {

@@ -1,9 +1,6 @@
 /*
  * IDmsReportListExportServiceSetupData of the app components.
  */
-using System.IO;
-using System.Xml.Serialization;
-using System;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts
 {

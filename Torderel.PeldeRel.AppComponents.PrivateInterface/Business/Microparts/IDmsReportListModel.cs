@@ -2,12 +2,7 @@
  * IDmsReportListModel of the app components.
  */
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
-using System.Globalization;
-using System.Linq;
 using System;
-using Torderel.PeldeRel.AppComponents.PrivateInterface.Microparts;
-using Torderel.PeldeRel.AppComponents.PrivateInterface;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts
 {

@@ -1,7 +1,6 @@
 /*
  * IDmsReportListStateHandler of the app components.
  */
-using Torderel.Framework.PlugInModel;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Business.Microparts
 {

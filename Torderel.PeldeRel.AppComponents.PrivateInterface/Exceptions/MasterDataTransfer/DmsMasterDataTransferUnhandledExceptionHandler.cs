@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Torderel.Framework.Diagnostics.RealTimeTracing;
 using Torderel.Framework.Messages;
 using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.AppComponents.PrivateInterface.Exceptions;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 

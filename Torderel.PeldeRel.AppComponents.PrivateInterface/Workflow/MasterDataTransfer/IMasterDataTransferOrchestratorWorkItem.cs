@@ -2,19 +2,8 @@
  * IMasterDataTransferOrchestratorWorkItem of the app components.
  */
 using System.Collections.Generic;
-using System.Linq;
 using System;
-using Torderel.Framework.Diagnostics;
-using Torderel.Framework.Events.Messages;
-using Torderel.Framework.Messages;
-using Torderel.Framework.PresentationModel;
-using Torderel.Framework.WorkItemModel;
-using Torderel.Framework;
-using Torderel.PeldeRel.AppComponents.Interfaces.WaitDialog;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer;
-using Torderel.PeldeRel.AppComponents.PrivateInterface.Exceptions;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-using Torderel.PeldeRel.Shared.Interfaces;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.MasterDataTransfer
 {

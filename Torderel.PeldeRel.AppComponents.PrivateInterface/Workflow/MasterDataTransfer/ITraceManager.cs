@@ -1,13 +1,6 @@
 /*
  * ITraceManager of the app components.
  */
-using System;
-using Torderel.Framework.ConfigurationModel;
-using Torderel.Framework.Diagnostics;
-using Torderel.Framework.PlugInModel;
-using Torderel.Framework.ServiceModel;
-using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.Shared.Interfaces;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.MasterDataTransfer
 {

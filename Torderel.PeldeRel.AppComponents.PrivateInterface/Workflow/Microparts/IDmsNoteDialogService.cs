@@ -1,13 +1,7 @@
 /*
  * IDmsNoteDialogService of the app components.
  */
-using System;
-using Torderel.Framework.PlugInModel;
-using Torderel.Framework.WorkItemModel;
-using Torderel.PeldeRel.AppComponents.Interfaces;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.NoteDialog;
-using Torderel.PeldeRel.AppComponents.PrivateInterface;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.Shared.Interfaces;
 
 namespace Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.Microparts

@@ -3,7 +3,6 @@
  * .TraceEvent): TraceException traces an exception that is about to be thrown and hands it back for the throw.
  */
 using System;
-using Torderel.Framework.Diagnostics;
 
 namespace Torderel.Framework.Diagnostics.RealTimeTracing
 {
