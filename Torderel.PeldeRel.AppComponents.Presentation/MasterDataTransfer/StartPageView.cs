@@ -10,6 +10,7 @@ using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.PresentationModel.Workspaces;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.StateModel;
+using Torderel.Framework.Windows.Forms;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.MasterDataTransfer;
 
 namespace Torderel.PeldeRel.AppComponents.Presentation.MasterDataTransfer

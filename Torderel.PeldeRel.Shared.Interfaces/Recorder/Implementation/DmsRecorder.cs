@@ -57,10 +57,13 @@ namespace Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation
             return new Scope(null, opUid, null, null, instance);
         }
 
-        /// <summary>The form that names the argument text arg1, the category and the sender.</summary>
-        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string arg1 = null, string categoryName = null, object sender = null)
+        /// <summary>
+        /// The form that names the text (or arg1), the trace category as stateDetail or
+        /// categoryName, and the instance as target, nativeArg0, tag, source, instance or sender.
+        /// </summary>
+        public static IRecorderScope RecordScope(Reasons currentReason, OPCode opUid, string text = null, object target = null, object nativeArg0 = null, object tag = null, object source = null, string stateDetail = null, object instance = null, string arg1 = null, string categoryName = null, object sender = null)
         {
-            return new Scope(currentReason, opUid, categoryName, arg1, sender);
+            return new Scope(currentReason, opUid, stateDetail ?? categoryName, Text(text ?? arg1, null), target ?? nativeArg0 ?? tag ?? source ?? instance ?? sender);
         }
 
         /// <summary>The form that names the category and the object whose type is traced.</summary>

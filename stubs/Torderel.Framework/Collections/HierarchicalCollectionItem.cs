@@ -1,7 +1,10 @@
 /*
  * Stand-in for the host framework's item of a tree collection (Torderel.Framework.Collections
- * .HierarchicalCollectionItem): its data, the collection it belongs to and its children.
+ * .HierarchicalCollectionItem): its data, its presentation (text, image, hint), whether it is a
+ * folder, the collection it belongs to and its children.
  */
+using Torderel.Framework.PresentationModel;
+
 namespace Torderel.Framework.Collections
 {
     public class HierarchicalCollectionItem
@@ -17,9 +20,13 @@ namespace Torderel.Framework.Collections
 
         public object Data { get; set; }
 
+        public IPresentation Presentation { get; set; }
+
+        public bool IsFolder { get; set; }
+
         public override string ToString()
         {
-            return Data?.ToString();
+            return Presentation?.Text ?? Data?.ToString();
         }
     }
 }

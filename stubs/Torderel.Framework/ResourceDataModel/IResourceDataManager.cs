@@ -1,6 +1,7 @@
 /*
  * Stand-in for the host framework's resource data manager (Torderel.Framework.ResourceDataModel
- * .IResourceDataManager): the text, image or icon stored under a key in a named resource set.
+ * .IResourceDataManager): the text, image or icon stored under a key in a named resource set, or
+ * in any resource set of the loaded plug-ins.
  */
 namespace Torderel.Framework.ResourceDataModel
 {
@@ -8,5 +9,7 @@ namespace Torderel.Framework.ResourceDataModel
     {
         /// <summary>The resource of the key in the set, or default when the set holds none.</summary>
         T Get<T>(string key, string resourceSet);
+
+        T Get<T>(string key);
     }
 }

@@ -1,7 +1,6 @@
 /*
- * Stand-in for the host framework's view that describes how it wants to be shown
- * (Torderel.Framework.PresentationModel.SmartParts.ISmartPartInfoProvider): the smart part info of
- * the asked type (such as a WindowSmartPartInfo), or null.
+ * Stand-in for a view that describes how it is shown (Torderel.Framework.PresentationModel
+ * .SmartParts.ISmartPartInfoProvider): its smart part info of a type, and an event when it changes.
  */
 using System;
 
@@ -9,6 +8,8 @@ namespace Torderel.Framework.PresentationModel.SmartParts
 {
     public interface ISmartPartInfoProvider
     {
+        event EventHandler RefreshSmartPartInfo;
+
         ISmartPartInfo GetSmartPartInfo(Type smartPartInfoType);
     }
 }

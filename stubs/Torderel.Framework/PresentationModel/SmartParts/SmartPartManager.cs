@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Torderel.Framework.Collections;
+using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.WorkItemModel;
@@ -18,6 +19,7 @@ namespace Torderel.Framework.PresentationModel.SmartParts
     {
         private readonly ITypeCatalog typeCatalog;
 
+        [InjectionConstructor]
         public SmartPartManager([ServiceDependency] ITypeCatalog typeCatalog)
         {
             this.typeCatalog = typeCatalog;

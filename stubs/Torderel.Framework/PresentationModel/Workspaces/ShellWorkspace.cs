@@ -37,7 +37,7 @@ namespace Torderel.Framework.PresentationModel.Workspaces
 
         public ISmartPart MainWindow { get; }
 
-        public IActionSourceHost ActionSourceHost { get; } = new ShellActionSourceHost();
+        public IActionSourceHost ActionSourceHost { get; } = new ActionSourceHost();
 
         public event EventHandler<WorkspaceEventArgs> ShellWorkspaceClosed;
 
@@ -113,11 +113,6 @@ namespace Torderel.Framework.PresentationModel.Workspaces
         private void Publish(string name, EventArgs args)
         {
             rootWorkItem?.PublishEvent(TopicPrefix + name, this, args);
-        }
-
-        private sealed class ShellActionSourceHost : IActionSourceHost
-        {
-            public bool IsActive { get; set; }
         }
     }
 }
