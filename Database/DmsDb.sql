@@ -1,10 +1,11 @@
 -- The DMS database (PostgreSQL form, created by the SQL Server replacement in an empty database at
 -- its first start): the master-data tables N_*, the system row SYS_TORDEREL, the key/value settings
 -- u_dms_eigenschaften, the archive's access lists XSACL, users XSUSR_Schema and revisions XREVISE,
--- the document index tables I_ARCHIV / I_BELEG / I_KAMMER with their SysACLUserList tables, and the
--- TORDEREL view, functions and procedures that the program calls. Tables sit in schema dbo, the
--- program's own objects in schema torderel; names keep the spelling the program uses. A procedure
--- is a function whose integer result is the procedure's return value.
+-- the document index tables I_ARCHIV / I_BELEG / I_KAMMER with their SysACLUserList tables, the
+-- audit records of changes to archive documents DATAQUALITYINFO, and the TORDEREL view, functions
+-- and procedures that the program calls. Tables sit in schema dbo, the program's own objects in
+-- schema torderel; names keep the spelling the program uses. A procedure is a function whose
+-- integer result is the procedure's return value.
 
 CREATE SCHEMA dbo;
 CREATE SCHEMA torderel;
@@ -715,6 +716,19 @@ CREATE TABLE dbo."XSUSR_Schema" (
     "SYSMODIFYUSER" varchar(50),
     "SYSINDEXSTATE" integer,
     "SYSROWID" varchar(44)
+);
+
+CREATE TABLE dbo."DATAQUALITYINFO" (
+    "CHANGEKEY" varchar(50),
+    "STATE" integer,
+    "MESSAGE" varchar(4000),
+    "MODIFYUSERID" integer,
+    "MODIFYDATE" timestamp(3),
+    "DDCNAME" varchar(50),
+    "PLUGINID" integer,
+    "XXSYSID" integer,
+    "OLDVALUES" varchar(8000),
+    "NEWVALUES" varchar(8000)
 );
 
 CREATE TABLE dbo."I_ARCHIVSysACLUserList" (

@@ -7,8 +7,9 @@
  * instance on each call. A service type without such a class and without argument is one that the
  * program's layers register with the host framework ([Service]): it comes from a root work item
  * of the host into which the host framework and the program's assemblies are loaded as plug-ins,
- * built on the first such request. A service that neither provides is returned as null. GetDto
- * creates a new data transfer object on each call: an instance of the class marked
+ * with the host's type catalog and plug-in manager as its services, built on the first such
+ * request. A service that neither provides is returned as null. GetDto creates a new data transfer
+ * object on each call: an instance of the class marked
  * [DmsService(typeof(T))] without argument, built with the given context infos when it has a
  * constructor that takes them.
  */
@@ -113,7 +114,10 @@ namespace Torderel.PeldeRel.Shared.Interfaces
             {
                 var root = new WorkItem();
                 root.InitializeRootWorkItem();
-                var plugInManager = new PlugInManager(root, new TypeCatalog());
+                var typeCatalog = new TypeCatalog();
+                root.Services.Add<ITypeCatalog>(typeCatalog);
+                var plugInManager = new PlugInManager(root, typeCatalog);
+                root.Services.Add<IPlugInManager>(plugInManager);
                 plugInManager.LoadPlugIn(typeof(WorkItem).Assembly);
                 foreach (var assembly in GetServiceAssemblies())
                     plugInManager.LoadPlugIn(assembly);

@@ -5,10 +5,11 @@
  * I_ARCHIV), copying the index values of the archive's document into the document's properties
  * (one property per field of the table, and the revision's number and comment, SvRevVersion and
  * SvRevComment, which the archive keeps with the document but not in its table) and of changed or
- * set properties back, and a DMS document for an archive document (as sub-documents are handed
- * out).
+ * set properties back, its keys and index state (SYSINDEXSTATE), and a DMS document for an archive
+ * document (as sub-documents are handed out).
  */
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Torderel.PeldeRel.Shared.Base.PrivateInterfaces;
 using Torderel.PeldeRel.Shared.Interfaces;
@@ -19,6 +20,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
     internal static class ArchiveDocuments
     {
         private static readonly string[] RevisionProperties = { "SvRevVersion", "SvRevComment" };
+
+        public const string IndexStateField = "SYSINDEXSTATE";
 
         public static ISaperionApplication Application => DmsServiceProvider.GetService<ISaperionApplication>();
 
@@ -74,7 +77,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
             }
         }
 
-        /// <summary>The keys, names and file of the document from its archive document.</summary>
+        /// <summary>The keys, names, file and index state of the document from its archive document.</summary>
         public static void ReadKeys(IDmsDocument document, IDocument native)
         {
             document.XhDoc = native.HexUid;
@@ -84,6 +87,9 @@ namespace Torderel.PeldeRel.Shared.Saperion.Data
             var uniqueDocId = native.GetProperty("UNIQUE_DOK_ID");
             if (!string.IsNullOrEmpty(uniqueDocId))
                 document.UniqueDocId = uniqueDocId;
+            int indexState;
+            if (int.TryParse(native.GetProperty(IndexStateField), NumberStyles.Integer, CultureInfo.InvariantCulture, out indexState))
+                document.SysIndexState = indexState;
         }
 
         /// <summary>A new DMS document of the table, read-only or not, for the archive document.</summary>

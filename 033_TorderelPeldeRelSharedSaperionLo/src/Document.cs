@@ -179,6 +179,18 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
             }
         }
 
+        public bool Delete()
+        {
+            using (var scope = DmsRecorder.RecordScope(Reasons.Dms, OpCodes.SaperionDocumentModule.Delete))
+            {
+                // Deletes the archived document for good; a false result is returned and recorded,
+                // not thrown, as for Lock.
+                var result = (bool)Invoke("Delete");
+                scope.SetScopeReturnValue(result);
+                return result;
+            }
+        }
+
         public void Load()
         {
             // Forwards Load with no identifier, so it acts on whatever the wrapped object already

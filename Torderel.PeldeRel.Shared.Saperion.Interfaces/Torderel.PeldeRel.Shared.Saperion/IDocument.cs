@@ -1,5 +1,5 @@
 /*
- * An archive document: its index values (properties), its pages and files, storing, loading, locking, revisions, indexing through a mask, viewing and printing.
+ * An archive document: its index values (properties), its pages and files, storing, loading, deleting, locking, revisions, indexing through a mask, viewing and printing.
  */
 using System;
 
@@ -21,6 +21,7 @@ namespace Torderel.PeldeRel.Shared.Saperion
         bool SaveChanges();
         bool SaveChanges(bool saveIndex);
         bool Store();
+        bool Delete();
         void Load();
         void Load(string uid);
         void LoadLink();

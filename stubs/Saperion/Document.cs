@@ -4,8 +4,10 @@
  * the files (elements) of the document. Store archives a new document: it gets a hex UID, the next
  * row number of its table and a first revision, and its files are copied into the document store;
  * SaveChanges writes the values of an archived one as a new revision. Load reads one by its hex
- * UID. Locks, check-out and check-in are lock files of the store. Index, TryIndex and EditIndex open
- * a mask as the document's index form (see Mask). Viewing, editing and printing images, baskets,
+ * UID. Locks, check-out and check-in are lock files of the store. The index state (SYSINDEXSTATE) is
+ * read and set as a property and stored with the document: 65000 and above is a document in the
+ * archive's recycle bin. Delete removes an archived document for good. Index, TryIndex and EditIndex
+ * open a mask as the document's index form (see Mask). Viewing, editing and printing images, baskets,
  * annotations and bitmaps belong to the client's viewer and are not rebuilt: they do nothing or
  * give nothing.
  */
@@ -30,6 +32,7 @@ namespace Saperion
         private Document parent;
         private Document linkTarget;
         private int rowId;
+        private int indexState;
 
         public Document()
         {
@@ -94,6 +97,8 @@ namespace Saperion
         public string GetProperty(string fieldName)
         {
             string value;
+            if (IsIndexState(fieldName))
+                return indexState.ToString(CultureInfo.InvariantCulture);
             return values.TryGetValue(fieldName, out value) ? value : Field(fieldName) != null ? string.Empty : null;
         }
 
@@ -108,7 +113,10 @@ namespace Saperion
 
         public void SetProperty(string fieldName, string content)
         {
-            values[fieldName] = content ?? string.Empty;
+            if (IsIndexState(fieldName))
+                indexState = int.Parse(content, CultureInfo.InvariantCulture);
+            else
+                values[fieldName] = content ?? string.Empty;
         }
 
         public void SetProperty(string fieldName, string content, bool index)
@@ -142,6 +150,8 @@ namespace Saperion
         }
 
         internal IEnumerable<KeyValuePair<string, string>> Values => values;
+
+        private static bool IsIndexState(string fieldName) => string.Equals(fieldName, "SYSINDEXSTATE", StringComparison.OrdinalIgnoreCase);
 
         private XElement Field(string fieldName)
         {
@@ -198,6 +208,21 @@ namespace Saperion
             Read(found.Item1, found.Item2);
         }
 
+        /// <summary>Removes the archived document with its stored files and its lock.</summary>
+        public bool Delete()
+        {
+            var session = Session.Require();
+            if (!Stored)
+                return Fail(2, "The document is not archived.");
+            var holder = DocumentStore.LockHolder(Dbname, HexUID);
+            if (holder != null && !string.Equals(holder, session.UserName, StringComparison.OrdinalIgnoreCase))
+                return Fail(3, "The document is locked by " + holder + ".");
+            DocumentStore.Remove(Dbname, HexUID);
+            LastError = 0;
+            LastErrorMsg = string.Empty;
+            return true;
+        }
+
         public void New()
         {
             var table = Dbname;
@@ -217,7 +242,7 @@ namespace Saperion
             revisions.Add(new XElement("Revision", new XAttribute("UID", Guid.NewGuid().ToString("N").ToUpperInvariant()),
                 new XAttribute("Date", DateTime.Now.ToString("s", CultureInfo.InvariantCulture)), new XAttribute("User", session.UserName)));
             var element = new XElement("Document",
-                new XAttribute("HexUID", HexUID), new XAttribute("RowID", rowId), new XAttribute("IndexState", 0),
+                new XAttribute("HexUID", HexUID), new XAttribute("RowID", rowId), new XAttribute("IndexState", indexState),
                 new XAttribute("Name", Name), new XAttribute("FormatName", FormatName), new XAttribute("ACL", ACL), new XAttribute("IndexForm", IndexForm),
                 values.Where(v => !temporary.Contains(v.Key)).Select(v => new XElement("Value", new XAttribute("Name", v.Key), v.Value)),
                 revisions,
@@ -234,6 +259,7 @@ namespace Saperion
             Dbname = table;
             HexUID = (string)element.Attribute("HexUID");
             rowId = (int)element.Attribute("RowID");
+            indexState = (int?)element.Attribute("IndexState") ?? 0;
             Name = (string)element.Attribute("Name") ?? string.Empty;
             FormatName = (string)element.Attribute("FormatName") ?? string.Empty;
             ACL = (string)element.Attribute("ACL") ?? string.Empty;
@@ -259,6 +285,7 @@ namespace Saperion
             Dbname = other.Dbname;
             HexUID = null;
             rowId = 0;
+            indexState = 0;
             Name = other.Name;
             FormatName = other.FormatName;
             ACL = other.ACL;

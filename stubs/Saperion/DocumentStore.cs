@@ -85,5 +85,16 @@ namespace Saperion
             else
                 System.IO.File.WriteAllText(file, user);
         }
+
+        /// <summary>Deletes the document's file, its folder of stored files and its lock.</summary>
+        public static void Remove(string table, string hexUid)
+        {
+            var file = File(table, hexUid);
+            System.IO.File.Delete(Path.ChangeExtension(file, ".lock"));
+            var folder = Path.Combine(TableFolder(table), hexUid);
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            System.IO.File.Delete(file);
+        }
     }
 }

@@ -91,6 +91,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
             CompanyIncidentDataModelManager = 56,
             CompanyContractStateDataModelManager = 57,
             CompanyProjectDataModelManager = 58,
+            DataQualityInfoDataModelManager = 59,
         }
 
         #endregion Parameter for OpCode construction

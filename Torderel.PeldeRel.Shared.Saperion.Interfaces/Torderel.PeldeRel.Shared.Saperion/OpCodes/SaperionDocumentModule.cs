@@ -63,5 +63,6 @@ namespace Torderel.PeldeRel.Shared.Saperion.OpCodes
         public static readonly OPCode CheckAccess = Create(52);
         public static readonly OPCode Acl = Create(53);
         public static readonly OPCode Clone = Create(54);
+        public static readonly OPCode Delete = Create(55);
     }
 }

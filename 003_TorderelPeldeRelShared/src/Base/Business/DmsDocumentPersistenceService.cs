@@ -635,7 +635,10 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 throw new ArgumentNullException("uniqueDocId", "NO unique-doc-id given (<null>)!");
             }
-            return DocumentHandler.AsExtended().GetDeletedDocument(uniqueDocId, EnsureDocumentContext(archiveName), isReadonly);
+            // A document that is not (or no more) in the recycle bin is business error 110, the
+            // code of a document that can no longer be loaded.
+            return DocumentHandler.AsExtended().GetDeletedDocument(uniqueDocId, EnsureDocumentContext(archiveName), isReadonly)
+                   ?? throw new DmsBusinessException(uniqueDocId, 110);
         }
 
         public void SaveModifiedMetadataOnly(IDmsDocument document, string archiveName)
