@@ -2,10 +2,10 @@
  * The multi-index dialog of the microparts: the index fields of the archive (the work item's
  * DialogData state) and the values to set on every document. The user picks a field, types its
  * value (or chooses it from the field's list of values, or from its tree with "..."), and Add
- * checks the value and hands the field's group of values to the state handler; Remove takes a value
- * out (the work item asks first). Index runs the multi-indexing on the values; Cancel stops a
- * running one, else closes the dialog. The work item's states close or reset the dialog and report
- * the progress.
+ * checks the value (of a field validated on leave) and hands the field's group of values to the
+ * state handler; Remove takes a value out (the work item asks first). Index runs the
+ * multi-indexing on the values; Cancel stops a running one, else closes the dialog. The work item's
+ * states close or reset the dialog and report the progress.
  */
 using System;
 using System.Collections;
@@ -172,7 +172,7 @@ namespace Torderel.PeldeRel.AppComponents.Presentation.Microparts
 
         private void AddValue(MultiIndexValueField valueField)
         {
-            if (valueField == null || !dialog.ValidateFieldValueForField(valueField, valueField.GetCurrentValue()))
+            if (valueField == null || valueField.ValidateOnLeave && !dialog.ValidateFieldValueForField(valueField, valueField.GetCurrentValue()))
                 return;
             valueField.DataObject = SelectedListValue() as DataRow;
             MultiIndexValueFieldGroup group = dialog.RequestFieldGroupForField(valueField);

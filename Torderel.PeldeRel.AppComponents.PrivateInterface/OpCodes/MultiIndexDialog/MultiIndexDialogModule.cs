@@ -46,5 +46,6 @@ namespace Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes.MultiIndexDia
         public static readonly OPCode ProvideMultiIndexFields = Create(MODULE, 34);
         public static readonly OPCode ShowHierarchicalData = Create(MODULE, 35);
         public static readonly OPCode QueryDocumentList = Create(MODULE, 36);
+        public static readonly OPCode GetMultiIndexFields = Create(MODULE, 37);
     }
 }

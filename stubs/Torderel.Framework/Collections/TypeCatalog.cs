@@ -1,6 +1,7 @@
 /*
  * Stand-in implementation of the host's type catalog (see ITypeCatalog), filled by the plug-in
- * manager.
+ * manager. A key finds the type entered under it, else the class of that full name among the
+ * classes entered with their assemblies.
  */
 using System;
 using System.Collections.Generic;
@@ -17,7 +18,9 @@ namespace Torderel.Framework.Collections
         public Type GetRegisteredType(string key)
         {
             Type type;
-            return key != null && keys.TryGetValue(key, out type) ? type : null;
+            if (key == null)
+                return null;
+            return keys.TryGetValue(key, out type) ? type : types.FirstOrDefault(entered => entered.FullName == key);
         }
 
         public Type GetRegisteredType(Type registeredAs)

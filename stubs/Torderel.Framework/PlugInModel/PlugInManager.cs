@@ -1,6 +1,7 @@
 /*
  * Stand-in implementation of the host's plug-in manager (see IPlugInManager). A plug-in name is an
- * assembly name; it is loaded from the application folder or the folder of this assembly. On
+ * assembly name; it is loaded from the application folder or the folder of this assembly. A plug-in
+ * that a plug-in package of its name defines (see below) is the plug-ins the package lists. On
  * activation every [Service(typeof(I...))] class becomes a service of the root work item (one
  * already registered stays) and is built at once unless AddOnDemand, and every [WorkItem] and
  * [SmartPart] class enters the type catalog under its key, every class with a catalog item mark
@@ -47,7 +48,12 @@ namespace Torderel.Framework.PlugInModel
         public void LoadPlugIn(IConfigurationContext context, string plugInName, bool activate)
         {
             if (!IsPlugInLoaded(plugInName))
-                LoadPlugIn(Find(plugInName));
+            {
+                if (PackageFile(plugInName) != null)
+                    LoadPlugInPackage(context, plugInName);
+                else
+                    LoadPlugIn(Find(plugInName));
+            }
             if (activate)
                 ActivatePlugIns();
         }
@@ -67,7 +73,7 @@ namespace Torderel.Framework.PlugInModel
         /// </summary>
         public void LoadPlugInPackage(IConfigurationContext context, string packageName)
         {
-            string file = Folders().Select(folder => Path.Combine(folder, packageName + ".package")).FirstOrDefault(File.Exists);
+            string file = PackageFile(packageName);
             if (file == null)
                 throw new PlugInException("Das PlugIn-Paket " + packageName + " ist nicht vorhanden.");
             foreach (string plugIn in File.ReadAllLines(file).Select(line => line.Trim()).Where(line => line.Length > 0 && !line.StartsWith("#")))
@@ -110,6 +116,11 @@ namespace Torderel.Framework.PlugInModel
                 rootWorkItem.Services.Get(serviceType);
             foreach (Type type in activating.SelectMany(assembly => assembly.GetTypes()).Where(type => type.IsClass && !type.IsAbstract && typeof(IPlugIn).IsAssignableFrom(type)))
                 ((IPlugIn)rootWorkItem.Items.AddNew(type)).Connect();
+        }
+
+        private static string PackageFile(string packageName)
+        {
+            return Folders().Select(folder => Path.Combine(folder, packageName + ".package")).FirstOrDefault(File.Exists);
         }
 
         private static IEnumerable<string> Folders()
