@@ -4,7 +4,8 @@
  * the master-data system's data providers, once for all tests of the assembly. The settings of a
  * run (installed components and environment, master-data file, dms.ini, the setup of the report
  * list export) are files in a folder of its own;
- * the messages to the user are answered without being shown.
+ * the messages to the user are answered without being shown, also those of the service provider's
+ * host services.
  * Sql runs setup statements that the program itself never sends, on the data layer's connection.
  */
 using System;
@@ -19,6 +20,7 @@ using Torderel.PeldeRel.AppComponents.Presentation.WaitDialog;
 using Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.WorkItems;
 using Torderel.PeldeRel.Shared.Base.Business;
 using Torderel.PeldeRel.Shared.Base.Data.DataAccess;
+using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Torderel.Sdd.DataProvider;
 
@@ -48,6 +50,8 @@ namespace Torderel.PeldeRel.AppComponents.Tests
                 typeof(MainWorkItem).Assembly, typeof(WaitDialogManager).Assembly, typeof(ClientDataProvider).Assembly
             });
             ((MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>()).Answer = MessageResult.OK;
+            // The services that the program takes from its service provider live in a root of their own.
+            ((MessageManager)DmsServiceProvider.GetService<IMessageManager>()).Answer = MessageResult.OK;
             return workplace;
         });
 
