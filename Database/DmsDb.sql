@@ -539,6 +539,73 @@ CREATE TABLE dbo."N_VORGANG" (
     "SYSROWID" varchar(44)
 );
 
+-- The reference data of the chambers and associations that their index mask offers (the columns
+-- are named as the archive's fields that filing writes).
+CREATE TABLE dbo."N_AKTENZEICHEN" (
+    "AKTENZEICHEN" varchar(100),
+    "AZ_BEZEICHNUNG" varchar(100),
+    "AZ_BEREICHNR" varchar(20),
+    "AZ_BEREICH" varchar(100),
+    "AZ_ZUSATZ" varchar(100),
+    "AZ_JAHR" varchar(4),
+    "SYSTIMESTAMP" timestamp(3),
+    "SYSMODIFYUSER" varchar(50),
+    "SYSINDEXSTATE" integer,
+    "SYSROWID" varchar(44)
+);
+
+CREATE TABLE dbo."N_EREIGNIS" (
+    "EREIGNIS_ID" integer,
+    "EREIGNIS_KUERZEL" varchar(20),
+    "EREIGNIS_BEZ" varchar(100),
+    "EREIGNIS_JAHR" varchar(4),
+    "EREIGNIS_GREMIUM" varchar(100),
+    "EREIGNIS_TYP" varchar(100),
+    "SYSTIMESTAMP" timestamp(3),
+    "SYSMODIFYUSER" varchar(50),
+    "SYSINDEXSTATE" integer,
+    "SYSROWID" varchar(44)
+);
+
+CREATE TABLE dbo."N_LEHRGANG" (
+    "LEHRGANG_SCHLUESSEL" varchar(40),
+    "LEHRGANG_ID" varchar(20),
+    "LEHRGANG_JAHR" varchar(4),
+    "LEHRGANG_KURZNAME" varchar(100),
+    "SYSTIMESTAMP" timestamp(3),
+    "SYSMODIFYUSER" varchar(50),
+    "SYSINDEXSTATE" integer,
+    "SYSROWID" varchar(44)
+);
+
+CREATE TABLE dbo."N_PERSON" (
+    "PERSON_ID" varchar(40),
+    "PERSON_KENNUMMER" varchar(20),
+    "PERSON_KURZNAME" varchar(100),
+    "SYSTIMESTAMP" timestamp(3),
+    "SYSMODIFYUSER" varchar(50),
+    "SYSINDEXSTATE" integer,
+    "SYSROWID" varchar(44)
+);
+
+CREATE TABLE dbo."N_PRIORITAET" (
+    "PRIORITAET_ID" integer,
+    "PRIORITAET_BEZ" varchar(100),
+    "SYSTIMESTAMP" timestamp(3),
+    "SYSMODIFYUSER" varchar(50),
+    "SYSINDEXSTATE" integer,
+    "SYSROWID" varchar(44)
+);
+
+CREATE TABLE dbo."N_FUNDSTELLE" (
+    "FUNDSTELLE_ID" integer,
+    "FUNDSTELLE_BEZ" varchar(100),
+    "SYSTIMESTAMP" timestamp(3),
+    "SYSMODIFYUSER" varchar(50),
+    "SYSINDEXSTATE" integer,
+    "SYSROWID" varchar(44)
+);
+
 CREATE TABLE dbo."I_ARCHIV" (
     "XXSYSID" integer,
     "XHDOC" varchar(100),

@@ -79,6 +79,8 @@ namespace PeldeRel.PlugIn.Dibu.Presentation
             list.Controls.Remove(ControlOf(smartPart));
         }
 
+        public object ActiveSmartPart => list.Controls.Count > 0 ? list.Controls[0] : null;
+
         #endregion
 
         private ToolStripButton AddCommand(string commandKey, Action command)

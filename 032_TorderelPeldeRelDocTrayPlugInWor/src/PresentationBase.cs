@@ -1982,12 +1982,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
             {
                 // ToShortDateString follows the current culture, unlike the fixed pattern used in
                 // the note.
-                citiAreaCoordinatesAndStyles.Add(string.Format("{0}|0|0|0|0|0|{1}|High|0", Namespace.ViewerInvoiceDate, invoice.InvoiceDateFormatted.ToShortDateString()));
+                citiAreaCoordinatesAndStyles.Add(string.Format("{0}|0|0|0|0|0|{1}|High|0", Presentation.Namespace.ViewerInvoiceDate, invoice.InvoiceDateFormatted.ToShortDateString()));
             }
 
             if (!string.IsNullOrWhiteSpace(invoice.NumberFormatted))
             {
-                citiAreaCoordinatesAndStyles.Add(string.Format("{0}|0|0|0|0|0|{1}|High|0", Namespace.ViewerInvoiceNumber, invoice.NumberFormatted));
+                citiAreaCoordinatesAndStyles.Add(string.Format("{0}|0|0|0|0|0|{1}|High|0", Presentation.Namespace.ViewerInvoiceNumber, invoice.NumberFormatted));
             }
 
             if (invoice.AmountFormatted != null && invoice.AmountFormatted.Value > -1 && invoice.AmountFormatted.Currency == "EUR")
@@ -2000,7 +2000,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                 numberFormatInfo = (System.Globalization.NumberFormatInfo)numberFormatInfo.Clone();
                 numberFormatInfo.CurrencySymbol = "";
                 var amount = invoice.AmountFormatted.Value.ToString("C", numberFormatInfo).Trim();
-                citiAreaCoordinatesAndStyles.Add(string.Format("{0}|0|0|0|0|0|{1}|High|0", Namespace.ViewerInvoiceGrossTotal, amount));
+                citiAreaCoordinatesAndStyles.Add(string.Format("{0}|0|0|0|0|0|{1}|High|0", Presentation.Namespace.ViewerInvoiceGrossTotal, amount));
             }
 
             DocTrayViewerManager.HighlightAreas(citiAreaCoordinatesAndStyles);

@@ -312,7 +312,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
         {
             using (var trace = Tracer.TraceMethod(Torderel.Framework.Diagnostics.Level.Verbose, Namespace.TraceCategory, this))
             {
-                using (var traceScope = new TraceScope(CommonComponent.WorkflowModule.ShowIndex, "Indexdaten anzeigen"))
+                using (var traceScope = new TraceScope(Interface.CommonComponent.WorkflowModule.ShowIndex, "Indexdaten anzeigen"))
                 {
                     // Without a presentation there is nothing to display. Returning here also
                     // leaves SelectedDocument unchanged, so the next call still compares against

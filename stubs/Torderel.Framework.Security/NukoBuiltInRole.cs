@@ -8,6 +8,7 @@ namespace Torderel.Framework.Security
     {
         User,
         Admin,
-        SuperAdmin
+        SuperAdmin,
+        SuperUser
     }
 }

@@ -1,16 +1,13 @@
 /*
- * The document tray plug-in (032) as the workplace joins it: the shell's workplace loads the
- * plug-in with the archive access controller, the tray's services and its views; the tray's calls
- * are made through the plug-in's interfaces and keys. The archive is the archive client stand-in
- * with a copy of its settings in a new folder and the machine's user as archive user; the user
- * settings go to a new folder.
+ * The document tray plug-in's (032) start, import folders, live recognition, login and global
+ * settings, as the workplace joins the plug-in (see DocTray); the tray's calls are made through the
+ * plug-in's interfaces and keys.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using PeldeRel.Dokumentekorb.Common;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.Arbeitsplatz.Shell;
@@ -31,28 +28,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
 {
     public class DocTrayTests
     {
-        private static readonly string Folder = Path.Combine(Path.GetTempPath(), "doctray-" + Guid.NewGuid().ToString("N"));
-
-        static DocTrayTests()
-        {
-            string bin = Path.GetDirectoryName(typeof(Workplace).Assembly.Location);
-            var archive = XDocument.Load(Path.Combine(bin, "Saperion.settings.xml"));
-            XElement folders = archive.Root.Element("Folders");
-            folders.SetAttributeValue("Masks", Path.Combine(bin, "Saperion", "Masks"));
-            foreach (string name in new[] { "SysFileCache", "Documents", "Ini" })
-                folders.SetAttributeValue(name, Path.Combine(Folder, name));
-            archive.Root.Element("Users").Add(new XElement("User", new XAttribute("Name", Environment.UserName), new XAttribute("Fullname", "Kim Korb"),
-                                                          new XAttribute("ID", "98"), new XAttribute("Groups", "ARCHIV")));
-            Directory.CreateDirectory(Folder);
-            archive.Save(Path.Combine(Folder, "Saperion.settings.xml"));
-            Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(Folder, "Saperion.settings.xml"));
-            Environment.SetEnvironmentVariable("TORDEREL_SETTINGS", Path.Combine(Folder, "Settings"));
-        }
-
-        private readonly Workplace workplace = Workplace.Start(new[]
-        {
-            typeof(DocTrayPlugIn).Assembly, typeof(ISaperionAccessController).Assembly, typeof(BenchmarkTraceService).Assembly, typeof(GlobalSettingsView).Assembly
-        });
+        private readonly Workplace workplace = DocTray.Start();
 
         private ISaperionAccessController Archive => workplace.RootWorkItem.Services.Get<ISaperionAccessController>(true);
 

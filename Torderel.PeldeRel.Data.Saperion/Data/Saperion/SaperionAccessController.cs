@@ -62,20 +62,28 @@ namespace Torderel.PeldeRel.Data.Saperion
 
         public bool IsUserLogged => !string.IsNullOrEmpty(Application.UserName);
 
+        /// <summary>Logs the user in unless logged in already; a second call waits for the login being made.</summary>
         public void UserLogin()
         {
             using (Tracer.TraceMethod(Level.Method, TraceCategory, this))
             {
-                try
+                lock (login)
                 {
-                    Application.Login(Environment.UserName);
-                }
-                catch (Exception exception)
-                {
-                    Tracer.Error(TraceCategory, exception, "DMS Anmeldung gescheitert.");
+                    if (IsUserLogged)
+                        return;
+                    try
+                    {
+                        Application.Login(Environment.UserName);
+                    }
+                    catch (Exception exception)
+                    {
+                        Tracer.Error(TraceCategory, exception, "DMS Anmeldung gescheitert.");
+                    }
                 }
             }
         }
+
+        private readonly object login = new object();
 
         public string ReadString(string section, string key, string defaultValue)
         {

@@ -1,7 +1,8 @@
 /*
  * Stand-in implementation of the host's message manager (see IMessageManager). The message texts
  * are not part of the stand-in: it shows the key and its arguments in a message box, with Yes, No
- * and Cancel when an answer is asked for. Every message is recorded in Shown; when Answer is set
+ * and Cancel when an answer is asked for (or the answers a MessageAnswerSet among the arguments
+ * names). Every message is recorded in Shown; when Answer is set
  * (as tests do), no box is shown and Answer is returned.
  */
 using System;
@@ -34,7 +35,12 @@ namespace Torderel.Framework.Messages
 
         public TResult Show<TResult>(string key, params object[] args)
         {
-            return (TResult)(object)Ask(key, args, MessageBoxButtons.YesNoCancel);
+            MessageAnswerSet answers = (args ?? new object[0]).OfType<MessageAnswerSet>().DefaultIfEmpty(MessageAnswerSet.YesNoCancel).First();
+            object[] shown = (args ?? new object[0]).Where(arg => !(arg is MessageAnswerSet)).ToArray();
+            return (TResult)(object)Ask(key, shown, answers == MessageAnswerSet.OK ? MessageBoxButtons.OK
+                                                  : answers == MessageAnswerSet.OKCancel ? MessageBoxButtons.OKCancel
+                                                  : answers == MessageAnswerSet.YesNo ? MessageBoxButtons.YesNo
+                                                  : MessageBoxButtons.YesNoCancel);
         }
 
         public TResult Show<TResult>(WorkItem owner, string key, params object[] args)

@@ -1,6 +1,7 @@
 /*
  * The message manager stand-in's message (see IMessageObject): the store's texts are not part of
- * the stand-in, so the text is the key followed by the parameters.
+ * the stand-in, so the text is the key followed by the parameters (until a text is set); its
+ * severity is "Information" unless set.
  */
 using System;
 using System.Linq;
@@ -29,5 +30,21 @@ namespace Torderel.Framework.Messages
         {
             this.parameters = parameters ?? new object[0];
         }
+
+        public string MessageId => Identification;
+
+        private string text;
+
+        public string Text
+        {
+            get { return text ?? TextWithReplacedParameters; }
+            set { text = value; }
+        }
+
+        public string Severity { get; set; } = "Information";
+
+        public object RelatedObject { get; set; }
+
+        public object Context { get; set; }
     }
 }

@@ -43,6 +43,12 @@ namespace Torderel.Framework.ResourceDataModel
             return default(T);
         }
 
+        public T GetUsingFallback<T>(string key, string resourceSet)
+        {
+            T value = Get<T>(key, resourceSet);
+            return value != null ? value : Get<T>(key);
+        }
+
         private ResourceManager Find(string resourceSet)
         {
             lock (sets)

@@ -3,8 +3,9 @@
  * IInstalledEnvironmentManager). It reads the environment from a settings file of the stand-in on
  * every call: the file named by the variable TORDEREL_INSTALLED_ENVIRONMENT, else
  * InstalledEnvironment.ini beside this assembly. Each line is "Name=Value"; lines starting with #
- * are comments. MasterActiveDMS is taken as it is; IsKammernUndVerbaende, IsPhantasyPro,
- * IsCompanyStructures, IsEOComfort, IsEOComfortPro, IsMP0, IsMPI and IsMPII are true for "true".
+ * are comments. MasterActiveDMS is taken as it is; IsKammernUndVerbaende, IsTaxConsultingBusiness,
+ * IsCompanyBusiness, IsPhantasyPro, IsCompanyStructures, IsEOComfort, IsEOComfortPro, IsMP0, IsMPI
+ * and IsMPII are true for "true".
  */
 using System;
 using System.Collections.Generic;
@@ -34,6 +35,8 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager
             return new InstalledEnvironment(Value(values, "MasterActiveDMS"))
             {
                 IsKammernUndVerbaende = Flag(values, "IsKammernUndVerbaende"),
+                IsTaxConsultingBusiness = Flag(values, "IsTaxConsultingBusiness"),
+                IsCompanyBusiness = Flag(values, "IsCompanyBusiness"),
                 IsPhantasyPro = Flag(values, "IsPhantasyPro"),
                 IsCompanyStructures = Flag(values, "IsCompanyStructures"),
                 IsEOComfort = Flag(values, "IsEOComfort"),
@@ -65,6 +68,10 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager
             public string MasterActiveDMS { get; }
 
             public bool IsKammernUndVerbaende { get; set; }
+
+            public bool IsTaxConsultingBusiness { get; set; }
+
+            public bool IsCompanyBusiness { get; set; }
 
             public bool IsPhantasyPro { get; set; }
 

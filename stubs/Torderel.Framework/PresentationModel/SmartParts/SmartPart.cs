@@ -1,13 +1,13 @@
 /*
  * The host stand-in's smart part: the handle of one Windows Forms control (see ISmartPart), whose
- * properties the host reads by name (ISmartPartBase).
+ * properties the host reads by name (ISmartPartBase), shown as a window (IWindow).
  */
 using System.Reflection;
 using System.Windows.Forms;
 
 namespace Torderel.Framework.PresentationModel.SmartParts
 {
-    public sealed class SmartPart : ISmartPart, ISmartPartBase
+    public sealed class SmartPart : ISmartPart, ISmartPartBase, IWindow
     {
         public SmartPart(string key, Control control)
         {

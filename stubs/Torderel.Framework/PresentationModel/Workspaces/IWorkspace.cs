@@ -1,7 +1,7 @@
 /*
  * Stand-in for the host framework's workspace (Torderel.Framework.PresentationModel.Workspaces
  * .IWorkspace): a place that shows smart parts (Windows Forms controls, or ISmartPart handles of
- * them).
+ * them); the one shown in front is its active smart part.
  */
 using Torderel.Framework.PresentationModel.SmartParts;
 
@@ -16,5 +16,7 @@ namespace Torderel.Framework.PresentationModel.Workspaces
         void Activate(object smartPart);
 
         void Close(object smartPart);
+
+        object ActiveSmartPart { get; }
     }
 }

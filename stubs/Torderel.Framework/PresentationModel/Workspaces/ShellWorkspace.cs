@@ -70,6 +70,8 @@ namespace Torderel.Framework.PresentationModel.Workspaces
             Controls.Remove(WindowWorkspace.ControlOf(smartPart));
         }
 
+        public object ActiveSmartPart => Controls.Count > 0 ? Controls[0] : null;
+
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);

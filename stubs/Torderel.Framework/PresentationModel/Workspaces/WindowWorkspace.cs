@@ -86,6 +86,20 @@ namespace Torderel.Framework.PresentationModel.Workspaces
                 window.Close();
         }
 
+        /// <summary>The smart part of the window that is active.</summary>
+        public object ActiveSmartPart
+        {
+            get
+            {
+                foreach (var entry in windows)
+                {
+                    if (entry.Value == Form.ActiveForm)
+                        return entry.Key;
+                }
+                return null;
+            }
+        }
+
         private static void AddDialogButtons(Form window, IPropertyPageBase page)
         {
             page.ReadData();

@@ -40,6 +40,8 @@ namespace Torderel.Framework.Windows.Forms
             Controls.Remove(ControlOf(smartPart));
         }
 
+        public object ActiveSmartPart => Controls.Count > 0 ? Controls[0] : null;
+
         private static Control ControlOf(object smartPart)
         {
             return (smartPart as ISmartPart)?.PlatformObject as Control ?? (Control)smartPart;

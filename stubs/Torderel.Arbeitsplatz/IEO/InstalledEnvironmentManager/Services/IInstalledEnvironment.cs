@@ -1,7 +1,8 @@
 /*
  * Stand-in for the description of the workplace's installed environment (Torderel.Arbeitsplatz.IEO
  * .InstalledEnvironmentManager.Services.IInstalledEnvironment): the document system that leads
- * ("DMSPro" for this program), whether the chambers-and-associations work area is installed, and
+ * ("DMSPro" for this program), whether the chambers-and-associations work area is installed, whether
+ * the installation serves a tax consultancy or a company, and
  * the installed editions of the master-data system (law firm data base, company structures,
  * comfort and comfort pro), and the editions of the accounting host for companies (MP0, MPI, MPII).
  */
@@ -12,6 +13,10 @@ namespace Torderel.Arbeitsplatz.IEO.InstalledEnvironmentManager.Services
         string MasterActiveDMS { get; }
 
         bool IsKammernUndVerbaende { get; }
+
+        bool IsTaxConsultingBusiness { get; }
+
+        bool IsCompanyBusiness { get; }
 
         bool IsPhantasyPro { get; }
 

@@ -1,11 +1,17 @@
 /*
- * Calls on the archive access controller: INI values read once per controller and then kept.
+ * The document tray plug-in's calls on the program's archive access controller: INI values read
+ * once per controller and then kept; the login that archiving needs, made now unless it is made
+ * already (waiting for one that another thread is making), with the message DKO10003 to the user
+ * when there is none.
  */
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using Torderel.Framework.Messages;
+using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.Data.Saperion;
 
-namespace Torderel.PeldeRel.Data.Saperion
+namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 {
     public static class ISaperionAccessControllerExtension
     {
@@ -24,6 +30,17 @@ namespace Torderel.PeldeRel.Data.Saperion
                     cache[entry] = value = controller.ReadString(section, key, defaultValue);
                 return value;
             }
+        }
+
+        /// <summary>Whether the user is logged in to the archive, after a login made now if needed.</summary>
+        public static bool WaitForLogInAndShowMessage(this ISaperionAccessController controller, IMessageManager messageManager, WorkItem owner)
+        {
+            if (!controller.IsUserLogged)
+                controller.UserLogin();
+            if (controller.IsUserLogged)
+                return true;
+            messageManager.Show(owner, "DKO10003");
+            return false;
         }
     }
 }

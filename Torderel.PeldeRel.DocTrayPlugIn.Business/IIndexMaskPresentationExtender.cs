@@ -1,0 +1,40 @@
+/*
+ * An extender of an index mask: a part of the mask with a view of its own (SmartPartType) and a
+ * part of the mask configuration (Key, MaskConfigurationKey). The mask hands it the index data to
+ * reset, store and restore, asks it for its archive fields and its validation, and tells it the id
+ * of the archived document (Save).
+ */
+using System;
+using System.Collections.Generic;
+using Torderel.Framework.Extenders;
+using Torderel.Framework.Validation;
+
+namespace Torderel.PeldeRel.DocTrayPlugIn.Business
+{
+    public interface IIndexMaskPresentationExtender : IExtender
+    {
+        string Key { get; }
+
+        Type SmartPartType { get; }
+
+        string MaskConfigurationKey { get; set; }
+
+        void CreateNewIndexData();
+
+        IDictionary<string, string> StoreIndexData();
+
+        void PrepareRestoreIndexData();
+
+        void RestoreIndexData(IDictionary<string, string> indexData);
+
+        void FinishRestoreIndexData();
+
+        IDictionary<string, string> GetArchiveData();
+
+        IValidationResultCollection Validate();
+
+        bool Save(Guid documentGuid);
+
+        bool ConfirmConfigurationValue(string controlName, ConfiguredProperty configuredProperty, bool preferredValue);
+    }
+}

@@ -1,0 +1,175 @@
+/*
+ * The program's access to the lists of the index masks (see IDmsDataAccess). Clients, users, the
+ * filing plan, subjects, document states and access control lists come from the shared data
+ * layer's data model accesses; the reference data of the chambers and associations from their
+ * tables (N_AKTENZEICHEN, N_EREIGNIS, N_LEHRGANG, N_PERSON, N_PRIORITAET, N_FUNDSTELLE) on the
+ * data layer's connection, so that they are read in the transaction the thread has open. A record
+ * is live while its SYSINDEXSTATE is below the first state of the archive's jobs (65000).
+ */
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Linq;
+using Torderel.Framework.ObjectBuilder;
+using Torderel.Framework.PlugInModel;
+using Torderel.Framework.ServiceModel;
+using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+
+namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
+{
+    [Service(typeof(IDmsDataAccess))]
+    public sealed class DmsDataAccess : IDmsDataAccess
+    {
+        private const int FirstJobState = (int)DmsSysIndexState.DmsSysIndexStateJobFirst;
+
+        private readonly IDmsDataModelAccessService dataModelAccess;
+        private readonly IDmsDataModelConnectionManager connectionManager;
+
+        [InjectionConstructor]
+        public DmsDataAccess([ServiceDependency] IDmsDataModelAccessService dataModelAccess, [ServiceDependency] IDmsDataModelConnectionManager connectionManager)
+        {
+            this.dataModelAccess = dataModelAccess;
+            this.connectionManager = connectionManager;
+        }
+
+        public IList<IMandant> ReadAlleMandanten()
+        {
+            return dataModelAccess.AsDataModelAccess<IClient>().Read(client => client.SysIndexState < FirstJobState)
+                                  .OrderBy(client => client.Number)
+                                  .Select(client => (IMandant)new Mandant { ID = client.Identifier, Number = client.Number, Description = client.Name })
+                                  .ToList();
+        }
+
+        public IList<IBenutzer> ReadBenutzer()
+        {
+            return dataModelAccess.AsDataModelAccess<IUserSchema>().Read(user => user.SysIndexState < FirstJobState)
+                                  .OrderBy(user => user.LongName)
+                                  .Select(user => (IBenutzer)new Benutzer { ID = Text(user.Identifier), Longname = user.LongName })
+                                  .ToList();
+        }
+
+        public IList<IBereich> ReadBereich()
+        {
+            return dataModelAccess.AsDataModelAccess<IArea>().Read(area => area.SysIndexState < FirstJobState)
+                                  .OrderBy(area => area.Description)
+                                  .Select(area => (IBereich)new Bereich { ID = Text(area.Identifier), Description = area.Description, Description_Dms = area.Name })
+                                  .ToList();
+        }
+
+        public IList<IOrdner> ReadOrdner(string bereich)
+        {
+            int area;
+            if (!int.TryParse(bereich, NumberStyles.Integer, CultureInfo.InvariantCulture, out area))
+                return new List<IOrdner>();
+            return dataModelAccess.AsDataModelAccess<IFolder>().Read(folder => folder.Area.Identifier == area && folder.SysIndexState < FirstJobState)
+                                  .OrderBy(folder => folder.Name)
+                                  .Select(folder => (IOrdner)new Ordner { ID = Text(folder.Identifier), Description = folder.Name })
+                                  .ToList();
+        }
+
+        public IList<IRegister> ReadRegister(string bereich, string ordner)
+        {
+            int folder;
+            if (string.IsNullOrEmpty(bereich) || !int.TryParse(ordner, NumberStyles.Integer, CultureInfo.InvariantCulture, out folder))
+                return new List<IRegister>();
+            return dataModelAccess.AsDataModelAccess<Shared.Interfaces.DomainModel.IRegister>().Read(register => register.Folder.Identifier == folder && register.SysIndexState < FirstJobState)
+                                  .OrderBy(register => register.Name)
+                                  .Select(register => (IRegister)new Register { ID = Text(register.Identifier), Description = register.Name })
+                                  .ToList();
+        }
+
+        public IList<IBetreff> ReadBetreff()
+        {
+            return dataModelAccess.AsDataModelAccess<IExtendedTopic>().Read(topic => topic.SysIndexState < FirstJobState)
+                                  .OrderBy(topic => topic.Name)
+                                  .Select(topic => (IBetreff)new Betreff { ID = topic.Name, Description = topic.Name })
+                                  .ToList();
+        }
+
+        public IList<IDocumentStatus> ReadDocumentStatus()
+        {
+            return dataModelAccess.AsDataModelAccess<IDocumentState>().Read(state => state.SysIndexState < FirstJobState)
+                                  .OrderBy(state => state.Identifier)
+                                  .Select(state => (IDocumentStatus)new DocumentStatus { ID = Text(state.Identifier), Description = state.Name })
+                                  .ToList();
+        }
+
+        public IList<IZugriffsliste> ReadZugriffsliste()
+        {
+            return dataModelAccess.AsDataModelAccess<IAccessList>().Read()
+                                  .OrderBy(list => list.Name)
+                                  .Select(list => (IZugriffsliste)new Zugriffsliste { ID = list.Name, Description = list.Description })
+                                  .ToList();
+        }
+
+        public IList<IAktenzeichen> ReadActiveReferenceNumbers()
+        {
+            return Read<IAktenzeichen>(@"SELECT [AKTENZEICHEN], [AZ_BEZEICHNUNG], [AZ_BEREICHNR], [AZ_BEREICH], [AZ_ZUSATZ], [AZ_JAHR]
+                    FROM [dbo].[N_AKTENZEICHEN] WHERE [SYSINDEXSTATE] < @state ORDER BY [AKTENZEICHEN]",
+                row => new Aktenzeichen { ReferenceNumber = Text(row, 0), Description = Text(row, 1), AreaNumber = Text(row, 2), Area = Text(row, 3), AdditionalInformation = Text(row, 4), Year = Text(row, 5) });
+        }
+
+        public IList<IEreignis> ReadAllOccasions()
+        {
+            return Read<IEreignis>(@"SELECT [EREIGNIS_ID], [EREIGNIS_KUERZEL], [EREIGNIS_BEZ], [EREIGNIS_JAHR], [EREIGNIS_GREMIUM], [EREIGNIS_TYP]
+                    FROM [dbo].[N_EREIGNIS] WHERE [SYSINDEXSTATE] < @state ORDER BY [EREIGNIS_BEZ]",
+                row => new Ereignis { ID = Text(row, 0), Shortname = Text(row, 1), Description = Text(row, 2), Year = Text(row, 3), Committee = Text(row, 4), Type = Text(row, 5) });
+        }
+
+        public IList<ILehrgang> ReadAllActiveCoursesOfLecture()
+        {
+            return Read<ILehrgang>(@"SELECT [LEHRGANG_SCHLUESSEL], [LEHRGANG_ID], [LEHRGANG_JAHR], [LEHRGANG_KURZNAME]
+                    FROM [dbo].[N_LEHRGANG] WHERE [SYSINDEXSTATE] < @state ORDER BY [LEHRGANG_KURZNAME]",
+                row => new Lehrgang { ID = Text(row, 0), ShortID = Text(row, 1), Year = Text(row, 2), Description = Text(row, 3) });
+        }
+
+        public IList<IPerson> ReadAllActivePersons()
+        {
+            return Read<IPerson>(@"SELECT [PERSON_ID], [PERSON_KENNUMMER], [PERSON_KURZNAME]
+                    FROM [dbo].[N_PERSON] WHERE [SYSINDEXSTATE] < @state ORDER BY [PERSON_KURZNAME]",
+                row => new Person { ID = Text(row, 0), ShortID = Text(row, 1), Description = Text(row, 2) });
+        }
+
+        public IList<IPrioritaet> ReadAllPriorities()
+        {
+            return Read<IPrioritaet>(@"SELECT [PRIORITAET_ID], [PRIORITAET_BEZ]
+                    FROM [dbo].[N_PRIORITAET] WHERE [SYSINDEXSTATE] < @state ORDER BY [PRIORITAET_ID]",
+                row => new Prioritaet { ID = Text(row, 0), Description = Text(row, 1) });
+        }
+
+        public IList<IFundstelle> ReadAllPlacesOfFinding()
+        {
+            return Read<IFundstelle>(@"SELECT [FUNDSTELLE_ID], [FUNDSTELLE_BEZ]
+                    FROM [dbo].[N_FUNDSTELLE] WHERE [SYSINDEXSTATE] < @state ORDER BY [FUNDSTELLE_BEZ]",
+                row => new Fundstelle { ID = Text(row, 0), Description = Text(row, 1) });
+        }
+
+        private IList<T> Read<T>(string sql, Func<SqlDataReader, T> map)
+        {
+            var result = new List<T>();
+            using (IConnectionHandler handler = connectionManager.GetConnectionHandler())
+            using (var command = new SqlCommand(sql, handler.SqlConnection, handler.SqlTransaction))
+            {
+                command.Parameters.AddWithValue("@state", FirstJobState);
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                        result.Add(map(reader));
+                }
+            }
+            return result;
+        }
+
+        private static string Text(SqlDataReader row, int column)
+        {
+            return row.IsDBNull(column) ? null : Convert.ToString(row.GetValue(column), CultureInfo.InvariantCulture);
+        }
+
+        private static string Text(int value)
+        {
+            return value.ToString(CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,0 +1,111 @@
+/*
+ * The fields of a mask's view, one below the other: each field is a panel named as the mask
+ * configuration names it (panel...), with its caption and its input control (a choice from a list
+ * of the presentation, a text, a date or a check box), bound by property name to the presentation
+ * (or extender) that Bind hands it. ApplyConfiguration hides the panels the configuration hides and
+ * orders them by their positions.
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using Torderel.PeldeRel.DocTrayPlugIn.Business;
+
+namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common
+{
+    public class MaskForm : FlowLayoutPanel
+    {
+        private readonly List<Action<object>> binders = new List<Action<object>>();
+        private readonly List<Control> inputs = new List<Control>();
+
+        public MaskForm()
+        {
+            FlowDirection = FlowDirection.TopDown;
+            WrapContents = false;
+            AutoScroll = true;
+            Dock = DockStyle.Fill;
+        }
+
+        /// <summary>A choice of an entry of the list property; the value member of the chosen entry is the selected property.</summary>
+        public ComboBox AddChoice(string panelName, string caption, string listProperty, string displayMember, string valueMember, string selectedProperty)
+        {
+            var box = new ComboBox { Name = selectedProperty, DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
+            AddField(panelName, caption, box, source =>
+            {
+                box.DisplayMember = displayMember;
+                box.ValueMember = valueMember;
+                box.DataSource = source.GetType().GetProperty(listProperty).GetValue(source, null);
+                box.DataBindings.Add("SelectedValue", source, selectedProperty, true, DataSourceUpdateMode.OnPropertyChanged);
+            });
+            return box;
+        }
+
+        public TextBox AddText(string panelName, string caption, string property, bool multiline = false)
+        {
+            var box = new TextBox { Name = property, Width = 260, Multiline = multiline, Height = multiline ? 60 : 20 };
+            AddField(panelName, caption, box, source => box.DataBindings.Add("Text", source, property, true, DataSourceUpdateMode.OnValidation, string.Empty));
+            return box;
+        }
+
+        /// <summary>A date (DateTime?) as text in the short date form; an empty text is no date.</summary>
+        public TextBox AddDate(string panelName, string caption, string property)
+        {
+            var box = new TextBox { Name = property, Width = 100 };
+            AddField(panelName, caption, box, source =>
+            {
+                var binding = new Binding("Text", source, property, false, DataSourceUpdateMode.OnValidation);
+                binding.Format += (sender, e) => e.Value = e.Value is DateTime ? ((DateTime)e.Value).ToString("d", CultureInfo.CurrentCulture) : string.Empty;
+                binding.Parse += (sender, e) => e.Value = string.IsNullOrWhiteSpace((string)e.Value) ? null : (object)DateTime.Parse((string)e.Value, CultureInfo.CurrentCulture);
+                box.DataBindings.Add(binding);
+            });
+            return box;
+        }
+
+        public CheckBox AddCheck(string panelName, string caption, string property)
+        {
+            var box = new CheckBox { Name = property, Text = caption, AutoSize = true };
+            AddField(panelName, string.Empty, box, source => box.DataBindings.Add("Checked", source, property, false, DataSourceUpdateMode.OnPropertyChanged));
+            return box;
+        }
+
+        /// <summary>Binds the fields to the presentation (none for null).</summary>
+        public void Bind(object source)
+        {
+            foreach (Control input in inputs)
+            {
+                input.DataBindings.Clear();
+                if (input is ComboBox)
+                    ((ComboBox)input).DataSource = null;
+            }
+            if (source == null)
+                return;
+            foreach (Action<object> binder in binders)
+                binder(source);
+        }
+
+        public void ApplyConfiguration(IAvailableMaskConfiguration configuration)
+        {
+            if (configuration == null)
+                return;
+            foreach (IMaskControlConfiguration control in configuration.ControlConfiguration.Values.OrderBy(control => control.Position))
+            {
+                Control panel = Controls[control.AssociatedControl];
+                if (panel == null)
+                    continue;
+                panel.Visible = control.Visible;
+                Controls.SetChildIndex(panel, Controls.Count - 1);
+            }
+        }
+
+        private void AddField(string panelName, string caption, Control input, Action<object> binder)
+        {
+            var panel = new FlowLayoutPanel { Name = panelName, AutoSize = true, WrapContents = false, Margin = new Padding(0) };
+            panel.Controls.Add(new Label { Text = caption, Width = 140, TextAlign = System.Drawing.ContentAlignment.MiddleLeft });
+            panel.Controls.Add(input);
+            Controls.Add(panel);
+            inputs.Add(input);
+            binders.Add(binder);
+        }
+    }
+}

@@ -1,0 +1,121 @@
+/*
+ * Stand-in for the document tray (Dokumentekorb) with its plug-in's index mask, run by the shell
+ * under the key PeldeRel.Dokumentekorb.Host. The tray is not rebuilt: this work item does what it
+ * does with the plug-in. Its documents are the files of the folder that State "Ordner" names (a
+ * subfolder is a container: its files are filed as one document); it asks for the plug-in's mask
+ * (the work item registered as IIndexMaskProvider), shows it beside the documents with the
+ * data-quality messages below, with the behaviour "Schleppen" (carry the index data over to the
+ * next document, State "Schleppen=true"), shows the index data of the document selected in the
+ * list, and files it with "Ablegen" (the filed documents leave the list) or clears the fields.
+ * State "Ablegen" names a document to file at once: it is selected, the fields named by the State
+ * values "Feld.<control name>" are set (a choice by its value, a text, a check box by true/false),
+ * it is filed and the window closes. Every step is traced.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PeldeRel.Dokumentekorb.Public;
+using Torderel.Framework.Diagnostics;
+using Torderel.Framework.PresentationModel;
+using Torderel.Framework.PresentationModel.Workspaces;
+using Torderel.Framework.Windows.Forms;
+using Torderel.Framework.WorkItemModel;
+
+namespace PeldeRel.Dokumentekorb.Host
+{
+    [WorkItem("PeldeRel.Dokumentekorb.Host")]
+    public class DokumentekorbHostWorkItem : UIWorkItem
+    {
+        private const string Category = "PeldeRel.Dokumentekorb.Host";
+        private readonly ListBox documents = new ListBox { Name = "Documents", Dock = DockStyle.Fill, DisplayMember = "Name" };
+        private readonly DeckWorkspace mask = new DeckWorkspace { Name = "IndexMask", Dock = DockStyle.Fill };
+        private readonly MessageList messages = new MessageList { Dock = DockStyle.Bottom, Height = 100 };
+        private ISingleSelectIndexMaskProvider provider;
+
+        public IList<ITrayDocument> Documents => documents.Items.Cast<ITrayDocument>().ToList();
+
+        protected override void OnRunStarted()
+        {
+            base.OnRunStarted();
+            string folder = State["Ordner"] as string ?? Directory.GetCurrentDirectory();
+            foreach (string file in Directory.GetFiles(folder).OrderBy(name => name, StringComparer.Ordinal))
+                documents.Items.Add(new TrayDocument(file));
+            foreach (string subfolder in Directory.GetDirectories(folder).OrderBy(name => name, StringComparer.Ordinal))
+            {
+                var container = new TrayContainer(subfolder);
+                foreach (string file in Directory.GetFiles(subfolder).OrderBy(name => name, StringComparer.Ordinal))
+                    documents.Items.Add(new TrayDocument(file, container));
+            }
+
+            provider = (ISingleSelectIndexMaskProvider)Services.Get<IWorkItemManager>(true).GetWorkItem<IIndexMaskProvider>(this);
+            var window = new SplitContainer { Dock = DockStyle.Fill };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34 };
+            var archive = new Button { Name = "Ablegen", Text = "Ablegen", AutoSize = true };
+            var clear = new Button { Name = "FelderLeeren", Text = "Felder leeren", AutoSize = true };
+            buttons.Controls.Add(archive);
+            buttons.Controls.Add(clear);
+            window.Panel1.Controls.Add(documents);
+            window.Panel1.Controls.Add(buttons);
+            window.Panel2.Controls.Add(mask);
+            window.Panel2.Controls.Add(messages);
+            IShellWorkspace shell = RootWorkItem.Workspaces.FindByType<IShellWorkspace>().FirstOrDefault();
+            shell?.Show(window);
+
+            provider.ShowIndexMask(mask, messages, new IndexMaskBehaviorData { TransferIndexData = string.Equals(State["Schleppen"] as string, "true", StringComparison.OrdinalIgnoreCase) });
+            documents.SelectedIndexChanged += (sender, e) => Select((ITrayDocument)documents.SelectedItem);
+            archive.Click += (sender, e) => Archive();
+            clear.Click += (sender, e) => provider.ClearFields();
+
+            string toArchive = State["Ablegen"] as string;
+            if (toArchive == null)
+                return;
+            ITrayDocument document = Documents.FirstOrDefault(candidate => candidate.Name == toArchive);
+            if (document == null)
+                throw new InvalidOperationException("Kein Dokument " + toArchive + " im Korb.");
+            documents.SelectedItem = document;
+            foreach (string key in State.Keys.Where(key => key.StartsWith("Feld.", StringComparison.Ordinal)).ToList())
+                SetField(mask, key.Substring(5), State[key] as string);
+            Archive();
+            shell?.Close();
+        }
+
+        private void Select(ITrayDocument document)
+        {
+            Tracer.Information(Category, "Dokument gewählt: {0}", document?.Name);
+            provider.ShowIndex(document);
+        }
+
+        private void Archive()
+        {
+            var selected = documents.SelectedItem as ITrayDocument;
+            if (selected == null)
+                return;
+            IList<ITrayDocument> archived = provider.Archive(new List<ITrayDocument> { selected });
+            foreach (ITrayDocument document in Documents.Where(document => archived.Any(done => done.IsSameDocumentOrContainer(document))))
+            {
+                Tracer.Information(Category, "Abgelegt: {0}", document.Name);
+                documents.Items.Remove(document);
+            }
+            if (archived.Count == 0)
+                Tracer.Information(Category, "Nicht abgelegt: {0}; Meldungen: {1}", selected.Name, string.Join("; ", messages.Messages.Select(message => message.Text)));
+        }
+
+        private static void SetField(Control parent, string name, string value)
+        {
+            Control control = parent.Controls.Find(name, true).FirstOrDefault();
+            if (control == null)
+                throw new InvalidOperationException("Kein Feld " + name + " in der Maske.");
+            if (control is ComboBox)
+                ((ComboBox)control).SelectedValue = value;
+            else if (control is CheckBox)
+                ((CheckBox)control).Checked = string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+            else
+                control.Text = value;
+            foreach (Binding binding in control.DataBindings)
+                binding.WriteValue();
+            Tracer.Information(Category, "Feld {0} = {1}", name, value);
+        }
+    }
+}

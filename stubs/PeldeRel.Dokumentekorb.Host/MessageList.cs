@@ -1,0 +1,38 @@
+/*
+ * The document tray stand-in's data-quality window: the list of the messages the index mask shows
+ * (see IListMessageListener), each as "caption: text".
+ */
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Torderel.Framework.Messages;
+
+namespace PeldeRel.Dokumentekorb.Host
+{
+    public class MessageList : ListBox, IListMessageListener
+    {
+        private readonly BindingList<IMessageObject> messages = new BindingList<IMessageObject>();
+        private readonly Dictionary<IMessageObject, string> captions = new Dictionary<IMessageObject, string>();
+
+        public MessageList()
+        {
+            Name = "Messages";
+            FormattingEnabled = true;
+            Format += (sender, e) =>
+            {
+                var message = (IMessageObject)e.ListItem;
+                string caption;
+                e.Value = (captions.TryGetValue(message, out caption) && !string.IsNullOrEmpty(caption) ? caption + ": " : string.Empty) + message.Text;
+            };
+            DataSource = messages;
+        }
+
+        public IList<IMessageObject> Messages => messages;
+
+        public void Show(IMessageObject message, string caption)
+        {
+            captions[message] = caption;
+            messages.Add(message);
+        }
+    }
+}
