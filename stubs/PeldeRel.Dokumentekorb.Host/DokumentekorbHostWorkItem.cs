@@ -9,7 +9,7 @@
  * list, and files it with "Ablegen" (the filed documents leave the list) or clears the fields.
  * State "Ablegen" names a document to file at once: it is selected, the fields named by the State
  * values "Feld.<control name>" are set (a choice by its value, a text, a check box by true/false),
- * it is filed and the window closes. Every step is traced.
+ * it is filed and the window closes, once the window is shown. Every step is traced.
  */
 using System;
 using System.Collections.Generic;
@@ -69,16 +69,22 @@ namespace PeldeRel.Dokumentekorb.Host
             clear.Click += (sender, e) => provider.ClearFields();
 
             string toArchive = State["Ablegen"] as string;
-            if (toArchive == null)
-                return;
-            ITrayDocument document = Documents.FirstOrDefault(candidate => candidate.Name == toArchive);
+            var form = shell as Form;
+            if (toArchive != null && form != null)
+                form.Shown += (sender, e) => ArchiveAtOnce(toArchive, shell);
+        }
+
+        /// <summary>Selects the document, sets the fields the State names, files it and closes the window.</summary>
+        private void ArchiveAtOnce(string name, IShellWorkspace shell)
+        {
+            ITrayDocument document = Documents.FirstOrDefault(candidate => candidate.Name == name);
             if (document == null)
-                throw new InvalidOperationException("Kein Dokument " + toArchive + " im Korb.");
+                throw new InvalidOperationException("Kein Dokument " + name + " im Korb.");
             documents.SelectedItem = document;
             foreach (string key in State.Keys.Where(key => key.StartsWith("Feld.", StringComparison.Ordinal)).ToList())
                 SetField(mask, key.Substring(5), State[key] as string);
             Archive();
-            shell?.Close();
+            shell.Close();
         }
 
         private void Select(ITrayDocument document)

@@ -101,5 +101,34 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 Assert.Empty(messages.Messages);
             }
         }
+    
+        [Fact]
+        public void View_OffersTheListsOfTheDmsDatabaseAndWritesTheUsersChoiceIntoTheMask()
+        {
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
+            {
+                string client = AddClient(rows);
+                var provider = ShowMask();
+                ((Form)workplace.RootWorkItem.Workspaces.Get("ShellWorkspace")).Show();
+                var document = new TrayDocument(DocTray.NewFile("Einladung.pdf"));
+                provider.ShowIndex(document);
+                var view = (Control)mask.ActiveSmartPart;
+                var clients = (ComboBox)view.Controls.Find("SelectedClientNumber", true).Single();
+                var topic = (TextBox)view.Controls.Find("Topic", true).Single();
+                var received = (TextBox)view.Controls.Find("DateOfInboundCommunication", true).Single();
+
+                clients.SelectedValue = client;
+                topic.Text = "Einladung";
+                topic.DataBindings[0].WriteValue();
+                received.Text = new DateTime(2024, 5, 6).ToShortDateString();
+                received.DataBindings[0].WriteValue();
+
+                IAssociationMaskPresentation presentation = Presentation(provider);
+                Assert.Equal("Bäckerei Korn", clients.Text);
+                Assert.Equal(client, presentation.SelectedClientNumber);
+                Assert.Equal("Einladung", presentation.Topic);
+                Assert.Equal(new DateTime(2024, 5, 6), presentation.Extenders.OfType<InboundOutboundDataExtender>().Single().DateOfInboundCommunication);
+            }
+        }
     }
 }
