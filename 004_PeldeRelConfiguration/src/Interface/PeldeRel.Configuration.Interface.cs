@@ -20,7 +20,6 @@ namespace PeldeRel.Configuration.Interface
 	using Torderel.Framework;
 	using Torderel.Framework.Diagnostics.RealTimeTracing;
 	using Torderel.Framework.Interface;
-	using Torderel.Framework.Windows.Controls.ExtendedGrid;
 	using Torderel.MicroKernel;
 
 	/// <summary>

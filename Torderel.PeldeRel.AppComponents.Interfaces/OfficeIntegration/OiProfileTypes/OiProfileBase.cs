@@ -1,9 +1,14 @@
 /*
- * A profile of the office integration: for which application and which users (names separated by
- * semicolons; none means all) it is meant, the archive table (DDC) and index mask it works with,
- * and the field mappings that fill the index values of a new DMS document.
+ * A profile of the office integration: for which application and which users and groups (names
+ * separated by semicolons; none means all) it is meant, the archive table (DDC) and index mask it
+ * works with, and the field mappings that fill the index values of a new DMS document. The
+ * configuration also keeps its key among the profiles (SectionKey), the archive client (SysClient),
+ * whether the file name is asked for, and the outcome of its last check (Status) with the image
+ * its list shows for it.
  */
 using System.Collections.Generic;
+using System.Drawing;
+using System.Xml.Serialization;
 
 namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfileTypes
 {
@@ -29,6 +34,20 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfile
         public string Mask { get; set; }
 
         public IReadOnlyCollection<FieldMapping> Mappings { get; set; } = new List<FieldMapping>();
+
+        public string GroupList { get; set; }
+
+        public string SectionKey { get; set; }
+
+        public string SysClient { get; set; }
+
+        public bool AskForFilename { get; set; }
+
+        [XmlIgnore]
+        public OiProfileStatus Status { get; set; }
+
+        [XmlIgnore]
+        public Image Image { get; set; }
 
         public override string ToString()
         {
