@@ -38,7 +38,6 @@ using Torderel.Framework.ServiceModel;
 using Torderel.Framework.WorkItemModel;
 using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.Windows.Controls.ExtendedControls;
-using Torderel.Framework.Windows.Controls.ExtendedGrid;
 using Microsoft.Win32;
 
 namespace PeldeRel.Configuration.Workflow

@@ -10,6 +10,7 @@ namespace PeldeRel.Configuration.Interface
     public enum InstalledEnvironments
     {
         None = 0x00,
+        Default = None,
         CompanyBusiness = 0x01,
         CompanyStructures = 0x02,
         Mpi = 0x04,

@@ -9,6 +9,7 @@ namespace PeldeRel.Configuration.Interface
     public enum InstalledEoBasis
     {
         NotSpecified = 0x00,
+        Default = NotSpecified,
         Germany = 0x01,
         Austria = 0x02,
     }

@@ -8,6 +8,7 @@ namespace PeldeRel.Configuration.Interface
     {
         Default,
         NumericAndAlphanumericSortComparer,
+        NumericAndAlphanumeric = NumericAndAlphanumericSortComparer,
         ClientTypeImageSortComparer,
         LawFileNumberComparer,
         PeriodTypeImageSortComparer

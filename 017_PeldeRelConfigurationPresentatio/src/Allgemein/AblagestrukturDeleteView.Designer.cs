@@ -1,3 +1,5 @@
+using Framework = Torderel.Framework;
+
 namespace PeldeRel.Configuration.Presentation.Allgemein
 {
 	partial class AblagestrukturDeleteView

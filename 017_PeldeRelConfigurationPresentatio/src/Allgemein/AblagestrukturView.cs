@@ -214,7 +214,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                         {
                             // With no position given, Excel inserts the new sheet before the
                             // active one, so later areas appear left of earlier ones.
-                            excelWorksheet = excelSheets.Add();
+                            excelWorksheet = (Microsoft.Office.Interop.Excel.Worksheet)excelSheets.Add();
                             // Every character outside letters, digits, space, period, semicolon,
                             // comma, underscore and hyphen becomes an underscore, e.g. "Akten/2"
                             // becomes "Akten_2". Names Excel still rejects raise a COMException

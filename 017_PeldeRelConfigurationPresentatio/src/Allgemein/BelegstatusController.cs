@@ -22,6 +22,7 @@ using PeldeRel.Configuration.Interface.Business.ARP;
 using PeldeRel.Configuration.Presentation;
 
 
+using Framework = Torderel.Framework;
 namespace PeldeRel.Configuration.Presentation.Allgemein
 {
     /// <summary>

@@ -17,6 +17,7 @@ using Torderel.Framework.WorkItemModel;
 using PeldeRel.Configuration.Interface.Business;
 using PeldeRel.Configuration.Interface.Business.ARP;
 
+using Framework = Torderel.Framework;
 namespace PeldeRel.Configuration.Presentation.Allgemein
 {
     /// <summary>

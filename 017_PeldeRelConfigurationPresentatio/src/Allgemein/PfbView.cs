@@ -12,6 +12,7 @@ using System.Windows.Forms;
 
 using Torderel.Framework.Windows.Controls;
 
+using Framework = Torderel.Framework;
 namespace PeldeRel.Configuration.Presentation.Allgemein
 {
     [Framework.PresentationModel.SmartParts.SmartPartAttribute("PeldeRel.Configuration.Presentation.PfbView")]

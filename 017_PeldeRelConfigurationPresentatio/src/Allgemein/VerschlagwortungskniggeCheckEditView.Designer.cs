@@ -1,3 +1,5 @@
+using Framework = Torderel.Framework;
+
 namespace PeldeRel.Configuration.Presentation.Allgemein {
     using System;
     using PeldeRel.Configuration.Interface;
@@ -324,7 +326,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein {
         /// </summary>
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
-            global::System.Resources.ComponentResourceManager resources = new global::System.Resources.ComponentResourceManager(typeof(VerschlagwortungskniggeCheckEditView));
+            global::System.ComponentModel.ComponentResourceManager resources = new global::System.ComponentModel.ComponentResourceManager(typeof(VerschlagwortungskniggeCheckEditView));
             this.windowSmartPartInfo = new global::Torderel.Framework.Windows.Forms.WindowSmartPartInfo();
             this.btnCancel = new global::System.Windows.Forms.Button();
             this.btnSave = new global::System.Windows.Forms.Button();

@@ -31,6 +31,7 @@ using Torderel.Framework.Windows.Controls.PanelDesigner;
 using PeldeRel.Configuration.Interface.Business;
 using Torderel.Framework.Environment;
 using Torderel.Framework.Oe.Errors;
+using IComponent = Torderel.Framework.Environment.IComponent;
 
 namespace PeldeRel.Configuration.Presentation.Allgemein
 {

@@ -21,7 +21,6 @@ namespace PeldeRel.Configuration.Presentation.CustomComparer
 	using Torderel.Framework.Windows.Controls.ComplexControls;
 	using Torderel.Framework.Windows.Controls.ExtenderProviders;
 	using Torderel.Framework.Windows.Controls.ExtendedControls;
-	using Torderel.Framework.Windows.Controls.ExtendedGrid;
 	using Torderel.Framework.Windows.Forms;
 
 	using Torderel.PeldeRel.AppComponents.Interfaces;

@@ -29,6 +29,7 @@ using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.Windows.Controls.ExtenderProviders;
 using Torderel.Framework.WorkItemModel;
 using Torderel.Framework.Messages;
+using Torderel.Framework.ActionModel;
 
 namespace PeldeRel.Configuration.Presentation.OfficeIntegration
 {

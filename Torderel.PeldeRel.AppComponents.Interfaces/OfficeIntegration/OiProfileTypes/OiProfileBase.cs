@@ -2,7 +2,7 @@
  * A profile of the office integration: for which application and which users and groups (names
  * separated by semicolons; none means all) it is meant, the archive table (DDC) and index mask it
  * works with, and the field mappings that fill the index values of a new DMS document. The
- * configuration also keeps its key among the profiles (SectionKey), the archive client (SysClient),
+ * configuration also keeps whether it is active, its key among the profiles (SectionKey), the archive client (SysClient),
  * whether the file name is asked for, and the outcome of its last check (Status) with the image
  * its list shows for it.
  */
@@ -36,6 +36,8 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfile
         public IReadOnlyCollection<FieldMapping> Mappings { get; set; } = new List<FieldMapping>();
 
         public string GroupList { get; set; }
+
+        public bool Active { get; set; } = true;
 
         public string SectionKey { get; set; }
 

@@ -33,6 +33,13 @@ namespace Torderel.Framework.ActionModel
             }));
         }
 
+        /// <summary>Runs the action, as a bound event does.</summary>
+        public void Execute()
+        {
+            actionManager.Execute(actionKey);
+            UpdateStatus();
+        }
+
         public void AddNewActionTargetBinding(IActionTargetAdapter targetAdapter)
         {
             targetAdapter.Bind();

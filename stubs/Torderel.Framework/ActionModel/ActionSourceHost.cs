@@ -10,16 +10,16 @@ namespace Torderel.Framework.ActionModel
 {
     public sealed class ActionSourceHost : IActionSourceHost
     {
-        private readonly Dictionary<string, IActionSource> sources = new Dictionary<string, IActionSource>();
+        private readonly Dictionary<string, ActionSource> sources = new Dictionary<string, ActionSource>();
 
         [ServiceDependency]
         public IActionManager ActionManager { get; set; }
 
         public bool IsActive { get; set; }
 
-        public IActionSource GetActionSource(string actionKey)
+        public ActionSource GetActionSource(string actionKey)
         {
-            IActionSource source;
+            ActionSource source;
             if (!sources.TryGetValue(actionKey, out source))
                 sources[actionKey] = source = new ActionSource(ActionManager, actionKey);
             return source;

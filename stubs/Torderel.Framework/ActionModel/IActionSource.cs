@@ -10,6 +10,9 @@ namespace Torderel.Framework.ActionModel
         /// <summary>The control's event (by name) runs the action.</summary>
         void AddNewActionTargetBinding(object target, string eventName);
 
+        /// <summary>Runs the action.</summary>
+        void Execute();
+
         void AddNewActionTargetBinding(IActionTargetAdapter targetAdapter);
 
         /// <summary>The control's property shows the status (by name, e.g. Executable) of the action.</summary>

@@ -8,7 +8,7 @@ namespace Torderel.Framework.ActionModel
     public interface IActionSourceHost
     {
         /// <summary>The source of the action with the key.</summary>
-        IActionSource GetActionSource(string actionKey);
+        ActionSource GetActionSource(string actionKey);
 
         bool IsActive { get; set; }
     }

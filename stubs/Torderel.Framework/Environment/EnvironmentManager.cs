@@ -3,7 +3,8 @@
  * registered as a service of the root work item. The installed components come from the
  * stand-in's settings file on every call: the file named by the variable
  * TORDEREL_INSTALLED_COMPONENTS, else InstalledComponents.ini beside this assembly. Each section
- * "[id]" is an installed component; its lines "Name=path" are its active data paths. Lines
+ * "[id]" is an installed component; its lines "Name=path" are its active data paths (ProgPathLocal:
+ * its program folder). Lines
  * starting with # or ; are comments.
  */
 using System;
@@ -58,6 +59,8 @@ namespace Torderel.Framework.Environment
             {
                 return true;
             }
+
+            public string ProgPathLocal => GetActiveDataPath("ProgPathLocal");
 
             public string GetActiveDataPath(string name)
             {

@@ -1,6 +1,7 @@
 /*
  * Stand-in for an installed component as the host framework's environment manager describes it
- * (Torderel.Framework.Environment.IComponent): whether it is installed and its active data paths.
+ * (Torderel.Framework.Environment.IComponent): whether it is installed, its active data paths and
+ * its local program folder.
  */
 namespace Torderel.Framework.Environment
 {
@@ -10,5 +11,8 @@ namespace Torderel.Framework.Environment
 
         /// <summary>The active data path of the given name, or an empty string.</summary>
         string GetActiveDataPath(string name);
+
+        /// <summary>The component's program folder on this machine, or an empty string.</summary>
+        string ProgPathLocal { get; }
     }
 }

@@ -1,5 +1,6 @@
 /*
  * Options for archiving a mail: none, with attachment, without attachment, or only the attachment.
+ * The Outlook tab names them in the plural (EmailWithAttachments, ...).
  */
 namespace PeldeRel.Configuration.Interface.Business
 {
@@ -8,6 +9,9 @@ namespace PeldeRel.Configuration.Interface.Business
         None,
         EmailWithAttachment,
         EmailWithoutAttachment,
-        OnlyAttachment
+        OnlyAttachment,
+        EmailWithAttachments = EmailWithAttachment,
+        EmailWithoutAttachments = EmailWithoutAttachment,
+        OnlyAttachments = OnlyAttachment
     }
 }

@@ -1,5 +1,6 @@
 /*
- * Kinds of failure reported: CheckedOut, Locked, Acl, or UserCanceled.
+ * Kinds of failure reported: CheckedOut, Locked, Acl, or UserCanceled. The reports name the
+ * access-list failure also ACL and AccessList, the cancel also UserCancel, Canceled and Cancel.
  */
 namespace PeldeRel.Configuration.Interface.Business
 {
@@ -8,6 +9,11 @@ namespace PeldeRel.Configuration.Interface.Business
         CheckedOut,
         Locked,
         Acl,
-        UserCanceled
+        UserCanceled,
+        ACL = Acl,
+        AccessList = Acl,
+        UserCancel = UserCanceled,
+        Canceled = UserCanceled,
+        Cancel = UserCanceled
     }
 }

@@ -27,7 +27,7 @@ using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
-using ResourcesConfiguration = PeldeRel.Configuration.Presentation.Resources.ResourcesConfiguration;
+using ResourcesConfiguration = PeldeRel.Configuration.Presentation.ResourcesConfiguration;
 
 
 namespace PeldeRel.Configuration.Presentation.Allgemein.Status

@@ -20,6 +20,7 @@ using PeldeRel.Configuration.Interface.Business;
 using PeldeRel.Configuration.Interface.Services;
 using PeldeRel.Configuration.Presentation;
 using Torderel.Framework.Messages;
+using Torderel.Framework.ActionModel;
 
 namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 {

@@ -25,6 +25,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
   using Torderel.Framework.Windows.Forms;
   using PeldeRel.Configuration.Interface;
   using PeldeRel.Configuration.Interface.Services;
+  using PeldeRel.Configuration.Presentation.Allgemein.Filter;
   using System.Drawing.Printing;
 
   [SmartPart("PeldeRel.Configuration.Presentation.DokumentstatusFilterUpdateView")]

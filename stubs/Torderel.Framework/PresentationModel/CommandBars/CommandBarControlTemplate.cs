@@ -16,6 +16,8 @@ namespace Torderel.Framework.PresentationModel.CommandBars
 
         public string Key { get; }
 
+        public string Name => Key;
+
         public string Caption { get; }
 
         public CommandBarControlTemplateStyle Style { get; }
@@ -25,6 +27,11 @@ namespace Torderel.Framework.PresentationModel.CommandBars
         public void AddControlTemplate(ICommandBarControlTemplate controlTemplate)
         {
             ControlTemplates.Add(controlTemplate);
+        }
+
+        public void RemoveControlTemplate(ICommandBarControlTemplate controlTemplate)
+        {
+            ControlTemplates.Remove(controlTemplate);
         }
     }
 }

@@ -7,6 +7,21 @@ namespace Torderel.Framework.PresentationModel.CommandBars
     public enum CommandBarControlTemplateStyle
     {
         Menu,
-        MenuItem
+        MenuItem,
+        ContextMenu,
+        ShowImageAndText,
+        Button,
+        VisualStudioMenu,
+        Normal,
+        ButtonTextAndIcon,
+        ToolMenu,
+        SubList,
+        Script,
+        PopupMenu,
+        Popup,
+        Form,
+        ControlPopup,
+        ContextMenuItem,
+        Action
     }
 }

@@ -24,6 +24,11 @@ namespace Torderel.Framework.PresentationModel.CommandBars
             return ControlTemplates.FirstOrDefault(template => template.Key == key);
         }
 
+        public ICommandBarControlTemplate AddNewControlTemplate(string key, string caption)
+        {
+            return AddNewControlTemplate(key, caption, CommandBarControlTemplateStyle.MenuItem);
+        }
+
         public ICommandBarControlTemplate AddNewControlTemplate(string key, string caption, CommandBarControlTemplateStyle style)
         {
             var template = new CommandBarControlTemplate(key, caption, style);

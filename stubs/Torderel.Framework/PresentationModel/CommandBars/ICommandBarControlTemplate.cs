@@ -11,6 +11,9 @@ namespace Torderel.Framework.PresentationModel.CommandBars
     {
         string Key { get; }
 
+        /// <summary>The key, as the command bars name a template.</summary>
+        string Name { get; }
+
         string Caption { get; }
 
         CommandBarControlTemplateStyle Style { get; }
@@ -18,5 +21,7 @@ namespace Torderel.Framework.PresentationModel.CommandBars
         IList<ICommandBarControlTemplate> ControlTemplates { get; }
 
         void AddControlTemplate(ICommandBarControlTemplate controlTemplate);
+
+        void RemoveControlTemplate(ICommandBarControlTemplate controlTemplate);
     }
 }

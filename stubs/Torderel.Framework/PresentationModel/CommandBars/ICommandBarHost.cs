@@ -15,5 +15,8 @@ namespace Torderel.Framework.PresentationModel.CommandBars
         ICommandBarControlTemplate GetControlTemplate(string key);
 
         ICommandBarControlTemplate AddNewControlTemplate(string key, string caption, CommandBarControlTemplateStyle style);
+
+        /// <summary>A menu item template.</summary>
+        ICommandBarControlTemplate AddNewControlTemplate(string key, string caption);
     }
 }

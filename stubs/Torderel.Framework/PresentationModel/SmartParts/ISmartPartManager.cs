@@ -11,6 +11,12 @@ namespace Torderel.Framework.PresentationModel.SmartParts
     {
         ISmartPart AddNewSmartPart(string id, string typeKey, WorkItem workItem);
 
+        /// <summary>Creates the view registered under the type key and gives it as T (the view, or its handle).</summary>
+        T AddNewSmartPart<T>(string typeKey, WorkItem workItem);
+
         void RemoveSmartPart(ISmartPart smartPart, WorkItem workItem);
+
+        /// <summary>Removes the smart part of the work item with the id.</summary>
+        void RemoveSmartPart(string id, WorkItem workItem);
     }
 }

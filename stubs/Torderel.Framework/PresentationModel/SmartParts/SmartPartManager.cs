@@ -1,7 +1,9 @@
 /*
  * Stand-in implementation of the host's smart part manager (see ISmartPartManager): the view is
  * the Windows Forms control registered under the type key in the type catalog, built in the work
- * item (so that it gets its services and state) and entered in its SmartParts.
+ * item (so that it gets its services and state) and entered in its SmartParts. A placeholder
+ * inside the view (SmartPartPlaceholder) is filled with the smart part of the work item that its
+ * name names, else with a new one of the view registered under that name.
  */
 using System;
 using System.Linq;
@@ -10,6 +12,7 @@ using Torderel.Framework.Collections;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.ServiceModel;
+using Torderel.Framework.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
 
 namespace Torderel.Framework.PresentationModel.SmartParts
@@ -33,7 +36,36 @@ namespace Torderel.Framework.PresentationModel.SmartParts
             id = id ?? Guid.NewGuid().ToString();
             var control = (Control)workItem.Items.AddNew(type, id);
             workItem.SmartParts.Add(control, id);
+            FillPlaceholders(control, workItem);
             return control as ISmartPart ?? new SmartPart(typeKey, control);
+        }
+
+        public T AddNewSmartPart<T>(string typeKey, WorkItem workItem)
+        {
+            ISmartPart smartPart = AddNewSmartPart(null, typeKey, workItem);
+            return (T)(smartPart is T ? smartPart : smartPart.PlatformObject);
+        }
+
+        private void FillPlaceholders(Control view, WorkItem workItem)
+        {
+            foreach (Control child in view.Controls)
+            {
+                var placeholder = child as SmartPartPlaceholder;
+                if (placeholder == null || string.IsNullOrEmpty(placeholder.SmartPartName))
+                {
+                    FillPlaceholders(child, workItem);
+                    continue;
+                }
+                placeholder.SmartPart = workItem.SmartParts.Get(placeholder.SmartPartName) as Control
+                    ?? AddNewSmartPart(null, placeholder.SmartPartName, workItem).PlatformObject as Control;
+            }
+        }
+
+        public void RemoveSmartPart(string id, WorkItem workItem)
+        {
+            object control = id == null ? null : workItem.SmartParts.Get(id);
+            if (control != null)
+                RemoveSmartPart(control as ISmartPart ?? new SmartPart(id, (Control)control), workItem);
         }
 
         public void RemoveSmartPart(ISmartPart smartPart, WorkItem workItem)

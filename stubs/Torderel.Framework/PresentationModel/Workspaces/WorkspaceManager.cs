@@ -1,9 +1,10 @@
 /*
  * Stand-in implementation of the host's workspace manager (see IWorkspaceManager): the workspace
  * type is the one registered under the key in the type catalog, else the framework's type of that
- * full name.
+ * full name (for an interface, the framework's class that implements it).
  */
 using System;
+using System.Linq;
 using Torderel.Framework.Collections;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.ServiceModel;
@@ -24,6 +25,8 @@ namespace Torderel.Framework.PresentationModel.Workspaces
         public IWorkspace AddNewWorkspace(string typeKey, string id, WorkItem workItem)
         {
             Type type = typeCatalog.GetRegisteredType(typeKey) ?? typeof(WorkspaceManager).Assembly.GetType(typeKey);
+            if (type != null && type.IsInterface)
+                type = typeof(WorkspaceManager).Assembly.GetTypes().FirstOrDefault(candidate => candidate.IsClass && !candidate.IsAbstract && type.IsAssignableFrom(candidate));
             if (type == null || !typeof(IWorkspace).IsAssignableFrom(type))
                 throw new InvalidOperationException("No workspace is registered under " + typeKey + ".");
             var workspace = (IWorkspace)Activator.CreateInstance(type);

@@ -7,6 +7,7 @@ namespace Torderel.Framework.Windows.Controls
     public enum Activation
     {
         AllowEdit,
-        NoEdit
+        NoEdit,
+        Disabled
     }
 }

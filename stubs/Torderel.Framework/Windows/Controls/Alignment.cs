@@ -11,6 +11,7 @@ namespace Torderel.Framework.Windows.Controls
         Center,
         Far,
         TopLeft,
-        TopRight
+        TopRight,
+        MiddleCenter
     }
 }

@@ -9,6 +9,9 @@ namespace Torderel.Framework.Windows.Controls
     {
         None,
         Default,
-        DotNetDefault
+        DotNetDefault,
+        Ordinal,
+        Comparison,
+        Both
     }
 }

@@ -8,6 +8,12 @@ namespace Torderel.Framework.Windows.Controls
     {
         OnStart,
         Synchronous,
-        OnEveryInput
+        OnEveryInput,
+        Asynchronous,
+        Never,
+        Immediate,
+        Explicit,
+        ColumnChange,
+        Auto
     }
 }

@@ -8,6 +8,9 @@ namespace Torderel.Framework.Windows.Controls
     {
         None,
         Left,
-        Top
+        Top,
+        Right,
+        LeftAlign,
+        Center
     }
 }

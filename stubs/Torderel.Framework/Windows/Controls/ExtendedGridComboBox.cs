@@ -3,7 +3,8 @@
  * (Torderel.Framework.Windows.Controls.ExtendedGridComboBox): a Windows Forms combo box whose items
  * are the rows of its data source; the drop-down grid (DropDownControl, not shown) holds the same
  * rows and the column settings. An item shows the value of the first visible column of that grid
- * (else its text), a change of the selected item raises SelectedItemChanged.
+ * (else its text), a change of the selected item raises SelectedItemChanged. The columns searched
+ * while typing and the input prompt are kept.
  */
 using System;
 using System.Linq;
@@ -47,6 +48,19 @@ namespace Torderel.Framework.Windows.Controls
         public WorkItem OwnerWorkItem { get; set; }
 
         public bool PerformColumnsAutoResizeOnDropDown { get; set; }
+
+        public SearchColumnsOption SearchColumnsOption { get; set; }
+
+        public string InputPrompt { get; set; }
+
+        public AutoValidate AutoValidate { get; set; }
+
+        public string[] SearchColumns { get; private set; } = new string[0];
+
+        public void SetSearchColumns(params string[] columnKeys)
+        {
+            SearchColumns = columnKeys ?? new string[0];
+        }
 
         public GridRow SelectedRow
         {

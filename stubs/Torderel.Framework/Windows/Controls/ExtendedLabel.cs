@@ -10,6 +10,18 @@ namespace Torderel.Framework.Windows.Controls
 {
     public class ExtendedLabel : Label
     {
+        private bool useBoldFont;
+
+        public bool UseBoldFont
+        {
+            get { return useBoldFont; }
+            set
+            {
+                useBoldFont = value;
+                Font = new Font(Font, value ? Font.Style | FontStyle.Bold : Font.Style & ~FontStyle.Bold);
+            }
+        }
+
         private Alignment textAlign;
         private VerticalAlignment verticalAlign;
 

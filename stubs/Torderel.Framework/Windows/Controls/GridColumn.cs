@@ -3,7 +3,9 @@
  * of the shown rows (band 0) stands for a DataGridView column: key (its data property), caption,
  * visibility, width, format, alignment, editing and order write through to it. A column of a child
  * band (rows of a list property, which the stand-in grid does not show) keeps its settings only.
- * Sort comparer, search comparer, editor style and summaries are kept, not used.
+ * Sort comparer, search comparer, editor style and summaries are kept, not used. A value list turns
+ * the column into a drop-down column offering its values; the check box display style shows the
+ * cells as check boxes.
  */
 using System;
 using System.Collections;
@@ -13,7 +15,7 @@ namespace Torderel.Framework.Windows.Controls
 {
     public class GridColumn
     {
-        private readonly DataGridViewColumn column;
+        private DataGridViewColumn column;
         private string caption;
         private bool visible = true;
         private int width;
@@ -121,6 +123,31 @@ namespace Torderel.Framework.Windows.Controls
         }
 
         public GridColumnStyle ColumnStyle { get; set; }
+
+        public GridCellDisplayStyle GridCellDisplayStyle { get; set; }
+
+        /// <summary>Offers the values in a drop-down in each cell of the column.</summary>
+        public void SetValueList(object[] values)
+        {
+            var grid = column?.DataGridView;
+            if (grid == null)
+                return;
+            var list = new DataGridViewComboBoxColumn
+            {
+                Name = column.Name,
+                DataPropertyName = column.DataPropertyName,
+                HeaderText = column.HeaderText,
+                Width = column.Width,
+                Visible = column.Visible,
+                FlatStyle = FlatStyle.Flat,
+                Tag = this
+            };
+            list.Items.AddRange(values ?? new object[0]);
+            int index = column.Index;
+            grid.Columns.RemoveAt(index);
+            grid.Columns.Insert(index, list);
+            column = list;
+        }
 
         public IComparer SortComparer { get; set; }
 

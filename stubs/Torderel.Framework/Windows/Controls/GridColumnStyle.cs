@@ -10,6 +10,14 @@ namespace Torderel.Framework.Windows.Controls
         DateEditor,
         DateTimeEditor,
         TimeEditor,
-        CurrencyEditor
+        CurrencyEditor,
+        Image,
+        ReadOnly,
+        InputDate,
+        Currency,
+        Alert,
+        InputTime,
+        InputDateTime,
+        ComboBox
     }
 }

@@ -1,7 +1,10 @@
 /*
  * Stand-in for a row of the host grid (Torderel.Framework.Windows.Controls.GridRow): its position,
- * the object it shows, its cell values and its font style.
+ * the object it shows, its cells and their values and texts, its font style, height and
+ * selection; activating it makes it the grid's current row.
  */
+using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -19,6 +22,35 @@ namespace Torderel.Framework.Windows.Controls
         public int Index => row.Index;
 
         public object BindedObject => row.DataBoundItem;
+
+        public bool IsAddRow => row.IsNewRow;
+
+        public int Height => row.Height;
+
+        public bool Selected
+        {
+            get { return row.Selected; }
+            set { row.Selected = value; }
+        }
+
+        public IList<GridCell> GridCells => row.Cells.Cast<DataGridViewCell>().Select(cell => new GridCell(cell)).ToList();
+
+        /// <summary>Makes the row the grid's current row (its first visible cell current) and selects it.</summary>
+        public void Activate()
+        {
+            var grid = row.DataGridView;
+            var cell = row.Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible);
+            if (grid == null || cell == null)
+                return;
+            grid.CurrentCell = cell;
+            row.Selected = true;
+        }
+
+        public string GetCellText(GridColumn column)
+        {
+            var platformColumn = column.PlatformObject as DataGridViewColumn;
+            return platformColumn == null ? string.Empty : System.Convert.ToString(row.Cells[platformColumn.Index].FormattedValue);
+        }
 
         public object GetCellValue(GridColumn column)
         {

@@ -1,18 +1,16 @@
 /*
  * Stand-in for the selection of the host grid (Torderel.Framework.Windows.Controls.Selection): its
- * rows in their order in the grid.
+ * rows in their order in the grid
+ * (see GridSelection).
  */
 using System.Collections.Generic;
 
 namespace Torderel.Framework.Windows.Controls
 {
-    public class Selection
+    public class Selection : GridSelection
     {
-        public Selection(IList<GridRow> rows)
+        public Selection(IList<GridRow> rows) : base(rows)
         {
-            Rows = rows;
         }
-
-        public IList<GridRow> Rows { get; }
     }
 }

@@ -9,6 +9,12 @@ namespace Torderel.Framework.Windows.Forms
 {
     public static class DpiDrawUtil
     {
+        /// <summary>The icon as an image of its own size.</summary>
+        public static Image GetScaledImageFromIcon(Icon icon)
+        {
+            return icon == null ? null : GetScaledImageFromIcon(icon, icon.Size);
+        }
+
         public static Image GetScaledImageFromIcon(Icon icon, Size size)
         {
             if (icon == null)
