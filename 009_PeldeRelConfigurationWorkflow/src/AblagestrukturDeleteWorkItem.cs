@@ -28,6 +28,7 @@ using Torderel.Framework.Security;
 using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.WorkItemModel;
 
+using Framework = Torderel.Framework;
 namespace PeldeRel.Configuration.Workflow
 {
 	/// <summary>

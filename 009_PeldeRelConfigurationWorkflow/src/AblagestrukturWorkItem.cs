@@ -29,6 +29,7 @@ using System.ComponentModel;
 #pragma warning disable AZ5003 // Implementation of IDisposable missing
 #pragma warning disable AZ5019 // Conditionally implementing IDisposable
 
+using Framework = Torderel.Framework;
 namespace PeldeRel.Configuration.Workflow
 {
     /// <summary>

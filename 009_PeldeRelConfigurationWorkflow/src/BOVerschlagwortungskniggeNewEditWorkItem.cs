@@ -32,6 +32,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
+using Framework = Torderel.Framework;
 namespace PeldeRel.Configuration.Workflow
 
 {

@@ -8,6 +8,10 @@ namespace Torderel.Framework.Security
     {
         User,
         Admin,
-        SuperAdmin
+        SuperAdmin,
+        Administrator,
+        Reviewer,
+        GroupAdministrator,
+        All
     }
 }

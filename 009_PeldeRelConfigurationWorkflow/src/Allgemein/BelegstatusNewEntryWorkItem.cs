@@ -148,7 +148,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein
                 smartPart = Services.Get<ISmartPartManager>().AddNewSmartPart(Guid.NewGuid().ToString(), "PeldeRel.Configuration.Presentation.BelegstatusNewEntryView", this);
 
                 // Datenobjekt erstellen
-                IStatus dataObject = new Status();
+                IStatus dataObject = new Data.Business.Status();
                 // A fresh, empty Status is stored for every run. SaveNewEntry reads this same key,
                 // so the two strings must stay identical.
                 State["PeldeRel.Configuration.BelegstatusNewEntryData"] = dataObject;

@@ -144,7 +144,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein
                 smartPart = Services.Get<ISmartPartManager>().AddNewSmartPart(Guid.NewGuid().ToString(), "PeldeRel.Configuration.Presentation.DokumentstatusNewEntryView", this);
 
                 // Datenobjekt erstellen
-                IStatus dataObject = new Status();
+                IStatus dataObject = new Data.Business.Status();
                 // The key must match the one SaveNewEntry reads. Each run starts from a new, empty
                 // Status.
                 State["PeldeRel.Configuration.DokumentstatusNewEntryData"] = dataObject;

@@ -13,6 +13,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
     using System.Collections.Generic;
 
     using Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration;
+    using OiProfileTypes = Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfileTypes;
     using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
     using PeldeRel.Configuration.Interface;
     using PeldeRel.Configuration.Interface.Business;

@@ -2,9 +2,9 @@
  * A profile of the office integration: for which application and which users and groups (names
  * separated by semicolons; none means all) it is meant, the archive table (DDC) and index mask it
  * works with, and the field mappings that fill the index values of a new DMS document. The
- * configuration also keeps whether it is active, its key among the profiles (SectionKey), the archive client (SysClient),
- * whether the file name is asked for, and the outcome of its last check (Status) with the image
- * its list shows for it.
+ * configuration also keeps whether it is active, its key among the profiles (SectionKey), the
+ * archive client (SysClient), whether the file name is asked for, and the outcome of its last
+ * check (Status) with the image its list shows for it; a copy of it is its own.
  */
 using System.Collections.Generic;
 using System.Drawing;
@@ -50,6 +50,19 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfile
 
         [XmlIgnore]
         public Image Image { get; set; }
+
+        /// <summary>A copy of the profile of the same kind, with a list of its mappings of its own.</summary>
+        public OiProfileBase CreateCopy()
+        {
+            var copy = (OiProfileBase)MemberwiseClone();
+            copy.Mappings = new List<FieldMapping>(Mappings ?? new List<FieldMapping>());
+            return copy;
+        }
+
+        public object Clone()
+        {
+            return CreateCopy();
+        }
 
         public override string ToString()
         {

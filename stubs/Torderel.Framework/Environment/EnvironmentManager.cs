@@ -4,7 +4,7 @@
  * stand-in's settings file on every call: the file named by the variable
  * TORDEREL_INSTALLED_COMPONENTS, else InstalledComponents.ini beside this assembly. Each section
  * "[id]" is an installed component; its lines "Name=path" are its active data paths (ProgPathLocal:
- * its program folder). Lines
+ * its program folder, CompVersion: its version). Lines
  * starting with # or ; are comments.
  */
 using System;
@@ -61,6 +61,10 @@ namespace Torderel.Framework.Environment
             }
 
             public string ProgPathLocal => GetActiveDataPath("ProgPathLocal");
+
+            public string ActiveDataPathData => GetActiveDataPath("Data");
+
+            public string CompVersion => GetActiveDataPath("CompVersion");
 
             public string GetActiveDataPath(string name)
             {

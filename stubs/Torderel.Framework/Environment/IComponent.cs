@@ -14,5 +14,11 @@ namespace Torderel.Framework.Environment
 
         /// <summary>The component's program folder on this machine, or an empty string.</summary>
         string ProgPathLocal { get; }
+
+        /// <summary>The component's data folder (the active data path Data), or an empty string.</summary>
+        string ActiveDataPathData { get; }
+
+        /// <summary>The installed version of the component, or an empty string.</summary>
+        string CompVersion { get; }
     }
 }

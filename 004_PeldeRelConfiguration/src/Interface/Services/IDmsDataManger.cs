@@ -236,7 +236,7 @@ namespace PeldeRel.Configuration.Interface.Services
 
     bool SetSysTorderelScheme(string value);
 
-    IList<IDmsUser> GetDmsUsers(bool withExtraEntriesAllAndKanzleiweit);
+    List<IDmsUser> GetDmsUsers(bool withExtraEntriesAllAndKanzleiweit = false);
 
     /// <summary>
     /// Property values are read and written as strings keyed by property name.
@@ -286,6 +286,6 @@ namespace PeldeRel.Configuration.Interface.Services
     /// <summary>
     /// Reads the premade list of groups in Kops User db-table
     /// </summary>
-    IList<IDmsGroup> GetDmsGroupList();
+    List<IDmsGroup> GetDmsGroupList();
     }
 }

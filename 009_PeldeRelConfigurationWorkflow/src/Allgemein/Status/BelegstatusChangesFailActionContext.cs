@@ -24,7 +24,6 @@ using Torderel.Framework.ServiceModel;
 using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.WorkItemModel;
 
-using OpCodes = PeldeRel.Configuration.Interface.OpCodes;
 
 namespace PeldeRel.Configuration.Workflow.Allgemein.Status
 {

@@ -26,7 +26,6 @@ using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.WorkItemModel;
 
 using IWindow = Torderel.Framework.PresentationModel.IWindow;
-using OpCodes = PeldeRel.Configuration.Interface.OpCodes;
 
 namespace PeldeRel.Configuration.Workflow.Allgemein.Verschlagwortungsknigge
 {

@@ -9,5 +9,8 @@ namespace Torderel.Framework.MicroParts.ItemExplorer
     public interface IItemExplorerDataProvider
     {
         HierarchicalCollection ExplorerItems { get; }
+
+        /// <summary>Shows these entries instead of the ones before.</summary>
+        void ReplaceExplorerItems(HierarchicalCollection items);
     }
 }

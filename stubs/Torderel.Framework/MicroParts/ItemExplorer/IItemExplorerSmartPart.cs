@@ -9,5 +9,8 @@ namespace Torderel.Framework.MicroParts.ItemExplorer
     public interface IItemExplorerSmartPart
     {
         Control ExplorerTree { get; }
+
+        /// <summary>The command bars of the tree's context menu, or null when it has none.</summary>
+        Torderel.Framework.PresentationModel.CommandBars.ICommandBarHost ExplorerCommandBarHost { get; }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * The host stand-in's view of the item explorer (see IItemExplorerSmartPart): a tree of the shown
  * entries, each node with the text, hint and image of its entry's presentation and the entry
- * (HierarchicalCollectionItem) as its tag.
+ * (HierarchicalCollectionItem) as its tag; clicking a node executes its entry.
  */
 using System.Windows.Forms;
 using Torderel.Framework.Collections;
@@ -16,9 +16,31 @@ namespace Torderel.Framework.MicroParts.ItemExplorer
         public ItemExplorerView()
         {
             Controls.Add(tree);
+            tree.NodeMouseClick += (sender, e) =>
+            {
+                if (tree.SingleClickExecution)
+                    Execute(e.Node);
+            };
+            tree.NodeMouseDoubleClick += (sender, e) =>
+            {
+                if (!tree.SingleClickExecution)
+                    Execute(e.Node);
+            };
+        }
+
+        /// <summary>Selects the node and executes its entry.</summary>
+        public void Execute(TreeNode node)
+        {
+            var item = node?.Tag as HierarchicalCollectionItem;
+            if (item == null)
+                return;
+            tree.SelectedNode = node;
+            item.Execute();
         }
 
         public Control ExplorerTree => tree;
+
+        public Torderel.Framework.PresentationModel.CommandBars.ICommandBarHost ExplorerCommandBarHost => tree.CommandBarHost;
 
         public void Fill(HierarchicalCollection items)
         {

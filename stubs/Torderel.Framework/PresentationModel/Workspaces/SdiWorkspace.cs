@@ -5,7 +5,7 @@
  */
 namespace Torderel.Framework.PresentationModel.Workspaces
 {
-    public class SdiWorkspace : WindowWorkspace, ISdiWorkspace
+    public class SdiWorkspace : WindowWorkspace
     {
     }
 }

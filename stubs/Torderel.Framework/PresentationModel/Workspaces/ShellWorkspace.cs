@@ -1,7 +1,8 @@
 /*
  * The host stand-in's shell workspace: the main window of the shell program, which shows the
  * smart parts of the tool it runs one above the other, filling the window. Given the root work
- * item, it fires the shell workspace topics (Created when its window is made, Shown, Activated,
+ * item, it fires the shell workspace topics (SmartPartClosing first tells of the smart part shown
+ * last) (Created when its window is made, Shown, Activated,
  * Deactivated, Closing, Closed) to the subscribers of the host.
  */
 using System;
@@ -41,12 +42,17 @@ namespace Torderel.Framework.PresentationModel.Workspaces
 
         public event EventHandler<WorkspaceEventArgs> ShellWorkspaceClosed;
 
+        public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
+
+        /// <summary>The control of the smart part shown last, or null.</summary>
+        protected Control CurrentSmartPart { get; private set; }
+
         public void Show(object smartPart)
         {
             Show(smartPart, null);
         }
 
-        public void Show(object smartPart, ISmartPartInfo smartPartInfo)
+        public virtual void Show(object smartPart, ISmartPartInfo smartPartInfo)
         {
             Control control = WindowWorkspace.ControlOf(smartPart);
             if (!Controls.Contains(control))
@@ -57,6 +63,7 @@ namespace Torderel.Framework.PresentationModel.Workspaces
             if (!string.IsNullOrEmpty(smartPartInfo?.Title))
                 Text = smartPartInfo.Title;
             control.BringToFront();
+            CurrentSmartPart = control;
         }
 
         public void Activate(object smartPart)
@@ -97,6 +104,12 @@ namespace Torderel.Framework.PresentationModel.Workspaces
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
+            if (CurrentSmartPart != null && SmartPartClosing != null)
+            {
+                var closing = new WorkspaceCancelEventArgs(this, CurrentSmartPart);
+                SmartPartClosing(this, closing);
+                e.Cancel |= closing.Cancel;
+            }
             var args = new WorkspaceCancelEventArgs(this);
             Publish("Closing", args);
             e.Cancel |= args.Cancel;

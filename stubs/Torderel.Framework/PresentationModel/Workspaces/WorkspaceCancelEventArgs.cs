@@ -11,6 +11,11 @@ namespace Torderel.Framework.PresentationModel.Workspaces
         {
         }
 
+        public WorkspaceCancelEventArgs(IWorkspace workspace, object smartPart)
+            : base(workspace, smartPart)
+        {
+        }
+
         public bool Cancel { get; set; }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the host framework's workspace event (Torderel.Framework.PresentationModel
- * .Workspaces.WorkspaceEventArgs): the workspace the event is about.
+ * .Workspaces.WorkspaceEventArgs): the workspace the event is about, and the smart part.
  */
 using System;
 
@@ -13,6 +13,15 @@ namespace Torderel.Framework.PresentationModel.Workspaces
             Workspace = workspace;
         }
 
+        public WorkspaceEventArgs(IWorkspace workspace, object smartPart)
+        {
+            Workspace = workspace;
+            SmartPart = smartPart;
+        }
+
         public IWorkspace Workspace { get; }
+
+        /// <summary>The smart part (its control) the event is about, if any.</summary>
+        public object SmartPart { get; }
     }
 }

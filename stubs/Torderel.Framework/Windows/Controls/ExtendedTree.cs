@@ -2,7 +2,7 @@
  * Stand-in for the host control library's tree (Torderel.Framework.Windows.Controls.ExtendedTree):
  * a Windows Forms tree view of ExtendedTreeNodes. AfterCheck reports a node whose check state
  * changed, by a click on its check box or by CheckedState. Single-click mode and the command bar
- * host are kept.
+ * host are kept; whether one click executes a node (SingleClickExecution) is for its owner.
  */
 using System;
 using System.Windows.Forms;
@@ -19,6 +19,8 @@ namespace Torderel.Framework.Windows.Controls
         public new ExtendedTreeNodeCollection Nodes => new ExtendedTreeNodeCollection(base.Nodes);
 
         public bool SingleClickMode { get; set; }
+
+        public bool SingleClickExecution { get; set; }
 
         public ICommandBarHost CommandBarHost { get; set; }
 

@@ -42,7 +42,7 @@ namespace PeldeRel.Configuration.Interface.Business.ARP
     
     bool DeleteRegister(IArpRegister register);
 
-    int CheckDocsBeforeDelete(IArpBereich bereich, IArpOrdner ordner, IArpRegister register);
+    int CheckDocsBeforeDelete(IArpBereich bereich, IArpOrdner ordner = null, IArpRegister register = null);
 
     bool ChangeArpValuesForDocument(IArpBereich oldBereich, IArpOrdner oldOrdner, IArpRegister oldRegister, IArpRegister newRegister, IArpOrdner newOrdner, IProgress progress);
 

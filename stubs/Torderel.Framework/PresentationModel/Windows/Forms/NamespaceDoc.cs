@@ -1,0 +1,10 @@
+/*
+ * The host framework's namespace Torderel.Framework.PresentationModel.Windows.Forms: parts import it, but call nothing of it, so the stand-in
+ * holds no type of it that they could use.
+ */
+namespace Torderel.Framework.PresentationModel.Windows.Forms
+{
+    internal static class NamespaceDoc
+    {
+    }
+}
