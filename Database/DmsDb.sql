@@ -1,6 +1,7 @@
 -- The DMS database (PostgreSQL form, created by the SQL Server replacement in an empty database at
 -- its first start): the master-data tables N_*, the system row SYS_TORDEREL, the key/value settings
--- u_dms_eigenschaften, the archive's access lists XSACL, users XSUSR_Schema and revisions XREVISE,
+-- u_dms_eigenschaften, the users' saved filters u_dms_filter, the stamps u_dms_stempel(_user), the
+-- archive's access lists XSACL, users XSUSR_Schema and revisions XREVISE,
 -- the document index tables I_ARCHIV / I_BELEG / I_KAMMER with their SysACLUserList tables, and the
 -- TORDEREL view, functions and procedures that the program calls. Tables sit in schema dbo, the
 -- program's own objects in schema torderel; names keep the spelling the program uses. A procedure
@@ -12,6 +13,37 @@ CREATE SCHEMA torderel;
 CREATE TABLE dbo.u_dms_eigenschaften (
     eigenschaft varchar(100) PRIMARY KEY,
     wert varchar(4000)
+);
+
+-- The saved searches (filters) of the users, one row for each condition a filter sets on a column
+-- (e.g. Document.DokuStatus = offen), which the configuration tool reports when a status changes.
+CREATE TABLE dbo.u_dms_filter (
+    ersteller varchar(100),
+    filtername varchar(255),
+    spalte varchar(100),
+    wert varchar(255)
+);
+
+-- The stamps of the DMS (configuration tool's stamp management) and the users each is assigned to
+-- (user id -1: the office's stamps, for every user).
+CREATE TABLE dbo.u_dms_stempel (
+    stempel_id integer,
+    stempel_guid varchar(40),
+    name varchar(255),
+    pfad varchar(1000),
+    text varchar(1000),
+    schriftart varchar(100),
+    textgroesse integer,
+    textfarbe integer,
+    textform integer,
+    skaliert integer,
+    position integer,
+    gueltigkeit integer
+);
+
+CREATE TABLE dbo.u_dms_stempel_user (
+    stempel_guid varchar(40),
+    user_id integer
 );
 
 CREATE TABLE dbo."N_ABS_EMPF" (

@@ -3,7 +3,8 @@
  * the Windows Forms control registered under the type key in the type catalog, built in the work
  * item (so that it gets its services and state) and entered in its SmartParts. A placeholder
  * inside the view (SmartPartPlaceholder) is filled with the smart part of the work item that its
- * name names, else with a new one of the view registered under that name.
+ * name names, else with a new one of the view registered under that name; a workspace inside the
+ * view becomes a workspace of the work item under its control's name.
  */
 using System;
 using System.Linq;
@@ -13,6 +14,7 @@ using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.Windows.Forms;
+using Torderel.Framework.PresentationModel.Workspaces;
 using Torderel.Framework.WorkItemModel;
 
 namespace Torderel.Framework.PresentationModel.SmartParts
@@ -50,6 +52,13 @@ namespace Torderel.Framework.PresentationModel.SmartParts
         {
             foreach (Control child in view.Controls)
             {
+                var workspace = child as IWorkspace;
+                if (workspace != null && !string.IsNullOrEmpty(child.Name) && workItem.Workspaces.Get(child.Name) == null)
+                {
+                    workItem.Workspaces.Add(workspace, child.Name);
+                    if (child is DeckWorkspace deck)
+                        deck.WorkItem = workItem;
+                }
                 var placeholder = child as SmartPartPlaceholder;
                 if (placeholder == null || string.IsNullOrEmpty(placeholder.SmartPartName))
                 {
