@@ -1,0 +1,26 @@
+/*
+ * Tests of the tool's start: the main window with the navigation tree and its first page.
+ */
+using System.Linq;
+using System.Windows.Forms;
+using PeldeRel.Configuration.Presentation;
+using PeldeRel.Configuration.Presentation.Allgemein;
+using Xunit;
+
+namespace PeldeRel.Configuration.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartShowsTheNavigationTreeAndOpensItsFirstPage()
+        {
+            var main = KonfigTool.Shell.Controls.OfType<MainView>().Single();
+            var tree = KonfigTool.Content.WorkItems.OfType<Torderel.Framework.MicroParts.ItemExplorer.ItemExplorerWorkItem>().Single().ExplorerItems;
+
+            Assert.Equal(new[] { "Allgemein", "Arbeitsplatz Integration", "Office Integration" }, tree.Cast<object>().Select(item => item.ToString()));
+            Assert.Contains("Dokument-/Belegstatus", tree[0].Children.Cast<object>().Select(item => item.ToString()));
+            Assert.NotNull(KonfigTool.Content.WorkItems.Get("PeldeRel.Configuration.Workflow.AblagestrukturWorkItem"));
+            Assert.Single(main.Controls.Find("deckWorkspaceConfiguration", true)[0].Controls.OfType<AblagestrukturView>());
+        }
+    }
+}
