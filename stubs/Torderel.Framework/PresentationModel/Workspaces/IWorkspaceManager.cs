@@ -9,7 +9,7 @@ namespace Torderel.Framework.PresentationModel.Workspaces
 {
     public interface IWorkspaceManager
     {
-        IWorkspace AddNewWorkspace(string typeKey, string id, WorkItem workItem);
+        IWorkspace AddNewWorkspace(string id, string typeKey, WorkItem workItem);
 
         void RemoveWorkspace(IWorkspace workspace, WorkItem workItem);
     }

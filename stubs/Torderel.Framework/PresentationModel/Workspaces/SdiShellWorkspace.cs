@@ -1,7 +1,8 @@
 /*
  * The host stand-in's workspace for a dialog of its own (see ISdiWorkspace): a window like the
  * shell's main window, which shows the smart part it is given and appears with it; closing the
- * window tells of the smart part first (SmartPartClosing). It belongs to no host, so it fires no
+ * window tells of the smart part first (SmartPartClosing). The work item it was made for is
+ * activated when the window shows a smart part and when it is activated. It belongs to no host, so it fires no
  * shell topics.
  */
 using System.Windows.Forms;
@@ -16,11 +17,21 @@ namespace Torderel.Framework.PresentationModel.Workspaces
             StartPosition = FormStartPosition.CenterParent;
         }
 
+        /// <summary>The work item the workspace was made for; it is active while the window is.</summary>
+        public WorkItemModel.WorkItem WorkItem { get; set; }
+
         public override void Show(object smartPart, SmartParts.ISmartPartInfo smartPartInfo)
         {
             base.Show(smartPart, smartPartInfo);
             if (!Visible)
                 Show();
+            WorkItem?.Activate();
+        }
+
+        protected override void OnActivated(System.EventArgs e)
+        {
+            base.OnActivated(e);
+            WorkItem?.Activate();
         }
     }
 }

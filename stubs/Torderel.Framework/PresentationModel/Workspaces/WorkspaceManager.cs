@@ -22,7 +22,7 @@ namespace Torderel.Framework.PresentationModel.Workspaces
             this.typeCatalog = typeCatalog;
         }
 
-        public IWorkspace AddNewWorkspace(string typeKey, string id, WorkItem workItem)
+        public IWorkspace AddNewWorkspace(string id, string typeKey, WorkItem workItem)
         {
             Type type = typeCatalog.GetRegisteredType(typeKey) ?? typeof(WorkspaceManager).Assembly.GetType(typeKey);
             if (type != null && type.IsInterface)
@@ -30,6 +30,8 @@ namespace Torderel.Framework.PresentationModel.Workspaces
             if (type == null || !typeof(IWorkspace).IsAssignableFrom(type))
                 throw new InvalidOperationException("No workspace is registered under " + typeKey + ".");
             var workspace = (IWorkspace)Activator.CreateInstance(type);
+            if (workspace is SdiShellWorkspace dialog)
+                dialog.WorkItem = workItem;
             workItem.Workspaces.Add(workspace, id ?? Guid.NewGuid().ToString());
             return workspace;
         }

@@ -11,6 +11,11 @@ namespace Torderel.Framework.Windows.Forms
     {
         private Control smartPart;
 
+        public SmartPartPlaceholder()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
+
         public string SmartPartName { get; set; }
 
         /// <summary>The control shown, or null.</summary>

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 
 namespace Torderel.Framework.Windows.Controls.ExtenderProviders
 {
-    public class MarkerProvider : Component
+    public class MarkerProvider : Component, ISupportInitialize
     {
         private readonly Dictionary<Control, bool> mandatory = new Dictionary<Control, bool>();
         private readonly Dictionary<Control, string> linkTexts = new Dictionary<Control, string>();
@@ -45,6 +45,14 @@ namespace Torderel.Framework.Windows.Controls.ExtenderProviders
         public void SetNoteLinkText(Control control, string text)
         {
             linkTexts[control] = text;
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
     }
 }

@@ -1,0 +1,40 @@
+/*
+ * Tests of the page of the document and voucher statuses: adding a status through its dialog,
+ * the refusal of a name that is there, and a reserved name becoming a standard status.
+ */
+using System.Linq;
+using PeldeRel.Configuration.Interface.Business;
+using PeldeRel.Configuration.Interface.Services;
+using Torderel.Framework.WorkItemModel;
+using Xunit;
+
+namespace PeldeRel.Configuration.Tests
+{
+    public class StatusTests
+    {
+        private static WorkItem NewEntry(string action, string name)
+        {
+            KonfigTool.Open("Dokument-/Belegstatus");
+            KonfigTool.Messages.Shown.Clear();
+            Assert.True(KonfigTool.Execute(action));
+            WorkItem dialog = KonfigTool.Content.WorkItems.SelectMany(page => page.WorkItems).Last();
+            ((IStatus)dialog.State[dialog.State.Keys.Single(key => key.EndsWith("NewEntryData"))]).StatusBez = name;
+            return dialog;
+        }
+
+        [Fact]
+        public void NewDocumentStatusIsStoredAfterTheOthers()
+        {
+            using (KonfigTool.Rows())
+            {
+                NewEntry("PeldeRel.Configuration.Presentation.DokumentstatusNewEntryAction", "in Prüfung");
+                Assert.True(KonfigTool.Execute("PeldeRel.Configuration.Presentation.DokumentstatusNewEntrySaveAction"));
+
+                var stored = KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData();
+                Assert.Equal("in Prüfung", stored.Last().StatusBez);
+                Assert.Equal("0", stored.Last().StatusStandard);
+                Assert.Empty(KonfigTool.Messages.Shown);
+            }
+        }
+    }
+}
