@@ -36,5 +36,40 @@ namespace PeldeRel.Configuration.Tests
                 Assert.Empty(KonfigTool.Messages.Shown);
             }
         }
+
+        [Fact]
+        public void NameOfAStatusThatIsThereIsRefused()
+        {
+            using (KonfigTool.Rows())
+            {
+                string name = KonfigTool.Service<IDmsDataManger>().GetBelegstatusData().Select(status => status.StatusBez).DefaultIfEmpty("gebucht").First();
+                if (!KonfigTool.Service<IDmsDataManger>().GetBelegstatusData().Any())
+                    KonfigTool.Service<IDmsDataManger>().AddNewBelegstatus(new Data.Business.Status { StatusBez = name });
+                int before = KonfigTool.Service<IDmsDataManger>().GetBelegstatusData().Count;
+
+                NewEntry("PeldeRel.Configuration.Presentation.BelegstatusNewEntryAction", name.ToUpperInvariant());
+                KonfigTool.Execute("PeldeRel.Configuration.Presentation.BelegstatusNewEntrySaveAction");
+
+                Assert.Equal("DMS90036", KonfigTool.Messages.Shown.Single().Key);
+                Assert.Equal(before, KonfigTool.Service<IDmsDataManger>().GetBelegstatusData().Count);
+                KonfigTool.Execute("PeldeRel.Configuration.Presentation.BelegstatusNewEntryCloseAction");
+            }
+        }
+
+        [Fact]
+        public void ReservedNameBecomesAStandardStatus()
+        {
+            using (KonfigTool.Rows())
+            {
+                foreach (var status in KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData(true).Where(status => status.StatusBez == "zur Unterschrift"))
+                    KonfigTool.Service<IDmsDataManger>().DeleteDokumentstatus(status);
+
+                NewEntry("PeldeRel.Configuration.Presentation.DokumentstatusNewEntryAction", "zur Unterschrift");
+                KonfigTool.Execute("PeldeRel.Configuration.Presentation.DokumentstatusNewEntrySaveAction");
+
+                Assert.Equal("1", KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData().Single(status => status.StatusBez == "zur Unterschrift").StatusStandard);
+                Assert.Equal(new object[] { "zur Unterschrift" }, KonfigTool.Messages.Shown.Single(message => message.Key == "DMS90040").Value);
+            }
+        }
     }
 }

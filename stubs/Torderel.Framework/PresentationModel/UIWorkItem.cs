@@ -3,7 +3,8 @@
  * .PresentationModel.UIWorkItem): a work item whose views are shown in workspaces. When it is
  * initialized it creates its workspaces (InitializeWorkspaces) and its smart parts
  * (InitializeSmartParts); when it terminates, the Release methods and TerminateWorkItems remove
- * them and end its child work items.
+ * them and end its child work items; when it has terminated, its smart parts leave their
+ * workspaces.
  */
 using System.Linq;
 using Torderel.Framework.WorkItemModel;
@@ -17,6 +18,13 @@ namespace Torderel.Framework.PresentationModel
             base.OnInitialized();
             InitializeWorkspaces();
             InitializeSmartParts();
+        }
+
+        /// <summary>A terminated work item's smart parts leave their workspaces.</summary>
+        protected override void OnTerminated()
+        {
+            ReleaseSmartParts();
+            base.OnTerminated();
         }
 
         protected virtual void InitializeWorkspaces()

@@ -4,7 +4,7 @@
  * and knows its Parent and RootWorkItem. Objects built in it are wired to the root's event broker
  * and its state.
  * Life cycle: built (OnInitialized), Run (OnRunStarted), Activate/Deactivate (OnActivated,
- * OnDeactivated), Terminate (OnTerminating may cancel; children first; its IBuilderAware objects are
+ * OnDeactivated; activating a work item deactivates its active sibling), Terminate (OnTerminating may cancel; children first; its IBuilderAware objects are
  * torn down; OnTerminated; Dispose).
  */
 using System;
@@ -90,10 +90,13 @@ namespace Torderel.Framework.WorkItemModel
             OnRunStarted();
         }
 
+        /// <summary>Activates the work item; the sibling that was active is deactivated first (one active child per parent).</summary>
         public void Activate()
         {
             if (Status != WorkItemStatus.Inactive)
                 return;
+            foreach (WorkItem sibling in Parent?.WorkItems.Where(item => item != this && item.Status == WorkItemStatus.Active).ToList() ?? new List<WorkItem>())
+                sibling.Deactivate();
             Status = WorkItemStatus.Active;
             OnActivated();
         }

@@ -2,7 +2,8 @@
  * The host stand-in's workspace for a dialog of its own (see ISdiWorkspace): a window like the
  * shell's main window, which shows the smart part it is given and appears with it; closing the
  * window tells of the smart part first (SmartPartClosing). The work item it was made for is
- * activated when the window shows a smart part and when it is activated. It belongs to no host, so it fires no
+ * activated when the window shows a smart part and when it is activated; the window closes
+ * with its last smart part, and closing it activates anew the work item that opened it. It belongs to no host, so it fires no
  * shell topics.
  */
 using System.Windows.Forms;
@@ -32,6 +33,25 @@ namespace Torderel.Framework.PresentationModel.Workspaces
         {
             base.OnActivated(e);
             WorkItem?.Activate();
+        }
+
+        /// <summary>Removes the smart part; the window closes with its last one.</summary>
+        public override void Close(object smartPart)
+        {
+            base.Close(smartPart);
+            if (Controls.Count == 0 && !IsDisposed)
+                Close();
+        }
+
+        /// <summary>Gives the activation back to the work item that opened the dialog.</summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            WorkItemModel.WorkItem opener = WorkItem?.Parent;
+            if (opener == null || opener.Status == WorkItemModel.WorkItemStatus.Terminated)
+                return;
+            opener.Deactivate();
+            opener.Activate();
         }
     }
 }

@@ -72,7 +72,7 @@ namespace Torderel.Framework.PresentationModel.Workspaces
             Activate();
         }
 
-        public void Close(object smartPart)
+        public virtual void Close(object smartPart)
         {
             Controls.Remove(WindowWorkspace.ControlOf(smartPart));
         }
