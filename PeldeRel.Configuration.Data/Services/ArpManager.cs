@@ -59,11 +59,23 @@ namespace PeldeRel.Configuration.Data.Services
         /// <summary>The business-office installation files into the same structure.</summary>
         public IList<IArpBereich> GetBoBereichCollection() => GetBereichCollection();
 
-        public IArpBereich GetBereich(string id) => GetBereichCollection().FirstOrDefault(bereich => Same(bereich.Id, id));
+        /// <summary>The area with the number; a new, empty area for no number.</summary>
+        public IArpBereich GetBereich(string id)
+        {
+            return string.IsNullOrEmpty(id) ? new ArpBereich() : GetBereichCollection().FirstOrDefault(bereich => Same(bereich.Id, id));
+        }
 
-        public IArpOrdner GetOrdner(string id) => GetBereichCollection().SelectMany(bereich => bereich.Ordner).FirstOrDefault(ordner => Same(ordner.Id, id));
+        /// <summary>The folder with the number; a new, empty folder for no number.</summary>
+        public IArpOrdner GetOrdner(string id)
+        {
+            return string.IsNullOrEmpty(id) ? new ArpOrdner() : GetBereichCollection().SelectMany(bereich => bereich.Ordner).FirstOrDefault(ordner => Same(ordner.Id, id));
+        }
 
-        public IArpRegister GetRegister(string id) => GetBereichCollection().SelectMany(bereich => bereich.Ordner).SelectMany(ordner => ordner.Register).FirstOrDefault(register => Same(register.Id, id));
+        /// <summary>The register with the number; a new, empty register for no number.</summary>
+        public IArpRegister GetRegister(string id)
+        {
+            return string.IsNullOrEmpty(id) ? new ArpRegister() : GetBereichCollection().SelectMany(bereich => bereich.Ordner).SelectMany(ordner => ordner.Register).FirstOrDefault(register => Same(register.Id, id));
+        }
 
         public IArpRegister GetEmptyRegister(IArpOrdner ordner) => new ArpRegister(ordner) { Name = string.Empty, Zugriffsliste = ordner?.Zugriffsliste };
 
