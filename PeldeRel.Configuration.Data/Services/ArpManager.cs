@@ -224,7 +224,7 @@ namespace PeldeRel.Configuration.Data.Services
             string condition = register != null ? "ARP_REGISTER_ID = " + register.Id.ToString(CultureInfo.InvariantCulture)
                 : ordner != null ? "ARP_ORDNER_ID = " + ordner.Id.ToString(CultureInfo.InvariantCulture)
                 : bereich != null ? "ARP_BEREICH_ID = " + bereich.Id.ToString(CultureInfo.InvariantCulture) : null;
-            return condition == null ? null : SaperionAccessController.Archive.SelectQuery("I_ARCHIV", condition);
+            return condition == null ? null : SaperionAccessController.LoggedIn.SelectQuery("I_ARCHIV", condition);
         }
 
         private static IList<string> Numbers(IArpBereich bereich, IArpOrdner ordner, IArpRegister register)

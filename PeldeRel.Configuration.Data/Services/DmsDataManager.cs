@@ -194,7 +194,7 @@ namespace PeldeRel.Configuration.Data.Services
         private static IList<string> Documents(string table, string field, string numberField, string value)
         {
             var numbers = new List<string>();
-            ISaperionApplication archive = SaperionAccessController.Archive;
+            ISaperionApplication archive = SaperionAccessController.LoggedIn;
             using (ICursor cursor = archive.SelectQuery(table, field + " = '" + (value ?? string.Empty).Replace("'", "''") + "'"))
             {
                 for (bool found = cursor.First(); found; found = cursor.Next())

@@ -46,6 +46,17 @@ namespace PeldeRel.Configuration.Data.Services
         /// <summary>The archive client's application of the program.</summary>
         internal static ISaperionApplication Archive => DmsServiceProvider.GetService<ISaperionApplication>();
 
+        /// <summary>The archive client's application with the workplace user logged in.</summary>
+        internal static ISaperionApplication LoggedIn
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(Archive.UserName))
+                    Archive.Login(Environment.UserName);
+                return Archive;
+            }
+        }
+
         public bool Initialize()
         {
             Tracer.Information(TraceCategory, "Archiv {0}", Archive.Version);

@@ -21,10 +21,11 @@ namespace PeldeRel.Configuration.Tests
         {
             WorkItem page = Page;
             KonfigTool.Messages.Shown.Clear();
-            Assert.True(KonfigTool.Execute("PeldeRel.Configuration.Presentation.AblagestrukturNewEditBereichAction"));
-            WorkItem dialog = page.WorkItems.Last();
-            ((IArpBereich)dialog.State["PeldeRel.Configuration.Ablagestruktur.Bereich"]).NameDms = name;
-            KonfigTool.Execute("PeldeRel.Configuration.Presentation.AblagestrukturNewEditBereichSaveChangesAction");
+            KonfigTool.InDialog("PeldeRel.Configuration.Presentation.AblagestrukturNewEditBereichAction", dialog =>
+            {
+                ((IArpBereich)dialog.State["PeldeRel.Configuration.Ablagestruktur.Bereich"]).NameDms = name;
+                KonfigTool.Execute("PeldeRel.Configuration.Presentation.AblagestrukturNewEditBereichSaveChangesAction");
+            });
         }
 
         private static IArpBereich Stored(string name) => KonfigTool.Service<IArpManager>().GetBereichCollection().SingleOrDefault(bereich => bereich.NameDms == name);
@@ -53,7 +54,6 @@ namespace PeldeRel.Configuration.Tests
 
                 Assert.Equal(new object[] { name.ToUpperInvariant() }, KonfigTool.Messages.Shown.Single(message => message.Key == "DMS90004").Value);
                 Assert.NotNull(Stored(name));
-                KonfigTool.Execute("PeldeRel.Configuration.Presentation.AblagestrukturNewEditBereichCloseAction");
             }
         }
 
@@ -65,11 +65,7 @@ namespace PeldeRel.Configuration.Tests
                 string name = "Bereich " + Guid.NewGuid().ToString("N").Substring(0, 8);
                 NewBereich(name);
                 WorkItem page = Page;
-                page.Activate();
-                Assert.True(KonfigTool.Execute("PeldeRel.Configuration.Presentation.AblagestrukturNewEditBereichAction") || true);
-                KonfigTool.Execute("PeldeRel.Configuration.Presentation.AblagestrukturNewEditBereichCloseAction");
-                var view = page.SmartParts.OfType<AblagestrukturView>().Single();
-                var grid = view.Controls.Find("extendedGridArp", true).OfType<ExtendedGrid>().Single();
+                var grid = KonfigTool.Shell.Controls.Find("extendedGridArp", true).OfType<ExtendedGrid>().Single();
                 KonfigTool.Messages.Shown.Clear();
                 grid.ClearSelection();
                 grid.Rows.Cast<DataGridViewRow>().Single(row => ((IArpBereich)row.DataBoundItem).NameDms == name).Selected = true;

@@ -41,7 +41,7 @@ namespace PeldeRel.Configuration.Tests
 
         public static ShellWorkspace Shell => Workplace == null ? null : shell;
 
-        public static MainWorkItem Main => Root.WorkItems.OfType<MainWorkItem>().Single();
+        public static MainWorkItem Main => Root.WorkItems.OfType<MainWorkItem>().First();
 
         public static WorkItem Content => Main.WorkItems.Get("PeldeRel.Configuration.ContentWorkItem");
 
@@ -50,7 +50,7 @@ namespace PeldeRel.Configuration.Tests
         public static T Service<T>() => Root.Services.Get<T>();
 
         /// <summary>Writes the archive client's settings for the test and names them for the stand-in.</summary>
-        public static void Prepare(string groups = "ARCHIV;Administratoren")
+        public static void Prepare(string groups = "ARCHIV;Administratoren", string file = "Saperion.settings.xml")
         {
             Directory.CreateDirectory(Folder);
             string bin = Path.GetDirectoryName(typeof(KonfigTool).Assembly.Location);
@@ -62,9 +62,9 @@ namespace PeldeRel.Configuration.Tests
                          "    <Database Name=\"I_BELEG\">\n      <Field Name=\"BELEG_NR\" Type=\"Integer\" Length=\"10\" Index=\"true\" />\n      <Field Name=\"BELEG_STATUS\" Type=\"Text\" Length=\"100\" />\n    </Database>")
                 .Replace("</Users>", "<User Name=\"" + Environment.UserName + "\" Password=\"\" Fullname=\"Konfiguration\" ID=\"12\" EMail=\"\" Groups=\"" + groups + "\" PasswordRequired=\"false\" />\n  </Users>")
                 .Replace("</Groups>", "<Group Name=\"Administratoren\" FullName=\"DMS-Administratoren\" ID=\"102\" Description=\"\" Role=\"\" />\n  </Groups>");
-            File.WriteAllText(Path.Combine(Folder, "Saperion.settings.xml"), settings);
+            File.WriteAllText(Path.Combine(Folder, file), settings);
             File.WriteAllText(Path.Combine(Folder, "InstalledComponents.ini"), "[K0000128]\n");
-            Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(Folder, "Saperion.settings.xml"));
+            Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(Folder, file));
             Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_COMPONENTS", Path.Combine(Folder, "InstalledComponents.ini"));
         }
 
@@ -80,6 +80,18 @@ namespace PeldeRel.Configuration.Tests
             shell.Show();
             Application.DoEvents();
             return workplace;
+        }
+
+        /// <summary>Runs one more configuration tool in a shell window of its own (whose topics reach no one, as those of a second start of the shell).</summary>
+        public static ShellWorkspace StartAnother()
+        {
+            var another = new ShellWorkspace("IShellWorkItem");
+            var tool = (Torderel.Framework.PresentationModel.IShellWorkItem)Root.WorkItems.AddNew(typeof(MainWorkItem));
+            tool.Run(another);
+            if (!another.IsDisposed)
+                another.Show();
+            Application.DoEvents();
+            return another;
         }
 
         /// <summary>Opens the page of the navigation tree with the text, as a click on it does, and gives its work item.</summary>
@@ -98,8 +110,37 @@ namespace PeldeRel.Configuration.Tests
         public static bool Execute(string action)
         {
             bool done = Service<IActionManager>().Execute(action);
-            Application.DoEvents();
+            for (int round = 0; round < 5; round++)
+                Application.DoEvents();
             return done;
+        }
+
+        /// <summary>
+        /// Runs the action that opens a dialog and, once the dialog shows, the steps in it (inside
+        /// its modal loop); a dialog still open after them is closed, as the user closes it.
+        /// </summary>
+        public static void InDialog(string action, Action<WorkItem> steps)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<SdiShellWorkspace>().LastOrDefault(form => form.Visible && form.WorkItem != null);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                steps(dialog.WorkItem);
+                if (!dialog.IsDisposed && dialog.Visible)
+                    dialog.Close();
+            };
+            timer.Start();
+            try
+            {
+                Execute(action);
+            }
+            finally
+            {
+                timer.Dispose();
+            }
         }
 
         /// <summary>A transaction of the data layer, rolled back when it is disposed.</summary>

@@ -22,5 +22,29 @@ namespace PeldeRel.Configuration.Tests
             Assert.NotNull(KonfigTool.Content.WorkItems.Get("PeldeRel.Configuration.Workflow.AblagestrukturWorkItem"));
             Assert.Single(main.Controls.Find("deckWorkspaceConfiguration", true)[0].Controls.OfType<AblagestrukturView>());
         }
+
+        [Fact]
+        public void UserOfNoneOfTheToolsGroupsIsTurnedAway()
+        {
+            Assert.NotNull(KonfigTool.Shell);
+            var archive = Torderel.PeldeRel.Shared.Interfaces.DmsServiceProvider.GetService<Torderel.PeldeRel.Shared.Saperion.ISaperionApplication>();
+            string settings = System.Environment.GetEnvironmentVariable("SAPERION_SETTINGS");
+            KonfigTool.Messages.Shown.Clear();
+            try
+            {
+                KonfigTool.Prepare("ARCHIV", "Ohne.settings.xml");
+                archive.Logout();
+
+                var shell = KonfigTool.StartAnother();
+
+                Assert.Equal("DMS90057", KonfigTool.Messages.Shown.Single().Key);
+                Assert.True(shell.IsDisposed || !shell.Visible);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("SAPERION_SETTINGS", settings);
+                archive.Logout();
+            }
+        }
     }
 }

@@ -5,21 +5,21 @@
 using System.Linq;
 using PeldeRel.Configuration.Interface.Business;
 using PeldeRel.Configuration.Interface.Services;
-using Torderel.Framework.WorkItemModel;
 using Xunit;
 
 namespace PeldeRel.Configuration.Tests
 {
     public class StatusTests
     {
-        private static WorkItem NewEntry(string action, string name)
+        private static void NewEntry(string kind, string name)
         {
             KonfigTool.Open("Dokument-/Belegstatus");
             KonfigTool.Messages.Shown.Clear();
-            Assert.True(KonfigTool.Execute(action));
-            WorkItem dialog = KonfigTool.Content.WorkItems.SelectMany(page => page.WorkItems).Last();
-            ((IStatus)dialog.State[dialog.State.Keys.Single(key => key.EndsWith("NewEntryData"))]).StatusBez = name;
-            return dialog;
+            KonfigTool.InDialog("PeldeRel.Configuration.Presentation." + kind + "NewEntryAction", dialog =>
+            {
+                ((IStatus)dialog.State["PeldeRel.Configuration." + kind + "NewEntryData"]).StatusBez = name;
+                KonfigTool.Execute("PeldeRel.Configuration.Presentation." + kind + "NewEntrySaveAction");
+            });
         }
 
         [Fact]
@@ -27,8 +27,7 @@ namespace PeldeRel.Configuration.Tests
         {
             using (KonfigTool.Rows())
             {
-                NewEntry("PeldeRel.Configuration.Presentation.DokumentstatusNewEntryAction", "in Prüfung");
-                Assert.True(KonfigTool.Execute("PeldeRel.Configuration.Presentation.DokumentstatusNewEntrySaveAction"));
+                NewEntry("Dokumentstatus", "in Prüfung");
 
                 var stored = KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData();
                 Assert.Equal("in Prüfung", stored.Last().StatusBez);
@@ -47,12 +46,10 @@ namespace PeldeRel.Configuration.Tests
                     KonfigTool.Service<IDmsDataManger>().AddNewBelegstatus(new Data.Business.Status { StatusBez = name });
                 int before = KonfigTool.Service<IDmsDataManger>().GetBelegstatusData().Count;
 
-                NewEntry("PeldeRel.Configuration.Presentation.BelegstatusNewEntryAction", name.ToUpperInvariant());
-                KonfigTool.Execute("PeldeRel.Configuration.Presentation.BelegstatusNewEntrySaveAction");
+                NewEntry("Belegstatus", name.ToUpperInvariant());
 
                 Assert.Equal("DMS90036", KonfigTool.Messages.Shown.Single().Key);
                 Assert.Equal(before, KonfigTool.Service<IDmsDataManger>().GetBelegstatusData().Count);
-                KonfigTool.Execute("PeldeRel.Configuration.Presentation.BelegstatusNewEntryCloseAction");
             }
         }
 
@@ -64,8 +61,7 @@ namespace PeldeRel.Configuration.Tests
                 foreach (var status in KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData(true).Where(status => status.StatusBez == "zur Unterschrift"))
                     KonfigTool.Service<IDmsDataManger>().DeleteDokumentstatus(status);
 
-                NewEntry("PeldeRel.Configuration.Presentation.DokumentstatusNewEntryAction", "zur Unterschrift");
-                KonfigTool.Execute("PeldeRel.Configuration.Presentation.DokumentstatusNewEntrySaveAction");
+                NewEntry("Dokumentstatus", "zur Unterschrift");
 
                 Assert.Equal("1", KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData().Single(status => status.StatusBez == "zur Unterschrift").StatusStandard);
                 Assert.Equal(new object[] { "zur Unterschrift" }, KonfigTool.Messages.Shown.Single(message => message.Key == "DMS90040").Value);

@@ -4,9 +4,13 @@
  * are the rows of its data source; the drop-down grid (DropDownControl, not shown) holds the same
  * rows and the column settings. An item shows the value of the first visible column of that grid
  * (else its text), a change of the selected item raises SelectedItemChanged. The columns searched
- * while typing and the input prompt are kept.
+ * while typing and the input prompt are kept. The empty entry (null) of a list stands for no
+ * selection: it is no row of the combo box, whose selection is then empty, and a value set from outside
+ * (by a binding) is not reported back as a change.
  */
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
@@ -16,6 +20,7 @@ namespace Torderel.Framework.Windows.Controls
     public class ExtendedGridComboBox : ComboBox
     {
         private int currentGridRowIndex = -1;
+        private bool settingValue;
 
         public ExtendedGridComboBox()
         {
@@ -40,6 +45,17 @@ namespace Torderel.Framework.Windows.Controls
             get { return base.DataSource; }
             set
             {
+                var list = value as IList;
+                if (list != null && list.Contains(null))
+                {
+                    var entries = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(ListBindingHelper.GetListItemType(value)));
+                    foreach (object entry in list)
+                    {
+                        if (entry != null)
+                            entries.Add(entry);
+                    }
+                    value = entries;
+                }
                 DropDownControl.DataSource = value;
                 base.DataSource = value;
             }
@@ -66,6 +82,33 @@ namespace Torderel.Framework.Windows.Controls
         {
             get { return SelectedIndex >= 0 && SelectedIndex < DropDownControl.Rows.Count ? new GridRow(DropDownControl.Rows[SelectedIndex]) : null; }
             set { SelectedIndex = value == null ? -1 : value.Index; }
+        }
+
+        /// <summary>The value of the selected row; a value given from outside (null: no selection) is not reported back as a change.</summary>
+        public new object SelectedValue
+        {
+            get { return base.SelectedValue; }
+            set
+            {
+                settingValue = true;
+                try
+                {
+                    if (value == null || value is DBNull)
+                        SelectedIndex = -1;
+                    else
+                        base.SelectedValue = value;
+                }
+                finally
+                {
+                    settingValue = false;
+                }
+            }
+        }
+
+        protected override void OnSelectedValueChanged(EventArgs e)
+        {
+            if (!settingValue)
+                base.OnSelectedValueChanged(e);
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)
