@@ -1,7 +1,9 @@
 /*
- * Stand-in implementation of the host's message manager (see IMessageManager). The message texts
- * are not part of the stand-in: it shows the key and its arguments in a message box, with Yes, No
- * and Cancel when an answer is asked for. Every message is recorded in Shown; when Answer is set
+ * Stand-in implementation of the host's message manager (see IMessageManager). A message's text is
+ * the entry of its key in a resource set named *.Messages of the loaded plug-ins, with the
+ * arguments put in for {0}, {1}, ...; without one the key and its arguments are shown. It shows
+ * the text in a message box, with Yes, No and Cancel when an answer is asked for (or the buttons
+ * that the set's entry <key>.Buttons names). Every message is recorded in Shown; when Answer is set
  * (as tests do), no box is shown and Answer is returned.
  */
 using System;
@@ -69,7 +71,12 @@ namespace Torderel.Framework.Messages
             Shown.Add(new KeyValuePair<string, object[]>(key, args ?? new object[0]));
             if (Answer.HasValue)
                 return Answer.Value;
-            string text = key + (args == null || args.Length == 0 ? string.Empty : System.Environment.NewLine + string.Join(System.Environment.NewLine, args.Select(arg => Convert.ToString(arg))));
+            string text = Find(key);
+            text = text != null ? string.Format(text, args ?? new object[0])
+                : key + (args == null || args.Length == 0 ? string.Empty : System.Environment.NewLine + string.Join(System.Environment.NewLine, args.Select(arg => Convert.ToString(arg))));
+            MessageBoxButtons asked;
+            if (buttons != MessageBoxButtons.OK && Enum.TryParse(Find(key + ".Buttons"), out asked))
+                buttons = asked;
             switch (MessageBox.Show(text, key, buttons))
             {
                 case DialogResult.OK:
@@ -83,6 +90,21 @@ namespace Torderel.Framework.Messages
                 default:
                     return MessageResult.None;
             }
+        }
+
+        /// <summary>The entry of the key in the message sets of the loaded plug-ins, or null.</summary>
+        private static string Find(string key)
+        {
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(candidate => !candidate.IsDynamic))
+            {
+                foreach (string name in assembly.GetManifestResourceNames().Where(name => name.EndsWith(".Messages.resources", StringComparison.Ordinal)))
+                {
+                    string text = new System.Resources.ResourceManager(name.Substring(0, name.Length - ".resources".Length), assembly).GetString(key);
+                    if (text != null)
+                        return text;
+                }
+            }
+            return null;
         }
     }
 }
