@@ -25,7 +25,7 @@ namespace PeldeRel.Configuration.Presentation
         public MainView()
         {
             Text = "TORDEREL DMS Konfiguration";
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 220 };
+            var split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
             split.Panel1.Controls.Add(deckWorkspaceItemExplorer);
             split.Panel2.Controls.Add(deckWorkspaceConfiguration);
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
@@ -33,6 +33,7 @@ namespace PeldeRel.Configuration.Presentation
             buttons.Controls.Add(btnSpeichern);
             Controls.Add(split);
             Controls.Add(buttons);
+            Load += (sender, e) => split.SplitterDistance = 240;
             btnSpeichern.Click += (sender, e) => Run("PeldeRel.Configuration.SaveSettings");
             btnBeenden.Click += (sender, e) => Run("File.Exit");
         }
