@@ -1,6 +1,7 @@
 /*
  * A profile for archiving an Office document: besides the base settings, the comment a new
- * revision gets by default and whether the revision dialog is left out.
+ * revision gets by default, whether the revision dialog and the revision's mask are left out, and
+ * whether the document is closed once archived.
  */
 namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfileTypes
 {
@@ -17,5 +18,9 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfile
         public string DefaultComment { get; set; }
 
         public bool HideRevisionComment { get; set; }
+
+        public bool HideRevisionMask { get; set; }
+
+        public bool ArchiveAndClose { get; set; }
     }
 }

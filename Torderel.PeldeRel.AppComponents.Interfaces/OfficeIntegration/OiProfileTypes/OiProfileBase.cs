@@ -2,7 +2,7 @@
  * A profile of the office integration: for which application and which users and groups (names
  * separated by semicolons; none means all) it is meant, the archive table (DDC) and index mask it
  * works with, and the field mappings that fill the index values of a new DMS document. The
- * configuration also keeps whether it is active, its key among the profiles (SectionKey), the
+ * configuration also keeps whether it is active, whether the index mask is left out, its key among the profiles (SectionKey), the
  * archive client (SysClient), whether the file name is asked for, and the outcome of its last
  * check (Status) with the image its list shows for it; a copy of it is its own.
  */
@@ -38,6 +38,9 @@ namespace Torderel.PeldeRel.AppComponents.Interfaces.OfficeIntegration.OiProfile
         public string GroupList { get; set; }
 
         public bool Active { get; set; } = true;
+
+        /// <summary>Whether the index mask is left out when the values are complete.</summary>
+        public bool HideMask { get; set; }
 
         public string SectionKey { get; set; }
 
