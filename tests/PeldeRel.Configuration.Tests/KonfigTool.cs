@@ -3,7 +3,8 @@
  * the tool's plug-ins (work items, views, data layer) and the shared data layer (021), the archive
  * client stand-in with settings made for the test (the machine's user without password in the
  * group Administratoren, the status fields of I_ARCHIV and I_BELEG, documents and INI settings in a
- * folder of the test), component K0000128 installed, and the main work item run in a shell window.
+ * folder of the test), component K0000128 installed, Word 2016 registered (Mono's registry in the
+ * test's folder), and the main work item run in a shell window.
  * A test's database changes run in a transaction of the data layer's connection handler that is
  * rolled back after it (Rows); messages are answered without a box.
  */
@@ -64,6 +65,10 @@ namespace PeldeRel.Configuration.Tests
                 .Replace("</Groups>", "<Group Name=\"Administratoren\" FullName=\"DMS-Administratoren\" ID=\"102\" Description=\"\" Role=\"\" />\n  </Groups>");
             File.WriteAllText(Path.Combine(Folder, file), settings);
             File.WriteAllText(Path.Combine(Folder, "InstalledComponents.ini"), "[K0000128]\n");
+            string curVer = Path.Combine(Folder, "registry", "ClassesRoot", "word.application", "curver");
+            Directory.CreateDirectory(curVer);
+            File.WriteAllText(Path.Combine(curVer, "values.xml"), "<values><value name=\"\" type=\"string\">Word.Application.16</value></values>");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
             Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(Folder, file));
             Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_COMPONENTS", Path.Combine(Folder, "InstalledComponents.ini"));
         }
