@@ -9,6 +9,10 @@ namespace Torderel.Framework.Security
         User,
         Admin,
         SuperAdmin,
-        SuperUser
+        SuperUser,
+        Administrator,
+        Reviewer,
+        GroupAdministrator,
+        All
     }
 }

@@ -52,6 +52,13 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             ((MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>()).Answer = MessageResult.OK;
             // The services that the program takes from its service provider live in a root of their own.
             ((MessageManager)DmsServiceProvider.GetService<IMessageManager>()).Answer = MessageResult.OK;
+            // The installation's system row, which the setup writes.
+            using (var handler = workplace.RootWorkItem.Services.Get<IDmsDataModelConnectionManager>(true).GetConnectionHandler())
+            using (var command = new SqlCommand("INSERT INTO SYS_TORDEREL (STAMMDATEN, SYSTIMESTAMP, SYSINDEXSTATE) SELECT 'EO Classic', @time, 0 WHERE NOT EXISTS (SELECT * FROM SYS_TORDEREL)", handler.SqlConnection))
+            {
+                command.Parameters.AddWithValue("@time", DateTime.Now);
+                command.ExecuteNonQuery();
+            }
             return workplace;
         });
 

@@ -3,8 +3,9 @@
  * .PresentationModel.UIWorkItem): a work item whose views are shown in workspaces. When it is
  * initialized it creates its workspaces (InitializeWorkspaces) and its smart parts
  * (InitializeSmartParts); when it terminates, the Release methods and TerminateWorkItems remove
- * them and end its child work items. One that supports an asynchronous run continues its start
- * on a pool thread (OnRunStartedAsync) once OnRunStarted has returned.
+ * them and end its child work items; when it has terminated, its smart parts leave their
+ * workspaces. One that supports an asynchronous run continues its start on a pool thread
+ * (OnRunStartedAsync) once OnRunStarted has returned.
  */
 using System.Linq;
 using System.Threading.Tasks;
@@ -47,6 +48,13 @@ namespace Torderel.Framework.PresentationModel
             base.OnInitialized();
             InitializeWorkspaces();
             InitializeSmartParts();
+        }
+
+        /// <summary>A terminated work item's smart parts leave their workspaces.</summary>
+        protected override void OnTerminated()
+        {
+            ReleaseSmartParts();
+            base.OnTerminated();
         }
 
         protected virtual void InitializeWorkspaces()

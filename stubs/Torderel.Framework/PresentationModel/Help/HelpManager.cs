@@ -35,6 +35,8 @@ namespace Torderel.Framework.PresentationModel.Help
             }
 
             public string Key { get; }
+
+            public string Topic => Key;
         }
     }
 }

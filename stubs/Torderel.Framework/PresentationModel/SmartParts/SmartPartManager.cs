@@ -3,7 +3,10 @@
  * the Windows Forms control registered under the type key in the type catalog, built in the work
  * item (so that it gets its controller, services, dependencies and state), entered in its
  * SmartParts and handed out as a SmartPart; removing it closes it in the workspaces, takes it out
- * of the work item and disposes it.
+ * of the work item and disposes it. A placeholder inside the view (SmartPartPlaceholder) is filled
+ * with the smart part of the work item that its name names, else with a new one of the view
+ * registered under that name; a workspace inside the view becomes a workspace of the work item
+ * under its control's name.
  */
 using System;
 using System.Linq;
@@ -12,6 +15,8 @@ using Torderel.Framework.Collections;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.ServiceModel;
+using Torderel.Framework.Windows.Forms;
+using Torderel.Framework.PresentationModel.Workspaces;
 using Torderel.Framework.WorkItemModel;
 
 namespace Torderel.Framework.PresentationModel.SmartParts
@@ -35,7 +40,43 @@ namespace Torderel.Framework.PresentationModel.SmartParts
             id = id ?? Guid.NewGuid().ToString();
             var control = (Control)workItem.Items.AddNew(type, id);
             workItem.SmartParts.Add(control, id);
+            FillPlaceholders(control, workItem);
             return control as ISmartPart ?? new SmartPart(typeKey, control);
+        }
+
+        public T AddNewSmartPart<T>(string typeKey, WorkItem workItem)
+        {
+            ISmartPart smartPart = AddNewSmartPart(null, typeKey, workItem);
+            return (T)(smartPart is T ? smartPart : smartPart.PlatformObject);
+        }
+
+        private void FillPlaceholders(Control view, WorkItem workItem)
+        {
+            foreach (Control child in view.Controls)
+            {
+                var workspace = child as IWorkspace;
+                if (workspace != null && !string.IsNullOrEmpty(child.Name) && workItem.Workspaces.Get(child.Name) == null)
+                {
+                    workItem.Workspaces.Add(workspace, child.Name);
+                    if (child is DeckWorkspace deck)
+                        deck.WorkItem = workItem;
+                }
+                var placeholder = child as SmartPartPlaceholder;
+                if (placeholder == null || string.IsNullOrEmpty(placeholder.SmartPartName))
+                {
+                    FillPlaceholders(child, workItem);
+                    continue;
+                }
+                placeholder.SmartPart = workItem.SmartParts.Get(placeholder.SmartPartName) as Control
+                    ?? AddNewSmartPart(null, placeholder.SmartPartName, workItem).PlatformObject as Control;
+            }
+        }
+
+        public void RemoveSmartPart(string id, WorkItem workItem)
+        {
+            object control = id == null ? null : workItem.SmartParts.Get(id);
+            if (control != null)
+                RemoveSmartPart(control as ISmartPart ?? new SmartPart(id, (Control)control), workItem);
         }
 
         public void RemoveSmartPart(ISmartPart smartPart, WorkItem workItem)

@@ -1,12 +1,15 @@
 /*
  * Stand-in for the host control library's tab control (Torderel.Framework.Windows.Controls
- * .ExtendedTabControl): a Windows Forms tab control whose tabs show smart parts. Tabs keeps every
- * tab in the order added, hidden ones too; a hidden tab leaves the tab pages until it is shown
- * again. SelectedTabChanged follows each change of the selected tab, also the first selection
- * when tabs are added (raised once the adding code has run).
+ * .ExtendedTabControl): a Windows Forms tab control whose tabs are the ExtendedTabInfo of Tabs
+ * (adding or removing one adds or removes its page) or those AddTab makes for a smart part. Tabs
+ * keeps every tab in the order added, hidden ones too; a hidden tab leaves the tab pages until it
+ * is shown again. SelectedTabChanged follows each change of the selected tab with its index and
+ * tab, also the first selection when tabs are added (raised once the adding code has run), and
+ * SelectTab of the tab already selected raises it again. Tab sizes and mnemonics of the library
+ * are kept.
  */
 using System;
-using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -16,13 +19,19 @@ namespace Torderel.Framework.Windows.Controls
 {
     public class ExtendedTabControl : TabControl
     {
-        private readonly List<ExtendedTabInfo> tabs = new List<ExtendedTabInfo>();
         private ExtendedTabInfo selected;
         private bool pending;
 
+        public ExtendedTabControl()
+        {
+            Tabs = new TabCollection(this);
+        }
+
         public event EventHandler<SelectedTabChangedEventArgs> SelectedTabChanged;
 
-        public IEnumerable<ExtendedTabInfo> Tabs => tabs.ToList();
+        public Collection<ExtendedTabInfo> Tabs { get; }
+
+        public bool AutoScroll { get; set; }
 
         public bool HideDisabledTabs { get; set; }
 
@@ -34,36 +43,35 @@ namespace Torderel.Framework.Windows.Controls
 
         public ExtendedTabInfo AddTab(string title, ISmartPart smartPart)
         {
-            var page = new TabPage(title);
-            var control = (Control)smartPart.PlatformObject;
-            control.Dock = DockStyle.Fill;
-            page.Controls.Add(control);
-            var tab = new ExtendedTabInfo(this, page);
-            tabs.Add(tab);
-            TabPages.Add(page);
-            RaiseWhenChanged();
+            var tab = new ExtendedTabInfo { Title = title, SmartPart = smartPart };
+            Tabs.Add(tab);
             return tab;
         }
 
         public void ShowTab(int index)
         {
-            ExtendedTabInfo tab = tabs[index];
+            ExtendedTabInfo tab = Tabs[index];
             if (TabPages.Contains(tab.Page))
                 return;
-            int position = tabs.Take(index).Count(before => TabPages.Contains(before.Page));
-            TabPages.Insert(position, tab.Page);
+            TabPages.Insert(Position(index), tab.Page);
             RaiseWhenChanged();
         }
 
         public void HideTab(int index)
         {
-            TabPages.Remove(tabs[index].Page);
+            TabPages.Remove(Tabs[index].Page);
             RaiseWhenChanged();
         }
 
-        internal int IndexOf(ExtendedTabInfo tab)
+        public new void SelectTab(int index)
         {
-            return tabs.IndexOf(tab);
+            if (SelectedIndex == index)
+            {
+                selected = null;
+                RaiseWhenChanged();
+            }
+            else
+                base.SelectTab(index);
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)
@@ -82,6 +90,11 @@ namespace Torderel.Framework.Windows.Controls
             }
         }
 
+        private int Position(int index)
+        {
+            return Tabs.Take(index).Count(before => TabPages.Contains(before.Page));
+        }
+
         private void RaiseWhenChanged()
         {
             if (!IsHandleCreated)
@@ -91,12 +104,36 @@ namespace Torderel.Framework.Windows.Controls
             }
             BeginInvoke((Action)(() =>
             {
-                ExtendedTabInfo current = tabs.FirstOrDefault(tab => tab.Page == SelectedTab);
+                ExtendedTabInfo current = Tabs.FirstOrDefault(tab => tab.Page == SelectedTab);
                 if (current == null || current == selected)
                     return;
                 selected = current;
-                SelectedTabChanged?.Invoke(this, new SelectedTabChangedEventArgs(current));
+                SelectedTabChanged?.Invoke(this, new SelectedTabChangedEventArgs(Tabs.IndexOf(current), current));
             }));
+        }
+
+        private sealed class TabCollection : Collection<ExtendedTabInfo>
+        {
+            private readonly ExtendedTabControl owner;
+
+            public TabCollection(ExtendedTabControl owner)
+            {
+                this.owner = owner;
+            }
+
+            protected override void InsertItem(int index, ExtendedTabInfo item)
+            {
+                base.InsertItem(index, item);
+                item.Owner = owner;
+                owner.TabPages.Insert(owner.Position(index), item.Page);
+                owner.RaiseWhenChanged();
+            }
+
+            protected override void RemoveItem(int index)
+            {
+                owner.TabPages.Remove(this[index].Page);
+                base.RemoveItem(index);
+            }
         }
     }
 }

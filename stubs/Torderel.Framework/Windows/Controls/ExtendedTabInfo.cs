@@ -1,36 +1,75 @@
 /*
- * Stand-in for the host control library's tab (Torderel.Framework.Windows.Controls
- * .ExtendedTabInfo): a tab of an ExtendedTabControl with its title; it can be hidden and shown.
+ * Stand-in for a tab of the host's tab control (Torderel.Framework.Windows.Controls
+ * .ExtendedTabInfo): its title, its icon and the smart part it shows, on a Windows Forms tab page;
+ * a smart part set later is shown on the page at once, filling it. The replaceable icon marks the
+ * title with "(!)". A tab of a tab control can be hidden and shown.
  */
 using System.Windows.Forms;
+using Torderel.Framework.PresentationModel.SmartParts;
 
 namespace Torderel.Framework.Windows.Controls
 {
     public class ExtendedTabInfo
     {
-        private readonly ExtendedTabControl owner;
+        private string title;
+        private object smartPart;
+        private ExtendedTabIconType icon;
 
-        internal ExtendedTabInfo(ExtendedTabControl owner, TabPage page)
+        public ExtendedTabInfo()
         {
-            this.owner = owner;
-            Page = page;
+            Page = new TabPage();
         }
 
-        public string Title => Page.Text;
+        public TabPage Page { get; }
 
-        public bool Visible
+        internal ExtendedTabControl Owner { get; set; }
+
+        public string Title
         {
-            get { return owner.TabPages.Contains(Page); }
+            get { return title; }
             set
             {
-                int index = owner.IndexOf(this);
-                if (value)
-                    owner.ShowTab(index);
-                else
-                    owner.HideTab(index);
+                title = value;
+                Page.Text = icon == ExtendedTabIconType.ReplaceableIcon ? value + " (!)" : value;
             }
         }
 
-        internal TabPage Page { get; }
+        public ExtendedTabIconType Icon
+        {
+            get { return icon; }
+            set
+            {
+                icon = value;
+                Title = title;
+            }
+        }
+
+        public object SmartPart
+        {
+            get { return smartPart; }
+            set
+            {
+                smartPart = value;
+                var control = (value as ISmartPart)?.PlatformObject as Control ?? value as Control;
+                if (control != null)
+                {
+                    control.Dock = DockStyle.Fill;
+                    Page.Controls.Add(control);
+                }
+            }
+        }
+
+        public bool Visible
+        {
+            get { return Owner.TabPages.Contains(Page); }
+            set
+            {
+                int index = Owner.Tabs.IndexOf(this);
+                if (value)
+                    Owner.ShowTab(index);
+                else
+                    Owner.HideTab(index);
+            }
+        }
     }
 }

@@ -1,6 +1,6 @@
 /*
- * Stand-in for the host control library's event data of a tab change (Torderel.Framework.Windows
- * .Controls.SelectedTabChangedEventArgs): the newly selected tab.
+ * Stand-in for the arguments of the host tab control's change of the selected tab
+ * (Torderel.Framework.Windows.Controls.SelectedTabChangedEventArgs): its index and the tab.
  */
 using System;
 
@@ -8,10 +8,13 @@ namespace Torderel.Framework.Windows.Controls
 {
     public class SelectedTabChangedEventArgs : EventArgs
     {
-        public SelectedTabChangedEventArgs(ExtendedTabInfo tabInfo)
+        public SelectedTabChangedEventArgs(int index, ExtendedTabInfo tabInfo)
         {
+            Index = index;
             TabInfo = tabInfo;
         }
+
+        public int Index { get; }
 
         public ExtendedTabInfo TabInfo { get; }
     }
