@@ -15,6 +15,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
     {
         string Key { get; }
 
+        /// <summary>Whether the extender shows in the mask (for the filing configuration chosen).</summary>
+        bool Visible { get; }
+
         Type SmartPartType { get; }
 
         string MaskConfigurationKey { get; set; }

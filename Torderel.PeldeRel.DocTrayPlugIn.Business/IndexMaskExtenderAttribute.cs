@@ -1,6 +1,6 @@
 /*
  * Marks an extender of an index mask: the extender's type and its place among the mask's
- * extenders (lowest priority first).
+ * extenders (lowest priority first), given as a number or as a named place (Position).
  */
 using System;
 
@@ -13,6 +13,17 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
         {
             ExtenderType = extenderType;
             Priority = priority;
+        }
+
+        public IndexMaskExtenderAttribute(Type extenderType, Position position)
+            : this(extenderType, (int)position)
+        {
+        }
+
+        /// <summary>Named places among the extenders: Middle is the place between accounting (2) and order management (4).</summary>
+        public enum Position
+        {
+            Middle = 3
         }
 
         public Type ExtenderType { get; }

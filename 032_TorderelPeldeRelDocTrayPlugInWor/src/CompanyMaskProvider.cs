@@ -33,13 +33,7 @@ using Torderel.Framework.WorkItemModel;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Torderel.PeldeRel.DocTrayPlugIn.Workflow.ZUGFeRDIndexMaskExtension.Presentation;
-using ZUGFeRDIndexMaskExtension.Public.Interface.Business.Exceptions;
-using Torderel.ZUGFeRD.Interface.Business;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Business.EventArgs;
-using DMSStammdatenUMarkt.Interface.Domain.Services;
-using Torderel.PeldeRel.DocTrayPlugIn.Workflow.DMSStammdatenUMarktExtension.Presentation;
-using Torderel.DmsExtender.Public.Interface.Data.AccessParameter;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 {
@@ -283,7 +277,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                                 {
                                     //Bestimme Dokument stellvertretend für den Container
                                     SelectedDocument = trayDocument.Container.Documents.First();
-                                    IDictionary<string, string> containerData = CompanyMaskPresentation.GetIndexDataAsDictionary(trayDocument.Container.IndexData);
+                                    Dictionary<string, string> containerData = CompanyMaskPresentation.GetIndexDataAsDictionary(trayDocument.Container.IndexData);
                                     // Restoring the element's data into the mask is needed because
                                     // validation and archiving read their values from the
                                     // presentation, not from the document.
@@ -301,7 +295,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                                     // SelectedDocument is left pointing at the last processed
                                     // element after the loop.
                                     SelectedDocument = trayDocument;
-                                    IDictionary<string, string> trayDocumentData =
+                                    Dictionary<string, string> trayDocumentData =
                                         CompanyMaskPresentation.GetIndexDataAsDictionary(trayDocument.IndexData);
                                     CompanyMaskPresentation.RestoreIndexData(trayDocumentData);
 

@@ -1926,7 +1926,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
             // DataContractSerializer needs the known-type list to create the InvoiceInfo, Invoice,
             // LegalCheckResult and Company entries inside Results. A derived type not on the list
             // fails to deserialize with a SerializationException.
-            var knownTypes = new List<Type>() { typeof(InvoiceInfo), typeof(Invoice), typeof(LegalCheckResult), typeof(Company) };
+            var knownTypes = new List<Type>() { typeof(InvoiceInfo), typeof(Invoice), typeof(LegalCheckResult), typeof(Torderel.ZUGFeRD.Interface.BusinessObjects.Company) };
 
             var serializer = new DataContractSerializer(typeof(T), knownTypes);
             using (var stringReader = new StringReader(xmlString))

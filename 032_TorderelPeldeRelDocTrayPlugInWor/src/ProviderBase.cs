@@ -882,7 +882,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                         {
                             // Takes the first Company among the analysis results, or null if there
                             // is none.
-                            var company = resultsZugferd.Results.Cast<Result>().Where(obj => obj is Company).Select(obj => obj as Company).FirstOrDefault();
+                            var company = resultsZugferd.Results.Cast<Result>().Where(obj => obj is Torderel.ZUGFeRD.Interface.BusinessObjects.Company).Select(obj => obj as Torderel.ZUGFeRD.Interface.BusinessObjects.Company).FirstOrDefault();
 
                             // Accepted when no company was found or its number, formatted with the
                             // invariant culture, equals the general client. For example, company

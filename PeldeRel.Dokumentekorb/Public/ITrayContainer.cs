@@ -16,6 +16,6 @@ namespace PeldeRel.Dokumentekorb.Public
 
         string AnalyzerData { get; }
 
-        IList<ITrayDocument> Documents { get; }
+        ITrayDocumentCollection Documents { get; }
     }
 }

@@ -12,7 +12,7 @@ namespace PeldeRel.Dokumentekorb.Public
     {
         string Id { get; }
 
-        Guid? Guid { get; }
+        Guid? Guid { get; set; }
 
         string Name { get; }
 
@@ -29,7 +29,8 @@ namespace PeldeRel.Dokumentekorb.Public
         /// <summary>The analyser's data (serialized), or "waitforanalysis" / "analysiserroroccurred".</summary>
         string AnalyzerData { get; }
 
-        bool HasNewAnalyserData { get; }
+        /// <summary>Whether this document has analyser data that the given (previously shown) document did not bring.</summary>
+        bool HasNewAnalyserData(ITrayDocument document);
 
         /// <summary>Whether the viewer changed the file since it was saved.</summary>
         bool IsContentDirty { get; }

@@ -22,6 +22,6 @@ namespace PeldeRel.Dokumentekorb.Public
 
         public string AnalyzerData { get; set; }
 
-        public IList<ITrayDocument> Documents { get; } = new List<ITrayDocument>();
+        public ITrayDocumentCollection Documents { get; } = new TrayDocumentCollection();
     }
 }

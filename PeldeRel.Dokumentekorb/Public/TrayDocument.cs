@@ -20,7 +20,7 @@ namespace PeldeRel.Dokumentekorb.Public
 
         public string Id { get; }
 
-        public Guid? Guid { get; }
+        public Guid? Guid { get; set; }
 
         public string Name => Path.GetFileName(Id);
 
@@ -34,7 +34,10 @@ namespace PeldeRel.Dokumentekorb.Public
 
         public string AnalyzerData { get; set; }
 
-        public bool HasNewAnalyserData => false;
+        public bool HasNewAnalyserData(ITrayDocument document)
+        {
+            return !string.IsNullOrEmpty(AnalyzerData) && (document == null || document.Id != Id);
+        }
 
         public bool IsContentDirty => false;
 

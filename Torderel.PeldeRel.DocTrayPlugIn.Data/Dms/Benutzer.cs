@@ -8,5 +8,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
         public string ID { get; set; }
 
         public string Longname { get; set; }
+
+        public string Number { get; set; }
     }
 }

@@ -4,13 +4,18 @@
  * layer's data model accesses; the reference data of the chambers and associations from their
  * tables (N_AKTENZEICHEN, N_EREIGNIS, N_LEHRGANG, N_PERSON, N_PRIORITAET, N_FUNDSTELLE) on the
  * data layer's connection, so that they are read in the transaction the thread has open. A record
- * is live while its SYSINDEXSTATE is below the first state of the archive's jobs (65000).
+ * is live while its SYSINDEXSTATE is below the first state of the archive's jobs (65000). The lists
+ * of a company come from its tables the same way (N_DEBKRED, N_KOST1/N_KOST2, N_ARTIKEL, N_PROJEKT,
+ * N_VORGANG, N_AUFTRAGSAKTE, N_PERSONAL, N_VERTRAGS_STATUS); the business partner types are the
+ * record types (DEBKRED_SATZART) of the live partners, and the business partners of a type begin
+ * with an empty entry (no partner).
  */
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
+using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.ServiceModel;
@@ -46,7 +51,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
         {
             return dataModelAccess.AsDataModelAccess<IUserSchema>().Read(user => user.SysIndexState < FirstJobState)
                                   .OrderBy(user => user.LongName)
-                                  .Select(user => (IBenutzer)new Benutzer { ID = Text(user.Identifier), Longname = user.LongName })
+                                  .Select(user => (IBenutzer)new Benutzer { ID = Text(user.Identifier), Longname = user.LongName, Number = user.EmployeeNumber })
                                   .ToList();
         }
 
@@ -146,13 +151,83 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
                 row => new Fundstelle { ID = Text(row, 0), Description = Text(row, 1) });
         }
 
-        private IList<T> Read<T>(string sql, Func<SqlDataReader, T> map)
+        public IList<IBusinessPartnerType> ReadBusinessPartnerTypes()
+        {
+            return Read<IBusinessPartnerType>(@"SELECT DISTINCT [DEBKRED_SATZART] FROM [dbo].[N_DEBKRED]
+                    WHERE [SYSINDEXSTATE] < @state AND [DEBKRED_SATZART] IS NOT NULL ORDER BY [DEBKRED_SATZART]",
+                row => new BusinessPartnerType { ID = Text(row, 0), Description = Text(row, 0) });
+        }
+
+        public IList<IDmsBaseField> ReadBusinessPartner(string companyNumber, string businessPartnerType)
+        {
+            IList<IDmsBaseField> partners = Read<IDmsBaseField>(@"SELECT [DEBKRED_ID], [DEBKRED_NR], [DEBKRED_BEZ], [DEBKRED_MANDANTNR], [DEBKRED_SATZART], [DEBKRED_ABW_NR]
+                    FROM [dbo].[N_DEBKRED] WHERE [SYSINDEXSTATE] < @state AND [DEBKRED_MANDANTNR] = @company AND [DEBKRED_SATZART] = @type ORDER BY [DEBKRED_BEZ]",
+                row => new BusinessPartner { ID = Text(row, 0), Number = Text(row, 1), Description = Text(row, 2), MandantNr = Text(row, 3), Satzart = Text(row, 4), VariantNumber = Text(row, 5) },
+                "@company", companyNumber, "@type", businessPartnerType);
+            partners.Insert(0, new BusinessPartner { Satzart = businessPartnerType, MandantNr = companyNumber });
+            return partners;
+        }
+
+        public IList<IDmsBaseField> ReadKost(string companyNumber, string kostType)
+        {
+            string table = kostType == "Kost2" ? "N_KOST2" : "N_KOST1";
+            return Read<IDmsBaseField>(@"SELECT [KOST_ID], [KOST_NR], [KOST_LANGBEZ], [KOST_MANDANTNR]
+                    FROM [dbo].[" + table + "] WHERE [SYSINDEXSTATE] < @state AND [KOST_MANDANTNR] = @company ORDER BY [KOST_NR]",
+                row => new DmsBaseField { ID = Text(row, 0), Number = Text(row, 1), Description = Text(row, 2), MandantNr = Text(row, 3) },
+                "@company", companyNumber);
+        }
+
+        public IList<IVertragStatus> ReadVertragStatus()
+        {
+            return Read<IVertragStatus>(@"SELECT [VERTRAGS_STATUS] FROM [dbo].[N_VERTRAGS_STATUS] WHERE [SYSINDEXSTATE] < @state ORDER BY [VERTRAGS_STATUS]",
+                row => new VertragStatus { ID = Text(row, 0), Description = Text(row, 0) });
+        }
+
+        public IList<IDmsBaseField> ReadArtikel(string companyNumber)
+        {
+            return Read<IDmsBaseField>(@"SELECT [ARTIKEL_ID], [ARTIKEL_NR], [ARTIKEL_BEZ], [MANDANT_NR]
+                    FROM [dbo].[N_ARTIKEL] WHERE [SYSINDEXSTATE] < @state AND [MANDANT_NR] = @company ORDER BY [ARTIKEL_NR]",
+                row => new DmsBaseField { ID = Text(row, 0), Number = Text(row, 1), Description = Text(row, 2), MandantNr = Text(row, 3) },
+                "@company", companyNumber);
+        }
+
+        public IList<IDmsBaseField> ReadProjekt(string companyNumber)
+        {
+            return ReadNumbered("[PROJEKT_NR], [PROJEKT_BEZ], [MANDANT_NR] FROM [dbo].[N_PROJEKT]", "[MANDANT_NR]", companyNumber);
+        }
+
+        public IList<IDmsBaseField> ReadVorgang(string companyNumber)
+        {
+            return ReadNumbered("[VORGANG_NR], [VORGANG_BEZ], [MANDANT_NR] FROM [dbo].[N_VORGANG]", "[MANDANT_NR]", companyNumber);
+        }
+
+        public IList<IDmsBaseField> ReadAuftragsakte(string companyNumber)
+        {
+            return ReadNumbered("[AUFTRAG_NR], [AUFTRAG_BEZ], [MANDANT_NR] FROM [dbo].[N_AUFTRAGSAKTE]", "[MANDANT_NR]", companyNumber);
+        }
+
+        public IList<IDmsBaseField> ReadWorker(string companyId)
+        {
+            return ReadNumbered("[PERSONAL_NR], [PERSONAL_NAME], [MANDANT_NR] FROM [dbo].[N_PERSONAL]", "[MANDANT_ID]", companyId);
+        }
+
+        /// <summary>Entries whose number is their id, of the company the column names.</summary>
+        private IList<IDmsBaseField> ReadNumbered(string columnsAndTable, string companyColumn, string company)
+        {
+            return Read<IDmsBaseField>("SELECT " + columnsAndTable + " WHERE [SYSINDEXSTATE] < @state AND " + companyColumn + " = @company ORDER BY 1",
+                row => new DmsBaseField { ID = Text(row, 0), Number = Text(row, 0), Description = Text(row, 1), MandantNr = Text(row, 2) },
+                "@company", company);
+        }
+
+        private IList<T> Read<T>(string sql, Func<SqlDataReader, T> map, params object[] parameters)
         {
             var result = new List<T>();
             using (IConnectionHandler handler = connectionManager.GetConnectionHandler())
             using (var command = new SqlCommand(sql, handler.SqlConnection, handler.SqlTransaction))
             {
                 command.Parameters.AddWithValue("@state", FirstJobState);
+                for (int index = 0; index + 1 < parameters.Length; index += 2)
+                    command.Parameters.AddWithValue((string)parameters[index], parameters[index + 1] ?? DBNull.Value);
                 using (SqlDataReader reader = command.ExecuteReader())
                 {
                     while (reader.Read())

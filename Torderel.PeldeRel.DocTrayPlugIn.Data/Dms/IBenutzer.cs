@@ -8,5 +8,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
         string ID { get; }
 
         string Longname { get; }
+
+        /// <summary>The user's personnel number.</summary>
+        string Number { get; }
     }
 }

@@ -5,6 +5,7 @@
  * occasions, courses, persons, priorities, places of finding). Only live records are listed.
  */
 using System.Collections.Generic;
+using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {
@@ -39,5 +40,26 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
         IList<IPrioritaet> ReadAllPriorities();
 
         IList<IFundstelle> ReadAllPlacesOfFinding();
+
+        IList<IBusinessPartnerType> ReadBusinessPartnerTypes();
+
+        /// <summary>The business partners of the company (by its number) of the type (their Satzart).</summary>
+        IList<IDmsBaseField> ReadBusinessPartner(string companyNumber, string businessPartnerType);
+
+        /// <summary>The cost centres ("Kost1") or cost units ("Kost2") of the company.</summary>
+        IList<IDmsBaseField> ReadKost(string companyNumber, string kostType);
+
+        IList<IVertragStatus> ReadVertragStatus();
+
+        IList<IDmsBaseField> ReadArtikel(string companyNumber);
+
+        IList<IDmsBaseField> ReadProjekt(string companyNumber);
+
+        IList<IDmsBaseField> ReadVorgang(string companyNumber);
+
+        IList<IDmsBaseField> ReadAuftragsakte(string companyNumber);
+
+        /// <summary>The employees of the company (by its id).</summary>
+        IList<IDmsBaseField> ReadWorker(string companyId);
     }
 }

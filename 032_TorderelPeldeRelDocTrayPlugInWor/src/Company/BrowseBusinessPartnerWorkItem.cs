@@ -17,21 +17,16 @@ using Torderel.PeldeRel.DocTrayPlugIn.Interface.Business.Sdd;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.UserMode;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
-using Torderel.PeldeRel.Shared.Interfaces.ServiceAgents.Dms;
 using Torderel.Framework.ActionModel;
-using Torderel.Framework.Commands;
+using Torderel.Framework.Diagnostics;
 using Torderel.Framework.Diagnostics.RealTimeTracing;
 using Torderel.Framework.Messages;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.ServiceModel;
-using Torderel.Framework.UserInterface.WindowsControls;
-using Torderel.Framework.UserInterface.WindowsControls.ViewModel;
 using Torderel.Framework.WorkItemModel;
 using Torderel.Sdd.UI.ClientInterfaces;
-using Torderel.SDD.UI.ClientInterfaces;
-using Framework.Diagnostics;
 using IWorkItemManager = Torderel.Framework.WorkItemModel.IWorkItemManager;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company

@@ -92,6 +92,11 @@ namespace Torderel.Framework.Diagnostics
             Write("Error", category, Format(format, args));
         }
 
+        public static void Error(string category, object value)
+        {
+            Write("Error", category, Convert.ToString(value));
+        }
+
         public static void Error(string category, Exception exception)
         {
             Write("Error", category, Convert.ToString(exception));

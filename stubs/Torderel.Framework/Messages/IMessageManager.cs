@@ -17,6 +17,8 @@ namespace Torderel.Framework.Messages
 
         TResult Show<TResult>(WorkItem owner, string key, params object[] args);
 
+        void Show(IMessageObject message);
+
         void Show(WorkItem owner, IMessageObject message);
 
         void Show(WorkItem owner, IMessageCollection messages);

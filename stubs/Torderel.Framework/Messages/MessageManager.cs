@@ -50,6 +50,11 @@ namespace Torderel.Framework.Messages
             return Show<TResult>(key, args);
         }
 
+        public void Show(IMessageObject message)
+        {
+            Show(null, message);
+        }
+
         public void Show(WorkItem owner, IMessageObject message)
         {
             var stored = message as MessageObject;

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the invoice data the e-invoice recognition read (Torderel.ZUGFeRD.Interface
  * .BusinessObjects.Invoice): date (DateTime.MinValue when unknown), gross amount, number, and
- * whether it is a test invoice.
+ * whether it is a test invoice, and the seller with its tax registrations.
  */
 using System;
 using System.Runtime.Serialization;
@@ -22,5 +22,8 @@ namespace Torderel.ZUGFeRD.Interface.BusinessObjects
 
         [DataMember]
         public bool IsTestInvoice { get; set; }
+
+        [DataMember]
+        public TradeParty Seller { get; set; }
     }
 }

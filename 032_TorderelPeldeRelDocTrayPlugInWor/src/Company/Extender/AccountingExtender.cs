@@ -22,7 +22,6 @@ using Torderel.PeldeRel.DocTrayPlugIn.Interface.Presentation;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Business;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
-using Torderel.PeldeRel.DocTrayPlugIn.PublicEventKeys;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender;
 using Torderel.Framework.Diagnostics;
@@ -869,7 +868,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
             using (Tracer.TraceMethod())
             {
                 // call base.Validate() to ensure that base validation will be processed even if derived validation (locally) returns no validation results
-                var validationResultCollection = Validate("ProgramPart.CompanyAccounting", MaskConfigurationKey, ConfirmConfigurationValue);
+                var validationResultCollection = Validate("ProgramPart.CompanyAccounting", MaskConfigurationKey, ConfirmConfigurationValue, GetType().FullName);
 
                 // Validate future date semantics
                 var futureDateValidatorExtender = CompanyMaskPresentation.GetActiveExtenders<IFutureDateNotValidExtender>().FirstOrDefault() as IFutureDateNotValidExtender;

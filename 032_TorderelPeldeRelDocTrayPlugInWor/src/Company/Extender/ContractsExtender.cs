@@ -34,6 +34,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
     [IndexMaskExtender(typeof(ContractsExtender), IndexMaskExtenderAttribute.Position.Middle)]
     public sealed class ContractsExtender : ExtenderBase, IContractsExtender
     {
+        /// <summary>The name of the contracts extender's view and validation rules.</summary>
+        public const string SmartPartViewId = "Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender.ContractsExtender";
+
         private string contractNumber;
         private DateTime? contractStartDate;
         private DateTime? contractEndDate;
