@@ -7,8 +7,8 @@
  * is live while its SYSINDEXSTATE is below the first state of the archive's jobs (65000). The lists
  * of a company come from its tables the same way (N_DEBKRED, N_KOST1/N_KOST2, N_ARTIKEL, N_PROJEKT,
  * N_VORGANG, N_AUFTRAGSAKTE, N_PERSONAL, N_VERTRAGS_STATUS); the business partner types are the
- * record types (DEBKRED_SATZART) of the live partners, and the business partners of a type begin
- * with an empty entry (no partner).
+ * record types (DEBKRED_SATZART) of the live partners after an empty entry (no type), and the
+ * business partners of a type begin with an empty entry (no partner).
  */
 using System;
 using System.Collections.Generic;
@@ -153,9 +153,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 
         public IList<IBusinessPartnerType> ReadBusinessPartnerTypes()
         {
-            return Read<IBusinessPartnerType>(@"SELECT DISTINCT [DEBKRED_SATZART] FROM [dbo].[N_DEBKRED]
+            IList<IBusinessPartnerType> types = Read<IBusinessPartnerType>(@"SELECT DISTINCT [DEBKRED_SATZART] FROM [dbo].[N_DEBKRED]
                     WHERE [SYSINDEXSTATE] < @state AND [DEBKRED_SATZART] IS NOT NULL ORDER BY [DEBKRED_SATZART]",
                 row => new BusinessPartnerType { ID = Text(row, 0), Description = Text(row, 0) });
+            types.Insert(0, new BusinessPartnerType());
+            return types;
         }
 
         public IList<IDmsBaseField> ReadBusinessPartner(string companyNumber, string businessPartnerType)
@@ -181,6 +183,14 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
         {
             return Read<IVertragStatus>(@"SELECT [VERTRAGS_STATUS] FROM [dbo].[N_VERTRAGS_STATUS] WHERE [SYSINDEXSTATE] < @state ORDER BY [VERTRAGS_STATUS]",
                 row => new VertragStatus { ID = Text(row, 0), Description = Text(row, 0) });
+        }
+
+        public IList<IDmsBaseField> ReadImpersonalAccounts(string companyNumber)
+        {
+            return Read<IDmsBaseField>(@"SELECT [KONTO_ID], [KONTO_NR], [KONTO_BEZ], [KONTO_MANDANT_NR]
+                    FROM [dbo].[N_KONTO_SKIL] WHERE [SYSINDEXSTATE] < @state AND [KONTO_MANDANT_NR] = @company ORDER BY [KONTO_NR]",
+                row => new DmsBaseField { ID = Text(row, 0), Number = Text(row, 1), Description = Text(row, 2), MandantNr = Text(row, 3) },
+                "@company", companyNumber);
         }
 
         public IList<IDmsBaseField> ReadArtikel(string companyNumber)

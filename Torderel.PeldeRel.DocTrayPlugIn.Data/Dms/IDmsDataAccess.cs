@@ -51,6 +51,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 
         IList<IVertragStatus> ReadVertragStatus();
 
+        /// <summary>The impersonal accounts of the company.</summary>
+        IList<IDmsBaseField> ReadImpersonalAccounts(string companyNumber);
+
         IList<IDmsBaseField> ReadArtikel(string companyNumber);
 
         IList<IDmsBaseField> ReadProjekt(string companyNumber);

@@ -3,7 +3,8 @@
  * under the key PeldeRel.Dokumentekorb.Host. The tray is not rebuilt: this work item does what it
  * does with the plug-in. Its documents are the files of the folder that State "Ordner" names (a
  * subfolder is a container: its files are filed as one document); it asks for the plug-in's mask
- * (the work item registered as IIndexMaskProvider), shows it beside the documents with the
+ * (the work item registered as IIndexMaskProvider, or the mask class that State "Maske" names by
+ * its full name, since the plug-in registers each of its masks under that key), shows it beside the documents with the
  * data-quality messages below, with the behaviour "Schleppen" (carry the index data over to the
  * next document, State "Schleppen=true"), shows the index data of the document selected in the
  * list, and files it with "Ablegen" (the filed documents leave the list) or clears the fields.
@@ -49,7 +50,8 @@ namespace PeldeRel.Dokumentekorb.Host
                     documents.Items.Add(new TrayDocument(file, container));
             }
 
-            provider = (ISingleSelectIndexMaskProvider)Services.Get<IWorkItemManager>(true).GetWorkItem<IIndexMaskProvider>(this);
+            string maskKey = State["Maske"] as string ?? typeof(IIndexMaskProvider).FullName;
+            provider = (ISingleSelectIndexMaskProvider)Services.Get<IWorkItemManager>(true).GetWorkItem(this, maskKey);
             var window = new SplitContainer { Dock = DockStyle.Fill };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34 };
             var archive = new Button { Name = "Ablegen", Text = "Ablegen", AutoSize = true };

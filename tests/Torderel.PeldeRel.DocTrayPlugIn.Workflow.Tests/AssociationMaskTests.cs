@@ -33,7 +33,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
         private ISingleSelectIndexMaskProvider ShowMask(bool transferIndexData = false)
         {
             DocTray.Shell(workplace).Show(mask);
-            var provider = (ISingleSelectIndexMaskProvider)workplace.RootWorkItem.Services.Get<IWorkItemManager>(true).GetWorkItem<IIndexMaskProvider>(workplace.RootWorkItem);
+            var provider = (ISingleSelectIndexMaskProvider)workplace.RootWorkItem.Services.Get<IWorkItemManager>(true).GetWorkItem(workplace.RootWorkItem, typeof(AssociationMaskProvider).FullName);
             provider.ShowIndexMask(mask, messages, new IndexMaskBehaviorData { TransferIndexData = transferIndexData });
             return provider;
         }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 
-namespace Torderel.PeldeRel.DocTrayPlugIn.Interface.Business.Dms
+namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
 {
     public interface ICompanyLookUpTableManager
     {
