@@ -1,0 +1,134 @@
+/*
+ * The index mask of the companies (CompanyMaskProvider with its presentation and view), as the
+ * tray uses it: the tray asks for the plug-in's company mask, shows it with its message list,
+ * shows the index data of the selected tray document and files it into I_ARCHIV. The company and
+ * its business partners are rows of the DMS database that the test writes (rolled back).
+ */
+using System.Collections.Generic;
+using System.Linq;
+using PeldeRel.Dokumentekorb.Host;
+using PeldeRel.Dokumentekorb.Public;
+using Torderel.Arbeitsplatz.Shell;
+using Torderel.Framework.Windows.Forms;
+using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+using Torderel.PeldeRel.Shared.Interfaces;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+using Torderel.PeldeRel.Shared.Saperion;
+using Xunit;
+
+namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
+{
+    public class CompanyMaskTests
+    {
+        private readonly Workplace workplace = DocTray.Start();
+        private readonly DeckWorkspace mask = new DeckWorkspace();
+        private readonly MessageList messages = new MessageList();
+
+        private ISingleSelectIndexMaskProvider ShowMask()
+        {
+            DocTray.Shell(workplace).Show(mask);
+            var provider = (ISingleSelectIndexMaskProvider)workplace.RootWorkItem.Services.Get<IWorkItemManager>(true).GetWorkItem(workplace.RootWorkItem, typeof(CompanyMaskProvider).FullName);
+            provider.ShowIndexMask(mask, messages, new IndexMaskBehaviorData());
+            return provider;
+        }
+
+        private static ICompanyMaskPresentation Presentation(ISingleSelectIndexMaskProvider provider)
+        {
+            return (ICompanyMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.CompanyMaskPresentation"];
+        }
+
+        /// <summary>A company with a debtor and a creditor; gives the company's number.</summary>
+        private static string AddCompany(IConnectionHandler rows)
+        {
+            string number = DocTray.Unique(8);
+            DocTray.Sql(rows, "INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, SYSINDEXSTATE, SYSROWID) VALUES (@id, @number, 'Nordhandel GmbH', 0, @row)",
+                "@id", "MD" + number, "@number", number, "@row", "DOCTRAYTEST" + number);
+            DocTray.Sql(rows, "INSERT INTO N_DEBKRED (DEBKRED_ID, DEBKRED_NR, DEBKRED_BEZ, DEBKRED_MANDANTNR, DEBKRED_SATZART, SYSINDEXSTATE) VALUES (1, '10100', 'Kunde Ostwind KG', @number, 'D', 0), (2, '70100', 'Lieferant Papierwerk AG', @number, 'K', 0)",
+                "@number", number);
+            return number;
+        }
+
+        private static IDictionary<string, string> Archived(ITrayDocument document)
+        {
+            using (ICursor cursor = DmsServiceProvider.GetService<ISaperionApplication>().SelectQuery("I_ARCHIV", "UNIQUE_DOK_ID = '" + document.Guid + "'"))
+            {
+                Assert.True(cursor.First());
+                using (IDocument archived = cursor.Document)
+                {
+                    return new[] { "MANDANT_NR", "MANDANT_BEZ", "DEBKRED_NR", "DEBKRED_BEZ", "DEBKRED_CHECK", "BETREFF", "ERSTELLER_BEZ", "BEMERKUNG" }
+                        .ToDictionary(field => field, field => archived.GetProperty(field));
+                }
+            }
+        }
+
+        [Fact]
+        public void Archive_FilesTheSelectedDocumentIntoTheArchiveTableWithTheCompanyAndBusinessPartner()
+        {
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
+            {
+                string company = AddCompany(rows);
+                var provider = ShowMask();
+                var document = new TrayDocument(DocTray.NewFile("Rechnung.pdf"));
+                provider.ShowIndex(document);
+                ICompanyMaskPresentation presentation = Presentation(provider);
+                presentation.SelectedCompany = company;
+                presentation.SelectedBusinessPartner = "2";
+                presentation.Topic = "Rechnung 4711";
+
+                IList<ITrayDocument> archived = provider.Archive(new List<ITrayDocument> { document });
+
+                Assert.Same(document, archived.Single());
+                IDictionary<string, string> values = Archived(document);
+                Assert.Equal(company, values["MANDANT_NR"]);
+                Assert.Equal("Nordhandel GmbH", values["MANDANT_BEZ"]);
+                Assert.Equal("70100", values["DEBKRED_NR"]);
+                Assert.Equal("Lieferant Papierwerk AG", values["DEBKRED_BEZ"]);
+                Assert.Equal("K", values["DEBKRED_CHECK"]);
+                Assert.Equal("Rechnung 4711", values["BETREFF"]);
+                Assert.Equal("Kim Korb", values["ERSTELLER_BEZ"]);
+                Assert.Empty(messages.Messages);
+            }
+        }
+
+        [Fact]
+        public void BusinessPartners_FollowThePartnersTypeAndAnotherTypeClearsPartnerAndType()
+        {
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
+            {
+                string company = AddCompany(rows);
+                var provider = ShowMask();
+                provider.ShowIndex(new TrayDocument(DocTray.NewFile("Brief.pdf")));
+                ICompanyMaskPresentation presentation = Presentation(provider);
+                presentation.SelectedCompany = company;
+
+                Assert.Equal(new[] { null, "1", "2" }, presentation.BusinessPartners.Select(partner => partner.ID));
+                presentation.SelectedBusinessPartner = "1";
+                Assert.Equal("D", presentation.SelectedBusinessPartnerType);
+                Assert.Equal(new[] { null, "1" }, presentation.BusinessPartners.Select(partner => partner.ID));
+
+                presentation.SelectedBusinessPartnerType = "K";
+
+                Assert.Null(presentation.SelectedBusinessPartner);
+                Assert.Null(presentation.SelectedBusinessPartnerType);
+                Assert.Equal(new[] { null, "1", "2" }, presentation.BusinessPartners.Select(partner => partner.ID));
+            }
+        }
+
+        [Fact]
+        public void Archive_WithoutACompanyIsRefusedByTheMandatoryField()
+        {
+            using (DocTray.Rows(workplace))
+            {
+                var provider = ShowMask();
+                var document = new TrayDocument(DocTray.NewFile("Ohne.pdf"));
+                provider.ShowIndex(document);
+
+                IList<ITrayDocument> archived = provider.Archive(new List<ITrayDocument> { document });
+
+                Assert.Empty(archived);
+                Assert.NotEmpty(messages.Messages);
+            }
+        }
+    }
+}
