@@ -116,16 +116,19 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
         }
 
         [Fact]
-        public void Archive_WithoutACompanyIsRefusedByTheMandatoryField()
+        public void Archive_OfSeveralCompaniesNoneIsPreselected_AndWithoutOneTheMandatoryFieldRefusesIt()
         {
-            using (DocTray.Rows(workplace))
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
             {
+                AddCompany(rows);
+                AddCompany(rows);
                 var provider = ShowMask();
                 var document = new TrayDocument(DocTray.NewFile("Ohne.pdf"));
                 provider.ShowIndex(document);
 
                 IList<ITrayDocument> archived = provider.Archive(new List<ITrayDocument> { document });
 
+                Assert.Null(Presentation(provider).SelectedCompany);
                 Assert.Empty(archived);
                 Assert.NotEmpty(messages.Messages);
             }
