@@ -1,6 +1,7 @@
 /*
  * Stand-in implementation of the host's plug-in manager (see IPlugInManager). A plug-in name is an
- * assembly name; it is loaded from the application folder or the folder of this assembly. A plug-in
+ * assembly name; it is loaded from the application folder or the folder of this assembly (one not
+ * found is a PlugInException). A plug-in
  * that a plug-in package of its name defines (see below) is the plug-ins the package lists. On
  * activation every [Service(typeof(I...))] class becomes a service of the root work item (one
  * already registered stays) and is built at once unless AddOnDemand, and every [WorkItem] and
@@ -136,7 +137,14 @@ namespace Torderel.Framework.PlugInModel
                 if (File.Exists(path))
                     return Assembly.LoadFrom(path);
             }
-            return Assembly.Load(plugInName);
+            try
+            {
+                return Assembly.Load(plugInName);
+            }
+            catch (FileNotFoundException e)
+            {
+                throw new PlugInException("Plug-in " + plugInName + " not found.", e);
+            }
         }
     }
 }
