@@ -35,6 +35,11 @@ namespace Torderel.Arbeitsplatz.Shell
 
         private Workplace(IEnumerable<Assembly> plugIns)
         {
+            // The starting thread is the UI thread: the host makes its main window there first.
+            // Mono ties the posts of every Windows Forms context (one control) and the timers of a
+            // thread without windows to the first thread that sets Windows Forms up; were that a
+            // wait dialog's thread, which ends, they would be lost.
+            new WindowsFormsSynchronizationContext();
             RootWorkItem = new WorkItem();
             RootWorkItem.InitializeRootWorkItem();
             RootWorkItem.Services.Add<ITypeCatalog>(typeCatalog);

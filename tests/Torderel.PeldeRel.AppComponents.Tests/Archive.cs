@@ -42,6 +42,20 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             return ocr;
         }
 
+        /// <summary>Has MUELLER lock the document (he holds it then), and logs OCR in again.</summary>
+        public static void HeldByMueller(IDocument document)
+        {
+            Client.Login("MUELLER", "mueller");
+            try
+            {
+                Stored(document).Lock();
+            }
+            finally
+            {
+                Client.Login("OCR", "geheim");
+            }
+        }
+
         /// <summary>Archives a document and gives its archive document.</summary>
         public static IDocument Archived(int number, string subject)
         {

@@ -3,6 +3,7 @@
  * Xvfb: the user edits and saves a note; the report of failed documents lists its rows and its
  * Save exports them to HTML and CSV in the folder last used (dms.ini).
  */
+using System;
 using System.IO;
 using System.Linq;
 using Torderel.PeldeRel.AppComponents.Presentation.Microparts;
@@ -13,8 +14,13 @@ using Xunit;
 
 namespace Torderel.PeldeRel.AppComponents.Tests
 {
-    public class MicropartsTests
+    public class MicropartsTests : IDisposable
     {
+        public void Dispose()
+        {
+            Ui.Forget();
+        }
+
         [Fact]
         public void NoteDialog_ShowsTheNote_AndGivesTheSavedText()
         {

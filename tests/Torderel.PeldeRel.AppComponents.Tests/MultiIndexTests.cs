@@ -96,9 +96,7 @@ namespace Torderel.PeldeRel.AppComponents.Tests
         public void DocumentHeldByAnotherUser_IsReportedAsFailed_AndTheOthersAreIndexed()
         {
             IDocument held = Archive.Archived(Archive.Number(), "Entwurf"), free = Archive.Archived(Archive.Number(), "Entwurf");
-            Archive.Client.Login("MUELLER", "mueller");
-            Archive.Stored(held).Lock();
-            Archive.Client.Login("OCR", "geheim");
+            Archive.HeldByMueller(held);
             string[] failed = null;
             Ui.WhenShown<ReportDialogView>(view => failed = view.ReportList.Items.Cast<ListViewItem>().Select(row => row.SubItems[1].Text).ToArray());
             IndexWith("BETREFF", "Rechnung geprüft");

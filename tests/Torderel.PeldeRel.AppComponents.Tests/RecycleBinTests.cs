@@ -99,9 +99,7 @@ namespace Torderel.PeldeRel.AppComponents.Tests
         public void Delete_OfADocumentHeldByAnotherUser_LeavesIt_AndTheReportSaysWhy()
         {
             IDocument document = Archive.Archived(Archive.Number(), "Bescheid");
-            Archive.Client.Login("MUELLER", "mueller");
-            Archive.Stored(document).Lock();
-            Archive.Client.Login("OCR", "geheim");
+            Archive.HeldByMueller(document);
             string[] row = null;
             Ui.WhenShown<ReportDialogView>(view => row = view.ReportList.Items[0].SubItems.Cast<System.Windows.Forms.ListViewItem.ListViewSubItem>().Select(cell => cell.Text).ToArray());
 
