@@ -188,10 +188,11 @@ namespace Torderel.SqlServerReplacement
             return sb.ToString();
         }
 
+        /// <summary>The ORDER BY clause; SQL Server sorts NULL below every value, PostgreSQL above.</summary>
         private string OrderBy(OrderByClause orderBy)
         {
             return " ORDER BY " + string.Join(", ", orderBy.OrderByElements.Select(o =>
-                Expression(o.Expression) + (o.SortOrder == SortOrder.Descending ? " DESC" : o.SortOrder == SortOrder.Ascending ? " ASC" : "")));
+                Expression(o.Expression) + (o.SortOrder == SortOrder.Descending ? " DESC NULLS LAST" : (o.SortOrder == SortOrder.Ascending ? " ASC" : "") + " NULLS FIRST")));
         }
 
         private string SelectElement(SelectElement element)
