@@ -8,5 +8,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 {
     public interface ICustomIndexDataValidatorExtender : IExtender
     {
+        object ObjectToValidate { get; set; }
     }
 }

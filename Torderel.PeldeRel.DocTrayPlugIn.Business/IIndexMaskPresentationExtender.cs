@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using Torderel.Framework.Extenders;
+using Torderel.Framework.Messages;
 using Torderel.Framework.Validation;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Business
@@ -37,6 +38,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
         IValidationResultCollection Validate();
 
         bool Save(Guid documentGuid);
+
+        void DetermineConfigurationAndVisibility();
+
+        bool ConfirmMessageDisplay(IMessageObject messageObject);
 
         bool ConfirmConfigurationValue(string controlName, ConfiguredProperty configuredProperty, bool preferredValue);
     }

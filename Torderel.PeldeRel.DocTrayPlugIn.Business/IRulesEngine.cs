@@ -7,5 +7,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
     public interface IRulesEngine
     {
         bool IsEnabled { get; set; }
+
+        void AddTarget(object target);
+
+        void ExecuteRules(object target, RuleTrigger trigger);
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Helpers of the index masks' views: the data binding of a view that shows the property a
  * validation result is about, the presentation provider of a control's view, and moving the focus
- * to such a control or to the first bound input control of a mask.
+ * to such a control or to the first bound input control of a mask; whether a text is a Guid.
  */
 using System;
 using System.Linq;
@@ -14,6 +14,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Common
 {
     public static class Utilities
     {
+        /// <summary>Whether the text is a Guid.</summary>
+        public static bool IsGuid(string text)
+        {
+            Guid guid;
+            return Guid.TryParse(text, out guid);
+        }
+
         /// <summary>
         /// The binding below the control (itself included) of the validation result's object and
         /// property, or null.

@@ -8,13 +8,17 @@
  * of a company come from its tables the same way (N_DEBKRED, N_KOST1/N_KOST2, N_ARTIKEL, N_PROJEKT,
  * N_VORGANG, N_AUFTRAGSAKTE, N_PERSONAL, N_VERTRAGS_STATUS); the business partner types are the
  * record types (DEBKRED_SATZART) of the live partners after an empty entry (no type), and the
- * business partners of a type begin with an empty entry (no partner).
+ * business partners of a type begin with an empty entry (no partner). For the tax offices' mask: a
+ * client, order or case file by its Guid or year number, the law office's placeholder client and
+ * order, the users with an employee number, the topic rules (the topics) and the record states
+ * (N_BELEG_STATUS).
  */
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
+using Torderel.PeldeRel.DocTrayPlugIn.Data.Employee;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PlugInModel;
@@ -216,9 +220,64 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
             return ReadNumbered("[AUFTRAG_NR], [AUFTRAG_BEZ], [MANDANT_NR] FROM [dbo].[N_AUFTRAGSAKTE]", "[MANDANT_NR]", companyNumber);
         }
 
-        public IList<IDmsBaseField> ReadWorker(string companyId)
+        public IList<IWorker> ReadWorker(string companyId)
         {
-            return ReadNumbered("[PERSONAL_NR], [PERSONAL_NAME], [MANDANT_NR] FROM [dbo].[N_PERSONAL]", "[MANDANT_ID]", companyId);
+            return Read<IWorker>("SELECT [PERSONAL_NR], [PERSONAL_NAME], [MANDANT_NR], [SYSROWID] FROM [dbo].[N_PERSONAL] WHERE [SYSINDEXSTATE] < @state AND [MANDANT_ID] = @company ORDER BY 1",
+                row => new Worker { ID = Text(row, 0), Number = Text(row, 0), Description = Text(row, 1), MandantNr = Text(row, 2), SysRowId = Text(row, 3) },
+                "@company", companyId);
+        }
+
+        public IClient GetDmsClientInformation(Guid clientId)
+        {
+            string guid = clientId.ToString();
+            return dataModelAccess.AsDataModelAccess<IClient>().Read(client => client.Guid == guid && client.SysIndexState < FirstJobState).FirstOrDefault();
+        }
+
+        public IOrder GetDmsClientAndOrderInformation(Guid clientId, string yearNumber)
+        {
+            IOrder order = dataModelAccess.AsDataModelAccess<IOrder>().Read(item => item.YearNumber == yearNumber && item.SysIndexState < FirstJobState).FirstOrDefault();
+            if (order != null && order.Client == null)
+                order.Client = GetDmsClientInformation(clientId);
+            return order;
+        }
+
+        public ICaseFile GetDmsCasefileInformation(Guid caseFileId)
+        {
+            string guid = caseFileId.ToString();
+            return dataModelAccess.AsDataModelAccess<ICaseFile>().Read(caseFile => caseFile.Guid == guid && caseFile.SysIndexState < FirstJobState).FirstOrDefault();
+        }
+
+        public IDmsBaseField ReadPhantasyMandant()
+        {
+            ISysTorderel placeholder = dataModelAccess.AsDataModelAccess<ISysTorderel>().Read(item => true).FirstOrDefault();
+            return new DmsBaseField { ID = placeholder?.PlaceholderClientIdentifier, Number = placeholder?.PlaceholderClientNumber, Description = placeholder?.PlaceholderClientName };
+        }
+
+        public IDmsBaseField ReadPhantasyAuftrag()
+        {
+            ISysTorderel placeholder = dataModelAccess.AsDataModelAccess<ISysTorderel>().Read(item => true).FirstOrDefault();
+            return new DmsBaseField { ID = placeholder?.PlaceholderOrderYearNumber, Number = placeholder?.PlaceholderOrderYearNumber, Description = placeholder?.PlaceholderOrderName };
+        }
+
+        public void CheckUserId(string employeeNumber, out int state, out string name)
+        {
+            var users = dataModelAccess.AsDataModelAccess<IUserSchema>().Read(user => user.EmployeeNumber == employeeNumber && user.SysIndexState < FirstJobState).ToList();
+            state = users.Count;
+            name = users.Count == 1 ? users[0].LongName : null;
+        }
+
+        public IList<IBetreffKnigge> ReadBetreffKnigge()
+        {
+            return dataModelAccess.AsDataModelAccess<IExtendedTopic>().Read(topic => topic.SysIndexState < FirstJobState)
+                                  .OrderBy(topic => topic.Name)
+                                  .Select(topic => (IBetreffKnigge)new BetreffKnigge { ID = topic.Name, Description = topic.Name })
+                                  .ToList();
+        }
+
+        public IList<IBelegStatus> ReadBelegStatus()
+        {
+            return Read<IBelegStatus>("SELECT [BELEG_STATUS_ID], [BELEG_STATUS_BEZ] FROM [dbo].[N_BELEG_STATUS] WHERE [SYSINDEXSTATE] < @state ORDER BY [BELEG_STATUS_REIHENFOLGE], 1",
+                row => new BelegStatus { ID = Text(row, 0), Description = Text(row, 1) });
         }
 
         /// <summary>Entries whose number is their id, of the company the column names.</summary>

@@ -4,7 +4,10 @@
  * control lists, and the reference data of the chambers and associations (reference numbers,
  * occasions, courses, persons, priorities, places of finding). Only live records are listed.
  */
+using System;
 using System.Collections.Generic;
+using Torderel.PeldeRel.DocTrayPlugIn.Data.Employee;
+using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
@@ -63,6 +66,23 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
         IList<IDmsBaseField> ReadAuftragsakte(string companyNumber);
 
         /// <summary>The employees of the company (by its id).</summary>
-        IList<IDmsBaseField> ReadWorker(string companyId);
+        IList<IWorker> ReadWorker(string companyId);
+
+        IClient GetDmsClientInformation(Guid clientId);
+
+        IOrder GetDmsClientAndOrderInformation(Guid clientId, string yearNumber);
+
+        ICaseFile GetDmsCasefileInformation(Guid caseFileId);
+
+        IDmsBaseField ReadPhantasyMandant();
+
+        IDmsBaseField ReadPhantasyAuftrag();
+
+        /// <summary>State 1: the number is a live employee (name: his name); 0: no employee has it.</summary>
+        void CheckUserId(string employeeNumber, out int state, out string name);
+
+        IList<IBetreffKnigge> ReadBetreffKnigge();
+
+        IList<IBelegStatus> ReadBelegStatus();
     }
 }

@@ -11,7 +11,7 @@ namespace PeldeRel.Dokumentekorb.Host
 {
     public class MessageList : ListBox, IListMessageListener
     {
-        private readonly BindingList<IMessageObject> messages = new BindingList<IMessageObject>();
+        private readonly MessageObjectCollection messages = new MessageObjectCollection();
         private readonly Dictionary<IMessageObject, string> captions = new Dictionary<IMessageObject, string>();
 
         public MessageList()
@@ -27,7 +27,7 @@ namespace PeldeRel.Dokumentekorb.Host
             DataSource = messages;
         }
 
-        public IList<IMessageObject> Messages => messages;
+        public MessageObjectCollection Messages => messages;
 
         public void Show(IMessageObject message, string caption)
         {

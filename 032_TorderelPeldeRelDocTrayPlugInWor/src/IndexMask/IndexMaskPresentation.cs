@@ -2794,7 +2794,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
           var assignmentListing =
             this.SelectedIndexDataType == "LAWFILE"
               ? this.PhantasyDataAccess.GetComfortAssignmentsForLawfile(
-                DocTrayPlugIn.Common.Utilities.IsGuid(SelectedLawfile) ? new Guid(SelectedLawfile) : Guid.Empty)
+                global::Torderel.PeldeRel.DocTrayPlugIn.Common.Utilities.IsGuid(SelectedLawfile) ? new Guid(SelectedLawfile) : Guid.Empty)
               : this.AssignmentDataAccess.GetComfortAssignmentsForClient(
                 this.SelectedClientNumber.GetValueOrDefault().ToString(CultureInfo.InvariantCulture), null);
 
@@ -3471,7 +3471,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
       {
         // Takes the first Company among the results and sets its number through the
         // SelectedClientNumber setter, which ignores numbers not found in Clients.
-        var company = this.ZUGFeRDResult.Results.Cast<Result>().Where(obj => obj is Company).Select(obj => obj as Company).FirstOrDefault();
+        var company = this.ZUGFeRDResult.Results.Cast<Result>().OfType<Torderel.ZUGFeRD.Interface.BusinessObjects.Company>().FirstOrDefault();
 
         if (company != null)
         {

@@ -8,7 +8,7 @@ namespace Torderel.Framework.Messages
 {
     public interface IListMessageListener
     {
-        IList<IMessageObject> Messages { get; }
+        MessageObjectCollection Messages { get; }
 
         void Show(IMessageObject message, string caption);
     }

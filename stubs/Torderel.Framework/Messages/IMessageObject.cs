@@ -26,5 +26,8 @@ namespace Torderel.Framework.Messages
         object RelatedObject { get; set; }
 
         object Context { get; set; }
+
+        /// <summary>Whether a message list hides the message unless it is asked to show it.</summary>
+        bool HiddenByDefault { get; set; }
     }
 }

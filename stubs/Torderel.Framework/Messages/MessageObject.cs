@@ -46,5 +46,7 @@ namespace Torderel.Framework.Messages
         public object RelatedObject { get; set; }
 
         public object Context { get; set; }
+
+        public bool HiddenByDefault { get; set; }
     }
 }

@@ -20,6 +20,9 @@ namespace Torderel.Framework.Validation
 
         object Target { get; }
 
+        /// <summary>The value of the item that was checked.</summary>
+        object ValidationItem { get; set; }
+
         /// <summary>The property of the target the result is about.</summary>
         string Key { get; }
 

@@ -27,6 +27,8 @@ namespace Torderel.Framework.Validation
 
         public object Target { get; }
 
+        public object ValidationItem { get; set; }
+
         public string Key { get; }
 
         public ICollection<IValidationResult> SubResults { get; } = new List<IValidationResult>();

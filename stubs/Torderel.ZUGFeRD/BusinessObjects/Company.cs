@@ -10,6 +10,6 @@ namespace Torderel.ZUGFeRD.Interface.BusinessObjects
     public class Company : Result
     {
         [DataMember]
-        public long Number { get; set; }
+        public ulong Number { get; set; }
     }
 }

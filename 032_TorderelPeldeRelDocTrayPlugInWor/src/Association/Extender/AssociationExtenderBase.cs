@@ -137,5 +137,15 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.Extender
 				return result;
 			}
 		}
+
+		public void DetermineConfigurationAndVisibility()
+		{
+			throw new System.NotSupportedException();
+		}
+
+		public bool ConfirmMessageDisplay(Torderel.Framework.Messages.IMessageObject messageObject)
+		{
+			throw new System.NotSupportedException();
+		}
 	}
 }

@@ -337,5 +337,15 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
         }
 
         #endregion
+
+        public void DetermineConfigurationAndVisibility()
+        {
+            throw new System.NotSupportedException();
+        }
+
+        public bool ConfirmMessageDisplay(Torderel.Framework.Messages.IMessageObject messageObject)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }
