@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace Torderel.Framework.Collections
 {
-    public abstract class LazyLoadCollection<T> : IList<T>
+    public abstract class LazyLoadCollection<T> : IList<T>, IList
     {
         private readonly List<T> items = new List<T>();
         private Task loading;
@@ -81,5 +81,15 @@ namespace Torderel.Framework.Collections
         public bool Remove(T item) { return this.Items.Remove(item); }
         public void RemoveAt(int index) { this.Items.RemoveAt(index); }
         IEnumerator IEnumerable.GetEnumerator() { return this.GetEnumerator(); }
+        object IList.this[int index] { get { return this[index]; } set { this[index] = (T)value; } }
+        bool IList.IsFixedSize { get { return false; } }
+        bool ICollection.IsSynchronized { get { return false; } }
+        object ICollection.SyncRoot { get { return this.items; } }
+        int IList.Add(object value) { this.Add((T)value); return this.Count - 1; }
+        bool IList.Contains(object value) { return value is T && this.Contains((T)value); }
+        int IList.IndexOf(object value) { return value is T ? this.IndexOf((T)value) : -1; }
+        void IList.Insert(int index, object value) { this.Insert(index, (T)value); }
+        void IList.Remove(object value) { if (value is T) this.Remove((T)value); }
+        void ICollection.CopyTo(System.Array array, int index) { ((ICollection)this.Items).CopyTo(array, index); }
     }
 }

@@ -1,0 +1,60 @@
+/*
+ * The index mask of the tax offices: the fields of the mask's presentation that its provider puts
+ * into the State (PeldeRel.Dokumentekorb.Presentation.StateKey.IndexMaskPresentation), bound again
+ * whenever the provider puts a new one there, arranged as the mask configuration of the archive
+ * data (DocumentBasketArchiveData) says.
+ */
+using System.Windows.Forms;
+using Torderel.Framework.PresentationModel.SmartParts;
+using Torderel.Framework.ServiceModel;
+using Torderel.Framework.StateModel;
+using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.DocTrayPlugIn.Business;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
+
+namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.TaxOffice
+{
+    [SmartPart("PeldeRel.Dokumentekorb.Presentation.DokumentekorbIndexMaskView")]
+    public class DokumentekorbIndexMaskView : UserControl
+    {
+        private const string PresentationKey = "PeldeRel.Dokumentekorb.Presentation.StateKey.IndexMaskPresentation";
+        private readonly WorkItem workItem;
+        private readonly MaskForm form = new MaskForm { Name = "panelIndexData" };
+
+        public DokumentekorbIndexMaskView([ServiceDependency] WorkItem workItem)
+        {
+            this.workItem = workItem;
+            Name = "DokumentekorbIndexMaskView";
+            form.AddText("panelIndexDataType", "Ablage in", "SelectedIndexDataType");
+            form.AddChoice("panelClient", "Mandant", "Clients", "Name", "Number", "SelectedClientNumber");
+            form.AddChoice("panelLawfile", "Akte", "Lawfiles", "Name", "ID", "SelectedLawfile");
+            form.AddChoice("panelAssignment", "Auftrag", "Assignments", "Name", "YearOfAssignmentAndNumber", "SelectedAssignment");
+            form.AddChoice("panelTopicRules", "Betreff-Knigge", "TopicRules", "Description", "ID", "SelectedTopicRule");
+            form.AddText("panelTopic", "Betreff", "Topic");
+            form.AddText("panelYearOfAssessment", "Veranlagungsjahre", "SelectedYearOfAssessmentList");
+            form.AddDate("panelDocumentDate", "Dokumentdatum", "DocumentDate");
+            form.AddChoice("panelEmployee", "Mitarbeiter", "Employees", "Name", "Number", "SelectedEmployee");
+            form.AddChoice("panelWorker", "Personal", "Workers", "Description", "SysRowId", "SelectedWorker");
+            form.AddChoice("panelBelegStatus", "Belegstatus", "BelegStatus", "Description", "ID", "SelectedBelegStatus");
+            form.AddText("panelNoticeEmployees", "Zur Kenntnis", "SelectedNoticeEmployeesAsString");
+            form.AddText("panelNote", "Notiz", "Note", true);
+            Controls.Add(form);
+            Bind(workItem.State[PresentationKey] as IIndexMaskPresentation);
+        }
+
+        [StateChanged(PresentationKey)]
+        public void OnPresentationChanged(object sender, StateChangedEventArgs e)
+        {
+            Bind(e.NewValue as IIndexMaskPresentation);
+        }
+
+        private void Bind(IIndexMaskPresentation presentation)
+        {
+            form.Bind(presentation);
+            if (presentation == null)
+                return;
+            var configuration = workItem.Services.Get<IMaskConfigurationManager>(true);
+            form.ApplyConfiguration(configuration.GetConfiguration("DocumentBasketArchiveData", presentation.IndexDataFormConfigurationKey));
+        }
+    }
+}
