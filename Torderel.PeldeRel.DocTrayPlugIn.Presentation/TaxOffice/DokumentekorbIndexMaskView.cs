@@ -29,6 +29,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.TaxOffice
             form.AddChoice("panelClient", "Mandant", "Clients", "Name", "Number", "SelectedClientNumber");
             form.AddChoice("panelLawfile", "Akte", "Lawfiles", "Name", "ID", "SelectedLawfile");
             form.AddChoice("panelAssignment", "Auftrag", "Assignments", "Name", "YearOfAssignmentAndNumber", "SelectedAssignment");
+            form.AddChoice("panelArea", "Bereich", "Bereich", "Description_Dms", "ID", "SelectedBereich");
+            form.AddChoice("panelFolder", "Ordner", "Ordner", "Description", "ID", "SelectedOrdner");
+            form.AddChoice("panelRegister", "Register", "Register", "Description", "ID", "SelectedRegister");
+            form.AddChoice("panelDocumentStatus", "Status", "DocumentStatus", "Description", "ID", "SelectedDocumentStatus");
             form.AddChoice("panelTopicRules", "Betreff-Knigge", "TopicRules", "Description", "ID", "SelectedTopicRule");
             form.AddText("panelTopic", "Betreff", "Topic");
             form.AddText("panelYearOfAssessment", "Veranlagungsjahre", "SelectedYearOfAssessmentList");

@@ -116,7 +116,15 @@ namespace PeldeRel.Dokumentekorb.Host
             if (control == null)
                 throw new InvalidOperationException("Kein Feld " + name + " in der Maske.");
             if (control is ComboBox)
-                ((ComboBox)control).SelectedValue = value;
+            {
+                var choice = (ComboBox)control;
+                // The value as the choice's values write it (numbers, Guids, texts).
+                object item = choice.Items.Cast<object>().FirstOrDefault(entry => string.Equals(Convert.ToString(entry?.GetType().GetProperty(choice.ValueMember)?.GetValue(entry), System.Globalization.CultureInfo.InvariantCulture), value, StringComparison.Ordinal));
+                if (item != null)
+                    choice.SelectedItem = item;
+                else
+                    choice.SelectedValue = value;
+            }
             else if (control is CheckBox)
                 ((CheckBox)control).Checked = string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
             else
