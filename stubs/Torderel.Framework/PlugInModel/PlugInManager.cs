@@ -1,8 +1,8 @@
 /*
  * Stand-in implementation of the host's plug-in manager (see IPlugInManager). A plug-in name is an
  * assembly name; it is loaded from the application folder or the folder of this assembly (one not
- * found is a PlugInException). A plug-in
- * that a plug-in package of its name defines (see below) is the plug-ins the package lists. On
+ * found is a PlugInException). A plug-in that a plug-in package of its name defines (see below) is
+ * the plug-ins the package lists. On
  * activation every [Service(typeof(I...))] class becomes a service of the root work item (one
  * already registered stays) and is built at once unless AddOnDemand, and every [WorkItem] and
  * [SmartPart] class enters the type catalog under its key, every class with a catalog item mark
