@@ -1189,11 +1189,12 @@ namespace PeldeRel.MobileClient.Presentation
       try
       {
         // GetAccessControl throws UnauthorizedAccessException when the working directory's ACL
-        // cannot be read, and PlatformNotSupportedException where there are no ACLs. The fallback opens the per-user config again to build the path. Both
+        // cannot be read. The fallback opens the per-user config again to build the path. Both
         // branches place searchconditions.xml in the config file's folder.
         Directory.GetAccessControl(Directory.GetCurrentDirectory());
         return Directory.GetParent(this._path).FullName + "\\searchconditions.xml";
       }
+      // Mono has no ACLs (PlatformNotSupportedException): saving and loading the search conditions take the fallback.
       catch (Exception exception) when (exception is UnauthorizedAccessException || exception is PlatformNotSupportedException)
       {
         return Directory.GetParent(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath).FullName + "\\searchconditions.xml";

@@ -50,6 +50,12 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
         #endregion Fields
 
+        public TProfile SelectProfile<TProfile>(OiApplication application)
+            where TProfile : OiProfileBase
+        {
+            return (TProfile)SelectProfile(application, typeof(TProfile));
+        }
+
         /// <summary>
         /// Selects a profile of requested type and application; if there are
         /// multiple profiles available, the user is asked to chose one. If no
@@ -59,12 +65,6 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         /// <param name="application">The OI application</param>
         /// <param name="oiProfileType">The requested OI profile type</param>
         /// <returns>The OI profile, if successful; <c>NULL</c> otherwise</returns>
-        public TProfile SelectProfile<TProfile>(OiApplication application)
-            where TProfile : OiProfileBase
-        {
-            return (TProfile)SelectProfile(application, typeof(TProfile));
-        }
-
         public OiProfileBase SelectProfile(OiApplication application, Type oiProfileType)
         {
             // Stays null unless a profile is found or chosen; callers take null as the signal to

@@ -1,6 +1,6 @@
 /*
  * Tracing codes for DibuAnzeigeWorkItem calls. Each is built by Create from fixed leading values,
- * the DibuAnzeigeWorkItem module and a code number.
+ * the DibuAnzeigenWorkItem module and a code number.
  */
 using Torderel.DmsBase.OpCodes;
 

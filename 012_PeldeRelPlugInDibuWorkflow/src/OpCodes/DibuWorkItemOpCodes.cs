@@ -1,6 +1,6 @@
 /*
  * Tracing codes for the shared Dibu work-item calls. Each field is an OPCode built by Create from
- * fixed leading values, the Workflow module and a code number unique within this class.
+ * fixed leading values, the DibuWorkItem module and a code number unique within this class.
  */
 using Torderel.DmsBase.OpCodes;
 

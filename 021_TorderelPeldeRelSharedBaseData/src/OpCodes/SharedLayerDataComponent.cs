@@ -31,8 +31,6 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
             /// Zero is the enum's default, the value an unset Module holds.
             /// </summary>
             None = 0,
-            /// <summary>The application part of the codes that name it, as Layer.SharedLayer.</summary>
-            Application = 9,
             DataMappingService = 1,
             DataModelAccessService = 2,
             DmsDataModelCompositeService = 3,
@@ -42,6 +40,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
             ConnectionHandler = 7,
             ClientDataModelManager = 8,
             SysTorderelDataModelManager = 9,
+            /// <summary>Shares 9 with SysTorderelDataModelManager: the module classes of Object03DataModelManagerModule pass it as their codes' application part, Layer.SharedLayer (9).</summary>
+            Application = 9,
             OrderDataModelManager = 10,
             UserSchemaDataModelManager = 11,
             CaseFileDataModelManager = 12,

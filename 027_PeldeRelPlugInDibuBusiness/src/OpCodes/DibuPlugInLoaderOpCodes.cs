@@ -1,8 +1,8 @@
 /*
  * Defines the tracing codes used while the plug-in loader is constructed and while it loads
  * document management, the viewer and a plug-in package. Every code goes through Create, which
- * combines the Workplace domain, the area, the component and the DmsPlugInLoader module with a
- * local number.
+ * combines the Workplace domain, the application, the component and the DibuPlugInLoader module
+ * with a local number.
  */
 using System.Diagnostics.CodeAnalysis;
 
@@ -18,7 +18,7 @@ namespace PeldeRel.PlugIn.Dibu.Business.OpCodes
     {
         /// <summary>
         /// This follows the same Create pattern as the converter codes but uses this module, so the
-        /// numbers 1 to 4 here pair with DmsPlugInLoader rather than DibuIndexDataConverter.
+        /// numbers 1 to 4 here pair with DibuPlugInLoader rather than DibuIndexDataConverter.
         /// </summary>
         private const Module MODULE = Module.DibuPlugInLoader;
 

@@ -3471,7 +3471,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
       {
         // Takes the first Company among the results and sets its number through the
         // SelectedClientNumber setter, which ignores numbers not found in Clients.
-        var company = this.ZUGFeRDResult.Results.Cast<Result>().OfType<Torderel.ZUGFeRD.Interface.BusinessObjects.Company>().FirstOrDefault();
+        var company = this.ZUGFeRDResult.Results.Cast<Result>().Where(obj => obj is Torderel.ZUGFeRD.Interface.BusinessObjects.Company).Select(obj => obj as Torderel.ZUGFeRD.Interface.BusinessObjects.Company).FirstOrDefault();
 
         if (company != null)
         {

@@ -333,7 +333,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         /// <returns></returns>
         private DQToolDocumentResult MapToDocResult(SqlDataReader reader, string table)
         {
-            // Only XXSYSID and XHDOC are read, by name, so every query must select both; the name
+            // XXSYSID, XHDOC and DOKU_NR are read, by name, so every query must select them; the name
             // indexer of SqlDataReader throws IndexOutOfRangeException for a missing column.
             using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.MapToDocResult, "{0}--{1}", Resource.PlugInNameText, this, reader, table))
             {
