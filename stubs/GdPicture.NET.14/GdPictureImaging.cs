@@ -1,8 +1,10 @@
 /*
  * Stand-in for GdPicture.NET 14: image handling on System.Drawing: images are loaded from a file,
  * stream or byte array and named by a number, their pages counted and selected, and saved as
- * JPEG, PNG or (through PDFsharp) as a PDF of one page. Calls that the program makes only on
- * paths its licence check closes are not rebuilt and throw.
+ * JPEG, PNG or (through PDFsharp) as a PDF of one page. While no licence key has been accepted
+ * (LicenseManager accepts none), loading gives no image (0) and saving refuses with GenericError,
+ * so nothing is read or written. Calls that the program makes only on an image loaded under a
+ * licence are not rebuilt and throw.
  */
 using System;
 using System.Drawing;
@@ -23,6 +25,10 @@ namespace GdPicture14
 
     public int CreateGdPictureImageFromStream(Stream stream)
     {
+      if (!LicenseManager.KeyAccepted)
+      {
+        return 0;
+      }
       try
       {
         return ImageStore.Add(Image.FromStream(stream));
@@ -110,6 +116,10 @@ namespace GdPicture14
     /// </summary>
     public GdPictureStatus SaveAsPDF(int imageId, Stream stream, bool pdfA, string title, string author, string subject, string keywords, string creator)
     {
+      if (!LicenseManager.KeyAccepted)
+      {
+        return GdPictureStatus.GenericError;
+      }
       Image image = ImageStore.Get(imageId);
       if (image == null)
       {
@@ -149,6 +159,10 @@ namespace GdPicture14
 
     private static GdPictureStatus Save(int imageId, string fileName, ImageFormat format)
     {
+      if (!LicenseManager.KeyAccepted)
+      {
+        return GdPictureStatus.GenericError;
+      }
       Image image = ImageStore.Get(imageId);
       if (image == null)
       {

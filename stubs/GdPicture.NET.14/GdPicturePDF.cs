@@ -1,6 +1,7 @@
 /*
- * Stand-in for GdPicture.NET 14: a PDF being built or read. The program uses it only on paths
- * that its licence check closes, so it is not rebuilt: every call throws.
+ * Stand-in for GdPicture.NET 14: a PDF being built or read. The program uses it only past its
+ * licence check, and no licence key is accepted here (LicenseManager), so it does no work and is
+ * not rebuilt: every call throws.
  */
 using System;
 using System.IO;

@@ -2,8 +2,9 @@
  * Stand-in for GdPicture.NET 14: the document viewer, on a PictureBox in a scrolling control. It
  * shows the pages of an image file (each page of a TIFF) or of a PDF, whose pages Ghostscript
  * (gs) renders to images; pages are turned, zoomed (fit width, fit height, 100 %, a factor, in
- * and out by ZoomStep percent), printed and saved as one TIFF. The designer's other settings are
- * kept and have no effect.
+ * and out by ZoomStep percent), printed and saved as one TIFF. While no licence key has been
+ * accepted (LicenseManager accepts none), DisplayFromFile refuses with GenericError and loads
+ * nothing, so the viewer stays empty. The designer's other settings are kept and have no effect.
  */
 using System;
 using System.Collections.Generic;
@@ -92,6 +93,10 @@ namespace GdPicture14
     public GdPictureStatus DisplayFromFile(string fileName)
     {
       CloseDocument();
+      if (!LicenseManager.KeyAccepted)
+      {
+        return GdPictureStatus.GenericError;
+      }
       try
       {
         if (Path.GetExtension(fileName).Equals(".pdf", StringComparison.OrdinalIgnoreCase))

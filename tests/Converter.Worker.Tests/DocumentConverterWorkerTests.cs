@@ -1,14 +1,15 @@
 /*
  * The converter's jobs on sample files made in a temporary folder: images are converted (GIF to
- * PNG, BMP to JPEG, JPEG to PDF); text, Office, mail and HTML files stop where the program finds
- * its outside libraries unlicensed; the can-convert and archive-DVD answers; and the order of the
- * checks before a conversion, licence before page limit and deadline.
+ * PNG, BMP to JPEG); JPEG and TIFF images stop at the imaging library's licence, in a converter of
+ * its own application domain, since the program notes a licence once per process; text, Office,
+ * mail and HTML files stop where the program finds its outside libraries unlicensed; the
+ * can-convert and archive-DVD answers; and the order of the checks before a conversion, licence
+ * before page limit and deadline.
  */
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Text;
 using Xunit;
 using static Converter.Worker.DocumentConverterWorker;
 
@@ -25,7 +26,6 @@ namespace Converter.Worker.Tests
     {
       Assert.Equal(0, Convert(Image("scan.gif", ImageFormat.Gif), "scan.png", TargetFormat.Png));
       Assert.Equal(0, Convert(Image("scan.bmp", ImageFormat.Bmp), "scan.jpg", TargetFormat.Jpg));
-      Assert.Equal(0, Convert(Image("photo.jpg", ImageFormat.Jpeg), "photo.pdf", TargetFormat.Pdf));
 
       using (var png = System.Drawing.Image.FromFile(Path.Combine(_folder, "scan.png")))
       using (var jpg = System.Drawing.Image.FromFile(Path.Combine(_folder, "scan.jpg")))
@@ -34,9 +34,31 @@ namespace Converter.Worker.Tests
         Assert.Equal(new Size(120, 80), png.Size);
         Assert.Equal(ImageFormat.Jpeg, jpg.RawFormat);
       }
-      string pdf = Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(_folder, "photo.pdf")));
-      Assert.StartsWith("%PDF", pdf);
-      Assert.Contains("/Count 1", pdf);
+    }
+
+    /// <summary>
+    /// The first call of a process gets 99 from the program's licence check, which then lets later
+    /// calls pass; the imaging library, with no key accepted, refuses them and writes nothing.
+    /// </summary>
+    [Fact]
+    public void JpegAndTiffImagesStopAtTheImagingLicence()
+    {
+      AppDomain process = AppDomain.CreateDomain("Konverter", null, AppDomain.CurrentDomain.SetupInformation);
+      try
+      {
+        var worker = (WorkerOfItsOwn)process.CreateInstanceAndUnwrap(typeof(WorkerOfItsOwn).Assembly.FullName, typeof(WorkerOfItsOwn).FullName);
+        string tif = Image("fax.tif", ImageFormat.Tiff), jpg = Path.Combine(_folder, "fax.jpg"), pdf = Path.Combine(_folder, "photo.pdf");
+
+        Assert.Equal(99, worker.Convert(tif, jpg, TargetFormat.Jpg));
+        Assert.Equal(1, worker.Convert(Image("photo.jpg", ImageFormat.Jpeg), pdf, TargetFormat.Pdf));
+        Assert.Equal(31, worker.Convert(tif, jpg, TargetFormat.Jpg));
+        Assert.False(File.Exists(jpg));
+        Assert.Equal(0, new FileInfo(pdf).Length);
+      }
+      finally
+      {
+        AppDomain.Unload(process);
+      }
     }
 
     [Fact]
@@ -76,7 +98,6 @@ namespace Converter.Worker.Tests
     public void TheLicenceIsCheckedBeforeThePageLimitAndTheDeadline()
     {
       Assert.Equal(NoAsposeLicence, Convert(Text("scan.pdf", "%PDF-1.4"), "scan.tif", TargetFormat.Tif, maxPages: 0, timeout: 0));
-      Assert.Equal(99, Convert(Image("fax.tif", ImageFormat.Tiff), "fax.jpg", TargetFormat.Jpg, maxPages: 0, timeout: 0));
     }
 
     private int Convert(string source, string target, TargetFormat format, int maxPages = 300, int timeout = 20000)
@@ -106,6 +127,19 @@ namespace Converter.Worker.Tests
       string file = Path.Combine(_folder, name);
       File.WriteAllText(file, content);
       return file;
+    }
+
+    /// <summary>
+    /// A converter in another application domain, whose licence notes start afresh.
+    /// </summary>
+    public class WorkerOfItsOwn : MarshalByRefObject
+    {
+      public int Convert(string source, string target, TargetFormat format)
+      {
+        string info = "";
+        int pages = 0;
+        return new DocumentConverterWorker().ConvertFile(new FileInfo(source), new FileInfo(target), format, ref info, ref pages, 300, 20000, 200);
+      }
     }
   }
 }

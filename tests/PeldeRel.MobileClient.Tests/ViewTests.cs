@@ -1,6 +1,7 @@
 /*
  * The viewer window on a copy of the example export, driven as the program drives it: the read of
- * the export folder and its completion, then the document shown for the first row, and saving,
+ * the export folder and its completion, then the document of the first row handed to the viewer,
+ * which shows no page since its imaging library has no licence key accepted, and saving,
  * clearing and opening a named set of search conditions through the dialog (with the choice lists
  * left at their placeholders: Mono's data binding reads a list's items through the properties of
  * its first item, so it cannot show a chosen client or case file). The folder of the user
@@ -43,11 +44,11 @@ namespace PeldeRel.MobileClient.Tests
     }
 
     [Fact]
-    public void TheDocumentOfTheFirstRowIsShown()
+    public void TheDocumentOfTheFirstRowStopsAtTheViewersLicence()
     {
       var viewer = Field<GdViewer>(Field<Control>(_view, "GDViewControl"), "GdViewer");
 
-      Assert.Equal(1, viewer.PageCount);
+      Assert.Equal(0, viewer.PageCount);
       Assert.EndsWith("01_Rechnung.png", Field<Control>(_view, "GDViewControl").GetType().GetProperty("DocumentPath").GetValue(Field<Control>(_view, "GDViewControl")) as string);
     }
 
