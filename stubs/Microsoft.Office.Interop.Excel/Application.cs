@@ -1,8 +1,8 @@
 /*
  * Stand-in for Excel's object model (Microsoft.Office.Interop.Excel.Application): the Excel
  * application: its name, version and caption, its workbooks, the active workbook, cell and
- * selection, the default save format, events and interactivity, quitting, and the events of its
- * workbooks.
+ * selection, the default save format, events and interactivity, its COM add-ins, quitting, and the
+ * events of its workbooks.
  */
 namespace Microsoft.Office.Interop.Excel
 {
@@ -27,6 +27,8 @@ namespace Microsoft.Office.Interop.Excel
         bool EnableEvents { get; set; }
 
         bool Interactive { get; set; }
+
+        Microsoft.Office.Core.COMAddIns COMAddIns { get; }
 
         void Quit();
     }

@@ -41,6 +41,8 @@ namespace Microsoft.Office.Interop.Excel
 
         public bool Interactive { get; set; } = true;
 
+        public Microsoft.Office.Core.COMAddIns COMAddIns { get; } = new Microsoft.Office.Core.OfficeCOMAddIns();
+
         public void Quit()
         {
             foreach (var workbook in ((WorkbooksClass)Workbooks).Items.ToList())
