@@ -19,7 +19,7 @@ namespace Torderel.Arbeitsplatz.Shell
         private const string Usage =
             "Torderel.Arbeitsplatz.Shell.exe [--plugins a.dll,b.dll] <entry> [arguments]\n" +
             "  IPrerequisitesEntryPoint                    check the plug-ins' prerequisites and print them\n" +
-            "  IUIWorkItemEntryPoint <command> [...]       check, start the entry work items, execute each command\n" +
+            "  IUIWorkItemEntryPoint <command> [...]       check, start the entry work items, open the main window, execute each command\n" +
             "  RequestExecuteKey <instance key> [Name=Value ...]  ask for the execute key of a view with these properties\n" +
             "  IShellWorkItem                              run the tool registered as IShellWorkItem in the main window\n" +
             "  <work item key> [Name=Value ...]            run the work item registered under the key, with these State values, in the main window";
@@ -69,11 +69,13 @@ namespace Torderel.Arbeitsplatz.Shell
                     break;
                 case "IUIWorkItemEntryPoint":
                     workplace.StartEntryPoints(workplace.CheckPrerequisites());
+                    var window = workplace.OpenMainWindow();
                     foreach (string command in arguments.Skip(1))
                     {
                         Console.WriteLine("Execute {0}", command);
                         workplace.Execute(command);
                     }
+                    System.Windows.Forms.Application.Run(window);
                     break;
                 case "RequestExecuteKey":
                     workplace.StartEntryPoints(workplace.CheckPrerequisites());

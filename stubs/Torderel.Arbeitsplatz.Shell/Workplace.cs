@@ -5,8 +5,9 @@
  * them: their [Service] classes become services of the root, their work items and smart parts
  * enter the type catalog; the root then gets the action source host of the main window. The other
  * members do what the workplace does with its plug-ins: check their prerequisites, start their
- * entry work items and hand them commands, ask them for the execute key of a view, and run a work
- * item or a tool in the main window.
+ * entry work items and hand them commands, ask them for the execute key of a view, open the
+ * workplace's main window with the entries' navigation panels, and run a work item or a tool in the
+ * main window.
  */
 using System;
 using System.Collections.Generic;
@@ -14,7 +15,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Torderel.Arbeitsplatz.Core.Business;
 using Torderel.Arbeitsplatz.Core.Interface.PlugIns;
+using Torderel.Arbeitsplatz.Core.Interface.Services;
 using Torderel.Arbeitsplatz.Core.PlugInInterfaces;
 using Torderel.Arbeitsplatz.Core.PlugIns;
 using Torderel.Framework.ActionModel;
@@ -29,6 +32,9 @@ namespace Torderel.Arbeitsplatz.Shell
     public sealed class Workplace
     {
         public const string RequestExecuteKeyTopic = "topic://Torderel.Arbeitsplatz/PlugIn/RequestExecuteKey";
+
+        /// <summary>The key under which the workplace asks the entry points for their navigation panel.</summary>
+        public const string NavigationKey = "Torderel.Arbeitsplatz.Navigation";
 
         private readonly TypeCatalog typeCatalog = new TypeCatalog();
         private readonly List<IUIWorkItemEntryPoint> entryPoints = new List<IUIWorkItemEntryPoint>();
@@ -136,6 +142,23 @@ namespace Torderel.Arbeitsplatz.Shell
             var request = new RequestExecuteKeyEventArg(instanceKey, view);
             RootWorkItem.PublishEvent(RequestExecuteKeyTopic, this, request);
             return request;
+        }
+
+        /// <summary>
+        /// Makes the workplace's main window the shell workspace, with the navigation panel of each
+        /// started entry point that has one for the navigation key; Application.Run shows it.
+        /// </summary>
+        public WorkplaceWindow OpenMainWindow()
+        {
+            var window = new WorkplaceWindow(RootWorkItem, RootWorkItem.Services.Get<IDockBarManager>() as DockBarManager);
+            RootWorkItem.Workspaces.Add(window, "ShellWorkspace");
+            foreach (var entry in entryPoints.Where(entry => entry.IsNaviAvailable(NavigationKey)))
+            {
+                var navigation = entry.GetNaviSmartPart(NavigationKey);
+                if (navigation?.PlatformObject is Control panel)
+                    window.AddNavigation(panel);
+            }
+            return window;
         }
 
         /// <summary>

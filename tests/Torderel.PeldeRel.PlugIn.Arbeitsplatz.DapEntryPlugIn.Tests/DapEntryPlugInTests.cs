@@ -1,9 +1,13 @@
 /*
  * Runs the workplace entry plug-in (011) the way the workplace joins it: the shell's workplace loads
  * the plug-in, checks its prerequisites on an installed environment written for the test, starts
- * its entry work item and hands it commands and execute-key requests. The list executer and the
- * quick-info window that the plug-in's commands reach are played by a work item of the test,
- * registered under the list executer's key, and by a docked window.
+ * its entry work item and hands it commands and execute-key requests. Where the tests look at the
+ * entry's own checks, the list executer and the quick-info window are played by a work item of the
+ * test, registered under the list executer's key, and by a docked window; the other tests run the
+ * workplace plug-in's work items in the workplace's main window on documents of the test's archive.
+ * Since the host's usage control (Nuko) is not rebuilt and its stand-in refuses, the tests of the
+ * quick info and the navigation start the entry as a host whose usage control grants them does:
+ * with no prerequisite that failed.
  */
 using System;
 using System.Collections.Generic;
@@ -15,7 +19,13 @@ using Torderel.Arbeitsplatz.Core.Interface.Services;
 using Torderel.Arbeitsplatz.Core.PlugIns;
 using Torderel.Arbeitsplatz.Shell;
 using Torderel.Framework.Collections;
+using Torderel.Framework.Messages;
 using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.PlugIn.Arbeitsplatz.DmsQuickInfoLoader;
+using Torderel.PeldeRel.PlugIn.Arbeitsplatz.Presentation;
+using Torderel.PeldeRel.PlugIn.Arbeitsplatz.Tasks;
+using Torderel.PeldeRel.Shared.Interfaces;
+using Torderel.PeldeRel.Shared.Saperion;
 using Xunit;
 
 namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn.Tests
@@ -27,10 +37,7 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn.Tests
 
         private static Workplace StartWorkplace(string masterActiveDms, bool kammernUndVerbaende)
         {
-            string settings = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            File.WriteAllText(settings, "MasterActiveDMS=" + masterActiveDms + "\nIsKammernUndVerbaende=" + kammernUndVerbaende + "\n");
-            Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_ENVIRONMENT", settings);
-            var workplace = Workplace.Start(new[] { typeof(UIWorkItemEntryPoint).Assembly });
+            var workplace = Dap.Start(masterActiveDms, kammernUndVerbaende);
             workplace.RootWorkItem.Services.Get<ITypeCatalog>().Add(ListExecuter, typeof(ListExecuterProbe));
             ListExecuterProbe.Runs.Clear();
             return workplace;
@@ -106,6 +113,123 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn.Tests
             Assert.Equal("Torderel.PeldeRel.PlugIn.Arbeitsplatz.SmartPartKey.QuickInfoø5øBelege", quickInfo.ExecuteKey);
             Assert.Equal(MdiTab + "ø5ø12øIDXø2", mdiTab.ExecuteKey);
             Assert.Equal("Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntry", mdiTab.DapEntry);
+        }
+
+        /// <summary>The workplace with its entry started as a host does whose usage control grants the plug-in's functions.</summary>
+        private static Workplace StartGranted()
+        {
+            var workplace = Dap.Start("DMSPro", false);
+            workplace.StartEntryPoints(new List<Prerequisite>());
+            ((MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>()).Answer = MessageResult.OK;
+            return workplace;
+        }
+
+        [Fact]
+        public void ExecuteQuickInfo_DocksTheQuickInfoListOfTheClientOnceTheWorkplaceIsInitialized()
+        {
+            var workplace = StartGranted();
+            var window = workplace.OpenMainWindow();
+            string client = Dap.Unique(8), other = Dap.Unique(8);
+            Dap.Document("I_ARCHIV", "BETREFF", "Angebot", "MANDANT_NR", client).Dispose();
+            Dap.Document("I_ARCHIV", "BETREFF", "Auftrag", "MANDANT_NR", client).Dispose();
+            Dap.Document("I_ARCHIV", "BETREFF", "Mahnung", "MANDANT_NR", other).Dispose();
+            var dockBar = (DockBarManager)workplace.RootWorkItem.Services.Get<IDockBarManager>();
+
+            workplace.Execute("Torderel.PeldeRel.PlugIn.Arbeitsplatz.SmartPartKey.QuickInfoø" + client + "øDokumente");
+            Assert.Null(dockBar.GetWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Dokumente"));
+            window.Show();
+            Application.DoEvents();
+
+            var quickInfo = (QuickInfoView)dockBar.GetWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Dokumente").ToolWindow.Control;
+            Assert.Equal("I_ARCHIV", quickInfo.Table);
+            Assert.Equal(2, quickInfo.RowCount);
+            Assert.Equal(new[] { "Dokumente" }, window.Docked.TabPages.Cast<TabPage>().Select(page => page.Text));
+            window.Dispose();
+        }
+
+        [Fact]
+        public void ExecuteMdiTab_ShowsTheDocumentsOfTheSavedQueryInTheTabOfItsInstance()
+        {
+            var workplace = StartGranted();
+            var window = workplace.OpenMainWindow();
+            string client = Dap.Unique(8);
+            Dap.Document("I_ARCHIV", "BETREFF", "Rechnung 1", "DOKU_STATUS", "offen", "MANDANT_NR", client).Dispose();
+            Dap.Document("I_ARCHIV", "BETREFF", "Rechnung 2", "DOKU_STATUS", "neu", "MANDANT_NR", client).Dispose();
+            Dap.Document("I_ARCHIV", "BETREFF", "Rechnung 3", "DOKU_STATUS", "erledigt", "MANDANT_NR", client).Dispose();
+            using (var rows = Dap.Rows(workplace))
+            {
+                Dap.Filter(rows, Dap.Query2, "Document.MandantNr", client);
+                Dap.Filter(rows, Dap.Query2, "Document.DokuStatus", "offen");
+                Dap.Filter(rows, Dap.Query2, "Document.DokuStatus", "neu");
+                Dap.Filter(rows, Dap.Query3, "Document.MandantNr", client);
+                Dap.Filter(rows, Dap.Query3, "Document.DokuStatus", "erledigt");
+
+                workplace.Execute(MdiTab + "ø2ø12øI_ARCHIVø1");
+                var list = (DocumentsView)window.Tabs.SelectedTab.Controls[0];
+                Assert.Equal("Dokumente: " + Dap.Query2, window.Tabs.SelectedTab.Text);
+                Assert.Equal(new[] { "Rechnung 1", "Rechnung 2" }, list.Documents.Rows.Cast<System.Data.DataRow>().Select(row => row["BETREFF"]).OrderBy(text => text));
+
+                workplace.Execute(MdiTab + "ø3ø12øI_ARCHIVø2");
+                Assert.Equal(2, window.Tabs.TabPages.Count);
+                Assert.Equal(new object[] { "Rechnung 3" }, ((DocumentsView)window.Tabs.SelectedTab.Controls[0]).Documents.Rows.Cast<System.Data.DataRow>().Select(row => row["BETREFF"]));
+            }
+            window.Dispose();
+        }
+
+        [Fact]
+        public void GetNaviSmartPart_ListsTheContextsOfTheRoleWithTheirQueriesAndOpensTheChosenOne()
+        {
+            var workplace = StartGranted();
+            var window = workplace.OpenMainWindow();
+            string client = Dap.Unique(8);
+            Dap.Document("I_ARCHIV", "BETREFF", "Vertrag", "DOKU_STATUS", "offen", "MANDANT_NR", client).Dispose();
+
+            var navigator = (FilterContainerNavigator)window.Navigation.Controls[0];
+            Assert.Equal(new[] { "Dokumente: " + Dap.Query2 + ", " + Dap.Query3 + ", Meine Wiedervorlagen", "Belege: Offene Belege" },
+                         navigator.Tree.Nodes.Cast<TreeNode>().Select(context => context.Text + ": " + string.Join(", ", context.Nodes.Cast<TreeNode>().Select(query => query.Text))));
+
+            using (var rows = Dap.Rows(workplace))
+            {
+                Dap.Filter(rows, Dap.Query3, "Document.MandantNr", client);
+                navigator.Choose(navigator.Tree.Nodes[0].Nodes[1]);
+            }
+
+            Assert.Equal("Dokumente: " + Dap.Query3, window.Tabs.SelectedTab.Text);
+            Assert.Equal(1, ((DocumentsView)window.Tabs.SelectedTab.Controls[0]).RowCount);
+            window.Dispose();
+        }
+
+        [Fact]
+        public void Closing_ShowsTheDocumentsTheUserStillHoldsCheckedOut()
+        {
+            var workplace = StartGranted();
+            var window = workplace.OpenMainWindow();
+            string number = Dap.Unique(8);
+            using (IDocument document = Dap.Document("I_ARCHIV", "BETREFF", "Gutachten", "DOKU_NR", number))
+                Assert.True(document.CheckOut(0));
+            Dap.Document("I_ARCHIV", "BETREFF", "Notiz", "DOKU_NR", Dap.Unique(8)).Dispose();
+            var messages = (MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>();
+
+            window.Show();
+            window.Close();
+
+            var shown = messages.Shown.Single(message => message.Key == PendingChangesWorkItem.CheckedOutDocumentsMessage);
+            Assert.Contains("I_ARCHIV " + number + ": Gutachten", (string)shown.Value[0]);
+            Assert.DoesNotContain("Notiz", (string)shown.Value[0]);
+        }
+
+        [Fact]
+        public void UserLogin_LogsTheUserOfTheMachineInToTheArchive()
+        {
+            var archive = DmsServiceProvider.GetService<ISaperionApplication>();
+            if (!string.IsNullOrEmpty(archive.UserName))
+                archive.Logout();
+            var workplace = Dap.Start("DMSPro", false);
+            workplace.StartEntryPoints(workplace.CheckPrerequisites());
+
+            workplace.Execute(MdiTab + "ø2ø12øI_ARCHIVø1");
+
+            Assert.Equal(Environment.UserName, archive.UserName);
         }
 
         public sealed class ListExecuterProbe : WorkItem

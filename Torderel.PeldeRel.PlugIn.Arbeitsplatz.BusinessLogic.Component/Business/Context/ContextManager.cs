@@ -3,17 +3,22 @@
  * belongs to, their labels, the role the user works in, the install scenario and the workplace (AP)
  * contexts with their default DMS context are read from DmsContexts.xml beside this assembly, or
  * from the file that PELDEREL_DMS_CONTEXTS names; the navigation lists the contexts of the role
- * the user works in. The login takes the user logged in to this machine as the DMS user.
+ * the user works in; each context lists the documents of its archive table (IndexTable). The login
+ * logs the user of this machine in to the archive (the archive knows the user of the machine's
+ * login, no password); a refused login is traced and leaves the user unauthenticated.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using Torderel.Framework.Diagnostics;
 using Torderel.Framework.PlugInModel;
 using Torderel.PeldeRel.Business.Queries;
 using Torderel.PeldeRel.Interface.Dms;
 using Torderel.PeldeRel.Interface.Business.Repository;
+using Torderel.PeldeRel.Shared.Interfaces;
+using Torderel.PeldeRel.Shared.Saperion;
 
 namespace Torderel.PeldeRel.Business.Context
 {
@@ -29,7 +34,17 @@ namespace Torderel.PeldeRel.Business.Context
 
         public bool UserLogin()
         {
-            IsUserAuthenticated = !string.IsNullOrEmpty(Environment.UserName);
+            var archive = DmsServiceProvider.GetService<ISaperionApplication>();
+            try
+            {
+                if (string.IsNullOrEmpty(archive.UserName))
+                    archive.Login(Environment.UserName);
+            }
+            catch (Exception exception)
+            {
+                Tracer.Error("Torderel.PeldeRel.Business.Context", exception, "DMS Anmeldung von " + Environment.UserName + " gescheitert.");
+            }
+            IsUserAuthenticated = !string.IsNullOrEmpty(archive.UserName);
             return IsUserAuthenticated;
         }
 
@@ -57,7 +72,7 @@ namespace Torderel.PeldeRel.Business.Context
 
         private static IDMSContext Context(XElement context)
         {
-            return new DmsContext((int)context.Attribute("ID"), new UserRole((int)context.Attribute("UserRole")), (string)context.Attribute("Label"));
+            return new DmsContext((int)context.Attribute("ID"), new UserRole((int)context.Attribute("UserRole")), (string)context.Attribute("Label"), (string)context.Attribute("IndexTable"));
         }
 
         public IInstallScenario GetActiveInstallScenario()
@@ -128,11 +143,12 @@ namespace Torderel.PeldeRel.Business.Context
 
         internal sealed class DmsContext : IDMSContext
         {
-            public DmsContext(int id, IUserRole userRole, string label)
+            public DmsContext(int id, IUserRole userRole, string label, string indexTableName)
             {
                 ID = id;
                 UserRole = userRole;
                 Label = label;
+                IndexTableName = indexTableName;
             }
 
             public int ID { get; }
@@ -140,6 +156,8 @@ namespace Torderel.PeldeRel.Business.Context
             public IUserRole UserRole { get; }
 
             public string Label { get; }
+
+            public string IndexTableName { get; }
         }
 
         private sealed class DmsContextCollection : List<IDMSContext>, IDMSContextCollection

@@ -1,6 +1,6 @@
 /*
  * A DMS context of the workplace: a document list, which belongs to one user role and is shown
- * under its label.
+ * under its label, listing the documents of its archive table.
  */
 using Torderel.PeldeRel.Interface.Business.Repository;
 
@@ -13,5 +13,8 @@ namespace Torderel.PeldeRel.Business.Queries
         IUserRole UserRole { get; }
 
         string Label { get; }
+
+        /// <summary>The archive table (I_ARCHIV, I_BELEG, I_KAMMER) whose documents the context lists.</summary>
+        string IndexTableName { get; }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * Stand-in implementation of the workplace host's dock bar (see IDockBarManager): the host docks a
- * view with AddWindow into the one group of the stand-in.
+ * view with AddWindow into the one group of the stand-in (a view docked again under its key takes
+ * the place of the one before).
  */
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -25,9 +26,11 @@ namespace Torderel.Arbeitsplatz.Core.Business
             return window;
         }
 
-        /// <summary>Docks the view under the key.</summary>
         public IDockBarWindow AddWindow(string key, Control control)
         {
+            IDockBarWindow docked;
+            if (windows.TryGetValue(key, out docked) && docked.ToolWindow.Group != null)
+                docked.ToolWindow.Group.RemoveWindow(docked.ToolWindow);
             var window = new DockBarWindow(key, new DockBarToolWindow(key, control));
             Group.AddWindow(window.ToolWindow);
             windows[key] = window;
