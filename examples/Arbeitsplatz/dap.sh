@@ -11,7 +11,7 @@ home="${DAP_HOME:-/tmp/dap-example}"
 if [ ! -f "$home/Saperion.settings.xml" ]; then
   mkdir -p "$home/archive/Documents" "$home/archive/Ini"
   cp -r "$root/examples/Arbeitsplatz/Archive/"* "$home/archive/Documents/"
-  id -un > "$home/archive/Documents/I_ARCHIV/A1000000000000000000000000000002.lock"
+  printf %s "$(id -un)" > "$home/archive/Documents/I_ARCHIV/A1000000000000000000000000000002.lock"
   sed -e "s|<Folders .*/>|<Folders Masks=\"$root/bin/Saperion/Masks\" SysFileCache=\"$home/archive/SysFileCache\" Documents=\"$home/archive/Documents\" Ini=\"$home/archive/Ini\" />|" \
       -e "s|<Users>|<Users>\n    <User Name=\"$(id -un)\" Fullname=\"Paula Platz\" ID=\"98\" Groups=\"ARCHIV\" />|" \
       "$root/bin/Saperion.settings.xml" > "$home/Saperion.settings.xml"

@@ -1,6 +1,6 @@
 /*
  * The main window of the workplace stand-in, as the shell opens it for the entry points of the
- * plug-ins: the navigation panels of the entries on the left, the views that work items show in
+ * plug-ins: the navigation panels of the entries on the left (when an entry has one), the views that work items show in
  * the main window (the shell workspace) as its tabs in the middle, and the docked tool windows of
  * the dock bar on the right. Once shown it announces that the workplace is initialized; when it
  * closes, that the application closes (before the shell workspace's own closing topics).
@@ -33,6 +33,7 @@ namespace Torderel.Arbeitsplatz.Shell
             Tabs.Dock = DockStyle.Fill;
             Navigation.Dock = DockStyle.Left;
             Navigation.Width = 240;
+            Navigation.Visible = false;
             Docked.Dock = DockStyle.Right;
             Docked.Width = 380;
             Docked.Visible = false;
@@ -59,6 +60,7 @@ namespace Torderel.Arbeitsplatz.Shell
         {
             panel.Dock = DockStyle.Fill;
             Navigation.Controls.Add(panel);
+            Navigation.Visible = true;
         }
 
         /// <summary>Shows the view in a tab of its own, titled as the info (else the view) says.</summary>
