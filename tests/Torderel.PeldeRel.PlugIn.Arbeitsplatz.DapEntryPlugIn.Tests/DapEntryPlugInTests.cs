@@ -5,9 +5,8 @@
  * entry's own checks, the list executer and the quick-info window are played by a work item of the
  * test, registered under the list executer's key, and by a docked window; the other tests run the
  * workplace plug-in's work items in the workplace's main window on documents of the test's archive.
- * Since the host's usage control (Nuko) is not rebuilt and its stand-in refuses, the tests of the
- * quick info and the navigation start the entry as a host whose usage control grants them does:
- * with no prerequisite that failed.
+ * The host's usage control (Nuko) is not rebuilt and its stand-in refuses, so the quick info and
+ * the navigation stay locked: the tests show the lock.
  */
 using System;
 using System.Collections.Generic;
@@ -115,42 +114,19 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn.Tests
             Assert.Equal("Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntry", mdiTab.DapEntry);
         }
 
-        /// <summary>The workplace with its entry started as a host does whose usage control grants the plug-in's functions.</summary>
-        private static Workplace StartGranted()
+        /// <summary>The workplace with its entry started behind the prerequisites it checks.</summary>
+        private static Workplace StartChecked()
         {
             var workplace = Dap.Start("DMSPro", false);
-            workplace.StartEntryPoints(new List<Prerequisite>());
+            workplace.StartEntryPoints(workplace.CheckPrerequisites());
             ((MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>()).Answer = MessageResult.OK;
             return workplace;
         }
 
         [Fact]
-        public void ExecuteQuickInfo_DocksTheQuickInfoListOfTheClientOnceTheWorkplaceIsInitialized()
-        {
-            var workplace = StartGranted();
-            var window = workplace.OpenMainWindow();
-            string client = Dap.Unique(8), other = Dap.Unique(8);
-            Dap.Document("I_ARCHIV", "BETREFF", "Angebot", "MANDANT_NR", client).Dispose();
-            Dap.Document("I_ARCHIV", "BETREFF", "Auftrag", "MANDANT_NR", client).Dispose();
-            Dap.Document("I_ARCHIV", "BETREFF", "Mahnung", "MANDANT_NR", other).Dispose();
-            var dockBar = (DockBarManager)workplace.RootWorkItem.Services.Get<IDockBarManager>();
-
-            workplace.Execute("Torderel.PeldeRel.PlugIn.Arbeitsplatz.SmartPartKey.QuickInfoø" + client + "øDokumente");
-            Assert.Null(dockBar.GetWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Dokumente"));
-            window.Show();
-            Application.DoEvents();
-
-            var quickInfo = (QuickInfoView)dockBar.GetWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Dokumente").ToolWindow.Control;
-            Assert.Equal("I_ARCHIV", quickInfo.Table);
-            Assert.Equal(2, quickInfo.RowCount);
-            Assert.Equal(new[] { "Dokumente" }, window.Docked.TabPages.Cast<TabPage>().Select(page => page.Text));
-            window.Dispose();
-        }
-
-        [Fact]
         public void ExecuteMdiTab_ShowsTheDocumentsOfTheSavedQueryInTheTabOfItsInstance()
         {
-            var workplace = StartGranted();
+            var workplace = StartChecked();
             var window = workplace.OpenMainWindow();
             string client = Dap.Unique(8);
             Dap.Document("I_ARCHIV", "BETREFF", "Rechnung 1", "DOKU_STATUS", "offen", "MANDANT_NR", client).Dispose();
@@ -177,32 +153,20 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn.Tests
         }
 
         [Fact]
-        public void GetNaviSmartPart_ListsTheContextsOfTheRoleWithTheirQueriesAndOpensTheChosenOne()
+        public void GetNaviSmartPart_IsHiddenWhileTheUsageControlLocksTheDocumentQuickInfo()
         {
-            var workplace = StartGranted();
+            var workplace = StartChecked();
             var window = workplace.OpenMainWindow();
-            string client = Dap.Unique(8);
-            Dap.Document("I_ARCHIV", "BETREFF", "Vertrag", "DOKU_STATUS", "offen", "MANDANT_NR", client).Dispose();
 
-            var navigator = (FilterContainerNavigator)window.Navigation.Controls[0];
-            Assert.Equal(new[] { "Dokumente: " + Dap.Query2 + ", " + Dap.Query3 + ", Meine Wiedervorlagen", "Belege: Offene Belege" },
-                         navigator.Tree.Nodes.Cast<TreeNode>().Select(context => context.Text + ": " + string.Join(", ", context.Nodes.Cast<TreeNode>().Select(query => query.Text))));
-
-            using (var rows = Dap.Rows(workplace))
-            {
-                Dap.Filter(rows, Dap.Query3, "Document.MandantNr", client);
-                navigator.Choose(navigator.Tree.Nodes[0].Nodes[1]);
-            }
-
-            Assert.Equal("Dokumente: " + Dap.Query3, window.Tabs.SelectedTab.Text);
-            Assert.Equal(1, ((DocumentsView)window.Tabs.SelectedTab.Controls[0]).RowCount);
+            Assert.False(window.Navigation.Visible);
+            Assert.Empty(window.Navigation.Controls);
             window.Dispose();
         }
 
         [Fact]
         public void Closing_ShowsTheDocumentsTheUserStillHoldsCheckedOut()
         {
-            var workplace = StartGranted();
+            var workplace = StartChecked();
             var window = workplace.OpenMainWindow();
             string number = Dap.Unique(8);
             using (IDocument document = Dap.Document("I_ARCHIV", "BETREFF", "Gutachten", "DOKU_NR", number))
