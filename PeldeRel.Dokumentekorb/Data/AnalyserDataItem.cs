@@ -1,5 +1,6 @@
 /*
- * An index field the analyser found values for (key: the mask's index data key), best first.
+ * An index field the analyser found values for (key: the mask's index data key), best first, with
+ * the further results it gives with the field (custom parameters).
  */
 using System;
 using System.Collections.Generic;
@@ -15,5 +16,8 @@ namespace PeldeRel.Dokumentekorb.Data
 
         [XmlElement("Alternative")]
         public List<AnalyserDataAlternative> Alternative { get; set; }
+
+        [XmlElement("Parameter")]
+        public List<AnalyserDataParameter> Parameter { get; set; }
     }
 }

@@ -2,8 +2,12 @@
  * The index mask of the tax offices: the fields of the mask's presentation that its provider puts
  * into the State (PeldeRel.Dokumentekorb.Presentation.StateKey.IndexMaskPresentation), bound again
  * whenever the provider puts a new one there, arranged as the mask configuration of the archive
- * data (DocumentBasketArchiveData) says.
+ * data (DocumentBasketArchiveData) says; below them the commands on the chosen tax client: create
+ * or change it in the client editor, have its data checked by the master-data system (VGS) later
+ * or at once.
  */
+using System;
+using System.Linq;
 using System.Windows.Forms;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;
@@ -20,6 +24,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.TaxOffice
         private const string PresentationKey = "PeldeRel.Dokumentekorb.Presentation.StateKey.IndexMaskPresentation";
         private readonly WorkItem workItem;
         private readonly MaskForm form = new MaskForm { Name = "panelIndexData" };
+        private IIndexMaskPresentation presentation;
 
         public DokumentekorbIndexMaskView([ServiceDependency] WorkItem workItem)
         {
@@ -41,7 +46,15 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.TaxOffice
             form.AddChoice("panelWorker", "Personal", "Workers", "Description", "SysRowId", "SelectedWorker");
             form.AddChoice("panelBelegStatus", "Belegstatus", "BelegStatus", "Description", "ID", "SelectedBelegStatus");
             form.AddText("panelNoticeEmployees", "Zur Kenntnis", "SelectedNoticeEmployeesAsString");
+            form.AddChoice("panelMonthOfAssessment", "Veranlagungsmonat", "MonthOfAssessment", "Description", "Month", "SelectedMonthOfAssessment");
             form.AddText("panelNote", "Notiz", "Note", true);
+            form.AddCheck("panelCreateTaskLinks", "Aufgabe anlegen und verknüpfen", "CreateTaskLinks");
+            var commands = new FlowLayoutPanel { Name = "panelTaxClientCommands", AutoSize = true };
+            AddCommand(commands, "CreateNewTaxClientEditHost", "Mandant anlegen", () => presentation.CreateNewTaxClientEditHost());
+            AddCommand(commands, "ChangeTaxClientEditHost", "Mandant ändern", () => presentation.ChangeTaxClientEditHost(SelectedClient()));
+            AddCommand(commands, "ChangeTaxClientLater", "VGS: später prüfen", () => presentation.ChangeTaxClientLater(SelectedClient(), false));
+            AddCommand(commands, "ChangeTaxClientImmediatelly", "VGS: sofort prüfen", () => presentation.ChangeTaxClientImmediatelly(SelectedClient(), false));
+            form.Controls.Add(commands);
             Controls.Add(form);
             Bind(workItem.State[PresentationKey] as IIndexMaskPresentation);
         }
@@ -54,11 +67,29 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.TaxOffice
 
         private void Bind(IIndexMaskPresentation presentation)
         {
+            this.presentation = presentation;
             form.Bind(presentation);
             if (presentation == null)
                 return;
             var configuration = workItem.Services.Get<IMaskConfigurationManager>(true);
             form.ApplyConfiguration(configuration.GetConfiguration("DocumentBasketArchiveData", presentation.IndexDataFormConfigurationKey));
+        }
+
+        /// <summary>The Guid of the chosen tax client (none: Guid.Empty).</summary>
+        private Guid SelectedClient()
+        {
+            return presentation.Clients.Where(client => client.Number == presentation.SelectedClientNumber).Select(client => client.ID).FirstOrDefault();
+        }
+
+        private void AddCommand(FlowLayoutPanel commands, string name, string text, Action command)
+        {
+            var button = new Button { Name = name, Text = text, AutoSize = true };
+            button.Click += (sender, e) =>
+            {
+                if (presentation != null)
+                    command();
+            };
+            commands.Controls.Add(button);
         }
     }
 }

@@ -11,6 +11,10 @@
  * State "Ablegen" names a document to file at once: it is selected, the fields named by the State
  * values "Feld.<control name>" are set (a choice by its value, a text, a check box by true/false),
  * it is filed and the window closes, once the window is shown. Every step is traced.
+ * A document's analyser data are read from the file beside it (see AnalyserSidecar), which is no
+ * document of the tray; with State "Automatik=true" the tray's automation is on, and when a field of
+ * the mask (its panel "panel<name>") whose index key "IndexMask.<name>" has analyser data gets the
+ * focus, the tray publishes that key as the member to highlight.
  */
 using System;
 using System.Collections.Generic;
@@ -19,10 +23,12 @@ using System.Linq;
 using System.Windows.Forms;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.Framework.Diagnostics;
+using Torderel.Framework.EventModel;
 using Torderel.Framework.PresentationModel;
 using Torderel.Framework.PresentationModel.Workspaces;
 using Torderel.Framework.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.DocTrayPlugIn.Business;
 
 namespace PeldeRel.Dokumentekorb.Host
 {
@@ -37,17 +43,20 @@ namespace PeldeRel.Dokumentekorb.Host
 
         public IList<ITrayDocument> Documents => documents.Items.Cast<ITrayDocument>().ToList();
 
+        [EventPublication("topics://PeldeRel.Dokumentekorb.Workflow.HighlightingRelevantMemberSelected")]
+        public event EventHandler<DataEventArgs<string>> HighlightingRelevantMemberSelected;
+
         protected override void OnRunStarted()
         {
             base.OnRunStarted();
             string folder = State["Ordner"] as string ?? Directory.GetCurrentDirectory();
-            foreach (string file in Directory.GetFiles(folder).OrderBy(name => name, StringComparer.Ordinal))
-                documents.Items.Add(new TrayDocument(file));
+            foreach (string file in Files(folder))
+                documents.Items.Add(new TrayDocument(file) { AnalyzerData = AnalyserSidecar.Read(file) });
             foreach (string subfolder in Directory.GetDirectories(folder).OrderBy(name => name, StringComparer.Ordinal))
             {
                 var container = new TrayContainer(subfolder);
-                foreach (string file in Directory.GetFiles(subfolder).OrderBy(name => name, StringComparer.Ordinal))
-                    documents.Items.Add(new TrayDocument(file, container));
+                foreach (string file in Files(subfolder))
+                    documents.Items.Add(new TrayDocument(file, container) { AnalyzerData = AnalyserSidecar.Read(file) });
             }
 
             string maskKey = State["Maske"] as string ?? typeof(IIndexMaskProvider).FullName;
@@ -65,7 +74,9 @@ namespace PeldeRel.Dokumentekorb.Host
             IShellWorkspace shell = RootWorkItem.Workspaces.FindByType<IShellWorkspace>().FirstOrDefault();
             shell?.Show(window);
 
+            ((DocTrayAutomationManager)Services.Get<IDocTrayAutomationManager>(true)).IsAutomationEnabled = string.Equals(State["Automatik"] as string, "true", StringComparison.OrdinalIgnoreCase);
             provider.ShowIndexMask(mask, messages, new IndexMaskBehaviorData { TransferIndexData = string.Equals(State["Schleppen"] as string, "true", StringComparison.OrdinalIgnoreCase) });
+            PublishHighlightingOnEnter(mask);
             documents.SelectedIndexChanged += (sender, e) => Select((ITrayDocument)documents.SelectedItem);
             archive.Click += (sender, e) => Archive();
             clear.Click += (sender, e) => provider.ClearFields();
@@ -87,6 +98,34 @@ namespace PeldeRel.Dokumentekorb.Host
                 SetField(mask, key.Substring(5), State[key] as string);
             Archive();
             shell.Close();
+        }
+
+        /// <summary>The files of the folder that are documents of the tray, by name.</summary>
+        private static IEnumerable<string> Files(string folder)
+        {
+            return Directory.GetFiles(folder).Where(file => !file.EndsWith(AnalyserSidecar.Extension, StringComparison.Ordinal)).OrderBy(name => name, StringComparer.Ordinal);
+        }
+
+        /// <summary>Has every field panel of the mask publish its index key when it gets the focus and the selected document has analyser data of it.</summary>
+        private void PublishHighlightingOnEnter(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control.Name.StartsWith("panel", StringComparison.Ordinal))
+                {
+                    string key = "IndexMask." + control.Name.Substring(5);
+                    control.Enter += (sender, e) =>
+                    {
+                        var document = documents.SelectedItem as ITrayDocument;
+                        if (document != null && AnalyserSidecar.HasKey(document.AnalyzerData, key))
+                        {
+                            Tracer.Information(Category, "Hervorheben: {0}", key);
+                            HighlightingRelevantMemberSelected?.Invoke(this, new DataEventArgs<string>(key));
+                        }
+                    };
+                }
+                PublishHighlightingOnEnter(control);
+            }
         }
 
         private void Select(ITrayDocument document)
@@ -115,6 +154,7 @@ namespace PeldeRel.Dokumentekorb.Host
             Control control = parent.Controls.Find(name, true).FirstOrDefault();
             if (control == null)
                 throw new InvalidOperationException("Kein Feld " + name + " in der Maske.");
+            control.Focus();
             if (control is ComboBox)
             {
                 var choice = (ComboBox)control;
