@@ -2,7 +2,8 @@
  * The index mask of the tax offices: the fields of the mask's presentation that its provider puts
  * into the State (PeldeRel.Dokumentekorb.Presentation.StateKey.IndexMaskPresentation), bound again
  * whenever the provider puts a new one there, arranged as the mask configuration of the archive
- * data (DocumentBasketArchiveData) says; below them the commands on the chosen tax client: create
+ * data (DocumentBasketArchiveData) says, with the months of assessment and whether a follow-up
+ * task is linked to the filed document; below them the commands on the chosen tax client: create
  * or change it in the client editor, have its data checked by the master-data system (VGS) later
  * or at once.
  */
