@@ -3,7 +3,8 @@
  * fields of the app components' own multi-index logic plug-in (its setup as shipped) and the run in
  * the foreground (the processing setup of the run): the user picks a field of the dialog, gives its
  * value and indexes; the selected documents, or all documents of the searched mask, then carry it.
- * A document that cannot be saved is reported as failed, and the others are indexed.
+ * A document that cannot be saved is reported as failed, and the others are indexed. A field with
+ * a lookup table in the archive offers the rows of that table as its values.
  */
 using System;
 using System.IO;
@@ -90,6 +91,31 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             Assert.True(ShowMultiIndexMask(new MultiIndexRequestData { ArchiveName = "I_ARCHIV", Mask = mask, AllDocumentsCount = 2 }, MessageResult.OK));
 
             Assert.Equal(new[] { state, state }, new[] { first, second }.Select(document => Archive.Stored(document).GetProperty("DOKU_STATUS")));
+        }
+
+        [Fact]
+        public void LookupField_OffersTheRowsOfItsLookupTable()
+        {
+            string[] priorities = { "hoch " + AppComponents.Unique(4), "normal " + AppComponents.Unique(4) };
+            foreach (string priority in priorities)
+            {
+                IDocument row = Archive.Client.CreateDoc();
+                row.Dbname = "N_PRIORITAET";
+                row.SetProperty("PRIORITAET_BEZ", priority);
+                Assert.True(row.Store(), row.LastErrorMsg);
+            }
+            string[] fields = null, offered = null;
+            Ui.WhenShown<MultiIndexDialogView>(view =>
+            {
+                fields = view.Fields.Items.OfType<MultiIndexField>().Select(field => field.DisplayName).ToArray();
+                view.Fields.SelectedItem = view.Fields.Items.OfType<MultiIndexField>().Single(field => field.PhysicalName == "PRIORITAET");
+                offered = view.Value.Items.Cast<object>().Select(item => item.ToString()).ToArray();
+            });
+
+            ShowMultiIndexMask(new MultiIndexRequestData { ArchiveName = "I_KAMMER", AllDocumentsCount = 1 }, MessageResult.OK);
+
+            Assert.Equal(new[] { "Priorität" }, fields);
+            Assert.Equal(priorities, offered);
         }
 
         [Fact]

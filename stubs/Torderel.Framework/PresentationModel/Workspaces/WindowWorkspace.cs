@@ -1,6 +1,7 @@
 /*
  * The host stand-in's window workspace: it shows each smart part in a window of its own, set up
- * from a WindowSmartPartInfo (modal windows are shown as dialogs). A page of the settings dialog
+ * from a WindowSmartPartInfo (modal windows are shown as dialogs; without a size of the info, the
+ * window takes the smart part's size). A page of the settings dialog
  * (IPropertyPageBase) is shown as that dialog: it reads its settings first, and the buttons OK
  * (check and save, then close) and Cancel (close) are added below it.
  */
@@ -43,8 +44,7 @@ namespace Torderel.Framework.PresentationModel.Workspaces
                     window.CancelButton = info.CancelButton;
                     if (info.Icon != null)
                         window.Icon = info.Icon;
-                    if (info.Size.HasValue)
-                        window.ClientSize = info.Size.Value;
+                    window.ClientSize = info.Size ?? control.Size;
                     if (info.MinimumSize.HasValue)
                         window.MinimumSize = info.MinimumSize.Value;
                     if (info.MaximumSize.HasValue)
