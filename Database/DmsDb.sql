@@ -268,6 +268,22 @@ CREATE TABLE dbo."N_DEBKRED" (
     "SYSINDEXSTATE" integer
 );
 
+-- The booking assistant's account assignments of the business partners of a company (Mandant),
+-- found by the tax number or VAT id of an invoice's seller: the partner's account (DEBKRED_NR) and
+-- the impersonal account, cost centre (KOST1) and cost unit (KOST2) booked for it.
+CREATE TABLE dbo."N_BA_KONTIERUNG" (
+    "BA_MANDANT_NR" varchar(10),
+    "BA_STEUERNR" varchar(20),
+    "BA_USTID" varchar(20),
+    "BA_KONTO" varchar(100),
+    "BA_SACHKONTO" varchar(100),
+    "BA_KOST1" varchar(100),
+    "BA_KOST2" varchar(100),
+    "SYSTIMESTAMP" timestamp(3),
+    "SYSMODIFYUSER" varchar(50),
+    "SYSINDEXSTATE" integer
+);
+
 CREATE TABLE dbo."N_DOKU_STATUS" (
     "DOKU_STATUS_ID" integer,
     "DOKU_STATUS_BEZ" varchar(100),

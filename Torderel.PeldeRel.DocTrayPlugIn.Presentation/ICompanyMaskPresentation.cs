@@ -1,7 +1,7 @@
 /*
  * The index mask of the companies as its view and its extenders' steps see it: the company,
- * business partner type and partner, the filing plan, subject, dates, state, users and note, and
- * the mask's extenders.
+ * business partner type and partner (and the browsing for one), the filing plan, subject, dates,
+ * state, users and note, and the mask's extenders.
  */
 using System;
 using System.Collections.Generic;
@@ -25,6 +25,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation
         BindingList<IDmsBaseField> BusinessPartners { get; }
 
         string SelectedBusinessPartner { get; set; }
+
+        /// <summary>Lets the user browse for a business partner of the selected company and selects it.</summary>
+        void SelectBusinessPartnerByBrowsing();
 
         IList<IBereich> Bereich { get; }
 

@@ -4,7 +4,7 @@
  * whenever the provider puts a new one there or a new list of business partners (StateKey
  * .BusinessPartnerBinding), arranged as the mask configuration of the company
  * archive (ProgramPart.CompanyArchive) says, and below them the views of the mask's active
- * extenders.
+ * extenders. "Suchen" beside the business partner browses for a partner of the company.
  */
 using System.Linq;
 using System.Windows.Forms;
@@ -24,6 +24,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
         private const string BusinessPartnerKey = "PeldeRel.Dokumentekorb.Presentation.StateKey.BusinessPartnerBinding";
         private readonly WorkItem workItem;
         private readonly ComboBox businessPartners;
+        private ICompanyMaskPresentation presentation;
         private readonly MaskForm form = new MaskForm { Name = "panelIndexData" };
         private readonly FlowLayoutPanel extenders = new FlowLayoutPanel { Name = "panelExtenders", AutoSize = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };
 
@@ -34,6 +35,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
             form.AddChoice("panelCompany", "Unternehmen", "Companies", "Description", "Number", "SelectedCompany");
             form.AddChoice("panelBusinessPartnerType", "Geschäftspartnertyp", "BusinessPartnerTypes", "Description", "ID", "SelectedBusinessPartnerType");
             businessPartners = form.AddChoice("panelBusinessPartner", "Geschäftspartner", "BusinessPartners", "Description", "ID", "SelectedBusinessPartner");
+            var browse = new Button { Name = "SelectBusinessPartnerByBrowsing", Text = "Suchen", AutoSize = true };
+            browse.Click += (sender, e) => presentation?.SelectBusinessPartnerByBrowsing();
+            businessPartners.Parent.Controls.Add(browse);
             form.AddChoice("panelArea", "Bereich", "Bereich", "Description_Dms", "ID", "SelectedBereich");
             form.AddChoice("panelFolder", "Ordner", "Ordner", "Description", "ID", "SelectedOrdner");
             form.AddChoice("panelRegister", "Register", "Register", "Description", "ID", "SelectedRegister");
@@ -64,6 +68,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
 
         private void Bind(ICompanyMaskPresentation presentation)
         {
+            this.presentation = presentation;
             form.Bind(presentation);
             foreach (Control view in extenders.Controls.Cast<Control>().ToList())
                 view.Dispose();

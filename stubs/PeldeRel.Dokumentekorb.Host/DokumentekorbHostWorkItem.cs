@@ -10,7 +10,8 @@
  * list, and files it with "Ablegen" (the filed documents leave the list) or clears the fields.
  * State "Ablegen" names a document to file at once: it is selected, the fields named by the State
  * values "Feld.<control name>" are set (a choice by its value, a text, a check box by true/false),
- * it is filed and the window closes, once the window is shown. Every step is traced.
+ * it is filed and the window closes, once the window is shown. Every step is traced. A document's
+ * e-invoice result comes from the file beside it (see ERechnungSidecar), which is no document.
  */
 using System;
 using System.Collections.Generic;
@@ -41,13 +42,13 @@ namespace PeldeRel.Dokumentekorb.Host
         {
             base.OnRunStarted();
             string folder = State["Ordner"] as string ?? Directory.GetCurrentDirectory();
-            foreach (string file in Directory.GetFiles(folder).OrderBy(name => name, StringComparer.Ordinal))
-                documents.Items.Add(new TrayDocument(file));
+            foreach (string file in Files(folder))
+                documents.Items.Add(WithSidecar(new TrayDocument(file)));
             foreach (string subfolder in Directory.GetDirectories(folder).OrderBy(name => name, StringComparer.Ordinal))
             {
                 var container = new TrayContainer(subfolder);
-                foreach (string file in Directory.GetFiles(subfolder).OrderBy(name => name, StringComparer.Ordinal))
-                    documents.Items.Add(new TrayDocument(file, container));
+                foreach (string file in Files(subfolder))
+                    documents.Items.Add(WithSidecar(new TrayDocument(file, container)));
             }
 
             string maskKey = State["Maske"] as string ?? typeof(IIndexMaskProvider).FullName;
@@ -74,6 +75,19 @@ namespace PeldeRel.Dokumentekorb.Host
             var form = shell as Form;
             if (toArchive != null && form != null)
                 form.Shown += (sender, e) => ArchiveAtOnce(toArchive, shell);
+        }
+
+        /// <summary>The documents of a folder: its files without the files beside them (*.korb.xml).</summary>
+        private static IEnumerable<string> Files(string folder)
+        {
+            return Directory.GetFiles(folder).Where(file => !file.EndsWith(ERechnungSidecar.Suffix, StringComparison.OrdinalIgnoreCase)).OrderBy(name => name, StringComparer.Ordinal);
+        }
+
+        /// <summary>The document with what the file beside it says of it (its e-invoice result).</summary>
+        private static TrayDocument WithSidecar(TrayDocument document)
+        {
+            ERechnungSidecar.Read(document);
+            return document;
         }
 
         /// <summary>Selects the document, sets the fields the State names, files it and closes the window.</summary>

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the invoice data the e-invoice recognition read (Torderel.ZUGFeRD.Interface
  * .BusinessObjects.Invoice): date (DateTime.MinValue when unknown), gross amount, number, and
- * whether it is a test invoice, and the seller with its tax registrations.
+ * whether it is a test invoice, and the seller and the buyer with their tax registrations.
  */
 using System;
 using System.Runtime.Serialization;
@@ -25,5 +25,8 @@ namespace Torderel.ZUGFeRD.Interface.BusinessObjects
 
         [DataMember]
         public TradeParty Seller { get; set; }
+
+        [DataMember]
+        public TradeParty Buyer { get; set; }
     }
 }

@@ -1,0 +1,108 @@
+/*
+ * The company mask's jobs beyond filing, as the tray uses them: a tray document with an e-invoice
+ * result (the tray stand-in reads it from the file beside the document) preselects the company its
+ * buyer names and the business partner the booking assistant assigned to its seller (the booking
+ * assistant is an installed component); the view's "Suchen" browses for a partner, which reports
+ * DKO10047 when the master-data transfer plug-in is not there. Companies, partners and the
+ * booking assistant's assignment are rows of the DMS database that the test writes (rolled back).
+ */
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PeldeRel.Dokumentekorb.Host;
+using PeldeRel.Dokumentekorb.Public;
+using Torderel.Arbeitsplatz.Shell;
+using Torderel.Framework.Messages;
+using Torderel.Framework.Windows.Forms;
+using Torderel.Framework.WorkItemModel;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+using Xunit;
+
+namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
+{
+    public class CompanyMaskInvoiceAndBrowsingTests
+    {
+        private readonly Workplace workplace = DocTray.Start();
+        private readonly DeckWorkspace mask = new DeckWorkspace();
+
+        static CompanyMaskInvoiceAndBrowsingTests()
+        {
+            string components = Path.Combine(DocTray.Folder, "InstalledComponents.ini");
+            File.WriteAllText(components, "[Buchungsassistent]\n");
+            Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_COMPONENTS", components);
+        }
+
+        private ISingleSelectIndexMaskProvider ShowMask()
+        {
+            DocTray.Shell(workplace).Show(mask);
+            var provider = (ISingleSelectIndexMaskProvider)workplace.RootWorkItem.Services.Get<IWorkItemManager>(true).GetWorkItem(workplace.RootWorkItem, typeof(CompanyMaskProvider).FullName);
+            provider.ShowIndexMask(mask, new MessageList(), new IndexMaskBehaviorData());
+            return provider;
+        }
+
+        private static ICompanyMaskPresentation Presentation(ISingleSelectIndexMaskProvider provider)
+        {
+            return (ICompanyMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.CompanyMaskPresentation"];
+        }
+
+        /// <summary>A company with the tax number, a debtor 10100 (id 1) and a creditor 70100 (id 2); gives its number.</summary>
+        private static string AddCompany(IConnectionHandler rows, string taxNumber)
+        {
+            string number = DocTray.Unique(8);
+            DocTray.Sql(rows, "INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, MANDANT_STEUER, SYSINDEXSTATE, SYSROWID) VALUES (@id, @number, 'Nordhandel GmbH', @tax, 0, @row)",
+                "@id", "MD" + number, "@number", number, "@tax", taxNumber, "@row", "DOCTRAYTEST" + number);
+            DocTray.Sql(rows, "INSERT INTO N_DEBKRED (DEBKRED_ID, DEBKRED_NR, DEBKRED_BEZ, DEBKRED_MANDANTNR, DEBKRED_SATZART, SYSINDEXSTATE) VALUES (1, '10100', 'Kunde Ostwind KG', @number, 'D', 0), (2, '70100', 'Lieferant Papierwerk AG', @number, 'K', 0)",
+                "@number", number);
+            return number;
+        }
+
+        [Fact]
+        public void ShowIndex_OfAnEInvoice_PreselectsTheCompanyOfItsBuyerAndThePartnerAssignedToItsSeller()
+        {
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
+            {
+                string taxNumber = "22/" + DocTray.Unique(3) + "/" + DocTray.Unique(5);
+                string vatId = "DE" + DocTray.Unique(9);
+                AddCompany(rows, null);
+                string company = AddCompany(rows, taxNumber);
+                DocTray.Sql(rows, "INSERT INTO N_BA_KONTIERUNG (BA_MANDANT_NR, BA_STEUERNR, BA_USTID, BA_KONTO, SYSINDEXSTATE) VALUES (@company, NULL, @vatId, '70100', 0)",
+                    "@company", company, "@vatId", vatId);
+                string file = DocTray.NewFile("Rechnung.pdf");
+                File.WriteAllText(file + ".korb.xml", "<Dokument><ERechnung Nummer=\"RE-4711\" Datum=\"2024-03-15\" Betrag=\"1190.00\">"
+                    + "<Verkaeufer UStIdNr=\"" + vatId + "\" /><Kaeufer Steuernummer=\"" + taxNumber.Replace("/", " / ") + "\" /></ERechnung></Dokument>");
+                var document = new TrayDocument(file);
+                ERechnungSidecar.Read(document);
+                var provider = ShowMask();
+
+                provider.ShowIndex(document);
+
+                ICompanyMaskPresentation presentation = Presentation(provider);
+                Assert.Equal(company, presentation.SelectedCompany);
+                Assert.Equal("2", presentation.SelectedBusinessPartner);
+                Assert.Equal("K", presentation.SelectedBusinessPartnerType);
+            }
+        }
+
+        [Fact]
+        public void Browse_WithoutTheMasterDataTransferPlugIn_ReportsDKO10047AndKeepsThePartner()
+        {
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
+            {
+                string company = AddCompany(rows, null);
+                var provider = ShowMask();
+                ((Form)workplace.RootWorkItem.Workspaces.Get("ShellWorkspace")).Show();
+                provider.ShowIndex(new TrayDocument(DocTray.NewFile("Brief.pdf")));
+                ICompanyMaskPresentation presentation = Presentation(provider);
+                presentation.SelectedCompany = company;
+                presentation.SelectedBusinessPartner = "1";
+
+                ((Button)mask.Controls.Find("SelectBusinessPartnerByBrowsing", true).Single()).PerformClick();
+
+                Assert.Equal(new[] { "DKO10047" }, ((MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>()).Shown.Select(message => message.Key));
+                Assert.Equal("1", presentation.SelectedBusinessPartner);
+            }
+        }
+    }
+}
