@@ -3,10 +3,12 @@
  * configuration names it (panel...), with its caption and its input control (a choice from a list
  * of the presentation, a text, a date or a check box), bound by property name to the presentation
  * (or extender) that Bind hands it. ApplyConfiguration hides the panels the configuration hides and
- * orders them by their positions.
+ * orders them by their positions. The runtime's bindings do not follow a source's PropertyChanged,
+ * so the fields bound to a changed property read it again.
  */
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
@@ -18,6 +20,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common
     {
         private readonly List<Action<object>> binders = new List<Action<object>>();
         private readonly List<Control> inputs = new List<Control>();
+        private INotifyPropertyChanged source;
 
         public MaskForm()
         {
@@ -72,6 +75,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common
         /// <summary>Binds the fields to the presentation (none for null).</summary>
         public void Bind(object source)
         {
+            if (this.source != null)
+                this.source.PropertyChanged -= OnSourcePropertyChanged;
+            this.source = source as INotifyPropertyChanged;
             foreach (Control input in inputs)
             {
                 input.DataBindings.Clear();
@@ -82,6 +88,24 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common
                 return;
             foreach (Action<object> binder in binders)
                 binder(source);
+            if (this.source != null)
+                this.source.PropertyChanged += OnSourcePropertyChanged;
+        }
+
+        private void OnSourcePropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            foreach (Binding binding in inputs.SelectMany(input => input.DataBindings.Cast<Binding>()).Where(binding => binding.BindingMemberInfo.BindingField == e.PropertyName).ToList())
+            {
+                // The field takes the value without writing it back; a choice shows no entry for
+                // no value.
+                DataSourceUpdateMode mode = binding.DataSourceUpdateMode;
+                binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
+                if (binding.Control is ComboBox && sender.GetType().GetProperty(e.PropertyName)?.GetValue(sender, null) == null)
+                    ((ComboBox)binding.Control).SelectedIndex = -1;
+                else
+                    binding.ReadValue();
+                binding.DataSourceUpdateMode = mode;
+            }
         }
 
         public void ApplyConfiguration(IAvailableMaskConfiguration configuration)

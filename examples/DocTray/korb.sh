@@ -4,8 +4,9 @@
 # first run: the home folder (user and enterprise settings), a copy of the tray's documents
 # (examples/DocTray/Korb) and the archive client stand-in's settings, documents and INI files with
 # the machine's user as archive user. DOCTRAY_EDITION chooses the mask and its installed
-# environment: Kammern (default: the chambers and associations), Unternehmen (the companies) or
-# Kanzlei (the tax offices, with the comfort assignments of EO Comfort).
+# environment: Kammern (default: the chambers and associations), Unternehmen (the companies, with
+# the booking assistant installed) or Kanzlei (the tax offices, with the comfort assignments of EO
+# Comfort).
 # Arguments: State values of the tray, e.g.
 #   korb.sh Ablegen=Beitragsbescheid.pdf Feld.SelectedClientNumber=20001 Feld.Topic=Beitragsbescheid
 root="$(cd "$(dirname "$0")/../.." && pwd)"
@@ -18,11 +19,13 @@ if [ ! -f "$home/Saperion.settings.xml" ]; then
       "$root/bin/Saperion.settings.xml" > "$home/Saperion.settings.xml"
 fi
 case "${DOCTRAY_EDITION:-Kammern}" in
-  Unternehmen) mask=CompanyMaskProvider; flag=IsCompanyBusiness ;;
+  Unternehmen) mask=CompanyMaskProvider; flag=IsCompanyBusiness; components='[Buchungsassistent]' ;;
   Kanzlei) mask=IndexMaskProvider; flag='IsTaxConsultingBusiness=true\nIsEOComfort' ;;
   *) mask=AssociationMaskProvider; flag=IsKammernUndVerbaende ;;
 esac
 printf 'MasterActiveDMS=DMSPro\n%b=true\n' "$flag" > "$home/InstalledEnvironment.ini"
+printf '%s\n' "$components" > "$home/InstalledComponents.ini"
 cd "$root" && HOME="$home" SAPERION_SETTINGS="$home/Saperion.settings.xml" TORDEREL_INSTALLED_ENVIRONMENT="$home/InstalledEnvironment.ini" \
+  TORDEREL_INSTALLED_COMPONENTS="$home/InstalledComponents.ini" \
   MONO_IOMAP=all exec mono bin/Torderel.Arbeitsplatz.Shell.exe PeldeRel.Dokumentekorb.Host Ordner="$home/Korb" \
   Maske="Torderel.PeldeRel.DocTrayPlugIn.Workflow.$mask" "$@"
