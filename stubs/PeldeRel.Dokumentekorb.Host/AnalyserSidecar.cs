@@ -17,13 +17,10 @@ namespace PeldeRel.Dokumentekorb.Host
 {
     internal static class AnalyserSidecar
     {
-        /// <summary>The ending of the file beside a document that holds what the tray knows of it.</summary>
-        public const string Extension = ".korb.xml";
-
         /// <summary>The analyser data of the document (serialized AnalyserData), or null when it has none.</summary>
         public static string Read(string document)
         {
-            string path = document + Extension;
+            string path = document + ERechnungSidecar.Suffix;
             if (!File.Exists(path))
                 return null;
             XElement analyser = XDocument.Load(path).Root?.Element("Analyser");

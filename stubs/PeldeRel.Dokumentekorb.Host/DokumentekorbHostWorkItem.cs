@@ -11,10 +11,11 @@
  * State "Ablegen" names a document to file at once: it is selected, the fields named by the State
  * values "Feld.<control name>" are set (a choice by its value, a text, a check box by true/false),
  * it is filed and the window closes, once the window is shown. Every step is traced.
- * A document's analyser data are read from the file beside it (see AnalyserSidecar), which is no
- * document of the tray; with State "Automatik=true" the tray's automation is on, and when a field of
- * the mask (its panel "panel<name>") whose index key "IndexMask.<name>" has analyser data gets the
- * focus, the tray publishes that key as the member to highlight.
+ * A document's e-invoice result and analyser data are read from the file beside it (see
+ * ERechnungSidecar and AnalyserSidecar), which is no document of the tray; with State
+ * "Automatik=true" the tray's automation is on, and when a field of the mask (its panel
+ * "panel<name>") whose index key "IndexMask.<name>" has analyser data gets the focus, the tray
+ * publishes that key as the member to highlight.
  */
 using System;
 using System.Collections.Generic;
@@ -51,12 +52,12 @@ namespace PeldeRel.Dokumentekorb.Host
             base.OnRunStarted();
             string folder = State["Ordner"] as string ?? Directory.GetCurrentDirectory();
             foreach (string file in Files(folder))
-                documents.Items.Add(new TrayDocument(file) { AnalyzerData = AnalyserSidecar.Read(file) });
+                documents.Items.Add(WithSidecar(new TrayDocument(file)));
             foreach (string subfolder in Directory.GetDirectories(folder).OrderBy(name => name, StringComparer.Ordinal))
             {
                 var container = new TrayContainer(subfolder);
                 foreach (string file in Files(subfolder))
-                    documents.Items.Add(new TrayDocument(file, container) { AnalyzerData = AnalyserSidecar.Read(file) });
+                    documents.Items.Add(WithSidecar(new TrayDocument(file, container)));
             }
 
             string maskKey = State["Maske"] as string ?? typeof(IIndexMaskProvider).FullName;
@@ -87,6 +88,20 @@ namespace PeldeRel.Dokumentekorb.Host
                 form.Shown += (sender, e) => ArchiveAtOnce(toArchive, shell);
         }
 
+        /// <summary>The documents of a folder: its files without the files beside them (*.korb.xml).</summary>
+        private static IEnumerable<string> Files(string folder)
+        {
+            return Directory.GetFiles(folder).Where(file => !file.EndsWith(ERechnungSidecar.Suffix, StringComparison.OrdinalIgnoreCase)).OrderBy(name => name, StringComparer.Ordinal);
+        }
+
+        /// <summary>The document with what the file beside it says of it (its e-invoice result and analyser data).</summary>
+        private static TrayDocument WithSidecar(TrayDocument document)
+        {
+            ERechnungSidecar.Read(document);
+            document.AnalyzerData = AnalyserSidecar.Read(document.Id);
+            return document;
+        }
+
         /// <summary>Selects the document, sets the fields the State names, files it and closes the window.</summary>
         private void ArchiveAtOnce(string name, IShellWorkspace shell)
         {
@@ -98,12 +113,6 @@ namespace PeldeRel.Dokumentekorb.Host
                 SetField(mask, key.Substring(5), State[key] as string);
             Archive();
             shell.Close();
-        }
-
-        /// <summary>The files of the folder that are documents of the tray, by name.</summary>
-        private static IEnumerable<string> Files(string folder)
-        {
-            return Directory.GetFiles(folder).Where(file => !file.EndsWith(AnalyserSidecar.Extension, StringComparison.Ordinal)).OrderBy(name => name, StringComparer.Ordinal);
         }
 
         /// <summary>Has every field panel of the mask publish its index key when it gets the focus and the selected document has analyser data of it.</summary>
