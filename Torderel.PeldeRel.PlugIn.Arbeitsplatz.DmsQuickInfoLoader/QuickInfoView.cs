@@ -37,6 +37,7 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DmsQuickInfoLoader
         private readonly string clientNumber;
         private int rememberedRow = -1;
         private string publishedId;
+        private bool binding;
 
         public QuickInfoView([ServiceDependency] UIWorkItem workItem, [ServiceDependency] ISaperionAccessController accessController)
         {
@@ -93,8 +94,11 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DmsQuickInfoLoader
                     }
                 }
             }
+            binding = true;
             grid.DataSource = rows;
             Select(selected);
+            binding = false;
+            PublishSelection();
         }
 
         [EventSubscription("topic://SelectNextInGrid", ThreadOption.UserInterface)]
@@ -163,10 +167,13 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DmsQuickInfoLoader
                 grid.CurrentCell = grid.Rows[index].Cells[0];
         }
 
-        /// <summary>The grid reports a selection again while it binds its rows; only a change is published.</summary>
+        /// <summary>
+        /// The grid reports selections while it binds its rows (none, its first row, then the row
+        /// selected before); only the selection after binding is published, and only a change.
+        /// </summary>
         private void PublishSelection()
         {
-            if (SelectedId == publishedId)
+            if (binding || SelectedId == publishedId)
                 return;
             publishedId = SelectedId;
             Publish(SelectionChangedInGrid);

@@ -131,9 +131,12 @@ namespace PeldeRel.PlugIn.Dibu.Tests
             buchen.Navigate(NavigationType.Forward);
             Assert.True(Dibu.WaitFor(() => selected.DocumentId == idOfRow(1)));
 
+            int announced = 0;
+            ((Torderel.PeldeRel.PlugIn.Arbeitsplatz.DmsQuickInfoLoader.QuickInfoView)list.Parent).SelectionChangedInGrid += (sender, e) => announced++;
             buchen.SetGebuchtKennzeichen(new ReadOnlyCollection<BelegDatePair>(new[] { new BelegDatePair(idOfRow(1), DateTime.Today) }));
             Assert.True(Dibu.WaitFor(() => Convert.ToString(list.Rows[1].Cells["BELEG_STATUS"].Value) == "gebucht"));
             Assert.Equal("zu buchen", Convert.ToString(list.Rows[0].Cells["BELEG_STATUS"].Value));
+            Assert.Equal(0, announced);
         }
 
         [Fact]
