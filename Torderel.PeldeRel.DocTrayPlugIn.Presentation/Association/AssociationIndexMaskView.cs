@@ -66,6 +66,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Association
                 return;
             var configuration = workItem.Services.Get<IMaskConfigurationManager>(true);
             form.ApplyConfiguration(configuration.GetConfiguration("ProgramPart.AssociationArchive", presentation.IndexDataFormConfigurationKey));
+            form.Controls.SetChildIndex(extenders, form.Controls.Count - 1);
             foreach (IIndexMaskPresentationExtender extender in presentation.Extenders.OfType<IIndexMaskPresentationExtender>().Where(extender => extender.IsActive && extender.SmartPartType != null))
             {
                 var view = (Control)workItem.Items.AddNew(extender.SmartPartType);

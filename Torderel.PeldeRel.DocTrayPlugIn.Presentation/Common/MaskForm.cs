@@ -1,12 +1,13 @@
 /*
  * The fields of a mask's view, one below the other: each field is a panel named as the mask
  * configuration names it (panel...), with its caption and its input control (a choice from a list
- * of the presentation, a text, a date or a check box), bound by property name to the presentation
- * (or extender) that Bind hands it. ApplyConfiguration hides the panels the configuration hides and
- * orders them by their positions. The runtime's bindings do not follow a source's PropertyChanged,
- * so the fields bound to a changed property read it again.
+ * of the presentation, a text, a date, an amount or a check box), bound by property name to the
+ * presentation (or extender) that Bind hands it. ApplyConfiguration hides the panels the
+ * configuration hides and orders them by their positions. The runtime's bindings do not follow a
+ * source's PropertyChanged, so the fields bound to a changed property read it again.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
@@ -33,12 +34,18 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common
         /// <summary>A choice of an entry of the list property; the value member of the chosen entry is the selected property.</summary>
         public ComboBox AddChoice(string panelName, string caption, string listProperty, string displayMember, string valueMember, string selectedProperty)
         {
+            return AddChoice(panelName, caption, source => source.GetType().GetProperty(listProperty).GetValue(source, null), displayMember, valueMember, selectedProperty);
+        }
+
+        /// <summary>A choice of an entry of the list that the function gives for the bound source.</summary>
+        public ComboBox AddChoice(string panelName, string caption, Func<object, object> list, string displayMember, string valueMember, string selectedProperty)
+        {
             var box = new ComboBox { Name = selectedProperty, DropDownStyle = ComboBoxStyle.DropDownList, Width = 260 };
             AddField(panelName, caption, box, source =>
             {
                 box.DisplayMember = displayMember;
                 box.ValueMember = valueMember;
-                box.DataSource = source.GetType().GetProperty(listProperty).GetValue(source, null);
+                box.DataSource = list(source);
                 box.DataBindings.Add("SelectedValue", source, selectedProperty, true, DataSourceUpdateMode.OnPropertyChanged);
             });
             return box;
@@ -54,12 +61,23 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common
         /// <summary>A date (DateTime?) as text in the short date form; an empty text is no date.</summary>
         public TextBox AddDate(string panelName, string caption, string property)
         {
+            return AddConverted(panelName, caption, property, value => value.ToString("d", CultureInfo.CurrentCulture), text => DateTime.Parse(text, CultureInfo.CurrentCulture));
+        }
+
+        /// <summary>An amount (double?) as text with two decimals; an empty text is no amount.</summary>
+        public TextBox AddAmount(string panelName, string caption, string property)
+        {
+            return AddConverted(panelName, caption, property, value => value.ToString("N2", CultureInfo.CurrentCulture), text => double.Parse(text, CultureInfo.CurrentCulture));
+        }
+
+        private TextBox AddConverted<T>(string panelName, string caption, string property, Func<T, string> format, Func<string, T> parse) where T : struct
+        {
             var box = new TextBox { Name = property, Width = 100 };
             AddField(panelName, caption, box, source =>
             {
                 var binding = new Binding("Text", source, property, false, DataSourceUpdateMode.OnValidation);
-                binding.Format += (sender, e) => e.Value = e.Value is DateTime ? ((DateTime)e.Value).ToString("d", CultureInfo.CurrentCulture) : string.Empty;
-                binding.Parse += (sender, e) => e.Value = string.IsNullOrWhiteSpace((string)e.Value) ? null : (object)DateTime.Parse((string)e.Value, CultureInfo.CurrentCulture);
+                binding.Format += (sender, e) => e.Value = e.Value is T ? format((T)e.Value) : string.Empty;
+                binding.Parse += (sender, e) => e.Value = string.IsNullOrWhiteSpace((string)e.Value) ? null : (object)parse((string)e.Value);
                 box.DataBindings.Add(binding);
             });
             return box;
@@ -97,11 +115,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common
             foreach (Binding binding in inputs.SelectMany(input => input.DataBindings.Cast<Binding>()).Where(binding => binding.BindingMemberInfo.BindingField == e.PropertyName).ToList())
             {
                 // The field takes the value without writing it back; a choice shows no entry for
-                // no value.
+                // no value, unless its list has shrunk unannounced below the entry shown (the
+                // list's reset that follows clears the choice).
                 DataSourceUpdateMode mode = binding.DataSourceUpdateMode;
                 binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
-                if (binding.Control is ComboBox && sender.GetType().GetProperty(e.PropertyName)?.GetValue(sender, null) == null)
-                    ((ComboBox)binding.Control).SelectedIndex = -1;
+                var choice = binding.Control as ComboBox;
+                if (choice != null && sender.GetType().GetProperty(e.PropertyName)?.GetValue(sender, null) == null)
+                {
+                    if (choice.SelectedIndex < ((choice.DataSource as IList)?.Count ?? 0))
+                        choice.SelectedIndex = -1;
+                }
                 else
                     binding.ReadValue();
                 binding.DataSourceUpdateMode = mode;

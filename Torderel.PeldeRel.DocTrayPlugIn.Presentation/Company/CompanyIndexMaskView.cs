@@ -4,8 +4,11 @@
  * whenever the provider puts a new one there or a new list of business partners (StateKey
  * .BusinessPartnerBinding), arranged as the mask configuration of the company
  * archive (ProgramPart.CompanyArchive) says, and below them the views of the mask's active
- * extenders. "Suchen" beside the business partner browses for a partner of the company.
+ * extenders, which follow the extenders that the filing plan chosen shows (VisibleExtenders).
+ * "Suchen" beside the business partner browses for a partner of the company.
  */
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using Torderel.Framework.PresentationModel.SmartParts;
@@ -27,6 +30,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
         private ICompanyMaskPresentation presentation;
         private readonly MaskForm form = new MaskForm { Name = "panelIndexData" };
         private readonly FlowLayoutPanel extenders = new FlowLayoutPanel { Name = "panelExtenders", AutoSize = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };
+        private readonly Dictionary<IIndexMaskPresentationExtender, Control> views = new Dictionary<IIndexMaskPresentationExtender, Control>();
 
         public CompanyIndexMaskView([ServiceDependency] WorkItem workItem)
         {
@@ -68,20 +72,45 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company
 
         private void Bind(ICompanyMaskPresentation presentation)
         {
+            if (this.presentation != null)
+                this.presentation.PropertyChanged -= OnPresentationPropertyChanged;
             this.presentation = presentation;
             form.Bind(presentation);
-            foreach (Control view in extenders.Controls.Cast<Control>().ToList())
-                view.Dispose();
+            ShowExtenders();
             if (presentation == null)
                 return;
             var configuration = workItem.Services.Get<IMaskConfigurationManager>(true);
             form.ApplyConfiguration(configuration.GetConfiguration("ProgramPart.CompanyArchive", presentation.IndexDataFormConfigurationKey));
-            foreach (IIndexMaskPresentationExtender extender in presentation.Extenders.OfType<IIndexMaskPresentationExtender>().Where(extender => extender.IsActive && extender.SmartPartType != null))
+            form.Controls.SetChildIndex(extenders, form.Controls.Count - 1);
+            presentation.PropertyChanged += OnPresentationPropertyChanged;
+        }
+
+        private void OnPresentationPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "VisibleExtenders")
+                ShowExtenders();
+        }
+
+        /// <summary>Shows a view for each active extender with one, in the extenders' order, and drops the others.</summary>
+        private void ShowExtenders()
+        {
+            var active = presentation?.Extenders.OfType<IIndexMaskPresentationExtender>().Where(extender => extender.IsActive && extender.SmartPartType != null).ToList()
+                         ?? new List<IIndexMaskPresentationExtender>();
+            foreach (IIndexMaskPresentationExtender extender in views.Keys.Except(active).ToList())
+            {
+                workItem.Items.Remove(views[extender]);
+                views[extender].Dispose();
+                views.Remove(extender);
+            }
+            foreach (IIndexMaskPresentationExtender extender in active.Where(extender => !views.ContainsKey(extender)))
             {
                 var view = (Control)workItem.Items.AddNew(extender.SmartPartType);
-                (view as IExtenderView)?.Bind(extender);
                 extenders.Controls.Add(view);
+                (view as IExtenderView)?.Bind(extender);
+                views[extender] = view;
             }
+            for (int i = 0; i < active.Count; i++)
+                extenders.Controls.SetChildIndex(views[active[i]], i);
         }
     }
 }

@@ -1,0 +1,21 @@
+/*
+ * The view of the company mask's order records extender ("Auftragsverwaltung"): the record's number
+ * and date.
+ */
+using Torderel.Framework.PresentationModel.SmartParts;
+using Torderel.Framework.ServiceModel;
+using Torderel.PeldeRel.DocTrayPlugIn.Business;
+
+namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
+{
+    [SmartPart("Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender.OrderRecordsView")]
+    public class OrderRecordsView : CompanyExtenderView
+    {
+        public OrderRecordsView([ServiceDependency] IMaskConfigurationManager configuration)
+            : base(configuration, "OrderRecordsView", "panelOrderRecords", "ProgramPart.CompanyOrderRecords")
+        {
+            Form.AddText("panelRecordNumber", "Belegnummer", "RecordNumber");
+            Form.AddDate("panelRecordDate", "Belegdatum", "RecordDate");
+        }
+    }
+}
