@@ -1,6 +1,7 @@
 /*
  * An invoice approval process of the company configuration (see IInvoiceProcess), read from its
- * element in CompanyConfiguration.xml with its steps.
+ * element in CompanyConfiguration.xml with its steps. With an amount for a further check (above -1)
+ * its last step is that further check, which the approval needs from that amount on only.
  */
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,7 +30,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 
         public float AmountAdditionalCheck { get; }
 
-        public int InvoiceStepCount => StepDefinitions.Count;
+        public int InvoiceStepCount => AmountAdditionalCheck > -1 ? StepDefinitions.Count - 1 : StepDefinitions.Count;
 
         public string StateBeforeCheck { get; }
 
