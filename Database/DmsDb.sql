@@ -756,6 +756,7 @@ CREATE TABLE dbo."I_KAMMER" (
     "MANDANT_NR" varchar(10),
     "MANDANT_BEZ" varchar(100),
     "MANDANT_GRUPPE" varchar(100),
+    "PRIORITAET" varchar(100),
     "SYSDOCTYPES" integer,
     "SYSTIMESTAMP" timestamp(3),
     "SYSMODIFYUSER" varchar(50),

@@ -218,6 +218,7 @@ namespace Saperion
             if (holder != null && !string.Equals(holder, session.UserName, StringComparison.OrdinalIgnoreCase))
                 return Fail(3, "The document is locked by " + holder + ".");
             DocumentStore.Remove(Dbname, HexUID);
+            DmsTables.Delete(Dbname, HexUID);
             LastError = 0;
             LastErrorMsg = string.Empty;
             return true;
@@ -248,6 +249,7 @@ namespace Saperion
                 revisions,
                 files.Select(f => new XElement("File", new XAttribute("Path", f), new XAttribute("Reference", References.Contains(f)))));
             element.Save(DocumentStore.File(Dbname, HexUID));
+            DmsTables.Write(Dbname, HexUID, rowId, indexState, ACL, session.UserName, values.Where(v => !temporary.Contains(v.Key)));
             LastError = 0;
             LastErrorMsg = string.Empty;
             return true;

@@ -2,7 +2,8 @@
  * The receipt-booking plug-in as the accounting host joins it, for the tests: the shell's
  * workplace loads the plug-in's work items (012), services (027) and views (024); the work items
  * load the document management package (026 with the program's services) by name. The archive is
- * the archive client stand-in with a copy of its settings in a new folder and the machine's user
+ * the archive client stand-in with a copy of its settings in a new folder (without the DMS
+ * database, so that its documents leave no rows there) and the machine's user
  * as archive user; the configuration database names the plug-in's default settings in bin/; the
  * user settings go to a new folder. Clients and receipt states are rows of the DMS database that
  * the fixture adds and removes again.
@@ -45,6 +46,7 @@ namespace PeldeRel.PlugIn.Dibu.Tests
             archive.Root.Element("Users").Add(new XElement("User", new XAttribute("Name", Environment.UserName), new XAttribute("Fullname", "Bea Buchhalter"),
                                                           new XAttribute("ID", "99"), new XAttribute("Groups", "ARCHIV")));
             Directory.CreateDirectory(Folder);
+            archive.Root.Element("DmsDatabase")?.Remove();
             archive.Save(Path.Combine(Folder, "Saperion.settings.xml"));
             Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(Folder, "Saperion.settings.xml"));
 

@@ -1,12 +1,15 @@
 /*
  * The archive of the tests: the archive client stand-in with its settings copied into a folder of
  * the run (its documents there), logged in as OCR. A document is archived in I_ARCHIV with its
- * number, subject and a new UNIQUE_DOK_ID, and its row of the DMS database's index table I_ARCHIV,
- * where the DMS finds it, is written for every user (in the test's transaction). The users OCR and
- * MUELLER of the archive are users of the DMS database too.
+ * number, subject and a new UNIQUE_DOK_ID; the archive writes its row of the DMS database's index
+ * table I_ARCHIV, where the DMS finds it, outside the test's transaction, so the documents a test
+ * archived are deleted (with their rows) after it. The users OCR and MUELLER of the archive are
+ * users of the DMS database too.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Saperion;
@@ -30,6 +33,8 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             client.Login("OCR", "geheim");
             return client;
         });
+
+        private static readonly List<IDocument> ArchivedByTest = new List<IDocument>();
 
         public static ISaperionApplication Client => Started.Value;
 
@@ -66,11 +71,26 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             document.SetProperty("UNIQUE_DOK_ID", Guid.NewGuid().ToString());
             if (!document.Store())
                 throw new InvalidOperationException(document.LastErrorMsg);
-            int id = number + 700000000;
-            AppComponents.Sql("INSERT INTO I_ARCHIV (XXSYSID, XHDOC, UNIQUE_DOK_ID, DOKU_NR, BETREFF, SYSINDEXSTATE, SYSROWID) VALUES (@id, @xhdoc, @uid, @number, @subject, 0, @rowid)",
-                "@id", id, "@xhdoc", document.HexUid, "@uid", document.GetProperty("UNIQUE_DOK_ID"), "@number", number, "@subject", subject, "@rowid", AppComponents.Unique(32));
-            AppComponents.Sql("INSERT INTO I_ARCHIVSysACLUserList (MULTISYSID, MULTIVAL) VALUES (@id, 0)", "@id", id);
+            ArchivedByTest.Add(document);
             return document;
+        }
+
+        /// <summary>Deletes the documents the test archived that the archive still holds; MUELLER those he holds.</summary>
+        public static void Clear()
+        {
+            List<IDocument> held = ArchivedByTest.Select(Stored).Where(stored => stored != null && !stored.Delete()).ToList();
+            ArchivedByTest.Clear();
+            if (held.Count == 0)
+                return;
+            Client.Login("MUELLER", "mueller");
+            try
+            {
+                held.ForEach(document => document.Delete());
+            }
+            finally
+            {
+                Client.Login("OCR", "geheim");
+            }
         }
 
         /// <summary>The archive document as the archive holds it now; null when it holds none.</summary>

@@ -1,9 +1,9 @@
 /*
  * A test in a transaction of the data layer's connection handler, begun before the test and rolled
  * back after it: what the test and the program write on the test's thread stays out of the
- * database. The master-data system of the installation is EO comfort with the tax consultants'
- * scheme, whatever other runs left in the database. Dialog actions of the test that found no dialog
- * are dropped.
+ * database, and the documents it archived are deleted. The master-data system of the installation
+ * is EO comfort with the tax consultants' scheme, whatever other runs left in the database. Dialog
+ * actions of the test that found no dialog are dropped.
  */
 using System;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
@@ -23,6 +23,7 @@ namespace Torderel.PeldeRel.AppComponents.Tests
         public void Dispose()
         {
             Ui.Forget();
+            Archive.Clear();
             handler.Dispose();
         }
     }

@@ -1,6 +1,7 @@
 /*
  * The document tray plug-in (032) as the workplace joins it, for all tests of the assembly: the
- * archive is the archive client stand-in with a copy of its settings in a new folder and the
+ * archive is the archive client stand-in with a copy of its settings in a new folder (without the
+ * DMS database, so that its documents leave no rows there) and the
  * machine's user as archive user; user and enterprise settings go to a new folder; the installed
  * environment is that of the chambers and associations. Start gives a workplace with the plug-in,
  * the archive access controller, the tray's contracts and views, the tray plug-in's business,
@@ -39,6 +40,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
             archive.Root.Element("Users").Add(new XElement("User", new XAttribute("Name", Environment.UserName), new XAttribute("Fullname", "Kim Korb"),
                                                           new XAttribute("ID", "98"), new XAttribute("Groups", "ARCHIV")));
             Directory.CreateDirectory(Folder);
+            archive.Root.Element("DmsDatabase")?.Remove();
             archive.Save(Path.Combine(Folder, "Saperion.settings.xml"));
             File.WriteAllText(Path.Combine(Folder, "InstalledEnvironment.ini"), "MasterActiveDMS=DMSPro\nIsKammernUndVerbaende=true\n");
             Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(Folder, "Saperion.settings.xml"));

@@ -1,6 +1,7 @@
 /*
  * The Office host of a test as Word runs the add-in: the archive client stand-in (its settings
- * copied into a new folder, logged in as OCR), the office integration's profiles of
+ * copied into a new folder without the DMS database, so that its documents leave no rows there;
+ * logged in as OCR), the office integration's profiles of
  * examples/OfficeAddIn in its configuration folder, and a Word that loaded the add-in (Connect) and
  * opens documents with the given bytes and title from files of a new folder; each document carries
  * a new GUID in its property KAW010995, as another program sets it, which archiving makes its
@@ -36,6 +37,7 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
                 folders.SetAttributeValue(name, Path.Combine(folder, name));
             folders.SetAttributeValue("Masks", Path.Combine(bin, "Saperion", "Masks"));
             Directory.CreateDirectory(folder);
+            settings.Root.Element("DmsDatabase")?.Remove();
             settings.Save(Path.Combine(folder, "Saperion.settings.xml"));
             Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(folder, "Saperion.settings.xml"));
             var configuration = DmsConfigDb.GetComponentConfigPath(DmsComponentId.Oi3.ToString());

@@ -1,6 +1,7 @@
 /*
  * The workplace of the entry plug-in's tests: the archive client stand-in with a copy of its
- * settings in a new folder (its own documents) and the machine's user as archive user, and DMS
+ * settings in a new folder (its own documents, without the DMS database, so that they leave no rows
+ * there) and the machine's user as archive user, and DMS
  * contexts of the test whose saved queries have names of their own, so that their conditions are
  * rows of the DMS database that a test adds in a transaction it rolls back. The workplace loads
  * the entry (011) with the workplace plug-in's work items, the archive access and the data layer.
@@ -39,6 +40,7 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn.Tests
             archive.Root.Element("Users").Add(new XElement("User", new XAttribute("Name", Environment.UserName), new XAttribute("Fullname", "Paula Platz"),
                                                           new XAttribute("ID", "98"), new XAttribute("Groups", "ARCHIV")));
             Directory.CreateDirectory(Folder);
+            archive.Root.Element("DmsDatabase")?.Remove();
             archive.Save(Path.Combine(Folder, "Saperion.settings.xml"));
             Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(Folder, "Saperion.settings.xml"));
 

@@ -1,6 +1,7 @@
 /*
  * The archive of a test run: the archive client stand-in with a copy of its settings in a new
- * folder, where its documents, INI files and cache of system files go too, reached as the program
+ * folder, where its documents, INI files and cache of system files go too (without the DMS
+ * database, so that its documents leave no rows there), reached as the program
  * reaches it: the ISaperionApplication service of DmsServiceProvider, logged in as OCR.
  */
 using System;
@@ -25,6 +26,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api.Tests
             foreach (var name in new[] { "SysFileCache", "Documents", "Ini" })
                 folders.SetAttributeValue(name, Path.Combine(Folder, name));
             Directory.CreateDirectory(Folder);
+            settings.Root.Element("DmsDatabase")?.Remove();
             settings.Save(Path.Combine(Folder, "Saperion.settings.xml"));
             Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(Folder, "Saperion.settings.xml"));
         }

@@ -1,6 +1,7 @@
 /*
  * The index form of a test as the archive client runs it: a new document of the archive client
- * stand-in (its settings copied into a new folder, logged in as OCR) indexed with the mask
+ * stand-in (its settings copied into a new folder without the DMS database, so that its documents
+ * leave no rows there; logged in as OCR) indexed with the mask
  * "Archiv", whose client object the mask services get. Master data goes into the DMS database
  * through the shared layer's services, within a transaction of the test's thread that is rolled
  * back when the form is disposed.
@@ -36,6 +37,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.Tests
                 folders.SetAttributeValue(name, Path.Combine(folder, name));
             Directory.CreateDirectory(Path.Combine(folder, "Masks"));
             File.Copy(Path.Combine(bin, "Saperion", "Masks", "Archiv.QBE"), Path.Combine(folder, "Masks", "Archiv.QBE"));
+            settings.Root.Element("DmsDatabase")?.Remove();
             settings.Save(Path.Combine(folder, "Saperion.settings.xml"));
             Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(folder, "Saperion.settings.xml"));
             MaskFolder = Path.Combine(folder, "Masks");
