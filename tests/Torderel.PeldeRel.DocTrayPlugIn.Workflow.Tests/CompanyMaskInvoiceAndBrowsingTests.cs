@@ -2,9 +2,10 @@
  * The company mask's jobs beyond filing, as the tray uses them: a tray document with an e-invoice
  * result (the tray stand-in reads it from the file beside the document) preselects the company its
  * buyer names and the business partner the booking assistant assigned to its seller (the booking
- * assistant is an installed component); the view's "Suchen" browses for a partner, which reports
- * DKO10047 when the master-data transfer plug-in is not there. Companies, partners and the
- * booking assistant's assignment are rows of the DMS database that the test writes (rolled back).
+ * assistant is an installed component); the view's "Suchen" browses the master-data system for a
+ * partner of the company and takes the chosen one into the DMS database. Companies, partners and the
+ * booking assistant's assignment are rows of the DMS database that the test writes (rolled back),
+ * the master-data system's records a file of the test.
  */
 using System;
 using System.IO;
@@ -13,10 +14,10 @@ using System.Windows.Forms;
 using PeldeRel.Dokumentekorb.Host;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.Arbeitsplatz.Shell;
-using Torderel.Framework.Messages;
 using Torderel.Framework.Windows.Forms;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
+using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Xunit;
 
@@ -47,12 +48,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
             return (ICompanyMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.CompanyMaskPresentation"];
         }
 
-        /// <summary>A company with the tax number, a debtor 10100 (id 1) and a creditor 70100 (id 2); gives its number.</summary>
+        /// <summary>A company with the tax number (a number without leading zero, as the transfer takes it; its Guid: its digits), a debtor 10100 (id 1) and a creditor 70100 (id 2); gives its number.</summary>
         private static string AddCompany(IConnectionHandler rows, string taxNumber)
         {
-            string number = DocTray.Unique(8);
-            DocTray.Sql(rows, "INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, MANDANT_STEUER, SYSINDEXSTATE, SYSROWID) VALUES (@id, @number, 'Nordhandel GmbH', @tax, 0, @row)",
-                "@id", "MD" + number, "@number", number, "@tax", taxNumber, "@row", "DOCTRAYTEST" + number);
+            string number = "3" + DocTray.Unique(7);
+            DocTray.Sql(rows, "INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, MANDANT_GUID, MANDANT_STEUER, SYSINDEXSTATE, SYSROWID) VALUES (@id, @number, 'Nordhandel GmbH', @guid, @tax, 0, @row)",
+                "@id", "MD" + number, "@number", number, "@guid", new Guid(number.PadLeft(32, '0')).ToString(), "@tax", taxNumber, "@row", "DOCTRAYTEST" + number);
             DocTray.Sql(rows, "INSERT INTO N_DEBKRED (DEBKRED_ID, DEBKRED_NR, DEBKRED_BEZ, DEBKRED_MANDANTNR, DEBKRED_SATZART, SYSINDEXSTATE) VALUES (1, '10100', 'Kunde Ostwind KG', @number, 'D', 0), (2, '70100', 'Lieferant Papierwerk AG', @number, 'K', 0)",
                 "@number", number);
             return number;
@@ -86,22 +87,36 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
         }
 
         [Fact]
-        public void Browse_WithoutTheMasterDataTransferPlugIn_ReportsDKO10047AndKeepsThePartner()
+        public void Browse_TakesThePartnerChosenInTheMasterDataSystemIntoTheDmsAndSelectsIt()
         {
             using (IConnectionHandler rows = DocTray.Rows(workplace))
             {
-                string company = AddCompany(rows, null);
+                string company = AddCompany(rows, null), partner = "7" + DocTray.Unique(4);
+                string records = "<Company Guid='" + new Guid(company.PadLeft(32, '0')) + "' /></BusinessPartner>";
+                File.WriteAllText(Path.Combine(DocTray.Folder, "MasterData.xml"), "<MasterData><BusinessPartner Number='10100' Name='Kunde Ostwind KG' Type='D' Guid='" + Guid.NewGuid() + "'>" + records
+                    + "<BusinessPartner Number='" + partner + "' Name='Lieferant Nordsee AG' Type='K' Guid='" + Guid.NewGuid() + "'>" + records + "</MasterData>");
+                Environment.SetEnvironmentVariable("TORDEREL_MASTERDATA", Path.Combine(DocTray.Folder, "MasterData.xml"));
                 var provider = ShowMask();
                 ((Form)workplace.RootWorkItem.Workspaces.Get("ShellWorkspace")).Show();
                 provider.ShowIndex(new TrayDocument(DocTray.NewFile("Brief.pdf")));
                 ICompanyMaskPresentation presentation = Presentation(provider);
                 presentation.SelectedCompany = company;
-                presentation.SelectedBusinessPartner = "1";
+                EventHandler choose = null;
+                Application.Idle += choose = (sender, e) =>
+                {
+                    Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Text == "Geschäftspartner" && form.Visible);
+                    if (window == null)
+                        return;
+                    Application.Idle -= choose;
+                    var list = (DataGridView)window.Controls.Find("Liste", true).Single();
+                    list.CurrentCell = list.Rows.Cast<DataGridViewRow>().Single(row => (string)row.Cells[0].Value == partner).Cells[0];
+                    window.AcceptButton.PerformClick();
+                };
 
                 ((Button)mask.Controls.Find("SelectBusinessPartnerByBrowsing", true).Single()).PerformClick();
 
-                Assert.Equal(new[] { "DKO10047" }, ((MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>()).Shown.Select(message => message.Key));
-                Assert.Equal("1", presentation.SelectedBusinessPartner);
+                IDmsBaseField selected = presentation.BusinessPartners.Single(entry => entry.ID == presentation.SelectedBusinessPartner);
+                Assert.Equal(new[] { partner, "Lieferant Nordsee AG", "K" }, new[] { selected.Number, selected.Description, presentation.SelectedBusinessPartnerType });
             }
         }
     }

@@ -4,9 +4,10 @@
  * machine's user as archive user; user and enterprise settings go to a new folder; the installed
  * environment is that of the chambers and associations. Start gives a workplace with the plug-in,
  * the archive access controller, the tray's contracts and views, the tray plug-in's business,
- * interface and data layers, the shared data layer and the tray stand-in's services, its messages answered without a window. The rows a test
- * writes to the DMS database are written in a transaction of the data layer's connection handler
- * (Rows), which is rolled back at its end.
+ * interface and data layers, the shared data layer, the tray stand-in's services and the master-data
+ * system's browsing, its messages answered without a window. The rows a test writes to the DMS
+ * database are written in a transaction of the data layer's connection handler (Rows), which is
+ * rolled back at its end.
  */
 using System;
 using System.IO;
@@ -53,7 +54,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 typeof(DocTrayPlugIn).Assembly, typeof(ISaperionAccessController).Assembly, typeof(global::PeldeRel.Dokumentekorb.Public.ITrayDocument).Assembly,
                 typeof(GlobalSettingsView).Assembly, typeof(IMaskConfigurationManager).Assembly, typeof(IDmsDataAccess).Assembly,
                 typeof(DmsDataModelAccessService).Assembly, typeof(global::PeldeRel.Dokumentekorb.Host.DocTrayViewerManager).Assembly,
-                typeof(Interface.Business.Zugferd.IZugferdManager).Assembly
+                typeof(Interface.Business.Zugferd.IZugferdManager).Assembly, typeof(Sdd.UI.ClientPlugIn.WindowPresentationService).Assembly
             });
             ((MessageManager)workplace.RootWorkItem.Services.Get<IMessageManager>()).Answer = MessageResult.No;
             return workplace;
