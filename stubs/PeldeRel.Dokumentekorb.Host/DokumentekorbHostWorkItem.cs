@@ -15,7 +15,8 @@
  * ERechnungSidecar and AnalyserSidecar), which is no document of the tray; with State
  * "Automatik=true" the tray's automation is on, and when a field of the mask (its panel
  * "panel<name>") whose index key "IndexMask.<name>" has analyser data gets the focus, the tray
- * publishes that key as the member to highlight.
+ * publishes that key as the member to highlight. A click on a message publishes it for the mask
+ * (see MessageList).
  */
 using System;
 using System.Collections.Generic;
@@ -72,6 +73,7 @@ namespace PeldeRel.Dokumentekorb.Host
             window.Panel1.Controls.Add(buttons);
             window.Panel2.Controls.Add(mask);
             window.Panel2.Controls.Add(messages);
+            Items.Add(messages);
             IShellWorkspace shell = RootWorkItem.Workspaces.FindByType<IShellWorkspace>().FirstOrDefault();
             shell?.Show(window);
 

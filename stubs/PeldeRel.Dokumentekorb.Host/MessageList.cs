@@ -1,10 +1,15 @@
 /*
  * The document tray stand-in's data-quality window: the list of the messages the index mask shows
- * (see IListMessageListener), each as "caption: text".
+ * (see IListMessageListener), each as "caption: text". Clicking a message publishes the host's topic
+ * LinkExecuteRequest with the list as sender and the message (its link id: none), once the list is
+ * an item of a work item.
  */
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Torderel.Framework.EventModel;
+using Torderel.Framework.Events.Messages;
 using Torderel.Framework.Messages;
 
 namespace PeldeRel.Dokumentekorb.Host
@@ -25,7 +30,16 @@ namespace PeldeRel.Dokumentekorb.Host
                 e.Value = (captions.TryGetValue(message, out caption) && !string.IsNullOrEmpty(caption) ? caption + ": " : string.Empty) + message.Text;
             };
             DataSource = messages;
+            MouseClick += (sender, e) =>
+            {
+                int index = IndexFromPoint(e.Location);
+                if (index >= 0)
+                    LinkExecuteRequest?.Invoke(this, new LinkExecuteRequestEventArgs(messages[index], null));
+            };
         }
+
+        [EventPublication(OnLinkExecuteRequestAttribute.EventTopic)]
+        public event EventHandler<LinkExecuteRequestEventArgs> LinkExecuteRequest;
 
         public MessageObjectCollection Messages => messages;
 

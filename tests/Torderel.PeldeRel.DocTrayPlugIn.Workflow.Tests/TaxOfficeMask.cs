@@ -5,7 +5,8 @@
  * test runs (Run). On that thread the DMS database gets the rows of the tests (an employee, the
  * archive user with his number, an area and a state) in a transaction of the data layer that is
  * rolled back at the end. The tray's automation is on, as the tray stand-in has it with State
- * "Automatik=true", and its viewer records the areas it is asked to highlight. The window shows,
+ * "Automatik=true", and its viewer records the areas it is asked to highlight; its message list shows
+ * below the mask and is an item of the workplace, as in the tray stand-in. The window shows,
  * so that the view's controls work as the user's.
  */
 using System;
@@ -62,7 +63,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
 
         public DeckWorkspace Mask { get; } = new DeckWorkspace();
 
-        public MessageList Messages { get; } = new MessageList();
+        public MessageList Messages { get; } = new MessageList { Dock = DockStyle.Bottom };
 
         public RecordingViewer Viewer { get; } = new RecordingViewer();
 
@@ -124,8 +125,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 "@number", int.Parse(Number), "@row", "DOCTRAYTEST" + Number);
             var shell = DocTray.Shell(Workplace);
             shell.Show(Mask);
+            shell.Controls.Add(Messages);
             shell.Show();
             Provider = (ISingleSelectIndexMaskProvider)root.Services.Get<IWorkItemManager>(true).GetWorkItem(root, typeof(IndexMaskProvider).FullName);
+            root.Items.Add(Messages);
             Provider.ShowIndexMask(Mask, Messages, new IndexMaskBehaviorData());
         }
 

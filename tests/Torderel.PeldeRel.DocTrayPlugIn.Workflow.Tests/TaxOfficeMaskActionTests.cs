@@ -1,8 +1,8 @@
 /*
  * What the view of the tax offices' mask offers beside the fields (see TaxOfficeMask): the months
  * of assessment, the follow-up task the host's task manager gets for a filed document, the check of
- * the client's data by the master-data system (VGS), and the viewer's highlights of the values the
- * analyser found, when the tray names the field chosen.
+ * the client's data by the master-data system (VGS), the field a listed message is about, and the
+ * viewer's highlights of the values the analyser found, when the tray names the field chosen.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -92,6 +92,25 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 mask.Control<Button>("ChangeTaxClientImmediatelly").PerformClick();
 
                 Assert.Contains(mask.Messages.Messages, message => message.Identification == "DKO10026");
+            });
+        }
+
+        [Fact]
+        public void ClickingTheMessageOfAnEmptyTopic_PutsTheFocusIntoTheTopic()
+        {
+            mask.Run(() =>
+            {
+                Assert.Empty(mask.Provider.Archive(new List<ITrayDocument> { ShowFilledDocument(" ") }));
+                Application.DoEvents();
+                mask.Control<TextBox>("Note").Focus();
+                int index = mask.Messages.Messages.ToList().FindIndex(message => message.Text.EndsWith(": Topic"));
+                System.Drawing.Rectangle item = mask.Messages.GetItemRectangle(index);
+
+                typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                               .Invoke(mask.Messages, new object[] { new MouseEventArgs(MouseButtons.Left, 1, item.X + 2, item.Y + 2, 0) });
+                Application.DoEvents();
+
+                Assert.True(mask.Control<TextBox>("Topic").Focused);
             });
         }
 
