@@ -4,13 +4,18 @@
  * arguments put in for {0}, {1}, ...; without one the key and its arguments are shown. It shows
  * the text in a message box, with Yes, No and Cancel when an answer is asked for (or the buttons
  * that the set's entry <key>.Buttons names, or the answers a MessageAnswerSet among the arguments
- * names). Every message is recorded in Shown; when Answer is set
- * (as tests do), no box is shown and Answer is returned.
+ * names). A message object whose parameter names an existing file or folder (such as a protocol)
+ * shows that path as a link; clicking it publishes the host's topic LinkExecuteRequest with the
+ * message manager as sender, the message and the path as the link's id. Every message is recorded
+ * in Shown; when Answer is set (as tests do), no box is shown and Answer is returned.
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Torderel.Framework.EventModel;
+using Torderel.Framework.Events.Messages;
 using Torderel.Framework.PlugInModel;
 using Torderel.Framework.WorkItemModel;
 
@@ -24,6 +29,9 @@ namespace Torderel.Framework.Messages
 
         /// <summary>When set, the answer given to every message without showing it.</summary>
         public MessageResult? Answer { get; set; }
+
+        [EventPublication(OnLinkExecuteRequestAttribute.EventTopic)]
+        public event EventHandler<LinkExecuteRequestEventArgs> LinkExecuteRequest;
 
         public void Show(string key, params object[] args)
         {
@@ -58,7 +66,7 @@ namespace Torderel.Framework.Messages
         public void Show(WorkItem owner, IMessageObject message)
         {
             var stored = message as MessageObject;
-            Ask(message.Identification, stored?.Parameters, MessageBoxButtons.OK);
+            Ask(message.Identification, stored?.Parameters, MessageBoxButtons.OK, message);
         }
 
         public void Show(WorkItem owner, IMessageCollection messages)
@@ -77,7 +85,7 @@ namespace Torderel.Framework.Messages
             return new MessageCollection();
         }
 
-        private MessageResult Ask(string key, object[] args, MessageBoxButtons buttons)
+        private MessageResult Ask(string key, object[] args, MessageBoxButtons buttons, IMessageObject message = null)
         {
             Shown.Add(new KeyValuePair<string, object[]>(key, args ?? new object[0]));
             if (Answer.HasValue)
@@ -85,6 +93,12 @@ namespace Torderel.Framework.Messages
             string text = Find(key);
             text = text != null ? string.Format(text, args ?? new object[0])
                 : key + (args == null || args.Length == 0 ? string.Empty : System.Environment.NewLine + string.Join(System.Environment.NewLine, args.Select(arg => Convert.ToString(arg))));
+            string link = message == null ? null : (args ?? new object[0]).OfType<string>().FirstOrDefault(arg => text.Contains(arg) && Path.IsPathRooted(arg) && (File.Exists(arg) || Directory.Exists(arg)));
+            if (link != null)
+            {
+                ShowWithLink(message, key, text, link);
+                return MessageResult.OK;
+            }
             MessageBoxButtons asked;
             if (buttons != MessageBoxButtons.OK && Enum.TryParse(Find(key + ".Buttons"), out asked))
                 buttons = asked;
@@ -100,6 +114,25 @@ namespace Torderel.Framework.Messages
                     return MessageResult.Cancel;
                 default:
                     return MessageResult.None;
+            }
+        }
+
+        /// <summary>Shows the text with the path as a link, and OK.</summary>
+        private void ShowWithLink(IMessageObject message, string key, string text, string link)
+        {
+            using (var box = new Form { Text = key, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterScreen })
+            {
+                var label = new LinkLabel { Text = text, AutoSize = true, MaximumSize = new System.Drawing.Size(600, 0), Margin = new Padding(12) };
+                label.Links.Clear();
+                label.Links.Add(text.IndexOf(link, StringComparison.Ordinal), link.Length, link);
+                label.LinkClicked += (sender, e) => LinkExecuteRequest?.Invoke(this, new LinkExecuteRequestEventArgs(message, (string)e.Link.LinkData));
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Margin = new Padding(12) };
+                var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true };
+                panel.Controls.Add(label);
+                panel.Controls.Add(ok);
+                box.Controls.Add(panel);
+                box.AcceptButton = ok;
+                box.ShowDialog();
             }
         }
 
