@@ -145,7 +145,7 @@ namespace ExportClient
 						IDocument document = new Document();
 						if (saperionCustomProperties != null && _saperionApp != null)
 						{
-							LateBoundComHelper app = GetSaperionDocument(saperionCustomProperties.Keys, document.GUID);
+							LateBoundComHelper app = GetSaperionDocument(saperionCustomProperties.Keys, dokument.UniqueDokID);
 							if (app != null)
 							{
 								string s = (string)app["Dbname"];
@@ -158,7 +158,7 @@ namespace ExportClient
 							}
 							else
 							{
-								_logger.Log(LevTypes.Error, String.Format("Cannot get SAPERION document '{0}'", document.GUID));
+								_logger.Log(LevTypes.Error, String.Format("Cannot get SAPERION document '{0}'", dokument.UniqueDokID));
 							}
 						}
 						// Failures inside this block are recorded with the document's description

@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TORDEREL.DMS;
@@ -511,8 +512,27 @@ namespace ExportClient
         /// Passing true makes GetTypeFromProgID throw when the ProgID is not registered, instead of
         /// returning null.
         /// </summary>
-        public LateBoundComHelper(string progId) : this(Type.GetTypeFromProgID(progId, true))
+        public LateBoundComHelper(string progId) : this(GetTypeFromProgId(progId))
         {
+        }
+
+        /// <summary>
+        /// The class registered under the ProgID; where the platform has no COM (Mono), the class
+        /// marked with that ProgID in the assembly named after its first part beside this program.
+        /// </summary>
+        private static Type GetTypeFromProgId(string progId)
+        {
+            try
+            {
+                return Type.GetTypeFromProgID(progId, true);
+            }
+            catch (NotImplementedException)
+            {
+                string library = System.IO.Directory.GetFiles(System.IO.Path.GetDirectoryName(typeof(LateBoundComHelper).Assembly.Location), "*.dll")
+                    .First(file => string.Equals(System.IO.Path.GetFileName(file), progId.Split('.')[0] + ".dll", StringComparison.OrdinalIgnoreCase));
+                return System.Reflection.Assembly.LoadFrom(library).GetTypes().First(type => type.GetCustomAttributes(typeof(ProgIdAttribute), false)
+                    .Cast<ProgIdAttribute>().Any(mark => string.Equals(mark.Value, progId, StringComparison.OrdinalIgnoreCase)));
+            }
         }
 
         public LateBoundComHelper(object o)

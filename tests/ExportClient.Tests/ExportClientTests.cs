@@ -1,8 +1,8 @@
 /*
  * Tests of ExportClient's jobs: the export of a GUID list without a window, the export of all or
- * the selected documents of the window's list, the GoBD export, and the rules they rest on
- * (command-line checks, the active document system, GUID lists, unknown documents, cancelling,
- * compression).
+ * the selected documents of the window's list, the GoBD export, the archive's custom fields of a
+ * SAPERION system, and the rules they rest on (command-line checks, the active document system,
+ * GUID lists, unknown documents, cancelling, compression).
  */
 using System;
 using System.IO;
@@ -193,6 +193,34 @@ namespace ExportClient.Tests
                 Assert.Equal("1", data["Errors"]);
                 Assert.Contains("Fehler bei Dokument 2", File.ReadAllText(Path.Combine(archive, "PELDEREL_StructuredExport.log")));
                 Assert.True(Directory.Exists(Path.Combine(archive, "Musterbau GmbH", "00002")));
+            }
+        }
+
+        [Fact]
+        public void CustomExportOfASaperionSystemHoldsTheArchivesCustomFields()
+        {
+            using (var program = new Program("DMS_TYPE_SAPERION"))
+            using (var ui = new Ui())
+            {
+                // The archive client, logged in, with its settings and documents in the test's folder.
+                string bin = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+                File.WriteAllText(Path.Combine(program.Folder, "archive.xml"), File.ReadAllText(Path.Combine(bin, "Saperion.settings.xml"))
+                    .Replace("Documents=\"~/.local/share/Saperion/Documents\" Ini=\"~/.config/Saperion\"", "Documents=\"archive\" Ini=\"ini\""));
+                Environment.SetEnvironmentVariable("SAPERION_SETTINGS", Path.Combine(program.Folder, "archive.xml"));
+                var archive = new Saperion.Application();
+                archive.Login("OCR", "geheim");
+                archive.WriteString("DVOCXQuickInfo", "IndexTables", "I_ARCHIV", 1);
+                archive.WriteString("I_ARCHIV", "CustomExportFields", "BEMERKUNG", 1);
+                Saperion.Document document = archive.CreateDoc();
+                document.Dbname = "I_ARCHIV";
+                document.SetProperty("UNIQUE_DOK_ID", Program.Guids[0]);
+                document.SetProperty("BEMERKUNG", "geprüft");
+                Assert.True(document.Store());
+
+                ui.Do(ui.Answer());
+                Program.Run("-guidlist", program.GuidList(Program.Guids[0]), "-path", program.Target, "-archiveName", "A", "-custom");
+
+                Assert.Equal(new[] { "BEMERKUNG=geprüft" }, File.ReadAllLines(Path.Combine(program.Target, "A", "Musterbau GmbH", "00001", "customProperties.txt")));
             }
         }
 
