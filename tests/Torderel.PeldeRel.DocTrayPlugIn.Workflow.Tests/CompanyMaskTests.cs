@@ -2,10 +2,15 @@
  * The index mask of the companies (CompanyMaskProvider with its presentation and view), as the
  * tray uses it: the tray asks for the plug-in's company mask, shows it with its message list,
  * shows the index data of the selected tray document and files it into I_ARCHIV. The company and
- * its business partners are rows of the DMS database that the test writes (rolled back).
+ * its business partners are rows of the DMS database that the test writes (rolled back). A paper
+ * invoice is filed through the accounting view: without the invoice number (mandatory in the
+ * accounting part of the mask configuration) it is refused, with the number, amount, date and cost
+ * center typed into the view it is filed with them.
  */
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using PeldeRel.Dokumentekorb.Host;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.Arbeitsplatz.Shell;
@@ -56,7 +61,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 Assert.True(cursor.First());
                 using (IDocument archived = cursor.Document)
                 {
-                    return new[] { "MANDANT_NR", "MANDANT_BEZ", "DEBKRED_NR", "DEBKRED_BEZ", "DEBKRED_CHECK", "BETREFF", "ERSTELLER_BEZ", "BEMERKUNG" }
+                    return new[] { "MANDANT_NR", "MANDANT_BEZ", "DEBKRED_NR", "DEBKRED_BEZ", "DEBKRED_CHECK", "BETREFF", "ERSTELLER_BEZ", "BEMERKUNG", "RE_NR", "RE_UMSATZ", "RE_DATUM", "KOST1_NR" }
                         .ToDictionary(field => field, field => archived.GetProperty(field));
                 }
             }
@@ -131,6 +136,50 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 Assert.Null(Presentation(provider).SelectedCompany);
                 Assert.Empty(archived);
                 Assert.NotEmpty(messages.Messages);
+            }
+        }
+
+        /// <summary>Types the value into the mask's field of that name, as the user leaving the field.</summary>
+        private void Type(string field, string value)
+        {
+            Control control = mask.Controls.Find(field, true).Single();
+            if (control is ComboBox)
+                ((ComboBox)control).SelectedValue = value;
+            else
+                control.Text = value;
+            foreach (Binding binding in control.DataBindings)
+                binding.WriteValue();
+        }
+
+        [Fact]
+        public void Archive_OfAnInvoiceTypedIntoTheAccountingView_FilesItsNumberAmountDateAndCostCenter_AndWithoutTheNumberNothing()
+        {
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
+            {
+                string company = AddCompany(rows);
+                int area = int.Parse("9" + DocTray.Unique(5));
+                DocTray.Sql(rows, "INSERT INTO N_ARP_BEREICH (ARP_BEREICH_ID, ARP_BEREICH_BEZ, ARP_BEREICH_BEZ_DMS, SYSINDEXSTATE, SYSROWID) VALUES (@id, 'Rechnungswesen', 'Rechnungswesen', 0, @row)",
+                    "@id", area, "@row", "DOCTRAYTEST" + area);
+                DocTray.Sql(rows, "INSERT INTO N_KOST1 (KOST_ID, KOST_NR, KOST_LANGBEZ, KOST_MANDANTNR, SYSINDEXSTATE) VALUES (1, '4000', 'Verwaltung', @company, 0)", "@company", company);
+                var provider = ShowMask();
+                ((Form)workplace.RootWorkItem.Workspaces.Get("ShellWorkspace")).Show();
+                var document = new TrayDocument(DocTray.NewFile("Rechnung.pdf"));
+                provider.ShowIndex(document);
+                ICompanyMaskPresentation presentation = Presentation(provider);
+                presentation.SelectedCompany = company;
+                presentation.SelectedBereich = area.ToString();
+                Type("InvoiceAmount", "238");
+                Type("InvoiceDate", "2024-03-15");
+                Type("SelectedCostCenter", "4000");
+
+                Assert.Empty(provider.Archive(new List<ITrayDocument> { document }));
+                Assert.Contains(messages.Messages.Cast<Torderel.Framework.Messages.IMessageObject>(), message => message.Text.Contains("InvoiceNumber"));
+
+                Type("InvoiceNumber", "RE-4711");
+                Assert.Same(document, provider.Archive(new List<ITrayDocument> { document }).Single());
+                IDictionary<string, string> values = Archived(document);
+                Assert.Equal(new[] { "RE-4711", "238,00", new DateTime(2024, 3, 15).ToShortDateString(), "4000" },
+                             new[] { "RE_NR", "RE_UMSATZ", "RE_DATUM", "KOST1_NR" }.Select(field => values[field]));
             }
         }
     }
