@@ -8,11 +8,12 @@ using System.Windows.Forms;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;
 using Torderel.PeldeRel.DocTrayPlugIn.Business;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
 {
     [SmartPart("Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender.AccountingView")]
-    public class AccountingView : CompanyExtenderView
+    public class AccountingView : ExtenderView
     {
         private readonly TextBox dateOfPaymentAsString;
         private readonly TextBox dateOfPaymentAsDate;

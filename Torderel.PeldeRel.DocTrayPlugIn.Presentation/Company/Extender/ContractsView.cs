@@ -6,11 +6,12 @@ using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.DocTrayPlugIn.Business;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
 {
     [SmartPart("Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender.ContractsView")]
-    public class ContractsView : CompanyExtenderView
+    public class ContractsView : ExtenderView
     {
         public ContractsView([ServiceDependency] IMaskConfigurationManager configuration, [ServiceDependency] WorkItem workItem)
             : base(configuration, "ContractsView", "panelContracts", "ProgramPart.CompanyContracts")

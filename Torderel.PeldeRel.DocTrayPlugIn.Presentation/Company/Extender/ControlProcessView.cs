@@ -17,7 +17,7 @@ using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
 {
     [SmartPart("Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender.ControlProcessView")]
-    public class ControlProcessView : CompanyExtenderView
+    public class ControlProcessView : ExtenderView
     {
         private readonly TextBox processName;
         private readonly FlowLayoutPanel steps = new FlowLayoutPanel { Name = "panelControlSteps", AutoSize = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };

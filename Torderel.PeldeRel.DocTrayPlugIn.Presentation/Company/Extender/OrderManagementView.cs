@@ -5,11 +5,12 @@
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;
 using Torderel.PeldeRel.DocTrayPlugIn.Business;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
 {
     [SmartPart("Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender.OrderManagementView")]
-    public class OrderManagementView : CompanyExtenderView
+    public class OrderManagementView : ExtenderView
     {
         public OrderManagementView([ServiceDependency] IMaskConfigurationManager configuration)
             : base(configuration, "OrderManagementView", "panelOrderManagement", "ProgramPart.CompanyOrderManagement")

@@ -5,11 +5,12 @@
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.ServiceModel;
 using Torderel.PeldeRel.DocTrayPlugIn.Business;
+using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
 {
     [SmartPart("Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender.ProductsView")]
-    public class ProductsView : CompanyExtenderView
+    public class ProductsView : ExtenderView
     {
         public ProductsView([ServiceDependency] IMaskConfigurationManager configuration)
             : base(configuration, "ProductsView", "panelProducts", "ProgramPart.CompanyProducts")

@@ -1,21 +1,20 @@
 /*
- * The base of the views of the company mask's extenders: the extender's fields in one mask form
+ * The base of the views of the masks' extenders: the extender's fields in one mask form
  * (named as the root of the extender's mask configuration), bound to the extender and arranged as
  * the extender's part of the mask configuration (its mask part, with the extender's configuration
  * key) says. The form lets go of the extender when the view goes.
  */
 using System.Windows.Forms;
 using Torderel.PeldeRel.DocTrayPlugIn.Business;
-using Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common;
 
-namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Company.Extender
+namespace Torderel.PeldeRel.DocTrayPlugIn.Presentation.Common
 {
-    public abstract class CompanyExtenderView : UserControl, IExtenderView
+    public abstract class ExtenderView : UserControl, IExtenderView
     {
         private readonly IMaskConfigurationManager configuration;
         private readonly string maskPart;
 
-        protected CompanyExtenderView(IMaskConfigurationManager configuration, string name, string panelName, string maskPart)
+        protected ExtenderView(IMaskConfigurationManager configuration, string name, string panelName, string maskPart)
         {
             this.configuration = configuration;
             this.maskPart = maskPart;
