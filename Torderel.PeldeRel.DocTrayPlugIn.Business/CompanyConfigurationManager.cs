@@ -4,14 +4,16 @@
  * plan (an entry naming area, folder and register before one naming area and folder, before one
  * naming the area alone; none gives no configuration) and the active order management system.
  * The archive fields of the accounting values are their default fields; the active invoice
- * approval process is the default one of the file; no group of approvers is known here, so the
- * user is in none.
+ * approval process is the default one of the file. The current user's groups are those of the user
+ * logged in to the archive (ISaperionApplication of DmsServiceProvider, a ';'-separated list).
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Torderel.Framework.PlugInModel;
+using Torderel.PeldeRel.Shared.Interfaces;
+using Torderel.PeldeRel.Shared.Saperion;
 
 namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 {
@@ -54,7 +56,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Business
 
         public bool IsCurrentUserInGroup(string group)
         {
-            return false;
+            string groups = DmsServiceProvider.GetService<ISaperionApplication>().CurrentUser?.Groups ?? string.Empty;
+            return groups.Split(';').Any(name => string.Equals(name.Trim(), group, StringComparison.OrdinalIgnoreCase));
         }
 
         public string GetArchiveInfo()

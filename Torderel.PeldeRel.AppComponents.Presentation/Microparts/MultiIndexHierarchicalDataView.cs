@@ -42,6 +42,7 @@ namespace Torderel.PeldeRel.AppComponents.Presentation.Microparts
             Controls.Add(Items);
             Controls.Add(Hint);
             Controls.Add(buttons);
+            Size = new System.Drawing.Size(400, 450);
         }
 
         public Label Hint { get; }

@@ -42,6 +42,7 @@ namespace Torderel.PeldeRel.AppComponents.Presentation.Microparts
             Controls.Add(Remark);
             Controls.Add(ResolveHint);
             Controls.Add(buttons);
+            Size = new System.Drawing.Size(600, 400);
         }
 
         public Label Remark { get; }

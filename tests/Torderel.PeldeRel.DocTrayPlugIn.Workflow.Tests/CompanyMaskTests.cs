@@ -5,7 +5,8 @@
  * its business partners are rows of the DMS database that the test writes (rolled back). A paper
  * invoice is filed through the accounting view: without the invoice number (mandatory in the
  * accounting part of the mask configuration) it is refused, with the number, amount, date and cost
- * center typed into the view it is filed with them.
+ * center typed into the view it is filed with them. The invoice approval's step can be checked by a
+ * user of the step's group (ARCHIV) alone, in the archive user's groups.
  */
 using System;
 using System.Collections.Generic;
@@ -61,7 +62,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 Assert.True(cursor.First());
                 using (IDocument archived = cursor.Document)
                 {
-                    return new[] { "MANDANT_NR", "MANDANT_BEZ", "DEBKRED_NR", "DEBKRED_BEZ", "DEBKRED_CHECK", "BETREFF", "ERSTELLER_BEZ", "BEMERKUNG", "RE_NR", "RE_UMSATZ", "RE_DATUM", "KOST1_NR" }
+                    return new[] { "MANDANT_NR", "MANDANT_BEZ", "DEBKRED_NR", "DEBKRED_BEZ", "DEBKRED_CHECK", "BETREFF", "ERSTELLER_BEZ", "BEMERKUNG", "RE_NR", "RE_UMSATZ", "RE_DATUM", "KOST1_NR", "P1_CHECK", "P1_BEZ" }
                         .ToDictionary(field => field, field => archived.GetProperty(field));
                 }
             }
@@ -145,10 +146,32 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
             Control control = mask.Controls.Find(field, true).Single();
             if (control is ComboBox)
                 ((ComboBox)control).SelectedValue = value;
+            else if (control is CheckBox)
+                ((CheckBox)control).Checked = bool.Parse(value);
             else
                 control.Text = value;
             foreach (Binding binding in control.DataBindings)
                 binding.WriteValue();
+        }
+
+        /// <summary>The area Rechnungswesen, which shows the accounting view; gives its id.</summary>
+        private static string AddAccountingArea(IConnectionHandler rows)
+        {
+            int area = int.Parse("9" + DocTray.Unique(5));
+            DocTray.Sql(rows, "INSERT INTO N_ARP_BEREICH (ARP_BEREICH_ID, ARP_BEREICH_BEZ, ARP_BEREICH_BEZ_DMS, SYSINDEXSTATE, SYSROWID) VALUES (@id, 'Rechnungswesen', 'Rechnungswesen', 0, @row)",
+                "@id", area, "@row", "DOCTRAYTEST" + area);
+            return area.ToString();
+        }
+
+        /// <summary>Shows the mask in its window with a new invoice, the company and the area chosen; gives the invoice.</summary>
+        private TrayDocument ShowInvoice(ISingleSelectIndexMaskProvider provider, string company, string area)
+        {
+            ((Form)workplace.RootWorkItem.Workspaces.Get("ShellWorkspace")).Show();
+            var document = new TrayDocument(DocTray.NewFile("Rechnung.pdf"));
+            provider.ShowIndex(document);
+            Presentation(provider).SelectedCompany = company;
+            Presentation(provider).SelectedBereich = area;
+            return document;
         }
 
         [Fact]
@@ -157,17 +180,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
             using (IConnectionHandler rows = DocTray.Rows(workplace))
             {
                 string company = AddCompany(rows);
-                int area = int.Parse("9" + DocTray.Unique(5));
-                DocTray.Sql(rows, "INSERT INTO N_ARP_BEREICH (ARP_BEREICH_ID, ARP_BEREICH_BEZ, ARP_BEREICH_BEZ_DMS, SYSINDEXSTATE, SYSROWID) VALUES (@id, 'Rechnungswesen', 'Rechnungswesen', 0, @row)",
-                    "@id", area, "@row", "DOCTRAYTEST" + area);
+                string area = AddAccountingArea(rows);
                 DocTray.Sql(rows, "INSERT INTO N_KOST1 (KOST_ID, KOST_NR, KOST_LANGBEZ, KOST_MANDANTNR, SYSINDEXSTATE) VALUES (1, '4000', 'Verwaltung', @company, 0)", "@company", company);
                 var provider = ShowMask();
-                ((Form)workplace.RootWorkItem.Workspaces.Get("ShellWorkspace")).Show();
-                var document = new TrayDocument(DocTray.NewFile("Rechnung.pdf"));
-                provider.ShowIndex(document);
-                ICompanyMaskPresentation presentation = Presentation(provider);
-                presentation.SelectedCompany = company;
-                presentation.SelectedBereich = area.ToString();
+                TrayDocument document = ShowInvoice(provider, company, area);
                 Type("InvoiceAmount", "238");
                 Type("InvoiceDate", "2024-03-15");
                 Type("SelectedCostCenter", "4000");
@@ -180,6 +196,42 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 IDictionary<string, string> values = Archived(document);
                 Assert.Equal(new[] { "RE-4711", "238,00", new DateTime(2024, 3, 15).ToShortDateString(), "4000" },
                              new[] { "RE_NR", "RE_UMSATZ", "RE_DATUM", "KOST1_NR" }.Select(field => values[field]));
+            }
+        }
+
+        [Fact]
+        public void InvoiceApproval_AUserOfTheStepsGroupChecksTheStep_WhichFilesTheCheckAndTheApprover_AndOutsideTheGroupItIsNotCheckable()
+        {
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
+            {
+                string company = AddCompany(rows);
+                string area = AddAccountingArea(rows);
+                string approver = "9" + DocTray.Unique(5);
+                DocTray.Sql(rows, "INSERT INTO XSUSR_Schema (ID, LANGNAME, SYSINDEXSTATE, SYSROWID) VALUES (@id, 'Weber, Anna', 0, @row)", "@id", int.Parse(approver), "@row", "DOCTRAYTEST" + approver);
+                var provider = ShowMask();
+                TrayDocument document = ShowInvoice(provider, company, area);
+                Type("InvoiceNumber", "RE-4712");
+                Type("InvoiceAmount", "119");
+                Type("InvoiceDate", "2024-03-15");
+                Type("SelectedControlUser1", approver);
+                Type("StepChecked1", "true");
+
+                Assert.True(mask.Controls.Find("StepChecked1", true).Single().Enabled);
+                Assert.Same(document, provider.Archive(new List<ITrayDocument> { document }).Single());
+                IDictionary<string, string> values = Archived(document);
+                Assert.Equal(new[] { "1", "Weber, Anna" }, new[] { values["P1_CHECK"], values["P1_BEZ"] });
+
+                var step = (Interface.Presentation.IInvoiceControlStep)mask.Controls.Find("StepChecked1", true).Single().DataBindings[0].DataSource;
+                IUser archiveUser = DmsServiceProvider.GetService<ISaperionApplication>().CurrentUser;
+                archiveUser.RemoveGroup("ARCHIV");
+                try
+                {
+                    Assert.False(step.StepCheckable);
+                }
+                finally
+                {
+                    archiveUser.AddGroup("ARCHIV");
+                }
             }
         }
     }
