@@ -43,14 +43,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
                 {
                     if (!reader.Read())
                         return null;
-                    return new OcrAccountingInfo { Account = Text(reader, 0), ImpersonalAccount = Text(reader, 1), CostCenter = Text(reader, 2), CostUnit = Text(reader, 3) };
+                    return new OcrAccountingInfo { Account = DmsDataAccess.Text(reader, 0), ImpersonalAccount = DmsDataAccess.Text(reader, 1), CostCenter = DmsDataAccess.Text(reader, 2), CostUnit = DmsDataAccess.Text(reader, 3) };
                 }
             }
-        }
-
-        private static string Text(SqlDataReader row, int column)
-        {
-            return row.IsDBNull(column) ? null : row.GetString(column);
         }
     }
 }

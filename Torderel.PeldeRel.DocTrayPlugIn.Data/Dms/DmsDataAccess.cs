@@ -306,7 +306,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Data.Dms
             return result;
         }
 
-        private static string Text(SqlDataReader row, int column)
+        /// <summary>The column's value as text; null for NULL.</summary>
+        internal static string Text(SqlDataReader row, int column)
         {
             return row.IsDBNull(column) ? null : Convert.ToString(row.GetValue(column), CultureInfo.InvariantCulture);
         }

@@ -15,7 +15,6 @@ using PeldeRel.Dokumentekorb.Host;
 using PeldeRel.Dokumentekorb.Public;
 using Torderel.Arbeitsplatz.Shell;
 using Torderel.Framework.Windows.Forms;
-using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.DocTrayPlugIn.Presentation;
 using Torderel.PeldeRel.DocTrayPlugIn.Public.Interface.Data.Dms;
 using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
@@ -35,30 +34,6 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
             Environment.SetEnvironmentVariable("TORDEREL_INSTALLED_COMPONENTS", components);
         }
 
-        private ISingleSelectIndexMaskProvider ShowMask()
-        {
-            DocTray.Shell(workplace).Show(mask);
-            var provider = (ISingleSelectIndexMaskProvider)workplace.RootWorkItem.Services.Get<IWorkItemManager>(true).GetWorkItem(workplace.RootWorkItem, typeof(CompanyMaskProvider).FullName);
-            provider.ShowIndexMask(mask, new MessageList(), new IndexMaskBehaviorData());
-            return provider;
-        }
-
-        private static ICompanyMaskPresentation Presentation(ISingleSelectIndexMaskProvider provider)
-        {
-            return (ICompanyMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.CompanyMaskPresentation"];
-        }
-
-        /// <summary>A company with the tax number (a number without leading zero, as the transfer takes it; its Guid: its digits), a debtor 10100 (id 1) and a creditor 70100 (id 2); gives its number.</summary>
-        private static string AddCompany(IConnectionHandler rows, string taxNumber)
-        {
-            string number = "3" + DocTray.Unique(7);
-            DocTray.Sql(rows, "INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, MANDANT_GUID, MANDANT_STEUER, SYSINDEXSTATE, SYSROWID) VALUES (@id, @number, 'Nordhandel GmbH', @guid, @tax, 0, @row)",
-                "@id", "MD" + number, "@number", number, "@guid", new Guid(number.PadLeft(32, '0')).ToString(), "@tax", taxNumber, "@row", "DOCTRAYTEST" + number);
-            DocTray.Sql(rows, "INSERT INTO N_DEBKRED (DEBKRED_ID, DEBKRED_NR, DEBKRED_BEZ, DEBKRED_MANDANTNR, DEBKRED_SATZART, SYSINDEXSTATE) VALUES (1, '10100', 'Kunde Ostwind KG', @number, 'D', 0), (2, '70100', 'Lieferant Papierwerk AG', @number, 'K', 0)",
-                "@number", number);
-            return number;
-        }
-
         [Fact]
         public void ShowIndex_OfAnEInvoice_PreselectsTheCompanyOfItsBuyerAndThePartnerAssignedToItsSeller()
         {
@@ -66,8 +41,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
             {
                 string taxNumber = "22/" + DocTray.Unique(3) + "/" + DocTray.Unique(5);
                 string vatId = "DE" + DocTray.Unique(9);
-                AddCompany(rows, null);
-                string company = AddCompany(rows, taxNumber);
+                CompanyMaskTests.AddCompany(rows, null);
+                string company = CompanyMaskTests.AddCompany(rows, taxNumber);
                 DocTray.Sql(rows, "INSERT INTO N_BA_KONTIERUNG (BA_MANDANT_NR, BA_STEUERNR, BA_USTID, BA_KONTO, SYSINDEXSTATE) VALUES (@company, NULL, @vatId, '70100', 0)",
                     "@company", company, "@vatId", vatId);
                 string file = DocTray.NewFile("Rechnung.pdf");
@@ -75,11 +50,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                     + "<Verkaeufer UStIdNr=\"" + vatId + "\" /><Kaeufer Steuernummer=\"" + taxNumber.Replace("/", " / ") + "\" /></ERechnung></Dokument>");
                 var document = new TrayDocument(file);
                 ERechnungSidecar.Read(document);
-                var provider = ShowMask();
+                var provider = CompanyMaskTests.ShowMask(workplace, mask, new MessageList());
 
                 provider.ShowIndex(document);
 
-                ICompanyMaskPresentation presentation = Presentation(provider);
+                ICompanyMaskPresentation presentation = CompanyMaskTests.Presentation(provider);
                 Assert.Equal(company, presentation.SelectedCompany);
                 Assert.Equal("2", presentation.SelectedBusinessPartner);
                 Assert.Equal("K", presentation.SelectedBusinessPartnerType);
@@ -91,15 +66,15 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
         {
             using (IConnectionHandler rows = DocTray.Rows(workplace))
             {
-                string company = AddCompany(rows, null), partner = "7" + DocTray.Unique(4);
+                string company = CompanyMaskTests.AddCompany(rows, null), partner = "7" + DocTray.Unique(4);
                 string records = "<Company Guid='" + new Guid(company.PadLeft(32, '0')) + "' /></BusinessPartner>";
                 File.WriteAllText(Path.Combine(DocTray.Folder, "MasterData.xml"), "<MasterData><BusinessPartner Number='10100' Name='Kunde Ostwind KG' Type='D' Guid='" + Guid.NewGuid() + "'>" + records
                     + "<BusinessPartner Number='" + partner + "' Name='Lieferant Nordsee AG' Type='K' Guid='" + Guid.NewGuid() + "'>" + records + "</MasterData>");
                 Environment.SetEnvironmentVariable("TORDEREL_MASTERDATA", Path.Combine(DocTray.Folder, "MasterData.xml"));
-                var provider = ShowMask();
+                var provider = CompanyMaskTests.ShowMask(workplace, mask, new MessageList());
                 ((Form)workplace.RootWorkItem.Workspaces.Get("ShellWorkspace")).Show();
                 provider.ShowIndex(new TrayDocument(DocTray.NewFile("Brief.pdf")));
-                ICompanyMaskPresentation presentation = Presentation(provider);
+                ICompanyMaskPresentation presentation = CompanyMaskTests.Presentation(provider);
                 presentation.SelectedCompany = company;
                 EventHandler choose = null;
                 Application.Idle += choose = (sender, e) =>

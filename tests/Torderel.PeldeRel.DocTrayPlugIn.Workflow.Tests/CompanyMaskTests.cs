@@ -33,23 +33,29 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
 
         private ISingleSelectIndexMaskProvider ShowMask()
         {
+            return ShowMask(workplace, mask, messages);
+        }
+
+        /// <summary>The plug-in's company mask, shown in the mask workspace with the message list.</summary>
+        internal static ISingleSelectIndexMaskProvider ShowMask(Workplace workplace, DeckWorkspace mask, MessageList messages)
+        {
             DocTray.Shell(workplace).Show(mask);
             var provider = (ISingleSelectIndexMaskProvider)workplace.RootWorkItem.Services.Get<IWorkItemManager>(true).GetWorkItem(workplace.RootWorkItem, typeof(CompanyMaskProvider).FullName);
             provider.ShowIndexMask(mask, messages, new IndexMaskBehaviorData());
             return provider;
         }
 
-        private static ICompanyMaskPresentation Presentation(ISingleSelectIndexMaskProvider provider)
+        internal static ICompanyMaskPresentation Presentation(ISingleSelectIndexMaskProvider provider)
         {
             return (ICompanyMaskPresentation)((WorkItem)provider).State["PeldeRel.Dokumentekorb.Presentation.StateKey.CompanyMaskPresentation"];
         }
 
-        /// <summary>A company with a debtor and a creditor; gives the company's number.</summary>
-        private static string AddCompany(IConnectionHandler rows)
+        /// <summary>A company with the tax number (a number without leading zero, as the transfer takes it; its Guid: its digits), a debtor 10100 (id 1) and a creditor 70100 (id 2); gives its number.</summary>
+        internal static string AddCompany(IConnectionHandler rows, string taxNumber = null)
         {
-            string number = DocTray.Unique(8);
-            DocTray.Sql(rows, "INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, SYSINDEXSTATE, SYSROWID) VALUES (@id, @number, 'Nordhandel GmbH', 0, @row)",
-                "@id", "MD" + number, "@number", number, "@row", "DOCTRAYTEST" + number);
+            string number = "3" + DocTray.Unique(7);
+            DocTray.Sql(rows, "INSERT INTO N_MANDANT (MANDANT_ID, MANDANT_NR, MANDANT_BEZ, MANDANT_GUID, MANDANT_STEUER, SYSINDEXSTATE, SYSROWID) VALUES (@id, @number, 'Nordhandel GmbH', @guid, @tax, 0, @row)",
+                "@id", "MD" + number, "@number", number, "@guid", new Guid(number.PadLeft(32, '0')).ToString(), "@tax", taxNumber, "@row", "DOCTRAYTEST" + number);
             DocTray.Sql(rows, "INSERT INTO N_DEBKRED (DEBKRED_ID, DEBKRED_NR, DEBKRED_BEZ, DEBKRED_MANDANTNR, DEBKRED_SATZART, SYSINDEXSTATE) VALUES (1, '10100', 'Kunde Ostwind KG', @number, 'D', 0), (2, '70100', 'Lieferant Papierwerk AG', @number, 'K', 0)",
                 "@number", number);
             return number;
