@@ -99,10 +99,14 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         // The extension is cast to IExtensionStartup to match the connector's
                         // Execute signature, and the argument array holds the single full file
                         // name.
-                        int executionResult = (int)crossAppDomainCaller?.Execute((IExtensionStartup)compatibilityExtension, 306, new[] { documentAdapter.FullFileName });
+                        if (crossAppDomainCaller != null)
+                        {
+                            int executionResult = (int)crossAppDomainCaller.Execute((IExtensionStartup)compatibilityExtension, 306, new[] { documentAdapter.FullFileName });
 
-                        scope.RecordInformation(string.Format("executed 'FlushMetadata' (306) with result '{0}'", executionResult));
-                        result = true;
+                            scope.RecordInformation(string.Format("executed 'FlushMetadata' (306) with result '{0}'", executionResult));
+                            result = true;
+                        }
+                        else scope.RecordInformation("WARNING: cross-domain caller is <null>!");
                     }
                     else scope.RecordInformation("WARNING: compatibility-extension is <null>!");
                 }
