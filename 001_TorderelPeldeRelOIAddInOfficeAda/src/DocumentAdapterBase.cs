@@ -385,8 +385,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         throw new ArgumentNullException("saveAction", "NO save-action given!");
       using (var scope = DmsRecorder.RecordScope(Reasons.Diagnostics, OpCodes.BaseAdaptersModule.GuardSaveAction, null, null, this))
         {
-        // The success message is recorded whenever PerformGuardedSaveAction returns, and it also
-        // returns normally when every attempt failed and no timestamp check applied.
+        // The success message is recorded whenever PerformGuardedSaveAction returns; it throws
+        // when every attempt failed or the timestamp check failed.
         PerformGuardedSaveAction(saveAction, null, null, null, false, false);
         scope.RecordInformation("save-action PERFORMED!");
         }
@@ -663,6 +663,13 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           didSucceed = this.PerformBasicSaveAction(saveAction, saveAsAction, saveAsActionCulture, targetFileName, beAwareOfMacros, local, ref cumulatedDelay);
           scope.RecordInformation(string.Format("didSucceed = {0} | cumulatedDelay = {1}", didSucceed, cumulatedDelay));
           } while (!didSucceed && cumulatedDelay <= this.MaxSaveDelayDuration);
+
+        if (!didSucceed && !checkFileTimeStamp)
+          {
+          var exceptionSaveFailed = new DmsDataAccessException("Das Dokument '" + (string.IsNullOrEmpty(targetFileName) ? this.FullFileName : targetFileName) + "' konnte nicht erfolgreich gespeichert werden.");
+          exceptionSaveFailed.IsRootCause = true;
+          throw exceptionSaveFailed;
+          }
 
         // Its result replaces didSucceed, so for these documents only the file's write time
         // decides whether the error below is thrown.
