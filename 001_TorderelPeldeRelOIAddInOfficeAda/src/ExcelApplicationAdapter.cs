@@ -396,10 +396,15 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     DmsRecorder.RecordError(Reasons.StandardProcess, AdaptersModule.ExcelOpenDocument, null, comEx);
 
                     // Only a normal workbook whose first Open threw is retried. A failing template
-                    // Add is recorded, and the method then returns without an exception. The retry
+                    // Add is recorded and then rethrown to the caller. The retry
                     // passes XlCorruptLoad.xlExtractData as the CorruptLoad argument, so Excel
                     // tries to recover the data; if the retry throws too, that exception leaves
                     // the method after the finally block.
+                    if (!isNormalWorkbook)
+                    {
+                        throw;
+                    }
+
                     if (excelWorkbook == null && isNormalWorkbook)
                     {
                         excelWorkbook = workbooks.Open(fullFileName, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
@@ -1066,7 +1071,19 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // The format is read from the workbook that is active now, not passed in; a null
             // active workbook makes this line throw, and the catch in CheckArchivePrerequisites
             // turns that into false unless it is a system exception.
-            XlFileFormat _fileFormat = this.MyActiveWorkbook.FileFormat;
+            Workbook _formatWorkbook = this.MyActiveWorkbook;
+            XlFileFormat _fileFormat;
+            try
+            {
+                _fileFormat = _formatWorkbook.FileFormat;
+            }
+            finally
+            {
+                if (_formatWorkbook != null)
+                {
+                    Nar(_formatWorkbook);
+                }
+            }
             scope.RecordInformation($"current file-format = {_fileFormat}");
 
             // Only the CSV and plain-text formats, which hold cell values without formulas or
@@ -1084,7 +1101,19 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 case XlFileFormat.xlTextWindows:
                     // MyActiveWorkbook is read a second time to get the file name, so the name
                     // shown comes from the workbook that is active at this moment.
-                    string _fileName = Path.GetFileName(MyActiveWorkbook.FullName);
+                    Workbook _nameWorkbook = MyActiveWorkbook;
+                    string _fileName;
+                    try
+                    {
+                        _fileName = Path.GetFileName(_nameWorkbook.FullName);
+                    }
+                    finally
+                    {
+                        if (_nameWorkbook != null)
+                        {
+                            Nar(_nameWorkbook);
+                        }
+                    }
                     scope.RecordInformation($"current file-name {_fileName}");
 
                     OiMessageResult _result = this.ShowWarningYesNoMessage("Das aktuelle Dokument '" + _fileName + "' kann Merkmale enthalten, die mit " +
