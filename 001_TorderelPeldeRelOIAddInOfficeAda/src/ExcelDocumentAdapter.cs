@@ -607,7 +607,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                     {
                         try
                         {
-                            documentMetadata.Add(nativeExcelCustDocProp.Name, nativeExcelCustDocProp.Value);
+                            documentMetadata.Add(
+                                nativeExcelCustDocProp.Name,
+                                Convert.ToString((object)nativeExcelCustDocProp.Value, CultureInfo.CurrentCulture));
                             scope.RecordInformation(
                                 $"ADDED: {nativeExcelCustDocProp.Name} | {nativeExcelCustDocProp.Value}");
                         }
@@ -1595,6 +1597,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                         {
                             scope.RecordInformation("NO hyperlinks in active sheet!");
                         }
+
+                        this.Nar(hyperlinks);
+                        hyperlinks = null;
+                        this.Nar(worksheet);
                     }
                 }
                 catch (Exception ex)
