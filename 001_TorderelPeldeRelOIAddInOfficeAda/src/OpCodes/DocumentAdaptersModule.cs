@@ -4,7 +4,7 @@
  * fields, handling links, quitting and deleting native metadata. Every field is built once by
  * Create from an integer, together with the DocumentAdapters module and the domain, perspective
  * and component shared with the other adapter modules. Within each application the integers run
- * consecutively, and PowerPoint starts at 45.
+ * consecutively, except WordDeleteNativeMetadata at 44, and PowerPoint starts at 45.
  */
 using Torderel.PeldeRel.AppComponents.Interfaces.OpCodes;
 using Torderel.Framework.Diagnostics.RealTimeTracing;
@@ -67,7 +67,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes
         /// the time-only code 9, so all three Word date lookups are traced separately.
         /// </summary>
         public static readonly OPCode WordGetDateTimePartOfDateTimeProperty = Create(24);
-        public static readonly OPCode WordDeleteNativeMetadata = Create(25);
+        public static readonly OPCode WordDeleteNativeMetadata = Create(44);
 
         /// <summary>
         /// The Excel run repeats most of the Word operations under its own integers; for example,
