@@ -223,7 +223,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// <summary>
     /// Three checks run in order before the recording scope opens: empty name, missing file and
     /// unsupported type each throw to the caller. Inside the scope, non-system failures from MAPI
-    /// or Display are swallowed without being recorded.
+    /// or Display are recorded and shown to the user.
     /// </summary>
     public override void OpenDocument(string fullFileName)
     {
@@ -265,6 +265,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.OpenDocument, (string) null, ex);
+          this.ShowErrorMessage("Beim Öffnen der Datei '" + fullFileName + "' ist ein Fehler aufgetreten.\n\nException: " + ex.GetType().Name + "\n" + ex.Message, AdapterBase.OiTitle);
         }
         finally
         {
