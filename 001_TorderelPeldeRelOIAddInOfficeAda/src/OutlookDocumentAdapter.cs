@@ -788,8 +788,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 						["EntryID".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, fieldName => this.OutlookItem.EntryID),
 						["Flagstatus".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("FlagStatus", this.GetMailItemField),
 						["Folder".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("Folder", this.GetParentFolderHierarchy),
-						["Importance".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, fieldName => this.OutlookItem.Importance),
-						["Parent".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, fieldName => this.OutlookItem.Parent),
+						["Importance".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, fieldName => this.OutlookItem.Importance.ToString()),
+						["Parent".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>(null, fieldName => this.OutlookItem.Parent?.Name),
 						["ReceivedDate".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("ReceivedDate", this.GetReceivedTimePartForMailAndMeeting),
 						["ReceivedTime".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("ReceivedTime", this.GetReceivedTimePartForMailAndMeeting),
 						["Recipients".ToLower(CultureInfo.CurrentCulture)] = new Tuple<string, Func<string, string>>("Recipients", this.GetAllRecipients),
@@ -939,9 +939,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 						throw;
 					}
 
-					// Non-system errors stop here, so GuardSaveAsAction and SaveAs receive no
-					// exception from a failed native save.
+					// Non-system errors are recorded and rethrown, so SaveAs does not flag a
+					// failed native save as archived.
 					DmsRecorder.RecordError(Reasons.ExtensionAttempt, OutlookAdaptersModule.NativeSaveAs, null, ex);
+					throw;
 				}
 			}
 		}
