@@ -789,11 +789,13 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 						if (presentations.Count == 0)
 						{
 							scope.RecordInformation($@"NO MORE presentations! -> now quitting...");
-							// Quit is followed by Alt+F4 in SendKeys notation, sent to whichever
-							// window has focus; SendWait blocks until the keystrokes are
-							// processed.
+							// Quit is followed by Alt+F4 in SendKeys notation, sent only while
+							// PowerPoint's main window still has focus; SendWait blocks until the
+							// keystrokes are processed.
+							var applicationWindow = new IntPtr(application.HWND);
 							application.Quit();
-							SendKeys.SendWait(@"%{F4}");
+							if (GetForegroundWindow() == applicationWindow)
+								SendKeys.SendWait(@"%{F4}");
 						}
 					}
 					catch (Exception ex) when (ex.IsSystemException() == false)
@@ -807,6 +809,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 				}
 			}
 		}
+
+		[DllImport(@"user32.dll")]
+		private static extern IntPtr GetForegroundWindow();
 
 		/// <summary>
 		/// Native save delegate handed to GuardSaveAction by Save.

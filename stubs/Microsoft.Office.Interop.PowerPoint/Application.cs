@@ -1,7 +1,7 @@
 /*
  * Stand-in for PowerPoint's object model (Microsoft.Office.Interop.PowerPoint.Application): the
- * PowerPoint application: its name and path, its presentations, the active presentation, quitting,
- * and the events of its presentations.
+ * PowerPoint application: its name and path, its main window's handle, its presentations, the
+ * active presentation, quitting, and the events of its presentations.
  */
 namespace Microsoft.Office.Interop.PowerPoint
 {
@@ -12,6 +12,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         string Path { get; }
 
     string Version { get; }
+
+        int HWND { get; }
 
         Presentations Presentations { get; }
 

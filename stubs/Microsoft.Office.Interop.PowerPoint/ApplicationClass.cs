@@ -1,8 +1,8 @@
 /*
  * Stand-in for PowerPoint itself (the coclass Microsoft.Office.Interop.PowerPoint.ApplicationClass),
- * a plain host program: it keeps its open presentations (the last opened one is active) and raises
- * PowerPoint's events when a presentation is opened, saved or closed. Quitting closes every
- * presentation.
+ * a plain host program without a window (its handle is 0): it keeps its open presentations (the
+ * last opened one is active) and raises PowerPoint's events when a presentation is opened, saved
+ * or closed. Quitting closes every presentation.
  */
 using System;
 using System.Linq;
@@ -27,6 +27,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         public string Path => AppDomain.CurrentDomain.BaseDirectory;
 
         public string Version => "16.0";
+
+        public int HWND => 0;
 
         public Presentations Presentations { get; }
 

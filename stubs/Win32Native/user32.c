@@ -79,14 +79,16 @@ void *GetAncestor(void *hwnd, uint32_t gaFlags)
 
 /*
  * The calls of the office integration's dialogs on the windows of the Office application (there
- * are none here): no window is found, enumerated, visible or measured, a window is brought to the
- * front or activated without effect, and an icon is released.
+ * are none here): no window is found, enumerated, visible, measured or in the foreground, a window
+ * is brought to the front or activated without effect, and an icon is released.
  */
 int SetForegroundWindow(void *hWnd) { return hWnd != 0; }
 
 int BringWindowToTop(void *hWnd) { return hWnd != 0; }
 
 void *SetActiveWindow(void *hWnd) { (void)hWnd; return 0; }
+
+void *GetForegroundWindow(void) { return 0; }
 
 int IsWindowVisible(void *hWnd) { (void)hWnd; return 0; }
 
