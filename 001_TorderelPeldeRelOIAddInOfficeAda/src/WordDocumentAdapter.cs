@@ -362,8 +362,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
           scope.RecordInformation(string.Format("NUMBER of field-names = {0}", fieldNames.Length));
 
-          // Every non-empty name overwrites result and fieldProcessed, so the value returned
-          // belongs to the last non-empty name, not the first one found.
+          // Each non-empty name overwrites result and fieldProcessed until one is found; the
+          // first name found ends the loop, so its value is returned.
           foreach (var currentFieldName in fieldNames)
           {
             scope.RecordInformation("PROCESSING field = " + currentFieldName);
@@ -387,6 +387,11 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             {
               result = this.GetFieldValueFromBookmarks(currentFieldName, out fieldProcessed);
               scope.RecordInformation(string.Format("by 'Bookmarks' : value = {0} | processed = {1}", result, fieldProcessed));
+            }
+
+            if (fieldProcessed)
+            {
+              break;
             }
           }
         }
@@ -1269,9 +1274,17 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       {
         var property = (WdBuiltInProperty)builtInProperty;
 
-        // The value is cast to DateTime and formatted with the current culture; unlike
-        // GetBuiltInDocumentProperty, no exception is caught here.
-        result = ((DateTime)WordDocument.BuiltInDocumentProperties[property].Value).ToString(CultureInfo.CurrentCulture);
+        // The value is formatted with the current culture; like GetBuiltInDocumentProperty, a
+        // value Word cannot return, or one that is no DateTime, yields an empty string.
+        try
+        {
+          object value = WordDocument.BuiltInDocumentProperties[property].Value;
+          result = value is DateTime ? ((DateTime)value).ToString(CultureInfo.CurrentCulture) : string.Empty;
+        }
+        catch (COMException)
+        {
+          result = string.Empty;
+        }
 
         scope.SetScopeReturnValue(string.Format("property = {0} | property-value = {1}", builtInProperty, result));
       }
@@ -1297,7 +1310,15 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       {
         var property = (WdBuiltInProperty)builtInProperty;
 
-        result = ((DateTime)WordDocument.BuiltInDocumentProperties[property].Value).ToString(CultureInfo.CurrentCulture);
+        try
+        {
+          object value = WordDocument.BuiltInDocumentProperties[property].Value;
+          result = value is DateTime ? ((DateTime)value).ToString(CultureInfo.CurrentCulture) : string.Empty;
+        }
+        catch (COMException)
+        {
+          result = string.Empty;
+        }
 
         if (!string.IsNullOrEmpty(result))
         {
@@ -1330,7 +1351,15 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       {
         var property = (WdBuiltInProperty)builtInProperty;
 
-        result = ((DateTime)WordDocument.BuiltInDocumentProperties[property].Value).ToString(CultureInfo.CurrentCulture);
+        try
+        {
+          object value = WordDocument.BuiltInDocumentProperties[property].Value;
+          result = value is DateTime ? ((DateTime)value).ToString(CultureInfo.CurrentCulture) : string.Empty;
+        }
+        catch (COMException)
+        {
+          result = string.Empty;
+        }
 
         if (!string.IsNullOrEmpty(result))
         {
