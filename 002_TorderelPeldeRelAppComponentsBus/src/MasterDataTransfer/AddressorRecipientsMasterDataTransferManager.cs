@@ -654,7 +654,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 {
                     // The outer handlers match those of the standard pass but log under the
                     // individual write error text.
-                    ProtocolMasterDataTransferManager.ProtcolAndResultError(OpCodes.AddressorRecipientsMasterDataTransferManagerModule.TransferAllAddressorRecipients,
+                    ProtocolMasterDataTransferManager.ProtcolAndResultError(OpCodes.AddressorRecipientsMasterDataTransferManagerModule.TransferAllAddressorRecipientsIndividual,
                                                                             Namespace.TraceCategory,
                                                                             result,
                                                                             appCompEx,
@@ -663,7 +663,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 }
                 catch (Exception ex)
                 {
-                    ProtocolMasterDataTransferManager.ProtcolAndResultError(OpCodes.AddressorRecipientsMasterDataTransferManagerModule.TransferAllAddressorRecipients,
+                    ProtocolMasterDataTransferManager.ProtcolAndResultError(OpCodes.AddressorRecipientsMasterDataTransferManagerModule.TransferAllAddressorRecipientsIndividual,
                                                                             Namespace.TraceCategory,
                                                                             result,
                                                                             ex,
