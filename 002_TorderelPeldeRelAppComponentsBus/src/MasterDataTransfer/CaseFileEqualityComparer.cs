@@ -176,7 +176,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             // The reference must be set here too, because Number is read through it to build the
             // hash.
             var caseFileNumber = caseFile.CaseFileReference.Number;
-            return caseFileNumber.GetHashCode();
+            return (caseFileNumber ?? string.Empty).GetHashCode();
         }
         #endregion
     }
