@@ -51,7 +51,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
             var caseFileNumber = caseFileReference.Number;
             // The hash comes from Number only, which is the same field Equals checks first.
-            return caseFileNumber.GetHashCode();
+            return string.IsNullOrEmpty(caseFileNumber) ? 0 : caseFileNumber.GetHashCode();
         }
     }
 }
