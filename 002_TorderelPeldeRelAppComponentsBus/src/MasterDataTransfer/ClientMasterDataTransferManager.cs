@@ -997,12 +997,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 return;
 
             // Collects the guids of the returned clients, leaving out Guid.Empty; each client's
-            // Guid string is parsed with the Guid constructor.
+            // Guid string is parsed with Guid.TryParse, and strings that do not parse are skipped.
             IList<Guid> existingGuidList = new List<Guid>();
             foreach (var foundClient in clientList)
             {
-                var gu = new Guid(foundClient.Guid);
-                if (gu != Guid.Empty)
+                Guid gu;
+                if (Guid.TryParse(foundClient.Guid, out gu) && gu != Guid.Empty)
                     existingGuidList.Add(gu);
             }
 
