@@ -91,7 +91,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         /// <returns>The formated item name for a case file</returns>
         public static string GetBez(this ICaseFile caseFile, IResourceDataManager resourceDataManager)
         {
-            if (caseFile == null)
+            if (caseFile == null || caseFile.CaseFileReference == null)
             {
                 return string.Empty;
             }
@@ -103,8 +103,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
             var frmtString = resourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleCaseFile", "Torderel.PeldeRel.AppComponents.Resources");
 
-            // CaseFileReference is read without a null check, so a case file without a reference
-            // throws here instead of returning string.Empty.
+            // A case file without a reference has already returned string.Empty above, so
+            // CaseFileReference is set here.
             if (!string.IsNullOrWhiteSpace(caseFile.CaseFileReference.Number))
             {
                 return string.Format(frmtString, caseFile.CaseFileReference.Number);
