@@ -171,7 +171,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             // YearNumber is hashed directly, without the string.Format step used by the unit and
             // document type comparers.
             var orderNumber = order.YearNumber;
-            return orderNumber.GetHashCode();
+            return (orderNumber ?? string.Empty).GetHashCode();
         }
 
         #endregion IEqualityComparer<IOrder> Members
