@@ -352,9 +352,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.Services
 			}
 
 			options.CompaniesAndStructures = true;
-			// The company filter is narrowed to the given Guid. The refresh argument is not
-			// applied to the options here.
+			// The company filter is narrowed to the given Guid. The refresh flag comes from the
+			// caller.
 			options.FilterCompaniesAndStructures.SetFilterSpecificCompanyGuid(companyGuid);
+			options.RefreshReferencedDataFromDataProvider = refreshReferencedDataFromDataProvider;
 			return options;
 		}
 
