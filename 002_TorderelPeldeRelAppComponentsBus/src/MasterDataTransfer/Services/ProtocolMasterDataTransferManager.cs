@@ -167,7 +167,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.Services
 
         // SPR 6945: Ermittlung der Ausführungsdauer
         // Bei Tagesübergang muss die Stunden berücksichtigt werden (siehe Ausgabe)
-        this.StopWatch.Start();
+        this.StopWatch.Restart();
       }
     }
 
