@@ -636,19 +636,19 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
         throw new ArgumentNullException("headers", "NO headers given!");
       }
 
-      // Fields are joined with ';' and written unquoted, e.g. titles A, B and C give the line
-      // "A;B;C".
+      // Fields are joined with ';', and a field holding ';', a quote or a line break is quoted,
+      // e.g. titles A, B and C give the line "A;B;C".
       bool firstHeader = true;
       foreach (ReportListColumnHeader header in headers)
       {
         if( firstHeader )
         {
-          writer.Write("{0}", header.Title);
+          writer.Write(EscapeCsvField(header.Title));
           firstHeader = false;
         }
         else
         {
-          writer.Write(";{0}", header.Title);
+          writer.Write(";" + EscapeCsvField(header.Title));
         }
       }
       writer.WriteLine();
@@ -680,16 +680,31 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
         {
           if( firstValue )
           {
-            writer.Write("{0}", columnValue.Value);
+            writer.Write(EscapeCsvField(Convert.ToString(columnValue.Value, writer.FormatProvider)));
             firstValue = false;
           }
           else
           {
-            writer.Write(";{0}", columnValue.Value);
+            writer.Write(";" + EscapeCsvField(Convert.ToString(columnValue.Value, writer.FormatProvider)));
           }
         }
         writer.WriteLine();
       }
+    }
+
+    /// <summary>
+    /// Quote a CSV field if it holds a separator, a quote or a line break
+    /// </summary>
+    /// <param name="field">The field text</param>
+    /// <returns>The field text, quoted if needed</returns>
+    private static string EscapeCsvField(string field)
+    {
+      if (string.IsNullOrEmpty(field) || field.IndexOfAny(new[] { ';', '"', '\r', '\n' }) < 0)
+      {
+        return field;
+      }
+
+      return "\"" + field.Replace("\"", "\"\"") + "\"";
     }
 
     /// <summary>
