@@ -107,8 +107,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
       // The index must lie in 0 to DataColumnCount−1.
       GuardColumnIndex(columnIndex);
       
-      // A header is only looked up when columnIndex is below the current header count. Headers are
-      // therefore expected in order 0, 1, 2…. For example, with headers at 0 and 1, index 2 is not
+      // A header is looked up by its position, so headers may be set in any order. For example,
+      // with headers at 0 and 1, index 2 is not
       // found, gets added, and is then found by the second lookup.
       ReportListColumnHeader hdr = GetColumnHeaderForIndex(columnIndex);
       if( hdr == null )
@@ -258,11 +258,11 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
     private ReportListColumnHeader GetColumnHeaderForIndex(int columnIndex)
     {
       ReportListColumnHeader hdr = null;
-      // Single throws when no header, or more than one header, has this position.
-      if( columnIndex < DataColumnHeaders.Count )
+      // SingleOrDefault gives null when no header has this position, and throws when more than one has it.
+      if( DataColumnHeaders.Count > 0 )
       {
         hdr = DataColumnHeaders
-          .Single(columnHdr => columnHdr.Position == columnIndex);
+          .SingleOrDefault(columnHdr => columnHdr.Position == columnIndex);
       }
       return hdr;
     }
