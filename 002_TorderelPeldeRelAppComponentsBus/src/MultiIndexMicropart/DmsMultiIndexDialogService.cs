@@ -54,10 +54,6 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
                     result = PrerequisitesWorkItem.QueryDocumentList(requestData);
                     if (result)
                         DialogWorkItem.ShowMultiIndexDialog(requestData);
-
-                    // Reached after the dialog returns, or right away when the query returned
-                    // false.
-                    ResetCurrentRun();
                 } // try
                 catch (Exception ex)
                 {
@@ -73,6 +69,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
 
                     throw new DmsAppComponentsBusinessException("error in ShowMultiIndexMask", ex);
                 } // catch (Exception)
+                finally
+                {
+                    // Reached after the dialog returns, right away when the query returned
+                    // false, or when an exception leaves the try.
+                    ResetCurrentRun();
+                }
 
                 // Reached only without an exception.
                 scope.SetScopeReturnValue(result);
