@@ -258,8 +258,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart {
         /// <param name="field">The actual field.</param>
         /// <param name="fieldValue">The field value to validate.</param>
         public bool ValidateFieldValueForField(MultiIndexField field, string fieldValue) {
-            // The false default is also the result when the handler has no validator, so such a
-            // field rejects every value rather than failing.
+            // When the handler has no validator, every value is accepted for that field.
             bool isValueValid = false;
 
             GuardMultiIndexField(field);
@@ -277,6 +276,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart {
                             isValueValid = fieldValueValidator.ValidateValueForField(field, fieldValue);
                         } else {
                             recorderScope.RecordInformation("NO validator for {0}", field.PhysicalName);
+                            isValueValid = true;
                         }
                     } else {
                         string errorMessage = string.Format(CultureInfo.CurrentCulture, "could not get field-handler for {0}!", field.PhysicalName);
