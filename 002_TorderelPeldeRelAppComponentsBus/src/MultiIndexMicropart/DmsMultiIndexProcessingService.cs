@@ -1,8 +1,9 @@
 /*
  * Runs multi-indexing as a task that hands the field list to the backend service and reports the
  * outcome through an observer. ExecuteMultiIndexing first replaces the progress handler and the
- * cancellation source. It then builds the task with three continuations (completed, cancelled,
- * faulted) bound to the caller's synchronization context, and starts it either on the thread pool
+ * cancellation source (a run still going on shares its source with the next). It then builds the
+ * task with three continuations (completed, cancelled, faulted) bound to the caller's
+ * synchronization context, and starts it either on the thread pool
  * or synchronously, as the RunInBackground setting says. Progress values from the backend are
  * written into the observer's UIWorkItem state. CancelMultiIndexing cancels the source of the
  * latest run, and IsMultiIndexingRunning inspects that run's task status. The observer and work
@@ -152,8 +153,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart {
         ///     Bricht die Khmulti-indexierung ab.
         /// </summary>
         private CancellationTokenSource CancellationHandler {
-            // Source for the latest run only; it is disposed and replaced when the next run
-            // starts, so cancelling affects only that run.
+            // Source for the latest run; it is disposed and replaced when the next run starts,
+            // unless that run is still going on and shares it.
             get;
             set;
         }
@@ -255,9 +256,16 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart {
         /// </summary>
         private void ResetCancellationHandler() {
             if (this.CancellationHandler != null) {
-                // The previous run's source is disposed before a new one is made, so only one
-                // source is kept at a time.
-                this.CancellationHandler.Dispose();
+                // The previous run's source is disposed before a new one is made. A run still going
+                // on keeps its source undisposed, and the next run shares it unless it was cancelled,
+                // so cancelling stops both runs.
+                if (this.IsMultiIndexingRunning()) {
+                    if (!this.CancellationHandler.IsCancellationRequested) {
+                        return;
+                    }
+                } else {
+                    this.CancellationHandler.Dispose();
+                }
                 this.CancellationHandler = null;
             }
         }
@@ -266,7 +274,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart {
         ///     Erstellt den Cancellation-Handler.
         /// </summary>
         private void CreateCancellationHandler() {
-            this.CancellationHandler = new CancellationTokenSource();
+            if (this.CancellationHandler == null) {
+                this.CancellationHandler = new CancellationTokenSource();
+            }
         }
 
         /// <summary>
