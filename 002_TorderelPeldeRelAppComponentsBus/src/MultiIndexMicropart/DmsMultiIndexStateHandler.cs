@@ -371,7 +371,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
     /// <param name="valueFieldGroup"></param>
     private void ReplaceExistingGroup(MultiIndexValueFieldGroup valueFieldGroup)
     {
-      // Works on the raw GroupName rather than the defaulted name. It never touches the "<keine
+      // Checks the defaulted name, then works on the raw GroupName. It never touches the "<keine
       // Angabe>" group, so loose fields are always merged.
       if (valueFieldGroup == null)
       {
@@ -379,7 +379,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
       }
 
       // 09.02.2012: DMS T003134 MultiIndex Felderhandling unterstuetzt ValueFieldGroups...
-      if (string.Equals(valueFieldGroup.GroupName, "<keine Angabe>", StringComparison.Ordinal) == false) // 10.02.2012: DMS T003134 MultiIndex Felderhandling unterstuetzt ValueFieldGroups
+      if (string.Equals(GetGroupName(valueFieldGroup), "<keine Angabe>", StringComparison.Ordinal) == false) // 10.02.2012: DMS T003134 MultiIndex Felderhandling unterstuetzt ValueFieldGroups
       {
         // Without this flag, a group with an existing name is merged into the stored one by
         // UpdateValueFieldsInGroup.
