@@ -135,10 +135,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
         throw new ArgumentNullException("valueList", "NO value-list given!");
       }
 
-      // Values are parsed first, but InitializeDataTable clears the tables before
-      // AddPureValuesToDataTable checks for values, so a list like "||" leaves an empty table
-      // behind and then throws.
+      // Values are parsed and checked first, so a list like "||" throws before
+      // InitializeDataTable clears the tables.
       string[] pureValues = GetPureValues(valueList);
+      if (pureValues.Length == 0)
+      {
+        throw new ArgumentNullException("pureValues", "NO pure values (<null> or empty)");
+      }
+
       InitializeDataTable(dataSource);
       AddPureValuesToDataTable(dataSource, pureValues);
     }
@@ -225,10 +229,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
       // Example: "A | B||C " splits into "A ", " B", "", "C ", and the query below turns that into
       // "A", "B", "C".
       string[] values = valueList.Split(new[] { ValueDelimiter });
-      // Only empty segments are dropped; a whitespace-only segment such as " " passes the filter
-      // and becomes "" after Trim.
+      // Empty and whitespace-only segments such as " " are dropped before Trim.
       string[] pureValues = (from basicValue in values
-                             where string.IsNullOrEmpty(basicValue) == false
+                             where string.IsNullOrWhiteSpace(basicValue) == false
                              select basicValue.Trim()).ToArray();
       return pureValues;
     }
@@ -269,7 +272,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
         throw new ArgumentNullException("dataSource", "NO dataSource (DataSet) given!");
       }
 
-      // An empty array throws as well as null, so a value list made only of delimiters fails here.
+      // An empty array throws as well as null.
       if (pureValues == null || pureValues.Length == 0)
       {
         throw new ArgumentNullException("pureValues", "NO pure values (<null> or empty)");
