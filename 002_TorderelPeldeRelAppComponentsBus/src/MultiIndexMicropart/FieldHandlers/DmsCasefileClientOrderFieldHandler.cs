@@ -293,10 +293,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             InitializeOrderTable(editingInfo);
 
             recorderScope.RecordInformation("Checking if a client is already selected.");
-            // True when any key in valueFields equals one of the four client physical names. The
-            // comparison is string.Equals, which is ordinal and case-sensitive. For example, keys
-            // MANDANT_NR and AUFTRAG_BEZ give true.
-            bool clientSelected = valueFields.Keys.Any(x => DependentFieldsClient.Any(x.Equals));
+            // True when any key in valueFields equals one of the four client physical names and
+            // MANDANT_ID holds a non-empty value. The key comparison is string.Equals, which is
+            // ordinal and case-sensitive.
+            bool clientSelected = valueFields.Keys.Any(x => DependentFieldsClient.Any(x.Equals))
+                                  && valueFields.TryGetValue("MANDANT_ID", out MultiIndexValueField selectedClient)
+                                  && !string.IsNullOrEmpty(selectedClient?.Value);
             if (clientSelected)
             {
               recorderScope.RecordInformation("Client already selected - filtering order-data by client id.");
@@ -325,9 +327,11 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             InitializeCasefileTable(editingInfo);
 
             recorderScope.RecordInformation("Checking if a client is already selected.");
-            // This uses the same client test as the order branch: any client physical name among
-            // the keys of valueFields counts.
-            bool clientSelected = valueFields.Keys.Any(x => DependentFieldsClient.Any(x.Equals));
+            // This uses the same client test as the order branch: a client physical name among
+            // the keys of valueFields and a non-empty MANDANT_ID value.
+            bool clientSelected = valueFields.Keys.Any(x => DependentFieldsClient.Any(x.Equals))
+                                  && valueFields.TryGetValue("MANDANT_ID", out MultiIndexValueField selectedClient)
+                                  && !string.IsNullOrEmpty(selectedClient?.Value);
             if (clientSelected)
             {
               recorderScope.RecordInformation("Client already selected - filtering casefile-data by client id.");
@@ -1987,6 +1991,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             description = caseFile.CaseFileReference.Rubrum;
             referenceNumber = caseFile.CaseFileReference.Reference;
             mainClerk = caseFile.AccountingClerkName;
+            mainClerkNumber = Convert.ToString(caseFile.AccountingClerkNumber);
             unitName = caseFile.UnitName;
             registerNumber = caseFile.CaseFileReference.RegisterNumber;
             partner = caseFile.Partner;
