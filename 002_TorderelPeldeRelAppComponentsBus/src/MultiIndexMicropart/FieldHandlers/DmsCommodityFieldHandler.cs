@@ -174,9 +174,13 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
 
                     var commodities = dataAccessCommodity.Read();
 
-                    // Clearing removes earlier tables, so a repeated call does not fail when
-                    // adding a table whose name already exists.
+                    // Clearing empties earlier tables and an existing article table is removed, so
+                    // a repeated call does not fail when adding a table whose name already exists.
                     editingInfo.ListOfValues.Clear();
+                    if (editingInfo.ListOfValues.Tables.Contains(TableName))
+                    {
+                        editingInfo.ListOfValues.Tables.Remove(TableName);
+                    }
                     editingInfo.ListOfValues.Tables.Add(TableName);
                     // The columns are added without a type, so they default to string, and the id,
                     // name and number values are converted to strings when assigned.
