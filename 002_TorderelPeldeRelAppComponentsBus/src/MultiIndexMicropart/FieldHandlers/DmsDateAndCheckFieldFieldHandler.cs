@@ -302,9 +302,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                     currentField.Value = GetValueFromValueObject(currentField);
                     if (String.Equals(currentField.Value, NotCheckedValue))
                     {
-                        // Unchecking clears the date's Value, so an unchecked flag is never left
-                        // paired with a date.
+                        // Unchecking clears the date's Value and ValueObject, so an unchecked flag
+                        // is never left paired with a date.
                         dependentField.Value = null;
+                        dependentField.ValueObject = null;
                     }
                     else if (String.Equals(currentField.Value, CheckedValue) && String.IsNullOrEmpty(dependentField.Value))
                     {
