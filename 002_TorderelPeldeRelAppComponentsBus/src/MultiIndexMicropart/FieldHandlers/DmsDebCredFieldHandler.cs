@@ -314,6 +314,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
         {
             // release existing table and its rows including values first
             editingInfo.ListOfValues.Clear();
+            if (editingInfo.ListOfValues.Tables.Contains(TableName))
+            {
+                editingInfo.ListOfValues.Tables.Remove(TableName);
+            }
 
             // create a table
             editingInfo.ListOfValues.Tables.Add(TableName);
