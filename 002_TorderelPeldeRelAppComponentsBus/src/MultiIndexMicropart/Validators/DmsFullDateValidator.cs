@@ -88,9 +88,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.Validator
 
         if (!IsLeapYearUseCase(fieldValue, GetNameOfDateField(nameOfDateField)))
         {
-          // The generic message gets nameOfDateField exactly as passed, without the 'Datum'
-          // fallback that the other two messages use.
-          MessageManager.Show("DMS89556", nameOfDateField);
+          // The generic message uses the same 'Datum' fallback for the field name as the other
+          // two messages.
+          MessageManager.Show("DMS89556", GetNameOfDateField(nameOfDateField));
         }
       }
       // isValid stays false for every value that cannot be parsed, the 29.02 case included;
@@ -147,7 +147,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.Validator
           // Wir gehen davon aus, dass der User korrekt tippt und prüfen quasi nur noch auf das 29.02.
           && day == 29
           && month == 2
-          && int.TryParse(parts[2], out year))
+          && int.TryParse(parts[2], out year)
+          && year >= 1 && year <= 9999)
       {
         // True here means the 29.02 pattern was recognised, so the caller skips its generic
         // message; for a leap year no message is shown at all.
