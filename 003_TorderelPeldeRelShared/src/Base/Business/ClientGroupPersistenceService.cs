@@ -160,9 +160,9 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 
             try
             {
-                // Unlike GetClientGroup, only the name is matched and no SysIndexState limit is
-                // applied, so every record with that name takes part in the single-record read.
-                return ClientGroupDataModelAccess.ReadSingle(c => c.Name == groupName);
+                // As in GetClientGroup, the name is matched and only records with SysIndexState
+                // below 65000 take part in the single-record read.
+                return ClientGroupDataModelAccess.ReadSingle(c => c.Name == groupName, cf => cf.SysIndexState < 65000);
             }
             catch (InvalidOperationException exc)
             {
