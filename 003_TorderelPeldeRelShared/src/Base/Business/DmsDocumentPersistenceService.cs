@@ -595,7 +595,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // DmsBusinessException, and the next call for that context asks the service again.
                 if (documentDataAccess != null)
                 {
-                    DocumentDataAccessServices.Add(documentContext, documentDataAccess);
+                    DocumentDataAccessServices[documentContext] = documentDataAccess;
                     return documentDataAccess;
                 }
                 else
