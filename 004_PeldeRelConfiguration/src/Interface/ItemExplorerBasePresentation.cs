@@ -51,10 +51,14 @@ namespace PeldeRel.Configuration.Interface
             if (this.Image != null)
             {
                 // Image.Clone makes a separate image, so disposing the original's image leaves the
-                // clone's intact. LargeImage, Name and ResourceDataHandlerRef are not copied at
-                // all.
+                // clone's intact. ResourceDataHandlerRef is not copied at all.
                 clone.Image = this.Image.Clone() as Image;
             }
+            if (this.LargeImage != null)
+            {
+                clone.LargeImage = this.LargeImage.Clone() as Image;
+            }
+            clone.Name = this.Name;
             clone.Text = this.Text;
             clone.Visible = this.Visible;
             // A new GUID each time, so the clone never shares the original's key; cloning the same
