@@ -24,7 +24,7 @@ public static class ProcessRunner
         try
         {
             DmsTracer.TraceInformation("      Running " + fileName + " " + arguments);
-            var process = Process.Start(new ProcessStartInfo(fileName, arguments){ WindowStyle = ProcessWindowStyle.Hidden });
+            using var process = Process.Start(new ProcessStartInfo(fileName, arguments){ WindowStyle = ProcessWindowStyle.Hidden });
 
             if (process == null)
             {
