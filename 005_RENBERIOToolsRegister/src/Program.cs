@@ -164,7 +164,8 @@ namespace RENBERIO.Tools.Register
                             // Blocks for 15 seconds so the text stays readable when the console
                             // window closes at exit.
                             System.Threading.Thread.Sleep(15000);
-                            break;
+                            SetDmsTracerLevel(defaultTraceLevel);
+                            return returnCode;
                         // Any other switch is rejected: usage hints go to the console, the level
                         // is restored, and the process exits with Error before any registry change
                         // has been made.
@@ -419,33 +420,34 @@ namespace RENBERIO.Tools.Register
                 Reg.DeleteRegistrySubKey(@"Software\SAPERION Client Integration");
 
                 // Log-Files aufräumen
+                var traceFilesAge = 0;
                 try
                 {
                     DmsTracer.TraceInformation("  userspezifische OI-Logs aufräumen");
                     // The retention value comes from the shared OI settings service; zero or a
                     // negative value turns log cleanup off entirely.
-                    var traceFilesAge = OiSettingsService.OiSettings.InfrastructureSettings.DaysToRetainLogfiles;
+                    traceFilesAge = OiSettingsService.OiSettings.InfrastructureSettings.DaysToRetainLogfiles;
                     if (traceFilesAge > 0)
                     {
                         // The log and user-config folders are cleaned separately with the same age
                         // limit; the boolean result of DeleteFiles only chooses between the
                         // success and the failure trace line.
                         if (FileServicesProvider.DeleteFiles(oiUserLogPath, traceFilesAge))
-                            DmsTracer.TraceInformation("   Log-Files unter %localappdata%\\TORDEREL\\LOG\\K0000180\\*.*, welche älter als {traceFilesAge} Tage sind, wurden gelöscht!");
+                            DmsTracer.TraceInformation($"   Log-Files unter %localappdata%\\TORDEREL\\LOG\\K0000180\\*.*, welche älter als {traceFilesAge} Tage sind, wurden gelöscht!");
                         else
-                            DmsTracer.TraceError("   Log-Files unter %localappdata%\\TORDEREL\\LOG\\K0000180\\*.*, welche älter als {traceFilesAge} Tage sind, konnten NICHT gelöscht werden!");
+                            DmsTracer.TraceError($"   Log-Files unter %localappdata%\\TORDEREL\\LOG\\K0000180\\*.*, welche älter als {traceFilesAge} Tage sind, konnten NICHT gelöscht werden!");
 
                         if (FileServicesProvider.DeleteFiles(oiUserConfigPath, traceFilesAge))
-                            DmsTracer.TraceInformation("   Log-Files unter %appdata%\\TORDEREL\\KONFIG\\K0000180\\*.*, welche älter als {traceFilesAge} Tage sind, wurden gelöscht!");
+                            DmsTracer.TraceInformation($"   Log-Files unter %appdata%\\TORDEREL\\KONFIG\\K0000180\\*.*, welche älter als {traceFilesAge} Tage sind, wurden gelöscht!");
                         else
-                            DmsTracer.TraceError("   Log-Files unter %appdata%\\TORDEREL\\KONFIG\\K0000180\\*.*, welche älter als {traceFilesAge} Tage sind, konnten NICHT gelöscht werden!");
+                            DmsTracer.TraceError($"   Log-Files unter %appdata%\\TORDEREL\\KONFIG\\K0000180\\*.*, welche älter als {traceFilesAge} Tage sind, konnten NICHT gelöscht werden!");
                     }
                 }
                 catch (Exception ex)
                 {
                     // The catch is local to the cleanup, so a failed deletion or a settings read
                     // that throws does not stop the registry work that follows.
-                    DmsTracer.TraceError("Log-Files unter %appdata%\\TORDEREL\\KONFIG\\K0000180\\*.* oder %localappdata%\\TORDEREL\\LOG\\K0000180\\*.* konnten NICHT vollständig gelöscht werden, welche älter als {traceFilesAge} Tage sind! Exception: " + ex);                    
+                    DmsTracer.TraceError($"Log-Files unter %appdata%\\TORDEREL\\KONFIG\\K0000180\\*.* oder %localappdata%\\TORDEREL\\LOG\\K0000180\\*.* konnten NICHT vollständig gelöscht werden, welche älter als {traceFilesAge} Tage sind! Exception: " + ex);                    
                 }
 
                 // The modes are tested in order, each with its own return. The targeted modes
@@ -593,7 +595,7 @@ namespace RENBERIO.Tools.Register
                 // Error and the details are shown on the console with a 15-second pause.
                 returnCode = Error;
 
-                DmsTracer.TraceError("Fehler im Register.exe aufgetreten - Exception: {e}");
+                DmsTracer.TraceError($"Fehler im Register.exe aufgetreten - Exception: {ex}");
 
                 Console.Title = "Register.exe für TORDEREL DMS Officeintegration (OI)";
                 Console.Beep();
@@ -1039,8 +1041,13 @@ namespace RENBERIO.Tools.Register
                         break;
                 }
 
-                // Reads "x86" case-insensitively and ends the check at once; any other non-empty
-                // value skips the 64-bit lookup and falls to the final false.
+                // Reads "x64" or "x86" case-insensitively and ends the check at once; any other
+                // non-empty value skips the 64-bit lookup and falls to the final false.
+                if (outV.ToUpper() == "X64")
+                {
+                    DmsTracer.TraceInformation($"    CheckMSOffIsX64Version({curVers}) liefert: True");
+                    return true;
+                }
                 if (outV.ToUpper() == "X86")
                 {
                     DmsTracer.TraceInformation($"    CheckMSOffIsX64Version({curVers}) liefert: False");
