@@ -9,6 +9,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text;
 
 namespace RENBERIO.Tools.Register;
 
@@ -62,7 +64,7 @@ public static class RegEdit
             // temp file is then registered.
             var regText = File.ReadAllText(fullPath);
 
-            foreach (var key in replacements.Keys)
+            foreach (var key in replacements.Keys.OrderByDescending(k => k.Length))
             {
                 // Each key is replaced everywhere it occurs in the whole text, including inside
                 // key paths and quoted values.
@@ -73,7 +75,7 @@ public static class RegEdit
             // same name is overwritten.
             var tempFile = Path.Combine(Path.GetTempPath(), Path.GetFileName(fullPath) ?? string.Empty);
 
-            File.WriteAllText(tempFile, regText);
+            File.WriteAllText(tempFile, regText, Encoding.Unicode);
             filePath = tempFile;
         }
         else
