@@ -143,7 +143,10 @@ namespace RENBERIO.Tools.Register
                 // "HKCU\Software\X" works, but "HKEY_CURRENT_USER\Software\X" makes SplitKey
                 // throw, and the method then reports false.
                 SplitKey(key, out var rootKey, out var subKey);
-                return rootKey.OpenSubKey(subKey) != null;
+                using (var openedKey = rootKey.OpenSubKey(subKey))
+                {
+                    return openedKey != null;
+                }
             }
             catch (Exception)
             {
