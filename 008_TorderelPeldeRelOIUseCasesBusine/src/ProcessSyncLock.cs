@@ -80,13 +80,17 @@ namespace Torderel.PeldeRel.OI.UseCases.Business
     {
       using (var traceScope = RecordScope(Reasons.Request, OpCodes.UseCaseBusinessModule.ProcessSyncLockDispose, disposing.ToString(), null, this))
       {
-        // Both flags must show ownership, so ReleaseMutex is never called on a mutex this instance
-        // did not obtain. Because the fields are reset afterwards, a second Dispose only traces.
-        if (disposing == true && _mutexAcquired == true && _processMutex != null)
+        // ReleaseMutex is called only when the flag shows ownership, so it is never called on a mutex
+        // this instance did not obtain; the handle is closed in either case. Because the fields are
+        // reset afterwards, a second Dispose only traces.
+        if (disposing == true && _processMutex != null)
         {
           // The mutex is released before its handle is closed, so the other waiting processes can
           // obtain it.
-          _processMutex.ReleaseMutex();
+          if (_mutexAcquired == true)
+          {
+            _processMutex.ReleaseMutex();
+          }
           _processMutex.Dispose();
           _processMutex = null;
           _mutexAcquired = false;
@@ -111,7 +115,16 @@ namespace Torderel.PeldeRel.OI.UseCases.Business
 
           // WaitOne returns false after 60000 ms without ownership, and then _mutexAcquired stays
           // false. An exception thrown while waiting reaches the catch below.
-          _mutexAcquired = _processMutex.WaitOne(OneMinuteTimeout);
+          try
+          {
+            _mutexAcquired = _processMutex.WaitOne(OneMinuteTimeout);
+          }
+          catch (AbandonedMutexException)
+          {
+            // ownership is granted even though the wait throws
+            _mutexAcquired = true;
+            throw;
+          }
 
           traceScope.RecordInformation(string.Format("acquired {0}", _mutexAcquired));
         }
