@@ -274,8 +274,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
     /// </returns>
     private static object GuardAgainstNullValue(object propertyValue)
     {
-      // The result starts as null, so any value type missing from NullValues (bool, decimal,
-      // DateTime, enums) is always dropped, for example a bool true.
+      // The result starts as null; a value type missing from NullValues (bool, decimal,
+      // DateTime, enums) is dropped only when equal to its type's default, so a bool true is kept.
       object resultValue = null;
 
       if(propertyValue != null)
@@ -304,6 +304,11 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
               // remember NO null value-state, so retain value
               resultValue = propertyValue;
             }
+          }
+          else if(object.Equals(propertyValue, Activator.CreateInstance(propertyValue.GetType())) == false)
+          {
+            // type without table entry: retain any non-default value
+            resultValue = propertyValue;
           }
         }
       }
