@@ -408,11 +408,10 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
               (mailProfile, extension, attachment, innerScope, theAttachments) =>
               {
                 innerScope.RecordInformation("doing WHITELIST-check!");
-                // The match is a case-insensitive substring test on the whole list text, not a
-                // token match. For example, with the list "PDF;DOCX" the extension "doc" is kept,
-                // because "DOCX" contains "DOC". An empty extension is contained in any text, so
-                // attachments without an extension pass this check.
-                if (mailProfile.AttachmentsList.ToUpper().Contains(extension.ToUpper()))
+                // The match is a case-insensitive comparison against each entry of the list. For
+                // example, with the list "PDF;DOCX" the extension "doc" is not kept. An attachment
+                // without an extension never passes this check.
+                if (IsExtensionListed(mailProfile.AttachmentsList, extension))
                 {
                   theAttachments.Add(attachment);
                   innerScope.RecordInformation("attachment " + attachment.FileName + " ADDED!");
@@ -429,10 +428,9 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
               (mailProfile, extension, attachment, innerScope, theAttachments) =>
               {
                 innerScope.RecordInformation("doing BLACKLIST-check!");
-                // The same substring test inverted: with the list "EXE" both "exe" and "e" are
-                // dropped. An attachment without an extension is always dropped here, because the
-                // empty string is always contained.
-                if (!mailProfile.AttachmentsList.ToUpper().Contains(extension.ToUpper()))
+                // The same entry comparison inverted: with the list "EXE" only "exe" is dropped.
+                // An attachment without an extension is never dropped here.
+                if (!IsExtensionListed(mailProfile.AttachmentsList, extension))
                 {
                   theAttachments.Add(attachment);
                   innerScope.RecordInformation("attachment " + attachment.FileName + " ADDED!");
@@ -551,6 +549,16 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         scope.RecordInformation("NO attachments-list given!");
 
       return result;
+    }
+
+    /// <summary>
+    /// Tells whether the extension equals one ';'-separated entry of the list, ignoring case.
+    /// </summary>
+    private static bool IsExtensionListed(string attachmentsList, string extension)
+    {
+      if (String.IsNullOrEmpty(attachmentsList) || String.IsNullOrEmpty(extension))
+        return false;
+      return Array.Exists(attachmentsList.Split(';'), entry => String.Equals(entry.Trim(), extension, StringComparison.OrdinalIgnoreCase));
     }
     #endregion
   }
