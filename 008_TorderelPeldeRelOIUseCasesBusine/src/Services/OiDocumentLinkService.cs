@@ -114,6 +114,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 				// Declared outside the try so the finally block can dispose the bar on every exit
 				// path, including an exception.
 				IOiProgress<string> progress = null;
+				IReadOnlyCollection<IOfficeDocumentLinkAdapter> linksToDispose = null;
 
 				try
 				{
@@ -127,6 +128,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 					{
 						return;
 					}
+
+					linksToDispose = saperionLinks;
 
 					// When the user answers anything but Yes, nothing is converted but the
 					// adapters are still disposed below.
@@ -157,6 +160,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 					// Reached both after conversion and after a declined prompt; the adapters are
 					// not used afterwards.
 					DisposeDocumentLinkAdapters(saperionLinks);
+					linksToDispose = null;
 					scope.RecordInformation(@"doc-link-adapter DISPOSED!");
 				}
 				catch (Exception ex) when (!ex.IsSystemException())
@@ -176,6 +180,7 @@ Bitte beenden Sie die Anwendung {
 				finally
 				{
 					(progress as IDisposable)?.Dispose();
+					DisposeDocumentLinkAdapters(linksToDispose);
 				}
 			}
 		}
@@ -689,25 +694,35 @@ Um diese Verlinkungen öffnen zu können, müssen die verlinkten Teildokumente a
 								scope.RecordInformation("OI3-Link zeigt auf aktuelle Revision des Teildokumentes!");
 							}
 
-							// 3) get parent-XhDoc of leaf-document
-							rootDoc = GetRootDocumentFromLeafDocument(oiDocument, leafDoc);
-							scope.RecordInformation(@"root-doc Zugriff = " + (rootDoc != null ? "OK" : @"<null>"));
-
-							// 3a) close unnecessary docs
-							DocumentHandler.CloseDocument(leafDoc);
-							leafDoc.Dispose();
+							try
+							{
+								// 3) get parent-XhDoc of leaf-document
+								rootDoc = GetRootDocumentFromLeafDocument(oiDocument, leafDoc);
+								scope.RecordInformation(@"root-doc Zugriff = " + (rootDoc != null ? "OK" : @"<null>"));
+							}
+							finally
+							{
+								// 3a) close unnecessary docs
+								DocumentHandler.CloseDocument(leafDoc);
+								leafDoc.Dispose();
+							}
 						}
 
 						if (rootDoc != null)
 						{
-							// 4) update current doc-link to link to the root-document
-							UpdateCurrentDocumentLink(saperionLink, rootDoc);
-							scope.RecordInformation(
-								$@"Update OI3-Link zu DLK-Link ({count}) '{saperionLink.DisplayName}' durchgeführt!");
-
-							// 4a) close unnecessary doc
-							DocumentHandler.CloseDocument(rootDoc);
-							rootDoc.Dispose();
+							try
+							{
+								// 4) update current doc-link to link to the root-document
+								UpdateCurrentDocumentLink(saperionLink, rootDoc);
+								scope.RecordInformation(
+									$@"Update OI3-Link zu DLK-Link ({count}) '{saperionLink.DisplayName}' durchgeführt!");
+							}
+							finally
+							{
+								// 4a) close unnecessary doc
+								DocumentHandler.CloseDocument(rootDoc);
+								rootDoc.Dispose();
+							}
 						}
 					}
 					catch (Exception ex) when (!ex.IsSystemException())
@@ -1314,32 +1329,37 @@ Um diese Verlinkungen öffnen zu können, müssen die verlinkten Teildokumente a
 								ToolTipText = saperionLink.ToolTipText
 							};
 
-							// export the sub-document with the original file-name and remember it in the doc-info
-							ExportSubDocumentWithFileName(subDoc, outlookDocInfo);
-							scope.RecordInformation($@"sub-doc EXPORTED '{outlookDocInfo.FullFileName}'");
-
-							// The exported copy is made read-only after the export, so the file
-							// must exist at this point or SetReadOnlyAttribute throws.
-							SetReadOnlyAttribute(outlookDocInfo.FullFileName);
-							scope.RecordInformation(@"READ-ONLY attrib SET for " + outlookDocInfo.FullFileName);
-
-							// update document-link
-							saperionLink.Address = outlookDocInfo.FullFileName;
-							saperionLink.Modified = true;
-
-							if (workedOnLinks == null)
+							try
 							{
-								workedOnLinks = new List<IOfficeDocumentLinkAdapter>();
+								// export the sub-document with the original file-name and remember it in the doc-info
+								ExportSubDocumentWithFileName(subDoc, outlookDocInfo);
+								scope.RecordInformation($@"sub-doc EXPORTED '{outlookDocInfo.FullFileName}'");
+
+								// The exported copy is made read-only after the export, so the file
+								// must exist at this point or SetReadOnlyAttribute throws.
+								SetReadOnlyAttribute(outlookDocInfo.FullFileName);
+								scope.RecordInformation(@"READ-ONLY attrib SET for " + outlookDocInfo.FullFileName);
+
+								// update document-link
+								saperionLink.Address = outlookDocInfo.FullFileName;
+								saperionLink.Modified = true;
+
+								if (workedOnLinks == null)
+								{
+									workedOnLinks = new List<IOfficeDocumentLinkAdapter>();
+								}
+
+								workedOnLinks.Add(saperionLink);
 							}
-
-							workedOnLinks.Add(saperionLink);
-
-							if (subDoc != null)
+							finally
 							{
-								// close sub-document
-								DocumentHandler.CloseDocument(subDoc);
-								subDoc.Dispose();
-								scope.RecordInformation(@"sub-doc CLOSED and DISPOSED!");
+								if (subDoc != null)
+								{
+									// close sub-document
+									DocumentHandler.CloseDocument(subDoc);
+									subDoc.Dispose();
+									scope.RecordInformation(@"sub-doc CLOSED and DISPOSED!");
+								}
 							}
 						}
 					}
