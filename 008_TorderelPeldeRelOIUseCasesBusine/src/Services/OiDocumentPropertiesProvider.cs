@@ -616,7 +616,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     var fieldNames =
                         additionalFields
                         .Split(',')
-                        .Where(fieldName => !string.IsNullOrEmpty(fieldName))
+                        .Where(fieldName => !string.IsNullOrWhiteSpace(fieldName))
                         .Select(fieldName => fieldName.Trim())
                         .ToList();
 
