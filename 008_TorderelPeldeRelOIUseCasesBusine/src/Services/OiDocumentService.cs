@@ -558,7 +558,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 var profileNameAsFileName = GuardProfileNameAsFileName(oiDocument);
 
                 // intermediate fallback - better than nothing and does NEVER cause a 'stop!'...
-                var rightNow = $"{DateTime.Now:yyyyMMdd}_{DateTime.Now:HHmmssfff}";
+                var rightNow = $"{DateTime.Now:yyyyMMdd_HHmmssfff}";
 
                 result = profileNameAsFileName + "_" + rightNow;
             }
@@ -634,7 +634,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
             // use profile file-name with a preceding path number at least...
             var profNameAsFileName = string.IsNullOrEmpty(oiDocument.Profile.Name)
-                ? oiDocument.DmsDocument.Properties.Exists("BETREFF")
+                ? oiDocument.DmsDocument != null && oiDocument.DmsDocument.Properties.Exists("BETREFF")
                     ? oiDocument.DmsDocument.Properties["BETREFF"].StringValue
                     : oiDocument.UseCase.ToString()
                 : oiDocument.Profile.Name;
