@@ -285,7 +285,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 {
                     // Only office-document mappings are registered, since only their source fields
                     // are later split into composite property names.
-                    if (fieldMapping.SourceType == SourceType.OfficeDocument)
+                    if (fieldMapping?.SourceType == SourceType.OfficeDocument && !string.IsNullOrEmpty(fieldMapping.SourceField))
                     {
                         // The source field is split at '+' and each part trimmed: "Author + \" -
                         // \" + Title" gives ["Author", "\" - \"", "Title"], and the two even
@@ -443,7 +443,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 // StartsWith is case-sensitive, and the three prefixes cannot match the same
                 // field, so at most one of the first three rules runs. Each of them starts from
                 // currentFieldValue; the zero rule then works on their result, runs only when that
-                // value begins with a digit, and never runs for KAW010995 ids. Example: "0"
+                // value begins with a digit or a minus sign, and never runs for KAW010995 ids. Example: "0"
                 // becomes null and is not written, while "07" stays "07".
                 var fieldValue = currentFieldValue;
 
@@ -460,7 +460,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     fieldValue = PostProcessKaw010995(oiDocument, fieldMapping, currentFieldValue);
 
                 // Task10103: (Dokument-Eigenschaft) fieldValue = '0' bzw. fieldValue < 0 ==> fieldValue = LEER!
-                if (!string.IsNullOrEmpty(fieldValue) && char.IsDigit(fieldValue[0]) &&
+                if (!string.IsNullOrEmpty(fieldValue) && (char.IsDigit(fieldValue[0]) || fieldValue[0] == '-') &&
                     !fieldMapping.SourceField.StartsWith("KAW010995"))
                     fieldValue = PostProcessNegativeAndZeroValues(fieldMapping, fieldValue);
 
@@ -1318,7 +1318,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
                 // Keys are compared exactly; an input such as "7" has no converter and is kept as
                 // it is.
-                if (this.BusinessConverterStrategies.ContainsKey(fieldValue))
+                if (fieldValue != null && this.BusinessConverterStrategies.ContainsKey(fieldValue))
                 {
                     memberScope.RecordInformation("business-converter FOUND for '" + fieldValue + "'");
                     fieldValue = this.BusinessConverterStrategies[fieldValue]();
