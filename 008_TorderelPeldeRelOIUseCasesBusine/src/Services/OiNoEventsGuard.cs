@@ -83,6 +83,11 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
             {
                 // toggle ON the events one again
                 DocumentAdapter?.ToggleEvents(state: true);
+
+                if (DocumentAdapter != null)
+                {
+                    DocumentAdapter.Disposed -= OnDocumentAdapterDisposed;
+                }
             }
 
             // DON'T clear out any property/field (SEE: Dispose pattern...)!
