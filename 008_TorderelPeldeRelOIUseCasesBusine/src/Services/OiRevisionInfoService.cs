@@ -339,46 +339,50 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 // asked for user input.
                 if (dialog != null)
                 {
-                    // show dialog
-                    result = dialog.ShowRevisionInfoDialog(revisionInfo) == AppComponents.Interfaces.OfficeIntegration.OiMessageResult.OK;
-
-                    if (result)
+                    try
                     {
-                        // update rev-info object from dialog values
-                        var tmpRevInfo = dialog.GetRevisionInfo();
-                        if (tmpRevInfo != null)
-                        {
-                            // Copies the user's values into the caller's object, which is why
-                            // ProcessRevisionInfo can write revisionInfo afterwards without
-                            // getting a new instance.
-                            revisionInfo.Number = tmpRevInfo.Number;
-                            revisionInfo.Comment = tmpRevInfo.Comment;
+                        // show dialog
+                        result = dialog.ShowRevisionInfoDialog(revisionInfo) == AppComponents.Interfaces.OfficeIntegration.OiMessageResult.OK;
 
-                            // apply strategies, if the user left the comment empty
-                            if (string.IsNullOrEmpty(revisionInfo.Comment))
+                        if (result)
+                        {
+                            // update rev-info object from dialog values
+                            var tmpRevInfo = dialog.GetRevisionInfo();
+                            if (tmpRevInfo != null)
                             {
-                                // An emptied comment is refilled by the strategies, so the stored
-                                // comment is never empty on this path.
-                                revisionInfo.Comment = GetRevisionCommentByStrategies(oiDocument);
+                                // Copies the user's values into the caller's object, which is why
+                                // ProcessRevisionInfo can write revisionInfo afterwards without
+                                // getting a new instance.
+                                revisionInfo.Number = tmpRevInfo.Number;
+                                revisionInfo.Comment = tmpRevInfo.Comment;
 
-                                dms.RecordInformation($"rev-comment-strategies APPLIED = {revisionInfo.Comment}");
+                                // apply strategies, if the user left the comment empty
+                                if (string.IsNullOrEmpty(revisionInfo.Comment))
+                                {
+                                    // An emptied comment is refilled by the strategies, so the stored
+                                    // comment is never empty on this path.
+                                    revisionInfo.Comment = GetRevisionCommentByStrategies(oiDocument);
+
+                                    dms.RecordInformation($"rev-comment-strategies APPLIED = {revisionInfo.Comment}");
+                                }
+
                             }
+                            else
+                            {
+                                // OK without readable values is treated as a failure rather than as a
+                                // cancel.
+                                dms.RecordInformation("ERROR: NO new revision-information");
 
-                        }
-                        else
-                        {
-                            // OK without readable values is treated as a failure rather than as a
-                            // cancel.
-                            dms.RecordInformation("ERROR: NO new revision-information");
-
-                            throw new OiUseCaseException(
-                                "Aus dem Revisionsinformations-Dialog konnten keine Revisionsinformationen ermittelt werden.");
+                                throw new OiUseCaseException(
+                                    "Aus dem Revisionsinformations-Dialog konnten keine Revisionsinformationen ermittelt werden.");
+                            }
                         }
                     }
-
-                    // The dialog is disposed on the OK and cancel paths; the throw above leaves
-                    // this method before reaching here.
-                    dialog.Dispose();
+                    finally
+                    {
+                        // The dialog is disposed on every path, including the throws above.
+                        dialog.Dispose();
+                    }
                 }
                 else
                 {
