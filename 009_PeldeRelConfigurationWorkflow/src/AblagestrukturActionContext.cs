@@ -123,6 +123,11 @@ namespace PeldeRel.Configuration.Workflow
 						status.Executable = false;
 						return;
 					}
+					else if (bereich != null)
+					{
+						status.Executable = true;
+						return;
+					}
 				}
 				else
 				{
@@ -157,6 +162,11 @@ namespace PeldeRel.Configuration.Workflow
 						&& (bereich.Id == 1 || bereich.Id == 33))
 					{
 						status.Executable = false;
+						return;
+					}
+					else if (bereich != null)
+					{
+						status.Executable = true;
 						return;
 					}
 				}
