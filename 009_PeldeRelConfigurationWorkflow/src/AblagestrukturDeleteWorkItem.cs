@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
@@ -505,6 +506,7 @@ namespace PeldeRel.Configuration.Workflow
 					}
 
 					// The progress object is disposed when the block ends, after Show returns.
+					Exception workError = null;
 					using( var waitingProgress = Services.Get<IWaitingManager>().AddNewWaitingProgress( this ) )
 					{
 						worker.WorkerSupportsCancellation = true;
@@ -550,6 +552,7 @@ namespace PeldeRel.Configuration.Workflow
 						// or was cancelled.
 						worker.RunWorkerCompleted += ( sender, e ) =>
 						{
+							workError = e.Error;
 							waitingProgress.Close();
 						};
 						// The worker starts only when a progress display exists; Canceled is
@@ -560,6 +563,11 @@ namespace PeldeRel.Configuration.Workflow
 							worker.RunWorkerAsync();
 							waitingProgress.Show( smartPart as Control );
 						}
+					}
+
+					if( workError != null )
+					{
+						ExceptionDispatchInfo.Capture( workError ).Throw();
 					}
 
 					// After a completed run, the item is counted again; any remaining documents
