@@ -310,6 +310,7 @@ namespace PeldeRel.Configuration.Workflow
                       ArpManager.ModifyRegister(arpRegister);
 
                       worker.WorkerSupportsCancellation = true;
+                      Exception workerError = null;
 
                       using (var waitingProgress = Services.Get<IWaitingManager>().AddNewWaitingProgress(this))
                       {
@@ -320,6 +321,7 @@ namespace PeldeRel.Configuration.Workflow
                                                        {
                                                          // Closes the progress display however the work
                                                          // ended.
+                                                         workerError = e.Error;
                                                          waitingProgress.Close();
                                                        };
 
@@ -332,6 +334,10 @@ namespace PeldeRel.Configuration.Workflow
                           worker.RunWorkerAsync();
                           waitingProgress.Show(smartPart as Control);
                         }
+                      }
+                      if (workerError != null)
+                      {
+                        throw new InvalidOperationException(workerError.Message, workerError);
                       }
                     }
                     else
