@@ -341,6 +341,8 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
 						    DmsRecorder.Record(Reasons.Memory, OpCodes.KonfigToolWorkflowModule.BelegstatusDeleteWorkItem, "Warten ...");
 							Thread.Sleep(1000);
 						} while (!progress.IsQuestionAnswered);
+						// Cleared so a later cancel request waits for its own answer.
+						progress.IsQuestionAnswered = false;
 					}
 					// Still canceled after the answer means the user confirmed, so the remaining
 					// documents keep the old status.
