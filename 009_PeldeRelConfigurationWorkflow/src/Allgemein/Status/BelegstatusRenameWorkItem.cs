@@ -261,6 +261,13 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
 						this.worker.RunWorkerCompleted += (sender, e) =>
 							{
 							progress.Close();
+							// If the worker failed, the old status is left untouched, because the new
+							// status may not exist.
+							if(e.Error != null)
+							{
+								DmsRecorder.Record(Reasons.MethodBody, OpCodes.KonfigToolWorkflowModule.BelegstatusRenameWorkItem, e.Error.ToString());
+								return;
+							}
 							// The old status is queried again after the run. Example: 10 documents
 							// had it and 2 failed or were skipped after a cancel, so the count is
 							// 2 and the else branch runs.
