@@ -254,6 +254,12 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
                             worker.RunWorkerCompleted += (sender, e) =>
                             {
                                 waitingProgress.Close();
+                                if (e.Error != null)
+                                {
+                                    DmsRecorder.Record(Reasons.Entry, KonfigToolWorkflowModule.DokumentstatusRenameWorkItem,
+                                        e.Error.ToString());
+                                    return;
+                                }
                                 // The query runs again after the run instead of counting
                                 // errorList, so documents skipped by cancellation also count as
                                 // not moved. Example: 10 found, 4 changed before cancel, gives
