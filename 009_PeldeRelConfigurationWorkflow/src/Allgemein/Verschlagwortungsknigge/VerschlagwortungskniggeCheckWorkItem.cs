@@ -273,7 +273,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Verschlagwortungsknigge
                     // the row the same way the edit dialog does.
                     DependencyResolutionLocatorKey key = Items.RegisterDependency(typeof(IList<GridRow>), "DependencyResolutionLocatorKey.VerschlagwortungskniggeBeschreibungSelectedRows", selectedRows);
 
-                    VerschlagwortungskniggeNewEditWorkItem dlg = this.WorkItems.AddNew<VerschlagwortungskniggeNewEditWorkItem>("PeldeRel.Configuration.Workflow.VerschlagwortungskniggeCheckWorkItem");
+                    VerschlagwortungskniggeNewEditWorkItem dlg = this.WorkItems.AddNew<VerschlagwortungskniggeNewEditWorkItem>("PeldeRel.Configuration.Workflow.VerschlagwortungskniggeNewEditWorkItem");
                     dlg.Run();
 
                     Items.UnregisterDependency(key);
