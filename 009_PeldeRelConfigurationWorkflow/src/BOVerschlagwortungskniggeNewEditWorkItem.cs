@@ -468,10 +468,9 @@ namespace PeldeRel.Configuration.Workflow
                                 }
                             }
 
-                            // boBetreff.KenntnisBez is never set to the marker, so every row is
-                            // compared with the first row's string. Both branches clear and
-                            // rebuild the selector lists, so the lists left after the loop reflect
-                            // the last row's comparison.
+                            // Once a row differs, boBetreff.KenntnisBez is set to the marker and
+                            // later rows leave the selector lists as they are. Until then both
+                            // branches clear and rebuild the selector lists.
                             if (gridRowBeschreibung.KenntnisBez != boBetreff.KenntnisBez && boBetreff.KenntnisBez != "<mehrfache Werte>")
                             {
                                 if (dataItem != null)
@@ -516,8 +515,9 @@ namespace PeldeRel.Configuration.Workflow
                                 }
 
                                 multipleValuesItem.Presentation.Visible = false;
+                                boBetreff.KenntnisBez = "<mehrfache Werte>";
                             }
-                            else
+                            else if (boBetreff.KenntnisBez != "<mehrfache Werte>")
                             {
                                 // Rows whose list equals the first row's get the ordinary layout,
                                 // built from the merged KenntnisBez. The trailing separator is not
@@ -793,10 +793,9 @@ namespace PeldeRel.Configuration.Workflow
                                                     gridRowBeschreibung.ArpRegisterId = boBetreff.ArpRegisterId;
                                                 }
 
-                                                // Acts on the merged entry, not on
-                                                // gridRowBeschreibung; this row already received its
+                                                // Acts on this row after it received its
                                                 // filing values above.
-                                                boBetreff = ChangeKeineAngabeToNullValues(boBetreff);
+                                                gridRowBeschreibung = ChangeKeineAngabeToNullValues(gridRowBeschreibung);
                                             }
                                         }
 
@@ -849,8 +848,8 @@ namespace PeldeRel.Configuration.Workflow
                                             // With the placeholder, each row keeps its own users
                                             // and only gains the listed ones. "C;<mehrfache
                                             // Werte>;" splits into ["C", marker, ""]; the marker
-                                            // is skipped and the empty piece always counts as
-                                            // contained. A row holding "A;B" becomes "A;B;C;".
+                                            // and the empty piece are skipped. A row holding
+                                            // "A;B" becomes "A;B;C;".
                                             // Length is at least 2 because of the trailing
                                             // separator.
                                             string[] kenntnisListe = kenntnisBezTmp.Split(';');
@@ -858,9 +857,9 @@ namespace PeldeRel.Configuration.Workflow
                                             {
                                                 foreach (string kenntnisBezItem in kenntnisListe)
                                                 {
-                                                    if (kenntnisBezItem != "<mehrfache Werte>" && !gridRowBeschreibung.KenntnisBez.Contains(kenntnisBezItem))
+                                                    if (!string.IsNullOrEmpty(kenntnisBezItem) && kenntnisBezItem != "<mehrfache Werte>" && !(gridRowBeschreibung.KenntnisBez ?? string.Empty).Split(';').Contains(kenntnisBezItem))
                                                     {
-                                                        if (gridRowBeschreibung.KenntnisBez.EndsWith(";"))
+                                                        if (string.IsNullOrEmpty(gridRowBeschreibung.KenntnisBez) || gridRowBeschreibung.KenntnisBez.EndsWith(";"))
                                                         {
                                                             gridRowBeschreibung.KenntnisBez = gridRowBeschreibung.KenntnisBez + kenntnisBezItem + ";";
                                                         }
