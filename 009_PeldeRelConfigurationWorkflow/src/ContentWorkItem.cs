@@ -913,10 +913,9 @@ namespace PeldeRel.Configuration.Workflow
                 // Einstellungen
                 foreach (SettingsWorkItem settings in this.WorkItems.FindByType<SettingsWorkItem>())
                 {
-                    // hasFailed takes the return value of each SettingsWorkItem call in turn, so
-                    // after the loop it holds the result of the last one; with none open it stays
-                    // false.
-                    hasFailed = settings.SaveSettings();
+                    // hasFailed collects the return value of each SettingsWorkItem call, so after
+                    // the loop it is true when any of them failed; with none open it stays false.
+                    hasFailed |= settings.SaveSettings();
                 }
 
                 // Verschlagworteungsknigge
@@ -933,14 +932,14 @@ namespace PeldeRel.Configuration.Workflow
                 }
 
                 //office
-                bool officeStatus = false;
+                bool officeStatus = true;
                 bool officeDeactivated = false;
 
                 // officeDeactivated becomes true as soon as at least one Office page was opened;
-                // officeStatus holds the result of the last one saved.
+                // officeStatus stays true only while every Office page saved succeeds.
                 foreach (OfficeIntegrationStandardWorkItem officeSettings in this.WorkItems.FindByType<OfficeIntegrationStandardWorkItem>())
                 {
-                    officeStatus = officeSettings.SaveSettings();
+                    officeStatus &= officeSettings.SaveSettings();
                     officeDeactivated = true;
                 }
 
