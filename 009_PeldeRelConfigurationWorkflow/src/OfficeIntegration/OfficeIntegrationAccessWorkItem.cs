@@ -139,6 +139,11 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
             }
         }
 
+        private static bool ListContainsEntry(string list, string entry)
+        {
+            return Array.IndexOf(list.Split(';'), entry) >= 0;
+        }
+
         private void RunDeckWorkspaceAccessUsers()
         {
             using (DmsRecorder.RecordScope(Reasons.Trace, OpCodes.KonfigToolWorkflowModule.OfficeIntegrationAccessWorkItem, "RunDeckWorkspaceAccessUsers", "PeldeRel.Configuration", this))
@@ -209,7 +214,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
                                 // with UserList "A;B;" a user whose Vollname is "B" gets a clone
                                 // in the target list, and the source entry is hidden so the user
                                 // is not listed twice.
-                                if (this.profile.UserList.Contains(user.Langname) || this.profile.UserList.Contains(user.Vollname))
+                                if (ListContainsEntry(this.profile.UserList, user.Langname) || ListContainsEntry(this.profile.UserList, user.Vollname))
                                 {
                                     this.itemSelectorDataUsers.DataProvider.TargetItems.Add(dmsUserItem.Clone() as HierarchicalCollectionItem);
                                     dmsUserItem.Presentation.Visible = false;
@@ -277,7 +282,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
                         this.itemSelectorDataGroups.DataProvider.SourceItems.Add(dmsGroupItem);
 
                         // schon vorhandene Einträge auf der Zielseite führen
-                        if (this.profile != null && this.profile.GroupList != null && this.profile.GroupList.Contains(group.Fullname))
+                        if (this.profile != null && this.profile.GroupList != null && ListContainsEntry(this.profile.GroupList, group.Fullname))
                         {
                             // As with users, a clone goes to the target list and the source item
                             // is hidden, but the match is on Fullname only.
