@@ -249,7 +249,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
 						{
 							index++;
 						}
-						while (str[index] == ')');
+						while (index < str.Length && str[index - 1] != ')');
 
 						var strEnd = str.Substring(index - 1);
 
