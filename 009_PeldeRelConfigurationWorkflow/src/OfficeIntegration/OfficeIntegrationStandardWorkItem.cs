@@ -957,7 +957,8 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
                         // Which ini file is backed up depends on whether this third component is
                         // installed: a Program.ini under the common application-data folder, or a
                         // Sys1.ini under the user's application-data folder.
-                        if (Services.Get<IEnvironmentManager>().GetComponent("K0000128").IsSuccessfullyInstalled())
+                        var environmentComponentProgram = Services.Get<IEnvironmentManager>().GetComponent("K0000128");
+                        if (environmentComponentProgram != null && environmentComponentProgram.IsSuccessfullyInstalled())
                         {
                             pathSourceProgramm = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\PELDEREL\\Program.ini";
                         }
