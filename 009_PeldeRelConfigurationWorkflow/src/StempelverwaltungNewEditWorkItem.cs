@@ -336,7 +336,7 @@ namespace PeldeRel.Configuration.Workflow
         /// </summary>
         private void ShellWorkspaceSmartPartClosing(object sender, WorkspaceCancelEventArgs e)
         {
-            using (DmsRecorder.RecordScope(Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.Reasons.Tracing, OpCodes.KonfigToolWorkflowModule.DokumentstatusNewEntryWorkItem, "ShellWorkspaceSmartPartClosing", "PeldeRel.Configuration", this))
+            using (DmsRecorder.RecordScope(Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.Reasons.Tracing, OpCodes.KonfigToolWorkflowModule.StempelverwaltungNewEditWorkItem, "ShellWorkspaceSmartPartClosing", "PeldeRel.Configuration", this))
             {
                 // The workspace raises this for any hosted smart part; only this work item's own
                 // view may trigger termination.
