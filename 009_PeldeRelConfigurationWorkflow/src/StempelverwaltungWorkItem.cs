@@ -429,7 +429,7 @@ namespace PeldeRel.Configuration.Workflow
           var trafoPassed = this.Services.Get<IDmsDataManger>().GetEigenschaftenValue("TrafoStempelPassed");
           if (string.IsNullOrEmpty(trafoPassed) || trafoPassed == "0" || !withCheck)
           {
-            if (!withCheck)
+            if (!withCheck && saperionAccessController.IsCurrentUserMemberOfAdminGroup())
             {
               // Datenbanktabel löschen die nur für den Trafo verwendet wird
               this.Services.Get<IDmsDataManger>().ClearStempelTables();
@@ -448,7 +448,7 @@ namespace PeldeRel.Configuration.Workflow
                 // Runs on the worker thread: global stamps first, then per-user stamps. Each entry
                 // is parsed by PreparingStamp and stored through AddStempel. Empty entries and
                 // entries that PreparingStamp rejects with null are skipped.
-                this.worker.DoWork += (sender, e) =>
+                DoWorkEventHandler doWork = (sender, e) =>
                 {
                   // Stempel für alle Benutzer
                   if (int.TryParse(saperionAccessController.ReadString("Stamps", "Count", "0", 1), out var countGlobal) &&
@@ -479,6 +479,12 @@ namespace PeldeRel.Configuration.Workflow
                   waitingProgress.Maximum = users.Count;
                   foreach (var user in users)
                   {
+                    if (this.worker.CancellationPending)
+                    {
+                      e.Cancel = true;
+                      return;
+                    }
+
                     // Stempel für einzelne Benutzer
                     if (int.TryParse(saperionAccessController.ReadString("Stamps", "Count", "0", 0, user.Id), out var countUser) &&
                         (countUser > 0))
@@ -508,9 +514,13 @@ namespace PeldeRel.Configuration.Workflow
                     waitingProgress.PerformStep();
                   }
                 };
+                this.worker.DoWork += doWork;
 
-                this.worker.RunWorkerCompleted += (sender, e) =>
+                RunWorkerCompletedEventHandler completed = null;
+                completed = (sender, e) =>
                 {
+                  this.worker.DoWork -= doWork;
+                  this.worker.RunWorkerCompleted -= completed;
                   // On completion the progress closes and TrafoStempelPassed is stored as "1". As
                   // a result, a later OnRunStarted with withCheck true skips the import.
                   waitingProgress.Close();
@@ -523,6 +533,7 @@ namespace PeldeRel.Configuration.Workflow
                   // activation.
                   this.TrafoIsRunning = false;
                 };
+                this.worker.RunWorkerCompleted += completed;
 
                 // The worker starts only when a waiting progress was obtained. The Canceled
                 // handler is attached before the start, and the progress is shown with the view as
@@ -553,7 +564,7 @@ namespace PeldeRel.Configuration.Workflow
     /// <param name="e">Event des Sender.</param>
     private void WaitingProgressCanceled(object sender, EventArgs e)
     {
-      using (DmsRecorder.RecordScope(Reasons.DllCall, KonfigToolWorkflowModule.DokumentstatusDeleteWorkItem, "WaitingProgressCanceled", "PeldeRel.Configuration", this))
+      using (DmsRecorder.RecordScope(Reasons.DllCall, KonfigToolWorkflowModule.StempelverwaltungWorkItem, "WaitingProgressCanceled", "PeldeRel.Configuration", this))
       {
         // Frage zur Anzeige bringen
         var result = this.Services.Get<IMessageManager>().Show<MessageResult>(this, "DMS90038");
@@ -639,7 +650,7 @@ namespace PeldeRel.Configuration.Workflow
               var pathInfo = new FileInfo(result.Pfad);
               // The file name without its extension becomes the name, e.g. stamps\logo.bmp gives
               // logo.
-              result.Name = pathInfo.Name.Replace(pathInfo.Extension, string.Empty);
+              result.Name = pathInfo.Extension.Length == 0 ? pathInfo.Name : pathInfo.Name.Replace(pathInfo.Extension, string.Empty);
             }
 
             result.Schriftart = temp[2];
@@ -659,7 +670,7 @@ namespace PeldeRel.Configuration.Workflow
             else if (!string.IsNullOrEmpty(result.Pfad))
             {
               var pathInfo = new FileInfo(result.Pfad);
-              result.Name = pathInfo.Name.Replace(pathInfo.Extension, string.Empty);
+              result.Name = pathInfo.Extension.Length == 0 ? pathInfo.Name : pathInfo.Name.Replace(pathInfo.Extension, string.Empty);
             }
 
             // Question marks are removed and one trailing "0" is dropped, e.g. "Arial?0" becomes
