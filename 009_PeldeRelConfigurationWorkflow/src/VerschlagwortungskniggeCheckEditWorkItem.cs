@@ -235,6 +235,10 @@ namespace PeldeRel.Configuration.Workflow
                                         {
                                             var col 
                                                 = ArpManager.GetBereichCollection();
+                                            if (betreff.ArpBereichBez == "<mehrfache Werte>")
+                                            {
+                                                col.Add(new Data.Business.ARP.ArpBereich { Name = "<mehrfache Werte>", NameDms = "<mehrfache Werte>", Id = 99999 });
+                                            }
 
                                             // The folder marker is added only to the area whose Id
                                             // matches this row's ArpBereichId. If no area matches,
@@ -523,15 +527,6 @@ namespace PeldeRel.Configuration.Workflow
                             }
                         }
 
-                        if (!string.IsNullOrEmpty(betreff.Formatregel))
-                        {
-                            if (betreff.Formatregel != "<mehrfache Werte>")
-                            {
-                                var formatRegel = string.Empty;
-                                betreff.Formatregel = formatRegel;
-                            }
-                        }
-
                         // New record: if ExistBeschreibung reports the same description, message
                         // DMS90011 is shown with the entered text and nothing is saved. Otherwise
                         // the "<Keine Angabe>" values are cleared, the record is added, and the
@@ -590,7 +585,7 @@ namespace PeldeRel.Configuration.Workflow
                                                 {
                                                     bet.ArpRegisterId = betreff.ArpRegisterId;
                                                 }
-                                                betreff = ChangeKeineAngabeToNullValues(betreff);
+                                                bet = ChangeKeineAngabeToNullValues(bet);
                                             }
                                         }
 
