@@ -312,9 +312,10 @@ namespace PeldeRel.Configuration.Workflow
 
                             if (rowBetreff != null)
                             {
-                                // Set once the area or folder of this row was marked, which skips
-                                // the folder and register checks for this row.
-                                bool ordnerRnVorhanden = false;
+                                // Set when the area is already marked, or once the area or folder
+                                // of this row was marked, which skips the folder and register
+                                // checks for this row.
+                                bool ordnerRnVorhanden = generalBetreff.ArpBereichBez == "<mehrfache Werte>";
 
                                 // Area differs: a marker area with Id 99999 is added to the
                                 // collection returned by a new GetBereichCollection call, and the
@@ -619,6 +620,8 @@ namespace PeldeRel.Configuration.Workflow
                             // are skipped, so each row keeps its own value there.
                             if (this.selectedRow.Count > 1)
                             {
+                                betreff = this.ChangeKeineAngabeToNullValues(betreff);
+
                                 foreach (var gridRow in this.selectedRow)
                                 {
                                     var rowBetreff = gridRow.BindedObject as IBetreff;
@@ -659,8 +662,6 @@ namespace PeldeRel.Configuration.Workflow
                                                 {
                                                     rowBetreff.ArpRegisterId = betreff.ArpRegisterId;
                                                 }
-
-                                                betreff = this.ChangeKeineAngabeToNullValues(betreff);
                                             }
                                         }
 
