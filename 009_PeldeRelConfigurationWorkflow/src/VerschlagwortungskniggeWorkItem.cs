@@ -300,7 +300,7 @@ namespace PeldeRel.Configuration.Workflow
                             }
                             else
                             {
-                                State["PeldeRel.Configuration.Verschlagwortungsknigge.BeschreibungData"] = iWertManager.GetBoBetreffList();
+                                State["PeldeRel.Configuration.Verschlagwortungsknigge.BoBeschreibungData"] = iWertManager.GetBoBetreffList();
                             }
                         }
                     }
@@ -345,7 +345,7 @@ namespace PeldeRel.Configuration.Workflow
                         }
 
                         DependencyResolutionLocatorKey iObserverSelectedRowsKey = Items.RegisterDependency(typeof(IList<GridRow>), "DependencyResolutionLocatorKey.VerschlagwortungskniggeBeschreibungSelectedRows", selectedrows);
-                        this.WorkItems.AddNew<BoVerschlagwortungskniggeNewEditWorkItem>("PeldeRel.Configuration.Workflow.VerschlagwortungskniggeNewEditWorkItem").Run();
+                        this.WorkItems.AddNew<BoVerschlagwortungskniggeNewEditWorkItem>("PeldeRel.Configuration.Workflow.BOVerschlagwortungskniggeNewEditWorkItem").Run();
                         Items.UnregisterDependency(iObserverSelectedRowsKey);
                     }
                 }
@@ -412,7 +412,8 @@ namespace PeldeRel.Configuration.Workflow
             {
                 // Reports whether the environment manager lists that component as successfully
                 // installed.
-                return this.Services.Get<IEnvironmentManager>().GetComponent("K0000128").IsSuccessfullyInstalled();
+                var component = this.Services.Get<IEnvironmentManager>().GetComponent("K0000128");
+                return component != null && component.IsSuccessfullyInstalled();
             }
         }
 
