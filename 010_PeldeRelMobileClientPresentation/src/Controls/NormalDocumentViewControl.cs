@@ -57,6 +57,7 @@ namespace PeldeRel.MobileClient.Presentation.Controls
             // viewer until the next ShowFile.
             this.GdViewer.ZoomMode = ViewerZoomMode.ZoomModeWidthViewer;
             this.GdViewer.DocumentAlignment = ViewerDocumentAlignment.DocumentAlignmentTopCenter;
+            this.SetViewerButtonsAndTexts();
         }
 
         public void ShowFile(string filePath, ZoomInfo zoomInfo)
