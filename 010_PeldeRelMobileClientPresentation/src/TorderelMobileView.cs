@@ -572,17 +572,24 @@ namespace PeldeRel.MobileClient.Presentation
       {
         // Progress reported during GetIndexData goes to UpdateInvoke, which forwards it to the UI
         // thread.
+        this._businessLayer.RaiseUpdateBusinessProgress -= this.UpdateInvoke;
         this._businessLayer.RaiseUpdateBusinessProgress += this.UpdateInvoke;
 
         // Alte Einstellung speichern
-        this.SaveGridSettings();
+        this.Invoke((MethodInvoker)(() => this.SaveGridSettings()));
 
         // Datagridview updaten ...
-        this.ultraGrid.BeginUpdate();
-        // The result is only stored here. RunWorkerCompleted binds it to the grid once the worker
-        // is done.
-        this._dataGridViewData = this._businessLayer.GetIndexData(Settings.Default.LastExportPath);
-        this.ultraGrid.EndUpdate();
+        this.Invoke((MethodInvoker)(() => this.ultraGrid.BeginUpdate()));
+        try
+        {
+          // The result is only stored here. RunWorkerCompleted binds it to the grid once the worker
+          // is done.
+          this._dataGridViewData = this._businessLayer.GetIndexData(Settings.Default.LastExportPath);
+        }
+        finally
+        {
+          this.Invoke((MethodInvoker)(() => this.ultraGrid.EndUpdate()));
+        }
       }
       catch (FileNotFoundException ex)
       {
@@ -1849,6 +1856,7 @@ namespace PeldeRel.MobileClient.Presentation
       }
       catch (Exception exp)
       {
+        this._loadDialog.Close();
         MessageBox.Show(exp.Message, Resources.TorderelMobileView_LoadInternalError, MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button2);
       }
     }
