@@ -256,7 +256,7 @@ namespace PeldeRel.MobileClient.Presentation
         private void OpenConditions()
         {
             TorderelMobileView form = (Owner as TorderelMobileView);
-            if (form != null)
+            if (form != null && File.Exists(form.GetConditionsFile()))
             {
                 FileStream fileSteam = new FileStream(form.GetConditionsFile(), FileMode.Open);
                 XmlSerializer fileFormat = new XmlSerializer(typeof(List<SearchConditions>));
