@@ -461,7 +461,7 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn
                             // IsKammernUndVerbaende, regardless of the prerequisites.
                             if (LockSchnellinfoBelege || InstalledEnvironmentManager.GetInstalledEnvironment().IsKammernUndVerbaende)
                             {
-                                RemoveWindow();
+                                RemoveWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Belege");
                                 return;
                             }
                             break;
@@ -556,9 +556,9 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn
                     if (IsMdiAlreadyStartet(splittedCommand[4], splittedCommand[2]))
                     {
                         // A page already recorded for this DMS context reuses the filter from the
-                        // first recorded command for that page. For example, with …ø7ø12øIDXø1
-                        // stored, a later …ø9ø12øIDXø1 runs with filter 7.
-                        splittedCommand[1] = GetFilterToMdiPage(splittedCommand[4]);
+                        // first recorded command for that page and context. For example, with
+                        // …ø7ø12øIDXø1 stored, a later …ø9ø12øIDXø1 runs with filter 7.
+                        splittedCommand[1] = GetFilterToMdiPage(splittedCommand[4], splittedCommand[2]);
                     }
                     else
                     {
@@ -638,17 +638,17 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn
         }
 
         /// <summary>
-        /// Returns the filter part of the first recorded command for the page, whatever its DMS
-        /// context, or String.Empty when none matches.
+        /// Returns the filter part of the first recorded command for the page and DMS context, or
+        /// String.Empty when none matches.
         /// </summary>
-        private string GetFilterToMdiPage(string pageInstance)
+        private string GetFilterToMdiPage(string pageInstance, string dmsContextId)
         {
             foreach (var item in noticeList)
             {
                 var splittedCommand = item.Split('ø');
                 if (splittedCommand.Length > 3)
                 {
-                    if (splittedCommand[4] == pageInstance)
+                    if (splittedCommand[4] == pageInstance && splittedCommand[2] == dmsContextId)
                     {
                         return splittedCommand[1];
                     }
@@ -671,16 +671,16 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn
             createdFilters.Add(filterKey);
         }
 
-        public void RemoveWindow()
+        public void RemoveWindow(string windowKey = "Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Dokumente")
         {
             if (dockBarManager == null)
             {
                 dockBarManager = RootWorkItem.Services.Get<IDockBarManager>();
             }
 
-            // The Dokumente window is preferred, and the Belege window is used only when no
-            // Dokumente window exists, so one call affects at most one window.
-            IDockBarWindow dockbarWindowDocumentQuickInfo = dockBarManager.GetWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Dokumente");
+            // The given window (by default Dokumente) is preferred, and the Belege window is used
+            // only when it does not exist, so one call affects at most one window.
+            IDockBarWindow dockbarWindowDocumentQuickInfo = dockBarManager.GetWindow(windowKey);
             if (dockbarWindowDocumentQuickInfo == null)
             {
                 dockbarWindowDocumentQuickInfo = dockBarManager.GetWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Belege");
