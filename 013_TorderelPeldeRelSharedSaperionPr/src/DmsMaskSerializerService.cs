@@ -96,7 +96,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                             recScope.RecordInformation("Cache-File found and it's newer - proceed using cached information");
 
                             // Deserialize from cache
-                            using(var deSerializeStream = new FileStream(torderelCacheFilenName, FileMode.Open))
+                            using(var deSerializeStream = new FileStream(torderelCacheFilenName, FileMode.Open, FileAccess.Read, FileShare.Read))
                             {
                                 // A cache that cannot be deserialized throws here; the catch below
                                 // records it, result stays the empty model from the start, and the
