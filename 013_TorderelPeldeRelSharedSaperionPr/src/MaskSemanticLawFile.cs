@@ -188,7 +188,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
           }
 
           // On a Rumbrum mismatch, Number, SbName, the temporary field and Partner are cleared.
-          // Rumbrum is then overwritten with the stored value below, so Number and the temporary
+          // The run then ends, so the typed Rumbrum is kept and Number and the temporary
           // field stay empty.
           if (sourceField == MaskConstants.FieldNames.LawFile.Rumbrum && !string.Equals(lawFile.CaseFileReference.Rubrum, this.GetSafeFieldValue(MaskConstants.FieldNames.LawFile.Rumbrum, nativeMask)))
           {
@@ -197,6 +197,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             this.SetFieldByName(MaskConstants.FieldNames.LawFile.SbName, nativeMask, string.Empty);
             this.SetFieldByName(MaskConstants.TemporaryFieldNames.LawfileNumber, nativeMask, string.Empty);
             this.SetFieldByName(MaskConstants.FieldNames.LawFile.Partner, nativeMask, string.Empty);
+            return processed;
           }
 
           recorderScope.RecordInformation("Setting various lawfile information");
