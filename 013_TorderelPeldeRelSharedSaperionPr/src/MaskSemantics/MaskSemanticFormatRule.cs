@@ -271,9 +271,9 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
 
                 foreach (string item in funcs)
                 {
-                    // The check runs on the untrimmed item, so a literal with spaces outside its
-                    // quotes fails it and is looked up as a field name instead.
-                    if (item.StartsWith("\"") && item.EndsWith("\""))
+                    // The check runs on the trimmed item, so a literal with spaces outside its
+                    // quotes is still treated as a literal.
+                    if (item.Trim().StartsWith("\"") && item.Trim().EndsWith("\""))
                     {
                         // Trimmed, the quotes are stripped: the item "/" yields /, and "" yields
                         // nothing and is skipped.
