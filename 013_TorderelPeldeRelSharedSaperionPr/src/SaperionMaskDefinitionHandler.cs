@@ -23,9 +23,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
     {
                
         /// <summary>
-        /// Used with string.Contains in ConvertFields, so a node passes when its text is a
-        /// substring of this constant: "ERLEDIGUNG_BEZ" and "ERLEDIGUNG" both pass, and so does an
-        /// empty text.
+        /// Compared with string.Equals in ConvertFields, so a node passes only when its text
+        /// equals this constant exactly.
         /// </summary>
         private const string FieldWhiteList = "ERLEDIGUNG_BEZ";
         /// <summary>
@@ -105,7 +104,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                             {
                                 // The parent passed on is the FieldRoot element holding the name
                                 // node, from which ConvertField reads the name again.
-                                if (FieldWhiteList.Contains(node.InnerText))
+                                if (string.Equals(FieldWhiteList, node.InnerText))
                                 {
                                     var field = ConvertField(node.ParentNode);
                                 
