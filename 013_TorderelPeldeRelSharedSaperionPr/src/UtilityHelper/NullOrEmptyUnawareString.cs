@@ -51,7 +51,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.UtilityHelper
                 right = new NullOrEmptyUnawareString();
             }
 
-            return !string.Equals(left.Value, right.Value);
+            return !string.Equals(left.Value ?? string.Empty, right.Value ?? string.Empty);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.UtilityHelper
                 right = new NullOrEmptyUnawareString();
             }
 
-            return string.Equals(left.Value, right.Value);
+            return string.Equals(left.Value ?? string.Empty, right.Value ?? string.Empty);
         }
 
         private
