@@ -216,6 +216,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                         if (dataCount > 0 && dataCount <= ContextInfo.CountThreshold)
                         {
                             rs.RecordInformation($"client count > 0 and < {dataCount} - updating grid");
+                            UpdateDataCountMessage(dataCount);
                             clientList = reader.ReadBrowseClients(filter);
                         }
                         else if (dataCount > ContextInfo.CountThreshold)
