@@ -264,6 +264,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                         if (companyCostCentreCount > 0 && companyCostCentreCount <= this.ContextInfo.CountThreshold)
                         {
                             recorderScope.RecordInformation($"Comany Cost Centre count > 0 and < {companyCostCentreCount} - updating grid");
+                            this.TooManyRecordsFoundText = null;
                             companyCostCentres = this.ContextInfo.FilterDto != null
                                 ? companyCostCentreReader.ReadBrowseCompanyCostCentres(filter, this.ContextInfo.FilterDto)
                                 : companyCostCentreReader.ReadBrowseCompanyCostCentres(filter);
