@@ -259,6 +259,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                         if (companyCostUnitCount > 0 && companyCostUnitCount <= this.ContextInfo.CountThreshold)
                         {
                             recorderScope.RecordInformation($"Comany Cost Unit count > 0 and < {companyCostUnitCount} - updating grid");
+                            this.UpdateDataCountMessage(companyCostUnitCount);
                             companyCostUnits = this.ContextInfo.FilterDto != null
                                 ? companyCostUnitReader.ReadBrowseCompanyCostUnits(filter, this.ContextInfo.FilterDto)
                                 : companyCostUnitReader.ReadBrowseCompanyCostUnits(filter);
