@@ -222,6 +222,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 						if (count > 0 && count <= ContextInfo.CountThreshold)
 						{
 							grp.RecordInformation($"Comany Nominal Account count > 0 and < {count} - updating grid");
+							UpdateDataCountMessage(count);
 							// The filter DTO used for counting also selects the filtered read
 							// overload; without one, only the text filter applies.
 							companyNominalAccountList = ContextInfo.FilterDto != null
