@@ -218,6 +218,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 						if (count > 0 && count <= ContextInfo.CountThreshold)
 						{
 							grp.RecordInformation($"debitor/creditor count > 0 and < {count} - updating grid");
+							UpdateDataCountMessage(count);
 							// Reads with the filter DTO when one is set, matching how the count
 							// was taken.
 							debcredList = ContextInfo.FilterDto != null
