@@ -286,6 +286,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                                             : casefileReader.ReadBrowseCasefiles(filter);
 
                             scope.RecordInformation($"Casefile count > 0 and < {casefileCount} - updating grid");
+                            this.UpdateDataCountMessage(casefileCount);
                         }
                         //casefileCount is bigger than threshold -> error message, empty grid
                         else if (casefileCount > ContextInfo.CountThreshold)
