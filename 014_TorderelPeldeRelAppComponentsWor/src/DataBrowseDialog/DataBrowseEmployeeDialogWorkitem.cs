@@ -204,6 +204,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                         if (employeeCount > 0 && employeeCount <= ContextInfo.CountThreshold)
                         {
                             rec.RecordInformation($"Employee count > 0 and < {employeeCount} - updating grid");
+                            UpdateDataCountMessage(employeeCount);
                             // A missing filter DTO selects the reader overload that takes only the
                             // filter text.
                             if (ContextInfo.FilterDto != null)
