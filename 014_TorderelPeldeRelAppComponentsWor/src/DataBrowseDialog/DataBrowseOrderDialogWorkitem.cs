@@ -203,6 +203,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                         if (orderCount > 0 && orderCount <= ContextInfo.CountThreshold)
                         {
                             rec.RecordInformation($"order count > 0 and < {orderCount} - updating grid");
+                            UpdateDataCountMessage(orderCount);
                             // Without a filter DTO the reader is called with the filter text only.
                             if (ContextInfo.FilterDto != null)
                             {
