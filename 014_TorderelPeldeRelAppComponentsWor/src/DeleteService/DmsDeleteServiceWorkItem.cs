@@ -206,20 +206,32 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DeleteService
 
             IList<string> selectedDocumentGuidsList;
             int allDocumentsCount;
-            // The displayed total comes from the request counts, not from the built list, which
-            // drops empty and duplicate IDs; with 5 requested and one duplicate, the text ends at
-            // 'Dokument 4 von 5'.
-            if (requestData.UseOnlySelected)
+            try
             {
-                selectedDocumentGuidsList = ReadSelectedDocuments(requestData.SelectedDocuments, archiveName);
-                allDocumentsCount = requestData.SelectedDocumentsCount;
+                // The displayed total comes from the request counts, not from the built list, which
+                // drops empty and duplicate IDs; with 5 requested and one duplicate, the text ends at
+                // 'Dokument 4 von 5'.
+                if (requestData.UseOnlySelected)
+                {
+                    selectedDocumentGuidsList = ReadSelectedDocuments(requestData.SelectedDocuments, archiveName);
+                    allDocumentsCount = requestData.SelectedDocumentsCount;
+                }
+                else
+                {
+                    // AllDocumentsCount is also the number of cursor steps, so it limits how many mask
+                    // rows are read.
+                    selectedDocumentGuidsList = ReadAllDocuments(requestData.Mask, requestData.AllDocumentsCount);
+                    allDocumentsCount = requestData.AllDocumentsCount;
+                }
             }
-            else
+            catch
             {
-                // AllDocumentsCount is also the number of cursor steps, so it limits how many mask
-                // rows are read.
-                selectedDocumentGuidsList = ReadAllDocuments(requestData.Mask, requestData.AllDocumentsCount);
-                allDocumentsCount = requestData.AllDocumentsCount;
+                if (waitingDialog != null)
+                {
+                    waitingDialog.Close();
+                }
+
+                throw;
             }
 
             // From here on the steps match the list overload: cancel check, progress text, entry
@@ -368,8 +380,11 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DeleteService
                 if (extendedDocumentHandler.IsDocumentAccessedByAnyone(dmsDocument, ref accessingUser))
                 {
                     var dmsAccessorUser = userSchemaPersistenceService.GetUser(u => u.FullName == accessingUser);
-                    throw new DmsAppComponentsWorkflowException($"Dokument ist im Zugriff durch {dmsAccessorUser.LongName}");
+                    throw new DmsAppComponentsWorkflowException($"Dokument ist im Zugriff durch {dmsAccessorUser?.LongName ?? accessingUser}");
                 }
+
+                dmsDocument.Dispose();
+                dmsDocument = null;
 
                 // jetzt das Dokument 'modifizierbar' laden
                 dmsDocument = DocumentPersistenceService.GetModifiableDocumentByUniqueDocId(documentId, archiveName);
@@ -429,9 +444,12 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DeleteService
                 // otherwise the DMS document will hang, until GarbageCollector does his work
                 if (dmsDocument != null && !dmsDocument.ReadOnly)
                 {
-                    // Read-only instances are skipped here, including the read-only one still held
-                    // when the modifiable load throws.
+                    // Read-only instances are disposed below instead.
                     DocumentPersistenceService.CloseModifiableDocument(dmsDocument);
+                }
+                else if (dmsDocument != null)
+                {
+                    dmsDocument.Dispose();
                 }
             }
         }
