@@ -3,8 +3,9 @@
  * on the shell's main form, but only while an unlock file lists the current Windows user. The
  * shell workspace created and closed events, or an explicit Run call, attach or detach a KeyUp
  * handler on the main form. On first use the handler loads the cockpit plug-in, then runs its work
- * item with the pressed key's name. Every entry point first calls CheckDiagnosticsCockpitUnlocked,
- * which caches the unlock result and re-reads the file only when its last write time changes.
+ * item with the pressed key's name. Every entry point that attaches or runs first calls
+ * CheckDiagnosticsCockpitUnlocked, which caches the unlock result and re-reads the file only when
+ * its last write time changes; detaching needs no unlock.
  */
 using System;
 using System.ComponentModel;
@@ -100,8 +101,6 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.Diagnostics
         [EventSubscription("topic://Torderel.Framework.PresentationModel.Workspaces/ShellWorkspace/Closed", ThreadOption.Main)]
         public void OnShellWorkspaceClosed(object sender, WorkspaceEventArgs e)
         {
-            if (!CheckDiagnosticsCockpitUnlocked()) return;
-
             if (sender is IShellWorkspace workspace)
             {
                 DetachFromKeyUpEvent(workspace);
@@ -151,8 +150,6 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.Diagnostics
         /// </summary>
         private void ShellWorkspaceShellWorkspaceClosed(object sender, WorkspaceEventArgs e)
         {
-            if (!CheckDiagnosticsCockpitUnlocked()) return;
-
             if (sender is IShellWorkspace shellWorkspace)
             {
                 shellWorkspace.ShellWorkspaceClosed -= ShellWorkspaceShellWorkspaceClosed;
@@ -180,8 +177,6 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.Diagnostics
 
         private void DetachFromKeyUpEvent(IShellWorkspace workspace)
         {
-            if (!CheckDiagnosticsCockpitUnlocked()) return;
-
             if (workspace.MainWindow.PlatformObject is Form mainForm)
             {
                 mainForm.KeyPreview = true;
