@@ -227,7 +227,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.ExternalSe
         /// no client; after an import the flag reflects only ImportSucceeded. Example: three Guids
         /// chosen and imported give true and null, leaving the mask untouched; one Guid gives true
         /// and the client read by that Guid. Non-system exceptions are recorded and shown here, and
-        /// null is returned.
+        /// null is returned with retValue false.
         /// </summary>
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "Meta-Exception: Exceptions müssen abgefangen werden!")]
         private IClient TransferClients(out bool retValue)
@@ -270,6 +270,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.ExternalSe
             {
                 DmsRecorder.RecordError(Reasons.MmMasterDataManagement, OpCodes.RichClientMasterDataTransferServiceModule.GetClient, Namespace.TraceCategory, ex);
                 if (ex.IsSystemException()) { throw; }
+                retValue = false;
                 // Shown directly rather than through ShowExceptionDflMainThread, so a failure
                 // while showing propagates to the catch block in GetClient.
                 Framework.Diagnostics.ExceptionInfo.ShowException(this.workItem, ex);
@@ -352,6 +353,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.ExternalSe
             {
                 DmsRecorder.RecordError(Reasons.MmMasterDataManagement, OpCodes.RichClientMasterDataTransferServiceModule.GetOrder, Namespace.TraceCategory, ex);
                 if (ex.IsSystemException()) { throw; }
+                retValue = false;
                 Framework.Diagnostics.ExceptionInfo.ShowException(this.workItem, ex);
             }
 
@@ -504,6 +506,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.ExternalSe
             {
                 DmsRecorder.RecordError(Reasons.MmMasterDataManagement, OpCodes.RichClientMasterDataTransferServiceModule.GetCaseFile, Namespace.TraceCategory, ex);
                 if (ex.IsSystemException()) { throw; }
+                retValue = false;
                 Framework.Diagnostics.ExceptionInfo.ShowException(this.workItem, ex);
             }
 
