@@ -568,13 +568,13 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.Services
             catch (Exception thrownException)
             {
                 // Any failure while showing or reporting is recorded under the caller's op code.
-                // Only when DmsExceptionHelper classes the original browsing exception as a system
+                // Only when DmsExceptionHelper classes the caught exception as a system
                 // exception is the exception caught here rethrown; otherwise the handler returns
                 // normally.
                 DmsRecorder.RecordError(Reasons.MinimalConfigurationWithErrors, opCode, Namespace.TraceCategory, "HandleTechnicalErrorWhileShowBrowsing - Exception!");
                 DmsRecorder.RecordError(Reasons.MinimalConfigurationWithErrors, opCode, Namespace.TraceCategory, thrownException);
 
-                if (DmsExceptionHelper.IsSystemException(exception))
+                if (DmsExceptionHelper.IsSystemException(thrownException))
                 {
                     throw;
                 }
