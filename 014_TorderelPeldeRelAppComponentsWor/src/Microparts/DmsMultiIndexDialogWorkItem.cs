@@ -883,6 +883,10 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.Microparts
 
             // prevent from adding equal hint-text more than once
             int hash = hintText.GetHashCode();
+            while (hintTextListResult.ContainsKey(hash) && !string.Equals(hintTextListResult[hash], hintText, StringComparison.Ordinal))
+            {
+                hash = unchecked(hash + 1);
+            }
             if (!hintTextListResult.ContainsKey(hash))
             {
                 hintTextListResult.Add(hash, hintText);
