@@ -39,8 +39,8 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.Microparts
         private ISmartPart HierarchicalDataView { get; set; }
 
         /// <summary>
-        /// Written only by SelectHierarchicalDataItem and read by ShowHierarchicalData after the
-        /// modal window closes.
+        /// Reset by ShowHierarchicalData before the modal window opens, written by
+        /// SelectHierarchicalDataItem and read by ShowHierarchicalData after the window closes.
         /// </summary>
         private MultiIndexHierarchicalDataItem SelectedDataItem { get; set; }
 
@@ -74,6 +74,8 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.Microparts
                         ? "UI-Info <passed>"
                         : "UI-Info <null>");
                     recorderScope.RecordInformation(hierarchicalData != null ? "data <passed>" : "data <null>");
+
+                    SelectedDataItem = null;
 
                     // The layout info marks the window as modal, so Show returns only after the
                     // dialog closes and SelectedDataItem is read once the user is done.
