@@ -115,9 +115,9 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
 		private void InitializeReportTooManyEntries(int count)
 		{
 			ReportDialogService.Init(string.Empty, 1);
-			ReportDialogService.SetTitle("Ergebnis des Löschvorgangs");
+			ReportDialogService.SetTitle("Ergebnis der Wiederherstellung");
 			ReportDialogService.SetColHeaderText(0, "Hinweistext");
-			ReportDialogService.AddReportItem(0, $"Es wurden mehr als 100 Dokumente nicht in den Papierkorb verschoben (insgesamt {count}). Eine Anzeige ist nicht möglich.");
+			ReportDialogService.AddReportItem(0, $"Der Report enthält mehr Einträge als angezeigt werden können (insgesamt {count}). Eine Anzeige ist nicht möglich.");
 		}
 	}
 }
