@@ -123,30 +123,30 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
             // Opened before the ID list is built, so the user already sees a status while selected
             // IDs are converted or the mask cursor is walked.
             IWaitDialogInOwnThread waitingDialog = this.WaitDialogManager.CreateWaitDialogInOwnThreadIndeterminateShowSubStatusText(this, true, false, null, "Wiederherstellen der Dokumente", false);
-            waitingDialog.SubStatusText = "Überprüfe Dokumentinformationen für Wiederherstellung";
-            //Report für Ergebnis
-            reportContextContainer.AddColumnTextsForRow(new string[] { "Dokumentnummer", "Fehlertext" });
-            // Holds the unique document IDs to process, already de-duplicated by
-            // ReadSelectedDocuments or ReadAllDocuments.
-            IList<string> deleteDocumentIds;
-            int documentCount;
-            //somit ist wohl auch der Aufruf vom Protokoll-Grid mit markierten Dokumenten möglich
-            if (requestData.UseOnlySelected)
-            {
-                deleteDocumentIds = this.ReadSelectedDocuments(requestData.SelectedDocuments, archiveName);
-                // The total shown in the status text comes from the request, not from the
-                // de-duplicated list; 4 selected entries with one duplicate run 3 iterations while
-                // the text says "von 4".
-                documentCount = requestData.SelectedDocumentsCount;
-            }
-            else
-            {
-                // Without a selection, the mask's cursor is read for AllDocumentsCount entries.
-                deleteDocumentIds = this.ReadAllDocuments(requestData.Mask, requestData.AllDocumentsCount);
-                documentCount = requestData.AllDocumentsCount;
-            }
             try
             {
+                waitingDialog.SubStatusText = "Überprüfe Dokumentinformationen für Wiederherstellung";
+                //Report für Ergebnis
+                reportContextContainer.AddHeaderTextsForColumns(new string[] { "Dokumentnummer", "Fehlertext" });
+                // Holds the unique document IDs to process, already de-duplicated by
+                // ReadSelectedDocuments or ReadAllDocuments.
+                IList<string> deleteDocumentIds;
+                int documentCount;
+                //somit ist wohl auch der Aufruf vom Protokoll-Grid mit markierten Dokumenten möglich
+                if (requestData.UseOnlySelected)
+                {
+                    deleteDocumentIds = this.ReadSelectedDocuments(requestData.SelectedDocuments, archiveName);
+                    // The total shown in the status text comes from the request, not from the
+                    // de-duplicated list; 4 selected entries with one duplicate run 3 iterations while
+                    // the text says "von 4".
+                    documentCount = requestData.SelectedDocumentsCount;
+                }
+                else
+                {
+                    // Without a selection, the mask's cursor is read for AllDocumentsCount entries.
+                    deleteDocumentIds = this.ReadAllDocuments(requestData.Mask, requestData.AllDocumentsCount);
+                    documentCount = requestData.AllDocumentsCount;
+                }
                 int actualCounter = 0;
                 // Same loop as the list-based overload: cancellation is checked before each
                 // document, per-document errors become report rows, and anything else aborts the
@@ -226,10 +226,10 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
                 if (deletingDocument.SysIndexState == 65663)
                 {
                     //Abgestiegene werden nicht in den Papierkorb verschoben! (Ende)
-                    protokollEntry = DmsServiceProvider.GetDto<IDataQualityInfo>();
-                    // This DTO serves only as a check that entries can be created; the variable is
-                    // overwritten two lines further down by PrepareDataQualityInfo.
-                    if (protokollEntry == null)
+                    IDataQualityInfo protokollEntryCheck = DmsServiceProvider.GetDto<IDataQualityInfo>();
+                    // This DTO serves only as a check that entries can be created; protokollEntry
+                    // is assigned further down by PrepareDataQualityInfo.
+                    if (protokollEntryCheck == null)
                         throw new DmsAppComponentsWorkflowException("Protokolleintrag konnte nicht erzeugt werden.");
 
                     // The state is changed before PrepareDataQualityInfo receives this same
