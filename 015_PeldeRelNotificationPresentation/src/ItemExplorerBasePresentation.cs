@@ -337,11 +337,14 @@ namespace PeldeRel.Notification.Presentation
                     case ItemExplorerEntryAction.Removed:
 
                         // Removing an entry that was only created cancels it out to None. Any
-                        // other pending value stays as it is, so Removed itself is never stored
-                        // here.
+                        // other pending value is replaced by Removed.
                         if (deferredActionResult == ItemExplorerEntryAction.Created)
                         {
                             deferredActionResult = ItemExplorerEntryAction.None;
+                        }
+                        else
+                        {
+                            deferredActionResult = ItemExplorerEntryAction.Removed;
                         }
                         break;
                 }
