@@ -200,7 +200,7 @@ namespace PeldeRel.Notification.Presentation
             {
                 // Returns without doing anything when the explorer tree is not an ExtendedTree or
                 // has no node collection.
-                if (!(this.itemExplorerWorkItemMain.ItemExplorerSmartPart.ExplorerTree is ExtendedTree tree) || tree.Nodes == null) return;
+                if (!(this.itemExplorerWorkItemMain?.ItemExplorerSmartPart.ExplorerTree is ExtendedTree tree) || tree.Nodes == null) return;
 
                 foreach (var node in this.Controller.Filter
                     .Select(item => new
