@@ -1,8 +1,8 @@
 /*
  * Ends every running process whose name matches one of eleven fixed names, in a fixed order, all
  * from a static Main. Each name is looked up with Process.GetProcessesByName, and each match is
- * killed. One try block spans every step, so an exception stops all remaining steps and is then
- * swallowed. Form1 holds only the standard container and disposal plumbing for a 300 by 300 form.
+ * killed. Each Kill is guarded on its own, so a failed kill is traced and the remaining steps
+ * still run. Form1 holds only the standard container and disposal plumbing for a 300 by 300 form.
  */
 using System;
 using System.ComponentModel;
@@ -46,8 +46,8 @@ namespace StartOcrServiceHelper
         [STAThread]
         static void Main(string[] args)
         {
-            // A single try wraps every lookup, so an exception from any Kill skips every later
-            // name in the list, for example when a process exits first or access is denied.
+            // Each Kill is guarded on its own, so a process that exits first or denies access is
+            // traced and every later name in the list is still handled.
             try
             {
                 // GetProcessesByName takes the name without the .exe extension and returns an
@@ -59,7 +59,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processArchie32)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }               
 
@@ -68,7 +68,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processAcc32)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
 
@@ -77,7 +77,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processMmc)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
 
@@ -86,7 +86,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processOutlook)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
                 Process[] processExcel = Process.GetProcessesByName("EXCEL");
@@ -94,7 +94,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processExcel)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
                 Process[] processPwrPnt = Process.GetProcessesByName("POWERPNT");
@@ -102,7 +102,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processPwrPnt)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
                 Process[] processWinWord = Process.GetProcessesByName("WINWORD");
@@ -110,7 +110,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processWinWord)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
                 Process[] processRegSvr32 = Process.GetProcessesByName("regsvr32");
@@ -118,7 +118,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processRegSvr32)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }               
 
@@ -129,7 +129,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processOcrService)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
 
@@ -138,7 +138,7 @@ namespace StartOcrServiceHelper
                 {
                     foreach (Process p in processOcrProcess)
                     {
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
 
@@ -149,12 +149,24 @@ namespace StartOcrServiceHelper
                     {
                         // Kill does not wait for the process to exit, so a process may still be
                         // shutting down when Main returns.
-                        p.Kill();
+                        KillProcess(p);
                     }
                 }
             }
             catch (Exception)
             {
+            }
+        }
+
+        private static void KillProcess(Process p)
+        {
+            try
+            {
+                p.Kill();
+            }
+            catch (Exception ex)
+            {
+                Trace.TraceError("Could not end process: " + ex.Message);
             }
         }
     }
