@@ -187,7 +187,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         {
             // Excel is assumed installed when its ProgID key exists under HKEY_CLASSES_ROOT;
             // otherwise message DMS90015 is shown.
-            if (Registry.ClassesRoot.OpenSubKey("Excel.Application") != null)
+            bool excelInstalled;
+            using (RegistryKey excelKey = Registry.ClassesRoot.OpenSubKey("Excel.Application"))
+                excelInstalled = excelKey != null;
+            if (excelInstalled)
             {
                 // Each COM object is held in its own variable so that the finally block can
                 // release it.
@@ -212,6 +215,16 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                     {
                         foreach (IArpBereich arpBereich in Controller.ArpBereichCollection)
                         {
+                            if (excelRange != null)
+                            {
+                                Marshal.FinalReleaseComObject(excelRange);
+                                excelRange = null;
+                            }
+                            if (excelWorksheet != null)
+                            {
+                                Marshal.FinalReleaseComObject(excelWorksheet);
+                                excelWorksheet = null;
+                            }
                             // With no position given, Excel inserts the new sheet before the
                             // active one, so later areas appear left of earlier ones.
                             excelWorksheet = (Microsoft.Office.Interop.Excel.Worksheet)excelSheets.Add();
@@ -222,21 +235,28 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                             excelWorksheet.Name = Regex.Replace(arpBereich.NameDms, "[^0-9a-zA-Z .;.,_-]", "_");
                             // 1-based column for the next folder; each folder takes one column.
                             int tabeCol = 1;
-                            excelRange = excelWorksheet.Rows[1];
-                            excelRange.EntireRow.Font.Bold = true;
+                            Microsoft.Office.Interop.Excel.Range excelRows = excelWorksheet.Rows;
+                            excelRange = (Microsoft.Office.Interop.Excel.Range)excelRows[1];
+                            Marshal.FinalReleaseComObject(excelRows);
+                            Microsoft.Office.Interop.Excel.Range excelEntireRow = excelRange.EntireRow;
+                            Microsoft.Office.Interop.Excel.Font excelFont = excelEntireRow.Font;
+                            excelFont.Bold = true;
+                            Marshal.FinalReleaseComObject(excelFont);
+                            Marshal.FinalReleaseComObject(excelEntireRow);
                             foreach (IArpOrdner arpOrdner in arpBereich.Ordner)
                             {
                                 // The folder name goes in header row 1, and tabeCol then moves
                                 // past it, so tabeCol - 1 is this folder's column in the inner
                                 // loop.
-                                excelWorksheet.Cells[1, tabeCol] = arpOrdner.Name;
+                                Microsoft.Office.Interop.Excel.Range excelCells = excelWorksheet.Cells;
+                                excelCells[1, tabeCol] = arpOrdner.Name;
                                 tabeCol += 1;
 
                                 // Tabs fill the folder's column downward from row 2.
                                 int tableRow = 2;
                                 foreach (IArpRegister arpRegister in arpOrdner.Register)
                                 {
-                                    excelWorksheet.Cells[tableRow, tabeCol - 1] = arpRegister.Name;
+                                    excelCells[tableRow, tabeCol - 1] = arpRegister.Name;
                                     tableRow += 1;
                                 }
 
@@ -244,8 +264,15 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                                 // second folder it is 3 and the range is "A:C". AutoFit runs after
                                 // every folder over all columns so far.
                                 string excelHeadLine = IntConvertToExcelHeadLine(tabeCol);
-                                excelRange = excelWorksheet.Columns["A:" + excelHeadLine];
-                                excelRange.Columns.AutoFit();
+                                Marshal.FinalReleaseComObject(excelCells);
+                                Microsoft.Office.Interop.Excel.Range excelColumns = excelWorksheet.Columns;
+                                Marshal.FinalReleaseComObject(excelRange);
+                                excelRange = null;
+                                excelRange = (Microsoft.Office.Interop.Excel.Range)excelColumns["A:" + excelHeadLine];
+                                Marshal.FinalReleaseComObject(excelColumns);
+                                Microsoft.Office.Interop.Excel.Range excelRangeColumns = excelRange.Columns;
+                                excelRangeColumns.AutoFit();
+                                Marshal.FinalReleaseComObject(excelRangeColumns);
                             }
                         }
                     }
