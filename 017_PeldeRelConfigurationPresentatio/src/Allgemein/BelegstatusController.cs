@@ -94,7 +94,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         /// <summary>
         /// selected Row of belegstatusData
         /// </summary>
-        [State("PeldeRel.Configuration.BelegstatusData")]
+        [State("PeldeRel.Configuration.BelegstatusSelectedRow")]
         public IStatus SelectedRowBelegstatus
         {
             get { return this.selectedRowBelegstatus; }
@@ -115,6 +115,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 // With events off, the clear and the adds raise nothing; ResetBindings below then
                 // sends one reset to bound controls.
                 this.BelegstatusData.RaiseListChangedEvents = false;
+                foreach (IStatus old in this.BelegstatusData)
+                {
+                    old.PropertyChanged -= new PropertyChangedEventHandler(BelegstatusPropertyChanged);
+                }
                 this.BelegstatusData.Clear();
 
                 IList<IStatus> collection = e.NewValue as IList<IStatus>;
@@ -123,8 +127,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 {
                     foreach (IStatus item in collection)
                     {
-                        // Each incoming item is subscribed here; Clear does not unsubscribe
-                        // earlier items, so an item delivered again gets a second handler.
+                        // Each incoming item is subscribed here once; earlier items were
+                        // unsubscribed before Clear.
+                        item.PropertyChanged -= new PropertyChangedEventHandler(BelegstatusPropertyChanged);
                         item.PropertyChanged += new PropertyChangedEventHandler(BelegstatusPropertyChanged);
                         this.BelegstatusData.Add(item);
                     }
@@ -185,6 +190,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         /// </summary>
         public void Dispose()
         {
+            foreach (IStatus item in this.BelegstatusData)
+            {
+                item.PropertyChanged -= new PropertyChangedEventHandler(BelegstatusPropertyChanged);
+            }
         }
 
         #endregion
