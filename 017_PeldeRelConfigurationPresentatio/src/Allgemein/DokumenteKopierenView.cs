@@ -1,7 +1,7 @@
 /*
  * Shows two groups of reset and status controls, one for copied documents and one for copied or
  * created links, and binds each control to a settings entry. OnLoad gets the status list from the
- * IDmsDataManger service and gives it to both combo boxes through one BindingSource. It then calls
+ * IDmsDataManger service and gives it to each combo box through its own BindingSource. It then calls
  * SetBindings, which reads every setting and binds it. Each entry is keyed by a group prefix plus
  * the control's Tag. ClearBindings removes every binding that SetBindings adds.
  */
@@ -18,7 +18,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
     public partial class DokumenteKopierenView : SettingsViewBase
     {
         /// <summary>
-        /// One source for both status combo boxes; it is filled once in OnLoad.
+        /// Source for the copy status combo box; it is filled once in OnLoad.
         /// </summary>
         readonly BindingSource source = new BindingSource();
         protected override void SetBindings()
@@ -110,7 +110,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 cmbDocState.ValueMember = "Value";
                 cmbDocState.DisplayMember = "Value";
 
-                cmbDocStateLink.DataSource = source;
+                cmbDocStateLink.DataSource = new BindingSource(source.DataSource, null);
                 cmbDocStateLink.ValueMember = "Value";
                 cmbDocStateLink.DisplayMember = "Value";
                 // Bindings are added only after both combo boxes have their list, so a stored
