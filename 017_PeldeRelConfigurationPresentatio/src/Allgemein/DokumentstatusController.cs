@@ -113,6 +113,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 // refreshes bound controls once; for three statuses that is a single reset instead
                 // of a clear plus three adds.
                 this.DokumentstatusData.RaiseListChangedEvents = false;
+                foreach (IStatus oldStatus in this.DokumentstatusData)
+                {
+                    oldStatus.PropertyChanged -= DokumentstatusPropertyChanged;
+                }
                 this.DokumentstatusData.Clear();
                 // If the new value is not an IList<IStatus>, the list stays empty but the reset
                 // and notification still happen.
@@ -177,6 +181,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
 
         public void Dispose()
         {
+            foreach (IStatus status in this.dokumentstatusData)
+            {
+                status.PropertyChanged -= DokumentstatusPropertyChanged;
+            }
         }
     }
 }
