@@ -3,7 +3,7 @@
  * binds OK and Abbrechen to the save and close actions found through the controller's action host.
  * It then binds the text box to StatusBez of the controller's Dokumentstatus. OK is enabled only
  * while the text has a character other than a space, and Return in the text box runs the save
- * action.
+ * action while OK is enabled.
  */
 using System;
 using System.Windows.Forms;
@@ -98,7 +98,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         {
             // The dialog window has no accept button, so Return is handled here; the save action
             // is looked up again on each press.
-            if (e.KeyCode == Keys.Return)
+            if (e.KeyCode == Keys.Return && this.btnOk.Enabled)
             {
                 var actionSourceOk = Controller.ActionSourceHost.GetActionSource("PeldeRel.Configuration.Presentation.DokumentstatusNewEntrySaveAction");
                 if (actionSourceOk != null)
