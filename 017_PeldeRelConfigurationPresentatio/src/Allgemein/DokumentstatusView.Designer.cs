@@ -120,6 +120,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
 
         private void BtnUpClick(object sender, EventArgs e)
         {
+            if (this.gridDokumentstatus.ActiveRow == null)
+                return;
             var selectedRow = this.gridDokumentstatus.ActiveRow.BindedObject as PeldeRel.Configuration.Interface.Business.IStatus;
             PeldeRel.Configuration.Interface.Business.IStatus otherSelectedRow = null;
 
@@ -160,6 +162,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
 
         private void BtnDownClick(object sender, EventArgs e)
         {
+            if (this.gridDokumentstatus.ActiveRow == null)
+                return;
             var selectedRow = this.gridDokumentstatus.ActiveRow.BindedObject as PeldeRel.Configuration.Interface.Business.IStatus;
             PeldeRel.Configuration.Interface.Business.IStatus otherSelectedRow = null;
 
