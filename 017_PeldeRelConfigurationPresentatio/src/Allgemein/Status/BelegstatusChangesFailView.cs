@@ -48,7 +48,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         private IList<string> aclList = new List<string>();
         /// <summary>
         /// Filled by PrintPage with one formatted line per failed document of each cause; being
-        /// fields, their contents persist from one PrintPage call to the next.
+        /// fields, their contents persist from one PrintPage call to the next. They are emptied on
+        /// every first page, and each line leaves its list once it is printed.
         /// </summary>
         private IList<string> checkedOutList = new List<string>();
         private IList<string> lockedList = new List<string>();
@@ -57,8 +58,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         // Listen für die ausgefüllten Beleg-Nr.
         private IList<string> aclListClone = new List<string>();
         /// <summary>
-        /// Set to new empty lists on every first page in PrintPage, and the lists above are
-        /// replaced by copies of them just before their entries are drawn.
+        /// Set to copies of the lists above just before their entries are drawn.
         /// </summary>
         private IList<string> checkedOutListClone = new List<string>();
         private IList<string> lockedListClone = new List<string>();
@@ -220,8 +220,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         /// </summary>
         private void BtnDruckenClick(object sender, EventArgs e)
         {
-            var pd = new PrintDocument();
-            var pdlg = new PrintDialog();
+            using (var pd = new PrintDocument())
+            using (var pdlg = new PrintDialog())
             if (pdlg.ShowDialog() == DialogResult.OK)
             {
                 // Both counters start at 1, so PrintPage begins with the first page and draws the
@@ -272,10 +272,12 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             }
 
             // allStringToPrint decides at the end whether another page is requested.
-            string allStringToPrint = lblHeader.Text;
+            string allStringToPrint = seitenNummer < 2 ? lblHeader.Text : String.Empty;
             int y = 0;
             Font normalFont = new Font(FontFamily.GenericSansSerif, 10);
             Font boldFont = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
+            try
+            {
 
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             e.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
@@ -340,10 +342,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
                 // Sorts the raw errors into one list per cause, using the grid's wording without
                 // the leading spaces; cancellations keep only DokuNr.
-                aclListClone = new List<string>();
-                checkedOutListClone = new List<string>();
-                lockedListClone = new List<string>();
-                userCanceledListClone = new List<string>();
+                aclList = new List<string>();
+                checkedOutList = new List<string>();
+                lockedList = new List<string>();
+                userCanceledList = new List<string>();
                 if (list != null && list.Count > 0)
                 {
                     foreach (IReturnFailChanges failInfo in list)
@@ -409,7 +411,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                             topForHeaderRow));
 
                     e.Graphics.DrawRectangle(
-                        new Pen(Color.Black, 1),
+                        Pens.Black,
                         80, y, 500,
                         topForHeaderRow);
 
@@ -419,14 +421,14 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         new Rectangle(83, (int)y,
                                                 500, topForHeaderRow),
                         StringFormat.GenericTypographic);
-                    aclList = aclListClone.ToList();
+                    aclListClone = aclList.ToList();
 
-                    foreach (var item in aclList)
+                    foreach (var item in aclListClone)
                     {
                         // When this check applies, the page ends early: the page number is drawn,
                         // another page is requested, seitenNummer advances, and the return skips
                         // everything below on this page.
-                        if (topForHeaderRow > e.MarginBounds.Height)
+                        if (y + 20 + topForHeaderRow > e.MarginBounds.Bottom)
                         {
                             e.HasMorePages = true;
                             e.Graphics.DrawString(
@@ -443,16 +445,17 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         y += 20;
 
                         e.Graphics.DrawRectangle(
-                            new Pen(Color.Black, 1),
-                            80, topForHeaderRow,
+                            Pens.Black,
+                            80, y,
                             500, grdGruende.GetRowAtVisibleIndex(0).Height);
 
                         e.Graphics.DrawString(item,
                             normalFont, Brushes.Black,
                             new Rectangle(83,
-                                            topForHeaderRow, 500,
+                                            y, 500,
                                             grdGruende.GetRowAtVisibleIndex(0).Height),
                             StringFormat.GenericTypographic);
+                        aclList.Remove(item);
                     }
 
                     // Leaves a gap of 40 before the next cause group.
@@ -478,7 +481,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                                 topForHeaderRow));
 
                     e.Graphics.DrawRectangle(
-                        new Pen(Color.Black, 1),
+                        Pens.Black,
                         80, (int)y, 500,
                         topForHeaderRow);
 
@@ -488,10 +491,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         new Rectangle(83, (int)y,
                                                 500, topForHeaderRow),
                         StringFormat.GenericTypographic);
-                    checkedOutList = checkedOutListClone.ToList();
-                    foreach (var item in checkedOutList)
+                    checkedOutListClone = checkedOutList.ToList();
+                    foreach (var item in checkedOutListClone)
                     {
-                        if (topForHeaderRow > e.MarginBounds.Height)
+                        if (y + 20 + topForHeaderRow > e.MarginBounds.Bottom)
                         {
                             e.HasMorePages = true;
                             e.Graphics.DrawString(
@@ -508,7 +511,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         y += 20;
 
                         e.Graphics.DrawRectangle(
-                            new Pen(Color.Black, 1),
+                            Pens.Black,
                             80, y, 500,
                             grdGruende.GetRowAtVisibleIndex(0).Height);
 
@@ -518,6 +521,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                             y, 500,
                                             grdGruende.GetRowAtVisibleIndex(0).Height),
                             StringFormat.GenericTypographic);
+                        checkedOutList.Remove(item);
                     }
 
                     y += 40;
@@ -542,7 +546,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                             topForHeaderRow));
 
                     e.Graphics.DrawRectangle(
-                        new Pen(Color.Black, 1),
+                        Pens.Black,
                         80, (int)y, 500,
                         topForHeaderRow);
 
@@ -552,11 +556,11 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         new Rectangle(83, (int)y,
                                                 500, topForHeaderRow),
                         StringFormat.GenericTypographic);
-                    lockedList = lockedListClone.ToList();
+                    lockedListClone = lockedList.ToList();
 
-                    foreach (var item in lockedList)
+                    foreach (var item in lockedListClone)
                     {
-                        if (topForHeaderRow > e.MarginBounds.Height)
+                        if (y + 20 + topForHeaderRow > e.MarginBounds.Bottom)
                         {
                             e.HasMorePages = true;
                             e.Graphics.DrawString(
@@ -573,7 +577,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         y += 20;
 
                         e.Graphics.DrawRectangle(
-                            new Pen(Color.Black, 1),
+                            Pens.Black,
                             80, y, 500,
                             grdGruende.GetRowAtVisibleIndex(0).Height);
 
@@ -583,6 +587,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                             y, 500,
                                             grdGruende.GetRowAtVisibleIndex(0).Height),
                             StringFormat.GenericTypographic);
+                        lockedList.Remove(item);
                     }
 
                     y += 40;
@@ -603,11 +608,11 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
                     y += 20;
 
-                    userCanceledList = userCanceledListClone.ToList();
+                    userCanceledListClone = userCanceledList.ToList();
 
-                    foreach (var item in userCanceledList)
+                    foreach (var item in userCanceledListClone)
                     {
-                        if (topForHeaderRow > e.MarginBounds.Height)
+                        if (y + 20 + topForHeaderRow > e.MarginBounds.Bottom)
                         {
                             e.HasMorePages = true;
                             e.Graphics.DrawString(
@@ -624,7 +629,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         y += 20;
 
                         e.Graphics.DrawRectangle(
-                            new Pen(Color.Black, 1),
+                            Pens.Black,
                             80, y, 500,
                             grdGruende.GetRowAtVisibleIndex(0).Height);
 
@@ -634,6 +639,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                             y, 500,
                                             grdGruende.GetRowAtVisibleIndex(0).Height),
                             StringFormat.GenericTypographic);
+                        userCanceledList.Remove(item);
                     }
 
                     y += 40;
@@ -669,6 +675,13 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             else
             {
                 e.HasMorePages = false;
+            }
+            }
+            finally
+            {
+                normalFont.Dispose();
+                boldFont.Dispose();
+                stringFormat.Dispose();
             }
         }
 
