@@ -112,9 +112,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
         private void SetDataBindings()
         {
-            // Writes the selected value back to the StatusBez of the binding source's current item
-            // on every change rather than on validation.
-            this.cmbStatus.DataBindings.Add(new Binding("SelectedValue", this.bindingSource, "StatusBez", true, DataSourceUpdateMode.OnPropertyChanged));
+            // Lets the selected value follow the StatusBez of the binding source's current item
+            // without ever writing it back to that item.
+            this.cmbStatus.DataBindings.Add(new Binding("SelectedValue", this.bindingSource, "StatusBez", true, DataSourceUpdateMode.Never));
         }
 
         #endregion
