@@ -152,7 +152,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         // replacement would also consume the {2} inside "in \"{2}\" umbenannt".
                         lblHinweisOben.Text = lblHinweisOben.Text.Replace("in \"{2}\" umbenannt", "gelöscht");
                         lblHinweisOben.Text = lblHinweisOben.Text.Replace("{2}", Controller.FilterNewStatus.StatusBez);
-                        lblHinweisOben.Text = lblHinweisOben.Text.Replace("aktualisieren",
+                        lblHinweisOben4.Text = lblHinweisOben4.Text.Replace("aktualisieren",
                             "löschen oder zu aktualisieren");
                         // Replace acts on every occurrence of "werden." in the resource text, not
                         // only the first one.
@@ -336,6 +336,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120,
                             e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
                     seitenNummer++;
+                    fontMicrosoftSansSerif100.Dispose();
+                    fontMicrosoftSansSerif100B.Dispose();
 
                     return;
                 }
@@ -373,6 +375,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width,
                         e.MarginBounds.Height), StringFormat.GenericTypographic);
                 seitenNummer++;
+                fontMicrosoftSansSerif100.Dispose();
+                fontMicrosoftSansSerif100B.Dispose();
 
                 return;
             }
@@ -386,6 +390,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
             // Ends the job after the closing note and the last page number.
             e.HasMorePages = false;
+            fontMicrosoftSansSerif100.Dispose();
+            fontMicrosoftSansSerif100B.Dispose();
         }
 
         /// <summary>
