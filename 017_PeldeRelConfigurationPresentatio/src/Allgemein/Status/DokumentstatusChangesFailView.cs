@@ -361,6 +361,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                 StringFormat.GenericTypographic);
                             // Advanced here so the next call prints the following page number.
                             this.seitenNummer++;
+                            dmsFont.Dispose();
+                            dmsFontBold.Dispose();
+                            format.Dispose();
                             return;
                         }
 
@@ -415,6 +418,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                 new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
                                 StringFormat.GenericTypographic);
                             this.seitenNummer++;
+                            dmsFont.Dispose();
+                            dmsFontBold.Dispose();
+                            format.Dispose();
                             return;
                         }
 
@@ -466,6 +472,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                 new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
                                 StringFormat.GenericTypographic);
                             this.seitenNummer++;
+                            dmsFont.Dispose();
+                            dmsFontBold.Dispose();
+                            format.Dispose();
                             return;
                         }
 
@@ -506,6 +515,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                 new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
                                 StringFormat.GenericTypographic);
                             this.seitenNummer++;
+                            dmsFont.Dispose();
+                            dmsFontBold.Dispose();
+                            format.Dispose();
                             return;
                         }
 
@@ -525,6 +537,22 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             }
 
             // Folgende Schritte
+            SizeF abhilfeSize = e.Graphics.MeasureString(this.lblAbhilfeUnten.Text, dmsFont, e.MarginBounds.Width, StringFormat.GenericTypographic);
+            if (posY1 + 20 + abhilfeSize.Height > e.MarginBounds.Bottom)
+            {
+                e.HasMorePages = true;
+                e.Graphics.DrawString(
+                    "Seite " + this.seitenNummer,
+                    dmsFont,
+                    Brushes.Black,
+                    new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
+                    StringFormat.GenericTypographic);
+                this.seitenNummer++;
+                dmsFont.Dispose();
+                dmsFontBold.Dispose();
+                format.Dispose();
+                return;
+            }
             e.Graphics.DrawString(
                 this.lblAbhilfeUnten.Text,
                 dmsFont,
@@ -543,6 +571,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             // Reaching this line means no group ended the page early, so the closing text and this
             // page number print only on the last page.
             e.HasMorePages = false;
+            dmsFont.Dispose();
+            dmsFontBold.Dispose();
+            format.Dispose();
         }
 
         private void helpButton_Click(object sender, EventArgs e)
