@@ -85,7 +85,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 			set
 			{
 				this.dokumentstatus = value;
-				this.FirePropertyChanged("DokumentstatusDeleteEntryData");
+				this.FirePropertyChanged("Dokumentstatus");
 			}
 		}
 
