@@ -223,14 +223,17 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
       }
 
+      Stf.Dispose();
       Stf = new StringFormat();
       Stf.Alignment = StringAlignment.Center;
       Stf.LineAlignment = StringAlignment.Far;
       int Per;
       string needWrapSting = lblHinweisOben.Text;
       int ypos = 0;
-      Font fontpr = new Font(FontFamily.GenericSansSerif, 10);
-      Font fontpr2 = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
+      using (Font fontpr = new Font(FontFamily.GenericSansSerif, 10))
+      using (Font fontpr2 = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold))
+      using (Stf)
+      {
       e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
       e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
       e.Graphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.HighQuality;
@@ -257,7 +260,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         ypos = 100;
       }
       // Every row rectangle uses row 0's height, so the printed rows assume equal heights.
-      int rowHeight = grdFilter.GetRowAtVisibleIndex(0).Height;
+      int rowHeight = this.grdFilter.GetRows().Count > 0 ? grdFilter.GetRowAtVisibleIndex(0).Height : 0;
       // The column header row is drawn again on each page that still has grid rows; the columns
       // are 200 and 420 wide, starting at x 80 and 280, with text inset by 3.
       if (i < this.grdFilter.GetRows().Count)
@@ -307,6 +310,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
       e.Graphics.DrawString(lblHinweisUnten.Text, fontpr, Brushes.Black, new RectangleF(80, ypos + 20, e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
       e.Graphics.DrawString("Seite " + seitenNummer, fontpr, Brushes.Black, new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
       e.HasMorePages = false;
+      }
     }
 
     /// <summary>
