@@ -269,7 +269,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         {
             // Enter runs the save action directly rather than through btnOk, because the window
             // sets no AcceptButton.
-            if (e.KeyCode == Keys.Return)
+            if (e.KeyCode == Keys.Return && this.btnOk.Enabled)
             {
                 IActionSource actionSource =
                     this.Controller.ActionSourceHost.GetActionSource(
