@@ -256,7 +256,11 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
           {
             this.txtPfad.Text = openf.FileName;
             //Zeigt die Datei als Kontrollanzeige an
-            this.pictureBox.Image = Image.FromFile(this.txtPfad.Text);
+            var oldImage = this.pictureBox.Image;
+            using(var loaded = Image.FromFile(this.txtPfad.Text))
+              this.pictureBox.Image = new Bitmap(loaded);
+            if(oldImage != null)
+              oldImage.Dispose();
           }
         }
       }
@@ -469,8 +473,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
 
     private void ChkSkaliertCheckedChanged(object sender, EventArgs e)
     {
-      // Writes only when the box is checked: 5 if the aspect box is also checked, otherwise 1.
-      // Unchecking writes nothing.
+      // When checked: 5 if the aspect box is also checked, otherwise 1.
+      // When unchecked: 7 if the aspect box is checked, otherwise 0.
       if(chkSkaliert.Checked == true)
       {
         if(chkGroessenverhaeltnis.Checked == true)
@@ -482,11 +486,15 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
           Controller.Stempel.Skaliert = 1;
         }
       }
+      else
+      {
+        Controller.Stempel.Skaliert = chkGroessenverhaeltnis.Checked ? 7 : 0;
+      }
     }
 
     private void ChkGroessenverhaeltnisCheckedChanged(object sender, EventArgs e)
     {
-      // Writes only when the box is checked: 5 if scaling is also on, otherwise 7.
+      // When checked: 5 if scaling is also on, otherwise 7. When unchecked: 1 if scaling is on, otherwise 0.
       if(chkGroessenverhaeltnis.Checked == true)
       {
         if(chkSkaliert.Checked == true)
@@ -497,6 +505,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         {
           Controller.Stempel.Skaliert = 7;
         }
+      }
+      else
+      {
+        Controller.Stempel.Skaliert = chkSkaliert.Checked ? 1 : 0;
       }
     }
 
