@@ -223,6 +223,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                         // Only the invoice-checking box tells them apart: checked for 5, cleared
                         // for 8.
                         case 5: // Unternehmensmarkt-RP
+                            this.chkEma.Enabled = false;
                             this.chkEma.Checked = false;
                             this.chkRp.Checked = true;
                             this.optUnternehmen.Checked = true;
@@ -232,6 +233,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
 
                         case 6: // Berufsorganisation
                             this.optBerufsorganisationen.Checked = true;
+                            this.chkEma.Enabled = false;
                             this.chkEma.Checked = false;
                             this.chkRp.Checked = false;
                             this.Controller.DmsSettingsCollection["TORDEREL DMS-Modell.Scheme"].OriginalValue = "06_BO";
@@ -242,6 +244,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                         // OptPublicSectorCheckedChanged sets.
                         case 7: // Public Sector
                             this.optPublicSector.Checked = true;
+                            this.chkEma.Enabled = false;
                             this.chkEma.Checked = false;
                             this.chkRp.Checked = true;
                             this.chkRp.Enabled = false;
@@ -251,6 +254,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
 
                         case 8: // Unternehmensmarkt
                             this.optUnternehmen.Checked = true;
+                            this.chkEma.Enabled = false;
                             this.chkEma.Checked = false;
                             this.chkRp.Checked = false;
                             this.Controller.DmsSettingsCollection["TORDEREL DMS-Modell.Scheme"].OriginalValue = "05_Unt";
@@ -293,7 +297,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         private bool IsEmaInstalled()
         {
             // Either the archiving client or the archiving server is enough to count as installed.
-            if (this.environmentManager.IsEmaClientInstalled() || this.environmentManager.IsEmaServerInstalled())
+            if (this.environmentManager != null && (this.environmentManager.IsEmaClientInstalled() || this.environmentManager.IsEmaServerInstalled()))
             {
                 return true;
             }
