@@ -763,8 +763,8 @@ namespace PeldeRel.Configuration.Presentation
 
             if (columnSortList.Count > 0)
             {
-              // Sort columns are always added to band 0, whatever bandIndex was formatted.
-              grid.AddSortedColumns(0, columnSortList.ToArray());
+              // Sort columns are added to the band that was formatted.
+              grid.AddSortedColumns(bandIndex, columnSortList.ToArray());
             }
 
 
