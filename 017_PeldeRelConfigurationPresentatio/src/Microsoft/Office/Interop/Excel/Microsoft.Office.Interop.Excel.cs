@@ -149,6 +149,7 @@ namespace Microsoft.Office.Interop.Excel
     /// Represents the collection of the sheets in a single worksheet or in all worksheets in the workbook (the Sheets collection includes worksheets and macro sheets).
     /// </summary>
     [Guid("000208D7-0000-0000-C000-000000000046")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [SuppressMessage("Microsoft.Design", "CA1010:CollectionsShouldImplementGenericInterface", Justification = "Part of the interface of the office library.")]
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", Justification = "Part of the Office API.")]
     [ComImport()]
@@ -176,6 +177,7 @@ namespace Microsoft.Office.Interop.Excel
     /// An object that represents a collection of all the Workbook objects currently open in Microsoft Excel.
     /// </summary>
     [Guid("000208DB-0000-0000-C000-000000000046")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [SuppressMessage("Microsoft.Design", "CA1010:CollectionsShouldImplementGenericInterface", Justification = "Part of the Office API.")]
     [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", Justification = "Part of the Office API.")]
     [ComImport()]
