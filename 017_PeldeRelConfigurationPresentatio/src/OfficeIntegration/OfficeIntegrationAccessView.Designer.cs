@@ -33,11 +33,15 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
 		{
 			base.OnLoad(e);
 
-			var saveAccessActionSource = Controller.ActionSourceHost.GetActionSource("PeldeRel.Configuration.Presentation.OfficeIntegrationSaveAccess");
+			var actionSourceHost = Controller.ActionSourceHost;
+			if (actionSourceHost == null)
+				return;
+
+			var saveAccessActionSource = actionSourceHost.GetActionSource("PeldeRel.Configuration.Presentation.OfficeIntegrationSaveAccess");
 			if(saveAccessActionSource != null)
 				saveAccessActionSource.AddNewActionTargetBinding(btnOk, "Click");
 			
-			var cancelAccessActionSource = Controller.ActionSourceHost.GetActionSource("PeldeRel.Configuration.Presentation.OfficeIntegrationCancelAccess");
+			var cancelAccessActionSource = actionSourceHost.GetActionSource("PeldeRel.Configuration.Presentation.OfficeIntegrationCancelAccess");
 			if (cancelAccessActionSource != null)
 				cancelAccessActionSource.AddNewActionTargetBinding(btnCancel, "Click");
 		}
