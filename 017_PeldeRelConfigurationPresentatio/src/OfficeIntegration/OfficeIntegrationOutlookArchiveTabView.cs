@@ -105,8 +105,6 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
                 indexMask.Remove("I_EMAIL");
             }
 
-            // Marks the profile rows that the controller reports as invalid.
-            GetValidation();
             // The handler is detached while the list is assigned, so setting DataSource does not
             // run cmbDefinition_SelectedValueChanged; later selection changes run it as normal.
             cmbDefinition.SelectedValueChanged -= cmbDefinition_SelectedValueChanged;
@@ -118,6 +116,9 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
             // Formats the profile grid's columns from OiProfileArchiveListPresentation after the
             // data source is set.
             Controller.WorkItem.Services.Get<IGridPresentation>().FormatGrid(grdProfilesArchive, typeof(OiProfileArchiveListPresentation));
+
+            // Marks the profile rows that the controller reports as invalid.
+            GetValidation();
 
             // Each action source is looked up by key, and the control event is bound only when the
             // lookup returns a source; a missing source leaves that link or button unbound.
@@ -402,6 +403,11 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
 
             foreach (var item in _bindingList)
             {
+                if (item.Attachment == null)
+                {
+                    continue;
+                }
+
                 attachments += item.Attachment.ToUpper().Replace(".", "") + ";";
             }
 
@@ -458,7 +464,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
         /// </summary>
         private void cmbDefinition_SelectedValueChanged(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(cmbDefinition.SelectedValue.ToString()))
+            if (!string.IsNullOrEmpty(cmbDefinition.SelectedValue?.ToString()))
             {
                 string[] masks;
                 
