@@ -44,8 +44,8 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
         /// </summary>
         private readonly BindingSource comboArchive = new BindingSource();
         /// <summary>
-        /// Bound to the query combo in OnLoad; the query-list refresh in Controller_PropertyChanged
-        /// later binds the combo to a plain list instead.
+        /// Bound to the query combo in OnLoad; later refreshes swap this BindingSource's
+        /// DataSource rather than the combo's.
         /// </summary>
         private readonly BindingSource comboQuery = new BindingSource();
         /// <summary>
@@ -570,11 +570,13 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
                     queryList.Add(profile);
                 }
 
-                // The query combo is bound straight to the copied list, replacing its
-                // BindingSource binding, and the handler stays attached during the swap.
-                cmbQueryProfile.DataSource = queryList;
+                // The query combo's BindingSource is given the copied list, and the handler is
+                // detached during the swap.
+                cmbQueryProfile.SelectedValueChanged -= new EventHandler(cmbQueryProfile_SelectedValueChanged);
+                comboQuery.DataSource = queryList;
                 cmbQueryProfile.DisplayMember = "Name";
                 cmbQueryProfile.ValueMember = "Name";
+                cmbQueryProfile.SelectedValueChanged += new EventHandler(cmbQueryProfile_SelectedValueChanged);
             }
 
             if (e.PropertyName == "PeldeRel.Configuration.OfficeIntegrationProfileArchiveMailList"
@@ -593,9 +595,11 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
                             archiveMailList.Add(profile);
                         }
                     }
+                    cmbArchiveProfile.SelectedValueChanged -= new EventHandler(cmbArchiveProfile_SelectedValueChanged);
                     comboArchive.DataSource = archiveMailList;
                     cmbArchiveProfile.DisplayMember = "Name";
                     cmbArchiveProfile.ValueMember = "Name";
+                    cmbArchiveProfile.SelectedValueChanged += new EventHandler(cmbArchiveProfile_SelectedValueChanged);
 
                     return;
                 }
@@ -607,9 +611,11 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
                         archiveList.Add(profile);
                     }
                 }
+                cmbArchiveProfile.SelectedValueChanged -= new EventHandler(cmbArchiveProfile_SelectedValueChanged);
                 comboArchive.DataSource = archiveList;
                 cmbArchiveProfile.DisplayMember = "Name";
                 cmbArchiveProfile.ValueMember = "Name";
+                cmbArchiveProfile.SelectedValueChanged += new EventHandler(cmbArchiveProfile_SelectedValueChanged);
             }
         }
 
@@ -631,6 +637,8 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
         /// </summary>
         private void txtProfileName_TextChanged(object sender, EventArgs e)
         {
+            errorProvider1.SetError(txtProfileName, "");
+
             if (string.IsNullOrWhiteSpace(txtProfileName.Text))
             {
                 errorProvider1.SetError(txtProfileName, ".Das Feld Profilname ist ein Pflichtfeld");
