@@ -287,7 +287,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
         /// </summary>
         private void cmbDefinition_SelectedValueChanged(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(cmbDefinition.SelectedValue.ToString()))
+            if (!string.IsNullOrEmpty(cmbDefinition.SelectedValue?.ToString()))
             {
                 string[] masks;
                 if (cmbDefinition.SelectedValue.ToString() == "I_ARCHIV" || cmbDefinition.SelectedValue.ToString() == "I_KAMMER")
