@@ -273,7 +273,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
         /// </summary>
         private void cmbDefinition_SelectedValueChanged(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(cmbDefinition.SelectedItem.ToString()))
+            if (!string.IsNullOrEmpty(cmbDefinition.SelectedItem?.ToString()))
             {
                 string[] maskList;
 
