@@ -161,12 +161,13 @@ namespace PeldeRel.Configuration.Presentation.Waiting
           return;
         }
 
-        // The location is set from the parent's size only: a 600 by 400 parent and the 220 by 123
-        // progress view give (600 - 220) / 2 = 190 and (400 - 123) / 2 = 138 with integer
-        // division.
+        // The location is the parent's screen position plus a centering offset from its size: a
+        // 600 by 400 parent and the 220 by 123 progress view give offsets (600 - 220) / 2 = 190 and
+        // (400 - 123) / 2 = 138 with integer division.
         if (parent != null)
         {
-          smartPartInfo.Location = new System.Drawing.Point((parent.Width - smartPartAsControl.Width) / 2, (parent.Height - smartPartAsControl.Height) / 2);
+          var parentOrigin = parent.Parent != null ? parent.Parent.PointToScreen(parent.Location) : parent.Location;
+          smartPartInfo.Location = new System.Drawing.Point(parentOrigin.X + (parent.Width - smartPartAsControl.Width) / 2, parentOrigin.Y + (parent.Height - smartPartAsControl.Height) / 2);
         }
         else
         {
@@ -178,6 +179,7 @@ namespace PeldeRel.Configuration.Presentation.Waiting
         ((Form)this.workspace.MainWindow.PlatformObject).TopMost = false;
         if (parent != null)
         {
+          ((Form)this.workspace.MainWindow.PlatformObject).Owner = parent.FindForm();
           this.workspace.Show(this.waitingSmartPart, smartPartInfo);
         }
         else
