@@ -238,7 +238,7 @@ namespace PeldeRel.Configuration.Presentation.Waiting
 
       // Füllung mit Verlauf zeichnen
       using (var brush = new LinearGradientBrush(
-                new Rectangle(1, 1, 1, 16),
+                new Rectangle(1, 31, 1, 14),
                 Color.FromArgb(222, 231, 181),
                 Color.FromArgb(242, 245, 225),
                 LinearGradientMode.Vertical))
