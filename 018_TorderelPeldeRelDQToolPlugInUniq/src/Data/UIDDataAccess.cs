@@ -58,7 +58,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
                     var statemens = GetMultipleUidStatementsByTable(table);
                     foreach (var statement in statemens)
                     {
-                        var reader = DatabaseService.ExecuteReader(Transaction, statement);
+                        using var reader = DatabaseService.ExecuteReader(Transaction, statement);
 
                         while(reader.Read())
                         {
@@ -176,8 +176,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
         }
 
         /// <summary>
-        /// I_ARCHIV gets the full seven-column select. I_BELEG gets four columns, with mandant
-        /// aliased as datei_name_domain. Any other table, such as I_KAMMER, matches no case and
+        /// I_ARCHIV gets the full seven-column select. I_BELEG gets four columns padded with NULLs
+        /// to seven, with mandant aliased as datei_name_domain. Any other table, such as I_KAMMER, matches no case and
         /// gets an empty list, so no query runs for it.
         /// </summary>
         private IList<string> GetMultipleUidStatementsByTable(string table)
@@ -232,6 +232,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
                             : " coalesce(\"mandant\", '') as \"datei_name_domain\" ";
 
                         statement = "SELECT xxsysid, " + dcNameStr + ", " + datFileNameStr + ", " + ddcDatumStr +
+                                ", NULL, NULL, NULL" +
                                 " FROM i_beleg ";
                         statements.Add(statement);
                         break;
@@ -292,11 +293,12 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
 
 
 
-                // For I_BELEG only two columns are selected, with mandant renamed. Other tables
-                // get the full seven-column list in MapToDocResult's order.
+                // For I_BELEG four columns are selected and padded with NULLs, with mandant renamed.
+                // Other tables get the full seven-column list in MapToDocResult's order.
                 var selctCols = table switch
                 {
-                    "I_BELEG" => " xxsysid, mandant " + " as datei_name_domain ",
+                    "I_BELEG" => " xxsysid, " + (tableManager.GetDatabaseType() == PlugInDatabaseType.Postgres ? " ddcname " : " \"ddcname\" ") +
+                                 ", mandant " + " as datei_name_domain, " + ddcDatumStr + ", NULL, NULL, NULL",
                     _ => " xxsysid, " + dcNameStr + ", " + ddcDatumStr + ", " + fileDatumStr + ", " + skanDatumStr +
                          ", " + sTagesNummerStr
                 };
@@ -370,11 +372,11 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
                     _ => fileNameStr
                 };
 
-                // I_BELEG selects four columns, and other tables select seven in MapToDocResult's
-                // order.
+                // I_BELEG selects four columns padded with NULLs to seven, and other tables select
+                // seven in MapToDocResult's order.
                 var selctCols = table switch
                 {
-                    "I_BELEG" => " xxsysid, " + dcNameStr + ", " + tableCols + ", " + ddcDatumStr,
+                    "I_BELEG" => " xxsysid, " + dcNameStr + ", " + tableCols + ", " + ddcDatumStr + ", NULL, NULL, NULL",
                     _ => " xxsysid, " + dcNameStr + ", " + tableCols + ", " + ddcDatumStr + ", " + fileDatumStr +
                          ", " + skanDatumStr + ", " + sTagesNummerStr
                 };
