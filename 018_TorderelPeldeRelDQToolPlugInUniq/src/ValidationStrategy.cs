@@ -23,9 +23,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId
 
         private DQToolPlugInStatus _plugInstatus;
         /// <summary>
-        /// Execute and GetStatus return this one instance. InitPlugInStatus resets only
-        /// ExecuteByPackage and PlugInId, so entries already in PlugInExceptions and a true
-        /// HasErrors stay from one Execute to the next.
+        /// Execute and GetStatus return this one instance. InitPlugInStatus resets
+        /// ExecuteByPackage, PlugInId, HasErrors and PlugInExceptions at the start of each Execute.
         /// </summary>
         private DQToolPlugInStatus PlugInStatus =>
             _plugInstatus ?? (_plugInstatus = new DQToolPlugInStatus());
@@ -138,6 +137,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId
             {
                 PlugInStatus.ExecuteByPackage = false;
                 PlugInStatus.PlugInId = 3;
+                PlugInStatus.HasErrors = false;
+                PlugInStatus.PlugInExceptions.Clear();
             }
         }
 
