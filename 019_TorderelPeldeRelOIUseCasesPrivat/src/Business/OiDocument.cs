@@ -28,6 +28,9 @@ namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Business {
             // An ApplicationAdapter that is already set is kept; only a null one is taken from the
             // new adapter.
             set {
+                if(_documentAdapter != null) {
+                    _documentAdapter.Disposed -= OnDocumentAdapterDisposed;
+                }
                 _documentAdapter = value;
                 if(_documentAdapter != null) {
                     if(ApplicationAdapter == null) {
