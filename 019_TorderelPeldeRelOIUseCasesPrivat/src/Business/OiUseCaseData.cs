@@ -67,6 +67,7 @@ namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Business {
             TargetDocument = source.TargetDocument;
             IsExistingPhysicalFile = source.IsExistingPhysicalFile;
             CurrentDdcName = source.CurrentDdcName;
+            DocumentHasBeenClosed = source.DocumentHasBeenClosed;
             OriginalDmsDocumentXhDoc = source.OriginalDmsDocumentXhDoc;
             OriginalParentDocument = source.OriginalParentDocument;
             OriginalRootDocumentXhDoc = source.OriginalRootDocumentXhDoc;
