@@ -47,7 +47,12 @@ namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Exceptions
         /// <summary>
         ///  See <see cref="Exception"/>
         /// </summary>
-        protected OiBaseException(SerializationInfo info, StreamingContext context) : base(info, context) { }
+        protected OiBaseException(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            RecommendedActions = (ActionRecommendations)info.GetValue("RecommendedActions", typeof(ActionRecommendations));
+            DmsErrorNumber = info.GetString("DmsErrorNumber");
+            _additionalData = (IDictionary<string, string>)info.GetValue("AdditionalData", typeof(IDictionary<string, string>));
+        }
 
         #endregion
 
@@ -95,11 +100,15 @@ namespace Torderel.PeldeRel.OI.UseCases.PrivateInterfaces.Exceptions
             {
                 foreach (var item in AdditionalData)
                 {
-                    // Data.Add throws ArgumentException for a key already in Data, so keys in
-                    // AdditionalData must not repeat keys placed in Data by other code.
-                    Data.Add(item.Key, item.Value);
+                    // The indexer overwrites a key already in Data, so keys in AdditionalData
+                    // replace equal keys placed in Data by other code.
+                    Data[item.Key] = item.Value;
                 }
             }
+
+            info.AddValue("RecommendedActions", RecommendedActions, typeof(ActionRecommendations));
+            info.AddValue("DmsErrorNumber", DmsErrorNumber);
+            info.AddValue("AdditionalData", _additionalData, typeof(IDictionary<string, string>));
 
             // Runs after the copy, so the extra entries are already in Data when the base class
             // serializes it.
