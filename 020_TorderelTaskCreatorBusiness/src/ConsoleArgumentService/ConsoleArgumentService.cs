@@ -234,6 +234,9 @@ namespace Torderel.TaskCreator.Business.ConsoleArgumentService
                     }
                 }
 
+                if (liste.Count > 0)
+                    ExtractArgumentDataList(listArgumentDataCollection, ref argumentData, ref liste);
+
                 return listArgumentDataCollection;
             }
             catch(Exception ex)
