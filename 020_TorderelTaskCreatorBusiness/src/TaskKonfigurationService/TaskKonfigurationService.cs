@@ -75,12 +75,10 @@ namespace Torderel.TaskCreator.Business.TaskKonfigurationService
                 IArgumentDataCollection argumentDataCollection = new ArgumentDataCollection();
                 argumentDataCollection.ArgumentList = new List<IArgumentData>();
 
-                // A value with more than one child, such as "Run_1": {"Path":"a","Args":"b"},
+                // An object value, such as "Run_1": {"Path":"a","Args":"b"},
                 // becomes a group of its child properties. Anything else, such as "TaskCreation":
-                // "task_create", becomes a group with one argument and no command name. An object
-                // with only one property also takes the second branch, so its JSON text becomes a
-                // single value.
-                if (((JToken)config.Value).Count() > 1)
+                // "task_create", becomes a group with one argument and no command name.
+                if (((JToken)config.Value).Type == JTokenType.Object)
                 {
                     var commandName = config.Name;
                     // Only the text before the first underscore is kept, so "Run_1" and "Run_2"
@@ -145,9 +143,9 @@ namespace Torderel.TaskCreator.Business.TaskKonfigurationService
 
             argumentData.ArgumentName = argument.Name;
 
-            // An array with two or more elements gives one string per element, so "Days": [1, 2]
+            // An array gives one string per element, so "Days": [1, 2]
             // yields "1" and "2". Any other value is stored as a single string.
-            if (((JToken)argument.Value).Count() > 1)
+            if (((JToken)argument.Value).Type == JTokenType.Array)
             {
                 foreach (var item in argument.Value)
                 {
