@@ -3,9 +3,9 @@
  * collections. BuiltTask opens a connection, creates an empty definition and walks every
  * collection. Command groups go to SetCommandArgument for triggers, exec actions and restart
  * rules, and single arguments go to SetSingleArgument. Some single arguments write straight into
- * the definition; others store name, user, folder, creation mode and logon type in the shared
- * taskSchedulerObject. RegisterTask then reads that object to pick the folder, name and mode, and
- * DeleteTask reuses the same object for name and folder.
+ * the definition; others store name, user, folder, creation mode and logon type in the
+ * taskSchedulerObject, which each call starts afresh. RegisterTask then reads that object to pick
+ * the folder, name and mode, and DeleteTask fills it with name and folder.
  */
 using Torderel.PeldeRel.Shared.Interfaces;
 using PeldeRel.Interop.TaskScheduler;
@@ -66,8 +66,8 @@ namespace Torderel.TaskCreator.Business.TaskSchedulerService
 
         public TaskSchedulerService([ServiceDependency] WorkItem workItem)
         {
-            // One object per service instance, shared by every call: values set by an earlier
-            // BuiltTask or DeleteTask remain until a later call overwrites them.
+            // One object per service instance; BuiltTask and DeleteTask replace it with a fresh
+            // one at the start of every call, so no values carry over between calls.
             this.taskSchedulerObject = new TaskSchedulerObject();
             WorkItem = workItem;
         }
@@ -81,6 +81,7 @@ namespace Torderel.TaskCreator.Business.TaskSchedulerService
         {
             // Every call opens its own connection, which is also passed on to RegisterTask.
             var taskSchedulerConnection = GetTaskSchedulerConnection();
+            this.taskSchedulerObject = new TaskSchedulerObject();
 
             var taskDefinition = taskSchedulerConnection.NewTask(0);
             foreach (var argumentDataCollection in argumentDataCollectionList)
@@ -114,7 +115,8 @@ namespace Torderel.TaskCreator.Business.TaskSchedulerService
             // All arguments of all collections are scanned, command groups included. Only TaskName
             // and TaskFolder are kept, using the first value of each, and a later occurrence
             // overwrites an earlier one. Other names are ignored, and if one of the two is
-            // missing, whatever the shared object still holds is used.
+            // missing, the default of a fresh object is used.
+            this.taskSchedulerObject = new TaskSchedulerObject();
             foreach (var argumentDataCollection in argumentDataCollections)
             {
                 foreach (var argumentData in argumentDataCollection.ArgumentList)
@@ -375,11 +377,11 @@ namespace Torderel.TaskCreator.Business.TaskSchedulerService
             //checks if TaskName alls ready in use
             var exist = false;
             // With flags 0, hidden tasks are not enumerated, so a hidden task with the same name
-            // is not found here. The name comparison is ordinal and case-sensitive: "Backup" does
-            // not match "backup". The loop does not stop at the first match.
+            // is not found here. The name comparison is ordinal and ignores letter case: "Backup"
+            // matches "backup". The loop does not stop at the first match.
             foreach (var task in taskFolder.GetTasks(0))
             {
-                if (((IRegisteredTask)task).Name.Equals(taskName))
+                if (string.Equals(((IRegisteredTask)task).Name, taskName, StringComparison.OrdinalIgnoreCase))
                 {
                     exist = true;
                 }
