@@ -179,12 +179,20 @@ namespace Torderel.TaskCreator.Business.TaskSchedulerTriggerService
             {
                 try
                 {
-                    // Text that is not a number is wrapped as InvalidDaysIntervalException. A
-                    // value outside the short range, such as "40000", raises OverflowException,
-                    // which is not wrapped. Zero and negative numbers are not rejected here.
-                    dailyTrigger.DaysInterval = short.Parse(values[0]);
+                    // Text that is not a number, a value outside the short range such as "40000",
+                    // and zero or negative numbers are all rejected as InvalidDaysIntervalException.
+                    var daysInterval = short.Parse(values[0]);
+                    if (daysInterval < 1)
+                    {
+                        throw new InvalidDaysIntervalException("DaysInterval must be at least 1: " + values[0]);
+                    }
+                    dailyTrigger.DaysInterval = daysInterval;
                 }
                 catch (FormatException e)
+                {
+                    throw new InvalidDaysIntervalException("Value couldn't parsed to short: " + values[0], e);
+                }
+                catch (OverflowException e)
                 {
                     throw new InvalidDaysIntervalException("Value couldn't parsed to short: " + values[0], e);
                 }
