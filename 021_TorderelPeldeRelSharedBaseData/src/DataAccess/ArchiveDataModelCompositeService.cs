@@ -79,7 +79,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataAccess
           }
         else
           {
-          DmsRecorder.RecordError(OpCodes.DocumentCompositeServicesModule.ArchiveRead,
+          DmsRecorder.RecordError(OpCodes.DocumentCompositeServicesModule.ArchiveReadSingle,
             "NO document-access for 'archive'!");
           throw new DmsDataAccessException("NO document-access for 'archive'!");
           }
