@@ -424,9 +424,9 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataAccess
         /// <returns></returns>
         private bool GuardAreaChildren(Expression<Func<IArea, bool>> filterExpression)
         {
-            // Starts false, so a filter that matches no area at all, whether as a null or an empty
-            // sequence, also counts as not empty and Delete refuses.
-            bool isAreaEmpty = false;
+            // Starts true, so a filter that matches no area at all, whether as a null or an empty
+            // sequence, counts as empty and Delete deletes nothing.
+            bool isAreaEmpty = true;
             if (filterExpression == null)
             {
                 // Raised after Delete has begun its transaction; the using block there still
