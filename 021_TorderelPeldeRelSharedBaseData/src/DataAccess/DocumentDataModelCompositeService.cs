@@ -34,11 +34,17 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataAccess
       {
       get
         {
+        bool initialized = _documentDataManager != null;
+        object syncLock = null;
         return
           LazyInitializer.EnsureInitialized
             (
             ref
               _documentDataManager,
+            ref
+              initialized,
+            ref
+              syncLock,
             () =>
               {
               // The factory both sets the field and returns it, so SetEnvironmentInfoUnit acts on
