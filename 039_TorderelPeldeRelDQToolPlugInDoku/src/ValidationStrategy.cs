@@ -29,8 +29,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer
 
         private DQToolPlugInStatus PlugInStatus
         {
-            // Made once and reused; InitPlugInStatus rewrites only two fields, so PlugInExceptions
-            // and HasErrors left by an earlier failed Execute stay in place.
+            // Made once and reused; InitPlugInStatus resets ExecuteByPackage, PlugInId, HasErrors
+            // and PlugInExceptions at the start of each Execute.
             get { return _plugInStatus ?? (_plugInStatus = new DQToolPlugInStatus()); }
         }
 
@@ -155,6 +155,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer
                 PlugInStatus.ExecuteByPackage = false;
                 // Set to a literal here; the issue holder is keyed by the parsed resource id.
                 PlugInStatus.PlugInId = 4;
+                PlugInStatus.HasErrors = false;
+                PlugInStatus.PlugInExceptions.Clear();
             }
         }
 
