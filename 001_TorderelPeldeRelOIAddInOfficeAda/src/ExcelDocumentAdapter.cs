@@ -949,14 +949,21 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 null,
                 this))
             {
-                // Excel's value is assigned to a DateTime. Nothing is caught here, so a
-                // COMException from Excel reaches the caller of GetProperty, unlike in
-                // GetBuiltInDocumentProperty.
-                DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
-                // DateTime.ToString with a culture uses the general "G" pattern, so the string
-                // holds both the date and the time in the current culture's short date and long
-                // time formats.
-                propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
+                // Excel's value is assigned to a DateTime. As in GetBuiltInDocumentProperty, a
+                // COMException, raised when Excel cannot deliver the property (e.g. the last save
+                // time of a workbook never saved), becomes an empty string.
+                try
+                {
+                    DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
+                    // DateTime.ToString with a culture uses the general "G" pattern, so the string
+                    // holds both the date and the time in the current culture's short date and
+                    // long time formats.
+                    propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
+                }
+                catch (COMException)
+                {
+                    propertyValue = string.Empty;
+                }
 
                 scope.SetScopeReturnValue($"property = {builtInProperty} | property-value = {propertyValue}");
             }
@@ -985,9 +992,16 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 this))
             {
                 // Reads the same native date as the DateTime strategy and formats it the same way
-                // before the part is taken.
-                DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
-                propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
+                // before the part is taken; a value Excel cannot deliver gives an empty string.
+                try
+                {
+                    DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
+                    propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
+                }
+                catch (COMException)
+                {
+                    propertyValue = string.Empty;
+                }
 
                 if (!string.IsNullOrEmpty(propertyValue))
                 {
@@ -1025,8 +1039,15 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             {
                 // Same read and formatting as the date strategy; only the part index below
                 // differs.
-                DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
-                propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
+                try
+                {
+                    DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
+                    propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
+                }
+                catch (COMException)
+                {
+                    propertyValue = string.Empty;
+                }
 
                 if (!string.IsNullOrEmpty(propertyValue))
                 {
