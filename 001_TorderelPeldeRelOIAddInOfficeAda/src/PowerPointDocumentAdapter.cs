@@ -697,7 +697,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 					{
 						try
 						{
-							documentMetadata.Add(docProp.Name, docProp.Value);
+							documentMetadata.Add(docProp.Name, Convert.ToString((object)docProp.Value, CultureInfo.CurrentCulture));
 							scope.RecordInformation($@"ADDED: {docProp.Name} | {docProp.Value}");
 						}
 						finally
