@@ -1,8 +1,9 @@
 /*
  * The add-in's jobs in Outlook through its ribbon callbacks: archiving the open mail as a new DMS
  * document (the mail as .msg and its attachments, the subject as index value), and archiving the
- * mails selected in the explorer, each as a DMS document of its own; sent mails are archived once
- * the ribbon's toggle switched from sending only to sending and archiving.
+ * mails selected in the explorer, each as a DMS document of its own, with the mail's fields that
+ * the profile maps; sent mails are archived once the ribbon's toggle switched from sending only to
+ * sending and archiving.
  */
 using System;
 using System.IO;
@@ -86,6 +87,27 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
                 var archived = Find(mail.Subject);
                 Assert.Equal(2, archived.NumElems);
                 Assert.EndsWith("bestellung.pdf", archived.SubDocument(1).FileFullName);
+            }
+        }
+
+        [Fact]
+        public void TheImportanceAndFolderOfTheMailFillTheirMappedFields()
+        {
+            using (OfficeHost.UseProfiles(
+                "<OiProfileArchiveMail Name=\"Wichtigkeit\" Application=\"Outlook\" Ddc=\"I_ARCHIV\" Mask=\"Archiv\" ArchiveAttachments=\"false\" AttachmentsRule=\"All\">" +
+                "<FieldMapping SourceType=\"Anwendung\" SourceField=\"Subject\" MaskField=\"BETREFF\" />" +
+                "<FieldMapping SourceType=\"Anwendung\" SourceField=\"Importance\" MaskField=\"BETREFF_EXT\" />" +
+                "<FieldMapping SourceType=\"Anwendung\" SourceField=\"Parent\" MaskField=\"ERLEDIGUNG_BEZ\" /></OiProfileArchiveMail>"))
+            {
+                var mail = Receive("Mahnung " + Guid.NewGuid(), "mahnung.txt", Encoding.UTF8.GetBytes("Mahnung"));
+                mail.Importance = 2;
+                mail.Display();
+
+                addIn.ArchiveNew(new RibbonControl("cmdArchiveNew"));
+
+                var archived = Find(mail.Subject);
+                Assert.Equal("2", archived.GetProperty("BETREFF_EXT"));
+                Assert.Equal(((FolderClass)mail.Parent).Name, archived.GetProperty("ERLEDIGUNG_BEZ"));
             }
         }
 
