@@ -1,7 +1,8 @@
 /*
  * Runs Register.exe with its switches on a scratch machine that has Word and Outlook 2016 and the
  * default DmsConfigDb.xml (office integration and DMS client installed under the home folder), and
- * checks the add-in keys, the legacy cleanup, the INI opt-outs and the trace level it leaves.
+ * checks the add-in keys, the legacy cleanup, the INI opt-outs and the trace level it leaves; the
+ * help and a 64-bit Office leave the add-ins alone.
  */
 using System;
 using System.IO;
@@ -98,6 +99,26 @@ namespace Register.Tests
 
             Assert.Equal("Warning", _machine.GetValue(Tracing, "Level"));
             Assert.Contains("BEG Register.exe", File.ReadAllText(Path.Combine(_machine.Home, LogFolder, "DMSOiRegister.log")));
+        }
+
+        [Fact]
+        public void Help_ShowsTheSwitchesAndChangesNoAddIn()
+        {
+            _machine.SetKey(@"HKCR\ODMA32\PELDEREL\ACTIVE");
+
+            Assert.Equal(0, _machine.Run("/H"));
+
+            Assert.False(_machine.HasKey(Word));
+        }
+
+        [Fact]
+        public void Run_EndsWithErrorOnA64BitOffice()
+        {
+            _machine.SetKey(@"HKLM\Software\Microsoft\Office\16.0\Outlook", "Bitness", "x64");
+
+            Assert.Equal(1, _machine.Run("/OI"));
+
+            Assert.False(_machine.HasKey(Word));
         }
 
         [Fact]
