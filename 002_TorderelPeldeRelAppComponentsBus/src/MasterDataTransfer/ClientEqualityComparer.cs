@@ -138,7 +138,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             // The value read here is the Guid, not a number, so the hash follows the gate field
             // that Equals checks first.
             var clientNumber = client.Guid;
-            return clientNumber.GetHashCode();
+            return (clientNumber ?? string.Empty).GetHashCode();
         }
 
         #endregion IEqualityComparer<IClient> Members
