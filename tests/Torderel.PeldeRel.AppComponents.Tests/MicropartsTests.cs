@@ -19,6 +19,8 @@ namespace Torderel.PeldeRel.AppComponents.Tests
         public void Dispose()
         {
             Ui.Forget();
+            foreach (string file in Directory.GetFiles(AppComponents.ExportFolder))
+                File.Delete(file);
         }
 
         [Fact]
@@ -72,6 +74,23 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             string html = Directory.GetFiles(AppComponents.ExportFolder, "*.html").Single();
             Assert.Contains("<td>4711</td>", File.ReadAllText(html));
             Assert.Contains("von Müller geöffnet", File.ReadAllText(Path.ChangeExtension(html, ".csv"), System.Text.Encoding.Default));
+        }
+
+        [Fact]
+        public void ReportDialog_TakesTheHeadersInAnyOrder_AndQuotesACsvValueHoldingTheSeparator()
+        {
+            var report = AppComponents.Service<IDmsReportDialogService>();
+            Assert.True(report.Init("Papierkorb", 2));
+            Assert.True(report.SetColHeaderText(1, "Grund"));
+            Assert.True(report.SetColHeaderText(0, "Dokument"));
+            Assert.True(report.AddReportItem(0, "4711"));
+            Assert.True(report.AddReportItem(1, "geöffnet von Müller; Otto"));
+            Ui.WhenShown<ReportDialogView>(view => view.Save.PerformClick());
+
+            Assert.True(report.ShowReport(true));
+
+            string csv = Directory.GetFiles(AppComponents.ExportFolder, "*.csv").Single();
+            Assert.Equal(new[] { "Dokument;Grund", "4711;\"geöffnet von Müller; Otto\"" }, File.ReadAllLines(csv, System.Text.Encoding.Default));
         }
     }
 }
