@@ -733,10 +733,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             //Für das Ergebnis keine leeren Guids zulassen
             foreach (ICaseFile caseFile in caseFileList)
             {
-                // Found files with an empty GUID are left out, so a requested Guid.Empty is always
-                // reported as not found.
-                Guid itemGuid = new Guid(caseFile.Guid);
-                if (itemGuid != Guid.Empty)
+                // Found files with an empty or unparsable GUID are left out, so a requested
+                // Guid.Empty is always reported as not found.
+                Guid itemGuid;
+                if (Guid.TryParse(caseFile.Guid, out itemGuid) && itemGuid != Guid.Empty)
                 {
                     resultGuids.Add(itemGuid);
                 }
