@@ -78,6 +78,18 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn.Tests
         }
 
         [Fact]
+        public void ExecuteMdiTab_ReusesTheFilterOfTheSamePageInTheSameContext()
+        {
+            var workplace = StartEntry("DMSPro");
+
+            workplace.Execute(MdiTab + "ø5ø20øIDXø1");
+            workplace.Execute(MdiTab + "ø7ø12øIDXø1");
+            workplace.Execute(MdiTab + "ø9ø12øIDXø1");
+
+            Assert.Equal(new[] { "7", "7" }, ListExecuterProbe.Runs.Select(state => (string)state["Filter"]));
+        }
+
+        [Fact]
         public void Init_LocksTheCategoryListsWhenTheActiveDmsIsNotDmsPro()
         {
             var workplace = StartEntry("DMSClassic");
@@ -98,6 +110,20 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn.Tests
 
             Assert.Null(window.ToolWindow.Group);
             Assert.Empty(dockBar.Group.Windows);
+        }
+
+        [Fact]
+        public void ExecuteQuickInfo_ClosesTheLockedReceiptsWindowAndLeavesTheDocumentsWindow()
+        {
+            var workplace = StartEntry("DMSPro");
+            var dockBar = (DockBarManager)workplace.RootWorkItem.Services.Get<IDockBarManager>();
+            var documents = dockBar.AddWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Dokumente", new Control());
+            var receipts = dockBar.AddWindow("Torderel.PeldeRel.PlugIn.Arbeitsplatz.Window.Belege", new Control());
+
+            workplace.Execute("Torderel.PeldeRel.PlugIn.Arbeitsplatz.SmartPartKey.QuickInfoø5øBelege");
+
+            Assert.Null(receipts.ToolWindow.Group);
+            Assert.Equal(new[] { documents.ToolWindow }, dockBar.Group.Windows);
         }
 
         [Fact]
