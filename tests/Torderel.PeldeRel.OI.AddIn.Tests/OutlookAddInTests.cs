@@ -112,6 +112,26 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
         }
 
         [Fact]
+        public void AnExcludeRuleArchivesTheAttachmentsOfTheTypesNotListed()
+        {
+            using (OfficeHost.UseProfiles(
+                "<OiProfileArchiveMail Name=\"Ohne Programme\" Application=\"Outlook\" Ddc=\"I_ARCHIV\" Mask=\"Archiv\" ArchiveAttachments=\"true\" " +
+                "AttachmentsRule=\"Exclude\" AttachmentsList=\"EXE;DOCX;\"><FieldMapping SourceType=\"Anwendung\" SourceField=\"Subject\" MaskField=\"BETREFF\" /></OiProfileArchiveMail>"))
+            {
+                var mail = Receive("Vertrag " + Guid.NewGuid(), "vertrag.doc", Encoding.UTF8.GetBytes("Vertrag"));
+                ((AttachmentsClass)mail.Attachments).Add("setup.exe", "setup.exe", Encoding.UTF8.GetBytes("MZ"));
+                mail.Save();
+                mail.Display();
+
+                addIn.ArchiveNew(new RibbonControl("cmdArchiveNew"));
+
+                var archived = Find(mail.Subject);
+                Assert.Equal(2, archived.NumElems);
+                Assert.EndsWith("vertrag.doc", archived.SubDocument(1).FileFullName);
+            }
+        }
+
+        [Fact]
         public void SentMailsAreArchivedOnlyInTheSendAndArchiveMode()
         {
             var sentOnly = Compose("Angebot " + Guid.NewGuid());
