@@ -95,6 +95,24 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.Tests
         }
 
         [Fact]
+        public void CaseFileSemantic_KeepsANewlyTypedRubrum_AndClearsTheCaseFileNumber()
+        {
+            using (var form = new IndexForm())
+            {
+                var caseFile = form.CaseFile(form.Order(form.Client(form.Company())), form.Employee("Schulz, Petra"), form.Employee("Berger, Dr. Hans"));
+                form["RA_AKTEN_NR"] = caseFile.CaseFileReference.Number;
+                IndexForm.Service<IMaskSemanticBase>("Lawfile_MaskSemantic").Execute("RA_AKTEN_NR", form.Mask);
+
+                form["RA_RUBRUM"] = "Neue Sache";
+                IndexForm.Service<IMaskSemanticBase>("Lawfile_MaskSemantic").Execute("RA_RUBRUM", form.Mask);
+
+                Assert.Equal("Neue Sache", form["RA_RUBRUM"]);
+                Assert.Equal(string.Empty, form["RA_AKTEN_NR"]);
+                Assert.Equal(string.Empty, form["RA_SB"]);
+            }
+        }
+
+        [Fact]
         public void CompanyStructureSemantic_NamesTheCompanyBranchAndSubjectGroupOfTheirIds()
         {
             using (var form = new IndexForm())
