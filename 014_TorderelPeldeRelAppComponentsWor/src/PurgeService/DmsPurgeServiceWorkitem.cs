@@ -183,23 +183,23 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.PurgeService
         public void PurgeDocumentsFromRecyclebin(MultiIndexRequestData requestData, int userId, string archiveName)
         {
             var waitingDialog = WaitDialogManager.CreateWaitDialogInOwnThreadIndeterminateShowSubStatusText(this, canCancel: true, canShowDetails: false, customParentHandle: null, title: @"Endgültiges Löschen der Dokumente");
-            waitingDialog.SubStatusText = @"Überprüfe Dokumentinformationen für Löschvorgang";
-            IList<string> documentsToDelete;
-            int documentNbr;
-            if (requestData.UseOnlySelected)
-            {
-                // Selected entries are frontend IDs converted through ConvertFrontendUidToGuid.
-                // The all-documents path reads UNIQUE_DOK_ID directly from the mask cursor.
-                documentsToDelete = ReadSelectedDocuments(requestData.SelectedDocuments, requestData.SelectedDocumentsCount, archiveName);
-                documentNbr = requestData.SelectedDocumentsCount;
-            }
-            else
-            {
-                documentsToDelete = ReadAllDocuments(requestData.Mask, requestData.AllDocumentsCount);
-                documentNbr = requestData.AllDocumentsCount;
-            }
             try
             {
+                waitingDialog.SubStatusText = @"Überprüfe Dokumentinformationen für Löschvorgang";
+                IList<string> documentsToDelete;
+                int documentNbr;
+                if (requestData.UseOnlySelected)
+                {
+                    // Selected entries are frontend IDs converted through ConvertFrontendUidToGuid.
+                    // The all-documents path reads UNIQUE_DOK_ID directly from the mask cursor.
+                    documentsToDelete = ReadSelectedDocuments(requestData.SelectedDocuments, requestData.SelectedDocumentsCount, archiveName);
+                    documentNbr = requestData.SelectedDocumentsCount;
+                }
+                else
+                {
+                    documentsToDelete = ReadAllDocuments(requestData.Mask, requestData.AllDocumentsCount);
+                    documentNbr = requestData.AllDocumentsCount;
+                }
                 var docNbr = 0;
                 // determine user by id
                 var userSchemaPersistenceService = DmsServiceProvider.GetService<IUserSchemaPersistenceService>();
