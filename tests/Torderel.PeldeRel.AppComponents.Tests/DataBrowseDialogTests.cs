@@ -78,5 +78,27 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             Assert.Contains("zu viele", message);
             Assert.Null(context.ResultDto);
         }
+
+        [Fact]
+        public void ClientPicker_NarrowedAfterTooManyHits_ShowsTheRowsWithoutTheMessage()
+        {
+            var context = new BrowseDialogContextInfo { CountThreshold = 1 };
+            int rows = -1;
+            string message = null;
+            Ui.WhenShown<DataBrowseDialogView>(view =>
+            {
+                view.Filter.Text = name;
+                view.Search.PerformClick();
+                view.Filter.Text = name + " Nord";
+                view.Search.PerformClick();
+                rows = view.Rows.Items.Count;
+                message = view.Message.Text;
+            });
+
+            Picker(ClientPicker).ShowDataBrowseDialog(ref context);
+
+            Assert.Equal(1, rows);
+            Assert.Equal(string.Empty, message);
+        }
     }
 }
