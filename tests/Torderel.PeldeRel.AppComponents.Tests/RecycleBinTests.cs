@@ -79,7 +79,8 @@ namespace Torderel.PeldeRel.AppComponents.Tests
 
             Assert.Equal("0", State(document));
             Assert.Equal("Dokument aus dem Papierkorb wiederhergestellt - Scanner, Otto", Archive.Stored(document).GetProperty("SvRevComment"));
-            Assert.Equal(1, report.ColumnTextsPerRow.Count);
+            Assert.Equal(new[] { "Dokumentnummer", "Fehlertext" }, report.HeaderText);
+            Assert.Empty(report.ColumnTextsPerRow);
         }
 
         [Fact]
@@ -111,6 +112,19 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             Assert.Equal(11, Records("DeleteDocument").Single().State);
             Assert.Equal(document.GetProperty("DOKU_NR"), row[0]);
             Assert.StartsWith("Dokument ist im Zugriff durch Müller, Hans", row[1]);
+        }
+
+        [Fact]
+        public void Delete_OfADocumentHeldByAUserUnknownToTheDms_LeavesIt_AndGoesOnWithTheNext()
+        {
+            IDocument held = Archive.Archived(Archive.Number(), "Bescheid"), other = Archive.Archived(Archive.Number(), "Rechnung");
+            Archive.HeldByMueller(held);
+            AppComponents.Sql("DELETE FROM XSUSR_Schema WHERE VOLLNAME = 'MUELLER'");
+
+            WorkItem<IDmsDeleteServiceWorkItem>().MoveDocumentsToRecyclebin(new[] { held.GetProperty("UNIQUE_DOK_ID"), other.GetProperty("UNIQUE_DOK_ID") }, user, "I_ARCHIV");
+
+            Assert.Equal(new[] { "0", "65535" }, new[] { State(held), State(other) });
+            Assert.StartsWith("Dokument ist im Zugriff durch MUELLER", Records("DeleteDocument").Single(record => record.State == 11).Message);
         }
 
         [Fact]
