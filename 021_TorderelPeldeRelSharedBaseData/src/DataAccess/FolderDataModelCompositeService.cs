@@ -165,11 +165,12 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataAccess
     /// <summary>
     /// Reads the folders matched by the filter and checks them one by one with IsFolderEmpty. The
     /// result holds the verdict for the last folder checked, and the loop stops at the first folder
-    /// that has registers, so a single non-empty folder blocks the whole delete.
+    /// that has registers, so a single non-empty folder blocks the whole delete. A filter that
+    /// matches no folder passes, and Delete deletes nothing.
     /// </summary>
     private bool GuardFolderChildren(Expression<Func<IFolder, bool>> filterExpression)
       {
-      bool result = false;
+      bool result = true;
 
       if (filterExpression == null)
         {
