@@ -131,6 +131,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
             Assert.Equal(1, registers.Delete(r => r.Identifier == register.Identifier));
             Assert.Equal(1, folders.Delete(f => f.Identifier == folder.Identifier));
             Assert.Equal(1, areas.Delete(a => a.Identifier == area.Identifier));
+            Assert.Equal(0, folders.Delete(f => f.Identifier == folder.Identifier));
+            Assert.Equal(0, areas.Delete(a => a.Identifier == area.Identifier));
         }
     }
 }
