@@ -86,6 +86,20 @@ namespace Torderel.TaskCreator.Tests
         }
 
         [Fact]
+        public void TaskKonfig_TakesAnActionWithOnlyItsPath_AndListsOfOneValue()
+        {
+            var konfig = Path.Combine(_root, "Bereinigung.json");
+            File.WriteAllText(konfig, @"{ ""TaskName"": ""Bereinigung"", ""TaskFolder"": ""\\"", ""TaskCreation"": ""task_create"",
+                ""MonthlyTrigger_1"": { ""StartBoundary"": ""2025-01-01T08:00"", ""Months"": [ ""July"" ], ""Days"": [ 15 ] },
+                ""ExecAction_1"": { ""ActionPath"": ""K0005427\\Bereinigung.sh"" } }");
+
+            Run("/TaskKonfig:" + konfig);
+
+            Assert.Equal(new[] { "15" }, Element("Triggers/CalendarTrigger").Descendants(Task + "Day").Select(day => day.Value));
+            Assert.EndsWith("Bereinigung.sh", Element("Actions/Exec/Command").Value);
+        }
+
+        [Fact]
         public void Update_ChangesTheTaskWhileCreateLeavesItAsItIs()
         {
             string[] Trigger(string days) => new[] { "[DailyTrigger", "-StartBoundary", "2025-01-01T08:00", "-DaysInterval", days + "]" };
