@@ -125,6 +125,18 @@ namespace Torderel.TaskCreator.Tests
             Assert.Contains("InvalidTaskNameException", LastProtocolLine);
         }
 
+        [Fact]
+        public void Remove_TakesTheSwitchAfterTheArguments()
+        {
+            var taskFile = Path.Combine(_root, "tasks", "Torderel", "Bereinigung.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(taskFile));
+            Run("-TaskName", "Bereinigung", "-TaskFolder", @"\Torderel", "-TaskUser", "tester", "-TaskCreation", "task_create");
+            Assert.True(File.Exists(taskFile));
+
+            Run("-TaskName", "Bereinigung", "-TaskFolder", @"\Torderel", "/Remove");
+            Assert.False(File.Exists(taskFile));
+        }
+
         [Theory]
         [InlineData("InvalidArgumentException Argument Foo is not valid", "-Foo", "bar")]
         [InlineData("InvalidRepetitionIntervalException False Format", "[DailyTrigger", "-RepetitionInterval", "1h]")]
