@@ -403,6 +403,11 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
 						DmsRecorder.Record(Reasons.MethodBody, OpCodes.KonfigToolWorkflowModule.BelegstatusRenameWorkItem, "Warten ...");
 						System.Threading.Thread.Sleep(1000);
 					}
+					// When the run goes on, the answer is cleared, so a later cancel waits for its own.
+					if(progress.IsCanceled == false)
+					{
+						progress.IsQuestionAnswered = false;
+					}
 				}
 
 				// After a confirmed cancel, IsCanceled stays true, so every remaining document is
