@@ -454,6 +454,12 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
                                 "Warten ...");
                             System.Threading.Thread.Sleep(1000);
                         } while (!progress.IsQuestionAnswered);
+                        // When the run goes on, the answer is cleared, so a later cancel waits
+                        // for its own.
+                        if (!progress.IsCanceled)
+                        {
+                            progress.IsQuestionAnswered = false;
+                        }
                     }
 
                     // After a confirmed cancel, this check fails for every remaining number. The
