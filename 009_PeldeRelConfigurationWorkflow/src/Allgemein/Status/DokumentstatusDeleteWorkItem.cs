@@ -408,6 +408,11 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
                                 break;
                         }
 
+                    // While the run goes on, an earlier answer is cleared, so a later cancel
+                    // waits for its own answer.
+                    if (!progress.IsCanceled)
+                        progress.IsQuestionAnswered = false;
+
                     // After "No" IsCanceled is false again and processing continues; after "Yes"
                     // it stays true, so this and every later document is skipped.
                     if (!progress.IsCanceled)
