@@ -253,6 +253,7 @@ namespace PeldeRel.Configuration.Data.Services
                 {
                     while (!progress.IsQuestionAnswered && progress.IsCanceled)
                         Thread.Sleep(50);
+                    progress.IsQuestionAnswered = false; // a later cancel waits for its own answer
                     if (progress.IsCanceled)
                         return false;
                 }
