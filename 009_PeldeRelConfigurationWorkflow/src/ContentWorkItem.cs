@@ -782,8 +782,10 @@ namespace PeldeRel.Configuration.Workflow
             using (DmsRecorder.RecordScope(Reasons.Start, OpCodes.KonfigToolWorkflowModule.ContentWorkItem, nameof(IsK0000128Installed), "PeldeRel.Configuration", this))
             {
                 // Looks up component "K0000128" in the environment manager and asks whether its
-                // installation succeeded; nothing is cached, so every gate queries again.
-                return this.Services.Get<IEnvironmentManager>().GetComponent("K0000128").IsSuccessfullyInstalled();
+                // installation succeeded; a component that is not registered counts as not
+                // installed. Nothing is cached, so every gate queries again.
+                var component = this.Services.Get<IEnvironmentManager>().GetComponent("K0000128");
+                return component != null && component.IsSuccessfullyInstalled();
             }
         }
 
