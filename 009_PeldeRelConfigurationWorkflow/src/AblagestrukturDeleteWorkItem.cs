@@ -743,7 +743,7 @@ namespace PeldeRel.Configuration.Workflow
 				var environmentManager = Services.Get<Framework.Environment.IEnvironmentManager>();
 				var component = environmentManager.GetComponent( "K0000128" );
 
-				return component.IsSuccessfullyInstalled();
+				return component != null && component.IsSuccessfullyInstalled();
 			}
 		}
 
