@@ -352,6 +352,7 @@ namespace PeldeRel.Configuration.Workflow
                                             //
                                             
                                             worker.WorkerSupportsCancellation = true;
+                                            Exception workerError = null;
                                             // The lambdas below capture this progress object;
                                             // RunWorkerCompleted closes it.
                                             using (IWaitingProgress waitingProgress = Services.Get<IWaitingManager>().AddNewWaitingProgress(this))
@@ -371,8 +372,8 @@ namespace PeldeRel.Configuration.Workflow
                                                 // captured synchronization context, which in Windows
                                                 // Forms is the UI thread, so the window is closed
                                                 // from that thread.
-                                                worker.RunWorkerCompleted += delegate
-                                                { waitingProgress.Close(); };
+                                                worker.RunWorkerCompleted += (sender, e) =>
+                                                { workerError = e.Error; waitingProgress.Close(); };
                                                 // The handlers above are attached in any case, but
                                                 // the worker is started only when a progress object
                                                 // was returned.
@@ -387,6 +388,10 @@ namespace PeldeRel.Configuration.Workflow
                                                     waitingProgress.Show(smartPart as Control);
                                                 }
 
+                                            }
+                                            if (workerError != null)
+                                            {
+                                                throw new InvalidOperationException(workerError.Message, workerError);
                                             }
                                         }
                                         else
