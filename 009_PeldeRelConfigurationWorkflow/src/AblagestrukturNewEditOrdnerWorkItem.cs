@@ -377,6 +377,7 @@ namespace PeldeRel.Configuration.Workflow
                                             // WaitingProgressCanceled, because BackgroundWorker
                                             // throws on CancelAsync otherwise.
                                             worker.WorkerSupportsCancellation = true;
+                                            Exception workerError = null;
 
                                             using (IWaitingProgress waiting = Services.Get<IWaitingManager>().AddNewWaitingProgress(this))
                                             {
@@ -386,7 +387,11 @@ namespace PeldeRel.Configuration.Workflow
                                                 worker.DoWork += (sender, e) => this.ArpManager.ChangeArpValuesForDocument(this.previousValues.Name, ordner.Bereich, ordner, null, waiting);
 
                                                 ////// What should happen when the operation is complete.
-                                                worker.RunWorkerCompleted += (sender, e) => waiting.Close();
+                                                worker.RunWorkerCompleted += (sender, e) =>
+                                                {
+                                                    workerError = e.Error;
+                                                    waiting.Close();
+                                                };
 
                                                 // Without a progress object, the worker is never
                                                 // started and no documents are updated.
@@ -403,6 +408,10 @@ namespace PeldeRel.Configuration.Workflow
                                                     // as-cast gives null if it is not a Control.
                                                     waiting.Show(this.smartPart as Control);
                                                 }
+                                            }
+                                            if (workerError != null)
+                                            {
+                                                throw new InvalidOperationException(workerError.Message, workerError);
                                             }
                                         }
                                         else
