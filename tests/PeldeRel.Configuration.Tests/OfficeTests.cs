@@ -1,6 +1,7 @@
 /*
  * Tests of the Office integration's page for Word: the profiles of the office integration's file
- * are shown and saved back, and a profile without index mask keeps the page from saving.
+ * are shown and saved back, and a profile without index mask keeps the page from saving and, on
+ * "Speichern", the tool open, though a later Office page saves.
  */
 using System;
 using System.Collections.Generic;
@@ -60,6 +61,31 @@ namespace PeldeRel.Configuration.Tests
                 Assert.Same(faulty, ((Dictionary<string, OiProfileBase>)page.State["PeldeRel.InvalidProfileList"]).Values.Single());
                 Assert.Equal(OiProfileUseageState.Invalid, faulty.Status.UsageState);
                 Assert.Equal(before, File.ReadAllText(OfficeIntegrationService.ProfilesFile));
+            }
+            finally
+            {
+                Profiles(page).Remove(faulty);
+            }
+        }
+
+        [Fact]
+        public void PageThatFailsKeepsTheToolOpenThoughALaterOfficePageSaves()
+        {
+            var page = WordPage();
+            var faulty = new OiProfileArchive(OiApplication.Word) { Name = "Ohne Maske", Ddc = "I_ARCHIV", Mask = string.Empty, SectionKey = "OiProfileArchive.Ohne Maske" };
+            Profiles(page).Add(faulty);
+            KonfigTool.Open("Excel");
+            // Back in the navigation tree, whose context holds "Speichern".
+            KonfigTool.Content.Deactivate();
+            KonfigTool.Content.Activate();
+            KonfigTool.Messages.Shown.Clear();
+            try
+            {
+                using (KonfigTool.Rows())
+                    Assert.True(KonfigTool.Execute("PeldeRel.Configuration.SaveSettings"));
+
+                Assert.Contains(KonfigTool.Messages.Shown, message => message.Key == "DMS90055");
+                Assert.False(KonfigTool.Shell.IsDisposed);
             }
             finally
             {
