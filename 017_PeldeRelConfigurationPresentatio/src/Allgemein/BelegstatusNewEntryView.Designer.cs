@@ -75,12 +75,12 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         /// <summary>Refresh info</summary>
         public event System.EventHandler RefreshSmartPartInfo;
 
-        /// <summary>When Return is pressed, execute controller action to save the value</summary>
+        /// <summary>When Return is pressed while OK is enabled, execute controller action to save the value</summary>
         /// <param name="sender">Sender</param>
         /// <param name="e">KeyEventArgs</param>
         private void TxtBelegstatusKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            if (e.KeyCode == System.Windows.Forms.Keys.Return)
+            if (e.KeyCode == System.Windows.Forms.Keys.Return && this.btnOk.Enabled)
             {
                 Torderel.Framework.ActionModel.IActionSource actionSource;
                 actionSource = this.Controller.ActionSourceHost.GetActionSource("PeldeRel.Configuration.Presentation.BelegstatusNewEntrySaveAction");
