@@ -187,7 +187,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         /// <param name="e">Der KeyDown-Ereignisparameter.</param>
         private void TxtBelegstatusKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Return)
+            if (e.KeyCode == Keys.Return && this.btnOk.Enabled)
             {
                 IActionSource actionSourceSave = Controller.ActionSourceHost.GetActionSource("PeldeRel.Configuration.Presentation.BelegstatusRenameEntrySaveAction");
                 if (actionSourceSave != null)
