@@ -182,7 +182,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         
         private void BtnUpBelegstatusClick(object sender, EventArgs e)
         {
-            // ActiveRow must not be null here.
+            // The buttons start enabled, so no row may be active yet.
+            if (gridBelegstatus.ActiveRow == null)
+                return;
             var selectedRow = gridBelegstatus.ActiveRow.BindedObject as IStatus;
             IStatus previousRow = null;
             foreach (var item in gridBelegstatus.GetRows())
@@ -229,6 +231,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         /// </summary>
         private void BtnDownBelegstatusClick(object sender, EventArgs e)
         {
+            if (gridBelegstatus.ActiveRow == null)
+                return;
             var selectedRow = gridBelegstatus.ActiveRow.BindedObject as IStatus;
             IStatus previousRow = null;
             foreach (var item in gridBelegstatus.GetRows())
