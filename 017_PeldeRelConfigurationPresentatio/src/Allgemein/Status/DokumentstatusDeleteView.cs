@@ -130,9 +130,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
 		private void SetDataBindings()
 		{
-			// OnPropertyChanged pushes a new selection to the binding source at once rather than
-			// on validation.
-			this.cmbStatus.DataBindings.Add(new Binding("SelectedValue", this.bindingSource, "StatusBez", true, DataSourceUpdateMode.OnPropertyChanged));
+			// The selected value follows the StatusBez of the binding source's current item and is
+			// never written back to that item.
+			this.cmbStatus.DataBindings.Add(new Binding("SelectedValue", this.bindingSource, "StatusBez", true, DataSourceUpdateMode.Never));
 		}
 
 		#region public SmartPart Members
