@@ -127,7 +127,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             // contains the placeholder.
             this.lblHinweisOben.Text = this.lblHinweisOben.Text.Replace("in \"{2}\" umbenannt", "gelöscht");
             this.lblHinweisOben.Text = this.lblHinweisOben.Text.Replace("{2}", Controller.FilterNewStatus.StatusBez);
-            this.lblHinweisOben.Text = this.lblHinweisOben.Text.Replace("aktualisieren", "löschen oder zu aktualisieren");
+            this.lblHinweisOben4.Text = this.lblHinweisOben4.Text.Replace("aktualisieren", "löschen oder zu aktualisieren");
 
             this.lblHinweisUnten.Text = this.lblHinweisUnten.Text.Replace("werden.", "werden. Ggf. können die Filter auch gelöscht werden.");
             this.lblHinweisUnten.Text = this.lblHinweisUnten.Text.Replace("{2}", Controller.FilterNewStatus.StatusBez);
