@@ -304,8 +304,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             }
 
             // The first visible row's height sets the height of the header row and of each cell
-            // box.
-            int rowheight = grdFilter.GetRowAtVisibleIndex(0).Height;
+            // box; an empty grid has none.
+            int rowheight = grdFilter.GetRows().Count > 0 ? grdFilter.GetRowAtVisibleIndex(0).Height : 0;
             // The header row is repeated on every page that still has rows left. It holds column 0
             // in a 200-wide box at x = 80 and column 1 in a 420-wide box at x = 280.
             if (i < grdFilter.GetRows().Count)
