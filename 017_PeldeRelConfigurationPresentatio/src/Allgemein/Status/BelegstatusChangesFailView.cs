@@ -647,7 +647,21 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             }
 
             // The lower remedy text follows 20 below the last group, or below the upper block when
-            // no groups were drawn.
+            // no groups were drawn; if it does not fit above the margin, it goes to the next page.
+            if (y + 20 + e.Graphics.MeasureString(lblAbhilfeUnten.Text, normalFont, e.MarginBounds.Width, StringFormat.GenericTypographic).Height > e.MarginBounds.Bottom)
+            {
+                e.HasMorePages = true;
+                e.Graphics.DrawString(
+                    "Seite " + seitenNummer.ToString(),
+                    normalFont, Brushes.Black,
+                    new Rectangle(e.MarginBounds.Width / 2 + 80,
+                                                        e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
+                    StringFormat.GenericTypographic);
+
+                seitenNummer++;
+                return;
+            }
+
             e.Graphics.DrawString(lblAbhilfeUnten.Text,
                         normalFont, Brushes.Black,
                         new RectangleF(
