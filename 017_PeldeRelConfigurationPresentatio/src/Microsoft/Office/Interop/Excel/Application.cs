@@ -12,6 +12,7 @@ namespace Microsoft.Office.Interop.Excel
 
     [ComImport()]
     [Guid("000208D5-0000-0000-C000-000000000046")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [CoClass(typeof(ApplicationClass))]
     [TypeIdentifier()]
     public interface Application
@@ -29,6 +30,7 @@ namespace Microsoft.Office.Interop.Excel
 
     [ComImport()]
     [Guid("000208DA-0000-0000-C000-000000000046")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [TypeIdentifier()]
     public interface Workbook
     {
@@ -37,6 +39,7 @@ namespace Microsoft.Office.Interop.Excel
 
     [ComImport()]
     [Guid("000208D8-0000-0000-C000-000000000046")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [TypeIdentifier()]
     public interface Worksheet
     {
