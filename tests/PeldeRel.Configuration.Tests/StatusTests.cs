@@ -1,8 +1,11 @@
 /*
  * Tests of the page of the document and voucher statuses: adding a status through its dialog,
- * the refusal of a name that is there, and a reserved name becoming a standard status.
+ * the refusal of a name that is there, a reserved name becoming a standard status, and Return in
+ * an empty name saving nothing.
  */
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using PeldeRel.Configuration.Interface.Business;
 using PeldeRel.Configuration.Interface.Services;
 using Xunit;
@@ -65,6 +68,23 @@ namespace PeldeRel.Configuration.Tests
 
                 Assert.Equal("1", KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData().Single(status => status.StatusBez == "zur Unterschrift").StatusStandard);
                 Assert.Equal(new object[] { "zur Unterschrift" }, KonfigTool.Messages.Shown.Single(message => message.Key == "DMS90040").Value);
+            }
+        }
+
+        [Fact]
+        public void ReturnInAnEmptyNameSavesNothing()
+        {
+            using (KonfigTool.Rows())
+            {
+                int before = KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData().Count;
+                KonfigTool.Open("Dokument-/Belegstatus");
+                KonfigTool.InDialog("PeldeRel.Configuration.Presentation.DokumentstatusNewEntryAction", dialog =>
+                {
+                    var name = Application.OpenForms.Cast<Form>().Select(form => form.Controls.Find("txtDokumentstatus", true).SingleOrDefault()).Single(box => box != null);
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { new KeyEventArgs(Keys.Return) });
+                });
+
+                Assert.Equal(before, KonfigTool.Service<IDmsDataManger>().GetDokumentstatusData().Count);
             }
         }
     }
