@@ -137,7 +137,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
 
             IEnvironmentManager environmentManager = this.WorkItem.Services.Get<IEnvironmentManager>(true);
             IComponent comp = environmentManager.GetComponent("K0000150");
-            if (comp.IsSuccessfullyInstalled())
+            if (comp != null && comp.IsSuccessfullyInstalled())
             {
                 peldeRelProg = comp.ProgPathLocal;
             }
@@ -145,7 +145,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
             // Checked after the first component, so when both are installed this component's local
             // program path wins; when neither is, the result stays empty.
             comp = environmentManager.GetComponent("K0000128");
-            if (comp.IsSuccessfullyInstalled())
+            if (comp != null && comp.IsSuccessfullyInstalled())
             {
                 peldeRelProg = comp.ProgPathLocal;
             }
