@@ -930,7 +930,7 @@ namespace PeldeRel.Configuration.Presentation
                 {
                   // The cast assumes Thread.CurrentPrincipal is of the application's principal
                   // type; any other principal makes the cast throw.
-                  bool isComponentInstalled = this.EnvironmentManager.GetComponent(attribute.InstalledComponent).IsSuccessfullyInstalled() && ((NukoPrincipal) Thread.CurrentPrincipal).ApplicationAccessAllowed(attribute.InstalledComponent);
+                  bool isComponentInstalled = this.EnvironmentManager.GetComponent(attribute.InstalledComponent)?.IsSuccessfullyInstalled() == true && ((NukoPrincipal) Thread.CurrentPrincipal).ApplicationAccessAllowed(attribute.InstalledComponent);
                   this.installedComponentsDictionary.Add(attribute.InstalledComponent, isComponentInstalled);
                 }
 
