@@ -949,26 +949,36 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 null,
                 this))
             {
-                // Excel's value is assigned to a DateTime. As in GetBuiltInDocumentProperty, a
-                // COMException, raised when Excel cannot deliver the property (e.g. the last save
-                // time of a workbook never saved), becomes an empty string.
-                try
-                {
-                    DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
-                    // DateTime.ToString with a culture uses the general "G" pattern, so the string
-                    // holds both the date and the time in the current culture's short date and
-                    // long time formats.
-                    propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
-                }
-                catch (COMException)
-                {
-                    propertyValue = string.Empty;
-                }
+                propertyValue = this.GetDateTimePropertyText(builtInProperty);
 
                 scope.SetScopeReturnValue($"property = {builtInProperty} | property-value = {propertyValue}");
             }
 
             return propertyValue;
+        }
+
+        /// <summary>
+        ///     Gets a <see cref="DateTime" /> property value as text.
+        /// </summary>
+        /// <param name="builtInProperty">The name of the native data-time-property.</param>
+        /// <returns>The date and time as string, or an empty string.</returns>
+        private string GetDateTimePropertyText(object builtInProperty)
+        {
+            // Excel's value is assigned to a DateTime. As in GetBuiltInDocumentProperty, a
+            // COMException, raised when Excel cannot deliver the property (e.g. the last save
+            // time of a workbook never saved), becomes an empty string.
+            try
+            {
+                DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
+                // DateTime.ToString with a culture uses the general "G" pattern, so the string
+                // holds both the date and the time in the current culture's short date and
+                // long time formats.
+                return dateTime.ToString(CultureInfo.CurrentCulture);
+            }
+            catch (COMException)
+            {
+                return string.Empty;
+            }
         }
 
         /// <summary>
@@ -993,15 +1003,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             {
                 // Reads the same native date as the DateTime strategy and formats it the same way
                 // before the part is taken; a value Excel cannot deliver gives an empty string.
-                try
-                {
-                    DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
-                    propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
-                }
-                catch (COMException)
-                {
-                    propertyValue = string.Empty;
-                }
+                propertyValue = this.GetDateTimePropertyText(builtInProperty);
 
                 if (!string.IsNullOrEmpty(propertyValue))
                 {
@@ -1039,15 +1041,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             {
                 // Same read and formatting as the date strategy; only the part index below
                 // differs.
-                try
-                {
-                    DateTime dateTime = this.ExcelDocument.BuiltinDocumentProperties[builtInProperty].Value;
-                    propertyValue = dateTime.ToString(CultureInfo.CurrentCulture);
-                }
-                catch (COMException)
-                {
-                    propertyValue = string.Empty;
-                }
+                propertyValue = this.GetDateTimePropertyText(builtInProperty);
 
                 if (!string.IsNullOrEmpty(propertyValue))
                 {

@@ -1274,22 +1274,29 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       {
         var property = (WdBuiltInProperty)builtInProperty;
 
-        // The value is formatted with the current culture; like GetBuiltInDocumentProperty, a
-        // value Word cannot return, or one that is no DateTime, yields an empty string.
-        try
-        {
-          object value = WordDocument.BuiltInDocumentProperties[property].Value;
-          result = value is DateTime ? ((DateTime)value).ToString(CultureInfo.CurrentCulture) : string.Empty;
-        }
-        catch (COMException)
-        {
-          result = string.Empty;
-        }
+        result = GetDateTimePropertyText(property);
 
         scope.SetScopeReturnValue(string.Format("property = {0} | property-value = {1}", builtInProperty, result));
       }
 
       return result;
+    }
+
+    /// <summary>
+    /// The property's DateTime value in the current culture; a value Word cannot return, or one
+    /// that is no DateTime, gives an empty string.
+    /// </summary>
+    private string GetDateTimePropertyText(WdBuiltInProperty property)
+    {
+      try
+      {
+        object value = WordDocument.BuiltInDocumentProperties[property].Value;
+        return value is DateTime ? ((DateTime)value).ToString(CultureInfo.CurrentCulture) : string.Empty;
+      }
+      catch (COMException)
+      {
+        return string.Empty;
+      }
     }
 
     private string GetDatePartOfDateTimeProperty(object builtInProperty)
@@ -1310,15 +1317,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       {
         var property = (WdBuiltInProperty)builtInProperty;
 
-        try
-        {
-          object value = WordDocument.BuiltInDocumentProperties[property].Value;
-          result = value is DateTime ? ((DateTime)value).ToString(CultureInfo.CurrentCulture) : string.Empty;
-        }
-        catch (COMException)
-        {
-          result = string.Empty;
-        }
+        result = GetDateTimePropertyText(property);
 
         if (!string.IsNullOrEmpty(result))
         {
@@ -1351,15 +1350,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       {
         var property = (WdBuiltInProperty)builtInProperty;
 
-        try
-        {
-          object value = WordDocument.BuiltInDocumentProperties[property].Value;
-          result = value is DateTime ? ((DateTime)value).ToString(CultureInfo.CurrentCulture) : string.Empty;
-        }
-        catch (COMException)
-        {
-          result = string.Empty;
-        }
+        result = GetDateTimePropertyText(property);
 
         if (!string.IsNullOrEmpty(result))
         {

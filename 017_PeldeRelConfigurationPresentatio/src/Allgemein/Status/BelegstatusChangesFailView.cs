@@ -243,7 +243,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         /// </summary>
         private void PrintPage(object sender, PrintPageEventArgs e)
         {
-            var stringFormat = new StringFormat();
+            using var stringFormat = new StringFormat();
             string stringToPrint = lblHeader.Text;
 
             // Shrinks the margin area by two header lines at the top and two at the bottom.
@@ -274,10 +274,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             // allStringToPrint decides at the end whether another page is requested.
             string allStringToPrint = seitenNummer < 2 ? lblHeader.Text : String.Empty;
             int y = 0;
-            Font normalFont = new Font(FontFamily.GenericSansSerif, 10);
-            Font boldFont = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
-            try
-            {
+            using Font normalFont = new Font(FontFamily.GenericSansSerif, 10);
+            using Font boldFont = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
 
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             e.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
@@ -689,13 +687,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             else
             {
                 e.HasMorePages = false;
-            }
-            }
-            finally
-            {
-                normalFont.Dispose();
-                boldFont.Dispose();
-                stringFormat.Dispose();
             }
         }
 

@@ -214,7 +214,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
         private void PrintPage(object sender, PrintPageEventArgs e)
         {
-            StringFormat format = new StringFormat();
+            using StringFormat format = new StringFormat();
             string txt = this.lblHeader.Text;
             // The margin box loses two header lines at the top and two at the bottom, and its
             // height is then cut to whole lines. Example: margin height 900 and line height 13
@@ -242,8 +242,8 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
             // Every printed text uses these 10-point sans-serif fonts, not the on-screen label
             // fonts.
-            Font dmsFont = new Font(FontFamily.GenericSansSerif, 10);
-            Font dmsFontBold = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
+            using Font dmsFont = new Font(FontFamily.GenericSansSerif, 10);
+            using Font dmsFontBold = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
 
             e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
@@ -361,9 +361,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                 StringFormat.GenericTypographic);
                             // Advanced here so the next call prints the following page number.
                             this.seitenNummer++;
-                            dmsFont.Dispose();
-                            dmsFontBold.Dispose();
-                            format.Dispose();
                             return;
                         }
 
@@ -418,9 +415,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                 new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
                                 StringFormat.GenericTypographic);
                             this.seitenNummer++;
-                            dmsFont.Dispose();
-                            dmsFontBold.Dispose();
-                            format.Dispose();
                             return;
                         }
 
@@ -472,9 +466,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                 new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
                                 StringFormat.GenericTypographic);
                             this.seitenNummer++;
-                            dmsFont.Dispose();
-                            dmsFontBold.Dispose();
-                            format.Dispose();
                             return;
                         }
 
@@ -515,9 +506,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                                 new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
                                 StringFormat.GenericTypographic);
                             this.seitenNummer++;
-                            dmsFont.Dispose();
-                            dmsFontBold.Dispose();
-                            format.Dispose();
                             return;
                         }
 
@@ -548,9 +536,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
                     StringFormat.GenericTypographic);
                 this.seitenNummer++;
-                dmsFont.Dispose();
-                dmsFontBold.Dispose();
-                format.Dispose();
                 return;
             }
             e.Graphics.DrawString(
@@ -571,9 +556,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             // Reaching this line means no group ended the page early, so the closing text and this
             // page number print only on the last page.
             e.HasMorePages = false;
-            dmsFont.Dispose();
-            dmsFontBold.Dispose();
-            format.Dispose();
         }
 
         private void helpButton_Click(object sender, EventArgs e)
