@@ -93,7 +93,10 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
             }
             finally
             {
-                doc.AsDmsDocumentInternal().ReadOnly = true;
+                if (doc != null)
+                {
+                    doc.AsDmsDocumentInternal().ReadOnly = true;
+                }
             }
 
             return doc;
