@@ -213,6 +213,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                     CommitTransaction(_sqlTransaction);
                     _sqlTransaction.Dispose();
                     _sqlTransaction = null;
+                    transactionBegunByThisHandler = false;
                 }
 
                 savePoint = string.Empty;
@@ -236,6 +237,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                 {
                     _sqlTransaction.Dispose();
                     _sqlTransaction = null;
+                    transactionBegunByThisHandler = false;
                 }
             }
         }
