@@ -45,9 +45,9 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
         {
             get
             {
-                // Only the first added expression is handed to Read. When none was added, a single
-                // null filter is passed.
-                IEnumerable<TDto> dtos = _baseDataModelManager.Read(FilterExpressions.FirstOrDefault());
+                // Every added expression is handed to Read, which joins them with AND. When none
+                // was added, a single null filter is passed.
+                IEnumerable<TDto> dtos = _baseDataModelManager.Read(FilterExpressions.DefaultIfEmpty().ToArray());
 
                 return dtos;
             }
