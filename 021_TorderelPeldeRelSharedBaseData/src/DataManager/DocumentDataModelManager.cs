@@ -76,8 +76,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
         /// <param name="tableName">The data-table name (schema agnostic!) this manager handles.</param>
         protected DocumentDataModelManager(string dbSchemaName, string tableName)
         {
-            // Both names are kept separately. The bare TableName is used in the SELECT, the access
-            // table name and the mapper key. The bracketed form is used for the UPDATE and the
+            // Both names are kept separately. The bare TableName is used in the mapper key. The
+            // bracketed form is used for the SELECT with its access table, the UPDATE and the
             // column lookup.
             this.DbSchemaName = dbSchemaName;
             this.TableName = tableName;
@@ -273,8 +273,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
             bool firstToken;
             using (DmsRecorder.RecordScope(Reasons.MethodCalled, DocumentDataModelManagersModule.BuildSelectStatement))
             {
-                // With columns A and B and TableName "DOCS", the loop produces "SELECT [A], [B]
-                // FROM DOCS", which AddJoinForAcl then extends.
+                // With columns A and B, schema "dbo" and TableName "DOCS", the loop produces
+                // "SELECT [A], [B] FROM [dbo].[DOCS]", which AddJoinForAcl then extends.
                 sb = new StringBuilder("SELECT ");
                 firstToken = true;
                 foreach (string dataColumn in this.DataColumns)
@@ -292,9 +292,9 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                 }
 
                 sb.Append(" FROM ");
-                // The bare TableName is used here, so SQL Server resolves it against the
-                // connection's default schema rather than DbSchemaName.
-                sb.Append(this.TableName);
+                // The bracketed schema-qualified name is used here, so SQL Server resolves it
+                // against DbSchemaName rather than the connection's default schema.
+                sb.Append(this.FullyQualifiedTableName);
                 result = sb.ToString();
                 // The join is appended last because it adds the table alias directly after the
                 // FROM clause.
@@ -346,7 +346,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
         private IList<string> RetrieveDataColumns()
         {
             // OBJECT_ID receives the bracketed schema-qualified name as a parameter, so the lookup
-            // targets DbSchemaName even though the SELECT uses the bare table name.
+            // targets DbSchemaName, as the SELECT does.
             const string SqlForColumns = "SELECT name from sys.columns WHERE object_id = OBJECT_ID(@documentTableName)";
             IList<string> result = null;
 
@@ -426,9 +426,9 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
             }
             // get inner join information
             string accessList = effectiveUsers.ToString();
-            // For TableName "DOCS" the access table is "DOCSSysACLUserList", which is also used
-            // without a schema.
-            string accessTable = this.TableName + AccessTablePostfix;
+            // For schema "dbo" and TableName "DOCS" the access table is
+            // "[dbo].[DOCSSysACLUserList]", in the same schema as the documents.
+            string accessTable = string.Format(CultureInfo.CurrentCulture, "[{0}].[{1}{2}]", this.DbSchemaName, this.TableName, AccessTablePostfix);
 
             var sb = new StringBuilder(statement);
             sb.Append(" ");
