@@ -114,7 +114,9 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager {
                 // ReadOnly is set back to true in finally, so every returned record leaves this
                 // method marked read-only, which matches the rule that records are not changed
                 // through this manager.
-                dto.AsDmsDocumentInternal().ReadOnly = true;
+                if (dto != null) {
+                    dto.AsDmsDocumentInternal().ReadOnly = true;
+                }
             }
 
             return dto;
