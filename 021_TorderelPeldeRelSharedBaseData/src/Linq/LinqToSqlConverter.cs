@@ -126,9 +126,9 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Linq
               {
                  whereCondition += " AND " + condition;
               }
-              else
+              else if (!string.IsNullOrEmpty(condition))
               {
-                 // When either side is empty, the current clause replaces the accumulated text.
+                 // When nothing has accumulated yet, the current clause becomes the text.
                  whereCondition = condition;
               }
            }
