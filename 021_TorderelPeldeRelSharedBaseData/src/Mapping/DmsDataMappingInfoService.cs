@@ -10,6 +10,7 @@
 namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
 {
     using System;
+    using System.Collections.Concurrent;
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
@@ -304,9 +305,9 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
                         tableName = tmpDto.AsMappingInfoProvider().TableName;
                         if (string.IsNullOrEmpty(tableName) == false)
                         {
-                            // This Add follows a false ContainsKey in the same call, so within one
-                            // thread it never meets an existing key.
-                            this.TableNameCache.Add(typeOfDto, tableName);
+                            // This store follows a false ContainsKey in the same call; a concurrent
+                            // store for the same type writes the same name.
+                            this.TableNameCache[typeOfDto] = tableName;
                         }
                         else
                         {
@@ -337,7 +338,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
                 {
                     this._mappingInfoCache = LazyInitializer.EnsureInitialized(
                         ref this._mappingInfoCache,
-                        () => { return new Dictionary<Type, IDictionary<string, Interfaces.Services.DataMappingInfo>>(); });
+                        () => { return new ConcurrentDictionary<Type, IDictionary<string, Interfaces.Services.DataMappingInfo>>(); });
                 }
                 return this._mappingInfoCache;
             }
@@ -351,7 +352,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
                 {
                     this._mappingInfoSequenceCache = LazyInitializer.EnsureInitialized(
                         ref this._mappingInfoSequenceCache,
-                        () => { return new Dictionary<Type, IEnumerable<Interfaces.Services.DataMappingInfo>>(); });
+                        () => { return new ConcurrentDictionary<Type, IEnumerable<Interfaces.Services.DataMappingInfo>>(); });
                 }
                 return this._mappingInfoSequenceCache;
             }
@@ -379,7 +380,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
                 {
                     this._tableNameCache = LazyInitializer.EnsureInitialized(
                         ref this._tableNameCache,
-                        () => { return new Dictionary<Type, string>(); });
+                        () => { return new ConcurrentDictionary<Type, string>(); });
                 }
                 return this._tableNameCache;
             }
@@ -619,11 +620,11 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
                 // entries with the same property name make Add throw ArgumentException.
                 propInfoDictionary.Add(item.Property.Name, item);
             }
-            // An existing entry is never replaced. The freshly built dictionary is dropped and an
+            // An entry found present is not replaced. The freshly built dictionary is dropped and an
             // error is recorded.
             if (this.MappingInfoCache.ContainsKey(typeOfDto) == false)
             {
-                this.MappingInfoCache.Add(typeOfDto, propInfoDictionary);
+                this.MappingInfoCache[typeOfDto] = propInfoDictionary;
             }
             else
             {
@@ -641,11 +642,11 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
             {
                 throw new ArgumentNullException("mappingInfo", "mappingInfo is <null>!");
             }
-            // The first sequence stored for a type is kept. Later ones are ignored without an
+            // A sequence found stored for a type is kept. Later ones are ignored without an
             // error, unlike in the per-name cache.
             if (this.MappingInfoSequenceCache.ContainsKey(typeOfDto) == false)
             {
-                this.MappingInfoSequenceCache.Add(typeOfDto, mappingInfo);
+                this.MappingInfoSequenceCache[typeOfDto] = mappingInfo;
             }
         }
 
