@@ -288,10 +288,16 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Services
             // InvalidOperationException, the field stays null, and the next lookup tries again.
             if (_mappingMetadata == null)
             {
-                _mappingMetadata = LazyInitializer.EnsureInitialized(ref _mappingMetadata, () =>
+                lock (MetadataSyncRoot)
+                {
+                    if (_mappingMetadata == null)
                     {
-                        return _mappingMetadata = DeserializeMappingMetadata();
-                    });
+                        _mappingMetadata = LazyInitializer.EnsureInitialized(ref _mappingMetadata, () =>
+                            {
+                                return _mappingMetadata = DeserializeMappingMetadata();
+                            });
+                    }
+                }
             }
         }
 
@@ -301,6 +307,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Services
 
         private List<FieldMapping> _fieldMappings;
         private static DmsDataMappingMetadata _mappingMetadata;
+        private static readonly object MetadataSyncRoot = new object();
         private static IDictionary<string, Tuple<string,string>> _targetRelatedInfos;
         private static IDictionary<string, string> _targetMasterColumns;
 
