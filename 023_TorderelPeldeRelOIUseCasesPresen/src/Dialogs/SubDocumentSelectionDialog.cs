@@ -513,6 +513,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
 
                 // add icon as bitmap to the image-list
                 Bitmap image = icon?.ToBitmap();
+                icon?.Dispose();
                 // A null bitmap leaves imageKey null, and callers then use the default document
                 // key.
                 if (image != null)
@@ -665,6 +666,9 @@ namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
                         }
                     }
                 }
+
+                // release the image-list itself
+                ImageListTree.Dispose();
             }
             catch (Exception ex) when (DmsExceptionHelper.IsSystemException(ex) == false)
             {
@@ -720,6 +724,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
                     labelSelectDocument.Text = docNode.Text;
                     // The preview shows the same image the node uses, looked up by its
                     // selected-image key.
+                    pictureBoxDocument.Image?.Dispose();
                     pictureBoxDocument.Image = treeViewDocStructure.ImageList.Images[docNode.SelectedImageKey];
 
                     // set current selection
