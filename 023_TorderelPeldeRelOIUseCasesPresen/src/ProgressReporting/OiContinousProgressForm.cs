@@ -421,9 +421,9 @@ namespace Torderel.PeldeRel.OI.UseCases.Presentation.ProgressReporting
 							scope.RecordInformation("Resulting: left = {0} | top = {1}", positionX, positionY);
 							
 							// zentriert infoWindow im Master Window 
-							this.Left = positionX - oRect.Left;
-							// Continuing the example, Left = 400 - 100 = 300 and Top = 325. The
-							// top edge is not offset by the parent's top.
+							this.Left = positionX;
+							// Continuing the example, Left = 400 and Top = 325. Neither edge is
+							// offset by the parent's position.
 							this.Top = positionY;
 
 							scope.RecordInformation("Client: left = {0} | top = {1}", this.Left, this.Top);						
