@@ -350,6 +350,7 @@ namespace PeldeRel.PlugIn.Dibu.Presentation
 			using (var memory = new MemoryStream())
 			{
 				image.Save(memory, System.Drawing.Imaging.ImageFormat.Png);
+				memory.Position = 0;
 				var bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
