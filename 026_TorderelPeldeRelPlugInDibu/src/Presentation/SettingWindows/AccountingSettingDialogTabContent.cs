@@ -170,7 +170,9 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                         this.extendedComboBoxStatus.SelectedText   = Controller.SessionSettigns.DocumentStatusToSet;
 
                         // Mandantenwechselkompfort
+                        this.chkMandantenwechsel.CheckedChanged -= this.chkMandantenwechsel_CheckedChanged;
                         this.chkMandantenwechsel.Checked = Controller.SessionSettigns.DocumentMandantenwechsel;
+                        this.chkMandantenwechsel.CheckedChanged += this.chkMandantenwechsel_CheckedChanged;
 
                         if (Controller.DokumenteQueryCollection != null)
                         {
