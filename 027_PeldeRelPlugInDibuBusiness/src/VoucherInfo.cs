@@ -334,11 +334,11 @@ namespace PeldeRel.PlugIn.Dibu.Business
             }
 
             // Removes Buchungsinfo and its quoted text before parsing, so words inside it are not
-            // read as keywords. The greedy .* runs to the last quote in the whole text, so
-            // everything from Buchungsinfo up to that quote is removed.
+            // read as keywords. The value stops at its closing quote, so keywords later on the
+            // same line are kept.
             if (text.Contains("Buchungsinfo"))
             {
-                text = Regex.Replace(text, "Buchungsinfo \".*\"", string.Empty);
+                text = Regex.Replace(text, "Buchungsinfo \"[^\"]*\"", string.Empty);
             }
 
             Dictionary<VoucherKeyword, string> result = Parse(text);
