@@ -210,6 +210,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DeletedMandantData.Data
                 command.CommandTimeout = 600;
                 if(!clientId.Equals(string.Empty))
                     command.Parameters.AddWithValue("@clientId", clientId);
+                else
+                    command.Parameters.AddWithValue("@clientId", DBNull.Value);
                 using(var reader = command.ExecuteReader(CommandBehavior.Default))
                     while(reader.Read())
                     {
@@ -237,6 +239,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DeletedMandantData.Data
                 command.CommandTimeout = 600;
                 if(!clientId.Equals(string.Empty))
                     command.Parameters.AddWithValue("@clientId", clientId);
+                else
+                    command.Parameters.AddWithValue("@clientId", DBNull.Value);
                 using(var reader = command.ExecuteReader(CommandBehavior.Default))
                     while(reader.Read())
                     {
