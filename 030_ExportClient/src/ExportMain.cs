@@ -88,7 +88,7 @@ namespace ExportClient
 						else
 						{
 							_logger.Log(LevTypes.Error, String.Format("Invalid GUID '{0}' in file {1}", str, filename));
-							throw new InvalidOperationException(string.Format("Die GUID '{0}' ist ungültig.", str));
+							throw new ApplicationException(string.Format("Die GUID '{0}' ist ungültig.", str));
 						}
 					}
 				}

@@ -182,8 +182,11 @@ namespace ExportClient.Tests
         public void AnInvalidGuidStopsTheListAndAnUnknownOneIsRecordedAsError()
         {
             using (var program = new Program())
+            using (var ui = new Ui())
             {
+                ui.Do(ui.Answer());
                 Program.Run("-guidlist", program.GuidList(Program.Guids[0], "kein-guid", Program.Guids[1]), "-path", program.Target, "-archiveName", "A");
+                Assert.Single(ui.Answered);
                 Assert.Empty(program.Archives());
 
                 Program.Run("-guidlist", program.GuidList(Program.Guids[0], Guid.Empty.ToString(), Program.Guids[1]), "-path", program.Target, "-archiveName", "A");
