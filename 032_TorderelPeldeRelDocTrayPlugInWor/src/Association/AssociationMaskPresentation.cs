@@ -722,12 +722,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
             #endregion
 
             #region DocumentDate
-            // A stored date counts only if it parses with the current culture and is later than
+            // A stored date counts only if it parses with the current UI culture and is later than
             // DateTime.MinValue. A MinValue written for "no date" therefore falls through to the
             // analyzer suggestion.
             case "IndexMask.DocumentDate":
               DateTime documentDateValue;
-              if (DateTime.TryParse(indexDataItem.Value, out documentDateValue) && documentDateValue > DateTime.MinValue)
+              if (DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out documentDateValue) && documentDateValue > DateTime.MinValue)
               {
                 DocumentDate = documentDateValue;
                 break;
@@ -761,12 +761,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
 
             #region ReminderDate
 
-            // Applied only when the value parses with the current culture and is later than
+            // Applied only when the value parses with the current UI culture and is later than
             // DateTime.MinValue. Anything else leaves ReminderDate untouched.
             case "IndexMask.ReminderDate":
 
               DateTime reminderDateValue;
-              if (DateTime.TryParse(indexDataItem.Value, out reminderDateValue))
+              if (DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out reminderDateValue))
                 if (reminderDateValue > DateTime.MinValue)
                   ReminderDate = reminderDateValue;
 
@@ -1008,7 +1008,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
           SelectedNoticeUsersAsString = String.Empty;
           SelectedCourseOfLecture = null;
           SelectedOccasion = null;
-          selectedPerson = null;
+          SelectedPerson = null;
           SelectedPlaceOfFinding = null;
           SelectedDmsAuthor = null;
           SelectedPriority = null;
