@@ -294,7 +294,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.Extender
 					{
 					case "InboundOutboundCommunicationView.DateOfInboundCommunication":
 
-						if (DateTime.TryParse(indexData[key], out dummyDateTime))
+						if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out dummyDateTime))
 						{
 							// A stored null comes back as DateTime.MinValue and is skipped here,
 							// so the property keeps its previous value instead of being set to
@@ -310,7 +310,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.Extender
 
 					case "InboundOutboundCommunicationView.DateOfOutboundCommunication":
 
-						if (DateTime.TryParse(indexData[key], out dummyDateTime))
+						if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out dummyDateTime))
 						{
 							if (dummyDateTime > DateTime.MinValue)
 							{
