@@ -404,7 +404,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 					{
 						if (!string.IsNullOrEmpty(ereignis.Shortname))
 						{
-							data.Add("EREIGNIS_KÜRZEL", ereignis.Description);
+							data.Add("EREIGNIS_KÜRZEL", ereignis.Shortname);
 						}
 
 						if (!string.IsNullOrEmpty(ereignis.Year))
