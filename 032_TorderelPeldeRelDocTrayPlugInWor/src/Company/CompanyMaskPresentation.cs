@@ -898,21 +898,21 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
                             // A stored null date arrives as DateTime.MinValue text and is skipped
                             // by the greater-than test.
                             case "IndexMask.DocumentInboundDate":
-                                if (DateTime.TryParse(kvp.Value, out dateValue) && dateValue > DateTime.MinValue)
+                                if (DateTime.TryParse(kvp.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                                 {
                                     DocumentInboundDate = dateValue;
                                 }
                                 break;
 
                             case "IndexMask.DocumentOutboundDate":
-                                if (DateTime.TryParse(kvp.Value, out dateValue) && dateValue > DateTime.MinValue)
+                                if (DateTime.TryParse(kvp.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                                 {
                                     DocumentOutboundDate = dateValue;
                                 }
                                 break;
 
                             case "IndexMask.ReminderDate":
-                                if (DateTime.TryParse(kvp.Value, out dateValue) && dateValue > DateTime.MinValue)
+                                if (DateTime.TryParse(kvp.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                                 {
                                     ReminderDate = dateValue;
                                 }
@@ -1001,7 +1001,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
                                 break;
 
                             case "IndexMask.ZugferdInvoiceDate":
-                                if (DateTime.TryParse(kvp.Value, out dateValue) && dateValue > DateTime.MinValue)
+                                if (DateTime.TryParse(kvp.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out dateValue) && dateValue > DateTime.MinValue)
                                 {
                                     ZugferdInvoiceDate = dateValue;
                                 }
@@ -1224,6 +1224,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
                     string serializedAnalyzerData = document.Container != null ? document.Container.AnalyzerData : document.AnalyzerData;
                     Dictionary<string, string> indexDataAsDictionary = GetIndexDataAsDictionary(serializedIndexData);
                     RestoreAnalyzerData(indexDataAsDictionary, serializedAnalyzerData);
+                    SelectedNoticeUsers.Clear();
                     RestoreIndexData(indexDataAsDictionary);
                 }
 
