@@ -627,14 +627,14 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
                 // Null values behave as follows. InvoiceAmount.ToString() yields an empty string
                 // when there is no value. InvoiceDate becomes an empty string or dd.MM.yyyy.
                 // DateOfPaymentAsDate uses GetValueOrDefault, so a missing date is stored as
-                // DateTime.MinValue text, which RestoreIndexData later refuses. The amount and
-                // both dates use the current culture for text, and restoring parses with the
-                // current culture as well.
+                // DateTime.MinValue text, which RestoreIndexData later refuses. The amount uses
+                // the current culture both ways, the invoice date is read back in its fixed
+                // format, and the payment date is written and read with the UI culture.
                 return new Dictionary<string, string>
                 {
                     { "AccountingView.InvoiceNumber", InvoiceNumber },
                     { "AccountingView.InvoiceAmount", InvoiceAmount.ToString() },
-                    { "AccountingView.InvoiceDate", (InvoiceDate != null) ? InvoiceDate.GetValueOrDefault().ToString("dd.MM.yyyy") : string.Empty },
+                    { "AccountingView.InvoiceDate", (InvoiceDate != null) ? InvoiceDate.GetValueOrDefault().ToString("dd.MM.yyyy", CultureInfo.InvariantCulture) : string.Empty },
                     { "AccountingView.DateOfPaymentAsString", DateOfPaymentAsString },
                     { "AccountingView.DateOfPaymentAsDate", DateOfPaymentAsDate.GetValueOrDefault().ToString(CultureInfo.CurrentUICulture) },
                     { "AccountingView.StoreDateOfPaymentAsDate", StoreDateOfPaymentAsDate.ToString() },
@@ -695,7 +695,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
                             DateTime invoiceDateValue;
                             // An empty stored date fails TryParse and leaves InvoiceDate as it
                             // was.
-                            if (DateTime.TryParse(indexData[key], out invoiceDateValue) && (invoiceDateValue > DateTime.MinValue))
+                            if ((DateTime.TryParseExact(indexData[key], "dd.MM.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out invoiceDateValue) || DateTime.TryParse(indexData[key], out invoiceDateValue)) && (invoiceDateValue > DateTime.MinValue))
                             {
                                 InvoiceDate = invoiceDateValue;
                             }
@@ -716,7 +716,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
                             // The MinValue text written by StoreIndexData for a missing payment
                             // date parses but fails the greater-than check, so it is not restored
                             // as a date.
-                            if (DateTime.TryParse(indexData[key], out paymentAsDateValue) && (paymentAsDateValue > DateTime.MinValue))
+                            if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out paymentAsDateValue) && (paymentAsDateValue > DateTime.MinValue))
                             {
                                 DateOfPaymentAsDate = paymentAsDateValue;
                             }
