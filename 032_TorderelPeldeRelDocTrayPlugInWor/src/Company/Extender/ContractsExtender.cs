@@ -422,7 +422,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
                             // Example: a cleared start date is stored as the text of MinValue,
                             // parses back to MinValue, fails the greater-than check, and stays
                             // null.
-                            if (DateTime.TryParse(indexData[key], out startDateValue) &&
+                            if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out startDateValue) &&
                                 startDateValue > DateTime.MinValue)
                             {
                                 this.ContractStartDate = startDateValue;
@@ -432,7 +432,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
                             // The same rule applies as for the start date: only a parsable date
                             // later than MinValue replaces the current end date.
                             DateTime endDateValue;
-                            if (DateTime.TryParse(indexData[key], out endDateValue) &&
+                            if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out endDateValue) &&
                                 endDateValue > DateTime.MinValue)
                             {
                                 this.ContractEndDate = endDateValue;
@@ -442,7 +442,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
                             DateTime periodValue;
                             // The notice date follows the same parse-and-MinValue rule as the
                             // other two dates.
-                            if (DateTime.TryParse(indexData[key], out periodValue) &&
+                            if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out periodValue) &&
                                 periodValue > DateTime.MinValue)
                             {
                                 this.ContractPeriod = periodValue;
