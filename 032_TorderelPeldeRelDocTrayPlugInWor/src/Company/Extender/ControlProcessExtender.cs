@@ -711,7 +711,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
                 var register = this.CompanyMaskPresentation.Register.FirstOrDefault(r => r.ID == this.CompanyMaskPresentation.SelectedRegister);
                 if (register != null)
                 {
-                    invoiceProcessRelevantData.Add("ARP_REGISTER_BEZ", this.CompanyMaskPresentation.SelectedRegister);
+                    invoiceProcessRelevantData.Add("ARP_REGISTER_BEZ", register.Description);
                 }
             }
 
@@ -791,19 +791,19 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
         private void RefreshResponsible()
         {
             // Alle Steps durchlaufen. Step-Verantwortung wird am ersten unerledigten Step mit selektiertem Benutzer aktiviert. 
+            bool responsibleFound = false;
             foreach (IInvoiceControlStep step in InvoiceControlSteps)
             {
                 // Example: step 1 is checked, step 2 has a user and is unchecked, step 3 has a
-                // user. Step 1 gets false, step 2 gets true and the loop stops, so step 3 keeps
-                // the flag it had before.
-                if (step.StepChecked == true || step.SelectedControlUser == null)
+                // user. Step 1 gets false, step 2 gets true and step 3 gets false.
+                if (responsibleFound || step.StepChecked == true || step.SelectedControlUser == null)
                 {
                     step.SetResponsible = false;
                 }
                 else
                 {
                     step.SetResponsible = true;
-                    break;
+                    responsibleFound = true;
                 }
             }
         }
