@@ -231,8 +231,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 							// Entries that fail to parse are ignored, and so is the
 							// DateTime.MinValue that StoreIndexData writes for a missing date. A
 							// missing date therefore leaves the current value unchanged instead of
-							// becoming the year one. Parsing uses the current culture.
-							if (!DateTime.TryParse(indexData[key], out DateTime result) || result <= DateTime.MinValue)
+							// becoming the year one. Parsing uses the current UI culture.
+							if (!DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out DateTime result) || result <= DateTime.MinValue)
 							{
 								continue;
 							}
