@@ -329,7 +329,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 			  // Hier prüfen wir, dass nicht der vorher ausgewählte Mitarbeiter in der aktulaisierten Collection nicht enthalten ist.
 			  // Wenn dieser Fall auftreten sollte, müssen wir verhindern, dass die bisher benutze PersonnelNumber benutzt wird bzw.
 			  // wir müssen sie setzten, damit der Benutzer eventuell einen neuen wählen soll.
-			  if (Personnel.All(r => r.ID != PersonnelNumber) && PersonnelNumber != null)
+			  if (Personnel.All(r => r.Number != PersonnelNumber) && PersonnelNumber != null)
 				  PersonnelNumber = null;
 	     }
        }
