@@ -1153,11 +1153,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
                   case "IndexMask.DocumentDate":
 
-                    // Dates are parsed in the current culture. A value that fails to parse, or
-                    // equals DateTime.MinValue as written for a missing date, is skipped.
+                    // The document date is parsed in the current UI culture, as it is written. A value
+                    // that fails to parse, or equals DateTime.MinValue as written for a missing date,
+                    // is skipped.
                     var documentDateValue = new DateTime();
 
-                    if (!DateTime.TryParse(indexDataItem.Value, out documentDateValue) || (documentDateValue <= DateTime.MinValue))
+                    if (!DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out documentDateValue) || (documentDateValue <= DateTime.MinValue))
                     {
                       continue;
                     }
@@ -1169,7 +1170,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
                     var reminderDateValue = new DateTime();
 
-                    if (!DateTime.TryParse(indexDataItem.Value, out reminderDateValue) || (reminderDateValue <= DateTime.MinValue))
+                    if (!DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out reminderDateValue) || (reminderDateValue <= DateTime.MinValue))
                     {
                       continue;
                     }
@@ -1383,7 +1384,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
                     var zugferdInvoiceDate = new DateTime();
 
-                    if (!DateTime.TryParse(indexDataItem.Value, out zugferdInvoiceDate) || (zugferdInvoiceDate <= DateTime.MinValue))
+                    if (!DateTime.TryParse(indexDataItem.Value, CultureInfo.CurrentUICulture, DateTimeStyles.None, out zugferdInvoiceDate) || (zugferdInvoiceDate <= DateTime.MinValue))
                     {
                       continue;
                     }
@@ -3397,9 +3398,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
       {
         this.RemoveAllVgsMessagesInQualityWindow();
 
-        // Sets the same editor state as client creation, with the same effect on validation and
-        // Dap checks.
-        this.VgsCalled = VgsStates.NewTaxClientEditHost;
+        // Sets the change-client editor state, with the same effect on validation and Dap checks
+        // as client creation.
+        this.VgsCalled = VgsStates.ChangeTaxClientEditHost;
 
         var taxClient = this.SddDataAccess.Find(e.Data);
 
