@@ -604,7 +604,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                 }
 
                 // YearOfAssessmentFormatValidation
-                var yearOfAssessmentValidatorExtender = indexMaskPresentation.GetActiveExtenders<IYearOfAssessmentListValidatorExtender>().FirstOrDefault();
+                var yearOfAssessmentValidatorExtender = indexMaskPresentation.GetActiveExtenders<IYearOfAssessmentValidatorExtender>().FirstOrDefault();
                 if (yearOfAssessmentValidatorExtender != null)
                 {
                     // Convert.ToString turns an unset year into an empty string, so an unset year
