@@ -1590,7 +1590,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                 this.storedIndexData.IndexDataItems.Add(new IndexDataItem { Key = "IndexMask.ZugferdInvoiceNumber", Value = this.ZugferdInvoiceNumber });
                 this.storedIndexData.IndexDataItems.Add(new IndexDataItem { Key = "IndexMask.ZugferdInvoiceDate", Value = this.ZugferdInvoiceDate.GetValueOrDefault().ToString(System.Globalization.CultureInfo.CurrentUICulture) });
 
-                return null;
+                return this.SerializeIndexData(this.storedIndexData);
             }
         }
 
