@@ -278,7 +278,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
 
         public void New()
         {
-            using (DmsRecorder.RecordScope(Reasons.Dms, OpCodes.SaperionDocumentModule.Lock, (string)null))
+            using (DmsRecorder.RecordScope(Reasons.Dms, OpCodes.SaperionDocumentModule.Lock, "New"))
             {
                 // Forwards New with no arguments and records no return value.
                 Invoke("New");
@@ -560,15 +560,15 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
             {
                 using (var scope = DmsRecorder.RecordScope(Reasons.Dms, OpCodes.SaperionDocumentModule.Root))
                 {
-                    // The raw object from the indexer is not wrapped through CreateObject the way
+                    // The raw object from the indexer is wrapped through CreateObject the way
                     // SubDocument results are.
                     object result = this["Root"];
                     try
                     {
-                        scope.SetScopeReturnValue("success");
-                        // The as operator yields null when the object does not implement
-                        // IDocument, instead of throwing.
-                        return result as IDocument;
+                        // CreateObject yields null when the object is null, instead of throwing.
+                        var document = CreateObject(result);
+                        scope.SetScopeReturnValue(document != null ? "success" : "fail");
+                        return document;
                     }
                     catch (Exception)
                     {
@@ -938,7 +938,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
 
         public IDocument CreateLink()
         {
-            using (DmsRecorder.RecordScope(Reasons.Dms, OpCodes.SaperionDocumentModule.Clone))
+            using (DmsRecorder.RecordScope(Reasons.Dms, OpCodes.SaperionDocumentModule.Clone, "CreateLink"))
                 return CreateObject(Invoke("CreateLink", null));
         }
 
