@@ -370,8 +370,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
                         throw;
                     }
                 }
-					// Restores the saved type and creates a fresh instance. If creation fails with
-					// an exception that gets swallowed, type is set but obj stays null, so the
+					// Restores the saved type and creates a fresh instance. If creation fails, the
+					// exception reaches the caller, type is set but obj stays null, so the
 					// wrapper then behaves as disposed.
 					type = t;
 					obj = Activator.CreateInstance(t);
@@ -382,6 +382,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
                     {
                         throw;
                     }
+                    throw;
                 }
             }
         }
