@@ -174,7 +174,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
         {
             // The trace key joins table and mask with a slash, e.g. table "Archive" and mask
             // "Invoice" give "Archive/Invoice".
-            using (var recorder = DmsRecorder.RecordScope(Reasons.Diagnostic, OpCodes.QueriesModule.SelectQuery, string.Format("{0}/{1}", table, mask)))
+            using (var recorder = DmsRecorder.RecordScope(Reasons.Diagnostic, OpCodes.QueriesModule.SelectDoc, string.Format("{0}/{1}", table, mask)))
             {
                 recorder.RecordInformation("Query condition: '{0}'", condition);
 
