@@ -330,7 +330,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
     /// </summary>
     public object Item(int index)
     {
-      using (var recordScope = DmsRecorder.RecordScope(Reasons.LowLevelApi, OpCodes.SaperionCollectionsModule.Count, string.Format("Item({0})", index)))
+      using (var recordScope = DmsRecorder.RecordScope(Reasons.LowLevelApi, OpCodes.SaperionCollectionsModule.Item, string.Format("Item({0})", index)))
       {
         object result = CreateItem(Invoke("Item", index));
         recordScope.SetScopeReturnValue((null != result) ? "success" : "fail");
