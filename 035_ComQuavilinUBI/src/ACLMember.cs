@@ -156,7 +156,7 @@ namespace Com.Quavilin.UBI
             }
 
             if (rc != UBIReturnCode.ERR_OK)
-                throw new UBIRCException(rc, ErrText());
+                throw new UBIRCException(rc, rc.ToString());
 
             // The StringBuilder holds what the native side wrote, so the returned string ends
             // wherever the native text ended, not at the buffer's capacity.
