@@ -172,7 +172,7 @@ namespace Com.Quavilin.UBI
             }
 
             if (rc != UBIReturnCode.ERR_OK)
-                throw new UBIRCException(rc, ErrText());
+                throw new UBIRCException(rc, rc.ToString());
 
             return buffer.ToString();
         }
