@@ -259,7 +259,7 @@ namespace Com.Quavilin.UBI
             }
 
             if (res != UBIReturnCode.ERR_OK)
-                throw new UBIRCException (res, ErrText ());
+                throw new UBIRCException (res, errText.ToString ());
 
             // The method returns the text the native side wrote into the builder, from whichever
             // call ran last.
