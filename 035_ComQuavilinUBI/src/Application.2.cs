@@ -153,7 +153,7 @@ namespace Com.Quavilin.UBI
 		}
 
 		if (rc != UBIReturnCode.ERR_OK)
-			throw new UBIRCException(rc, ErrText());
+			throw new UBIRCException(rc, "unable to retrieve error text");
  		// On success the builder holds the text the native side wrote into it, from the first or
  		// the resized pass.
  		return sBuilder.ToString() ;
