@@ -123,7 +123,7 @@ namespace Com.Quavilin.UBI
 				throw new UBIRTException(exp.ToString());
 			}
 			if (retCode != UBIReturnCode.ERR_OK)
-				throw new UBIRCException(retCode, this.ErrText());
+				throw new UBIRCException(retCode, retCode.ToString());
 			// The text is whatever the native side wrote into the builder, up to its capacity.
 			return errText.ToString();
 		}
