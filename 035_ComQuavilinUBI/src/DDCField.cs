@@ -159,7 +159,7 @@ namespace Com.Quavilin.UBI {
                 throw new UBIRTException(e.ToString());
             }
             // If the retry also fails, the code raised is the one from the second call.
-            if (rc != UBIReturnCode.ERR_OK) throw new UBIRCException(rc, ErrText());
+            if (rc != UBIReturnCode.ERR_OK) throw new UBIRCException(rc, rc.ToString());
             // ToString ends at the first null the library wrote, so the text comes back without
             // buffer padding.
             return errText.ToString();
