@@ -147,7 +147,7 @@ namespace Com.Quavilin.UBI
 			}
 			
 			if (retVal != UBIReturnCode.ERR_OK)
-				throw new UBIRCException(retVal, ErrText());
+				throw new UBIRCException(retVal, "unable to read Document error text");
 			
 			// Returns whatever the native side wrote into the builder; an empty error text gives
 			// an empty string, not null.
