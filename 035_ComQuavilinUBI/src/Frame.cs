@@ -95,9 +95,9 @@ public class Frame : UBIObject {
 		} catch (Exception e) {
 			throw new UBIRTException(e.ToString());
 		}
-		// On failure this calls ErrText again, so describing its own error is a recursive native
-		// call on the same handle.
-		if (retCode != UBIReturnCode.ERR_OK) throw new UBIRCException(retCode, this.ErrText());
+		// On failure this does not call ErrText again; the exception carries the return code and
+		// whatever text the buffer holds.
+		if (retCode != UBIReturnCode.ERR_OK) throw new UBIRCException(retCode, errText.ToString());
 		return errText.ToString();
 	} 
 	
