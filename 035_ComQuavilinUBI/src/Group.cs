@@ -214,7 +214,7 @@ namespace Com.Quavilin.UBI
 				throw new UBIRTException(e.ToString());
 			}
 			if(rc != UBIReturnCode.ERR_OK)
-				throw new UBIRCException(rc,ErrText());
+				throw new UBIRCException(rc,rc.ToString());
 			// Returns the builder contents as filled by the last successful call.
 			return builder.ToString();
 		}
