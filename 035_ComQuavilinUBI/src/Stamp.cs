@@ -206,7 +206,7 @@ namespace Com.Quavilin.UBI
       // This check sees the result of the second call when one was made, otherwise the result of
       // the first.
       if (rc != UBIReturnCode.ERR_OK)
-        throw new UBIRCException(rc, this.ErrText());
+        throw new UBIRCException(rc, String.Empty);
       // The marshaler has copied the native characters back into the StringBuilder. ToString gives
       // the text up to its terminator.
       return buffer.ToString();
