@@ -146,7 +146,7 @@ namespace Com.Quavilin.UBI
         throw new UBIRTException(e.ToString());
       }
       if (rc != UBIReturnCode.ERR_OK)
-        throw new UBIRCException(rc, this.ErrText());
+        throw new UBIRCException(rc, buffer.ToString());
       return buffer.ToString();
     }
 
