@@ -158,9 +158,9 @@ namespace Com.Quavilin.UBI
             {
                 throw new UBIRTException(ex.ToString());
             }
-            // A failure here is reported through another ErrText call on the same handle.
+            // A failure here is reported with the return code as its text.
             if (errorCode != UBIReturnCode.ERR_OK)
-                throw new UBIRCException(errorCode, ErrText());
+                throw new UBIRCException(errorCode, errorCode.ToString());
 
             return sb.ToString();
         }
