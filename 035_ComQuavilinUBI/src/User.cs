@@ -276,7 +276,7 @@ namespace Com.Quavilin.UBI
 			}
 
 			if (result != UBIReturnCode.ERR_OK)
-				throw new UBIRCException(result, ErrText());
+				throw new UBIRCException(result, result.ToString());
 			// The marshalled text ends at the terminator the native side wrote, so unused builder
 			// capacity does not appear in the returned string.
 			return ret.ToString();
