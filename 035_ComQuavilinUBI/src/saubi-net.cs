@@ -330,8 +330,8 @@ namespace Com.Quavilin.UBI {
             }
             if ( rc != UBIReturnCode.ERR_OK ) {
                 // A failure to fetch the error text is itself reported through UBIRCException,
-                // whose message comes from a further ErrText call on the same handle.
-                throw new UBIRCException( rc, ErrText() );
+                // whose message is the name of the returned code.
+                throw new UBIRCException( rc, rc.ToString() );
             }
             // Only the characters the library wrote become the result; the builder's spare
             // capacity is not part of it.
