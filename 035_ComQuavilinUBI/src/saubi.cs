@@ -170,10 +170,10 @@ public class UserInfo  : UBIObject
 		}catch(Exception ex){
 			throw new UBIRTException(ex.ToString());
 		}
-		// The error text for a failed call comes from this same method, so the exception message
-		// is whatever the native side reports for this handle.
+		// When the error text itself cannot be read, the exception message is the name of the
+		// return code.
 		if(retCode != UBIReturnCode.ERR_OK)
-			throw new UBIRCException(retCode,ErrText());
+			throw new UBIRCException(retCode,retCode.ToString());
 		return b.ToString();
 	}
 	
@@ -364,7 +364,7 @@ public class WfAction : UBIObject
 			throw new UBIRTException(ex.ToString());
 		}
 		if(retCode != UBIReturnCode.ERR_OK)
-			throw new UBIRCException(retCode,ErrText());
+			throw new UBIRCException(retCode,retCode.ToString());
 		return b.ToString();
 	}
 	
