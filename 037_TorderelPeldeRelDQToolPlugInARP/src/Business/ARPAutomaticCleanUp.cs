@@ -354,15 +354,16 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
                         else if (tmpRegisterId != 0 && SharedLayerAccess.IsOrdnerValid(tmpOrdnerId, tmpOrdnerBez) && string.IsNullOrWhiteSpace(tmpRegisterBez))
                         {
                             bool registerStatus = SharedLayerAccess.ExistRegisterId(tmpRegisterId);
-                            // Together with the folder name check below, this ensures the register
-                            // ID exists, has a folder linked to it, and sits under a folder whose
-                            // name matches the document's.
+                            // Together with the folder checks below, this ensures the register
+                            // ID exists, has a folder linked to it, and sits under the document's
+                            // folder.
                             bool registerLinkStatus = SharedLayerAccess.ExistsOrdnerByRegisterId(tmpRegisterId);
                             string ordnerBez = SharedLayerAccess.GetOrdnerBezById(tmpOrdnerId.ToString());
                             // Every outcome of this case is a proposal, so SingleSelection is set
                             // before branching.
                             document.Validation.ValidationType = DQToolValidationType.SingleSelection;
-                            if (registerStatus && registerLinkStatus && ordnerBez == tmpOrdnerBez)
+                            if (registerStatus && registerLinkStatus && ordnerBez == tmpOrdnerBez
+                                && SharedLayerAccess.GetOrdnerIdByRegisterId(tmpRegisterId.ToString()) == tmpOrdnerId)
                             {
                                 string registerBez = SharedLayerAccess.GetRegisterBezById(tmpRegisterId.ToString());
                                 document.Validation.ValidationType = DQToolValidationType.SingleSelection;
