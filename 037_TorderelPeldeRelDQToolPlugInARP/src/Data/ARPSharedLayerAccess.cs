@@ -239,7 +239,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
         public bool ExistsOrdnerByRegisterBez(string description) 
         {
             using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Other,
-                ARPSharedLayerAccessModule.ExistsBereichByOrdnerId, $"{description ?? ""}", description))
+                ARPSharedLayerAccessModule.ExistsOrdnerByRegisterBez, $"{description ?? ""}", description))
             {
                 bool exist = true;
                 IList<IFolder> register = Register.Where(reg => reg.Name == description)
