@@ -292,7 +292,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
                         returnValue = @" SELECT  A.XXSYSID, A.XHDOC, A.UNIQUE_DOK_ID, A.DOKU_NR AS DOKU_NR, A.ARP_BEREICH_BEZ, A.ARP_ORDNER_BEZ,
                                             A.ARP_REGISTER_BEZ, A.MANDANT_NR, A.MANDANT_BEZ 
                                     FROM    I_ARCHIV AS A
-                                    WHERE   ((NOT A.DOKU_NR IS NULL) OR A.DOKU_NR != '') 
+                                    WHERE   ((NOT A.DOKU_NR IS NULL) AND A.DOKU_NR != '') 
                                             AND A.SYSINDEXSTATE < 65000 
                                             AND A.DOKU_NR 
                                                 IN  (SELECT DOKU_NR FROM I_ARCHIV 
@@ -302,7 +302,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
                         // Same duplicate rule as I_ARCHIV, grouped on BELEG_NR.
                         returnValue = @" SELECT  B.XXSYSID, B.XHDOC, B.UNIQUE_DOK_ID, B.BELEG_NR AS DOKU_NR, B.MANDANT_NR, B.MANDANT_BEZ 
                                     FROM    I_BELEG AS B
-                                    WHERE   ((NOT B.BELEG_NR IS NULL) OR B.BELEG_NR != '') 
+                                    WHERE   ((NOT B.BELEG_NR IS NULL) AND B.BELEG_NR != '') 
                                             AND B.SYSINDEXSTATE < 65000 
                                             AND B.BELEG_NR 
                                                 IN  (SELECT BELEG_NR FROM I_BELEG 
@@ -313,7 +313,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
                         returnValue = @" SELECT  K.XXSYSID, K.XHDOC, K.UNIQUE_DOK_ID, K.DOKU_NR AS DOKU_NR, K.ARP_BEREICH_BEZ, K.ARP_ORDNER_BEZ,
                                             K.ARP_REGISTER_BEZ, K.MANDANT_NR, K.MANDANT_BEZ 
                                     FROM    I_KAMMER AS K
-                                    WHERE   ((NOT K.DOKU_NR IS NULL) OR K.DOKU_NR != '') 
+                                    WHERE   ((NOT K.DOKU_NR IS NULL) AND K.DOKU_NR != '') 
                                             AND K.SYSINDEXSTATE < 65000 
                                             AND K.DOKU_NR 
                                                 IN  (SELECT DOKU_NR FROM I_KAMMER 
