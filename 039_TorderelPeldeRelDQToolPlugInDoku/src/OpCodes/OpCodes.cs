@@ -27,7 +27,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.OpCodes
 
     public sealed class DataAccessModule : PlugInDokuBelegNummerComponent
     {
-        private const Module MODULE = Module.ValidationStrategy;     // 1
+        private const Module MODULE = Module.DokuBelegNummerDataAccess;     // 2
 
         /// <summary>
         /// Creates a new instance of an OPCode.
