@@ -618,8 +618,8 @@ public sealed partial class DocumentConverterWorker:IDisposable
 		{
 			// thumbRes is preset before dispatch: 0 when no thumbnail was requested, 201
 			// otherwise. Only converters that take out thumbRes overwrite it: Doc/Txt to PDF/XPS,
-			// Oft, Pdf to XPS, Gif and Bmp. A thumbnail requested on any other route therefore
-			// stays 201.
+			// Oft, Pdf to XPS, Gif and Bmp, and the Tif route sets it through doThumbnail. A
+			// thumbnail requested on any other route therefore stays 201.
 			if (thumbnailFile == null)
 				thumbRes = 0; // kein Thumbnail gefordert = Okay
 			else
@@ -746,6 +746,8 @@ public sealed partial class DocumentConverterWorker:IDisposable
 				case QuellFormat.Tif :
 					// Tif sources always go to ConvertTif2JPG, with targetFormat passed along.
 					iRc = ConvertTif2JPG(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount);
+					if (thumbnailFile != null)
+						thumbRes = doThumbnail(inFile, thumbnailFile, quellFormat, thumbX, thumbY, thumbQ);
 					break;
 				case QuellFormat.Xps :
 					iRc = ConvertXps2PDF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
@@ -753,6 +755,13 @@ public sealed partial class DocumentConverterWorker:IDisposable
 				case QuellFormat.Jpg :
 					// Jpg sources ignore targetFormat and always go to ConvertJpg2PDF.
 					iRc = ConvertJpg2PDF(inFile.FullName, outFile.FullName);
+					break;
+				case QuellFormat.Png :
+					// Png goes to Pdf, its only target in CanConvert, the way Jpg does.
+					if (targetFormat == TargetFormat.Pdf)
+						iRc = ConvertJpg2PDF(inFile.FullName, outFile.FullName);
+					else
+						iRc = 12;
 					break;
 			}
 			
