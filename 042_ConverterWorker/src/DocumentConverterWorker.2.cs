@@ -121,6 +121,7 @@ namespace Converter.Worker
         /// </summary>
         private int GetFullText_Pdf(String sInFile, ref int iPageCount, int iMaxPageToAbort, DateTime iTimeOver, QuellFormat quellFormat, out String sFullText)
         {
+            Aspose.Pdf.Document doc = null;
             int iRc = 0;
             int iErrStep = 0;
             sFullText = "";
@@ -135,7 +136,7 @@ namespace Converter.Worker
                 }
                 iErrStep++;
 
-                Aspose.Pdf.Document doc = new Aspose.Pdf.Document(sInFile);
+                doc = new Aspose.Pdf.Document(sInFile);
                 iPageCount = doc.Pages.Count;
                 TextAbsorber mTA = new TextAbsorber();
                 // Accept on the page collection lets the absorber collect text from each page in
@@ -149,6 +150,10 @@ namespace Converter.Worker
             catch (Exception ex)
             {
                 String sError = ex.Message;
+                if (doc != null)
+                {
+                    doc.Dispose();
+                }
                 doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.GetFullText_Pdf", "GetFullText_Pdf ERROR: " + sError + " - " + iErrStep.ToString());
                 doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.GetFullText_Pdf", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return (int)error_code.ERRCODE_PDF_2FULLTEXT2;
@@ -238,6 +243,7 @@ namespace Converter.Worker
                 using (Stream sb = new MemoryStream())
                 {
                     doc2.Document.Save(sb, Aspose.Words.SaveFormat.Doc);
+                    sb.Position = 0;
                     doc = new Document(sb);
                 }
             }
