@@ -196,7 +196,7 @@ namespace Converter.Worker
                 // mail returns 13.
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iPageCount);
+                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
@@ -334,8 +334,6 @@ namespace Converter.Worker
                 Aspose.Pdf.Document pdfInverted = new Aspose.Pdf.Document(sInFile, xpsLoadOptions);
                 checkPoint++;
 
-                pdfInverted.Save(sOutFile);
-
                 // The count comes from the converted document model and is handed back by ref,
                 // also when the limit check below returns 13.
                 iPageCount = pdfInverted.Pages.Count;
@@ -343,7 +341,7 @@ namespace Converter.Worker
 
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERROR: Zu viele Seiten " + iPageCount + " / " + iPageCount);
+                    doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     pdfInverted.Dispose();
@@ -353,6 +351,7 @@ namespace Converter.Worker
 
 
                 checkPoint++;
+                pdfInverted.Save(sOutFile);
                 pdfInverted.Dispose();
 
             }
@@ -482,7 +481,7 @@ namespace Converter.Worker
                     // page more returns 13.
                     if (iPageCount > iMaxPageToAbort)
                     {
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iPageCount);
+                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
                         doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                         return 13;
@@ -604,7 +603,7 @@ namespace Converter.Worker
             {
                 pdfDraw.SetImageSize(resX, resY);
 
-                using (FileStream fs = File.OpenWrite(sOutFile))
+                using (FileStream fs = File.Create(sOutFile))
                 {
                     return saveBitmapSource(TargetFormat.Jpg, pdfDraw.GetBitmapSource(pdfDoc.GetPage(1)), fs, thumbQ);
                 }
@@ -621,7 +620,8 @@ namespace Converter.Worker
 
             using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(resX, resY))
             {
-                System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(bitmap);
+                using (System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(bitmap))
+                {
 
                 // not clear why this needs to be this complicated: https://forum.aspose.com/t/how-to-render-document-of-unequal-sizes-of-width-and-height-to-a-bitmap/57654/3
                 float fltAdjWeTest = 0f;
@@ -667,9 +667,10 @@ namespace Converter.Worker
                 doc.RenderToSize(0, gr, fltAdjWeTest, fltAdjHeTest, resX, resY);
                 gr.Flush();
 
-                using (Stream output = File.OpenWrite(sOutFile))
+                using (Stream output = File.Create(sOutFile))
                 {
                     saveBitmapAsJpg(bitmap, output, thumbQ);
+                }
                 }
             }
 
@@ -764,7 +765,7 @@ namespace Converter.Worker
 
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iPageCount);
+                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     pdfInverted.Dispose();
 
@@ -828,6 +829,16 @@ namespace Converter.Worker
             catch (Exception e)
             {
                 pdfInverted.Dispose();
+                try
+                {
+                    if (tempOutXODFile != null)
+                    {
+                        File.Delete(tempOutXODFile);
+                    }
+                }
+                catch (Exception)
+                {
+                }
                 string errortext = e.Message;
 
                 doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ConvertPDFStream2XPS ERROR: " + errortext + " - " + checkPoint);
@@ -905,7 +916,8 @@ namespace Converter.Worker
 
                 // The facade is driven in order: BindPdf loads the file, PageCount is read,
                 // DoConvert renders, SaveAsTIFF writes the output.
-                Aspose.Pdf.Facades.PdfConverter inversionImage = new Aspose.Pdf.Facades.PdfConverter();
+                using (Aspose.Pdf.Facades.PdfConverter inversionImage = new Aspose.Pdf.Facades.PdfConverter())
+                {
 
                 checkPoint++;
 
@@ -1003,6 +1015,7 @@ namespace Converter.Worker
 
                 checkPoint++;
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "PageCount = " + iPageCount);
+                }
 
             }
             catch (Exception e)
