@@ -30,6 +30,7 @@ namespace Converter.Worker
             MemoryStream outputhtmlstream = new MemoryStream();
             int ret = 0;
             int step = 0;
+            EvoPdf.HtmlToPdf.PdfDocument.Document myDocument = null;
 
             doLog(WorkerLogLevels.Normal, nameClass, "DocumentConverterWorker.ConvertXML2HTML_PDF_XPS", "ConvertXML2HTML_PDF_XPS ");
 
@@ -127,10 +128,18 @@ namespace Converter.Worker
                         { awDocument.Save(sOutFile, Aspose.Words.SaveFormat.Pdf); }
                         if (xFormat == TargetFormat.Xps)
                         { awDocument.Save(sOutFile, Aspose.Words.SaveFormat.Xps); }
+                        if (xFormat == TargetFormat.Xod)
+                        {
+                            MemoryStream awOutStream = new MemoryStream();
+                            awDocument.Save(awOutStream, Aspose.Words.SaveFormat.Pdf);
+                            awOutStream.Position = 0;
+                            ret = ConvertPDFStream2XPS(awOutStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
+                            awOutStream.Dispose();
+                        }
                         step = step + 1;
                         awDocument.Sections.Clear();
 
-                        return 0;
+                        return ret;
 
                     }
                     catch (Exception awE)
@@ -167,7 +176,7 @@ namespace Converter.Worker
                 outputhtmlstream.Position = 0;
 
                 step = step + 1;
-                EvoPdf.HtmlToPdf.PdfDocument.Document myDocument = null;
+                myDocument = null;
 
                 step = step + 1;
                 myDocument = new EvoPdf.HtmlToPdf.PdfDocument.Document();
@@ -215,7 +224,7 @@ namespace Converter.Worker
                     iPageCount = myDocument.Pages.Count;
                     step = step + 1;
                     outStream.Position = 0;
-                    ConvertPDFStream2TIF(outStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
+                    ret = ConvertPDFStream2TIF(outStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
                     step = step + 1;
                     outStream.Close();
                     outStream.Dispose();
@@ -234,7 +243,7 @@ namespace Converter.Worker
                     myDocument.Save(outStream);
                     iPageCount = myDocument.Pages.Count;
                     step = step + 1;
-                    ConvertPDFStream2XPS(outStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
+                    ret = ConvertPDFStream2XPS(outStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
                     step = step + 1;
                     outStream.Close();
                     outStream.Dispose();
@@ -242,7 +251,7 @@ namespace Converter.Worker
 
                 step = step + 1;
                 if (myDocument != null)
-                { myDocument.Close(); }
+                { myDocument.Close(); myDocument = null; }
                 step = step + 1;
                 outputhtmlstream.Close();
                 output.Close();
@@ -255,10 +264,12 @@ namespace Converter.Worker
                 doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXML2HTML_PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                         ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo);
                 outputhtmlstream.Dispose();
+                if (myDocument != null)
+                { myDocument.Close(); }
                 return 38;
             }
 
-            return 0;
+            return ret;
         }
 
         public void CheckForSystemPropertyTags(string sInFile, string sOutFile, TargetFormat xFormat, string sConvertInfo, int iStep)
@@ -279,6 +290,7 @@ namespace Converter.Worker
         private int ConvertHTML2PDF_XPS(string sInFile, string sOutFile, TargetFormat xFormat, string sConvertInfo, ref int iPageCount, int iMaxPageToAbort, DateTime iTimeOver)
         {
             MemoryStream outputhtmlstream = new MemoryStream();
+            int ret = 0;
             int step = 0;
 
             doLog(WorkerLogLevels.Normal, nameClass, "DocumentConverterWorker.ConvertHTML2PDF_XPS", "ConvertHTML2PDF_XPS ");
@@ -357,7 +369,7 @@ namespace Converter.Worker
                     iPageCount = myDocument.Pages.Count;
                     step = step + 1;
                     outStream.Position = 0;
-                    ConvertPDFStream2TIF(outStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
+                    ret = ConvertPDFStream2TIF(outStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
                     step = step + 1;
                     outStream.Close();
                     outStream.Dispose();
@@ -378,7 +390,7 @@ namespace Converter.Worker
                     myDocument.Save(outStream);
                     iPageCount = myDocument.Pages.Count;
                     step = step + 1;
-                    ConvertPDFStream2XPS(outStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
+                    ret = ConvertPDFStream2XPS(outStream, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
                     step = step + 1;
                     outStream.Close();
                     outStream.Dispose();
@@ -404,7 +416,7 @@ namespace Converter.Worker
                 return 52;
             }
 
-            return 0;
+            return ret;
         }
 
         private int ConvertXML2HTML_TIF(string sInFile, string sOutFile, TargetFormat xFormat, string sConvertInfo, ref int iPageCount, int iMaxPageToAbort, DateTime iTimeOver)
@@ -496,7 +508,7 @@ namespace Converter.Worker
                 return 35;
             }
 
-            return 0;
+            return ret;
         }
         /********************* Konvertieren aus einem DOC **************/
 
