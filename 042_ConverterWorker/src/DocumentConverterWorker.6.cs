@@ -34,6 +34,7 @@ namespace Converter.Worker
             // target check or licensing, 1 loading and counting, 2 saving.
             int iStep = 0;
 
+            Aspose.Slides.Presentation pres = null;
             try
             {
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ConvertPPT2TIF ");
@@ -56,7 +57,7 @@ namespace Converter.Worker
 
                 // Loading runs to completion before any deadline test, so a slow load is only
                 // detected as a timeout after it finishes.
-                Aspose.Slides.Presentation pres = new Aspose.Slides.Presentation(sInFile);
+                pres = new Aspose.Slides.Presentation(sInFile);
 
                 if (isTimeOver(iTimeOver))
                 {
@@ -89,6 +90,13 @@ namespace Converter.Worker
                 doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 21;
             }
+            finally
+            {
+                if (pres != null)
+                {
+                    pres.Dispose();
+                }
+            }
 
             return iRetCode;
         }
@@ -101,6 +109,7 @@ namespace Converter.Worker
             int iRetCode = 0;
             int iStep = 0;
 
+            Aspose.Slides.Presentation pres = null;
             try
             {
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ConvertPPTX2TIF ");
@@ -118,7 +127,7 @@ namespace Converter.Worker
                 }
                 iStep++;
 
-                Aspose.Slides.Presentation pres = new Aspose.Slides.Presentation(sInFile);
+                pres = new Aspose.Slides.Presentation(sInFile);
                 if (isTimeOver(iTimeOver))
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
@@ -143,6 +152,13 @@ namespace Converter.Worker
                 doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ConvertPPT2TIF ERROR: " + sErrText + " - " + iStep.ToString());
                 doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 22;
+            }
+            finally
+            {
+                if (pres != null)
+                {
+                    pres.Dispose();
+                }
             }
 
             return iRetCode;
@@ -234,9 +250,9 @@ namespace Converter.Worker
                 Aspose.Words.Saving.TiffCompression xCompress;
 
                 Aspose.Words.LoadOptions loadOptions = new Aspose.Words.LoadOptions();
-                // Load as MHTML
-                loadOptions.LoadFormat = Aspose.Words.LoadFormat.Mhtml;
-                // The stream is decoded as UTF-8 and parsed with the MHTML load format, whatever
+                // Load as HTML
+                loadOptions.LoadFormat = Aspose.Words.LoadFormat.Html;
+                // The stream is decoded as UTF-8 and parsed with the HTML load format, whatever
                 // produced it.
                 loadOptions.Encoding = Encoding.UTF8;
                 Aspose.Words.Document doc = new Aspose.Words.Document(sInStream, loadOptions);
@@ -466,10 +482,10 @@ namespace Converter.Worker
             {
                 iQF = QuellFormat.Eml;
             }
-            // EMF files are classified as Msg.
+            // EMF files are not classified as a supported source format.
             if (sFile.EndsWith(".EMF"))
             {
-                iQF = QuellFormat.Msg;
+                iQF = QuellFormat.NotSpecified;
             }
             if (sFile.EndsWith(".PDF"))
             {
@@ -612,14 +628,16 @@ namespace Converter.Worker
             //	Open the file.
             try
             {
-                FileStream fsOut = System.IO.File.OpenWrite(sOutFile);
-                if (inStream != null)
+                using (FileStream fsOut = System.IO.File.Create(sOutFile))
                 {
-                    inStream.WriteTo(fsOut);
-                    fsOut.Flush();
+                    if (inStream != null)
+                    {
+                        inStream.WriteTo(fsOut);
+                        fsOut.Flush();
+                    }
+                    fsOut.Close();
+                    fsOut.Dispose();
                 }
-                fsOut.Close();
-                fsOut.Dispose();
             }
             catch (System.Exception e)
             {
@@ -639,16 +657,18 @@ namespace Converter.Worker
             try
             {
                 System.IO.MemoryStream outSt = new System.IO.MemoryStream();
-                System.IO.FileStream fsIn = System.IO.File.OpenRead(sInFile);
-                // SetLength enlarges the internal buffer first, so GetBuffer has room for the
-                // whole file.
-                outSt.SetLength(fsIn.Length);
-                fsIn.Read(outSt.GetBuffer(), 0, (int)fsIn.Length);
-                outSt.Flush();
+                using (System.IO.FileStream fsIn = System.IO.File.OpenRead(sInFile))
+                {
+                    // SetLength enlarges the internal buffer first, so GetBuffer has room for the
+                    // whole file.
+                    outSt.SetLength(fsIn.Length);
+                    fsIn.Read(outSt.GetBuffer(), 0, (int)fsIn.Length);
+                    outSt.Flush();
 
-                fsIn.Close();
+                    fsIn.Close();
 
-                return outSt;
+                    return outSt;
+                }
             }
             catch (System.Exception e)
             {

@@ -6,6 +6,7 @@ namespace Aspose.Words
   public enum LoadFormat
   {
     Auto,
+    Html,
     Mhtml
   }
 }
