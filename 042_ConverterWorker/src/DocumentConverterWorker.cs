@@ -6,7 +6,7 @@
  * with 0 meaning success (except the image methods, which can return a GdPicture status). The
  * byte-array methods share ReadByteArray2MemoryStream. The full-text methods share one sequence:
  * set the license, load the file, check the deadline, check the page limit, save as text, then
- * read the text back.
+ * read the text back (presentations collect the text of their text frames instead).
  */
 using System;
 using System.IO;
@@ -182,6 +182,10 @@ namespace Converter.Worker
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "ERROR: Ppt-Stream konnte nicht gespeichert werden: " + exc.Message);
                     return 76;
                 }
+                finally
+                {
+                    prsPresentation.Dispose();
+                }
             }
             catch (Exception exc)
             {
@@ -201,12 +205,12 @@ namespace Converter.Worker
             int iStep = 0;
             MemoryStream mPptxStream;
             mPdfStream = null;
+            Aspose.Slides.Presentation prsPresentation = null;
 
             try
             {
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
 
-                Aspose.Slides.Presentation prsPresentation = null;
                 mPptxStream = ReadByteArray2MemoryStream(sInFileAsByteArray, out iLen, true);
                 iStep++;
 
@@ -240,6 +244,13 @@ namespace Converter.Worker
             {
                 doLogForce(nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "EXCEPTION: " + exc.Message + ", bei Step: " + iStep.ToString());
                 return 78;
+            }
+            finally
+            {
+                if (prsPresentation != null)
+                {
+                    prsPresentation.Dispose();
+                }
             }
         }
 
@@ -281,7 +292,7 @@ namespace Converter.Worker
                     Aspose.Words.LoadOptions lo = new Aspose.Words.LoadOptions();
                     // The load format is set explicitly, so Aspose.Words does not detect the
                     // format of the intermediate stream from its content.
-                    lo.LoadFormat = Aspose.Words.LoadFormat.Mhtml;
+                    lo.LoadFormat = Aspose.Words.LoadFormat.Html;
                     iStep++;
 
                     Aspose.Words.Document doc = new Aspose.Words.Document(mHtmlStream, lo);
@@ -386,6 +397,9 @@ namespace Converter.Worker
                         gdStatus = gdPdf.SaveToStream(mPdfStream);
                         iStep++;
                         sConvertInfo = gdStatus.ToString();
+                        gdImage.ReleaseGdPictureImage(iImageID);
+                        gdPdf.Dispose();
+                        gdImage.Dispose();
 
                         return (int)gdStatus;
                     }
@@ -427,6 +441,8 @@ namespace Converter.Worker
 
 
                     sConvertInfo = gdStatus.ToString();
+                    gdImage.ReleaseGdPictureImage(iImageID);
+                    gdImage.Dispose();
 
                     iStep++;
 
@@ -525,7 +541,7 @@ namespace Converter.Worker
                     int iMaxPage;
                     iMaxPage = gdImage.TiffGetPageCount(iImageID);
                     doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Anzahl Seiten: " + iMaxPage.ToString());
-                    for (int i = 0; i <= iMaxPage; i++)
+                    for (int i = 1; i <= iMaxPage; i++)
                     {
                         iStep++;
                         gdPdf.SelectPage(i);
@@ -628,6 +644,7 @@ namespace Converter.Worker
                 }
                 else
                 {
+                    mPdfStream = new MemoryStream();
                     gdStatus = gdPdf.SaveToStream(mPdfStream);
                     if (gdStatus != GdPicture14.GdPictureStatus.OK)
                     {
@@ -908,7 +925,8 @@ namespace Converter.Worker
 
         /// <summary>
         /// Does the same for presentations with Aspose.Slides, using the slide count as the page
-        /// count. Codes: 0 ok, license code, 14 timeout, 13 too many slides, 44 any exception.
+        /// count, but collects the text of every text frame, masters included, instead of saving a
+        /// text file. Codes: 0 ok, license code, 14 timeout, 13 too many slides, 44 any exception.
         /// </summary>
         private int GetFullText_Ppt(string sInFile, ref int iPageCount, int iMaxPageToAbort, DateTime iTimeOver, DocumentConverterWorker.QuellFormat quellFormat, out string sFullText)
         {
@@ -950,9 +968,9 @@ namespace Converter.Worker
                 }
                 iStep++;
 
-                ds.Save(mPdfDsStream, Aspose.Slides.Export.SaveFormat.Potx);
-                mPdfDsStream.Position = 0;
-                WriteStream2String(mPdfDsStream, out sFullText);
+                StringBuilder sbText = new StringBuilder();
+                foreach (Aspose.Slides.ITextFrame tf in Aspose.Slides.Util.SlideUtil.GetAllTextFrames(ds, true)) { sbText.AppendLine(tf.Text); }
+                sFullText = sbText.ToString();
                 mPdfDsStream.Dispose();
 
                 return 0;

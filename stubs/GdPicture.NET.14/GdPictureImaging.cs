@@ -4,7 +4,8 @@
  * JPEG, PNG or (through PDFsharp) as a PDF of one page. While no licence key has been accepted
  * (LicenseManager accepts none), loading gives no image (0) and saving refuses with GenericError,
  * so nothing is read or written. Calls that the program makes only on an image loaded under a
- * licence are not rebuilt and throw.
+ * licence are not rebuilt and throw. The images belong to the process, not to this object: each
+ * stays until ReleaseGdPictureImage, and Dispose has nothing of its own to release.
  */
 using System;
 using System.Drawing;
@@ -16,7 +17,7 @@ using PdfSharp.Pdf;
 
 namespace GdPicture14
 {
-  public class GdPictureImaging
+  public class GdPictureImaging : IDisposable
   {
     public int CreateGdPictureImageFromByteArray(byte[] data)
     {
@@ -155,6 +156,10 @@ namespace GdPicture14
         document.Save(stream, false);
       }
       return GdPictureStatus.OK;
+    }
+
+    public void Dispose()
+    {
     }
 
     private static GdPictureStatus Save(int imageId, string fileName, ImageFormat format)

@@ -1,14 +1,14 @@
 /*
  * Stand-in for GdPicture.NET 14: a PDF being built or read. The program uses it only past its
  * licence check, and no licence key is accepted here (LicenseManager), so it does no work and is
- * not rebuilt: every call throws.
+ * not rebuilt: every call throws, but Dispose, which has no document to close.
  */
 using System;
 using System.IO;
 
 namespace GdPicture14
 {
-  public class GdPicturePDF
+  public class GdPicturePDF : IDisposable
   {
     private static Exception NotRebuilt()
     {
@@ -27,5 +27,6 @@ namespace GdPicture14
     public GdPictureStatus SetOrigin(PdfOrigin origin) { throw NotRebuilt(); }
     public GdPictureStatus InsertPage(float width, float height, int position) { throw NotRebuilt(); }
     public GdPictureStatus DrawImage(string imageResourceName, float dstX, float dstY, float width, float height) { throw NotRebuilt(); }
+    public void Dispose() { }
   }
 }
