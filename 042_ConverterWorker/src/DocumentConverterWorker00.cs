@@ -442,8 +442,8 @@ namespace Converter.Worker
                         eDaten = new EMailAttachDaten();
                         MemoryStream stream = new MemoryStream();
                         // The MAPI attachment is saved, rewound and copied the same way as a
-                        // normal attachment. Name and extension come straight from the MAPI
-                        // attachment, without the fallbacks used for in-memory messages.
+                        // normal attachment. The name comes straight from the MAPI attachment, and
+                        // a missing extension is derived from it.
                         att.Save(stream);
                         stream.Position = 0;  // Position beachten, sonst scheint der Stream leer zu sein (Position = -1)!!
                         int iLenTemp = (int)stream.Length;
@@ -460,7 +460,7 @@ namespace Converter.Worker
                         j++;
                         eDaten.iAttachmentLength = iTemp;
                         eDaten.sFileName = att.FileName;
-                        eDaten.sExtension = att.Extension;
+                        eDaten.sExtension = att.Extension ?? System.IO.Path.GetExtension(att.FileName) ?? "";
 
                         doLog(1, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment beendet " + eDaten.sFileName);
 
@@ -546,6 +546,15 @@ namespace Converter.Worker
             // Convert charaters to an empty string, return string.
             return Regex.Replace(Input, invalidChars, String.Empty);
         }
+
+        // Opens a PDF from the stream and keeps both for disposal after the target is saved
+        private Aspose.Pdf.Document openKept(System.Collections.Generic.List<IDisposable> lOpened, MemoryStream mStream)
+        {
+            lOpened.Add(mStream);
+            Aspose.Pdf.Document theDoc = new Aspose.Pdf.Document(mStream);
+            lOpened.Add(theDoc);
+            return theDoc;
+        }
         
         // --------------------------------------------------------
         // Ste Daten der Word - Doc in einen Byte-Array
@@ -567,8 +576,8 @@ namespace Converter.Worker
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
 
                 Aspose.Words.Document doc = null;
-                // Text bytes are decoded as ASCII, so every byte above 127 becomes '?'. UTF-8
-                // "Grüße" turns into "Gr????e". The text goes into a new document that is saved as
+                // Text bytes are decoded as UTF-8, so non-ASCII characters such as umlauts are
+                // kept. The text goes into a new document that is saved as
                 // DOC into memory and loaded again, so both routes continue with a Document read
                 // from a stream.
                 if (quellFormat == QuellFormat.Txt)
@@ -576,7 +585,7 @@ namespace Converter.Worker
                     doLog(1, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Verarbeitung TXT-Datei ");
                     j++;
                     DocumentBuilder documentBuilder = new DocumentBuilder();
-                    System.Text.ASCIIEncoding theEnc = new System.Text.ASCIIEncoding();
+                    System.Text.Encoding theEnc = new System.Text.UTF8Encoding();
                     j++;
                     documentBuilder.Write(theEnc.GetString(sInFileAsByteArray));
                     MemoryStream x = new MemoryStream();
@@ -661,6 +670,7 @@ namespace Converter.Worker
             Aspose.Pdf.Document mTempPdf = null;
             MemoryStream mEmailBody = null;
             Aspose.Pdf.Document mTargetPdf = null;
+            System.Collections.Generic.List<IDisposable> lOpened = new System.Collections.Generic.List<IDisposable>();
 
             try
             {
@@ -727,7 +737,7 @@ namespace Converter.Worker
                                     j++;
                                     try
                                     {
-                                        mTempPdf = new Aspose.Pdf.Document(mTemp);
+                                        mTempPdf = openKept(lOpened, mTemp);
                                         j++;
                                         // The attachment's pages are added to the target, and
                                         // their count goes into both iTotalPages and ld.iPages.
@@ -753,7 +763,7 @@ namespace Converter.Worker
                                         // The notice page comes from CreateEmptyPagePdf as PDF
                                         // bytes. It is opened like an attachment and counts toward
                                         // iTotalPages and the page limit.
-                                        mTempPdf = new Aspose.Pdf.Document(new MemoryStream(CreateEmptyPagePdf(sText, out iLen, true)));
+                                        mTempPdf = openKept(lOpened, new MemoryStream(CreateEmptyPagePdf(sText, out iLen, true)));
                                         mTargetPdf.Pages.Add(mTempPdf.Pages);
                                         inParm.iTotalPages = inParm.iTotalPages + mTempPdf.Pages.Count;
                                         ld.iPages = mTempPdf.Pages.Count;
@@ -792,7 +802,7 @@ namespace Converter.Worker
                                         string sText = "";
                                         sText = "Das Attachement " + ld.sFileName + " konnte nicht nach PDF konvertiert werden, das Format ist falsch ";
                                         long iLen;
-                                        mTempPdf = new Aspose.Pdf.Document(new MemoryStream(CreateEmptyPagePdf(sText, out iLen, true)));
+                                        mTempPdf = openKept(lOpened, new MemoryStream(CreateEmptyPagePdf(sText, out iLen, true)));
 
                                         mTargetPdf.Pages.Add(mTempPdf.Pages);
                                         inParm.iTotalPages = inParm.iTotalPages + mTempPdf.Pages.Count;
@@ -865,7 +875,7 @@ namespace Converter.Worker
                                             doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Stream kann an PDF angehängt werden, Anzahl Seiten: " + ld.iPages.ToString() + " - " + j.ToString());
                                             // das Konvertierungsergebnis an den Mail-Body anhängen, in einem MemoryStream
                                             ++j;
-                                            mTempPdf = new Aspose.Pdf.Document(outStream);
+                                            mTempPdf = openKept(lOpened, outStream);
 
                                             mTargetPdf.Pages.Add(mTempPdf.Pages);
                                             inParm.iTotalPages = inParm.iTotalPages + mTempPdf.Pages.Count;
@@ -892,7 +902,7 @@ namespace Converter.Worker
                                             // whatever the field held before.
                                             sText = "Das Attachement " + ld.sFileName + " konnte nicht nach PDF konvertiert werden.\nGrund: " + ld.sConvertInfo;
                                             long iLen;
-                                            mTempPdf = new Aspose.Pdf.Document(new MemoryStream(CreateEmptyPagePdf(sText, out iLen, true)));
+                                            mTempPdf = openKept(lOpened, new MemoryStream(CreateEmptyPagePdf(sText, out iLen, true)));
                                             mTargetPdf.Pages.Add(mTempPdf.Pages);
                                             inParm.iTotalPages = inParm.iTotalPages + mTempPdf.Pages.Count;
                                             ld.iPages = mTempPdf.Pages.Count;
@@ -927,10 +937,9 @@ namespace Converter.Worker
                                 // mEndeOfConvert makes the loop skip every remaining attachment.
                                 // mDotCounter is not set, so a cut-off result can still return 0;
                                 // only the abort page shows the truncation.
-                                mTempPdf = new Aspose.Pdf.Document(new MemoryStream(CreateEmptyPagePdf(sAbortText, out iLen, true)));
+                                mTempPdf = openKept(lOpened, new MemoryStream(CreateEmptyPagePdf(sAbortText, out iLen, true)));
                                 mTargetPdf.Pages.Add(mTempPdf.Pages);
                                 inParm.iTotalPages = inParm.iTotalPages + mTempPdf.Pages.Count;
-                                ld.iPages = mTempPdf.Pages.Count;
 
                                 mEndeOfConvert = true;      // Rausche aus der for-schleife
                             }
@@ -1002,6 +1011,17 @@ namespace Converter.Worker
                 doLogForce(nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "EXCEPTION: " + ex.Message + " - <" + inParm.sPDF_XPS_OutFileName + "> - " + j.ToString());
                 doLogForce(nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "EXCEPTION: Parms: " + inParm.sEmlFile + " - " + inParm.targetFormat.ToString());
                 return 61;
+            }
+            finally
+            {
+                if (mTargetPdf != null)
+                {
+                    mTargetPdf.Dispose();
+                }
+                foreach (IDisposable dOpened in lOpened)
+                {
+                    dOpened.Dispose();
+                }
             }
         }
     }   // End of Class 
