@@ -25,6 +25,10 @@ namespace PeldeRel.MobileClient.Business
         // cancelled.
         Thread.ResetAbort(); 
       }
+      finally
+      {
+        _workerThread = null;
+      }
     }
 
     public void Abort()
