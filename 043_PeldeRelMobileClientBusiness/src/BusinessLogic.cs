@@ -102,6 +102,7 @@ namespace PeldeRel.MobileClient.Business
         public ResultsetObject GetIndexData(string exportPath)
         {
             var resultSet = new ResultsetObject();
+            _dataAccess.RaiseUpdateDataProgress -= Update;
             _dataAccess.RaiseUpdateDataProgress += Update;
             resultSet.ResultSetUnfiltered = _dataAccess.ReadIndexData(exportPath);
             return resultSet;
