@@ -200,19 +200,19 @@ namespace PeldeRel.MobileClient.Business
         }
         catch (DirectoryNotFoundException e)
         {
-          throw new DirectoryNotFoundException("Verzeichniseintrag im Cache nicht gefunden", e.InnerException);
+          throw new DirectoryNotFoundException("Verzeichniseintrag im Cache nicht gefunden", e);
         }
         catch (FileNotFoundException e)
         {
-          throw new FileNotFoundException("Zu löschende Datei im Cache nicht gefunden", e.InnerException);
+          throw new FileNotFoundException("Zu löschende Datei im Cache nicht gefunden", e);
         }
         catch (UnauthorizedAccessException e)
         {
-          throw new UnauthorizedAccessException("zugriff auf Datei oder Verzeichnis im Cache verweigert", e.InnerException);
+          throw new UnauthorizedAccessException("zugriff auf Datei oder Verzeichnis im Cache verweigert", e);
         }
         catch (Exception e)
         {
-          throw new Exception("Allgemeiner Fehler beim Löschen der Cachedatei", e.InnerException);
+          throw new Exception("Allgemeiner Fehler beim Löschen der Cachedatei", e);
         }
       }
       return true;
