@@ -46,6 +46,10 @@ namespace PeldeRel.MobileClient.Business
           try
           {
             AbortCurrentWork(); 
+            _backgroundRenderer?.Dispose();
+            _backgroundRenderer = null;
+            _documentConverterWorker?.Dispose();
+            _documentConverterWorker = null;
             _currentWorkingFile = null;
             _targetFile = null;
             _cache.Dispose();
@@ -121,7 +125,8 @@ namespace PeldeRel.MobileClient.Business
           _documentConverterWorker = null;
           Thread.Sleep(1000);
 
-          _cache.DeleteFileFromCache(_currentWorkingFile.FullName);
+          if (_currentWorkingFile != null)
+            _cache.DeleteFileFromCache(_currentWorkingFile.FullName);
           _currentWorkingFile = null;
         }
       }
@@ -152,9 +157,9 @@ namespace PeldeRel.MobileClient.Business
       }
       catch (FileNotFoundException ex)
       {
-        _backgroundRenderer?.Abort();
-        MessageBox.Show(ex.InnerException.ToString(), "Datei nicht gefunden");
+        MessageBox.Show((ex.InnerException ?? ex).ToString(), "Datei nicht gefunden");
         e.Cancel = true;
+        _backgroundRenderer?.Abort();
       }
       catch (ThreadAbortException)
       {
@@ -165,9 +170,9 @@ namespace PeldeRel.MobileClient.Business
       }
       catch (Exception ex)
       {
-        _backgroundRenderer?.Abort();
         MessageBox.Show(ex.ToString(), "Allgemeiner Fehler beim Umwandeln zu TIF");
         e.Cancel = true;
+        _backgroundRenderer?.Abort();
       }
     }
 
