@@ -27,19 +27,24 @@ namespace PeldeRel.MobileClient.Business
     }
 
     /// <summary>
-    /// Splits on the exact, case-sensitive substring OR and makes one trimmed LIKE clause per
+    /// Splits on the case-sensitive whole word OR and makes one trimmed LIKE clause per non-blank
     /// piece, quotes doubled: Miete OR Kaution gives ( ( VOLLTEXT LIKE '%Miete%' ) OR ( VOLLTEXT
-    /// LIKE '%Kaution%' ) ). Null or empty text yields an empty string.
+    /// LIKE '%Kaution%' ) ). Null or empty text, or text without non-blank pieces, yields an empty
+    /// string.
     /// </summary>
     private string ResolveInnerOr(string text)
     {
       if (!string.IsNullOrEmpty(text))
       { 
-        string[] splitedText = text.Split(new string[]{"OR"}, StringSplitOptions.RemoveEmptyEntries);
+        string[] splitedText = System.Text.RegularExpressions.Regex.Split(text, @"\bOR\b");
         System.Text.StringBuilder returnString = new System.Text.StringBuilder("(");
         int stringCounter = 0;
         foreach(string str in splitedText)
         {
+          if (str.Trim().Length == 0)
+          {
+            continue;
+          }
           if (stringCounter == 0)
           {
             returnString.Append(" ( " + _volltextMap.IndexSearchField + " LIKE '%" + str.Trim().Replace("'", "''") + "%' ) ");
@@ -50,6 +55,10 @@ namespace PeldeRel.MobileClient.Business
           }
 
           stringCounter++;
+        }
+        if (stringCounter == 0)
+        {
+          return string.Empty;
         }
         returnString.Append(")");
         return returnString.ToString();
