@@ -49,7 +49,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataAccess
               CultureInfo.CurrentCulture,
               "cannot create folder {0} (area: {1}), because area-parent is NOT valid!",
               dto.Name,
-              dto.Area.Description);
+              dto.Area != null ? dto.Area.Description : null);
           DmsRecorder.RecordError(OpCodes.ArpDataModelCompositeServicesModule.FolderInsert, text);
           throw new DmsDataAccessException(text);
           }
@@ -81,7 +81,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataAccess
               CultureInfo.CurrentCulture,
               "cannot update folder {0} (area: {1}), because area-parent is NOT valid!",
               dto.Name,
-              dto.Area.Description);
+              dto.Area != null ? dto.Area.Description : null);
           DmsRecorder.RecordError(OpCodes.ArpDataModelCompositeServicesModule.FolderUpdate, text);
           throw new DmsDataAccessException(text);
           }
