@@ -117,7 +117,9 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager {
             } finally {
                 // ReadOnly is set again in finally, so archive DTOs also leave this method marked
                 // read-only, even though this manager accepts updates for them.
-                dto.AsDmsDocumentInternal().ReadOnly = true;
+                if (dto != null) {
+                    dto.AsDmsDocumentInternal().ReadOnly = true;
+                }
             }
 
             return dto;
