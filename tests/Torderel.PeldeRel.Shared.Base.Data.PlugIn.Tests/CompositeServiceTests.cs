@@ -82,6 +82,26 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
         }
 
         [Fact]
+        public void AHandlerThatCommitted_LeavesTheNextTransactionOfItsThreadAlone_WhenDisposed()
+        {
+            var name = DataLayer.Unique(20);
+            using (Connection())
+            {
+                var first = Connection();
+                first.BeginTransaction();
+                first.CommitTransaction();
+                using (var second = Connection())
+                {
+                    second.BeginTransaction();
+                    DataLayer.Access<ICompany>().Insert(NewCompany(name));
+                    first.Dispose();
+                    Assert.NotNull(DataLayer.Access<ICompany>().ReadSingle(c => c.Name == name));
+                    second.RollbackTransaction();
+                }
+            }
+        }
+
+        [Fact]
         public void OuterRollback_DiscardsTheCompanyAndItsBranches()
         {
             var name = DataLayer.Unique(20);
