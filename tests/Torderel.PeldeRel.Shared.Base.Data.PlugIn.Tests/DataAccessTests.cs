@@ -11,6 +11,7 @@ using System.Linq;
 using Torderel.PeldeRel.Shared.Base.Data.PlugIn;
 using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 using Xunit;
 
 namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
@@ -66,6 +67,18 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
             orders.Update(read);
             Assert.Equal("Lohn", orders.ReadSingle(o => o.YearNumber == order.YearNumber).Name);
             Assert.Equal(1, orders.Delete(o => o.YearNumber == order.YearNumber));
+        }
+
+        [Fact]
+        public void ReadMultiple_AppliesEveryFilterAddedToIt()
+        {
+            var name = DataLayer.Unique(20);
+            var second = DataLayer.NewClient(name);
+            DataLayer.Access<IClient>().Insert(DataLayer.NewClient(name));
+            DataLayer.Access<IClient>().Insert(second);
+
+            var read = DataLayer.Access<IClient>().ReadMultiple().Where(c => c.Name == name).Where(c => c.Number == second.Number).ResultSet;
+            Assert.Equal(new[] { second.Identifier }, read.Select(c => c.Identifier));
         }
 
         [Fact]
