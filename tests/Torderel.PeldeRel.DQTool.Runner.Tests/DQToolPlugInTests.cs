@@ -225,5 +225,27 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                              document.Validation.ProposedData.Select(p => p.Key + "=" + p.Value));
             }
         }
+
+        [Fact]
+        public void ARP_ProposesNoRegisterOfAnotherFolder()
+        {
+            var runner = new DQToolRunner(new[] { typeof(ARPEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
+            {
+                database.Execute("INSERT INTO N_ARP_BEREICH (ARP_BEREICH_ID, ARP_BEREICH_BEZ, ARP_BEREICH_BEZ_DMS, SYSINDEXSTATE) VALUES (990001, 'DQ Bereich', 'DQ Bereich', 0)");
+                database.Execute("INSERT INTO N_ARP_ORDNER (ARP_ORDNER_ID, ARP_ORDNER_BEZ, ARP_BEREICH_LINK, SYSINDEXSTATE) VALUES (990002, 'DQ Ordner', 990001, 0), (990004, 'DQ Ablage', 990001, 0)");
+                database.Execute("INSERT INTO N_ARP_REGISTER (ARP_REGISTER_ID, ARP_REGISTER_BEZ, ARP_ORDNER_LINK, SYSINDEXSTATE) VALUES (990003, 'DQ Register', 990002, 0)");
+                database.InsertArchive(Id + 1, 240061, Guid.NewGuid().ToString());
+                database.Execute("UPDATE I_ARCHIV SET ARP_BEREICH_ID = 990001, ARP_BEREICH_BEZ = 'DQ Bereich', ARP_ORDNER_ID = 990004, ARP_ORDNER_BEZ = 'DQ Ablage', " +
+                                 "ARP_REGISTER_ID = 990003, ARP_REGISTER_BEZ = '' WHERE XXSYSID = @id", "@id", Id + 1);
+                var plugIn = runner.PlugIns.Single();
+
+                runner.Run(plugIn);
+
+                var proposed = Documents(runner, plugIn)[Id + 1].Validation.ProposedData;
+                Assert.Equal("990004", proposed["ARP_ORDNER_ID"]);
+                Assert.Equal("0", proposed["ARP_REGISTER_ID"]);
+            }
+        }
     }
 }
