@@ -189,6 +189,22 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
         }
 
         [Fact]
+        public void DeletedMandantData_OffersNoOrdersAndCasesWithoutAClient()
+        {
+            var runner = new DQToolRunner(new[] { typeof(DeletedMandantDataEntryPoint).Assembly });
+            using (new TestDatabase(runner))
+            {
+                var plugIn = runner.PlugIns.Single();
+                var filled = new Dictionary<string, string> { { "MANDANT_ID", "" } };
+
+                runner.Run(plugIn);
+
+                Assert.Empty(plugIn.DmsDataProvider("AUFTRAG_AJ_NR", "MANDANT_ID", filled).Tables["Result"].Rows);
+                Assert.Empty(plugIn.DmsDataProvider("RA_AKTEN_NR", "MANDANT_ID", filled).Tables["Result"].Rows);
+            }
+        }
+
+        [Fact]
         public void ARP_FilesDocumentsWhoseFolderNameDoesNotFitTheFolderId_ProposesTheFolderOfTheId_AndListsTheFoldersOfTheChosenArea()
         {
             var runner = new DQToolRunner(new[] { typeof(ARPEntryPoint).Assembly });
