@@ -89,6 +89,16 @@ namespace PeldeRel.PlugIn.Dibu.Tests
         }
 
         [Fact]
+        public void ConvertToDocumentData_KeepsTheKeywordsAfterTheBookingInfo()
+        {
+            var index = new DibuIndexData { Id = "abc", Belegnummer = "", TorderelInfo = "Buchungsinfo \"Miete Mai\" BelegNr \"RE 3\" Konto 4210" };
+
+            var data = Service<IDibuIndexDataConverter>().ConvertToDocumentData(index);
+
+            Assert.Contains(";Belegfeld1=RE 3;", data.ToString());
+        }
+
+        [Fact]
         public void ConvertToViewerData_BuildsTheRecognisedFieldsWithTheirHeadersConfidenceAndPosition()
         {
             var index = new DibuIndexData
