@@ -76,6 +76,16 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
         }
 
         [Fact]
+        public void GetLiveOcrTargets_GivesTheTargetAgainWhenTheViewerAsksOnceMore()
+        {
+            var extension = workplace.RootWorkItem.Services.Get<IWorkItemManager>(true).GetWorkItem<IDocTrayViewerExtension>(workplace.RootWorkItem);
+
+            extension.GetLiveOcrTargets();
+
+            Assert.Equal("Torderel.PeldeRel.DocTrayPlugIn.ViewerExtension", extension.GetLiveOcrTargets().Keys.Single());
+        }
+
+        [Fact]
         public void LogInAsync_LogsTheUserInToTheArchiveAndEndsTheAnnouncedLogin()
         {
             var logIn = workplace.RootWorkItem.WorkItems.AddNew<LogInAsyncWorkItem>();
