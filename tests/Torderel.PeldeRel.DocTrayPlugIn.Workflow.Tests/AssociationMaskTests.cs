@@ -59,7 +59,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                     return null;
                 using (IDocument archived = cursor.Document)
                 {
-                    return new[] { "MANDANT_ID", "MANDANT_NR", "MANDANT_BEZ", "BETREFF", "AKTENZEICHEN", "AZ_JAHR", "PE_DATUM", "PE_CHECK", "ERSTELLER_BEZ", "DOKU_STATUS", "BEMERKUNG_VIEW" }
+                    return new[] { "MANDANT_ID", "MANDANT_NR", "MANDANT_BEZ", "BETREFF", "AKTENZEICHEN", "AZ_JAHR", "PE_DATUM", "PE_CHECK", "ERSTELLER_BEZ", "DOKU_STATUS", "BEMERKUNG_VIEW", "EREIGNIS_KÜRZEL" }
                         .ToDictionary(field => field, field => archived.GetProperty(field));
                 }
             }
@@ -102,6 +102,28 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
             }
         }
     
+        [Fact]
+        public void Archive_FilesTheShortNameOfTheChosenOccasion()
+        {
+            using (IConnectionHandler rows = DocTray.Rows(workplace))
+            {
+                string client = AddClient(rows);
+                int occasion = int.Parse("9" + DocTray.Unique(5));
+                DocTray.Sql(rows, "INSERT INTO N_EREIGNIS (EREIGNIS_ID, EREIGNIS_KUERZEL, EREIGNIS_BEZ, SYSINDEXSTATE, SYSROWID) VALUES (@id, 'VV24', 'Vollversammlung 2024', 0, @row)",
+                    "@id", occasion, "@row", "DOCTRAYTEST" + occasion);
+                var provider = ShowMask();
+                var document = new TrayDocument(DocTray.NewFile("Protokoll.pdf"));
+                provider.ShowIndex(document);
+                IAssociationMaskPresentation presentation = Presentation(provider);
+                presentation.SelectedClientNumber = client;
+                presentation.Topic = "Protokoll";
+                presentation.SelectedOccasion = occasion.ToString();
+
+                Assert.Same(document, provider.Archive(new List<ITrayDocument> { document }).Single());
+                Assert.Equal("VV24", Archived(document)["EREIGNIS_KÜRZEL"]);
+            }
+        }
+
         [Fact]
         public void View_OffersTheListsOfTheDmsDatabaseAndWritesTheUsersChoiceIntoTheMask()
         {
