@@ -7,7 +7,9 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using PeldeRel.Dokumentekorb.Host;
 using PeldeRel.Dokumentekorb.Public;
@@ -121,6 +123,31 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
 
                 Assert.Same(document, provider.Archive(new List<ITrayDocument> { document }).Single());
                 Assert.Equal("VV24", Archived(document)["EREIGNIS_KÜRZEL"]);
+            }
+        }
+
+        [Fact]
+        public void DocumentDate_IsKeptOverASwitchOfDocuments_WhenTheUserInterfaceHasAnotherCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-DE");
+            try
+            {
+                var provider = ShowMask();
+                var document = new TrayDocument(DocTray.NewFile("Brief.pdf"));
+                provider.ShowIndex(document);
+                Presentation(provider).DocumentDate = new DateTime(2024, 3, 15);
+
+                provider.ShowIndex(new TrayDocument(DocTray.NewFile("Anlage.pdf")));
+                provider.ShowIndex(document);
+
+                Assert.Equal(new DateTime(2024, 3, 15), Presentation(provider).DocumentDate);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
             }
         }
 
