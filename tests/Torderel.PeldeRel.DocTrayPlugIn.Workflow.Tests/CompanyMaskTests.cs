@@ -10,7 +10,9 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using PeldeRel.Dokumentekorb.Host;
 using PeldeRel.Dokumentekorb.Public;
@@ -202,6 +204,34 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
                 IDictionary<string, string> values = Archived(document);
                 Assert.Equal(new[] { "RE-4711", "238,00", new DateTime(2024, 3, 15).ToShortDateString(), "4000" },
                              new[] { "RE_NR", "RE_UMSATZ", "RE_DATUM", "KOST1_NR" }.Select(field => values[field]));
+            }
+        }
+
+        [Fact]
+        public void InvoiceDate_IsRestoredAsStored_WhereTheMonthIsWrittenFirst()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                using (IConnectionHandler rows = DocTray.Rows(workplace))
+                {
+                    string company = AddCompany(rows);
+                    string area = AddAccountingArea(rows);
+                    ShowInvoice(ShowMask(), company, area);
+                    Type("InvoiceDate", "2024-03-15");
+                    var accounting = (Interface.Presentation.IAccountingExtender)mask.Controls.Find("InvoiceDate", true).Single().DataBindings[0].DataSource;
+                    IDictionary<string, string> stored = accounting.StoreIndexData();
+
+                    accounting.InvoiceDate = null;
+                    accounting.RestoreIndexData(stored);
+
+                    Assert.Equal(new DateTime(2024, 3, 15), accounting.InvoiceDate);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
