@@ -76,6 +76,14 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api.Tests
         }
 
         [Fact]
+        public void Root_OfAStoredDocument_IsThatDocument()
+        {
+            var document = Archive.Store("BETREFF", "Wurzel");
+
+            Assert.Equal(document.HexUid, document.Root.HexUid);
+        }
+
+        [Fact]
         public void SelectSql_RunsTheArchiveDialect_OnTheStoredDocuments()
         {
             var client = Archive.Unique();
