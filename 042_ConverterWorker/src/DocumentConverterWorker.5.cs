@@ -116,6 +116,7 @@ namespace Converter.Worker
                         }
                         step = step + 1;
                         awBuilder.Document.Save(awMemoryStream, Aspose.Words.SaveFormat.Doc);
+                        awMemoryStream.Position = 0;
                         awDocument = new Aspose.Words.Document(awMemoryStream);
                         awMemoryStream.Close();
                         awMemoryStream.Dispose();
@@ -558,6 +559,7 @@ namespace Converter.Worker
                     }
 
                     myBuilderAw.Document.Save(msEmptyDocumentAw, Aspose.Words.SaveFormat.Doc);
+                    msEmptyDocumentAw.Position = 0;
                     myAw = new Aspose.Words.Document(msEmptyDocumentAw);
 
                 }
