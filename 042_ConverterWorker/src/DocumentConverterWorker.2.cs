@@ -540,7 +540,7 @@ namespace Converter.Worker
             
             iErrStep++;
             MemoryStream pdfStream = new MemoryStream();
-            Presentation pres;
+            Presentation pres = null;
             try
             {
                 iErrStep++;
@@ -600,6 +600,13 @@ namespace Converter.Worker
                 iRc = ConvertPPT2PDF_XPS_ex(sInFile, sOutFile, xFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, iTimeOver);
                 return iRc;
             }
+            finally
+            {
+                if (pres != null)
+                {
+                    pres.Dispose();
+                }
+            }
             pdfStream.Dispose();
 
             return iRc;
@@ -636,11 +643,12 @@ namespace Converter.Worker
             
             iErrStep++;
             MemoryStream pdfStream = new MemoryStream();
+            Presentation pres = null;
 
             try
             {
                 iErrStep++;
-                Presentation pres = new Presentation(sInFile);
+                pres = new Presentation(sInFile);
                 iPageCount = 0;
                 iErrStep++;
                 // The limit compares the slide count with iMaxPageToAbort; a count equal to the
@@ -679,6 +687,13 @@ namespace Converter.Worker
                 doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.ConvertPPTX2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return (int)error_code.ERRCODE_PPPT_ASPOSE;
             }
+            finally
+            {
+                if (pres != null)
+                {
+                    pres.Dispose();
+                }
+            }
             pdfStream.Dispose();
 
             return iRc;
@@ -714,7 +729,7 @@ namespace Converter.Worker
             }
 
             MemoryStream pdfStream = new MemoryStream();
-            Presentation pres;
+            Presentation pres = null;
             try
             {
                 pres = new Presentation(sInFile);
@@ -764,6 +779,13 @@ namespace Converter.Worker
                 doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.ConvertPPT2PDF_XPS_ex", "ConvertPPT2PDF_XPS_ex ERROR: " + sError);
                 doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.ConvertPPT2PDF_XPS_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return (int)error_code.ERRCODE_PPPT_ASPOSE_EX;
+            }
+            finally
+            {
+                if (pres != null)
+                {
+                    pres.Dispose();
+                }
             }
             pdfStream.Dispose();
 
