@@ -76,7 +76,8 @@ namespace Converter.Worker
 
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "New PDFObject ");
 
-                Aspose.Pdf.Facades.PdfConverter aspPDF = new Aspose.Pdf.Facades.PdfConverter();
+                using (Aspose.Pdf.Facades.PdfConverter aspPDF = new Aspose.Pdf.Facades.PdfConverter())
+                {
 
                 iStep++;
 
@@ -147,6 +148,7 @@ namespace Converter.Worker
                 iStep++;
 
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "PageCount = " + iPageCount.ToString());
+                }
             }
             catch (Exception ex)
             {
