@@ -1,10 +1,11 @@
 /*
  * The converter's jobs on sample files made in a temporary folder: images are converted (GIF to
- * PNG, BMP to JPEG); JPEG and TIFF images stop at the imaging library's licence, in a converter of
- * its own application domain, since the program notes a licence once per process; text, Office,
- * mail and HTML files stop where the program finds its outside libraries unlicensed; the
- * can-convert and archive-DVD answers; and the order of the checks before a conversion, licence
- * before page limit and deadline.
+ * PNG, BMP to JPEG), and a TIFF image gets its thumbnail beside its conversion; JPEG and TIFF
+ * images stop at the imaging library's licence, in a converter of its own application domain,
+ * since the program notes a licence once per process; text, Office, mail and HTML files stop
+ * where the program finds its outside libraries unlicensed; the can-convert and archive-DVD
+ * answers; and the order of the checks before a conversion, licence before page limit and
+ * deadline.
  */
 using System;
 using System.Drawing;
@@ -58,6 +59,21 @@ namespace Converter.Worker.Tests
       finally
       {
         AppDomain.Unload(process);
+      }
+    }
+
+    [Fact]
+    public void ATiffImageGetsItsThumbnailBesideTheConversion()
+    {
+      string info = "", thumbnail = Path.Combine(_folder, "fax-klein.jpg");
+      int pages = 0, thumbRes, convRes;
+      _worker.ConvertFileAndCreateThumbnail(out thumbRes, out convRes, new FileInfo(Image("fax.tif", ImageFormat.Tiff)), new FileInfo(Path.Combine(_folder, "fax.jpg")),
+        TargetFormat.Jpg, ref info, ref pages, 300, 20000, 200, new FileInfo(thumbnail), 60, 40, 80);
+
+      Assert.Equal(0, thumbRes);
+      using (var jpg = System.Drawing.Image.FromFile(thumbnail))
+      {
+        Assert.Equal(new Size(60, 40), jpg.Size);
       }
     }
 
