@@ -77,6 +77,17 @@ namespace Converter.Worker.Tests
       }
     }
 
+    /// <summary>
+    /// A PNG image goes to PDF the way a JPEG image does, so here it stops at the imaging library's
+    /// licence (status 1, an empty file) as well.
+    /// </summary>
+    [Fact]
+    public void PngImagesGoToPdfLikeJpegImages()
+    {
+      Assert.Equal(1, Convert(Image("logo.png", ImageFormat.Png), "logo.pdf", TargetFormat.Pdf));
+      Assert.Equal(0, new FileInfo(Path.Combine(_folder, "logo.pdf")).Length);
+    }
+
     [Fact]
     public void TextOfficeMailAndHtmlFilesStopAtTheUnlicensedLibraries()
     {
