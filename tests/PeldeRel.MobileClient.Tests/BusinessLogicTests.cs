@@ -1,7 +1,7 @@
 /*
  * The viewer's business jobs on a copy of the example export: loading the index with its choice
- * lists, the AND and OR filters, the document tree of a document with revisions and the details of
- * a revision.
+ * lists, the AND and OR filters, the full-text filter's alternatives, the document tree of a
+ * document with revisions and the details of a revision.
  */
 using System;
 using System.Collections.Generic;
@@ -65,6 +65,21 @@ namespace PeldeRel.MobileClient.Tests
       var register = _logic.GetRegisterData().Single(r => r.DisplayValue == "Eingang");
       var or = _logic.GetFilteredDataOr(new List<object> { register, schreiben }).ResultSetFiltered;
       Assert.Equal(new[] { "Rechnung Dachdeckerarbeiten", "Schreiben Lagerumzug" }, or.Rows.Cast<DataRow>().Select(r => r["BETREFF"]).OrderBy(b => b));
+    }
+
+    [Fact]
+    public void TheFullTextFilterSplitsOnlyAtTheWordOr()
+    {
+      _logic.GetIndexData(_export);
+      var volltext = _logic.GetVolltext();
+
+      volltext.Volltext = "HORST OR Termin";
+      var found = _logic.GetFilteredDataAnd(new List<object> { volltext }).ResultSetFiltered;
+      Assert.Equal(new[] { "Schreiben Lagerumzug" }, found.Rows.Cast<DataRow>().Select(r => r["BETREFF"]));
+
+      volltext.Volltext = "Termin OR ";
+      found = _logic.GetFilteredDataAnd(new List<object> { volltext }).ResultSetFiltered;
+      Assert.Equal(new[] { "Schreiben Lagerumzug" }, found.Rows.Cast<DataRow>().Select(r => r["BETREFF"]));
     }
 
     [Fact]
