@@ -994,7 +994,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company
                             // Only decimal.MinValue itself is rejected; zero and negative amounts
                             // are restored.
                             case "IndexMask.ZugferdInvoiceAmount":
-                                if (decimal.TryParse(kvp.Value, out decimalValue) && decimalValue > decimal.MinValue)
+                                if (decimal.TryParse(kvp.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out decimalValue) && decimalValue > decimal.MinValue)
                                 {
                                     ZugferdInvoiceAmount = decimalValue;
                                 }
