@@ -1370,9 +1370,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
                   case "IndexMask.ZugferdInvoiceAmount":
                     var zugferdInvoiceAmount = 0M;
-                    // The amount is parsed in the current culture. The minimum check excludes only
-                    // decimal.MinValue itself.
-                    if (!decimal.TryParse(indexDataItem.Value, out zugferdInvoiceAmount) || zugferdInvoiceAmount <= decimal.MinValue)
+                    // The amount is parsed in the invariant culture it is stored in. The minimum
+                    // check excludes only decimal.MinValue itself.
+                    if (!decimal.TryParse(indexDataItem.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out zugferdInvoiceAmount) || zugferdInvoiceAmount <= decimal.MinValue)
                     {
                       continue;
                     }
