@@ -269,6 +269,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                             }
                             else
                             {
+                                // RestoreIndexData appends notice users, so the previous element's
+                                // ones are cleared first.
+                                CompanyMaskPresentation.SelectedNoticeUsers.Clear();
                                 // A container is archived through its first document, using the
                                 // container's index data. Example: selection [A in container C, B
                                 // loose] archives C via its first document with C's data, then B
