@@ -236,6 +236,30 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Tests
         }
 
         [Fact]
+        public void ZugferdAmount_IsRestoredAsStored_WhereACommaSeparatesTheDecimals()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var provider = ShowMask();
+                provider.ShowIndex(new TrayDocument(DocTray.NewFile("Rechnung.pdf")));
+                var presentation = (Company.CompanyMaskPresentation)Presentation(provider);
+                presentation.ZugferdInvoiceAmount = 1190.5m;
+                Dictionary<string, string> stored = presentation.GetIndexDataAsDictionary(presentation.StoreIndexData());
+
+                presentation.ZugferdInvoiceAmount = null;
+                presentation.RestoreIndexData(stored);
+
+                Assert.Equal(1190.5m, presentation.ZugferdInvoiceAmount);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void InvoiceApproval_AUserOfTheStepsGroupChecksTheStep_WhichFilesTheCheckAndTheApprover_AndOutsideTheGroupItIsNotCheckable()
         {
             using (IConnectionHandler rows = DocTray.Rows(workplace))
