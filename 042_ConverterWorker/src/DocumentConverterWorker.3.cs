@@ -620,8 +620,7 @@ namespace Converter.Worker
 
             using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(resX, resY))
             {
-                using (System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(bitmap))
-                {
+                using System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(bitmap);
 
                 // not clear why this needs to be this complicated: https://forum.aspose.com/t/how-to-render-document-of-unequal-sizes-of-width-and-height-to-a-bitmap/57654/3
                 float fltAdjWeTest = 0f;
@@ -670,7 +669,6 @@ namespace Converter.Worker
                 using (Stream output = File.Create(sOutFile))
                 {
                     saveBitmapAsJpg(bitmap, output, thumbQ);
-                }
                 }
             }
 
@@ -916,8 +914,7 @@ namespace Converter.Worker
 
                 // The facade is driven in order: BindPdf loads the file, PageCount is read,
                 // DoConvert renders, SaveAsTIFF writes the output.
-                using (Aspose.Pdf.Facades.PdfConverter inversionImage = new Aspose.Pdf.Facades.PdfConverter())
-                {
+                using Aspose.Pdf.Facades.PdfConverter inversionImage = new Aspose.Pdf.Facades.PdfConverter();
 
                 checkPoint++;
 
@@ -1015,7 +1012,6 @@ namespace Converter.Worker
 
                 checkPoint++;
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "PageCount = " + iPageCount);
-                }
 
             }
             catch (Exception e)

@@ -76,8 +76,7 @@ namespace Converter.Worker
 
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "New PDFObject ");
 
-                using (Aspose.Pdf.Facades.PdfConverter aspPDF = new Aspose.Pdf.Facades.PdfConverter())
-                {
+                using Aspose.Pdf.Facades.PdfConverter aspPDF = new Aspose.Pdf.Facades.PdfConverter();
 
                 iStep++;
 
@@ -148,7 +147,6 @@ namespace Converter.Worker
                 iStep++;
 
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "PageCount = " + iPageCount.ToString());
-                }
             }
             catch (Exception ex)
             {
