@@ -241,6 +241,23 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         /// Called by the PrintDocument once per page for as long as the previous call set
         /// HasMorePages; state carried between calls lives in the fields, not in locals.
         /// </summary>
+        /// <summary>
+        /// Ends the page early: draws its number below the margin area, requests another page and
+        /// advances the number, so the next PrintPage call goes on with the lines still queued.
+        /// </summary>
+        private void BreakPage(PrintPageEventArgs e, Font font)
+        {
+            e.HasMorePages = true;
+            e.Graphics.DrawString(
+                "Seite " + seitenNummer.ToString(),
+                font, Brushes.Black,
+                new Rectangle(e.MarginBounds.Width / 2 + 80,
+                                                    e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
+                StringFormat.GenericTypographic);
+
+            seitenNummer++;
+        }
+
         private void PrintPage(object sender, PrintPageEventArgs e)
         {
             using var stringFormat = new StringFormat();
@@ -428,15 +445,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         // everything below on this page.
                         if (y + 20 + topForHeaderRow > e.MarginBounds.Bottom)
                         {
-                            e.HasMorePages = true;
-                            e.Graphics.DrawString(
-                                "Seite " + seitenNummer.ToString(),
-                                normalFont, Brushes.Black,
-                                new Rectangle(e.MarginBounds.Width / 2 + 80,
-                                                                    e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                                StringFormat.GenericTypographic);
-
-                            seitenNummer++;
+                            BreakPage(e, normalFont);
                             return;
                         }
 
@@ -494,15 +503,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     {
                         if (y + 20 + topForHeaderRow > e.MarginBounds.Bottom)
                         {
-                            e.HasMorePages = true;
-                            e.Graphics.DrawString(
-                                "Seite " + seitenNummer.ToString(),
-                                normalFont, Brushes.Black,
-                                new Rectangle(e.MarginBounds.Width / 2 + 80,
-                                                                    e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                                StringFormat.GenericTypographic);
-
-                            seitenNummer++;
+                            BreakPage(e, normalFont);
                             return;
                         }
 
@@ -560,15 +561,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     {
                         if (y + 20 + topForHeaderRow > e.MarginBounds.Bottom)
                         {
-                            e.HasMorePages = true;
-                            e.Graphics.DrawString(
-                                "Seite " + seitenNummer.ToString(),
-                                normalFont, Brushes.Black,
-                                new Rectangle(e.MarginBounds.Width / 2 + 80,
-                                                                    e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                                StringFormat.GenericTypographic);
-
-                            seitenNummer++;
+                            BreakPage(e, normalFont);
                             return;
                         }
 
@@ -612,15 +605,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     {
                         if (y + 20 + topForHeaderRow > e.MarginBounds.Bottom)
                         {
-                            e.HasMorePages = true;
-                            e.Graphics.DrawString(
-                                "Seite " + seitenNummer.ToString(),
-                                normalFont, Brushes.Black,
-                                new Rectangle(e.MarginBounds.Width / 2 + 80,
-                                                                    e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                                StringFormat.GenericTypographic);
-
-                            seitenNummer++;
+                            BreakPage(e, normalFont);
                             return;
                         }
 
@@ -648,15 +633,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             // no groups were drawn; if it does not fit above the margin, it goes to the next page.
             if (y + 20 + e.Graphics.MeasureString(lblAbhilfeUnten.Text, normalFont, e.MarginBounds.Width, StringFormat.GenericTypographic).Height > e.MarginBounds.Bottom)
             {
-                e.HasMorePages = true;
-                e.Graphics.DrawString(
-                    "Seite " + seitenNummer.ToString(),
-                    normalFont, Brushes.Black,
-                    new Rectangle(e.MarginBounds.Width / 2 + 80,
-                                                        e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                    StringFormat.GenericTypographic);
-
-                seitenNummer++;
+                BreakPage(e, normalFont);
                 return;
             }
 

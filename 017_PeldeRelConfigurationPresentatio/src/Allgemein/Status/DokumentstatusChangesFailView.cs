@@ -212,6 +212,22 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             }
         }
 
+        /// <summary>
+        /// Ends the page early: draws its number below the margin area, requests another page and
+        /// advances the number, so the next PrintPage call prints the following page number.
+        /// </summary>
+        private void BreakPage(PrintPageEventArgs e, Font font)
+        {
+            e.HasMorePages = true;
+            e.Graphics.DrawString(
+                "Seite " + this.seitenNummer,
+                font,
+                Brushes.Black,
+                new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
+                StringFormat.GenericTypographic);
+            this.seitenNummer++;
+        }
+
         private void PrintPage(object sender, PrintPageEventArgs e)
         {
             using StringFormat format = new StringFormat();
@@ -352,15 +368,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                         // leaves the unprinted lines in the queue for the next call.
                         if (posY1 > e.MarginBounds.Height)
                         {
-                            e.HasMorePages = true;
-                            e.Graphics.DrawString(
-                                "Seite " + this.seitenNummer,
-                                dmsFont,
-                                Brushes.Black,
-                                new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                                StringFormat.GenericTypographic);
-                            // Advanced here so the next call prints the following page number.
-                            this.seitenNummer++;
+                            this.BreakPage(e, dmsFont);
                             return;
                         }
 
@@ -407,14 +415,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     {
                         if (posY1 > e.MarginBounds.Height)
                         {
-                            e.HasMorePages = true;
-                            e.Graphics.DrawString(
-                                "Seite " + this.seitenNummer,
-                                dmsFont,
-                                Brushes.Black,
-                                new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                                StringFormat.GenericTypographic);
-                            this.seitenNummer++;
+                            this.BreakPage(e, dmsFont);
                             return;
                         }
 
@@ -458,14 +459,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     {
                         if (posY1 > e.MarginBounds.Height)
                         {
-                            e.HasMorePages = true;
-                            e.Graphics.DrawString(
-                                "Seite " + this.seitenNummer,
-                                dmsFont,
-                                Brushes.Black,
-                                new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                                StringFormat.GenericTypographic);
-                            this.seitenNummer++;
+                            this.BreakPage(e, dmsFont);
                             return;
                         }
 
@@ -498,14 +492,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     {
                         if (posY1 > e.MarginBounds.Height)
                         {
-                            e.HasMorePages = true;
-                            e.Graphics.DrawString(
-                                "Seite " + this.seitenNummer,
-                                dmsFont,
-                                Brushes.Black,
-                                new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                                StringFormat.GenericTypographic);
-                            this.seitenNummer++;
+                            this.BreakPage(e, dmsFont);
                             return;
                         }
 
@@ -528,14 +515,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             SizeF abhilfeSize = e.Graphics.MeasureString(this.lblAbhilfeUnten.Text, dmsFont, e.MarginBounds.Width, StringFormat.GenericTypographic);
             if (posY1 + 20 + abhilfeSize.Height > e.MarginBounds.Bottom)
             {
-                e.HasMorePages = true;
-                e.Graphics.DrawString(
-                    "Seite " + this.seitenNummer,
-                    dmsFont,
-                    Brushes.Black,
-                    new RectangleF(e.MarginBounds.Width / 2 + 80, e.MarginBounds.Height + 120, e.MarginBounds.Width, e.MarginBounds.Height),
-                    StringFormat.GenericTypographic);
-                this.seitenNummer++;
+                this.BreakPage(e, dmsFont);
                 return;
             }
             e.Graphics.DrawString(
