@@ -262,7 +262,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn
                         // First holds the row count of the clearing step, then is overwritten by
                         // the count of the mapping step; only the second value reaches the final
                         // log entry.
-                        var distinctedId = 0;
+                        var affectedRows = 0;
 
                         // Guids in der Datenbank behalten, wenn die Mandanten von Mandanten-AddOn angelegt wurden (NISI). Diese werden durch Kunden angelegt und nicht durch die Zuordnung von Unternehmen.
                         using (var command = new SqlCommand("UPDATE [dbo].[N_MANDANT] SET [MANDANT_GUID] = null, [SYSMODIFYUSER] = @SYSMODIFYUSER, [SYSTIMESTAMP] = @SYSTIMESTAMP WHERE (Len(MANDANT_ID) <= 9);", connectionHandler.SqlConnection, connectionHandler.SqlTransaction))
@@ -277,8 +277,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn
                             // Zero removes the command timeout, so the clear waits as long as the
                             // server needs.
                             command.CommandTimeout = 0;
-                            distinctedId = command.ExecuteNonQuery();
-                            DmsRecorder.RecordInformation(Reasons.Information, ClientDataConsistencyManagerModule.UpdateAllClientGuids, "UpdateClientGuids: Delete Guid (MandantId <= Lenght:9) Count: {0}", distinctedId);
+                            affectedRows = command.ExecuteNonQuery();
+                            DmsRecorder.RecordInformation(Reasons.Information, ClientDataConsistencyManagerModule.UpdateAllClientGuids, "UpdateClientGuids: Delete Guid (MandantId <= Lenght:9) Count: {0}", affectedRows);
                         }
 
                         // Parses the XML on the server and joins it to N_MANDANT by id. Flag 2
@@ -313,12 +313,12 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn
                             command.Parameters.AddWithValue("@doc", xml);
                             // Counts the clients matched by id in the XML, including ten-character
                             // ids that the clear step left alone.
-                            distinctedId = command.ExecuteNonQuery();
+                            affectedRows = command.ExecuteNonQuery();
                         }
 
                         // Only the mapping count is logged here; the clear count was logged
                         // separately above.
-                        DmsRecorder.RecordInformation(Reasons.Information, ClientDataConsistencyManagerModule.UpdateAllClientGuids, "UpdateClientGuids XML: Count: {0}", distinctedId);
+                        DmsRecorder.RecordInformation(Reasons.Information, ClientDataConsistencyManagerModule.UpdateAllClientGuids, "UpdateClientGuids XML: Count: {0}", affectedRows);
                     }
                 }
                 catch (Exception ex)
@@ -357,7 +357,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn
                         // One timestamp is shared by the clear and by every per-mapping update.
                         var sysTimestamp = DateTime.Now.TrimMilliseconds();
 
-                        var distinctedId = 0;
+                        var affectedRows = 0;
 
 
                         // Guids in der Datenbank behalten, wenn die Mandanten von Mandanten-AddOn angelegt wurden (NISI). Diese werden durch Kunden angelegt und nicht durch die Zuordnung von Unternehmen.
@@ -368,8 +368,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn
                             command.Parameters.AddWithValue("@SYSMODIFYUSER", sysModifyUserName);
                             command.Parameters.AddWithValue("@SYSTIMESTAMP", sysTimestamp);
                             command.CommandTimeout = 0;
-                            distinctedId = command.ExecuteNonQuery();
-                            DmsRecorder.RecordInformation(Reasons.Information, ClientDataConsistencyManagerModule.UpdateAllClientGuids, "UpdateClientGuids: Delete Guid (MandantId <= Lenght:9) Count: {0}", distinctedId);
+                            affectedRows = command.ExecuteNonQuery();
+                            DmsRecorder.RecordInformation(Reasons.Information, ClientDataConsistencyManagerModule.UpdateAllClientGuids, "UpdateClientGuids: Delete Guid (MandantId <= Lenght:9) Count: {0}", affectedRows);
                         }
 
                         // Sum of rows changed by the per-mapping updates; an id that matches no
@@ -452,7 +452,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn
                         // SYSTIMESTAMP on all of them.
                         var sysTimestamp = DateTime.Now.TrimMilliseconds();
 
-                        int distinctedId;
+                        int affectedRows;
 
                         // The update matches clients by MANDANT_GUID and changes only rows with
                         // SYSINDEXSTATE below 65000. It overwrites every listed column, including
@@ -713,14 +713,14 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn
                             // example, a GUID held only by a row in state 65000 is not updated,
                             // and a new row is inserted for it. The result sums updated and
                             // inserted rows.
-                            distinctedId = command.ExecuteNonQuery();
+                            affectedRows = command.ExecuteNonQuery();
                         }
 
                         // Commits only after both statements have succeeded; the count is logged
                         // after the commit returns, so a logged count always belongs to committed
                         // data.
                         connectionHandler.CommitTransaction();
-                        DmsRecorder.RecordInformation(Reasons.Information, ClientDataConsistencyManagerModule.SaveClients, "SaveClients XML: Count: {0}", distinctedId);
+                        DmsRecorder.RecordInformation(Reasons.Information, ClientDataConsistencyManagerModule.SaveClients, "SaveClients XML: Count: {0}", affectedRows);
                     }
                 }
                 catch (Exception ex)
