@@ -24,13 +24,13 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
         /// <summary>
         /// See base method.
         /// </summary>
-        protected override void Map(IRecordState recordState01, SqlDataReader physicalData)
+        protected override void Map(IRecordState recordState, SqlDataReader physicalData)
         {
-            // Null input throws ArgumentNullException naming recordState01, before the scope is
+            // Null input throws ArgumentNullException naming recordState, before the scope is
             // opened.
-            if (recordState01 == null)
+            if (recordState == null)
             {
-                throw new ArgumentNullException("recordState01", "recordState01 is <null>");
+                throw new ArgumentNullException("recordState", "recordState is <null>");
             }
 
             if (physicalData == null)
@@ -41,7 +41,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
             // The using block disposes the scope even if the mapping throws.
             using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.BusinessScope, DataModelMappingModule.Map, "IRecordState"))
             {
-                MapPhysicalData(recordState01, physicalData);
+                MapPhysicalData(recordState, physicalData);
                 // This success message is logged only when MapPhysicalData did not throw.
                 scope.RecordInformation("physical data mapped");
             }
@@ -57,7 +57,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
             // Checks the arguments again, so the helper rejects null on its own.
             if (recordState == null)
             {
-                throw new ArgumentNullException("recordState", "recordState01 is <null>");
+                throw new ArgumentNullException("recordState", "recordState is <null>");
             }
 
             if (physicalData == null)
