@@ -301,8 +301,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                                     // read DTO that is not null already carries IN_DB.
                                     if (dto != null)
                                     {
-                                        ((IDmsBaseDto)dto).AsStateAlterable().SetState(AlterStates.IN_DB);
-                                        ((IDmsBaseDto)dto).AsStateAlterable().RemoveState(AlterStates.MARKED_FOR_DELETION);
+                                        dto.AsStateAlterable().SetState(AlterStates.IN_DB);
+                                        dto.AsStateAlterable().RemoveState(AlterStates.MARKED_FOR_DELETION);
                                     }
                                     list.Add(dto);
                                 }
@@ -353,8 +353,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                             // only sees the returned count.
                             if (error > 0)
                             {
-                                ((IDmsBaseDto) dto).AsStateAlterable().SetState(AlterStates.IN_DB);
-                                ((IDmsBaseDto) dto).AsStateAlterable().RemoveState(AlterStates.MARKED_FOR_MODIFICATION);
+                                dto.AsStateAlterable().SetState(AlterStates.IN_DB);
+                                dto.AsStateAlterable().RemoveState(AlterStates.MARKED_FOR_MODIFICATION);
                             }
                             scope.SetScopeReturnValue(error);
 
@@ -394,8 +394,8 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
                             // insert that does not throw, the DTO carries IN_DB and has lost
                             // MARKED_FOR_MODIFICATION.
                             var result = cmd.ExecuteScalar();
-                            ((IDmsBaseDto)dto).AsStateAlterable().SetState(AlterStates.IN_DB);
-                            ((IDmsBaseDto)dto).AsStateAlterable().RemoveState(AlterStates.MARKED_FOR_MODIFICATION);
+                            dto.AsStateAlterable().SetState(AlterStates.IN_DB);
+                            dto.AsStateAlterable().RemoveState(AlterStates.MARKED_FOR_MODIFICATION);
 
                             scope.SetScopeReturnValue(result);
 
