@@ -505,8 +505,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
         {
             // Maps the reader's current row. Because this method is virtual, a derived manager can
             // replace the mapping for its DTO type.
-            var dto = this.DataMappingService.MapToDto<TDto, SqlDataReader>(dataReader);
-            return dto;
+            return this.DataMappingService.MapToDto<TDto, SqlDataReader>(dataReader);
         }
 
         protected object GetParameterValue(object propertyValue)

@@ -47,9 +47,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.DataManager
             {
                 // Every added expression is handed to Read, which joins them with AND. When none
                 // was added, a single null filter is passed.
-                IEnumerable<TDto> dtos = _baseDataModelManager.Read(FilterExpressions.DefaultIfEmpty().ToArray());
-
-                return dtos;
+                return _baseDataModelManager.Read(FilterExpressions.DefaultIfEmpty().ToArray());
             }
         }
 

@@ -139,9 +139,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Linq
            // becomes Constant("Admin"), and passing expression.Type keeps a null result typed.
            LambdaExpression lambda = Expression.Lambda(expression);
            Delegate fn = lambda.Compile();
-           Expression tmp = Expression.Constant(fn.DynamicInvoke(null), expression.Type);
-
-           return tmp;
+           return Expression.Constant(fn.DynamicInvoke(null), expression.Type);
         }
 
         #endregion

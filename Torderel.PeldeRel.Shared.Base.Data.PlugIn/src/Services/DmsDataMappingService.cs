@@ -146,8 +146,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Services
         private TDto CreateOutputDto<TDto>()
                         where TDto : class, IDmsBaseDto
         {
-            TDto dto = DmsServiceProvider.GetDto<TDto>();
-            return dto;
+            return DmsServiceProvider.GetDto<TDto>();
         }
 
         /// <summary>
