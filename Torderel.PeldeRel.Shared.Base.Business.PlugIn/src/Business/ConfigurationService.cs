@@ -43,8 +43,7 @@ namespace Torderel.PeldeRel.Shared.Business
 		public ISysTorderel GetSysTorderel()
 		{
 			// Not cached: every call goes back to the persistence service.
-			ISysTorderel sysTorderel = SysTorderelPersistenceService.GetSysTorderel();
-			return sysTorderel;
+			return SysTorderelPersistenceService.GetSysTorderel();
 		}
 
 		public bool IsMasterDataSystemEoComfort()

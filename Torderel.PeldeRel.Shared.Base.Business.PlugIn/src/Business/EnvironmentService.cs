@@ -154,8 +154,7 @@ namespace Torderel.PeldeRel.Shared.Business
             // The component is looked up again here because only the boolean, not the component
             // itself, is cached.
             IComponent component = EnvironmentManager.GetComponent("K0000009");
-            string path = component.GetActiveDataPath("Data");
-            return path;
+            return component.GetActiveDataPath("Data");
         }
 
         /// <summary>

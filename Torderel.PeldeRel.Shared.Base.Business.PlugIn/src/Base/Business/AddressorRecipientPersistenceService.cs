@@ -171,8 +171,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // Delete is called without any filter, unlike the SysIndexState-limited read, and
                 // its reported count is returned as is.
-                int deletedEntriesCount = AddressorRecipientDataModelAccess.Delete();
-                return deletedEntriesCount;
+                return AddressorRecipientDataModelAccess.Delete();
             }
             catch (DmsDataAccessException ex)
             {

@@ -530,8 +530,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             try
             {
                 // Same filter shape, with the integer XxSysId compared directly.
-                var document = documentAccess.ReadSingle(doc => (doc.XxSysId == xxSysId) && (doc.SysIndexState < 65000));
-                return document;
+                return documentAccess.ReadSingle(doc => (doc.XxSysId == xxSysId) && (doc.SysIndexState < 65000));
             }
             catch (Exception exc)
             {

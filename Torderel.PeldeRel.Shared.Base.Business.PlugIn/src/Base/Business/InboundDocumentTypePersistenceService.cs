@@ -220,8 +220,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // A null filter is passed to Delete, and the count it returns goes straight to the
                 // caller without further checks.
-                var count = InboundDocumentTypeDataModelAccess.Delete(null);
-                return count;
+                return InboundDocumentTypeDataModelAccess.Delete(null);
             }
             catch (DmsDataAccessException exc)
             {

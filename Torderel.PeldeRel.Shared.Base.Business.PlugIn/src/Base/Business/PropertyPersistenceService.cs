@@ -318,8 +318,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // Deletes by Name only, so every entry with that name is targeted; the count
                 // Delete reports is returned.
-                int deletedEntriesCount = PropertyDataModelAccess.Delete(c => c.Name == name);
-                return deletedEntriesCount;
+                return PropertyDataModelAccess.Delete(c => c.Name == name);
             }
             catch (DmsDataAccessException ex)
             {
