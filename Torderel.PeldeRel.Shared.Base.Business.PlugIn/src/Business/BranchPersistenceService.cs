@@ -140,7 +140,7 @@ namespace Torderel.PeldeRel.Shared.Business
                 IDmsDataModelAccess<IBranch> dataModelAccess = BranchDataModelAccess;
                 // The caller's filter is joined by a second condition on SysIndexState, so a
                 // matching record with state 64999 is found and one with state 65000 is not.
-                return dataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < 65000);
+                return dataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException ex)
             {
@@ -159,7 +159,7 @@ namespace Torderel.PeldeRel.Shared.Business
                 IDmsDataModelAccess<IBranch> dataModelAccess = BranchDataModelAccess;
                 // The SysIndexState limit is part of the same predicate here, so a retired record
                 // with this identifier is not returned.
-                return dataModelAccess.ReadSingle(branch => branch.Identifier == identifier && branch.SysIndexState < 65000);
+                return dataModelAccess.ReadSingle(branch => branch.Identifier == identifier && branch.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException ex)
             {
@@ -178,7 +178,7 @@ namespace Torderel.PeldeRel.Shared.Business
                 IDmsDataModelAccess<IBranch> dataModelAccess = BranchDataModelAccess;
                 // The stored Guid is compared with guid.ToString(), which gives lowercase
                 // hyphenated text, so a stored value in another case or format does not match.
-                return dataModelAccess.ReadSingle(branch => branch.Guid == guid.ToString() && branch.SysIndexState < 65000);
+                return dataModelAccess.ReadSingle(branch => branch.Guid == guid.ToString() && branch.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException ex)
             {

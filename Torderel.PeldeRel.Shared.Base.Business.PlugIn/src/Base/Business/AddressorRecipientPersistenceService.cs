@@ -92,7 +92,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // Number is an int, so no null guard is needed; entries with SysIndexState of
                 // 65000 or more are excluded, so 64999 matches and 65000 does not.
-                return AddressorRecipientDataModelAccess.ReadSingle(c => c.Number == number && c.SysIndexState < 65000);
+                return AddressorRecipientDataModelAccess.ReadSingle(c => c.Number == number && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException ex)
             {

@@ -103,7 +103,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // Passes the caller's filter to ReadSingle together with a second expression that
                 // requires SysIndexState below 65000.
-                return CaseFileReferenceDataModelAccess.ReadSingle(filterExpression, cfr => cfr.SysIndexState < 65000);
+                return CaseFileReferenceDataModelAccess.ReadSingle(filterExpression, cfr => cfr.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException ex)
             {
@@ -129,7 +129,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // Matches on Number and requires SysIndexState below 65000: an entry with 64999
                 // qualifies, one with 65000 does not.
-                return CaseFileReferenceDataModelAccess.ReadSingle(c => c.Number == number && c.SysIndexState < 65000);
+                return CaseFileReferenceDataModelAccess.ReadSingle(c => c.Number == number && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException ex)
             {
@@ -153,7 +153,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // Same pattern as the number lookup but on NumberReference; the guard again sits
                 // outside the try.
-                return CaseFileReferenceDataModelAccess.ReadSingle(c => c.NumberReference == numberReference && c.SysIndexState < 65000);
+                return CaseFileReferenceDataModelAccess.ReadSingle(c => c.NumberReference == numberReference && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException ex)
             {

@@ -106,7 +106,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // The second expression restricts matches to SysIndexState below 65000 in addition
                 // to the caller's filter. An InvalidOperationException and a data access error
                 // from ReadSingle both become the same DmsBusinessException.
-                return ClientGroupDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < 65000);
+                return ClientGroupDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exc)
             {
@@ -162,7 +162,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // As in GetClientGroup, the name is matched and only records with SysIndexState
                 // below 65000 take part in the single-record read.
-                return ClientGroupDataModelAccess.ReadSingle(c => c.Name == groupName, cf => cf.SysIndexState < 65000);
+                return ClientGroupDataModelAccess.ReadSingle(c => c.Name == groupName, cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exc)
             {

@@ -136,7 +136,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 			try
 			{
 				// Bug 167051: add index state filter
-				var expressions = new Expression<Func<IClient, bool>>[] { c => c.Guid == guid.ToString() && c.SysIndexState < 65000 };
+				var expressions = new Expression<Func<IClient, bool>>[] { c => c.Guid == guid.ToString() && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst };
 				// The guid is compared in its default ToString form (lowercase with hyphens), so
 				// stored Guid values must use that format to match. Rows with a SysIndexState of
 				// 65000 or more are never returned.
@@ -163,7 +163,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 			try
 			{
 				// Bug 167051: add index state filter
-				var expressions = new Expression<Func<IClient, bool>>[] { c => c.Identifier == id && c.SysIndexState < 65000 };
+				var expressions = new Expression<Func<IClient, bool>>[] { c => c.Identifier == id && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst };
 				dmsClient = ClientDataModelAccess.ReadSingle(expressions);
 			}
 			catch (System.InvalidOperationException exception)

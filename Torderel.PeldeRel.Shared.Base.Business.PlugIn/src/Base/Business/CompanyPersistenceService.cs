@@ -170,7 +170,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // The caller's filter and the SysIndexState condition are both passed, so a record
                 // that matches the filter but has state 65000 or higher is not returned.
-                return CompanyDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < 65000);
+                return CompanyDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exception)
             {
@@ -197,7 +197,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // The id test and the state test sit in one predicate; for identifier 42 a failure
                 // reads "Error while reading company by identifier : 42".
-                return CompanyDataModelAccess.ReadSingle((c => c.Identifier == identifier && c.SysIndexState < 65000));
+                return CompanyDataModelAccess.ReadSingle((c => c.Identifier == identifier && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst));
             }
             catch (InvalidOperationException exception)
             {
@@ -222,7 +222,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // The Guid is compared as text in its default ToString form, lowercase hex with
                 // hyphens such as "0f8fad5b-d9cb-469f-a165-70867728950e", so it matches only a
                 // stored value with that exact spelling.
-                return CompanyDataModelAccess.ReadSingle((c => c.Guid == guid.ToString() && c.SysIndexState < 65000));
+                return CompanyDataModelAccess.ReadSingle((c => c.Guid == guid.ToString() && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst));
             }
             catch (InvalidOperationException exception)
             {

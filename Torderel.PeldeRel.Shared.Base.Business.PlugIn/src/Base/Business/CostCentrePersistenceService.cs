@@ -162,7 +162,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 				// Passes a second expression requiring SysIndexState below 65000 alongside the
 				// caller's filter, whereas the ById and ByGuid lookups fold that condition into
 				// one expression.
-				return CostCentreDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < 65000);
+				return CostCentreDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 			}
 			catch (InvalidOperationException ex)
 			{
@@ -185,7 +185,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 			{
 				// Both conditions must hold: for example, SysIndexState 64999 qualifies and 65000
 				// does not.
-				return CostCentreDataModelAccess.ReadSingle(c => c.Identifier == identifier && c.SysIndexState < 65000);
+				return CostCentreDataModelAccess.ReadSingle(c => c.Identifier == identifier && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 			}
 			catch (InvalidOperationException ex)
 			{
@@ -208,7 +208,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 			{
 				// guid.ToString() yields the lowercase hyphenated 36-character form, so the stored
 				// Guid text is compared against exactly that string.
-				return CostCentreDataModelAccess.ReadSingle(c => c.Guid == guid.ToString() && c.SysIndexState < 65000);
+				return CostCentreDataModelAccess.ReadSingle(c => c.Guid == guid.ToString() && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 			}
 			catch (InvalidOperationException ex)
 			{

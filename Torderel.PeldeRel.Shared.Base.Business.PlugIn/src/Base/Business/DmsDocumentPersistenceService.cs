@@ -472,7 +472,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // matches.
                 var document = documentAccess.ReadSingle(
                                     doc => (doc.XhDoc == xhDoc)
-                                            && (doc.SysIndexState < 65000)
+                                            && (doc.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst)
                                             );
                 return document;
             }
@@ -504,7 +504,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // Same filter shape as the XHDOC read, with UniqueDocId as key.
                 var document = documentAccess.ReadSingle(
                                     doc => (doc.UniqueDocId == uniqueDocId)
-                                            && (doc.SysIndexState < 65000)
+                                            && (doc.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst)
                                            );
                 return document;
             }
@@ -530,7 +530,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             try
             {
                 // Same filter shape, with the integer XxSysId compared directly.
-                return documentAccess.ReadSingle(doc => (doc.XxSysId == xxSysId) && (doc.SysIndexState < 65000));
+                return documentAccess.ReadSingle(doc => (doc.XxSysId == xxSysId) && (doc.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst));
             }
             catch (Exception exc)
             {
@@ -560,7 +560,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // Same filter shape, with SysRowId as key.
                 var document = documentAccess.ReadSingle(
                                     doc => (doc.SysRowId == sysRowId)
-                                            && (doc.SysIndexState < 65000)
+                                            && (doc.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst)
                                             );
                 return document;
             }

@@ -105,7 +105,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // The caller's filter is paired with a limit of SysIndexState below 65000. An
                 // InvalidOperationException from ReadSingle and a data access error both surface
                 // as the same DmsBusinessException.
-                return EmployeeDataModelAccess.ReadSingle(filterExpression, e => e.SysIndexState < 65000);
+                return EmployeeDataModelAccess.ReadSingle(filterExpression, e => e.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exc)
             {

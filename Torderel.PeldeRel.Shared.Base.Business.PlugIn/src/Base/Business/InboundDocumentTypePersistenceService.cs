@@ -113,7 +113,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // when the caller's filter matches it. An InvalidOperationException from
                 // ReadSingle is wrapped the same way as a data access error, so callers receive
                 // only DmsBusinessException from either.
-                return InboundDocumentTypeDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < 65000);
+                return InboundDocumentTypeDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exc)
             {
@@ -138,7 +138,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // Number and the SysIndexState limit form one expression here rather than two; for
                 // number 7, a record with Number 7 and SysIndexState 65000 does not qualify. Both
                 // error messages include the number to identify the failed lookup.
-                return InboundDocumentTypeDataModelAccess.ReadSingle(c => c.Number == number && c.SysIndexState < 65000);
+                return InboundDocumentTypeDataModelAccess.ReadSingle(c => c.Number == number && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exc)
             {

@@ -104,7 +104,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 //retrieve a inboundType entry
                 return InboundTypeDataModelAccess.ReadSingle(
                     filterExpression,
-                    cf => cf.SysIndexState < 65000);
+                    cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
             }
             catch (InvalidOperationException ex)
@@ -132,7 +132,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 //retrieve a inboundType entry
                 return InboundTypeDataModelAccess.ReadSingle(
-                    c => c.Name == name && c.SysIndexState < 65000);
+                    c => c.Name == name && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
             }
             catch (InvalidOperationException ex)

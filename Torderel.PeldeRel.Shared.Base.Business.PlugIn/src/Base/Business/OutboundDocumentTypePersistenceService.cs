@@ -107,7 +107,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 //retrieve a outboundDocumentType entry
                 return OutboundDocumentTypeDataModelAccess.ReadSingle(
                     filterExpression,
-                    cf => cf.SysIndexState < 65000);
+                    cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
             }
             catch (InvalidOperationException ex)
@@ -136,7 +136,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 //retrieve a outboundDocumentType entry
                 return OutboundDocumentTypeDataModelAccess.ReadSingle(
-                    c => c.Number == number && c.SysIndexState < 65000);
+                    c => c.Number == number && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
             }
             catch (InvalidOperationException ex)

@@ -108,7 +108,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 //retrieve a outboundType entry
                 return OutboundTypeDataModelAccess.ReadSingle(
                     filterExpression,
-                    cf => cf.SysIndexState < 65000);
+                    cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
             }
             catch (InvalidOperationException ex)
@@ -136,7 +136,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 //retrieve a outboundType entry
                 return OutboundTypeDataModelAccess.ReadSingle(
-                    c => c.Name == name && c.SysIndexState < 65000);
+                    c => c.Name == name && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
             }
             catch (InvalidOperationException ex)

@@ -122,7 +122,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 				// The second expression keeps only records whose SysIndexState is below 65000, so
 				// a record at 65000 or above is not returned even when the caller's filter matches
 				// it.
-				return SubjectGroupDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < 65000);
+				return SubjectGroupDataModelAccess.ReadSingle(filterExpression, cf => cf.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 			}
 			catch (InvalidOperationException ex)
 			{
@@ -140,7 +140,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 			{
 				// Uses the same SysIndexState bound as GetSubjectGroup, but here it is folded into
 				// the one filter.
-				return SubjectGroupDataModelAccess.ReadSingle(c => c.Identifier == identifier && c.SysIndexState < 65000);
+				return SubjectGroupDataModelAccess.ReadSingle(c => c.Identifier == identifier && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 			}
 			catch (InvalidOperationException ex)
 			{
@@ -158,7 +158,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 			{
 				// Compares stored strings with guid.ToString(), the hyphenated 36-character form
 				// such as "0f8fad5b-d9e7-4e3a-8a5a-1f2b3c4d5e6f".
-				return SubjectGroupDataModelAccess.ReadSingle(c => c.Guid == guid.ToString() && c.SysIndexState < 65000);
+				return SubjectGroupDataModelAccess.ReadSingle(c => c.Guid == guid.ToString() && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 			}
 			catch (InvalidOperationException ex)
 			{

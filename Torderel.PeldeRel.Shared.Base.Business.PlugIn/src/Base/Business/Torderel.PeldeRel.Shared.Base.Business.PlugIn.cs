@@ -96,7 +96,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
                 // The year-number test and the SysIndexState < 65000 test share one expression, so
                 // an order at or above that state is not returned even when its year number
                 // matches.
-                order = OrderDataModelAccess.ReadSingle(c => c.YearNumber == yearNumber && c.SysIndexState < 65000);
+                order = OrderDataModelAccess.ReadSingle(c => c.YearNumber == yearNumber && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException soe)
             {
@@ -141,7 +141,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // InvalidOperationException and DmsDataAccessException from the read are both
                 // rethrown as DmsBusinessException. Any other exception type propagates unchanged.
-                return OrderDataModelAccess.ReadSingle(filterExpression, o => o.SysIndexState < 65000);
+                return OrderDataModelAccess.ReadSingle(filterExpression, o => o.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException soe)
             {
@@ -398,7 +398,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
         {
             try
             {
-                return UserSchemaDataModelAccess.ReadSingle(filterExpression, u => u.SysIndexState < 65000);
+                return UserSchemaDataModelAccess.ReadSingle(filterExpression, u => u.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException soe)
             {

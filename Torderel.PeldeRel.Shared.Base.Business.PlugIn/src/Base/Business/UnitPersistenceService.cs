@@ -90,7 +90,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // The caller's filter and the SysIndexState < 65000 condition are passed to
                 // ReadSingle as two separate expressions.
-                return UnitDataModelAccess.ReadSingle(filterExpression, u => u.SysIndexState < 65000);
+                return UnitDataModelAccess.ReadSingle(filterExpression, u => u.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exception)
             {
@@ -114,7 +114,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
             {
                 // The Guid is compared in its ToString form, which is lowercase and hyphenated, so
                 // the match depends on stored values using that same text format.
-                return UnitDataModelAccess.ReadSingle(c => c.Guid == guid.ToString() && c.SysIndexState < 65000);
+                return UnitDataModelAccess.ReadSingle(c => c.Guid == guid.ToString() && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exception)
             {
@@ -135,7 +135,7 @@ namespace Torderel.PeldeRel.Shared.Base.Business
 
             try
             {
-                return UnitDataModelAccess.ReadSingle(c => c.Number == number && c.SysIndexState < 65000);
+                return UnitDataModelAccess.ReadSingle(c => c.Number == number && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
             catch (InvalidOperationException exception)
             {
