@@ -20,7 +20,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
         {
             // E.g. Read becomes OPCode(OPDomain.SharedComponents, 9,
             // (int)Component.SharedLayerData, 32, 1, OPCodeTags.None).
-            return new OPCode(OPDomain.SharedComponents, 9, (int)COMPONENT, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.SharedComponents, (int)Layer, (int)COMPONENT, (int)MODULE, code, tags);
         }
     }
 } // <--- End of NameSpace

@@ -39,7 +39,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
         /// </summary>
         private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.SharedComponents, 9, (int)COMPONENT, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.SharedComponents, (int)Layer, (int)COMPONENT, (int)MODULE, code, tags);
         }
     }
 } // <--- End of NameSpace

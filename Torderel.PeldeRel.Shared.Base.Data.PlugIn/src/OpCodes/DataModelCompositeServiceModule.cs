@@ -26,7 +26,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
         /// 3, OPCodeTags.None). The numbers 1 to 8 are each used once, so no two fields here get
         /// identical arguments.
         /// </summary>
-        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) { return new OPCode(OPDomain.Database, 9, 9, (int)MODULE, code, tags); }
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) { return new OPCode(OPDomain.Database, (int)Layer, 9, (int)MODULE, code, tags); }
 
         /// <summary>
         /// Monitoring definition for function: <see cref="Torderel.PeldeRel.Shared.Base.Data.DataModelCompositeService.GetInstance"/>

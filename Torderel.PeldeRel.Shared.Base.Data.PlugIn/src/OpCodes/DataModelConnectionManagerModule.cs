@@ -21,7 +21,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
         /// GetConnectionHandler = Create(3) gives (OPDomain.Database, 9, 9, 4, 3, OPCodeTags.None),
         /// which differs from the composite service's Read only in that argument.
         /// </summary>
-        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) { return new OPCode(OPDomain.Database, 9, 9, (int)MODULE, code, tags); }
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) { return new OPCode(OPDomain.Database, (int)Layer, 9, (int)MODULE, code, tags); }
 
         /// <summary>
         /// Monitoring definition for function: <see cref="Torderel.PeldeRel.Shared.Base.Data.DataModelConnectionManager.InitializeDatabaseConnection"/>

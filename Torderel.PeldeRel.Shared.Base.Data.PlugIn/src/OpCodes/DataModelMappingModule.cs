@@ -30,7 +30,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
         /// object-parameter overload uses 12, so the two get distinct argument sets. No number
         /// repeats here, and no field passes tags, so every code carries OPCodeTags.None.
         /// </summary>
-        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) { return new OPCode(OPDomain.Database, 9, 9, (int)MODULE, code, tags); }
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) { return new OPCode(OPDomain.Database, (int)Layer, 9, (int)MODULE, code, tags); }
 
         /// <summary>
         /// Monitoring definition for function: <see cref="Torderel.PeldeRel.Shared.Base.Data.DataModelMapping.Map"/>

@@ -20,7 +20,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.OpCodes
         /// <param name="tags">The tags to use.</param>
         /// <returns>The new op code.</returns>
         private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) =>
-            new OPCode(Domain, 9,
+            new OPCode(Domain, (int)Layer,
             9, (int)MODULE, code, tags);
 
         /// <summary>
