@@ -9,7 +9,7 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Mapping
     /// Provides DmsDocument to IDmsDocument (Sql data reader) mapping.
     /// </summary>
     [DmsService(typeof(IDmsDataMapper), Argument = "IDmsDocument_SqlDataReader_I_KAMMER")]
-    public sealed class AssiciationDocumentFromSqlDataReaderDataMapper : DocumentFromSqlDataReaderDataMapper
+    public sealed class AssociationDocumentFromSqlDataReaderDataMapper : DocumentFromSqlDataReaderDataMapper
     {
     }
 }
