@@ -1,43 +1,53 @@
 /*
- * Turns each pair of a found document and an issue key into a new DQToolDocumentResult, filled
- * with the fields the issue list shows.
+ * Turns the pairs of document and proposed ID produced by the data-access searches into find-only
+ * validation items attached to each document, returned in input order, and returns an empty list
+ * for empty input.
  */
-using System.Collections.Generic;
-using System.Globalization;
-using System.Linq;
-using Torderel.PeldeRel.DQTool.PlugIn.Interface.Helper;
-using Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.OpCodes;
-using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
-
 namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Business
 {
+    using System.Collections.Generic;
+
+    using Torderel.PeldeRel.DQTool.PlugIn.Interface.Helper;
+    using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
+
+    /// <summary>
+    /// Contains the main logically functions for the UIDPlugIn
+    /// </summary>
     public class UIDPrinciples
     {
         /// <summary>
-        /// The result holds one item per input pair, in input order, and repeated pairs are not
-        /// merged.
+        /// Creates a document with issues, the issue description and proposed solution.
         /// </summary>
-        public IList<DQToolDocumentResult> CreateValidationItems(List<KeyValuePair<DQToolDocumentResult, string>> issueElements)
+        /// <param name="issueDocuments">The issue documents.</param>
+        /// <returns>IList&lt;DQToolDocumentResult&gt;.</returns>
+        public IList<DQToolDocumentResult> CreateValidationItems(List<KeyValuePair<DQToolDocumentResult, string>> issueDocuments)
         {
-            using (DmsRecorder.RecordScope(Reasons.Job, PrinciplesModule.CreateValidationItems, $""))
+            using (var scope = DmsRecorder.RecordScope(Reasons.Trace, OpCodes.PrinciplesModule.CreateValidationItems, string.Empty, "Torderel.PeldeRel.DQTool.PlugIn", this))
             {
-                // The sys id and data source are added as read-only string fields, and the issue
-                // key is stored under DQT_IssueKey. Null dates become an empty string, and set
-                // dates are formatted with the invariant culture, so the text does not depend on
-                // the machine's locale.
-                return issueElements.Select(element => new DQToolDocumentResult()
-                        .AddAdditionalField("DQT_IssueKey", element.Value)
-                        .AddAdditionalField("XXSysID", element.Key.XXSysId.ToString(), SearchableFieldType.StringField, PlugInSearchableAccessType.ReadOnly)
-                        .AddAdditionalField("DQT_DataSource", element.Key.DataSource, SearchableFieldType.StringField, PlugInSearchableAccessType.ReadOnly)
-                        .SetAdditionalFieldContent("DDCName", element.Key.DDCName)
-                        .SetAdditionalFieldContent("DateiName", element.Key.DateiName)
-                        .SetAdditionalFieldContent("Content", element.Key.Content)
-                        .SetAdditionalFieldContent("DDCDatum", element.Key.DDCDatum.HasValue ? element.Key.DDCDatum.Value.ToString(CultureInfo.InvariantCulture) : "")
-                        .SetAdditionalFieldContent("FileDatum", element.Key.FileDatum.HasValue ? element.Key.FileDatum.Value.ToString(CultureInfo.InvariantCulture) : "")
-                        .SetAdditionalFieldContent("SkanDatum", element.Key.SkanDatum.HasValue ? element.Key.SkanDatum.Value.ToString(CultureInfo.InvariantCulture) : "")
-                        .SetAdditionalFieldContent("STagesNummer", element.Key.STagesNummer.ToString())
-                )
-                .ToList();
+                IList<DQToolDocumentResult> newSearchDocuments = new List<DQToolDocumentResult>();
+
+                foreach (KeyValuePair<DQToolDocumentResult, string> issueDoc in issueDocuments)
+                {
+                    // Each document gets its own find-only item, created with an empty first
+                    // argument.
+                    var validationItem = DQToolValidationItem.CreateNewDQToolValidationItem(string.Empty, DQToolValidationType.FindOnly);
+
+                    var propItem = new DQToolPropertyItem();
+                    propItem.Value = issueDoc.Key.UniqueDocId;
+
+                    // The current ID is wrapped in a property item, while the proposal is stored
+                    // as a plain string under the same UNIQUE_DOK_ID key.
+                    validationItem.IncorrectData.Add("UNIQUE_DOK_ID", propItem);
+                    validationItem.ProposedData.Add("UNIQUE_DOK_ID", issueDoc.Value);
+                    // The document object is changed in place, so the caller's pairs see the
+                    // validation too.
+                    issueDoc.Key.Validation = validationItem;
+
+                    newSearchDocuments.Add(issueDoc.Key);
+                }
+
+                scope.SetScopeReturnValue(issueDocuments);
+                return newSearchDocuments;
             }
         }
     }
