@@ -95,7 +95,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
                         using (var sqlCommand = new SqlCommand(statement, DataModelConnectionManager.GetConnectionHandler().SqlConnection, DataModelConnectionManager.GetConnectionHandler().SqlTransaction))
                         {
                             // 600 seconds is twenty times the 30-second ADO.NET default.
-                            sqlCommand.CommandTimeout = 600; // BUGFIX: The real bottleneck ist the SQL Query itself. No chance to repair it easily. Better increase the timeout. HI149775
+                            sqlCommand.CommandTimeout = 600; // The real bottleneck ist the SQL Query itself. No chance to repair it easily. Better increase the timeout.
 
                             using (var reader = sqlCommand.ExecuteReader(CommandBehavior.Default))
                             {
@@ -157,7 +157,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
 
                         using (var sqlCommand = new SqlCommand(statement, DataModelConnectionManager.GetConnectionHandler().SqlConnection, DataModelConnectionManager.GetConnectionHandler().SqlTransaction))
                         {
-                            sqlCommand.CommandTimeout = 600;  // BUGFIX: The real bottleneck ist the SQL Query itself. No chance to repair it easily. Better increase the timeout. HI149775
+                            sqlCommand.CommandTimeout = 600;  // The real bottleneck ist the SQL Query itself. No chance to repair it easily. Better increase the timeout.
 
                             using (var reader = sqlCommand.ExecuteReader(CommandBehavior.Default))
                             {
@@ -211,7 +211,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId.Data
 
                         using (var sqlCommand = new SqlCommand(statement, DataModelConnectionManager.GetConnectionHandler().SqlConnection, DataModelConnectionManager.GetConnectionHandler().SqlTransaction))
                         {
-                            sqlCommand.CommandTimeout = 600;  // BUGFIX: The real bottleneck ist the SQL Query itself. No chance to repair it easily. Better increase the timeout. HI149775
+                            sqlCommand.CommandTimeout = 600;  // The real bottleneck ist the SQL Query itself. No chance to repair it easily. Better increase the timeout.
 
                             using (var reader = sqlCommand.ExecuteReader(CommandBehavior.Default))
                             {
