@@ -48,7 +48,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.Status.Business
         /// <summary>
         /// Property for the proposed data provider method
         /// </summary>
-        private Action<DQToolDocumentResult, IDictionary<string, string>> PropesedDataProvider { get; set; }
+        private Action<DQToolDocumentResult, IDictionary<string, string>> ProposedDataProvider { get; set; }
         
         /// <summary>
         /// The callback is stored unchanged and attached to every validation item this instance
@@ -57,7 +57,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.Status.Business
         public StatusPrinciples(WorkItem workItem, Action<DQToolDocumentResult, IDictionary<string, string>> proposedDataProvider)
         {
             WorkItem = workItem;
-            PropesedDataProvider = proposedDataProvider;
+            ProposedDataProvider = proposedDataProvider;
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.Status.Business
                         break;
                 }
 
-                validationItem.ProposedDataProvider = PropesedDataProvider;
+                validationItem.ProposedDataProvider = ProposedDataProvider;
 
                 // The key is built from XXSysId and DDCName, so a second hit for the same pair,
                 // say one listed both as inactive and not existing, keeps only the first document;
