@@ -181,14 +181,12 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                 // Starts as true so that one missing parent among several matches is enough to
                 // turn the result to false. Having no match at all clears it as well.
                 bool exist = true;
-                // Despite its name, this list holds the parent folders of the matching registers,
-                // not the registers themselves.
-                IList<IFolder> register = Register.Where(reg => reg.Identifier==id)
+                IList<IFolder> ordnerOfRegister = Register.Where(reg => reg.Identifier==id)
                     .Select(reg => reg.Folder).ToList();
-                if (register.Count == 0)
+                if (ordnerOfRegister.Count == 0)
                     exist = false;
 
-                foreach (IFolder folder in register)
+                foreach (IFolder folder in ordnerOfRegister)
                 {
                     // Only the Identifier of the register's Folder link is used. The link counts
                     // only if a cached folder has the same id.
@@ -242,12 +240,12 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                 ARPSharedLayerAccessModule.ExistsOrdnerByRegisterBez, $"{description ?? ""}", description))
             {
                 bool exist = true;
-                IList<IFolder> register = Register.Where(reg => reg.Name == description)
+                IList<IFolder> ordnerOfRegister = Register.Where(reg => reg.Name == description)
                     .Select(reg => reg.Folder).ToList();
-                if (register.Count == 0)
+                if (ordnerOfRegister.Count == 0)
                     exist = false;
 
-                foreach (IFolder folder in register)
+                foreach (IFolder folder in ordnerOfRegister)
                 {
                     IList<IFolder> temp = Ordner.Where(ord => ord.Identifier == folder.Identifier)
                         .ToList();
@@ -483,11 +481,11 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                     {
                         // Parent folders of every register with the given name, in register order.
                         // One name can occur in several folders.
-                        IList<IFolder> putinfolderids = Register.Where(reg =>
+                        IList<IFolder> ordnerOfRegister = Register.Where(reg =>
                                 reg.Name ==
                                 registerDescription)
                             .Select(reg => reg.Folder).ToList();
-                        foreach (IFolder ordnerRegister in putinfolderids)
+                        foreach (IFolder ordnerRegister in ordnerOfRegister)
                         {
                             // Each parent is looked up in the cached folder list so that the Name
                             // compared with folderDescription comes from that list.
@@ -717,9 +715,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                 ARPSharedLayerAccessModule.GetBereichIdByOrdnerBezAndRegisterBez, ordnerBez + "-" + registerBez))
             {
                 // Uses the same two-name folder intersection as
-                // ExistBereichByOrdnerBezAndRegisterBez. The variable named ordnerId ends up
-                // holding the area id.
-                int ordnerId = 0;
+                // ExistBereichByOrdnerBezAndRegisterBez.
+                int bereichId = 0;
                 IList<int> ordnerIds = Ordner.Where(o => o.Name.Equals(ordnerBez)).Select(o => o.Identifier)
                     .ToList();
                 IList<int> ordnerIdsOfRegister =
@@ -729,10 +726,10 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                 {
                     // Stays 0 when the names identify no folder or more than one. Otherwise the
                     // area id comes from GetBereichIdByOrdnerId, which may itself give 0.
-                    ordnerId = GetBereichIdByOrdnerId(temp[0]);
+                    bereichId = GetBereichIdByOrdnerId(temp[0]);
                 }
-                scope.SetScopeReturnValue(ordnerId);
-                return ordnerId;
+                scope.SetScopeReturnValue(bereichId);
+                return bereichId;
             }
         }
 
@@ -775,8 +772,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                 bool result = false;
                 // The id and the name must belong to the same folder, and exactly one such folder
                 // must exist.
-                int ordner1 = Ordner.Where(o => o.Identifier == id && o.Name == name).Count();
-                if (ordner1 == 1)
+                int ordnerCount = Ordner.Where(o => o.Identifier == id && o.Name == name).Count();
+                if (ordnerCount == 1)
                     result = true;
                 scope.SetScopeReturnValue(result);
                 return result;
@@ -819,10 +816,10 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                     // sets the result. With no register of that name, the result stays false.
                     temp = Register.Where(r => r.Name == registerBez)
                         .Select(r => r.Folder).ToList();
-                    foreach (IFolder id in temp)
+                    foreach (IFolder folder in temp)
                     {
-                        string ordnerBezTemp = GetOrdnerBezById(id.Identifier.ToString());
-                        if (ordnerBezTemp.Equals(ordnerBez) || id.Identifier == ordnerId)
+                        string ordnerBezTemp = GetOrdnerBezById(folder.Identifier.ToString());
+                        if (ordnerBezTemp.Equals(ordnerBez) || folder.Identifier == ordnerId)
                             result = true;
                     }
                 }
@@ -862,10 +859,10 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                     // any one of their areas matching by description or id is enough.
                     temp = Ordner.Where(o => o.Name == ordnerBez)
                         .Select(o => o.Area).ToList();
-                    foreach (IArea id in temp)
+                    foreach (IArea area in temp)
                     {
-                        string bereichBezTemp = GetBereichBezById(id.Identifier.ToString());
-                        if (bereichBezTemp.Equals(bereichBez) || id.Identifier == bereichId)
+                        string bereichBezTemp = GetBereichBezById(area.Identifier.ToString());
+                        if (bereichBezTemp.Equals(bereichBez) || area.Identifier == bereichId)
                             result = true;
                         
                     }
