@@ -560,9 +560,9 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
         }
 
         /// <summary>
-        /// 获取所有ARP文件夹的描述字典
+        /// Gets the descriptions of all ARP folders as a dictionary.
         /// </summary>
-        /// <returns>以标识符为键、描述为值的ARP文件夹字典</returns>
+        /// <returns>Dictionary of ARP folders with identifier as key and description as value.</returns>
         public IDictionary<int, string> GetOrdnerDescriptions()
         {
             // Folder counterpart of GetBereichDescriptions. A repeated folder id likewise makes
@@ -570,7 +570,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
             using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Other,
                        ARPSharedLayerAccessModule.GetOrdnerDescriptions, ""))
             {
-                // 按名称排序后，转换为以文件夹标识符为键、名称为值的字典
+                // Sorted by name, then turned into a dictionary with the folder identifier as key
+                // and the name as value.
                 IDictionary<int, string> ordner = Ordner.OrderBy(o => o.Name)
                     .ToDictionary(o => o.Identifier, o => o.Name);
     
