@@ -115,14 +115,14 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
                             {
                                 while (reader.Read())
                                 {
-                                    DQToolDocumentResult returnProp = this.MapToDocResult(reader, table);
+                                    DQToolDocumentResult docResult = this.MapToDocResult(reader, table);
 
                                     // The key is the resource prefix followed directly by the
                                     // system id, so a row with id 1234 gets prefix + "1234", and
                                     // an unreadable id gives prefix + "-1".
-                                    returnProp.IssueKeys.Add(Resource.IssueKeyDokuBelegNummerIsZero + returnProp.XXSysId);
+                                    docResult.IssueKeys.Add(Resource.IssueKeyDokuBelegNummerIsZero + docResult.XXSysId);
 
-                                    tableResults.Add(returnProp);
+                                    tableResults.Add(docResult);
                                 }
                             }
                         }
@@ -167,11 +167,11 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
                             {
                                 while (reader.Read())
                                 {
-                                    DQToolDocumentResult returnProp = this.MapToDocResult(reader, table);
+                                    DQToolDocumentResult docResult = this.MapToDocResult(reader, table);
 
-                                    returnProp.IssueKeys.Add(Resource.IssueKeyDuplicateDokuBelegNummer + returnProp.XXSysId);
+                                    docResult.IssueKeys.Add(Resource.IssueKeyDuplicateDokuBelegNummer + docResult.XXSysId);
                                     
-                                    tableResults.Add(returnProp);
+                                    tableResults.Add(docResult);
                                 }
                             }
                         }
@@ -229,9 +229,9 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         /// <summary>
         /// Select the Query for get the doku belegNummer is zero for the database tables
         /// </summary>
-        /// <param name="tableNames"></param>
+        /// <param name="tableName"></param>
         /// <returns></returns>
-        private string GetDokuBelegNummerIsZero(string tableNames)
+        private string GetDokuBelegNummerIsZero(string tableName)
         {
             using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetDokuBelegNummerIsZero, string.Empty, Resource.PlugInNameText, this))
             {
@@ -239,7 +239,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
                 
                 // Matching is exact and case-sensitive, so "i_archiv" or any other table falls
                 // through and the empty string is returned.
-                switch (tableNames)
+                switch (tableName)
                 {
                     case "I_ARCHIV":
                         // Each query aliases its number column as DOKU_NR so that all three tables
@@ -274,15 +274,15 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer.Data
         /// <summary>
         /// Select the Query for get the duplicated doku belegNummer for the database tables
         /// </summary>
-        /// <param name="tableNames"></param>
+        /// <param name="tableName"></param>
         /// <returns></returns>
-        private string GetDuplicateDokuBelegNummer(string tableNames)
+        private string GetDuplicateDokuBelegNummer(string tableName)
         {
-            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetDuplicateDokuBelegNummer, tableNames ?? string.Empty, Resource.PlugInNameText, this))
+            using (IRecorderScope recorder = DmsRecorder.RecordScope(Reasons.DefaultReasons, DataAccessModule.GetDuplicateDokuBelegNummer, tableName ?? string.Empty, Resource.PlugInNameText, this))
             {
                 string returnValue = string.Empty;
 
-                switch (tableNames)
+                switch (tableName)
                 {
                     case "I_ARCHIV":
                         // The subquery groups the non-excluded rows by number and keeps numbers
