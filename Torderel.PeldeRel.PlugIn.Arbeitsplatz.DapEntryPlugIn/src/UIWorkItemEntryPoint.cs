@@ -200,13 +200,13 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn
                 ISmartPartBase SmartPart = (e.InstanceObject as ISmartPartBase);
                 if (SmartPart != null)
                 {
-                    object archivTyp = SmartPart.PropertyRead("FilterId");
-                    object archivId = SmartPart.PropertyRead("archivTyp");
+                    object filterId = SmartPart.PropertyRead("FilterId");
+                    object archivTyp = SmartPart.PropertyRead("archivTyp");
 
-                    if (archivId != null && archivTyp != null)
+                    if (archivTyp != null && filterId != null)
                     {
                         e.ExecuteKey = "Torderel.PeldeRel.PlugIn.Arbeitsplatz.SmartPartKey.QuickInfo" + 'ø' +
-                                       archivTyp + 'ø' + archivId;
+                                       filterId + 'ø' + archivTyp;
                         e.DapEntry = "Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntry";
                     }
                 }
@@ -222,7 +222,7 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn
                 ISmartPartBase SmartPart = (e.InstanceObject as ISmartPartBase);
                 if (SmartPart != null)
                 {
-                    object archivTyp = SmartPart.PropertyRead("FilterId");
+                    object filterId = SmartPart.PropertyRead("FilterId");
                     object dmsContextId = SmartPart.PropertyRead("DmsContextId");
                     object indexTableName = SmartPart.PropertyRead("IndexTableName");
 
@@ -234,7 +234,7 @@ namespace Torderel.PeldeRel.PlugIn.Arbeitsplatz.DapEntryPlugIn
                     var splittedSmartPartInstanceKey = e.InstanceKey.Split('ø');
 
                     e.ExecuteKey = "Torderel.PeldeRel.PlugIn.Arbeitsplatz.SmartPartKeys.MDITab" + 'ø' +
-                                   archivTyp + 'ø' + dmsContextId + 'ø' + indexTableName +
+                                   filterId + 'ø' + dmsContextId + 'ø' + indexTableName +
                                    'ø' + splittedSmartPartInstanceKey[1];
                 }
             }
