@@ -117,14 +117,12 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer
 
         public DQToolPlugInStatus Execute()
         {
-            var status = Strategy.Execute();
-            return status;
+            return Strategy.Execute();
         }
 
         public DQToolPlugInStatus GetPlugInStatus()
         {
-            var status = Strategy.GetStatus();
-            return status;
+            return Strategy.GetStatus();
         }
 
         /// <summary>
