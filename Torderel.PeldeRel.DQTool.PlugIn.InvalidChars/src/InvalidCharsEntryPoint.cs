@@ -126,14 +126,12 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars
 
         public DQToolPlugInStatus Execute()
         {
-            var retVal = Strategy.Execute();
-            return retVal;
+            return Strategy.Execute();
         }
 
         public DQToolPlugInStatus GetPlugInStatus()
         {
-            var retVal = Strategy.GetStatus();
-            return retVal;
+            return Strategy.GetStatus();
         }        
         #endregion [ Public Methods ]
 
