@@ -125,9 +125,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DeletedMandantData.Business
     private DQToolDocumentResult MapIssueToDocumentResult(DQToolValidationItem validation, DeletedMandantIssueItem issueItem)
     {
       // int.Parse throws if the PlugInId resource is not an integer string.
-      DQToolDocumentResult result = DQToolDocumentResult.CreateNewDocumentResult(issueItem.Xxsysid, issueItem.Xhdoc, issueItem.DdcName, issueItem.Uid,
+      return DQToolDocumentResult.CreateNewDocumentResult(issueItem.Xxsysid, issueItem.Xhdoc, issueItem.DdcName, issueItem.Uid,
           false, validation, int.Parse(Resources.PlugInId), Resources.ProtocolPluginText, issueItem.DocumentNumber);
-      return result;
     }
   }
 }
