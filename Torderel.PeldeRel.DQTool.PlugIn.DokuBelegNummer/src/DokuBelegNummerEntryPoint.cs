@@ -143,14 +143,12 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer
         /// </summary>
         private DataSet ProvideDmsData(string properties, string changedProperty, IDictionary<string, string> filledControls)
         {
-            DataSet ds = new DataSet();
-            return ds;
+            return new DataSet();
         }
 
         private bool IsDataToLarge(string properties, string changedProperty, IDictionary<string, string> filledControls)
         {
-            bool ismanytags = false;
-            return ismanytags;
+            return false;
         }
 
         private DataSet StartBrowsing(string properties, IDictionary<string, string> filledControls)
@@ -166,8 +164,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer
 
         public string GetPreallocationData(string properties, string changedProperty, IDictionary<string, string> filledControls)
         {
-            string result = null;
-            return result;
+            return null;
         }
 		
 		/// <summary>
