@@ -8,7 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using d = Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.DmsRecorder;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface.Helper;
 using Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes;

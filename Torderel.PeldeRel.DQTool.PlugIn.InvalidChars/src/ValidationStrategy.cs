@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface.Helper;
 using Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.Data;
 using Torderel.Framework.WorkItemModel;
-using d = Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.DmsRecorder;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface;
 using Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes;
 using Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.Business;
@@ -82,7 +82,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars
       
         public DQToolPlugInStatus Execute()
         {
-            using (d.RecordScope(OpCodes.ValidationStrategyModule.Execute))
+            using (DmsRecorder.RecordScope(OpCodes.ValidationStrategyModule.Execute))
             {
                 // Only existing tables are returned, and only the three known names, so the column
                 // lookups below never hit their throwing default case.
@@ -119,7 +119,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars
                 
         public DQToolPlugInStatus GetStatus()
         {
-            using (var recorderScope = d.RecordScope(OpCodes.ValidationStrategyModule.GetStatus))
+            using (var recorderScope = DmsRecorder.RecordScope(OpCodes.ValidationStrategyModule.GetStatus))
             {
                 recorderScope.SetScopeReturnValue(PlugInStatus);
                 return PlugInStatus;
@@ -133,7 +133,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars
         /// </summary>
         private IList<string> GetExistingTables()
         {
-            using (var recorderScope = d.RecordScope(OpCodes.ValidationStrategyModule.GetExistingTables))
+            using (var recorderScope = DmsRecorder.RecordScope(OpCodes.ValidationStrategyModule.GetExistingTables))
             {
                 IList<string> retVal = new List<string>();
                 if (SystemManager.ExistsTable("I_ARCHIV"))
@@ -153,7 +153,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars
         /// </summary>
         private void InitPlugInStatus()
         {
-            using (d.RecordScope(OpCodes.ValidationStrategyModule.InitPlugInStatus))
+            using (DmsRecorder.RecordScope(OpCodes.ValidationStrategyModule.InitPlugInStatus))
             {
                 if (SystemManager.ExistsTable("I_ARCHIV"))
                 {

@@ -9,7 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using d = Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.DmsRecorder;
+using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface.Helper;
 using System.Data.SqlClient;
@@ -41,7 +41,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.Data
         /// </summary>
         internal void AddInvalidCharsResults(string tableName, string column, ref IList<DQToolDocumentResult> documentsWithInvalidChars)
         {
-            using (d.RecordScope(OpCodes.InvalidCharsDataAccessModule.AddInvalidCharsResults))
+            using (DmsRecorder.RecordScope(OpCodes.InvalidCharsDataAccessModule.AddInvalidCharsResults))
             {
                 try
                 {
@@ -71,7 +71,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.Data
                     // The try covers building, running and mapping alike, including the
                     // unknown-table exception and Int32.Parse failures. Callers therefore only see
                     // DQPlugInException, with the original exception as its inner exception.
-                    d.RecordError(OpCodes.InvalidCharsDataAccessModule.AddInvalidCharsResults, e);
+                    DmsRecorder.RecordError(OpCodes.InvalidCharsDataAccessModule.AddInvalidCharsResults, e);
                     throw new DQPlugInException(Resources.EXC00001, e);
                 }
             }                
@@ -79,7 +79,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.Data
 
         private string GetInvalidCharsStatement(string tableName, string column)
         {
-            using (var recorderScope = d.RecordScope(OpCodes.InvalidCharsDataAccessModule.GetInvalidCharsStatement))
+            using (var recorderScope = DmsRecorder.RecordScope(OpCodes.InvalidCharsDataAccessModule.GetInvalidCharsStatement))
             {
                 string retVal;
                 // The three queries differ only in table, alias and number column: I_BELEG uses
@@ -114,7 +114,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.Data
         
         private void MapToDocResult(SqlDataReader reader, string table, string column, ref IList<DQToolDocumentResult> documentsWithInvalidChars)
         {
-            using (var recorderScope = d.RecordScope(OpCodes.InvalidCharsDataAccessModule.MapToDocResult))
+            using (var recorderScope = DmsRecorder.RecordScope(OpCodes.InvalidCharsDataAccessModule.MapToDocResult))
             {
                 // Read through ToString and Int32.Parse, so a NULL database value fails to parse
                 // and throws; NUMMER is handled the same way below.
@@ -161,7 +161,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.Data
         
         private string AddWhereClause(string column)
         {
-            using (var recorderScope = d.RecordScope(OpCodes.InvalidCharsDataAccessModule.AddBetreffWhereClause))
+            using (var recorderScope = DmsRecorder.RecordScope(OpCodes.InvalidCharsDataAccessModule.AddBetreffWhereClause))
             {
                 // Each PATINDEX returns 0 when its character is absent and a position of 1 or more
                 // when present. The sum is therefore above 0 exactly when at least one listed
