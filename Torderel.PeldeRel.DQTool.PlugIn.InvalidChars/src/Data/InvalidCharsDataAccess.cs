@@ -16,17 +16,17 @@ using System.Data.SqlClient;
 using System.Data;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes;
-using ds = Torderel.PeldeRel.Shared.Interfaces.Services.Data;
+using Torderel.PeldeRel.Shared.Interfaces.Services.Data;
 
 namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.Data
 {
     internal class InvalidCharsDataAccess
     {
-        private ds.IDmsDataModelConnectionManager _dataModelConnectionManager;
+        private IDmsDataModelConnectionManager _dataModelConnectionManager;
 
         private WorkItem WorkItem { get; }
 
-        private ds.IDmsDataModelConnectionManager DataModelConnectionManager => _dataModelConnectionManager ?? (_dataModelConnectionManager = WorkItem.Services.Get<ds.IDmsDataModelConnectionManager>());
+        private IDmsDataModelConnectionManager DataModelConnectionManager => _dataModelConnectionManager ?? (_dataModelConnectionManager = WorkItem.Services.Get<IDmsDataModelConnectionManager>());
 
         #region [ Constructors ]
 
