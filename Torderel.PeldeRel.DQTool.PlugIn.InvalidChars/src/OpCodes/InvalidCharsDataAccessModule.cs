@@ -6,9 +6,6 @@
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
 using Torderel.Framework.Diagnostics.RealTimeTracing;
 using static Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes.PlugInInvalidCharsComponent;
-using assCode = Torderel.Framework.Diagnostics.RealTimeTracing.OPCode;
-using assCodeTags = Torderel.Framework.Diagnostics.RealTimeTracing.OPCodeTags;
-using assomain = Torderel.Framework.Diagnostics.RealTimeTracing.OPDomain;
 
 
 namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes
@@ -16,18 +13,18 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes
     public sealed class InvalidCharsDataAccessModule : PlugInInvalidCharsComponent
     {
         private const Module MODULE = Module.InvalidCharsDataAccessModule;        
-        private static OPCode Create(int code, assCodeTags tags = assCodeTags.Default)
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.Default)
         {
-            return new OPCode(assomain.RealTimeTrace, (int) DmsApplication.Product.DocumentQualityTool, (int) COMPONENT, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.RealTimeTrace, (int) DmsApplication.Product.DocumentQualityTool, (int) COMPONENT, (int) MODULE, code, tags);
         }       
 
-        public static readonly assCode AddInvalidCharsResults = Create(1);
-        public static readonly assCode GetInvalidCharsStatement = Create(2);
-        public static readonly assCode MapToDocResult = Create(3);
+        public static readonly OPCode AddInvalidCharsResults = Create(1);
+        public static readonly OPCode GetInvalidCharsStatement = Create(2);
+        public static readonly OPCode MapToDocResult = Create(3);
         /// <summary>
         /// This is the code recorded by AddWhereClause, which builds the filter for any column, not
         /// only a Betreff column.
         /// </summary>
-        public static readonly assCode AddBetreffWhereClause = Create(4);
+        public static readonly OPCode AddBetreffWhereClause = Create(4);
     }
 }

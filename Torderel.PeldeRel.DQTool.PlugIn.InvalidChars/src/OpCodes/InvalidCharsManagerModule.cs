@@ -6,9 +6,6 @@
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
 using Torderel.Framework.Diagnostics.RealTimeTracing;
 using static Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes.PlugInInvalidCharsComponent;
-using assCode = Torderel.Framework.Diagnostics.RealTimeTracing.OPCode;
-using assCodeTags = Torderel.Framework.Diagnostics.RealTimeTracing.OPCodeTags;
-using assomain = Torderel.Framework.Diagnostics.RealTimeTracing.OPDomain;
 
 
 namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes
@@ -20,19 +17,19 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes
          /// Product, component and module are the same for every field in this class, so the code
          /// argument alone tells its op codes apart.
          /// </summary>
-         private static OPCode Create(int code, assCodeTags tags = assCodeTags.Default)
+         private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.Default)
          {
-             return new OPCode(assomain.RealTimeTrace, (int) DmsApplication.Product.DocumentQualityTool, (int) COMPONENT, (int) MODULE, code, tags);
+             return new OPCode(OPDomain.RealTimeTrace, (int) DmsApplication.Product.DocumentQualityTool, (int) COMPONENT, (int) MODULE, code, tags);
          }        
 
          /// <summary>
          /// Codes 1 to 5 belong to CleanUpInvalidChars, HandleIssueGroups and the three column-name
          /// lookups, in that order.
          /// </summary>
-         public static readonly assCode CleanUpInvalidChars = Create(1);
-         public static readonly assCode HandleIssueGroups = Create(2);
-         public static readonly assCode GetBetreffColumnNameByTable = Create(3);
-         public static readonly assCode GetBemerkungColumnNameByTable = Create(4);
-         public static readonly assCode GetWiBezColumnNameByTable = Create(5);
+         public static readonly OPCode CleanUpInvalidChars = Create(1);
+         public static readonly OPCode HandleIssueGroups = Create(2);
+         public static readonly OPCode GetBetreffColumnNameByTable = Create(3);
+         public static readonly OPCode GetBemerkungColumnNameByTable = Create(4);
+         public static readonly OPCode GetWiBezColumnNameByTable = Create(5);
      }
 }

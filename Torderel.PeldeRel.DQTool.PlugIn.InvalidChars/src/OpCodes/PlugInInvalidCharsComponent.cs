@@ -3,8 +3,6 @@
  * and numbers the modules that each derived class passes when it builds its OPCode values.
  */
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
-using assCode = Torderel.Framework.Diagnostics.RealTimeTracing.OPCode;
-using assCodeTags = Torderel.Framework.Diagnostics.RealTimeTracing.OPCodeTags;
 
 
 namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes

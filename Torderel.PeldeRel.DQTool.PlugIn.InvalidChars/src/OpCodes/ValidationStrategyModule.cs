@@ -5,9 +5,6 @@
 using Torderel.PeldeRel.Shared.Interfaces.Recorder.OpCodes;
 using Torderel.Framework.Diagnostics.RealTimeTracing;
 using static Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes.PlugInInvalidCharsComponent;
-using assCode = Torderel.Framework.Diagnostics.RealTimeTracing.OPCode;
-using assCodeTags = Torderel.Framework.Diagnostics.RealTimeTracing.OPCodeTags;
-using assomain = Torderel.Framework.Diagnostics.RealTimeTracing.OPDomain;
 
 
 namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes
@@ -19,13 +16,13 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.InvalidChars.OpCodes
         /// Built the same way as in the other op-code classes; only MODULE differs, so codes 1 to 4
         /// here do not clash with codes 1 to 4 there.
         /// </summary>
-        private static assCode Create(int code, assCodeTags tags = assCodeTags.Default)
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.Default)
         {
-            return new assCode(assomain.RealTimeTrace, (int) DmsApplication.Product.DocumentQualityTool, (int) COMPONENT, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.RealTimeTrace, (int) DmsApplication.Product.DocumentQualityTool, (int) COMPONENT, (int) MODULE, code, tags);
         }        
-        public static readonly assCode Execute = Create(1);
-        public static readonly assCode GetStatus = Create(2);
-        public static readonly assCode InitPlugInStatus = Create(3);
-        public static readonly assCode GetExistingTables = Create(4);        
+        public static readonly OPCode Execute = Create(1);
+        public static readonly OPCode GetStatus = Create(2);
+        public static readonly OPCode InitPlugInStatus = Create(3);
+        public static readonly OPCode GetExistingTables = Create(4);        
     }
 }
