@@ -171,7 +171,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.DeletedMandantData
         /// </summary>
         internal Func<string, string, IDictionary<string, string>, DataSet> DmsDataProvider => DataProvider.ProvideDmsData;
 
-        public bool IsDmsProviderDataToLarge(string arg1, string arg2, IDictionary<string, string> arg3)
+        public bool IsDmsProviderDataToLarge(string property, string changedProperty, IDictionary<string, string> filledControls)
         {
             // Returns false for every input.
             return false;
