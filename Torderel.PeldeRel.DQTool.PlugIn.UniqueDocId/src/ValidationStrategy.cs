@@ -94,11 +94,11 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.UniqueDocId
                 {
                     var existingTables = GetExistingTables();
                 
-                    var multipleUidResults = CheckCorrectUiD(existingTables);
-                    multipleUidResults.AddRange(CheckEmptyUiD(existingTables));
-                    multipleUidResults.AddRange(CheckMultipleUiD(existingTables));
+                    var uidResults = CheckCorrectUiD(existingTables);
+                    uidResults.AddRange(CheckEmptyUiD(existingTables));
+                    uidResults.AddRange(CheckMultipleUiD(existingTables));
                     
-                    SetProposedData(multipleUidResults);
+                    SetProposedData(uidResults);
                     // Groups are created only after every issue document has been added, so they
                     // cover this run's documents.
                     DocumentHolder.CreateIssueGroups(int.Parse(Resource.PlugInId));
