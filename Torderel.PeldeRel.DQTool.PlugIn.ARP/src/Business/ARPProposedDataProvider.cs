@@ -24,7 +24,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
 
         public void ProvideProposedData(DQToolDocumentResult doc, IDictionary<string, string> filledControls)
         {
-            using (var recordScope = DmsRecorder.RecordScope(Reasons.Trace, OpCodes.ARPPropesedDataProviderModule.ProvideProposedData, "", "Torderel.PeldeRel.DQTool.PlugIn", this))
+            using (var recordScope = DmsRecorder.RecordScope(Reasons.Trace, OpCodes.ARPProposedDataProviderModule.ProvideProposedData, "", "Torderel.PeldeRel.DQTool.PlugIn", this))
             {
                 // The data is cleared first so that a repeated call replaces the earlier proposal
                 // instead of adding keys that are already present.

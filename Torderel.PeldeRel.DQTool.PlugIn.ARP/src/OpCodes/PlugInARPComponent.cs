@@ -17,7 +17,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.OpCodes
             ARPAutomaticCleanUp = 4,
             ARPSharedLayerAccess = 5,
             ARPDataProvider = 6,
-            ARPPropesedDataProvider = 7
+            ARPProposedDataProvider = 7
         }
     }
 }

@@ -6,9 +6,9 @@ using Torderel.Framework.Diagnostics.RealTimeTracing;
 
 namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.OpCodes
 {
-    public sealed class ARPPropesedDataProviderModule : PlugInARPComponent
+    public sealed class ARPProposedDataProviderModule : PlugInARPComponent
     {
-        private const Module MODULE = Module.ARPPropesedDataProvider;
+        private const Module MODULE = Module.ARPProposedDataProvider;
 
         public static readonly OPCode ProvideProposedData
             = Create(1);
