@@ -298,28 +298,28 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         {
             var controlChanged = string.Empty;
 
-            var lawLfileNumber = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.LawFile.Number];
+            var lawfileNumber = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.LawFile.Number];
             var nativeLawfileNumber = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.LawFile.Number, nativeMask);
 
-            if (lawLfileNumber != nativeLawfileNumber)
+            if (lawfileNumber != nativeLawfileNumber)
             {
                 return MaskConstants.FieldNames.LawFile.Number;
             }
 
             // The temporary number field is compared the same way as the real one, so editing only
             // the temporary field also counts as a law file change.
-            var lawfileNumber = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.TemporaryFieldNames.LawfileNumber];
+            var lawfileNumberTemp = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.TemporaryFieldNames.LawfileNumber];
             var nativeLawfileNumberTemp = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.TemporaryFieldNames.LawfileNumber, nativeMask);
 
-            if (lawfileNumber != nativeLawfileNumberTemp)
+            if (lawfileNumberTemp != nativeLawfileNumberTemp)
             {
                 return MaskConstants.TemporaryFieldNames.LawfileNumber;
             }
 
-            var rumBum = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.LawFile.Rumbrum];
-            var nativeRubBum = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.LawFile.Rumbrum, nativeMask);
+            var rubrum = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.LawFile.Rumbrum];
+            var nativeRubrum = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.LawFile.Rumbrum, nativeMask);
 
-            if (rumBum != nativeRubBum)
+            if (rubrum != nativeRubrum)
             {
                 return MaskConstants.FieldNames.LawFile.Rumbrum;
             }
@@ -431,11 +431,11 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         {
             var changed = false;
             var oldAreaId = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.FilingSystem.Area.Id];
-            var natizveAreaId = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Area.Id, nativeMask);
+            var nativeAreaId = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Area.Id, nativeMask);
             var oldAreaDesc = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.FilingSystem.Area.Description];
             var nativeAreaDesc = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Area.Description, nativeMask);
 
-            if (oldAreaId != natizveAreaId || oldAreaDesc != nativeAreaDesc)
+            if (oldAreaId != nativeAreaId || oldAreaDesc != nativeAreaDesc)
             {
                 changed = true;
             }
@@ -446,11 +446,11 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         {
             var changed = false;
             var oldFolderId = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.FilingSystem.Folder.Id];
-            var natizveFolderId = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Folder.Id, nativeMask);
+            var nativeFolderId = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Folder.Id, nativeMask);
             var oldFolderDesc = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.FilingSystem.Folder.Description];
             var nativeFolderDesc = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Folder.Description, nativeMask);
 
-            if (oldFolderId != natizveFolderId || oldFolderDesc != nativeFolderDesc)
+            if (oldFolderId != nativeFolderId || oldFolderDesc != nativeFolderDesc)
             {
                 changed = true;
             }
@@ -461,11 +461,11 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         {
             var changed = false;
             var oldRegisterId = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.FilingSystem.Register.Id];
-            var natizveRegisterId = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Register.Id, nativeMask);
+            var nativeRegisterId = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Register.Id, nativeMask);
             var oldRegisterDesc = (NullOrEmptyUnawareString)maskStateObject[MaskConstants.FieldNames.FilingSystem.Register.Description];
             var nativeRegisterDesc = (NullOrEmptyUnawareString)GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Register.Description, nativeMask);
 
-            if (oldRegisterId != natizveRegisterId || oldRegisterDesc != nativeRegisterDesc)
+            if (oldRegisterId != nativeRegisterId || oldRegisterDesc != nativeRegisterDesc)
             {
                 changed = true;
             }
