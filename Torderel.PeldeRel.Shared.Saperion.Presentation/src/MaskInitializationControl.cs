@@ -372,8 +372,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 return MaskConstants.FieldNames.FilingSystem.Register.Id;
             }
 
-            var regiswterName = GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Register.Description, nativeMask);
-            if (!string.IsNullOrEmpty(regiswterName))
+            var registerName = GetSafeFieldValue(MaskConstants.FieldNames.FilingSystem.Register.Description, nativeMask);
+            if (!string.IsNullOrEmpty(registerName))
             {
                 var dataModelAccessService = DmsServiceProvider.GetService<IDmsDataModelAccessService>();
                 if (dataModelAccessService != null)
@@ -381,7 +381,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     var dataModelAccess = dataModelAccessService.AsDataModelAccess<IRegister>();
                     if (dataModelAccess != null)
                     {
-                        var foundRegister = dataModelAccess.Read(r => r.Name == regiswterName && r.SysIndexState < 65000).FirstOrDefault();
+                        var foundRegister = dataModelAccess.Read(r => r.Name == registerName && r.SysIndexState < 65000).FirstOrDefault();
                         if (foundRegister != null && foundRegister.Identifier > 0)
                         {
                             SetFieldByName(MaskConstants.FieldNames.FilingSystem.Register.Id, nativeMask,
