@@ -73,14 +73,14 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             // stops processing at the existence check below, so the empty cache path is never
             // opened.
             var saperionFileName = BuildSaperionFullFileName(nativeMask.Name);                  // %APPDATA%\PELDEREL\SysFileCache\{Maskname}.QBE
-            var torderelCacheFilenName = BuildTorderelFullFileName(nativeMask.Name);                  // %APPDATA%\PELDEREL\SysFileCache\Torderel_Cached_{Maskname}.xml
+            var torderelCacheFileName = BuildTorderelFullFileName(nativeMask.Name);                  // %APPDATA%\PELDEREL\SysFileCache\Torderel_Cached_{Maskname}.xml
 
             using(var recScope = DmsRecorder.RecordScope(Reasons.Deserialization, OpCodes.SaperionMaskSerialization.SerializeMaskInformation, "Mask to serialize: {0}", nativeMask.Name))
             {
                 try
                 {
                     recScope.RecordInformation("Expected saperion filepath: '{0}'", saperionFileName);
-                    recScope.RecordInformation("Expected cachefile path: '{0}'", torderelCacheFilenName);
+                    recScope.RecordInformation("Expected cachefile path: '{0}'", torderelCacheFileName);
                   
                     if (!string.IsNullOrEmpty(saperionFileName) && FileServicesProvider.Exists(saperionFileName))
                     {
@@ -91,12 +91,12 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                         var serializer = new XmlSerializer(typeof(PeldeRelMaskModel));
                         
                         // Is there already a cache-file, and if so is it up to date?
-                        if (FileServicesProvider.Exists(torderelCacheFilenName) && FileServicesProvider.IsFirstFileNewer(torderelCacheFilenName, saperionFileName))
+                        if (FileServicesProvider.Exists(torderelCacheFileName) && FileServicesProvider.IsFirstFileNewer(torderelCacheFileName, saperionFileName))
                         {
                             recScope.RecordInformation("Cache-File found and it's newer - proceed using cached information");
 
                             // Deserialize from cache
-                            using(var deSerializeStream = new FileStream(torderelCacheFilenName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                            using(var deSerializeStream = new FileStream(torderelCacheFileName, FileMode.Open, FileAccess.Read, FileShare.Read))
                             {
                                 // A cache that cannot be deserialized throws here; the catch below
                                 // records it, result stays the empty model from the start, and the
@@ -126,13 +126,13 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                             result = saperionMaskHandler.ReadMaskInformation();
 
                             // Write the cache-file
-                            using (var cacheWriteStream = new FileStream(torderelCacheFilenName, FileMode.Create, FileAccess.Write, FileShare.Read))
+                            using (var cacheWriteStream = new FileStream(torderelCacheFileName, FileMode.Create, FileAccess.Write, FileShare.Read))
                             {
                                 // Reached only after the handler succeeded, so a failed parse
                                 // never replaces an older cache; FileMode.Create truncates an
                                 // existing outdated cache, and FileShare.Read lets others read
                                 // while it is written.
-                                recScope.RecordInformation("Writing cache file to: '{0}'", torderelCacheFilenName);
+                                recScope.RecordInformation("Writing cache file to: '{0}'", torderelCacheFileName);
                                 serializer.Serialize(cacheWriteStream, result);
                             }
                         }
