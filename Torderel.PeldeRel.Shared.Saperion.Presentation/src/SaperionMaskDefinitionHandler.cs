@@ -254,11 +254,11 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             {
                 // Only ordinary spaces are removed, so tabs or line breaks inside a preset keep it
                 // from matching; a preset that does not match is returned with its spaces intact.
-                var yoPreset = defaultPreset.Replace(" ", string.Empty); // the "client" did it again, there are blanks in the string -> so "prepare" it before comparing...
+                var presetWithoutBlanks = defaultPreset.Replace(" ", string.Empty); // the "client" did it again, there are blanks in the string -> so "prepare" it before comparing...
 
                 foreach (var standardPreset in standardPresets)
                 {
-                    if (string.Equals(yoPreset, standardPreset, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(presetWithoutBlanks, standardPreset, StringComparison.OrdinalIgnoreCase))
                     {
                         isDmsStandardPreset = true;
                         resultingPreset = string.Empty;
