@@ -136,9 +136,8 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
             // appears in diagnostics.
             using (var recorder = DmsRecorder.RecordScope(Reasons.Diagnostic, OpCodes.ConfigurationModule.WriteString, string.Format("[{0}] {1}={2}", section, id, value)))
             {
-                // Sends 0 as the ini type argument, so this overload sends the same value as the
-                // typed overload given an IniType member equal to zero.
-                Invoke ("WriteString", section, id, value, 0);
+                // Sends the user ini type, the same value as the typed overload given IniType.USER.
+                Invoke ("WriteString", section, id, value, (int)IniType.USER);
             }
         }
 
