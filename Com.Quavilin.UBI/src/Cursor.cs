@@ -388,8 +388,7 @@ namespace Com.Quavilin.UBI
 				throw new UBIRCException(retCode, this.ErrText());
 			// The Document is built only after the return code passes the check, so a failure
 			// never produces a wrapper around an unset pointer.
-			Document document = new Document(nativeDoc);
-			return document;
+			return new Document(nativeDoc);
 		}
 		[DllImport("saubi32.dll", CallingConvention = CallingConvention.Cdecl)]
 		static extern UBIReturnCode UBICrs_Export(IntPtr hObj, string csfName, int mode, int onlySearchData, string queryMask, int useMediaData);
@@ -849,8 +848,7 @@ namespace Com.Quavilin.UBI
 			}
 			if (retCode != UBIReturnCode.ERR_OK)
 				throw new UBIRCException(retCode, this.ErrText());
-			CursorHits hs = new CursorHits(hits, inPercent, pool);
-			return hs;
+			return new CursorHits(hits, inPercent, pool);
 		}
 		[DllImport("saubi32.dll", CallingConvention = CallingConvention.Cdecl)]
 		static extern UBIReturnCode UBICrs_Import(IntPtr hObj, string csfName, int handleDouble, out int errors);
@@ -1315,8 +1313,7 @@ namespace Com.Quavilin.UBI
 			}
 			if (retCode != UBIReturnCode.ERR_OK)
 				throw new UBIRCException(retCode, this.ErrText());
-			Document document = new Document(nativeDoc);
-			return document;
+			return new Document(nativeDoc);
 		}
 		[DllImport("saubi32.dll", CallingConvention = CallingConvention.Cdecl)]
 		static extern UBIReturnCode UBICrs_getNthIndexLine(IntPtr hObj, int index, string separator, [Out] StringBuilder indexLine, int maxLng, out int effLng);
