@@ -78,8 +78,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
       {
          get
          {
-            int result = (int)this["Count"];
-            return result;
+            return (int)this["Count"];
          }
       }
 
@@ -405,8 +404,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
             // Each access builds a new SaperionCollection whose items are wrapped by
             // OutlinerLevel.CreateObject, so two reads give two distinct wrapper objects.
             object property = Property("OLLevels", null);
-            ISaperionCollection result = new SaperionCollection(property, OutlinerLevel.CreateObject);
-            return result;
+            return new SaperionCollection(property, OutlinerLevel.CreateObject);
          }
       }
 
@@ -433,8 +431,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
                return null;
             }
             object property = Property("ResultFields", null);
-            ISaperionCollection result = new SaperionCollection(property, ResultField.CreateObject);
-            return result;
+            return new SaperionCollection(property, ResultField.CreateObject);
          }
       }
       /// <summary>Steuerelements zusätzlich als Variable speichern. </summary>
