@@ -25,8 +25,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         {
             // Subclasses choose the field name, and this returns whatever the service gives back,
             // with no checks or changes of its own.
-            var presetValue = MaskMetaInformationService.GetFixedPresetFromField(mask, fieldName);
-            return presetValue;
+            return MaskMetaInformationService.GetFixedPresetFromField(mask, fieldName);
         }
 
         /// <summary>
@@ -37,8 +36,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// <returns>True if field has fixed preset, otherwise false</returns>
         public bool HasPreset(IMask mask, string fieldName)
         {
-            var hasFixedPreset = MaskMetaInformationService.FieldHasFixedPreset(mask, fieldName);
-            return hasFixedPreset;
+            return MaskMetaInformationService.FieldHasFixedPreset(mask, fieldName);
         }
 
         /// <summary>
