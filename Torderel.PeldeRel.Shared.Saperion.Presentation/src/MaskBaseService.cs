@@ -53,8 +53,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             // Activator calls the wrapper constructor that accepts the instance, so wrapperType
             // needs such a public constructor or Activator throws. The as cast gives null, not an
             // exception, when the created object does not implement TNativeType.
-            var retVal = Activator.CreateInstance(wrapperType, instance) as TNativeType;            
-            return retVal;
+            return Activator.CreateInstance(wrapperType, instance) as TNativeType;
         }
 
         /// <summary>
@@ -264,8 +263,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             // The mask is passed through as an object, and the context container service decides
             // which container belongs to it.
             var dmsContextContainerService = DmsServiceProvider.GetService<IDmsContextContainerService>();
-            var context =  dmsContextContainerService.GetContextContainerBasedOnMask(saperionMask);
-            return context;
+            return dmsContextContainerService.GetContextContainerBasedOnMask(saperionMask);
         }
 
         /// <summary>
