@@ -239,9 +239,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             DmsRecorder.Record(Reasons.Debugging, OpCodes.MaskSemanticsModule.GetClientById, "Reading client for clientId {0}", Convert.ToString(clientId));
 
             // The id is passed on as the string read from the mask, without being parsed.
-            IClient Client = ClientPersistenceService.GetClientById(clientId);
-
-            return Client;
+            return ClientPersistenceService.GetClientById(clientId);
         }
     }
 }
