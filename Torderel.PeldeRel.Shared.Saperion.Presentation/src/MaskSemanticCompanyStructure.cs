@@ -222,9 +222,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
     {
       // Unlike the company lookup, branch Ids are compared as strings without parsing. Cost
       // centres and subject groups are matched the same way.
-      IBranch branch = BranchPersistenceService.GetBranch(b => b.Identifier == branchId);
-
-      return branch;
+      return BranchPersistenceService.GetBranch(b => b.Identifier == branchId);
     }
 
     /// <summary>
@@ -234,9 +232,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
     /// <returns>The cost centre entitiy.</returns>
     private ICostCentre GetCostCentreById(string costCentreId)
     {
-      ICostCentre costCentre = CostCentrePersistenceService.GetCostCentre(cc => cc.Identifier == costCentreId);
-
-      return costCentre;
+      return CostCentrePersistenceService.GetCostCentre(cc => cc.Identifier == costCentreId);
     }
 
     /// <summary>
@@ -246,9 +242,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
     /// <returns>The subject group entitiy.</returns>
     private ISubjectGroup GetSubjectGroupById(string subjectGroupId)
     {
-      ISubjectGroup subjectGroup = SubjectGroupPersistenceService.GetSubjectGroup(sg => sg.Identifier == subjectGroupId);
-
-      return subjectGroup;
+      return SubjectGroupPersistenceService.GetSubjectGroup(sg => sg.Identifier == subjectGroupId);
     }
   }
 }
