@@ -566,8 +566,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 responsibleEmployee = ContextContainer.ResponsibleEmployee;
             }
 
-            var success = SetFieldByName(GlobalConstants.MaskConstants.FieldNames.ResponsibleEmployee.Name, nativeMask, responsibleEmployee);
-            return success;
+            return SetFieldByName(GlobalConstants.MaskConstants.FieldNames.ResponsibleEmployee.Name, nativeMask, responsibleEmployee);
         }
 
         #endregion
