@@ -252,15 +252,11 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
     /// <returns></returns>
     private ICaseFile GetLawfileByNumber( string lawfileNumber )
     {
-      ICaseFile lawFile;
-
       DmsRecorder.Record(Reasons.MaskSemantic, OpCodes.MaskSemanticsModule.GetLawfileById, "Reading lawfile for lawfile number {0}", Convert.ToString(lawfileNumber) );      
 
       // Matches on exact string equality of the case-file number, so a lookup from the Number
       // field uses the formatted form. The service's result is returned as is, null included.
-      lawFile = this.CaseFilePersistenceService.GetCaseFile( cf => cf.CaseFileReference.Number == lawfileNumber );
-
-      return lawFile;
+      return this.CaseFilePersistenceService.GetCaseFile( cf => cf.CaseFileReference.Number == lawfileNumber );
     }
 
     /// <summary>
