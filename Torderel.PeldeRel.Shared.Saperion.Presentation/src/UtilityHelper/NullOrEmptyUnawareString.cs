@@ -28,8 +28,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.UtilityHelper
         {
             // Example: with string a = null and b = "", (NullOrEmptyUnawareString)a == b converts
             // both to instances holding "" and is true.
-            var nullOrEmptyUnawareString = new NullOrEmptyUnawareString { Value = source ?? string.Empty };
-            return nullOrEmptyUnawareString;
+            return new NullOrEmptyUnawareString { Value = source ?? string.Empty };
         }
 
         /// <summary>
