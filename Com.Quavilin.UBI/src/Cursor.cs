@@ -181,7 +181,7 @@ namespace Com.Quavilin.UBI
 			{
 				// The five ORed bits give 0x01 + 0x02 + 0x04 + 0x08 + 0x10 = 0x1F, or 31, which is
 				// sent as flags.
-				retCode = UBICrs_Append(hObj, hDoc.hObj, (int)0x001 | (int)0x002 | (int)0x004 | (int)0x008 | (int)0x010);
+				retCode = UBICrs_Append(hObj, hDoc.hObj, 0x001 | 0x002 | 0x004 | 0x008 | 0x010);
 			}
 			catch (Exception exp)
 			{
