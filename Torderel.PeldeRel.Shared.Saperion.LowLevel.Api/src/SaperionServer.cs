@@ -212,10 +212,9 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
       using (var recordScope = DmsRecorder.RecordScope(Reasons.LowLevelApi, OpCodes.ServerModule.GetDrive, driveName))
       {
         // The drive name is passed as an extra argument to Property and the raw result goes
-        // straight to the factory; the cast is explicit, so a factory result not implementing
-        // IDrive throws rather than being reported as fail.
+        // straight to the factory.
         object result = Property("Drives", driveName);
-        var iResult = (Saperion.LowLevel.Api.IDrive)(Drive.CreateObject(result));
+        var iResult = Drive.CreateObject(result);
         // Records success or fail from whether the factory produced a non-null object; the drive
         // itself is not traced.
         recordScope.SetScopeReturnValue((null != iResult) ? "success" : "fail");
