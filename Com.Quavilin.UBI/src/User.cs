@@ -251,23 +251,23 @@ namespace Com.Quavilin.UBI
 			// defaultBufferSize in UBIObject.
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_ErrText(hObj, ret, bufferSize, out ret2);
+				result = UBIUsr_ErrText(hObj, ret, bufferSize, out effLng);
 				// A retry happens only when the first call failed and effLng exceeds the capacity
 				// offered. With a capacity of 256 and effLng 300, a 300-character builder replaces
 				// the old one and the call runs once more. A successful first call is kept as is,
 				// and a second failure is not retried again.
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					// The second call overwrites both result and ret2; if it fails too, the code
+					// The second call overwrites both result and effLng; if it fails too, the code
 					// falls through to the status check below and is raised.
-					result = UBIUsr_ErrText(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_ErrText(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -290,16 +290,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getACL(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getACL(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getACL(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getACL(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -401,16 +401,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getDescription(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getDescription(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getDescription(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getDescription(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -534,16 +534,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getEMail(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getEMail(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getEMail(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getEMail(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -582,16 +582,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getFullname(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getFullname(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getFullname(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getFullname(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -686,16 +686,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getLanguage(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getLanguage(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getLanguage(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getLanguage(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -845,16 +845,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getName(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getName(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getName(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getName(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -1018,16 +1018,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getParentOrgUnit(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getParentOrgUnit(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getParentOrgUnit(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getParentOrgUnit(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -1048,16 +1048,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getPassword(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getPassword(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getPassword(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getPassword(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
@@ -1217,16 +1217,16 @@ namespace Com.Quavilin.UBI
 		{
 			int bufferSize = defaultBufferSize;
 			StringBuilder ret = new StringBuilder(bufferSize);
-			int ret2 = 0;
+			int effLng = 0;
 			UBIReturnCode result = UBIReturnCode.ERR_OK;
 			try
 			{
-				result = UBIUsr_getSysClientName(hObj, ret, bufferSize, out ret2);
-				if (ret2 > bufferSize && result != UBIReturnCode.ERR_OK)
+				result = UBIUsr_getSysClientName(hObj, ret, bufferSize, out effLng);
+				if (effLng > bufferSize && result != UBIReturnCode.ERR_OK)
 				{
-					bufferSize = ret2;
+					bufferSize = effLng;
 					ret = new StringBuilder(bufferSize);
-					result = UBIUsr_getSysClientName(hObj, ret, bufferSize, out ret2);
+					result = UBIUsr_getSysClientName(hObj, ret, bufferSize, out effLng);
 				}
 			}
 			catch (Exception ex)
