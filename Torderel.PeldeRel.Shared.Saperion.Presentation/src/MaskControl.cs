@@ -49,13 +49,13 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// </summary>
         private IMaskSemanticBase MaskSemanticClient => _maskSemanticClient ?? (_maskSemanticClient = DmsServiceProvider.GetService<IMaskSemanticBase>("Client_MaskSemantic"));
         private IMaskSemanticBase MaskSemanticOrder => _maskSemanticOrder ?? (_maskSemanticOrder = DmsServiceProvider.GetService<IMaskSemanticBase>("Order_MaskSemantic"));
-        private IMaskSemanticBase MasKSemanticLawfile => _maskSemanticLawfile ?? (_maskSemanticLawfile = DmsServiceProvider.GetService<IMaskSemanticBase>("Lawfile_MaskSemantic"));
+        private IMaskSemanticBase MaskSemanticLawfile => _maskSemanticLawfile ?? (_maskSemanticLawfile = DmsServiceProvider.GetService<IMaskSemanticBase>("Lawfile_MaskSemantic"));
         private IMaskSemanticBase MaskSemanticCompanyStructure => _maskSemanticCompanyStructure ?? (_maskSemanticCompanyStructure = DmsServiceProvider.GetService<IMaskSemanticBase>("CompanyStructure_MaskSemantic"));
         private IMaskSemanticBase MaskSemanticExtendedTopic => _maskSemanticExtendedTopic ?? (_maskSemanticExtendedTopic = DmsServiceProvider.GetService<IMaskSemanticBase>("ExtendedTopic_MaskSemantic"));
         private IMaskSemanticBase MaskSemanticArea => _maskSemanticArea ?? (_maskSemanticArea = DmsServiceProvider.GetService<IMaskSemanticBase>("Area_MaskSemantic"));
         private IMaskSemanticBase MaskSemanticFolder => _maskSemanticFolder ?? (_maskSemanticFolder = DmsServiceProvider.GetService<IMaskSemanticBase>("Folder_MaskSemantic"));
         private IMaskSemanticBase MaskSemanticRegister => _maskSemanticRegister ?? (_maskSemanticRegister = DmsServiceProvider.GetService<IMaskSemanticBase>("Register_MaskSemantic"));
-        private IMaskSemanticBase MasKSemanticFormatRule => _maskSemanticFormatRule ?? (_maskSemanticFormatRule = DmsServiceProvider.GetService<IMaskSemanticBase>("FormatRule_MaskSemantic"));
+        private IMaskSemanticBase MaskSemanticFormatRule => _maskSemanticFormatRule ?? (_maskSemanticFormatRule = DmsServiceProvider.GetService<IMaskSemanticBase>("FormatRule_MaskSemantic"));
 
         #endregion
 
@@ -88,7 +88,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 if (!string.IsNullOrEmpty(lawfileControlChangedResult))
                 {
                     DmsRecorder.Record(Reasons.Engineering, OpCodes.MaskSemanticsModule.GetNecessaryActions, "Executing MaskControl for Lawfile with Context {0}", lawfileControlChangedResult);
-                    contextStrategies.SafeAdd(MasKSemanticLawfile, lawfileControlChangedResult);
+                    contextStrategies.SafeAdd(MaskSemanticLawfile, lawfileControlChangedResult);
                     contextStrategies.SafeAdd(MaskSemanticClient, MaskConstants.FieldNames.Client.Id);
                     contextStrategies.SafeAdd(MaskSemanticOrder, MaskConstants.FieldNames.Order.Id);
                     contextStrategies.SafeAdd(MaskSemanticCompanyStructure, MaskConstants.FieldNames.Company.Id);
@@ -98,13 +98,13 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     DmsRecorder.Record(Reasons.Engineering, OpCodes.MaskSemanticsModule.GetNecessaryActions, "Executing MaskControl for Order with Context {0}", orderControlChanged);
                     contextStrategies.SafeAdd(MaskSemanticOrder, orderControlChanged);
                     contextStrategies.SafeAdd(MaskSemanticCompanyStructure, MaskConstants.FieldNames.Company.Id);
-                    contextStrategies.SafeAdd(MasKSemanticLawfile, MaskConstants.FieldNames.LawFile.Number);
+                    contextStrategies.SafeAdd(MaskSemanticLawfile, MaskConstants.FieldNames.LawFile.Number);
                     contextStrategies.SafeAdd(MaskSemanticClient, MaskConstants.FieldNames.Client.Id);
                 }
                 else if (!string.IsNullOrEmpty(clientControlChanged))
                 {
                     DmsRecorder.Record(Reasons.Engineering, OpCodes.MaskSemanticsModule.GetNecessaryActions, "Executing MaskControl for Order with Context {0}", clientControlChanged);
-                    contextStrategies.SafeAdd(MasKSemanticLawfile, string.Empty);
+                    contextStrategies.SafeAdd(MaskSemanticLawfile, string.Empty);
                     contextStrategies.SafeAdd(MaskSemanticOrder, string.Empty);
                     contextStrategies.SafeAdd(MaskSemanticClient, clientControlChanged);
                     contextStrategies.SafeAdd(MaskSemanticCompanyStructure, MaskConstants.FieldNames.Company.Id);
@@ -157,7 +157,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 if (CheckExecuteFormatRule(nativeMask, currentStateObject))
                 {
                     DmsRecorder.Record(Reasons.Engineering, OpCodes.MaskSemanticsModule.GetNecessaryActions, "Executing MaskControl for Formatrule with Context {0}", Convert.ToString(nativeControl.Name));
-                    contextStrategies.SafeAdd(MasKSemanticFormatRule, nativeControl.Name);
+                    contextStrategies.SafeAdd(MaskSemanticFormatRule, nativeControl.Name);
                 }
             }
 

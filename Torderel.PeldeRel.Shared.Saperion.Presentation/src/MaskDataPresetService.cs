@@ -50,7 +50,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         private IMaskSemanticBase _maskSemanticClient;
 
         /// <summary>
-        /// Filled on first access by MasKSemanticLawfile and used as a key in all three context
+        /// Filled on first access by MaskSemanticLawfile and used as a key in all three context
         /// tables.
         /// </summary>
         private IMaskSemanticBase _maskSemanticLawfile;
@@ -309,7 +309,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// Gets the <see cref="IMaskSemanticBase"/>-service, which supports lawfile.
         /// </summary>
         /// <value>The mask semantic.</value>
-        private IMaskSemanticBase MasKSemanticLawfile
+        private IMaskSemanticBase MaskSemanticLawfile
         {
             get
             {
@@ -372,7 +372,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 {
                     _clientContextStrategies = new Dictionary<IMaskSemanticBase, string>
                     {
-                        {MasKSemanticLawfile, string.Empty}, //Aktenreservierung via Mandantendatenpreset mit Leere löschen
+                        {MaskSemanticLawfile, string.Empty}, //Aktenreservierung via Mandantendatenpreset mit Leere löschen
                         {MaskSemanticOrder, string.Empty}, //Dokumentdatum über Mandantenpreset setzen, deshalb auch hier löschen
                         {MaskSemanticClient, MaskConstants.FieldNames.Client.Id},
                         {MaskSemanticCompanyStructure, MaskConstants.FieldNames.Company.Id}
@@ -397,7 +397,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     {
                         {MaskSemanticOrder, MaskConstants.FieldNames.Order.Id},
                         {MaskSemanticCompanyStructure, MaskConstants.FieldNames.Company.Id},
-                        {MasKSemanticLawfile, MaskConstants.FieldNames.LawFile.Number},
+                        {MaskSemanticLawfile, MaskConstants.FieldNames.LawFile.Number},
                         {MaskSemanticClient, MaskConstants.FieldNames.Client.Id}
                     };
                 }
@@ -418,7 +418,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 {
                     _caseFileContextStrategies = new Dictionary<IMaskSemanticBase, string>
                     {
-                        {MasKSemanticLawfile, MaskConstants.FieldNames.LawFile.Number},
+                        {MaskSemanticLawfile, MaskConstants.FieldNames.LawFile.Number},
                         {MaskSemanticClient, MaskConstants.FieldNames.Client.Id},
                         {MaskSemanticOrder, MaskConstants.FieldNames.Order.Id},
                         {MaskSemanticCompanyStructure, MaskConstants.FieldNames.Company.Id}

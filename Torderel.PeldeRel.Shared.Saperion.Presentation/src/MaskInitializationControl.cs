@@ -109,7 +109,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// These services serve as dictionary keys, so repeated reads must return the same
         /// instance; once resolution succeeds, the cached field ensures that.
         /// </summary>
-        private IMaskSemanticBase MasKSemanticLawfile
+        private IMaskSemanticBase MaskSemanticLawfile
         {
             get
             {
@@ -162,7 +162,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             }
         }
 
-        private IMaskSemanticBase MasKSemanticFormatRule
+        private IMaskSemanticBase MaskSemanticFormatRule
         {
             get
             {
@@ -200,7 +200,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 if (!string.IsNullOrEmpty(lawfileContext))
                 {
                     // the law file is considered to be the highest priority context due to the 1:1 relation to the order
-                    strategies.SafeAdd(MasKSemanticLawfile, lawfileContext);
+                    strategies.SafeAdd(MaskSemanticLawfile, lawfileContext);
                     // With a case-file context, the client, order and company services get fixed
                     // identifier field names instead of their own prepared contexts.
                     strategies.SafeAdd(MaskSemanticClient, MaskConstants.FieldNames.Client.Id);
@@ -215,7 +215,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     // found.
                     strategies.SafeAdd(MaskSemanticOrder, orderContext);
                     strategies.SafeAdd(MaskSemanticCompanyStructure, MaskConstants.FieldNames.Company.Id);
-                    strategies.SafeAdd(MasKSemanticLawfile, MaskConstants.FieldNames.LawFile.Number);
+                    strategies.SafeAdd(MaskSemanticLawfile, MaskConstants.FieldNames.LawFile.Number);
                     strategies.SafeAdd(MaskSemanticClient, MaskConstants.FieldNames.Client.Id);
                 }
                 // last and least priority is the client
@@ -223,7 +223,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 {
                     // In the client branch, the case-file and order services are still added, but
                     // with an empty field name instead of being left out.
-                    strategies.SafeAdd(MasKSemanticLawfile, string.Empty);
+                    strategies.SafeAdd(MaskSemanticLawfile, string.Empty);
                     strategies.SafeAdd(MaskSemanticOrder, string.Empty);
                     strategies.SafeAdd(MaskSemanticClient, clientContext);
                     strategies.SafeAdd(MaskSemanticCompanyStructure, MaskConstants.FieldNames.Company.Id);
@@ -278,7 +278,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 // when the extended-topic name is filled.
                 if (!string.IsNullOrEmpty(GetSafeFieldValue(MaskConstants.FieldNames.ExtendedTopic.Name, nativeMask)))
                 {
-                    strategies.SafeAdd(MasKSemanticFormatRule, MaskConstants.FieldNames.ExtendedTopic.Name);
+                    strategies.SafeAdd(MaskSemanticFormatRule, MaskConstants.FieldNames.ExtendedTopic.Name);
                 }
             }
             // Returned even when empty; the caller checks Count before running anything.
