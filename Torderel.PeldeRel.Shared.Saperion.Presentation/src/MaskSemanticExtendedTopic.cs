@@ -33,7 +33,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// treats a missing value as "TRUE".
         /// </summary>
         private const string ConfigurationSectionTopic = "TORDEREL MaskControlSetting";
-        private const string ConfigutationKeyTopicDisabled = "DisableBETREFF";
+        private const string ConfigurationKeyTopicDisabled = "DisableBETREFF";
 
         /// <summary>
         /// Each definition key holds the name of another key in the same section, which carries the
@@ -300,7 +300,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 if (topicControl != null)
                 {
                     var disableTopic = DmsConfigurationHandler.GetConfigurationValue(ConfigurationSectionTopic,
-                         ConfigutationKeyTopicDisabled, "TRUE").ToUpper().Equals("TRUE");
+                         ConfigurationKeyTopicDisabled, "TRUE").ToUpper().Equals("TRUE");
                     if (disableTopic && !tryEnable)
                     {
                         topicControl.Enabled = false;
