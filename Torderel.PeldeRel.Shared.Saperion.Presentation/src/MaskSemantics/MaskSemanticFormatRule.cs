@@ -41,7 +41,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
         /// quote of the literal, so ClearStandardFormatRule can drop the slash when one of the two
         /// values is empty.
         /// </summary>
-        private const string Regex = @"(VJ[\s]*[\+][\s]*[\""][\s]*[/][\""][\s]*[\+][\s]*VM)";
+        private const string YearSlashMonthPattern = @"(VJ[\s]*[\+][\s]*[\""][\s]*[/][\""][\s]*[\+][\s]*VM)";
 
         #endregion
 
@@ -385,7 +385,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
             string vj = GetSafeFieldValue("VJ", nativeMask);
             string vm = GetSafeFieldValue("VM", nativeMask);
 
-            var regEx = new Regex(Regex);
+            var regEx = new Regex(YearSlashMonthPattern);
             MatchCollection matchCollection = regEx.Matches(formatRule);
 
             // When both values are present the rule is unchanged. When both are empty, the VJ

@@ -32,7 +32,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
         /// </summary>
         private const string FallbackRuleNew = "BETREFF_EXT+\" \"+VJ+\"/\"+VM+\" \"+WI_BEZ";
         private const string FallbackRuleOld = "BETREFF_EXT+\" \"+WI_BEZ+\" \"+VJ+\"/\"+VM";
-        private const string Regex = @"(VJ[\s]*[\+][\s]*[\""][\s]*[/][\""][\s]*[\+][\s]*VM)";
+        private const string YearSlashMonthPattern = @"(VJ[\s]*[\+][\s]*[\""][\s]*[/][\""][\s]*[\+][\s]*VM)";
 
         #endregion
 
@@ -304,7 +304,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
             string vj = GetSafeFieldValue("VJ", nativeMask);
             string vm = GetSafeFieldValue("VM", nativeMask);
 
-            var regEx = new Regex(Regex);
+            var regEx = new Regex(YearSlashMonthPattern);
             MatchCollection matchCollection = regEx.Matches(formatRule);
 
             // With both values present the rule is unchanged. With VJ empty the group becomes VM,
