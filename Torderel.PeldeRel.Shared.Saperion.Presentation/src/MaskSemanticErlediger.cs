@@ -213,7 +213,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 // check routes the run to the user fallback.
                 if (type == GlobalConstants.ChangeReason.InitializeWithFixedValue)
                 {
-                    success = SetResponsibleEmployeeForInitilazationWithFixedValue(nativeMask);
+                    success = SetResponsibleEmployeeForInitializationWithFixedValue(nativeMask);
                 }
 
                 // Filing initialisation enters the chain at its first step. Example: with no law
@@ -261,7 +261,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                         if (!string.IsNullOrEmpty(clientId))
                         {
                             // The client is loaded here for the folder rules;
-                            // GetErledigerByclientId loads it again by the same id if the client
+                            // GetErledigerByClientId loads it again by the same id if the client
                             // stage runs.
                             IClient client = ClientPersistenceService.GetClientById(clientId);
                             // Folder rules apply only when a folder or area description exists and
@@ -358,7 +358,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
             // or EoClassicFiling and its final !success check decides whether the user fallback
             // still runs.
             var tempReason = reason;
-            var erlediger = GetErledigerByclientId(clientId);
+            var erlediger = GetErledigerByClientId(clientId);
 
             // With a name, both the main field and the temporary client-responsibility field
             // receive it. Because of &&, the temporary write is skipped when the main write fails,
@@ -486,7 +486,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     // never changes success.
                     if (!string.IsNullOrEmpty(clientId))
                     {
-                        var erledigerClient = GetErledigerByclientId(clientId);
+                        var erledigerClient = GetErledigerByClientId(clientId);
                         if (!string.IsNullOrEmpty(erledigerClient))
                         {
                             DmsRecorder.Record(Reasons.Application, OpCodes.MaskSemanticsModule.SetErledigerByFieldType, "'Erlediger' for 'Client' of the 'Assignment found' named '{0}'", erledigerClient);
@@ -555,7 +555,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// </summary>
         /// <param name="nativeMask">Native mask object (for communication with importer).</param>
         /// <returns>Result holder - mask was successfully edited?</returns>
-        private bool SetResponsibleEmployeeForInitilazationWithFixedValue(ISaperionMask nativeMask)
+        private bool SetResponsibleEmployeeForInitializationWithFixedValue(ISaperionMask nativeMask)
         {
             var responsibleEmployee = string.Empty;
 
@@ -612,7 +612,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// </summary>
         /// <param name="clientId">Ablage-MandantId</param>
         /// <returns>Given username or empty string</returns>
-        private string GetErledigerByclientId(string clientId)
+        private string GetErledigerByClientId(string clientId)
         {
             // Only the client's mandate responsibility is used here, unlike the folder rules,
             // which pick competence fields by folder name.
@@ -809,14 +809,14 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
 
                 if (typeChanged == GlobalConstants.ChangeReason.None)
                 {
-                    typeChanged = CheckChangereasonAssignment(nativeMask, maskStateObject, typeChanged);
+                    typeChanged = CheckChangeReasonAssignment(nativeMask, maskStateObject, typeChanged);
                 }
 
                 // The folder comparison is skipped under EoComfort or when a law file number is
                 // present, so the client comparison runs instead.
                 if (typeChanged == GlobalConstants.ChangeReason.None && (IsEoClassicChangeAllowed(nativeMask)))
                 {
-                    typeChanged = CheckChangeReasonEoClassicFIling(nativeMask, maskStateObject, typeChanged);
+                    typeChanged = CheckChangeReasonEoClassicFiling(nativeMask, maskStateObject, typeChanged);
                 }
 
                 if (typeChanged == GlobalConstants.ChangeReason.None)
@@ -884,7 +884,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// <param name="maskStateObject">The old and new value (current version and old version; existing or empty).</param>
         /// <param name="typeChanged">The currently determined type of change (which will be overwritten in case of changes).</param>
         /// <returns>Reason of change</returns>
-        private GlobalConstants.ChangeReason CheckChangeReasonEoClassicFIling(ISaperionMask nativeMask, IDmsMaskStateObject maskStateObject, GlobalConstants.ChangeReason typeChanged)
+        private GlobalConstants.ChangeReason CheckChangeReasonEoClassicFiling(ISaperionMask nativeMask, IDmsMaskStateObject maskStateObject, GlobalConstants.ChangeReason typeChanged)
         {
             // Any difference in folder id, folder description, area id or area description yields
             // EoClassicFiling.
@@ -915,7 +915,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
         /// <param name="maskStateObject">The old and new value (current version and old version; existing or empty).</param>
         /// <param name="typeChanged">The currently determined type of change (which will be overwritten in case of changes).</param>
         /// <returns>Reason of change</returns>
-        private GlobalConstants.ChangeReason CheckChangereasonAssignment(ISaperionMask nativeMask, IDmsMaskStateObject maskStateObject, GlobalConstants.ChangeReason typeChanged)
+        private GlobalConstants.ChangeReason CheckChangeReasonAssignment(ISaperionMask nativeMask, IDmsMaskStateObject maskStateObject, GlobalConstants.ChangeReason typeChanged)
         {
             // A change in the order name or the order id yields Assignment.
             var oldOrderName = (NullOrEmptyUnawareString)maskStateObject[GlobalConstants.MaskConstants.FieldNames.Order.Name];
