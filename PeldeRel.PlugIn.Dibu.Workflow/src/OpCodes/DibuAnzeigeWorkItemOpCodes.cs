@@ -17,7 +17,7 @@ namespace PeldeRel.PlugIn.Dibu.Workflow.OpCodes
 
         static OPCode Create( int code, OPCodeTags tags = OPCodeTags.Default )
         {
-            return new OPCode( (OPDomain) 15, 36, 1, (int) MODULE, code, tags );
+            return new OPCode( (OPDomain) 15, (int) APPLICATION, (int) COMPONENT, (int) MODULE, code, tags );
         }
 
         /// <summary>
