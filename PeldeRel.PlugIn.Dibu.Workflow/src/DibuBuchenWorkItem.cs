@@ -459,8 +459,7 @@ namespace PeldeRel.PlugIn.Dibu.Workflow
             {
                 // The part is registered with this work item as owner, which is the same owner
                 // OnTerminating passes to RemoveSmartPart.
-                var part = this.smartPartManager.Value.AddNewSmartPart(null, "PeldeRel.Dibu.BelegUebersicht", this);
-                return part;
+                return this.smartPartManager.Value.AddNewSmartPart(null, "PeldeRel.Dibu.BelegUebersicht", this);
             }
         }
 
@@ -519,8 +518,7 @@ namespace PeldeRel.PlugIn.Dibu.Workflow
             {
                 // Same creation pattern as the overview part, using the detail part name and this
                 // work item as owner.
-                var part = this.smartPartManager.Value.AddNewSmartPart(null, "PeldeRel.Dibu.BelegDetail", this);
-                return part;
+                return this.smartPartManager.Value.AddNewSmartPart(null, "PeldeRel.Dibu.BelegDetail", this);
             }
         }
         #endregion

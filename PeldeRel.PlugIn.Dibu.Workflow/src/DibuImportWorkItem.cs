@@ -105,8 +105,7 @@ namespace PeldeRel.PlugIn.Dibu.Workflow
         {
             using( DmsRecorder.RecordScope( Reasons.Call, DibuImportWorkItemOpCodes.SortImportData ) )
             {
-                IEnumerable<DibuImportData> importDataSorted = importData.OrderBy( GetDateTimeOfFirstFile );
-                return importDataSorted;
+                return importData.OrderBy( GetDateTimeOfFirstFile );
             }
         }
 
