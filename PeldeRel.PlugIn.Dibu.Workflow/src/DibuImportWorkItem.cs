@@ -118,12 +118,12 @@ namespace PeldeRel.PlugIn.Dibu.Workflow
         {
             if( dibuImportData == null )
             {
-                return new DateTime?( );
+                return null;
             }
 
             if( dibuImportData.Files == null )
             {
-                return new DateTime?( );
+                return null;
             }
 
             DibuFileInfo fileInfo = dibuImportData.Files.FirstOrDefault( );
