@@ -84,7 +84,7 @@ namespace PeldeRel.PlugIn.Dibu.Workflow
 		public event EventHandler DocumentDoubleClicked;
 
         /// <inheritdoc />
-        public event EventHandler<DtausUebernehmenEventArgs> DtausUebernehmen = (param0, param1) => { };
+        public event EventHandler<DtausUebernehmenEventArgs> DtausUebernehmen = (sender, e) => { };
 
         /// <inheritdoc />
         public event EventHandler AlsGebuchtMarkierenClicked;
