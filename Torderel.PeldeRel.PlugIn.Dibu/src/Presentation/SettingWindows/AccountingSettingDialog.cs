@@ -108,7 +108,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                 // ParentForm is only known once the control sits on a form, so the closing hook is
                 // attached here rather than in the constructor.
                 if(ParentForm != null)
-                    ParentForm.FormClosing += ParentForm_FormClosed;
+                    ParentForm.FormClosing += ParentForm_FormClosing;
 
                 InitTabControl();
 
@@ -215,10 +215,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
             using (Tracer.TraceMethod())
             {
                 // Unhooking first means a later FormClosing no longer reaches
-                // ParentForm_FormClosed, so it cannot overwrite an Ok result with Cancel or run
+                // ParentForm_FormClosing, so it cannot overwrite an Ok result with Cancel or run
                 // this method twice.
                 if (ParentForm != null)
-                    ParentForm.FormClosing -= ParentForm_FormClosed;
+                    ParentForm.FormClosing -= ParentForm_FormClosing;
                 SmartPartManager = null;
                 TabBelege = null;
                 TabDokumente = null;
@@ -301,10 +301,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
         }
 
         /// <summary>
-        /// Subscribed to FormClosing despite its name. It runs when the window is closed without OK
-        /// or Abbrechen, for example from the title bar, and treats that as Cancel.
+        /// Subscribed to FormClosing. It runs when the window is closed without OK or Abbrechen, for
+        /// example from the title bar, and treats that as Cancel.
         /// </summary>
-        private void ParentForm_FormClosed(object sender, FormClosingEventArgs e)
+        private void ParentForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             using (Tracer.TraceMethod())
             {

@@ -70,10 +70,9 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
       {
         if (ParentForm != null)
         {
-          // The handler is attached to FormClosing despite its name, so closing the window by
-          // other means counts as a cancel; the subscription is skipped when there is no parent
-          // form yet.
-          ParentForm.FormClosing += ParentForm_FormClosed;
+          // The handler is attached to FormClosing, so closing the window by other means counts as
+          // a cancel; the subscription is skipped when there is no parent form yet.
+          ParentForm.FormClosing += ParentForm_FormClosing;
         }
         InitControl();
       }
@@ -128,7 +127,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
       {
         if (ParentForm != null)
         {
-          ParentForm.FormClosing -= ParentForm_FormClosed;
+          ParentForm.FormClosing -= ParentForm_FormClosing;
         }
         // Disposing the controller's work item is the single teardown step for OK, Abort and
         // closing. The FormClosing handler is removed first, so a close that follows cannot
@@ -209,11 +208,11 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
     }
 
     /// <summary>
-    /// Handles the FormClosed event of the ParentForm control.
+    /// Handles the FormClosing event of the ParentForm control.
     /// </summary>
     /// <param name="sender">The source of the event.</param>
     /// <param name="e">The <see cref="FormClosingEventArgs"/> instance containing the event data.</param>
-    private void ParentForm_FormClosed(object sender, FormClosingEventArgs e)
+    private void ParentForm_FormClosing(object sender, FormClosingEventArgs e)
     {
       using (Tracer.TraceMethod(Level.Function, "Torderel.PeldeRel.PlugIn.Dibu", this, sender, e))
       {
