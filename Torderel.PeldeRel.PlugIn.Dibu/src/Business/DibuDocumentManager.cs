@@ -410,26 +410,26 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
             {
                 foreach (var guid in guids)
                 {
-                    var changeDocumentStatus = ExistsDocument(guid);
-                    if (changeDocumentStatus == true)
+                    var documentExists = ExistsDocument(guid);
+                    if (documentExists == true)
                     {
                         var ddcName = GetDDCName(guid);
-                        var account = string.Empty;
+                        var statusToSet = string.Empty;
                         // The comparisons ignore case and use the invariant culture, although
                         // GetDDCName only returns the exact upper-case names.
                         if (string.Compare(ddcName, "I_ARCHIV", true, CultureInfo.InvariantCulture) == 0)
                         {
-                            account = DmsSzenario.DibuSettings.DocumentStatusToSet;
+                            statusToSet = DmsSzenario.DibuSettings.DocumentStatusToSet;
                         }
                         else if (string.Compare(ddcName, "I_BELEG", true, CultureInfo.InvariantCulture) == 0)
                         {
-                            account = DmsSzenario.DibuSettings.BelegStatusToSet;
+                            statusToSet = DmsSzenario.DibuSettings.BelegStatusToSet;
                         }
                         else if (string.Compare(ddcName, "I_KAMMER", true, CultureInfo.InvariantCulture) == 0)
                         {
-                            account = DmsSzenario.DibuSettings.DocumentStatusToSet;
+                            statusToSet = DmsSzenario.DibuSettings.DocumentStatusToSet;
                         }
-                        SaperionAccessController.SetDibuDocState(guid, account, ddcName);
+                        SaperionAccessController.SetDibuDocState(guid, statusToSet, ddcName);
                     }
                     else
                     {
