@@ -55,7 +55,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
       {
         // ResetAllSettings may replace this cached instance with the one stored in the child's
         // State.
-        return this.maskConfigurationPresentation ?? (this.maskConfigurationPresentation = (IMaskConfigurationPresentation) new MaskConfigurationPresentation(this.Services.Get<IMaskConfigurationManager>(), this.Services.Get<IInstalledEnvironmentManager>()));
+        return this.maskConfigurationPresentation ?? (this.maskConfigurationPresentation = new MaskConfigurationPresentation(this.Services.Get<IMaskConfigurationManager>(), this.Services.Get<IInstalledEnvironmentManager>()));
       }
     }
 
@@ -86,7 +86,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
     private void LoadMaskConfigurationSettingsNode(ISettingsDialogItem settingsRootItem)
     {
       // Root node with no view and a fresh empty work item; its leaves carry the pages.
-      ISettingsDialogItem settingsDialogItem1 = settingsRootItem.AddItem("Ablagemaske", "Ablagemaske", (ISettingsDialogSmartPart) null, (WorkItem) new global::Torderel.Framework.WorkItemModel.WorkItem());
+      ISettingsDialogItem settingsDialogItem1 = settingsRootItem.AddItem("Ablagemaske", "Ablagemaske", null, new WorkItem());
       settingsDialogItem1.Description = "Konfiguration der Ablagemaske";
       this.LoadConfigurationHierarchyForMaskConfiguration(settingsDialogItem1);
     }
@@ -97,7 +97,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
       // its Id.
       foreach (IConfigurableMaskPart maskPart in this.MaskConfigurationPresentation.MaskParts)
       {
-        ISettingsDialogItem settingsDialogItem1 = dialogItem.AddItem(maskPart.Type, maskPart.Name, (ISettingsDialogSmartPart) null, (WorkItem) new global::Torderel.Framework.WorkItemModel.WorkItem());
+        ISettingsDialogItem settingsDialogItem1 = dialogItem.AddItem(maskPart.Type, maskPart.Name, null, new WorkItem());
         settingsDialogItem1.Description = maskPart.Name;
         foreach (IAvailableMaskConfiguration configuration in maskPart.Configurations)
         {
@@ -129,9 +129,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
       UIWorkItem configurationWorkItem = this.MaskConfigurationWorkItem as UIWorkItem;
       if (configurationWorkItem == null)
         return;
-      ((WorkItem) configurationWorkItem).Terminate();
+      configurationWorkItem.Terminate();
       // Clearing the cache makes the next access look the child up again.
-      this.maskConfigurationWorkItem = (IMaskConfigurationWorkItem) null;
+      this.maskConfigurationWorkItem = null;
     }
 
     public void UpdateSettingsPage(string key)
@@ -143,7 +143,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
       if (this.MaskConfigurationPresentation.IsDirty)
       {
         var messageManager = Services.Get<IMessageManager>();
-        var messageResult = messageManager.Show<MessageResult>((UIWorkItem) this, "DKO10042", new object[1] { MessageAnswerSet.YesNo });
+        var messageResult = messageManager.Show<MessageResult>(this, "DKO10042", MessageAnswerSet.YesNo);
         if (messageResult == MessageResult.Yes)
           this.MaskConfigurationWorkItem.SaveFormConfiguration();
         else
@@ -154,9 +154,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
       // no match at all the selection ends as null.
       foreach (IConfigurableMaskPart maskPart in this.MaskConfigurationPresentation.MaskParts)
       {
-        IAvailableMaskConfiguration maskConfiguration = maskPart.Configurations.FirstOrDefault<IAvailableMaskConfiguration>((Func<IAvailableMaskConfiguration, bool>) (c => c.Id == key));
+        IAvailableMaskConfiguration maskConfiguration = maskPart.Configurations.FirstOrDefault(c => c.Id == key);
         this.MaskConfigurationPresentation.SelectedConfiguration = maskConfiguration;
-        ((WorkItem) this.MaskConfigurationWorkItem).State["Torderel.PeldeRel.Workflow.MaskConfigurationState"] = (object) this.MaskConfigurationPresentation;
+        ((WorkItem) this.MaskConfigurationWorkItem).State["Torderel.PeldeRel.Workflow.MaskConfigurationState"] = this.MaskConfigurationPresentation;
         if (maskConfiguration != null)
           break;
       }
