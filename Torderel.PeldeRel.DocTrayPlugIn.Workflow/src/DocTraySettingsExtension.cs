@@ -86,9 +86,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
     private void LoadMaskConfigurationSettingsNode(ISettingsDialogItem settingsRootItem)
     {
       // Root node with no view and a fresh empty work item; its leaves carry the pages.
-      ISettingsDialogItem settingsDialogItem1 = settingsRootItem.AddItem("Ablagemaske", "Ablagemaske", null, new WorkItem());
-      settingsDialogItem1.Description = "Konfiguration der Ablagemaske";
-      this.LoadConfigurationHierarchyForMaskConfiguration(settingsDialogItem1);
+      ISettingsDialogItem maskConfigurationItem = settingsRootItem.AddItem("Ablagemaske", "Ablagemaske", null, new WorkItem());
+      maskConfigurationItem.Description = "Konfiguration der Ablagemaske";
+      this.LoadConfigurationHierarchyForMaskConfiguration(maskConfigurationItem);
     }
 
     private void LoadConfigurationHierarchyForMaskConfiguration(ISettingsDialogItem dialogItem)
@@ -97,19 +97,19 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
       // its Id.
       foreach (IConfigurableMaskPart maskPart in this.MaskConfigurationPresentation.MaskParts)
       {
-        ISettingsDialogItem settingsDialogItem1 = dialogItem.AddItem(maskPart.Type, maskPart.Name, null, new WorkItem());
-        settingsDialogItem1.Description = maskPart.Name;
+        ISettingsDialogItem maskPartItem = dialogItem.AddItem(maskPart.Type, maskPart.Name, null, new WorkItem());
+        maskPartItem.Description = maskPart.Name;
         foreach (IAvailableMaskConfiguration configuration in maskPart.Configurations)
         {
-          UIWorkItem maskConfigurationWorkItem1 = this.MaskConfigurationWorkItem as UIWorkItem;
-          if (maskConfigurationWorkItem1 != null)
+          UIWorkItem configurationWorkItem = this.MaskConfigurationWorkItem as UIWorkItem;
+          if (configurationWorkItem != null)
           {
             // Runs the child before reading its view; if the child is not a UIWorkItem, no leaves
             // are added for that part.
-            maskConfigurationWorkItem1.Run();
-            ISettingsDialogSmartPart smartPart = maskConfigurationWorkItem1.SmartParts["Torderel.PeldeRel.DocTrayPlugIn.Presentation.MaskConfigurationView"] as ISettingsDialogSmartPart;
-            ISettingsDialogItem settingsDialogItem2 = settingsDialogItem1.AddItem(configuration.Id, configuration.Name, smartPart, (WorkItem) this.MaskConfigurationWorkItem);
-            settingsDialogItem2.Description = configuration.Name;
+            configurationWorkItem.Run();
+            ISettingsDialogSmartPart smartPart = configurationWorkItem.SmartParts["Torderel.PeldeRel.DocTrayPlugIn.Presentation.MaskConfigurationView"] as ISettingsDialogSmartPart;
+            ISettingsDialogItem configurationItem = maskPartItem.AddItem(configuration.Id, configuration.Name, smartPart, (WorkItem) this.MaskConfigurationWorkItem);
+            configurationItem.Description = configuration.Name;
           }
         }
       }
@@ -166,14 +166,13 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
     {
       if (!this.IsAdmin)
         return;
-      ISettingsDialogItem settingsDialogItem1 = settingsDialogItem;
       // Added only once, so repeated loads reuse one child; the dialog node is built only when an
       // item is given.
       if (!this.WorkItems.Contains("Torderel.PeldeRel.DocTrayPlugIn.Workflow.MaskConfigurationWorkItem"))
         this.WorkItems.AddNew<MaskConfigurationWorkItem>("Torderel.PeldeRel.DocTrayPlugIn.Workflow.MaskConfigurationWorkItem");
-      if (settingsDialogItem1 == null)
+      if (settingsDialogItem == null)
         return;
-      this.LoadMaskConfigurationSettingsNode(settingsDialogItem1);
+      this.LoadMaskConfigurationSettingsNode(settingsDialogItem);
     }
 
     public void ResetAllSettings()
