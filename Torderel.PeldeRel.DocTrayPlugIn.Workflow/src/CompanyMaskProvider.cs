@@ -364,8 +364,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 
                     // If the login does not complete, null is returned without a further trace
                     // entry.
-                    if (
-                        !ISaperionAccessControllerExtension.WaitForLogInAndShowMessage(SaperionAccessController, MessageManager, this))
+                    if (!SaperionAccessController.WaitForLogInAndShowMessage(MessageManager, this))
                     {
                         return null;
                     }
