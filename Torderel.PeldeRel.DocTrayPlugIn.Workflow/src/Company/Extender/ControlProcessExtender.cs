@@ -59,7 +59,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
         public ControlProcessExtender([ServiceDependency] UIWorkItem workItem, [Dependency(Name = "Torderel.PeldeRel.DocTrayPlugIn.LocatorKey.CompanyMaskPresentation")] CompanyMaskPresentation companyMaskPresentation)
             : base(workItem, companyMaskPresentation)
         {
-            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, new object[] { workItem }))
+            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, workItem))
             {
                 // Mask changes that matter to process selection reach RefreshInvoiceProcess
                 // through this handler.
@@ -142,7 +142,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
             }
             set
             {
-                using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, new object[] { value }))
+                using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, value))
                 {
                     // Compares references, so assigning the same list instance raises no change
                     // event even if its contents differ.
@@ -234,7 +234,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 
         public void CreateNewIndexData()
         {
-            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, new object[0]))
+            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this))
             {
                 // Resets every created step, including ones not currently shown, so a new document
                 // starts without users, checks or archive info. The step count and the active
@@ -250,7 +250,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 
         public IDictionary<string, string> StoreIndexData()
         {
-            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, new object[0]))
+            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this))
             {
                 var indexData = new Dictionary<string, string>();
                 // Writes three entries per shown step, numbered from 1. With two steps the keys
@@ -273,7 +273,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 
         public void RestoreIndexData(IDictionary<string, string> indexData)
         {
-            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, new object[] { indexData }))
+            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, indexData))
             {
                 // Values only land in steps that already exist, so the step list must be built
                 // before restoring. Entries for higher step numbers are skipped.
@@ -321,7 +321,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 
         public IDictionary<string, string> GetArchiveData()
         {
-            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, new object[0]))
+            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this))
             {
                 var archiveData = new Dictionary<string, string>();
                 // Builds archive fields per shown step, numbered from 1. A checked second step
@@ -355,7 +355,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
 
         public IValidationResultCollection Validate()
         {
-            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this, new object[0]))
+            using (Tracer.TraceMethod(Level.Variable, Namespace.TraceCategory, this))
             {
                 // Hands validation to the base class with this extender's key, its mask
                 // configuration key and ConfirmConfigurationValue as callback; that callback
@@ -453,7 +453,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Company.Extender
                 {
                     if (selectedAreaUnchanged == true)
                     {
-                        MessageManager.Show(workItem, "DKO10043", new object[0]);
+                        MessageManager.Show(workItem, "DKO10043");
                     }
                 }
 
