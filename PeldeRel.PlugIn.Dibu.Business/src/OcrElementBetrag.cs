@@ -50,8 +50,7 @@ namespace PeldeRel.PlugIn.Dibu.Business
         {
             // True only for exact, case-sensitive matches of "GE" or "GA". A missing or empty
             // Belegtyp gives false, so the plain header is used.
-            bool isGutschrift = voucherInfo.TryGetValue(VoucherKeyword.Belegtyp, out string belegtyp) && (belegtyp == BelegtypGutschriftEingang || belegtyp == BelegtypGutschriftAusgang);
-            return isGutschrift;
+            return voucherInfo.TryGetValue(VoucherKeyword.Belegtyp, out string belegtyp) && (belegtyp == BelegtypGutschriftEingang || belegtyp == BelegtypGutschriftAusgang);
         }
 
         /// <inheritdoc />
