@@ -103,8 +103,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
 			// The selection is filtered first, so only the filtered list reaches ArchiveDocuments.
 			// The returned list holds only the documents that were actually archived.
 			IList<ITrayDocument> newSelectedDocuments = FilterDocumentAndContainerList(selectedDocuments);
-			IList<ITrayDocument> retval = ArchiveDocuments(newSelectedDocuments);
-			return retval;
+			return ArchiveDocuments(newSelectedDocuments);
 		}
 
 		/// <summary>

@@ -1688,8 +1688,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
             {
                 if (!String.IsNullOrEmpty(serializedIndexData))
                 {
-                    var result = (SerializedIndexData)this.indexDataSerializer.Deserialize(new StringReader(serializedIndexData));
-                    return result;
+                    return (SerializedIndexData)this.indexDataSerializer.Deserialize(new StringReader(serializedIndexData));
                 }
             }
             catch (Exception ex)
@@ -1933,8 +1932,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
             {
                 using (var xmlReader = System.Xml.XmlReader.Create(stringReader))
                 {
-                    var result = (T)serializer.ReadObject(xmlReader);
-                    return result;
+                    return (T)serializer.ReadObject(xmlReader);
                 }
             }
         }
