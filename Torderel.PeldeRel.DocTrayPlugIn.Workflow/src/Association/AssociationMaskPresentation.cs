@@ -808,11 +808,11 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
             // space. Any other value leaves ShowNote as it is.
             case "IndexMask.ShowNote":
               
-              bool dummy;
-              if (!bool.TryParse(indexDataItem.Value, out dummy))
+              bool showNote;
+              if (!bool.TryParse(indexDataItem.Value, out showNote))
                 break;
               
-              ShowNote = dummy;
+              ShowNote = showNote;
               break;
 
             #endregion

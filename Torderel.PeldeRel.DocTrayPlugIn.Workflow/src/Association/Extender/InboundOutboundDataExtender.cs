@@ -282,9 +282,9 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.Extender
 		{
 			using (Tracer.TraceMethod(Level.Info, Namespace.TraceCategory, this, indexData))
 			{
-				bool dummyBool;
+				bool parsedBool;
 
-				DateTime dummyDateTime;
+				DateTime parsedDate;
 
 				// Each key is handled on its own. A missing key leaves its property untouched, an
 				// unknown key is ignored, and a value that fails to parse is skipped.
@@ -294,27 +294,27 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.Extender
 					{
 					case "InboundOutboundCommunicationView.DateOfInboundCommunication":
 
-						if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out dummyDateTime))
+						if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out parsedDate))
 						{
 							// A stored null comes back as DateTime.MinValue and is skipped here,
 							// so the property keeps its previous value instead of being set to
 							// null. For example, an empty inbound date saved by StoreIndexData
 							// parses to 0001-01-01, fails this test, and
 							// DateOfInboundCommunication is not assigned.
-							if (dummyDateTime > DateTime.MinValue)
+							if (parsedDate > DateTime.MinValue)
 							{
-								DateOfInboundCommunication = dummyDateTime;
+								DateOfInboundCommunication = parsedDate;
 							}
 						}
 						break;
 
 					case "InboundOutboundCommunicationView.DateOfOutboundCommunication":
 
-						if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out dummyDateTime))
+						if (DateTime.TryParse(indexData[key], CultureInfo.CurrentUICulture, DateTimeStyles.None, out parsedDate))
 						{
-							if (dummyDateTime > DateTime.MinValue)
+							if (parsedDate > DateTime.MinValue)
 							{
-								DateOfOutboundCommunication = dummyDateTime;
+								DateOfOutboundCommunication = parsedDate;
 							}
 						}
 
@@ -322,27 +322,27 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association.Extender
 
 					case "InboundOutboundCommunicationView.DateOfInboundCommunicationCheck":
 
-						if (bool.TryParse(indexData[key], out dummyBool))
+						if (bool.TryParse(indexData[key], out parsedBool))
 						{
-							DateOfInboundCommunicationCheck = dummyBool;
+							DateOfInboundCommunicationCheck = parsedBool;
 						}
 
 						break;
 
 					case "InboundOutboundCommunicationView.DateOfOutboundCommunicationCheck":
 
-						if (bool.TryParse(indexData[key], out dummyBool))
+						if (bool.TryParse(indexData[key], out parsedBool))
 						{
-							DateOfOutboundCommunicationCheck = dummyBool;
+							DateOfOutboundCommunicationCheck = parsedBool;
 						}
 
 						break;
 
 					case "InboundOutboundCommunicationView.CheckReadOnly":
 
-						if (bool.TryParse(indexData[key], out dummyBool))
+						if (bool.TryParse(indexData[key], out parsedBool))
 						{
-							this.ReadOnlyCheck = dummyBool;
+							this.ReadOnlyCheck = parsedBool;
 						}
 
 						break;
