@@ -320,7 +320,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
         // A type qualifies only when its name is in extenderWhiteList and it implements
         // IIndexMaskPresentationExtender.
-        Func<Type, bool> func = delegate(Type t)
+        Func<Type, bool> isWhitelistedExtender = delegate(Type t)
         {
           return extenderWhiteList.Contains(t.Name) && t.GetInterfaces().Contains(typeof (IIndexMaskPresentationExtender));
         };
@@ -329,7 +329,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
         // a qualifying type lacks the attribute, so every whitelisted type must carry it.
         var orderedExtenders =
           registeredTypes
-            .Where(func)
+            .Where(isWhitelistedExtender)
             .OrderBy(
             t =>
             t.GetCustomAttributes(typeof (IndexMaskExtenderAttribute), false)
@@ -340,12 +340,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
         // Validator extenders come from every registered type implementing
         // ICustomIndexDataValidatorExtender, with no whitelist and no ordering.
-        var extender2 =
+        var validatorExtenderTypes =
           from t in typeCatalog.GetRegisteredTypes()
           where t.GetInterfaces().Contains(typeof (ICustomIndexDataValidatorExtender))
           select t;
 
-        var indexMaskExtenders = extender2.ToList();
+        var indexMaskExtenders = validatorExtenderTypes.ToList();
 
         // With no whitelisted presentation extender the constructor ends here, and the validators
         // found above are not added either. Client and topic rule validation then find no
@@ -952,7 +952,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
           // When deserialization yields null, or an item list that is null, no item is bound, the
           // extenders are neither prepared nor finished, and only the analyzer step runs.
-          var si = this.DeserializeIndexData(serializedIndexData);
+          var deserializedIndexData = this.DeserializeIndexData(serializedIndexData);
 
           // The analyzer field is cleared before VgsCalled is reset. If the reset changes the
           // state, the validation run by the VgsCalled setter finds no analyzer data and only
@@ -961,7 +961,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
           this.VgsCalled = VgsStates.NotCalled;
 
-          if ((si != null) && (si.IndexDataItems != null))
+          if ((deserializedIndexData != null) && (deserializedIndexData.IndexDataItems != null))
           {
             // Extenders stay in their prepare state for the whole loop and are switched to
             // finished once the loop has ended.
@@ -969,12 +969,12 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.IndexMask
 
             // This dictionary is handed to the extenders in the MailAction case. ToDictionary
             // throws on a repeated key, so the stored items must have unique keys.
-            var indexableProperties = si.IndexDataItems.ToDictionary(
+            var indexableProperties = deserializedIndexData.IndexDataItems.ToDictionary(
               indexDataItem => indexDataItem.Key, indexDataItem => indexDataItem.Value);
 
             using (var setScope = new TraceScope(WorkflowModule.SetIndexData, "Indexdaten an der Oberfläche setzen"))
             {
-              foreach (var indexDataItem in si.IndexDataItems)
+              foreach (var indexDataItem in deserializedIndexData.IndexDataItems)
               {
                 // Inside this switch, continue moves on to the next item exactly like break, since
                 // nothing follows the switch in the loop body. Keys not listed are ignored.
