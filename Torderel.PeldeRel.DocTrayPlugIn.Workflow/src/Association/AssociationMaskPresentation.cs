@@ -604,7 +604,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
 
         // The full key/value map is what extenders receive. ToDictionary throws an
         // ArgumentException if the same key appears twice in the stored items.
-        var idi = indexData.IndexDataItems.ToDictionary(indexDataItem => indexDataItem.Key,
+        var indexableProperties = indexData.IndexDataItems.ToDictionary(indexDataItem => indexDataItem.Key,
                                       indexDataItem => indexDataItem.Value);
 
         // Items are applied in stored order. Keys that no case names are ignored here but still
@@ -936,7 +936,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow.Association
           // it.
           foreach (IIndexMaskPresentationExtender indexMaskPresentationExtender in GetActiveExtenders<IIndexMaskPresentationExtender>())
           {
-            indexMaskPresentationExtender.RestoreIndexData(idi);
+            indexMaskPresentationExtender.RestoreIndexData(indexableProperties);
           }
         }
       }
