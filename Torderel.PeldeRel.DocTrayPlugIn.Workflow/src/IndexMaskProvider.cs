@@ -1488,7 +1488,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
         {
             using (Tracer.TraceMethod(Level.Standard, Namespace.TraceCategory, this))
             {
-                using (var v = new TraceScope(WorkflowModule.ShowCompanyMask, "Aufbau der Indexmaske für Kanzleien"))
+                using (var traceScope = new TraceScope(WorkflowModule.ShowCompanyMask, "Aufbau der Indexmaske für Kanzleien"))
                 {
                     // The base receives the behaviour data field as it was before this call. The
                     // parameter is copied into that field only afterwards.
@@ -1522,10 +1522,10 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                         }
                     };
 
-                    var sm = Services.Get<ISmartPartManager>();
+                    var smartPartManager = Services.Get<ISmartPartManager>();
                     // Each smart part is named with a fresh Guid, so repeated calls add new parts
                     // instead of reusing one.
-                    indexMaskSmartPart = sm.AddNewSmartPart(Guid.NewGuid().ToString(), "PeldeRel.Dokumentekorb.Presentation.DokumentekorbIndexMaskView", this);
+                    indexMaskSmartPart = smartPartManager.AddNewSmartPart(Guid.NewGuid().ToString(), "PeldeRel.Dokumentekorb.Presentation.DokumentekorbIndexMaskView", this);
                     workspace.Show(indexMaskSmartPart);
                     // Publishes the presentation, the automation flag and VgsAvailable into shared
                     // state once the view is shown.
@@ -1533,7 +1533,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                     State["PeldeRel.Dokumentekorb.Presentation.StateKey.IsAutomationEnabled"] = this.PresentationBase.DocTrayAutomationManager.IsAutomationEnabled;
                     State["PeldeRel.Dokumentekorb.Presentation.StateKey.VgsAvailable"] = indexMaskPresentation.VgsManager.IsVgsInstalled;
 
-                    v.Done();
+                    traceScope.Done();
                 }
             }
         }
@@ -1593,14 +1593,14 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
         {
             using (Tracer.TraceMethod(Level.Standard, Namespace.TraceCategory, this))
             {
-                using (var v = new TraceScope(WorkflowModule.ArchiveDocument, "Dokumente archivieren"))
+                using (var traceScope = new TraceScope(WorkflowModule.ArchiveDocument, "Dokumente archivieren"))
                 {
                     // Filtering runs first. In record mode, ArchiveDocuments then filters again
                     // with RemoveInvalidDocuments against the current index data.
                     var availableDocuments = FilterDocumentAndContainerList(selectedDocuments);
                     var archivedDocuments = ArchiveDocuments(availableDocuments);
                     // The trace scope is marked done only on a normal return.
-                    v.Done();
+                    traceScope.Done();
                     return archivedDocuments;
                 }
             }
