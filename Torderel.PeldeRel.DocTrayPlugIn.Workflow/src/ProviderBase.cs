@@ -1008,8 +1008,8 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
                         // Leaf results are matched to a data binding by searching the shell main
                         // window's control tree, which assumes the workspace is an
                         // IShellWorkspace.
-                        var ws = (IShellWorkspace)this.Workspace;
-                        var shell = ws.MainWindow.PlatformObject as System.Windows.Forms.Control;
+                        var shellWorkspace = (IShellWorkspace)this.Workspace;
+                        var shell = shellWorkspace.MainWindow.PlatformObject as System.Windows.Forms.Control;
                         var resultBinding = Common.Utilities.FindBinding(shell, result);
 
                         // A result with no matching binding is neither shown nor counted as an
