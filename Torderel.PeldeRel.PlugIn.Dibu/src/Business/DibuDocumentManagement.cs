@@ -185,20 +185,20 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
                     switch (type)
                     {
                         case global::PeldeRel.PlugIn.Dibu.DibuSettingsType.Accounting:
-                            var accountingSettingDialogWorkItem = (WorkItem) WorkItem.WorkItems.AddNew<AccountingSettingDialogWorkItem>("Torderel.PeldeRel.PlugIn.Dibu.Interface.TypeCatalogKeys.AccountingSettingDialogWorkItem");
+                            var accountingSettingDialogWorkItem = WorkItem.WorkItems.AddNew<AccountingSettingDialogWorkItem>("Torderel.PeldeRel.PlugIn.Dibu.Interface.TypeCatalogKeys.AccountingSettingDialogWorkItem");
                             accountingSettingDialogWorkItem.Run();
 
                             // The dialog result is read after Run and before Dispose, because the
                             // work item is released right after this.
-                            result = ((Workflow.AccountingSettingDialogWorkItem) accountingSettingDialogWorkItem).DialogResult;
+                            result = accountingSettingDialogWorkItem.DialogResult;
 
                             accountingSettingDialogWorkItem.Dispose();
                             break;
                         case global::PeldeRel.PlugIn.Dibu.DibuSettingsType.Download:
-                            var downloadSettingDialogWorkItem = (WorkItem) WorkItem.WorkItems.AddNew<DownloadSettingDialogWorkItem>("Torderel.PeldeRel.PlugIn.Dibu.Interface.TypeCatalogKeys.DownloadSettingDialogWorkItem");
+                            var downloadSettingDialogWorkItem = WorkItem.WorkItems.AddNew<DownloadSettingDialogWorkItem>("Torderel.PeldeRel.PlugIn.Dibu.Interface.TypeCatalogKeys.DownloadSettingDialogWorkItem");
                             downloadSettingDialogWorkItem.Run();
 
-                            result = ((Workflow.DownloadSettingDialogWorkItem) downloadSettingDialogWorkItem).DialogResult;
+                            result = downloadSettingDialogWorkItem.DialogResult;
 
                             downloadSettingDialogWorkItem.Dispose();
                             break;
