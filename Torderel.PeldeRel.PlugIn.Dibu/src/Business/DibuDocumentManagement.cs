@@ -309,13 +309,13 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
                     settingsData = DibuDocumentManager.ReadSettingsFromProgramIni();
                 }
 
-                foreach (global::PeldeRel.PlugIn.Dibu.DibuImportData iterator in documentData)
+                foreach (global::PeldeRel.PlugIn.Dibu.DibuImportData importData in documentData)
                 {
                     try
                     {
                         // The caller's settings string and the stored download settings go with
                         // every document, and a failure on one document does not stop the rest.
-                        DibuDocumentManager.AddNewDocument(iterator, settings, settingsData);
+                        DibuDocumentManager.AddNewDocument(importData, settings, settingsData);
                     }
                     catch( Exception exception )
                     {
@@ -324,7 +324,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
                         // Each failure adds one line with the document's index id and the
                         // exception message, and these lines become the text of the exception
                         // thrown at the end.
-                        exceptionsStringBuilder.Append(string.Format("Beim Dokument mit der Guid '{0}' ist folgender Fehler aufgetreten: {1}\n", iterator.IndexData.Id, exception.Message));
+                        exceptionsStringBuilder.Append(string.Format("Beim Dokument mit der Guid '{0}' ist folgender Fehler aufgetreten: {1}\n", importData.IndexData.Id, exception.Message));
                         
                         // Potenzielle Gruende irgendeine Exception, die mit einem sog. Initialisierungsfehler zu tun hat
                         // Wir machen deshalb ein Break.
