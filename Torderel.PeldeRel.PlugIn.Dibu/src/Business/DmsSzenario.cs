@@ -115,8 +115,8 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Business
             {
                 // The scenario ID drives every value below, including which default settings file
                 // ReadSettings loads.
-                var szenarioContextId = ContextManager.GetActiveInstallScenario();
-                DmsSzenarioID = szenarioContextId.ID;
+                var activeInstallScenario = ContextManager.GetActiveInstallScenario();
+                DmsSzenarioID = activeInstallScenario.ID;
 
                 ApContextIdForBelege = SzenarioMapping.SzenarioBelegeAPKontextMapping(DmsSzenarioID);
                 Tracer.Information("Torderel.PeldeRel.PlugIn.Dibu", string.Format("Belege-APContext_ID: {0}", ApContextIdForBelege));
