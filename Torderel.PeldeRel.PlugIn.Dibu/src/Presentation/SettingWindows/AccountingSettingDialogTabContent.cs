@@ -1,6 +1,6 @@
 /*
  * Settings tab that edits one content type's posting options, either "Dokumente" or "Belege", and
- * writes each change straight into the controller's shared SessionSettigns object. On load, the
+ * writes each change straight into the controller's shared SessionSettings object. On load, the
  * type name is read from work-item state, the filter and status lists are bound, the stored
  * settings are copied into the controls, and the client-switch option is shown or hidden from a
  * stored Saperion value. Two instances of this control share one StartingQuickInfo value and both
@@ -76,7 +76,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
             // SelectedValue and SelectedItem below finds matching items.
             SetData();
 
-            Controller.DibuDocumentManager.DmsSzenario.DibuSettings.SynchronizeSettings(Controller.DibuDocumentManager.DmsSzenario.DibuSettings, Controller.SessionSettigns);
+            Controller.DibuDocumentManager.DmsSzenario.DibuSettings.SynchronizeSettings(Controller.DibuDocumentManager.DmsSzenario.DibuSettings, Controller.SessionSettings);
 
             // This runs with IsSettingData already false, so the handlers fire and write the
             // loaded values back into the same settings.
@@ -153,7 +153,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
             {
                 // Publishes the settings object in work-item state, so other parts of the work
                 // item see the same instance this tab edits.
-                Controller.WorkItem.State["PeldeRel.PlugIn.Arbeitsplatz.StateKeys.DibuSessionSettings"] = Controller.SessionSettigns;
+                Controller.WorkItem.State["PeldeRel.PlugIn.Arbeitsplatz.StateKeys.DibuSessionSettings"] = Controller.SessionSettings;
 
                 switch (Controller.ContentType)
                 {
@@ -162,16 +162,16 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                         Tracer.Information("Torderel.PeldeRel.PlugIn.Dibu", "ContentType = Dokumente");
                         
                         // Setting for Availbale content     
-                        this.CheckBoxUseArchive.Checked      = Controller.SessionSettigns.DocumentVisible;
+                        this.CheckBoxUseArchive.Checked      = Controller.SessionSettings.DocumentVisible;
                         // Archive visibility is applied first: if its handler unchecks the
                         // archive, it moves StartingQuickInfo to the other type, and this line
                         // then yields false.
-                        this.CheckBoxQuickInfoStart.Checked  = Controller.SessionSettigns.StartingQuickInfo.Equals("Dokumente");
-                        this.extendedComboBoxStatus.SelectedText   = Controller.SessionSettigns.DocumentStatusToSet;
+                        this.CheckBoxQuickInfoStart.Checked  = Controller.SessionSettings.StartingQuickInfo.Equals("Dokumente");
+                        this.extendedComboBoxStatus.SelectedText   = Controller.SessionSettings.DocumentStatusToSet;
 
                         // Mandantenwechselkompfort
                         this.chkMandantenwechsel.CheckedChanged -= this.chkMandantenwechsel_CheckedChanged;
-                        this.chkMandantenwechsel.Checked = Controller.SessionSettigns.DocumentMandantenwechsel;
+                        this.chkMandantenwechsel.Checked = Controller.SessionSettings.DocumentMandantenwechsel;
                         this.chkMandantenwechsel.CheckedChanged += this.chkMandantenwechsel_CheckedChanged;
 
                         if (Controller.DokumenteQueryCollection != null)
@@ -181,7 +181,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                                 // Ids are compared as strings. A stored id that matches no query
                                 // leaves the current selection unchanged; if several match, the
                                 // last one wins.
-                                if (Controller.SessionSettigns.DocumentFilterIdAtStart.Equals(query.Id.ToString()))
+                                if (Controller.SessionSettings.DocumentFilterIdAtStart.Equals(query.Id.ToString()))
                                 {
                                     Tracer.Information("Torderel.PeldeRel.PlugIn.Dibu", "Selecting Filter: " + query.Name);
                                     this.extendedComboBoxFilter.SelectedValue = query.Id;
@@ -193,7 +193,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                         {
                             foreach (string status in Controller.DokumenteStatusList)
                             {
-                                if (Controller.SessionSettigns.DocumentStatusToSet.Equals(status))
+                                if (Controller.SessionSettings.DocumentStatusToSet.Equals(status))
                                 {
                                     Tracer.Information("Torderel.PeldeRel.PlugIn.Dibu", "Selecting Status: " + status);
                                     this.extendedComboBoxStatus.SelectedItem = status;
@@ -211,20 +211,20 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                         Tracer.Information("Torderel.PeldeRel.PlugIn.Dibu", "ContentType = Belege");
                         
                         // Setting for Availbale content     
-                        this.CheckBoxUseArchive.Checked = Controller.SessionSettigns.BelegVisible;
-                        this.CheckBoxQuickInfoStart.Checked = Controller.SessionSettigns.StartingQuickInfo.Equals("Belege");
-                        this.extendedComboBoxStatus.SelectedText = Controller.SessionSettigns.BelegStatusToSet;
+                        this.CheckBoxUseArchive.Checked = Controller.SessionSettings.BelegVisible;
+                        this.CheckBoxQuickInfoStart.Checked = Controller.SessionSettings.StartingQuickInfo.Equals("Belege");
+                        this.extendedComboBoxStatus.SelectedText = Controller.SessionSettings.BelegStatusToSet;
 
                         // Mandantenwechselkompfort
                         this.chkMandantenwechsel.CheckedChanged -= this.chkMandantenwechsel_CheckedChanged;
-                        this.chkMandantenwechsel.Checked = Controller.SessionSettigns.BelegMandantenwechsel;
+                        this.chkMandantenwechsel.Checked = Controller.SessionSettings.BelegMandantenwechsel;
                         this.chkMandantenwechsel.CheckedChanged += this.chkMandantenwechsel_CheckedChanged;
 
                         if (Controller.BelegeQueryCollection != null)
                         {
                             foreach (IQuery query in Controller.BelegeQueryCollection)
                             {
-                                if (Controller.SessionSettigns.BelegFilterIdAtStart.Equals(query.Id.ToString()))
+                                if (Controller.SessionSettings.BelegFilterIdAtStart.Equals(query.Id.ToString()))
                                 {
                                     Tracer.Information("Torderel.PeldeRel.PlugIn.Dibu", "Selecting Filter: " + query.Name);
                                     this.extendedComboBoxFilter.SelectedValue = query.Id;
@@ -236,7 +236,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                         {
                             foreach (string status in Controller.BelegeStatusList)
                             {
-                                if (Controller.SessionSettigns.BelegStatusToSet.Equals(status))
+                                if (Controller.SessionSettings.BelegStatusToSet.Equals(status))
                                 {
                                     Tracer.Information("Torderel.PeldeRel.PlugIn.Dibu", "Selecting Status: " + status);
                                     this.extendedComboBoxStatus.SelectedItem = status;
@@ -291,10 +291,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                 switch (Controller.ContentType)
                 {
                     case "Dokumente":
-                        Controller.SessionSettigns.DocumentVisible = this.CheckBoxUseArchive.Checked;
+                        Controller.SessionSettings.DocumentVisible = this.CheckBoxUseArchive.Checked;
                         break;
                     case "Belege":
-                        Controller.SessionSettigns.BelegVisible = this.CheckBoxUseArchive.Checked;
+                        Controller.SessionSettings.BelegVisible = this.CheckBoxUseArchive.Checked;
                         break;
                 }
 
@@ -313,10 +313,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                     switch (Controller.ContentType)
                     {
                         case "Dokumente":
-                            Controller.SessionSettigns.StartingQuickInfo = "Belege";
+                            Controller.SessionSettings.StartingQuickInfo = "Belege";
                             break;
                         case "Belege":
-                            Controller.SessionSettigns.StartingQuickInfo = "Dokumente";
+                            Controller.SessionSettings.StartingQuickInfo = "Dokumente";
                             break;
                     }
                 }
@@ -334,10 +334,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                     switch (Controller.ContentType)
                     {
                         case "Dokumente":
-                            Controller.SessionSettigns.StartingQuickInfo = "Dokumente";
+                            Controller.SessionSettings.StartingQuickInfo = "Dokumente";
                             break;
                         case "Belege":
-                            Controller.SessionSettigns.StartingQuickInfo = "Belege";
+                            Controller.SessionSettings.StartingQuickInfo = "Belege";
                             break;
                     }
                 }
@@ -352,10 +352,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                         switch (Controller.ContentType)
                         {
                             case "Dokumente":
-                                Controller.SessionSettigns.StartingQuickInfo = string.Empty;
+                                Controller.SessionSettings.StartingQuickInfo = string.Empty;
                                 break;
                             case "Belege":
-                                Controller.SessionSettigns.StartingQuickInfo = string.Empty;
+                                Controller.SessionSettings.StartingQuickInfo = string.Empty;
                                 break;
                         }
                     }
@@ -384,10 +384,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                 switch (Controller.ContentType)
                 {
                     case "Dokumente":
-                        Controller.SessionSettigns.DocumentFilterIdAtStart = serlectedValue;
+                        Controller.SessionSettings.DocumentFilterIdAtStart = serlectedValue;
                         break;
                     case "Belege":
-                        Controller.SessionSettigns.BelegFilterIdAtStart = serlectedValue;
+                        Controller.SessionSettings.BelegFilterIdAtStart = serlectedValue;
                         break;
                 }
             }
@@ -407,10 +407,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                     case "Dokumente":
                         // The status text is stored as a string and compared by Equals against the
                         // status list when the tab is loaded again.
-                        Controller.SessionSettigns.DocumentStatusToSet = this.extendedComboBoxStatus.SelectedValue.ToString();
+                        Controller.SessionSettings.DocumentStatusToSet = this.extendedComboBoxStatus.SelectedValue.ToString();
                         break;
                     case "Belege":
-                        Controller.SessionSettigns.BelegStatusToSet = this.extendedComboBoxStatus.SelectedValue.ToString();
+                        Controller.SessionSettings.BelegStatusToSet = this.extendedComboBoxStatus.SelectedValue.ToString();
                         break;
                 }
             }
@@ -431,7 +431,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                     TabChangingIsRunning = true;
                     // Re-reads the shared value, because the other tab may have claimed or
                     // released the start-first choice since this one was shown.
-                    this.CheckBoxQuickInfoStart.Checked = Controller.SessionSettigns.StartingQuickInfo.Equals(Controller.ContentType);
+                    this.CheckBoxQuickInfoStart.Checked = Controller.SessionSettings.StartingQuickInfo.Equals(Controller.ContentType);
 
                     switch (Controller.ContentType)
                     {
@@ -440,12 +440,12 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                             // archive checkbox is enabled only while the other archive is visible,
                             // so both can never be hidden: with BelegVisible false, the Dokumente
                             // box is disabled.
-                            this.CheckBoxQuickInfoStart.Enabled = !(Controller.SessionSettigns.BelegVisible == false || Controller.SessionSettigns.DocumentVisible == false);
-                            this.CheckBoxUseArchive.Enabled = Controller.SessionSettigns.BelegVisible;
+                            this.CheckBoxQuickInfoStart.Enabled = !(Controller.SessionSettings.BelegVisible == false || Controller.SessionSettings.DocumentVisible == false);
+                            this.CheckBoxUseArchive.Enabled = Controller.SessionSettings.BelegVisible;
                             break;
                         case "Belege":
-                            this.CheckBoxQuickInfoStart.Enabled = !(Controller.SessionSettigns.DocumentVisible == false || Controller.SessionSettigns.BelegVisible == false);
-                            this.CheckBoxUseArchive.Enabled = Controller.SessionSettigns.DocumentVisible;
+                            this.CheckBoxQuickInfoStart.Enabled = !(Controller.SessionSettings.DocumentVisible == false || Controller.SessionSettings.BelegVisible == false);
+                            this.CheckBoxUseArchive.Enabled = Controller.SessionSettings.DocumentVisible;
                             break;
                     }
                     TabChangingIsRunning = false;
@@ -460,10 +460,10 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
                 switch (Controller.ContentType)
                 {
                     case "Dokumente":
-                        Controller.SessionSettigns.DocumentMandantenwechsel = this.chkMandantenwechsel.Checked;
+                        Controller.SessionSettings.DocumentMandantenwechsel = this.chkMandantenwechsel.Checked;
                         break;
                     case "Belege":
-                        Controller.SessionSettigns.BelegMandantenwechsel = this.chkMandantenwechsel.Checked;
+                        Controller.SessionSettings.BelegMandantenwechsel = this.chkMandantenwechsel.Checked;
                         break;
                 }
 

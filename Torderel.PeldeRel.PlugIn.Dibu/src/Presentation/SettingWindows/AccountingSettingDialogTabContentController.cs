@@ -3,7 +3,7 @@
  * ContentType is Belege or Dokumente. GetQueries resolves the AP context for that type from the
  * scenario, then loads the queries of the active user's default DMS context. GetStatus reads the
  * status table that matches the type. Both store their result in the property for that type.
- * SessionSettigns creates the DibuSettings object in WorkItem.State that the dialog's OK later
+ * SessionSettings creates the DibuSettings object in WorkItem.State that the dialog's OK later
  * writes back.
  */
 using System.Collections.Generic;
@@ -41,7 +41,7 @@ namespace Torderel.PeldeRel.PlugIn.Dibu.Presentation.SettingWindows
         /// </summary>
         internal string ContentType { get; set; }
 
-        internal DibuSettings SessionSettigns
+        internal DibuSettings SessionSettings
         {
             get
             {
