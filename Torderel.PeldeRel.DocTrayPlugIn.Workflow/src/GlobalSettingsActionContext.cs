@@ -19,7 +19,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
     }
 
     [ActionStatus("PeldeRel.Dokumentekorb.DiagPro.PlugIn.ActionKey.SaveGlobalSettings")]
-    public void SaveFormConfiguration(CommandStatusQueryResult status)
+    public void SaveGlobalSettings(CommandStatusQueryResult status)
     {
       // A null status is skipped; no condition here ever disables saving.
       if (status != null) status.Executable = true;
