@@ -86,7 +86,7 @@ namespace Torderel.PeldeRel.DocTrayPlugIn.Workflow
         base.OnRunStarted();
 
         this.actionContext =
-          this.Items.AddNew<MaskConfigurationActionContext>() as MaskConfigurationActionContext;
+          this.Items.AddNew<MaskConfigurationActionContext>();
 
         // Extension plug-ins are loaded before activation, which adds the view and builds the
         // presentation.
