@@ -197,7 +197,6 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 			// block below.
 			using (var rs = DmsRecorder.RecordScope(Reasons.DOCUMENT_OPERATION, AdaptersModule.ArchiveActiveDocument, null, null, this))
 			{
-				// see BUG 1159 -> ADD checks for implicit user-warnings!
 				IOfficeDocumentAdapter docAdapt = null;
 
 				// docAdapt is declared outside the try so the finally block can see it. If
@@ -272,7 +271,6 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 			// scope is tagged "base".
 			using (var rs = DmsRecorder.RecordScope(Reasons.DOCUMENT_OPERATION, AdaptersModule.ArchiveNewDocument, "base", null, this))
 			{
-				// see BUG 1159 -> ADD checks for implicit user-warnings!
 				IOfficeDocumentAdapter docAdapt = null;
 
 				try
@@ -335,7 +333,6 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 			// prerequisite check and GetActiveDocument.
 			using (var rs = DmsRecorder.RecordScope(Reasons.DOCUMENT_OPERATION, AdaptersModule.AddToDocument, "app-adapt-base", null, this))
 			{
-				// see BUG 1159 -> ADD checks for implicit user-warnings!
 				IOfficeDocumentAdapter docAdapt = null;
 
 				try
@@ -396,7 +393,6 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 			// the archive operations.
 			using (var rs = DmsRecorder.RecordScope(Reasons.DOCUMENT_OPERATION, AdaptersModule.InsertLink, "app-adapt-base", null, this))
 			{
-				// see BUG 1159 -> ADD checks for implicit user-warnings!
 				IOfficeDocumentAdapter docAdapt = null;
 
 				try
@@ -480,7 +476,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 			// caption is simply left unchanged.
 			try
 			{
-				// see BUG 1159 -> DONT set for LO/AOo, because its tricky in that environment, much more initialization is required!
+				// DONT set for LO/AOo, because its tricky in that environment, much more initialization is required!
 				if ((this.Application != OiApplication.ApplicationUnknown) && (this.NativeApplication != null))
 				{
 					((dynamic)this.NativeApplication).Caption = caption;
@@ -600,7 +596,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 		/// </returns>
 		protected virtual IReadOnlyDictionary<String, String> GetAdditionalUseCaseInfos(OiUseCase useCase)
 		{
-			// BUG.1073 - DDS check-in/check-out via SaveAs operation of add-in! -> simply DO NOT TOUCH "old" Word-signature
+			// DDS check-in/check-out via SaveAs operation of add-in! -> simply DO NOT TOUCH "old" Word-signature
 			return null;
 		}
 		#endregion private REGION

@@ -455,7 +455,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 						}
 						else
 						{
-							// IN-CASE-OF some issues with worked e-mails being attempted for CLOSE (Bug 25886)
+							// IN-CASE-OF some issues with worked e-mails being attempted for CLOSE
 							// => if CLOSE throws an exception => CLOSE again with DISCARD to ensure that user does NOT stay with an opened e-mail!
 							try
 							{
