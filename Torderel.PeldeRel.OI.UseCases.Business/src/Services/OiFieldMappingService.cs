@@ -447,19 +447,17 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 // becomes null and is not written, while "07" stays "07".
                 var fieldValue = currentFieldValue;
 
-                // Task9728: KAW003802 (= Leistungsdatum MONAT) formatieren "3" --> "03".
+                // KAW003802 (= Leistungsdatum MONAT) formatieren "3" --> "03".
                 if (fieldMapping.SourceField.StartsWith("KAW003802"))
                     fieldValue = PostProcessKaw003802(fieldMapping, currentFieldValue);
 
-                // Task 11597
                 if (fieldMapping.SourceField.StartsWith("KAW002952"))
                     fieldValue = PostProcessKaw002952(fieldMapping, currentFieldValue);
 
-                // Task 22139
                 if (fieldMapping.SourceField.StartsWith("KAW010995"))
                     fieldValue = PostProcessKaw010995(oiDocument, fieldMapping, currentFieldValue);
 
-                // Task10103: (Dokument-Eigenschaft) fieldValue = '0' bzw. fieldValue < 0 ==> fieldValue = LEER!
+                // (Dokument-Eigenschaft) fieldValue = '0' bzw. fieldValue < 0 ==> fieldValue = LEER!
                 if (!string.IsNullOrEmpty(fieldValue) && (char.IsDigit(fieldValue[0]) || fieldValue[0] == '-') &&
                     !fieldMapping.SourceField.StartsWith("KAW010995"))
                     fieldValue = PostProcessNegativeAndZeroValues(fieldMapping, fieldValue);
