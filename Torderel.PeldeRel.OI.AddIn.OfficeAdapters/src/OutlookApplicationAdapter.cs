@@ -30,7 +30,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// <summary>
     /// Cache for SupportedFileTypes; it stays null until the getter first runs and is then reused.
     /// </summary>
-    private IReadOnlyDictionary<string, int> _supportedFileTypes = (IReadOnlyDictionary<string, int>) null;
+    private IReadOnlyDictionary<string, int> _supportedFileTypes = null;
     /// <summary>
     /// Null means no send mode has been set yet; the SendMode getter replaces that with Undefined
     /// on the first read.
@@ -55,9 +55,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     public void ArchiveSelectedDocuments()
     {
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.ArchiveSelectedDocuments, (string) null, (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.ArchiveSelectedDocuments, null, null, this))
       {
-        IReadOnlyList<IOfficeDocumentAdapter> selectedItems = (IReadOnlyList<IOfficeDocumentAdapter>) null;
+        IReadOnlyList<IOfficeDocumentAdapter> selectedItems = null;
         try
         {
           // Shows its own messages to the user and returns null when nothing usable is selected,
@@ -65,7 +65,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           selectedItems = this.CheckArchiveSelectedPrerequisites();
           if (selectedItems != null && selectedItems.Count > 0)
           {
-            OiEntryPoint.ArchiveSelectedDocuments((IOfficeApplicationAdapter) this, selectedItems, (IReadOnlyDictionary<string, string>) null);
+            OiEntryPoint.ArchiveSelectedDocuments(this, selectedItems, null);
             scope.RecordInformation("Archiving DONE");
           }
           else
@@ -77,7 +77,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           // failure.
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
-          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.ArchiveSelectedDocuments, (string) null, ex);
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.ArchiveSelectedDocuments, null, ex);
         }
         finally
         {
@@ -93,9 +93,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     public void AddSelectedDocumentsToDocument()
     {
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.AddSelectedDocumentsToDocument, "add to doc from Outlook-explorer", (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.AddSelectedDocumentsToDocument, "add to doc from Outlook-explorer", null, this))
       {
-        IReadOnlyList<IOfficeDocumentAdapter> selectedItems = (IReadOnlyList<IOfficeDocumentAdapter>) null;
+        IReadOnlyList<IOfficeDocumentAdapter> selectedItems = null;
         try
         {
           selectedItems = this.CheckArchiveSelectedPrerequisites();
@@ -116,7 +116,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
-          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.AddSelectedDocumentsToDocument, (string) null, ex);
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.AddSelectedDocumentsToDocument, null, ex);
         }
         finally
         {
@@ -131,7 +131,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     public override void SubscribeOfficeIntegrationEvents()
     {
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.SubscribeOfficeIntegrationEvents, "Outlook-AppEvents", (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.SubscribeOfficeIntegrationEvents, "Outlook-AppEvents", null, this))
       {
         if (this.OutlookApplication != null)
         {
@@ -141,19 +141,19 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           scope.RecordInformation("Outlook events SUBSCRIBED");
         }
         else
-          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.SubscribeOfficeIntegrationEvents, (string) null, "ERROR: OutlookApplication == null!");
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.SubscribeOfficeIntegrationEvents, null, "ERROR: OutlookApplication == null!");
       }
     }
 
     public override void UnsubscribeOfficeIntegrationEvents()
     {
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.UnsubscribeOfficeIntegrationEvents, "Outlook-AppEvents", (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.UnsubscribeOfficeIntegrationEvents, "Outlook-AppEvents", null, this))
       {
         if (this.SentMailItems != null)
         {
           this.SentMailItems.ItemAdd -= this.OnSentMailsItemAdd;
-          this.Nar((object) this.SentMailItems);
-          this.SentMailItems = (Microsoft.Office.Interop.Outlook.Items) null;
+          this.Nar(this.SentMailItems);
+          this.SentMailItems = null;
         }
         if (this.OutlookApplication != null)
           this.OutlookApplication.Quit -= this.OnApplicationQuit;
@@ -163,7 +163,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
     public override object NativeApplication
     {
-      get => (object) this.OutlookApplication;
+      get => this.OutlookApplication;
       // Any value that is not an Outlook Application sets the property to null, after which
       // GetActiveDocument and GetCurrentItemFromSelection throw and CheckArchivePrerequisites
       // returns false.
@@ -182,10 +182,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     public override string GetDefaultSaveExtension()
     {
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.GetDefaultSaveExtension, (string) null, (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.GetDefaultSaveExtension, null, null, this))
       {
         string defaultSaveExtension = ".MSG";
-        scope.SetScopeReturnValue((object) defaultSaveExtension);
+        scope.SetScopeReturnValue(defaultSaveExtension);
         return defaultSaveExtension;
       }
     }
@@ -193,14 +193,14 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// <summary>
     /// Mail has no macro-enabled save format, so callers get null.
     /// </summary>
-    public override string GetMacroSaveExtension() => (string) null;
+    public override string GetMacroSaveExtension() => null;
 
     /// <summary>
     /// Event toggling has no effect here; enableEvents is used only as the recorded argument.
     /// </summary>
     public override void ToggleEvents(bool enableEvents)
     {
-      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.ToggleEvents, enableEvents.ToString(), (string) null, (object) this))
+      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.ToggleEvents, enableEvents.ToString(), null, this))
         recorderScope.RecordInformation("NOT supported in Microsoft Outlook!");
     }
 
@@ -212,10 +212,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     {
       if (string.IsNullOrEmpty(fullFileName))
         throw new ArgumentNullException(nameof (fullFileName), "NO full-filename given!");
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsFileSupported, fullFileName, (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsFileSupported, fullFileName, null, this))
       {
         bool flag = this.CheckIsFileSupported(fullFileName, scope);
-        scope.SetScopeReturnValue((object) string.Format("Supported in {0} = {1}", (object) this.ApplicationName, (object) flag));
+        scope.SetScopeReturnValue(string.Format("Supported in {0} = {1}", this.ApplicationName, flag));
         return flag;
       }
     }
@@ -233,16 +233,16 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         throw new FileNotFoundException("Die angegebene Datei '" + fullFileName + "' existiert nicht.");
       if (!this.IsFileSupported(fullFileName))
         throw new ArgumentException("Der Dateityp '" + Path.GetExtension(fullFileName) + "' der angegebenen Datei '" + fullFileName + "' wird in der aktuellen Office-Anwendung '" + this.ApplicationName + "' nicht unterstützt.", nameof (fullFileName));
-      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.OpenDocument, fullFileName, (string) null, (object) this))
+      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.OpenDocument, fullFileName, null, this))
       {
-        Microsoft.Office.Interop.Outlook.NameSpace nameSpace = (Microsoft.Office.Interop.Outlook.NameSpace) null;
-        object obj = (object) null;
+        Microsoft.Office.Interop.Outlook.NameSpace nameSpace = null;
+        object obj = null;
         try
         {
           // OpenSharedItem of the MAPI namespace loads the message file from disk as an item
           // without importing it into a folder.
           nameSpace = this.OutlookApplication.GetNamespace("MAPI");
-          obj = (object) nameSpace?.OpenSharedItem(fullFileName);
+          obj = nameSpace?.OpenSharedItem(fullFileName);
           if (obj != null)
           {
             try
@@ -259,19 +259,19 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             }
           }
           // Recorded even when no item was opened, in which case "<null>" is logged.
-          recorderScope.RecordInformation(string.Format("item '{0}' opened!", (object) (obj?.ToString() ?? "<null>")));
+          recorderScope.RecordInformation(string.Format("item '{0}' opened!", obj?.ToString() ?? "<null>"));
         }
         catch (Exception ex)
         {
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
-          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.OpenDocument, (string) null, ex);
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.OpenDocument, null, ex);
           this.ShowErrorMessage("Beim Öffnen der Datei '" + fullFileName + "' ist ein Fehler aufgetreten.\n\nException: " + ex.GetType().Name + "\n" + ex.Message, AdapterBase.OiTitle);
         }
         finally
         {
           // Both references are passed to Nar whether opening succeeded or not.
-          this.Nar((object) nameSpace);
+          this.Nar(nameSpace);
           this.Nar(obj);
         }
       }
@@ -283,11 +283,11 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     public override void QueryDocument()
     {
-      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.QueryDocument, (string) null, (string) null, (object) this))
+      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.QueryDocument, null, null, this))
       {
         if (this.CheckQueryPrerequisites())
         {
-          OiEntryPoint.QueryDocument((IOfficeApplicationAdapter) this, "MSG");
+          OiEntryPoint.QueryDocument(this, "MSG");
           recorderScope.RecordInformation("Outlook - SUCCEEDED!");
         }
         else
@@ -316,10 +316,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     protected override IOfficeDocumentAdapter CreateSpecificDocumentAdapter(object nativeDocument)
     {
-      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.DebugReason, OutlookAdaptersModule.CreateSpecificDocumentAdapter, this.OutlookApplication.Name, (string) null, (object) this))
+      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.DebugReason, OutlookAdaptersModule.CreateSpecificDocumentAdapter, this.OutlookApplication.Name, null, this))
         return (IOfficeDocumentAdapter) new OutlookDocumentAdapter()
         {
-          ApplicationAdapter = (IOfficeApplicationAdapter) this,
+          ApplicationAdapter = this,
           NativeDocument = nativeDocument
         };
     }
@@ -331,12 +331,12 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     protected override IOfficeDocumentAdapter GetActiveDocument()
     {
-      IOfficeDocumentAdapter officeDocumentAdapter = (IOfficeDocumentAdapter) null;
+      IOfficeDocumentAdapter officeDocumentAdapter = null;
       if (this.OutlookApplication == null)
         throw new MemberAccessException("NO Outlook-application given!");
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.DebugReason, OutlookAdaptersModule.GetActiveDocument, this.OutlookApplication.Name, (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.DebugReason, OutlookAdaptersModule.GetActiveDocument, this.OutlookApplication.Name, null, this))
       {
-        Microsoft.Office.Interop.Outlook.Inspector activeInspector = (Microsoft.Office.Interop.Outlook.Inspector) null;
+        Microsoft.Office.Interop.Outlook.Inspector activeInspector = null;
         try
         {
           activeInspector = this.OutlookApplication.ActiveInspector();
@@ -364,9 +364,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         finally
         {
           // Only the inspector is released here; the current item stays referenced by the adapter.
-          this.Nar((object) activeInspector);
+          this.Nar(activeInspector);
         }
-        scope.SetScopeReturnValue((object) (officeDocumentAdapter != null ? "OK" : "<null>"));
+        scope.SetScopeReturnValue(officeDocumentAdapter != null ? "OK" : "<null>");
       }
       return officeDocumentAdapter;
     }
@@ -378,7 +378,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     protected override IReadOnlyDictionary<string, string> GetAdditionalUseCaseInfos(
       OiUseCase useCase)
     {
-      IReadOnlyDictionary<string, string> infos = (IReadOnlyDictionary<string, string>) null;
+      IReadOnlyDictionary<string, string> infos = null;
       if (useCase == OiUseCase.OpenDocument)
       {
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
@@ -396,7 +396,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     protected override bool CheckArchivePrerequisites(bool addToDocument)
     {
       bool flag = false;
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchivePrerequisites, string.Format("add-to-doc use-case = {0}", (object) addToDocument), (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchivePrerequisites, string.Format("add-to-doc use-case = {0}", addToDocument), null, this))
       {
         try
         {
@@ -409,10 +409,10 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
-          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchivePrerequisites, (string) null, ex);
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchivePrerequisites, null, ex);
           this.ShowErrorMessage("Es ist ein technischer Fehler aufgetreten.\n\n" + ex.Message + "\n\nBitte speichern Sie Ihre Änderungen temporär, beenden Sie dann die Anwendung Microsoft Outlook und wiederholen Sie den Vorgang.", AdapterBase.OiTitle);
         }
-        scope.SetScopeReturnValue((object) flag);
+        scope.SetScopeReturnValue(flag);
       }
       return flag;
     }
@@ -445,7 +445,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       bool flag = false;
       if (item == null)
         throw new ArgumentNullException(nameof (item), "NO Outlook-item given!");
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsItemValid, (string) null, (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsItemValid, null, null, this))
       {
         if (item is Microsoft.Office.Interop.Outlook.MailItem mailItem)
         {
@@ -458,7 +458,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         }
         else
           scope.RecordInformation("given 'item' is NOT a mail-item!");
-        scope.SetScopeReturnValue((object) flag);
+        scope.SetScopeReturnValue(flag);
       }
       return flag;
     }
@@ -472,7 +472,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     {
       if (item == null)
         throw new ArgumentNullException(nameof (item), "NO Outlook-item given!");
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.CheckForDmsOutlookItem, (string) null, (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.CheckForDmsOutlookItem, null, null, this))
       {
         try
         {
@@ -492,7 +492,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
-          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckForDmsOutlookItem, (string) null, ex);
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckForDmsOutlookItem, null, ex);
         }
       }
     }
@@ -507,7 +507,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     {
       if (item == null)
         throw new ArgumentNullException(nameof (item), "NO Outlook-item given!");
-      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.ProcessSendModeConfiguration, sendMode.ToString(), (string) null, (object) this))
+      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.ProcessSendModeConfiguration, sendMode.ToString(), null, this))
       {
         if (sendMode == OutlookSendMode.AddToDocument || sendMode == OutlookSendMode.ArchiveAndAddToDocument)
         {
@@ -516,7 +516,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           recorderScope.RecordInformation("archiving DONE!");
         }
         else
-          recorderScope.RecordInformation(string.Format("NO archiving due to send-mode '{0}'", (object) sendMode));
+          recorderScope.RecordInformation(string.Format("NO archiving due to send-mode '{0}'", sendMode));
       }
     }
 
@@ -527,11 +527,11 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     private IReadOnlyList<IOfficeDocumentAdapter> CheckArchiveSelectedPrerequisites()
     {
-      IList<IOfficeDocumentAdapter> nativeSelectedItems = (IList<IOfficeDocumentAdapter>) null;
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchiveSelectedPrerequisites, (string) null, (string) null, (object) this))
+      IList<IOfficeDocumentAdapter> nativeSelectedItems = null;
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchiveSelectedPrerequisites, null, null, this))
       {
-        Microsoft.Office.Interop.Outlook.Explorer explorer = (Microsoft.Office.Interop.Outlook.Explorer) null;
-        Microsoft.Office.Interop.Outlook.Selection selection = (Microsoft.Office.Interop.Outlook.Selection) null;
+        Microsoft.Office.Interop.Outlook.Explorer explorer = null;
+        Microsoft.Office.Interop.Outlook.Selection selection = null;
         try
         {
           int emaItems = 0;
@@ -551,17 +551,17 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           if (DmsExceptionHelper.IsSystemException(ex))
             throw;
-          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchiveSelectedPrerequisites, (string) null, ex);
+          DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchiveSelectedPrerequisites, null, ex);
           this.ShowErrorMessage("Beim Ermitteln der Voraussetzungen für die Archivierung mehrerer Outlook-Elemente ist ein Fehler aufgetreten.\n\nException: " + ex.GetType().Name + "\n" + ex.Message, AdapterBase.OiTitle);
         }
         finally
         {
           // Released in reverse order of acquisition; the selected items themselves stay
           // referenced by their adapters.
-          this.Nar((object) selection);
-          this.Nar((object) explorer);
+          this.Nar(selection);
+          this.Nar(explorer);
         }
-        scope.SetScopeReturnValue((object) ("items to archive = " + (nativeSelectedItems != null ? string.Format("OK ({0})", (object) nativeSelectedItems.Count) : "<null>")));
+        scope.SetScopeReturnValue("items to archive = " + (nativeSelectedItems != null ? string.Format("OK ({0})", nativeSelectedItems.Count) : "<null>"));
       }
       // The cast succeeds because ParseSelection builds a List, which also implements
       // IReadOnlyList.
@@ -585,7 +585,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       if (emaItemCount == 1)
         this.ShowInformationMessage("Dieses Mail wurde bereits durch die TORDEREL E-Mail-Archivierung in PELDEREL archiviert.\nEine erneute Ablage über die PELDEREL Office-Integration ist technisch nur möglich, wenn die Mail geöffnet ist.", AdapterBase.OiTitle);
       else
-        this.ShowInformationMessage(string.Format("Einige Mails ({0}) der aktuellen Auswahl wurden bereits durch die ", (object) emaItemCount) + "TORDEREL E-Mail-Archivierung in PELDEREL archiviert.\nEine erneute Ablage über die PELDEREL Office-Integration ist technisch nur möglich, wenn die jeweilige Mail geöffnet ist.", AdapterBase.OiTitle);
+        this.ShowInformationMessage(string.Format("Einige Mails ({0}) der aktuellen Auswahl wurden bereits durch die ", emaItemCount) + "TORDEREL E-Mail-Archivierung in PELDEREL archiviert.\nEine erneute Ablage über die PELDEREL Office-Integration ist technisch nur möglich, wenn die jeweilige Mail geöffnet ist.", AdapterBase.OiTitle);
     }
 
     /// <summary>
@@ -600,22 +600,22 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     {
       // Created only when the first adapter is added, so the result is null rather than an empty
       // list when nothing qualifies.
-      IList<IOfficeDocumentAdapter> documentAdapterList = (IList<IOfficeDocumentAdapter>) null;
+      IList<IOfficeDocumentAdapter> documentAdapterList = null;
       if (selection == null)
         throw new ArgumentNullException(nameof (selection), "NO selection given!");
       // Set before the scope opens, so callers get 0 even if recording fails.
       emaItems = 0;
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.ParseSelection, "selection-count = " + selection.Count.ToString(), (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.ParseSelection, "selection-count = " + selection.Count.ToString(), null, this))
       {
         if (selection.Count > 0)
         {
           for (int index = 1; index <= selection.Count; ++index)
           {
             // The report-item cast is tried only when this mail cast fails.
-            Microsoft.Office.Interop.Outlook.MailItem mailItem = selection[(object) index] as Microsoft.Office.Interop.Outlook.MailItem;
-            Microsoft.Office.Interop.Outlook.ReportItem reportItem = (Microsoft.Office.Interop.Outlook.ReportItem) null;
+            Microsoft.Office.Interop.Outlook.MailItem mailItem = selection[index] as Microsoft.Office.Interop.Outlook.MailItem;
+            Microsoft.Office.Interop.Outlook.ReportItem reportItem = null;
             if (mailItem == null)
-              reportItem = selection[(object) index] as Microsoft.Office.Interop.Outlook.ReportItem;
+              reportItem = selection[index] as Microsoft.Office.Interop.Outlook.ReportItem;
             if (mailItem != null)
             {
               if (this.IsEmaMail(mailItem))
@@ -623,21 +623,21 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 scope.RecordInformation("IS EMA-mail = " + mailItem.Subject);
                 // EMA mails get no adapter, so they are released here; wrapped items are released
                 // later by CleanUpDocumentAdaptersList.
-                this.Nar((object) mailItem);
+                this.Nar(mailItem);
                 ++emaItems;
               }
               else
-                (documentAdapterList ?? (documentAdapterList = (IList<IOfficeDocumentAdapter>) new List<IOfficeDocumentAdapter>())).Add(this.CreateDocumentAdapter((object) mailItem));
+                (documentAdapterList ?? (documentAdapterList = new List<IOfficeDocumentAdapter>())).Add(this.CreateDocumentAdapter(mailItem));
             }
             else if (reportItem != null)
-              (documentAdapterList ?? (documentAdapterList = (IList<IOfficeDocumentAdapter>) new List<IOfficeDocumentAdapter>())).Add(this.CreateDocumentAdapter((object) reportItem));
+              (documentAdapterList ?? (documentAdapterList = new List<IOfficeDocumentAdapter>())).Add(this.CreateDocumentAdapter(reportItem));
             else
-              scope.RecordInformation(string.Format("selected-item at pos {0} is NOT a mail-item", (object) index));
+              scope.RecordInformation(string.Format("selected-item at pos {0} is NOT a mail-item", index));
           }
         }
         else
           scope.RecordInformation("selection does NOT contain items!");
-        scope.SetScopeReturnValue((object) (documentAdapterList != null ? string.Format("OK ({0})", (object) documentAdapterList.Count) : "<null>"));
+        scope.SetScopeReturnValue(documentAdapterList != null ? string.Format("OK ({0})", documentAdapterList.Count) : "<null>");
       }
       return documentAdapterList;
     }
@@ -652,23 +652,23 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       if (selectedMail == null)
         throw new ArgumentNullException(nameof (selectedMail), "NO selected mail given!");
       bool flag;
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsEmaMail, selectedMail.Subject, (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsEmaMail, selectedMail.Subject, null, this))
       {
-        Microsoft.Office.Interop.Outlook.UserProperties userProperties = (Microsoft.Office.Interop.Outlook.UserProperties) null;
-        Microsoft.Office.Interop.Outlook.UserProperty userProperty = (Microsoft.Office.Interop.Outlook.UserProperty) null;
+        Microsoft.Office.Interop.Outlook.UserProperties userProperties = null;
+        Microsoft.Office.Interop.Outlook.UserProperty userProperty = null;
         try
         {
           userProperties = selectedMail.UserProperties;
-          userProperty = userProperties?.Find((object) "DOCID", Type.Missing);
+          userProperty = userProperties?.Find("DOCID", Type.Missing);
           flag = !string.IsNullOrEmpty((string) userProperty?.Value);
         }
         finally
         {
           // Released in reverse order of acquisition, even if Find throws.
-          this.Nar((object) userProperty);
-          this.Nar((object) userProperties);
+          this.Nar(userProperty);
+          this.Nar(userProperties);
         }
-        scope.SetScopeReturnValue((object) string.Format("EMA-Mail = {0}", (object) flag));
+        scope.SetScopeReturnValue(string.Format("EMA-Mail = {0}", flag));
       }
       return flag;
     }
@@ -696,28 +696,28 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     public object GetCurrentItemFromSelection()
     {
-      object obj = (object) null;
+      object obj = null;
       if (this.OutlookApplication == null)
         throw new MemberAccessException("NO Outlook-application given!");
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.GetCurrentItemFromSelection, (string) null, (string) null, (object) this))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.GetCurrentItemFromSelection, null, null, this))
       {
-        Microsoft.Office.Interop.Outlook.Explorer explorer = (Microsoft.Office.Interop.Outlook.Explorer) null;
-        Microsoft.Office.Interop.Outlook.Selection selection = (Microsoft.Office.Interop.Outlook.Selection) null;
+        Microsoft.Office.Interop.Outlook.Explorer explorer = null;
+        Microsoft.Office.Interop.Outlook.Selection selection = null;
         try
         {
           explorer = this.OutlookApplication.ActiveExplorer();
           selection = explorer?.Selection;
           if (selection != null && selection.Count > 0)
-            obj = selection[(object) 1];
+            obj = selection[1];
           else
             scope.RecordInformation("WARNING: NO selection (or count = 0)");
         }
         finally
         {
-          this.Nar((object) selection);
-          this.Nar((object) explorer);
+          this.Nar(selection);
+          this.Nar(explorer);
         }
-        scope.SetScopeReturnValue((object) (obj != null ? "OK" : "<null>"));
+        scope.SetScopeReturnValue(obj != null ? "OK" : "<null>");
       }
       return obj;
     }
@@ -729,13 +729,13 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     private void OnSentMailsItemAdd(object item)
     {
-      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.OnSentMailsItemAdd, (string) null, (string) null, (object) this))
+      using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.OnSentMailsItemAdd, null, null, this))
       {
         if (item != null)
         {
-          this.CheckForDmsOutlookItem((object) item);
-          if (this.IsItemValid((object) item))
-            this.ProcessSendModeConfiguration((object) item, this.SendMode);
+          this.CheckForDmsOutlookItem(item);
+          if (this.IsItemValid(item))
+            this.ProcessSendModeConfiguration(item, this.SendMode);
           else
             recorderScope.RecordInformation("WARNING: item is NOT valid!");
         }
@@ -753,7 +753,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     {
       try
       {
-        using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.OnSentMailsItemAdd, (string) null, (string) null, (object) this))
+        using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.OnSentMailsItemAdd, null, null, this))
         {
           try
           {
@@ -767,7 +767,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           {
             if (DmsExceptionHelper.IsSystemException(ex))
               throw;
-            DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.OnSentMailsItemAdd, (string) null, ex);
+            DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.OnSentMailsItemAdd, null, ex);
           }
         }
       }
@@ -775,7 +775,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       {
         if (DmsExceptionHelper.IsSystemException(ex))
           throw;
-        DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.OnSentMailsItemAdd, (string) null, ex);
+        DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.OnSentMailsItemAdd, null, ex);
       }
     }
   }
