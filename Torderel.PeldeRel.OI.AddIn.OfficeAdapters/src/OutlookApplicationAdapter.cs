@@ -214,9 +214,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         throw new ArgumentNullException(nameof (fullFileName), "NO full-filename given!");
       using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsFileSupported, fullFileName, null, this))
       {
-        bool flag = this.CheckIsFileSupported(fullFileName, scope);
-        scope.SetScopeReturnValue(string.Format("Supported in {0} = {1}", this.ApplicationName, flag));
-        return flag;
+        bool rc = this.CheckIsFileSupported(fullFileName, scope);
+        scope.SetScopeReturnValue(string.Format("Supported in {0} = {1}", this.ApplicationName, rc));
+        return rc;
       }
     }
 
@@ -236,21 +236,21 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.OpenDocument, fullFileName, null, this))
       {
         Microsoft.Office.Interop.Outlook.NameSpace nameSpace = null;
-        object obj = null;
+        object item = null;
         try
         {
           // OpenSharedItem of the MAPI namespace loads the message file from disk as an item
           // without importing it into a folder.
           nameSpace = this.OutlookApplication.GetNamespace("MAPI");
-          obj = nameSpace?.OpenSharedItem(fullFileName);
-          if (obj != null)
+          item = nameSpace?.OpenSharedItem(fullFileName);
+          if (item != null)
           {
             try
             {
               this.IsOpeningDmsMail = true;
               // Late binding lets Display run on whatever item type OpenSharedItem returns; false
               // shows the window non-modally, so the flag is reset right after it appears.
-              dynamic obj1 = obj;
+              dynamic obj1 = item;
               obj1.Display(false);
             }
             finally
@@ -259,7 +259,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             }
           }
           // Recorded even when no item was opened, in which case "<null>" is logged.
-          recorderScope.RecordInformation(string.Format("item '{0}' opened!", obj?.ToString() ?? "<null>"));
+          recorderScope.RecordInformation(string.Format("item '{0}' opened!", item?.ToString() ?? "<null>"));
         }
         catch (Exception ex)
         {
@@ -272,7 +272,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           // Both references are passed to Nar whether opening succeeded or not.
           this.Nar(nameSpace);
-          this.Nar(obj);
+          this.Nar(item);
         }
       }
     }
@@ -395,13 +395,13 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     protected override bool CheckArchivePrerequisites(bool addToDocument)
     {
-      bool flag = false;
+      bool rc = false;
       using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchivePrerequisites, string.Format("add-to-doc use-case = {0}", addToDocument), null, this))
       {
         try
         {
           if (this.OutlookApplication != null)
-            flag = true;
+            rc = true;
           else
             throw new MemberAccessException("Outlook-application is <null>!");
         }
@@ -412,9 +412,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           DmsRecorder.RecordError(Reasons.ProductUseReason, OutlookAdaptersModule.CheckArchivePrerequisites, null, ex);
           this.ShowErrorMessage("Es ist ein technischer Fehler aufgetreten.\n\n" + ex.Message + "\n\nBitte speichern Sie Ihre Änderungen temporär, beenden Sie dann die Anwendung Microsoft Outlook und wiederholen Sie den Vorgang.", AdapterBase.OiTitle);
         }
-        scope.SetScopeReturnValue(flag);
+        scope.SetScopeReturnValue(rc);
       }
-      return flag;
+      return rc;
     }
 
     private Microsoft.Office.Interop.Outlook.Application OutlookApplication { get; set; }
@@ -442,7 +442,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     private bool IsItemValid(object item)
     {
-      bool flag = false;
+      bool isValid = false;
       if (item == null)
         throw new ArgumentNullException(nameof (item), "NO Outlook-item given!");
       using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsItemValid, null, null, this))
@@ -452,15 +452,15 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           string messageClass = mailItem.MessageClass;
           scope.RecordInformation("messageClass = '" + messageClass + "'");
           if (!string.IsNullOrEmpty(messageClass))
-            flag = messageClass.StartsWith("IPM.Note");
+            isValid = messageClass.StartsWith("IPM.Note");
           else
             scope.RecordInformation("messageClass is <null>!");
         }
         else
           scope.RecordInformation("given 'item' is NOT a mail-item!");
-        scope.SetScopeReturnValue(flag);
+        scope.SetScopeReturnValue(isValid);
       }
-      return flag;
+      return isValid;
     }
 
     /// <summary>
@@ -651,7 +651,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     {
       if (selectedMail == null)
         throw new ArgumentNullException(nameof (selectedMail), "NO selected mail given!");
-      bool flag;
+      bool isEmaMail;
       using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.IsEmaMail, selectedMail.Subject, null, this))
       {
         Microsoft.Office.Interop.Outlook.UserProperties userProperties = null;
@@ -660,7 +660,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           userProperties = selectedMail.UserProperties;
           userProperty = userProperties?.Find("DOCID", Type.Missing);
-          flag = !string.IsNullOrEmpty((string) userProperty?.Value);
+          isEmaMail = !string.IsNullOrEmpty((string) userProperty?.Value);
         }
         finally
         {
@@ -668,9 +668,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           this.Nar(userProperty);
           this.Nar(userProperties);
         }
-        scope.SetScopeReturnValue(string.Format("EMA-Mail = {0}", flag));
+        scope.SetScopeReturnValue(string.Format("EMA-Mail = {0}", isEmaMail));
       }
-      return flag;
+      return isEmaMail;
     }
 
     /// <summary>
@@ -696,7 +696,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     /// </summary>
     public object GetCurrentItemFromSelection()
     {
-      object obj = null;
+      object currentItem = null;
       if (this.OutlookApplication == null)
         throw new MemberAccessException("NO Outlook-application given!");
       using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.ProductUseReason, OutlookAdaptersModule.GetCurrentItemFromSelection, null, null, this))
@@ -708,7 +708,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           explorer = this.OutlookApplication.ActiveExplorer();
           selection = explorer?.Selection;
           if (selection != null && selection.Count > 0)
-            obj = selection[1];
+            currentItem = selection[1];
           else
             scope.RecordInformation("WARNING: NO selection (or count = 0)");
         }
@@ -717,9 +717,9 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
           this.Nar(selection);
           this.Nar(explorer);
         }
-        scope.SetScopeReturnValue(obj != null ? "OK" : "<null>");
+        scope.SetScopeReturnValue(currentItem != null ? "OK" : "<null>");
       }
-      return obj;
+      return currentItem;
     }
 
     /// <summary>
