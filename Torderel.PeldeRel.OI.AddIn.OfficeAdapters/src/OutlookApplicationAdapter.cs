@@ -250,8 +250,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
               this.IsOpeningDmsMail = true;
               // Late binding lets Display run on whatever item type OpenSharedItem returns; false
               // shows the window non-modally, so the flag is reset right after it appears.
-              dynamic obj1 = item;
-              obj1.Display(false);
+              ((dynamic) item).Display(false);
             }
             finally
             {
@@ -478,8 +477,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           if (OutlookHelper.IsDmsOutlookItem(item))
           {
-            dynamic obj = item;
-            obj.Save();
+            ((dynamic) item).Save();
             scope.RecordInformation("Save DONE!");
             IOfficeDocumentAdapter document = this.CreateDocumentAdapter(item);
             OiEntryPoint.DocumentBeforeClose(document, true);
