@@ -1112,7 +1112,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             foreach (Microsoft.Office.Interop.Word.Field field in fields)
             {
               Range range = null;
-              Range range2 = null;
+              Range resultRange = null;
 
               try
               {
@@ -1122,8 +1122,8 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
                 // appear, so "NR" would also match a code naming "KundenNr".
                 if (!string.IsNullOrEmpty(range?.Text) && range.Text.ToUpper(CultureInfo.CurrentCulture).Contains(fieldName.ToUpper(CultureInfo.CurrentCulture)) && range.Text.ToUpper(CultureInfo.CurrentCulture).Contains("MERGE"))
                 {
-                  range2 = field.Result;
-                  result = range2?.Text;
+                  resultRange = field.Result;
+                  result = resultRange?.Text;
                   fieldProcessed = true;
                   // Stops at the first matching field; the finally block still runs for it.
                   break;
@@ -1132,7 +1132,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
               finally
               {
                 Nar(range);
-                Nar(range2);
+                Nar(resultRange);
                 Nar(field);
               }
             }
