@@ -159,8 +159,8 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
           if (string.IsNullOrEmpty(dmsPropName))
           {
             // so get it from declared property-doc-prop in the given lawyer-document-class
-            var attrib2 = propInfo.GetCustomAttributes(typeof(LawyerDocumentFieldAttribute)).FirstOrDefault() as LawyerDocumentFieldAttribute;
-            dmsPropName = attrib2?.DmsFieldName;
+            var fieldAttribute = propInfo.GetCustomAttributes(typeof(LawyerDocumentFieldAttribute)).FirstOrDefault() as LawyerDocumentFieldAttribute;
+            dmsPropName = fieldAttribute?.DmsFieldName;
 
             traceScope.RecordInformation("DMS-name from CUSTOM = " + dmsPropName);
           }
