@@ -221,8 +221,8 @@ Bitte beenden Sie die Anwendung {
 
 					// Fetched in both branches, but only the original-file branch uses it;
 					// position 1 is the first leaf of the root document.
-					var doc1 = DocumentHandler.GetSubDocumentByLeafPosition(documentToLink, 1);
-					scope.RecordInformation($@"leaf-doc retrieved on pos. 1 = {(doc1 != null ? @"OK" : @"<null>")}");
+					var firstLeafDocument = DocumentHandler.GetSubDocumentByLeafPosition(documentToLink, 1);
+					scope.RecordInformation($@"leaf-doc retrieved on pos. 1 = {(firstLeafDocument != null ? @"OK" : @"<null>")}");
 
 					statusCode = 10;
 
@@ -230,9 +230,9 @@ Bitte beenden Sie die Anwendung {
 					// named after the display name is attached.
 					if (profile.AttachAsOriginalFile)
 					{
-						if (doc1 != null)
+						if (firstLeafDocument != null)
 						{
-							ExportSubDocumentWithFileName(doc1, result);
+							ExportSubDocumentWithFileName(firstLeafDocument, result);
 							statusCode = 15;
 						}
 						else
