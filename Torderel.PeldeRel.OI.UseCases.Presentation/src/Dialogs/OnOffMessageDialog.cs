@@ -115,10 +115,10 @@ namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
       }
 
       this.pictureBoxMessageType.Image = image;
-      var messageText1 = this.GetTextFromMessageId(messageId);
+      var messageText = this.GetTextFromMessageId(messageId);
       // The number and two line breaks go in front of the text. If no resource matched, the lookup
       // returns null, the ?. yields null, and the label shows neither text nor number.
-      this.labelMessageText.Text = messageText1?.Insert(0, OiUiGlobals.Messages.MakeMessageNumber(messageNumber) + "\n\n");
+      this.labelMessageText.Text = messageText?.Insert(0, OiUiGlobals.Messages.MakeMessageNumber(messageNumber) + "\n\n");
       // The parent window object is disposed only after ShowDialog returns, so it outlives the
       // modal loop.
       using (var parent = OfficeApplicationDialogParent.GetWindowParent())
