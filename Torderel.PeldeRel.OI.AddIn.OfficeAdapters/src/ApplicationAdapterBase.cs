@@ -451,9 +451,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 		{
 			// The base knows no save formats, so callers must accept null for any file name;
 			// subclasses override this to map extensions to formats.
-			object result = null;
-
-			return result;
+			return null;
 		}
 
 		/// <summary>

@@ -830,9 +830,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 
 		private string GetSubject()
 		{
-			string result = this.OutlookItem.Subject;
-
-			return result;
+			return this.OutlookItem.Subject;
 		}
 
 		private void AddUserProperty(string propertyName, OlUserPropertyType propertyType, string propertyValue)
