@@ -535,9 +535,7 @@ Um diese Verlinkungen öffnen zu können, müssen die verlinkten Teildokumente a
 				throw new ArgumentNullException(nameof(document), $@"NO DMS-document given!");
 			}
 
-			string result = string.Empty;
-
-			return result;
+			return string.Empty;
 		}
 
 		/// <summary>
