@@ -146,7 +146,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 {
                     // The prompt is prefixed with message number 72. It says the document will not
                     // be archived and explains the Yes and No outcomes.
-                    var yesNoResult = UiMessageService.ShowYesNoQuestionMessage( OiUiGlobals.Messages.MakeMessageNumber( 72 ) + "\n\nDas aktuelle Dokument '" + documentAdapter.Name + "' wird nicht in PELDEREL classic archiviert." + "\n\nSoll das Dokument nun geschlossen und automatisch gelöscht werden?\n\n- JA - das Dokument wird geschlossen und gelöscht\n- Nein - das Dokument bleibt zur Weiterbearbeitung offen" );
+                    var yesNoResult = UiMessageService.ShowYesNoQuestionMessage( OiUiGlobals.Messages.MakeMessageNumber( OiUiGlobals.Messages.RemoveDocumentOnCancellation ) + "\n\nDas aktuelle Dokument '" + documentAdapter.Name + "' wird nicht in PELDEREL classic archiviert." + "\n\nSoll das Dokument nun geschlossen und automatisch gelöscht werden?\n\n- JA - das Dokument wird geschlossen und gelöscht\n- Nein - das Dokument bleibt zur Weiterbearbeitung offen" );
 
                     if ( yesNoResult == OiMessageResult.Yes )
                     {

@@ -601,7 +601,7 @@ Um diese Verlinkungen öffnen zu können, müssen die verlinkten Teildokumente a
 			using (var scope = DmsRecorder.RecordScope(Reasons.Debug, OpCodes.UseCaseBusiness2Module.ConfirmSaperionLinksConversion, oiDocument.DocumentAdapter.FullFileName))
 			{
 				string message =
-					OiUiGlobals.Messages.MakeMessageNumber(68) +
+					OiUiGlobals.Messages.MakeMessageNumber(OiUiGlobals.Messages.SaperionLinksConversionConfirmation) +
 					"\n\n" +
 					$"Das aktuelle Dokument '{oiDocument.UseCaseData.LeafParentDocument.Subject}' beinhaltet {(saperionLinks.Count == 1 ? @"eine" : saperionLinks.Count.ToString(CultureInfo.CurrentCulture))} veraltete" +
 					$" {(saperionLinks.Count == 1 ? @"Verlinkung" : @"Verlinkungen")} zu DMS-Dokumenten." +
@@ -1509,7 +1509,7 @@ Um diese Verlinkungen öffnen zu können, müssen die verlinkten Teildokumente a
 					progress?.SetSuccessStatus();
 
 					MessageService.ShowWarningMessage(
-						OiUiGlobals.Messages.MakeMessageNumber(76) + @"
+						OiUiGlobals.Messages.MakeMessageNumber(OiUiGlobals.Messages.NotAllLegacyDocumentLinksConverted) + @"
 
 " + $"Leider konnten nicht alle Verlinkungen durch aktuelle ersetzt werden.\n{linksCount} Verlinkungen von {saperionLinks.Count} wurden konvertiert.\n\n" +
 						// DEV-NOTE: this DB-number is hard-coded!

@@ -118,7 +118,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
                     // may notify the user
                     MessageService.ShowWarningMessage(
-                        $"{Messages.MakeMessageNumber(952)}\n\n" +
+                        $"{Messages.MakeMessageNumber(Messages.ErrorNoApplicationProfiles)}\n\n" +
                         $"Für die Anwendung '{application.GetApplicationName()}' konnte kein gültiges " +
                         $"Profil (vom Typ '{oiProfileType.Name}') ermittelt werden." + "\n\n" +
                         $"Bitte stellen Sie in der DMS Konfiguration sicher, dass für die Anwendung '{application.GetApplicationName()}' " +

@@ -111,7 +111,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         $"Beim Ermitteln der Revisionsinformationen für das Dokument '{rootDocument.Subject}' " +
                         "ist ein schwerwiegender Fehler (Exception) aufgetreten.", ex)
                     {
-                        DmsErrorNumber = Messages.MakeMessageNumber(959),
+                        DmsErrorNumber = Messages.MakeMessageNumber(Messages.ErrorAddRevisionInfo),
                         RecommendedActions = ActionRecommendations.Report
                     };
                     throw uex;

@@ -230,7 +230,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 					string gewuenschtesAblauf = useCase.GetUseCaseName();
 					string laufendesProgramm = currentOiProcess.Application.GetApplicationName();
 					string laufendesAblauf = currentOiProcess.UseCase.GetUseCaseName();
-					string messageId = LibPresentation.OiUiGlobals.Messages.MakeMessageNumber(51);
+					string messageId = LibPresentation.OiUiGlobals.Messages.MakeMessageNumber(LibPresentation.OiUiGlobals.Messages.DmsActionNotYetFinished);
 					string messageText = String.Concat(
 						messageId,
 						"\n\n",
