@@ -298,7 +298,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
             IOiOnOffMessageService messageService = DmsServiceProvider.GetService<IOiOnOffMessageService>();
             if (messageService != null)
             {
-                messageService.ShowWarningMessage("OiDmsCancelAttachmentsSelection", 66, false);
+                messageService.ShowWarningMessage(OiUiGlobals.OnOffMessages.CancelAttachmentsSelection, OiUiGlobals.Messages.CancelAttachmentsSelection, false);
             }
             Close();
         }

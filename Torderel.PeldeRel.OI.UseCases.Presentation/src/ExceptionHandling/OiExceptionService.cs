@@ -196,7 +196,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Presentation.ExceptionHandling
 		/// </summary>
 		private string GetDmsErrorNumber(Exception exception)
 		{
-			string errorNumber = OiUiGlobals.Messages.MakeMessageNumber(950);
+			string errorNumber = OiUiGlobals.Messages.MakeMessageNumber(OiUiGlobals.Messages.ErrorGeneralExceptionPrefix);
 			// The null-conditional access covers both a null input and an exception that is not an
 			// OiBaseException; both keep the default number. An OiBaseException with an empty
 			// DmsErrorNumber also keeps the default.
