@@ -352,11 +352,11 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
 			get
 			{
 				var result = false;
-				var flag = PowerPointDocument.ReadOnly;
+				var readOnlyState = PowerPointDocument.ReadOnly;
 				// Both true values of the tri-state count as read-only. msoFalse and the other
 				// values give false.
-				if ((flag == MsoTriState.msoCTrue)
-					|| (flag == MsoTriState.msoTrue))
+				if ((readOnlyState == MsoTriState.msoCTrue)
+					|| (readOnlyState == MsoTriState.msoTrue))
 					result = true;
 
 				return result;
