@@ -20,9 +20,6 @@ using Extensibility;
 using Microsoft.Office.Core;
 using stdole;
 
-using ics = Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation.IRecorderScope;
-
-using svc = Torderel.PeldeRel.Shared.Interfaces.DmsServiceProvider;
 using opc = Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes.AddInModule;
 
 namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
@@ -76,7 +73,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
             // error is recorded and ApplicationAdapter is not assigned. Every later callback then
             // takes its no-adapter path: GetCustomUI returns an empty string, and the buttons
             // record a MemberAccessException.
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.OnConnection, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.OnConnection, null, null, this))
             {
                 try
                 {
@@ -104,7 +101,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             try
             {
-                using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.OnDisconnection, null, null, this))
+                using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.OnDisconnection, null, null, this))
                 {
                     try
                     {
@@ -173,7 +170,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             string sResult;
 
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.GetCustomUi, this.ApplicationName, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.GetCustomUi, this.ApplicationName, null, this))
             {
                 try
                 {
@@ -224,7 +221,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             // Invalidate tells Office to query all ribbon controls again, so GetSuperTip and
             // LoadImage are called anew after loading.
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.CallBackOnLoad, this.ApplicationName, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.CallBackOnLoad, this.ApplicationName, null, this))
             {
                 try
                 {
@@ -260,7 +257,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
             // every call. For example, Id "cmdArchive" with Language "English" gives "Archive
             // active document to PELDEREL". Any other Language value, including an unset one, gives
             // the German text.
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Trace, opc.GetSuperTip, oControl.Id, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, opc.GetSuperTip, oControl.Id, null, this))
             {
                 try
                 {
@@ -357,7 +354,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                 throw new ArgumentNullException("application", "application-object is <null>!"); 
 
             IOfficeApplicationAdapter applicationAdapter;
-            using (ics scope = DmsRecorder.RecordScope(Reasons.Error, opc.GetApplicationAdapter, application.GetType().Name, null, this))
+            using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Error, opc.GetApplicationAdapter, application.GetType().Name, null, this))
             {
                 // The host object arrives as a plain object, so its Name property is read by late
                 // binding. The result, such as "Microsoft Word", is both traced and used as the
@@ -367,7 +364,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                 scope.RecordInformation(nativeName);
 
                 // Adapter aufbauen
-                applicationAdapter = svc.GetService<IOfficeApplicationAdapter>(nativeName);
+                applicationAdapter = DmsServiceProvider.GetService<IOfficeApplicationAdapter>(nativeName);
 
                 // The adapter receives the native application object before it subscribes to
                 // events, and it is returned only after both steps have succeeded.
@@ -457,7 +454,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
             // Opens stored documents through the adapter. A missing adapter is raised as a
             // MemberAccessException on purpose, so it passes through the same catch and is
             // recorded as an error instead of silently doing nothing.
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.Query, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.Query, null, null, this))
             {
                 try
                 {
@@ -491,7 +488,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         public void Archive(IRibbonControl ctrl)
         {
             // Same pattern as Query, but it archives the active document through the adapter.
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.Archive, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.Archive, null, null, this))
             {
                 try
                 {
@@ -524,7 +521,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             // Same pattern, but the active document is archived as a new document instead of into
             // an existing one.
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.ArchiveNew, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.ArchiveNew, null, null, this))
             {
                 try
                 {
@@ -556,7 +553,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         public void AddToDoc(IRibbonControl ctrl)
         {
             // Same pattern, but the active document is attached to a document that already exists.
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.AddToDoc, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.AddToDoc, null, null, this))
             {
                 try
                 {
@@ -589,7 +586,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             // Same pattern, but a link is inserted into the active document. The scope records
             // completion only when the adapter call returns without throwing.
-            using (ics rs = DmsRecorder.RecordScope(Reasons.Error, opc.InsertLink, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.InsertLink, null, null, this))
             {
                 try
                 {
