@@ -537,16 +537,16 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                 if (this._sendMode == null)
                 {
                     OutlookSendMode sendMode = OutlookSendMode.None;
-                    string an = this.StartUpString("SendMode");
+                    string sendModeSetting = this.StartUpString("SendMode");
 
                     // An empty or null setting keeps None, which the check below turns into
                     // SendOnly.
-                    if (!string.IsNullOrEmpty(an))
+                    if (!string.IsNullOrEmpty(sendModeSetting))
                     {
                         // Enum.TryParse without an ignore-case flag matches member names
                         // case-sensitively and also accepts numeric text. Text it cannot parse,
                         // such as "archive", falls back to SendOnly.
-                        if (!Enum.TryParse(an, out sendMode))
+                        if (!Enum.TryParse(sendModeSetting, out sendMode))
                             sendMode = OutlookSendMode.SendOnly;
                     }
 
