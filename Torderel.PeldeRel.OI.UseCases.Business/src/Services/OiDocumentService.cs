@@ -99,7 +99,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         if (string.IsNullOrEmpty(oiDocument.DocumentAdapter.FullPath))
                         {
                             // NO full-path is a sign for a LOGICAL document!
-                            // FIX TFS 11770: depends on document save-ext!
+                            // depends on document save-ext!
                             result = AppendDocumentFileExtensionForUseCase(result, oiDocument);
 
                             scope.RecordInformation("ADDED extension due to full-path!");
@@ -107,7 +107,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                         else if (DocumentFileNameStrategies.ContainsKey(oiDocument.UseCase) &&
                                  DocumentFileNameStrategies[oiDocument.UseCase] == GetDocumentFileNameBasedOnProfile)
                         {
-                            // FIX TFS 11707: added title - i.e. generated file-name - to document-profile
+                            // added title - i.e. generated file-name - to document-profile
                             // for which the related physical file has NOT been saved anyway already
                             // and to which we also need to add the extension! (because file-name is generated!)
                             result = AppendDocumentFileExtensionForUseCase(result, oiDocument);
@@ -249,7 +249,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 OpCodes.UseCaseBusinessModule.GetArchiveTableName,
                 "XHDOC: " + xhDoc))
             {
-                // FIX TFS 11777: good to use document-DDC directly instead of setting or using config value
+                // good to use document-DDC directly instead of setting or using config value
                 // since we can NOT always assume a configured value IS set
                 // and we do NOT want to also set this configuration value in case we were able to
                 // determine it ourselves here e.g. in case of indexed (Saperion) document (below)...!
@@ -268,10 +268,9 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
 
                     var dXhDoc = xhDoc;
 
-                    // 2016-07-27 TFS 9085: Second, very important point: we NEVER can allow to overwrite
+                    // Second, very important point: we NEVER can allow to overwrite
                     // the document [or its properties] which is behind the DMS-document instance that we got
                     // as parameter for this operation, since it might NOT be a new one but actually an existing one
-                    // (see TFS 4340 patch notes) !!!!!...
                     if (string.IsNullOrEmpty(dXhDoc))
                     {
                         // The DMS document is only read here. A null DmsDocument or an empty XhDoc
@@ -377,7 +376,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     // only attachments are listed.
                     if (archiveOriginal || bulkMode)
                     {
-                        result.Add(oiDocument.UseCaseData.SaveAsFullName); // 2014-07-02 TFS 6990: we are now uses the 'SaveAs'-full-name everywhere!
+                        result.Add(oiDocument.UseCaseData.SaveAsFullName); // we are now uses the 'SaveAs'-full-name everywhere!
 
                         scope.RecordInformation($"main-doc added '{oiDocument.UseCaseData.SaveAsFullName}'");
                     }
@@ -385,7 +384,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 else
                 {
                     // agent: any other app than Outlook e.g. Word or Excel...
-                    result.Add(oiDocument.UseCaseData.SaveAsFullName); // 2014-07-02 TFS 6990: we are now uses the 'SaveAs'-full-name everywhere!
+                    result.Add(oiDocument.UseCaseData.SaveAsFullName); // we are now uses the 'SaveAs'-full-name everywhere!
 
                     scope.RecordInformation($"main-doc added '{oiDocument.UseCaseData.SaveAsFullName}'");
                 }
@@ -451,7 +450,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                        {OiUseCase.CheckOut, GetDocumentFileNameBasedOnBasicName},
                        {OiUseCase.Add, GetDocumentFileNameBasedOnProfile},
                        {OiUseCase.ArchiveMails, GetDocumentFileNameBasedOnProfile},
-                       {OiUseCase.CreateTemplate, GetDocumentFileNameBasedOnAlreadySaved} //TFS 10932: Documents created through OI-dialog should not be saved a second time
+                       {OiUseCase.CreateTemplate, GetDocumentFileNameBasedOnAlreadySaved} //Documents created through OI-dialog should not be saved a second time
                    });
 
         /// <summary>
@@ -589,10 +588,10 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
             // the application is Outlook.
             var result = oiDocument.DocumentAdapter.Name;
 
-            // patch TFS 6354 - special chars
+            // special chars
             result = FileAndDirectoryService.GuardInvalidFileNameCharacters(result, '-');
 
-            return result; // TFS 10480
+            return result;
         }
 
         /// <summary>
@@ -644,7 +643,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
             // 'Q1_Report'.
             var result = FileAndDirectoryService.GuardInvalidFileNameCharacters(profNameAsFileName, '-');
 
-            // TFS 6691  PUNKTE und DLLs raus
+            // PUNKTE und DLLs raus
             if (!string.IsNullOrEmpty(result))
             {
                 result = result.Replace('.', '_');
@@ -706,7 +705,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         /// <summary>
         /// Append the file-extension indirectly via application type.
         /// 2013-04-06: Document save-format e.g. RTF and type-of-application-save-format may diverge...
-        /// 2016-04-28: TFS 11441: Explcitely use a extension for documents with macros
+        /// Explcitely use a extension for documents with macros
         /// </summary>
         /// <returns>extended document name</returns>
         private string AppendDocumentFileExtensionForUseCase(string documentName, OiDocument oiDocument)
@@ -771,7 +770,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                     }
                     else
                     {
-                        // 2016-04-28: TFS 11441 skip to save an eventually wrong extension if Macro-enabled
+                        // skip to save an eventually wrong extension if Macro-enabled
                         if (oiDocument.DocumentAdapter.HasMacros)
                         {
                             // Path.GetExtension returns the extension with its leading dot, e.g.
