@@ -20,7 +20,7 @@ using Extensibility;
 using Microsoft.Office.Core;
 using stdole;
 
-using opc = Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes.AddInModule;
+using AddInModule = Torderel.PeldeRel.OI.AddIn.OfficeAdapters.OpCodes.AddInModule;
 
 namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
 {
@@ -45,7 +45,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
             {
                 this.InitializeTracing();
 
-                DmsRecorder.RecordInformation(Reasons.Trace, opc.Connect, "OI-Tracing initialized");
+                DmsRecorder.RecordInformation(Reasons.Trace, AddInModule.Connect, "OI-Tracing initialized");
 
                 this.InitializeExceptionHandlers();
             }
@@ -56,7 +56,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                 if (DmsExceptionHelper.IsSystemException(ex))
                     throw;
 
-                DmsRecorder.RecordError(Reasons.Error, opc.Connect, null, ex);
+                DmsRecorder.RecordError(Reasons.Error, AddInModule.Connect, null, ex);
             }
         }
 
@@ -73,7 +73,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
             // error is recorded and ApplicationAdapter is not assigned. Every later callback then
             // takes its no-adapter path: GetCustomUI returns an empty string, and the buttons
             // record a MemberAccessException.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.OnConnection, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.OnConnection, null, null, this))
             {
                 try
                 {
@@ -87,7 +87,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.OnConnection, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.OnConnection, null, ex);
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             try
             {
-                using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.OnDisconnection, null, null, this))
+                using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.OnDisconnection, null, null, this))
                 {
                     try
                     {
@@ -131,7 +131,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                         if (DmsExceptionHelper.IsSystemException(ex))
                             throw;
 
-                        DmsRecorder.RecordError(Reasons.Error, opc.OnDisconnection, null, ex);
+                        DmsRecorder.RecordError(Reasons.Error, AddInModule.OnDisconnection, null, ex);
                     }
                 }
             }
@@ -145,17 +145,17 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         public void OnAddInsUpdate(ref Array custom)
         {
             // These host events need no work. The empty scope only records that the event arrived.
-            using (DmsRecorder.RecordScope(Reasons.Trace, opc.OnAddInsUpdate, null, null, this)) {}
+            using (DmsRecorder.RecordScope(Reasons.Trace, AddInModule.OnAddInsUpdate, null, null, this)) {}
         }
 
         public void OnStartupComplete(ref Array custom)
         {
-            using (DmsRecorder.RecordScope(Reasons.Trace, opc.OnStartupComplete, null, null, this)) {}
+            using (DmsRecorder.RecordScope(Reasons.Trace, AddInModule.OnStartupComplete, null, null, this)) {}
         }
 
         public void OnBeginShutdown(ref Array custom)
         {
-            using (DmsRecorder.RecordScope(Reasons.Trace, opc.OnBeginShutdown, null, null, this)) {}
+            using (DmsRecorder.RecordScope(Reasons.Trace, AddInModule.OnBeginShutdown, null, null, this)) {}
         }
 
         #endregion
@@ -170,7 +170,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             string sResult;
 
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.GetCustomUi, this.ApplicationName, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.GetCustomUi, this.ApplicationName, null, this))
             {
                 try
                 {
@@ -203,7 +203,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.GetCustomUi, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.GetCustomUi, null, ex);
                     sResult = string.Empty;
                 }
 
@@ -221,7 +221,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             // Invalidate tells Office to query all ribbon controls again, so GetSuperTip and
             // LoadImage are called anew after loading.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.CallBackOnLoad, this.ApplicationName, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.CallBackOnLoad, this.ApplicationName, null, this))
             {
                 try
                 {
@@ -238,7 +238,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.CallBackOnLoad, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.CallBackOnLoad, null, ex);
                 }
                 finally
                 {
@@ -257,7 +257,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
             // every call. For example, Id "cmdArchive" with Language "English" gives "Archive
             // active document to PELDEREL". Any other Language value, including an unset one, gives
             // the German text.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, opc.GetSuperTip, oControl.Id, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Trace, AddInModule.GetSuperTip, oControl.Id, null, this))
             {
                 try
                 {
@@ -354,7 +354,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                 throw new ArgumentNullException("application", "application-object is <null>!"); 
 
             IOfficeApplicationAdapter applicationAdapter;
-            using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Error, opc.GetApplicationAdapter, application.GetType().Name, null, this))
+            using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Error, AddInModule.GetApplicationAdapter, application.GetType().Name, null, this))
             {
                 // The host object arrives as a plain object, so its Name property is read by late
                 // binding. The result, such as "Microsoft Word", is both traced and used as the
@@ -399,7 +399,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
             // Maps the fixed image names from the ribbon XML to embedded resources and converts
             // each one to an IPictureDisp. Names must match exactly, including the ".bmp"
             // extension and letter case.
-            using (DmsRecorder.RecordScope(Reasons.Trace, opc.LoadImage, imageName, null, this))
+            using (DmsRecorder.RecordScope(Reasons.Trace, AddInModule.LoadImage, imageName, null, this))
             {
                 try
                 {
@@ -426,7 +426,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                         default:
                             // An unknown image name is recorded as an error and returns null
                             // instead of throwing.
-                            DmsRecorder.RecordError(Reasons.Error, opc.LoadImage, null, "ERROR : " + imageName + " UNKNOWN!");
+                            DmsRecorder.RecordError(Reasons.Error, AddInModule.LoadImage, null, "ERROR : " + imageName + " UNKNOWN!");
                             return null;
                     }
                 }
@@ -435,7 +435,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.LoadImage, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.LoadImage, null, ex);
                     // A conversion or resource failure also returns null, after the error has been
                     // recorded.
                     return null;
@@ -454,7 +454,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
             // Opens stored documents through the adapter. A missing adapter is raised as a
             // MemberAccessException on purpose, so it passes through the same catch and is
             // recorded as an error instead of silently doing nothing.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.Query, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.Query, null, null, this))
             {
                 try
                 {
@@ -471,7 +471,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.Query, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.Query, null, ex);
                 }
                 finally
                 {
@@ -488,7 +488,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         public void Archive(IRibbonControl ctrl)
         {
             // Same pattern as Query, but it archives the active document through the adapter.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.Archive, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.Archive, null, null, this))
             {
                 try
                 {
@@ -505,7 +505,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.Archive, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.Archive, null, ex);
                 }
                 finally
                 {
@@ -521,7 +521,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             // Same pattern, but the active document is archived as a new document instead of into
             // an existing one.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.ArchiveNew, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.ArchiveNew, null, null, this))
             {
                 try
                 {
@@ -538,7 +538,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.ArchiveNew, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.ArchiveNew, null, ex);
                 }
                 finally
                 {
@@ -553,7 +553,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         public void AddToDoc(IRibbonControl ctrl)
         {
             // Same pattern, but the active document is attached to a document that already exists.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.AddToDoc, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.AddToDoc, null, null, this))
             {
                 try
                 {
@@ -570,7 +570,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.AddToDoc, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.AddToDoc, null, ex);
                 }
                 finally
                 {
@@ -586,7 +586,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
         {
             // Same pattern, but a link is inserted into the active document. The scope records
             // completion only when the adapter call returns without throwing.
-            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, opc.InsertLink, null, null, this))
+            using (IRecorderScope rs = DmsRecorder.RecordScope(Reasons.Error, AddInModule.InsertLink, null, null, this))
             {
                 try
                 {
@@ -603,7 +603,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeApp
                     if (DmsExceptionHelper.IsSystemException(ex))
                         throw;
 
-                    DmsRecorder.RecordError(Reasons.Error, opc.InsertLink, null, ex);
+                    DmsRecorder.RecordError(Reasons.Error, AddInModule.InsertLink, null, ex);
                 }
                 finally
                 {
