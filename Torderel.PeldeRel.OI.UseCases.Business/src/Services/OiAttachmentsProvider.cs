@@ -19,7 +19,6 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
   using Torderel.PeldeRel.Shared.Interfaces.Recorder.Implementation;
   using Attachment = AppComponents.Interfaces.OfficeIntegration.IOfficeAttachmentAdapter;
   using AttachmentProvider = AppComponents.Interfaces.OfficeIntegration.IOfficeDocumentAttachmentProvider;
-  using DmsRecord = Shared.Interfaces.Recorder.Implementation.DmsRecorder;
   using OpCodes = PrivateInterfaces.OpCodes.UseCaseBusiness3Module;
 
   [DmsService(typeof(IOiAttachmentsProvider))]
@@ -62,7 +61,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new MemberAccessException("NO document-adapter given!");
       }
 
-      using (var scope = DmsRecord.RecordScope(Reasons.Information, OpCodes.SelectAttachments, null, null, this))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Information, OpCodes.SelectAttachments, null, null, this))
       {
         if (archiveMailProfile.ArchiveAttachments)
         {
@@ -133,7 +132,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new ArgumentNullException("oiDocument", "NO OI-document given!");
       }
 
-      using (DmsRecord.RecordScope(Reasons.Information, OpCodes.SaveAttachments, $"{temporaryPath} | attachments-count: {oiDocument.OutlookData.Attachments.Count}", null, this))
+      using (DmsRecorder.RecordScope(Reasons.Information, OpCodes.SaveAttachments, $"{temporaryPath} | attachments-count: {oiDocument.OutlookData.Attachments.Count}", null, this))
       {
         // Empties and recreates the subfolder, so the save always starts in an empty directory and
         // only attachments of this one mail can collide by name.
@@ -154,7 +153,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new ArgumentNullException("temporaryPath", "NO temporary-path given!");
       }
 
-      using (var scope = DmsRecord.RecordScope(Reasons.Information, OpCodes.RemoveAttachmentsPath, temporaryPath, null, this))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Information, OpCodes.RemoveAttachmentsPath, temporaryPath, null, this))
       {
         // The comparison is case-sensitive: "C:\Tmp\Attachments" is used as it is, while "C:\Tmp"
         // becomes "C:\Tmp\Attachments".
@@ -209,7 +208,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new ArgumentException("phys. file " + fullName + " does NOT EXIST!", "fullName");
       }
 
-      using (var scope = DmsRecord.RecordScope(Reasons.Information, OpCodes.AddNewAttachment, displayName + " -> " + fullName, null, this))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Information, OpCodes.AddNewAttachment, displayName + " -> " + fullName, null, this))
       {
         AsAttachmentProvider(documentAdapter).AddNewAttachment(fullName, displayName);
         scope.RecordInformation("attachment " + displayName + " ADDED!");
@@ -265,7 +264,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new ArgumentNullException(nameof(temporaryPath), "NO temporary-path given!");
       }
 
-      using (var scope = DmsRecord.RecordScope(Reasons.Information, OpCodes.GuardAttachmentsSubDirectory, temporaryPath, null, this))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Information, OpCodes.GuardAttachmentsSubDirectory, temporaryPath, null, this))
       {
         RemoveAttachmentsPath(temporaryPath);
         scope.RecordInformation("path REMOVED!");
@@ -303,7 +302,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new ArgumentException("attachments-path does NOT EXIST!", nameof(attachmentsPath));
       }
 
-      using (var scope = DmsRecord.RecordScope(Reasons.Information, OpCodes.SaveAttachmentsToAttachmentsPath, $"attachments-count = {oiDocument.OutlookData.Attachments.Count} | {attachmentsPath}", null, this))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Information, OpCodes.SaveAttachmentsToAttachmentsPath, $"attachments-count = {oiDocument.OutlookData.Attachments.Count} | {attachmentsPath}", null, this))
       {
         if (oiDocument.OutlookData.Attachments.Count > 0)
         {
@@ -370,7 +369,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new MemberAccessException("NO document-adapter given!");
       }
 
-      using (var scope = DmsRecord.RecordScope(Reasons.Information, OpCodes.SelectAttachmentsViaDialog, null, null, this))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Information, OpCodes.SelectAttachmentsViaDialog, null, null, this))
       {
         IReadOnlyList<Attachment> result = DmsServiceProvider.GetServiceComponent<IOiAttachmentSelectionDialog>()?.SelectAttachments(oiDocument.DocumentAdapter, attachments);
         scope.SetScopeReturnValue(result?.Count.ToString() ?? "<null>" ?? "");
@@ -390,7 +389,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new ArgumentNullException("archiveMailProfile", "NO archive-mail-profile given!");
       }
 
-      using (var scope = DmsRecord.RecordScope(Reasons.Information, OpCodes.CheckAttachmentsAgainstBlackWhiteLists, null, null, this))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Information, OpCodes.CheckAttachmentsAgainstBlackWhiteLists, null, null, this))
       {
         if (attachments.Count > 0)
         {
@@ -465,7 +464,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
         throw new ArgumentNullException("archiveMailProfile", "NO archive-mail-profile given!");
       }
 
-      using (var scope = DmsRecord.RecordScope(Reasons.Information, OpCodes.CheckAttachmentsAgainstFileOutlookAttachments, null, null, this))
+      using (var scope = DmsRecorder.RecordScope(Reasons.Information, OpCodes.CheckAttachmentsAgainstFileOutlookAttachments, null, null, this))
       {
         if (attachments.Count > 0)
         {
