@@ -43,7 +43,7 @@ namespace Torderel.PeldeRel.OI.UseCases.Presentation.Dialogs
             {
                 // Only windows of the calling thread are enumerated, so this has to run on the
                 // thread that owns the host's windows.
-                IntPtr mainWindow = FindMainWindowForProcess(EnumerateDesktopWindowsForThread((uint)NativeMethods.GetCurrentThreadId()),
+                IntPtr mainWindow = FindMainWindowForProcess(EnumerateDesktopWindowsForThread(NativeMethods.GetCurrentThreadId()),
                                                              Process.GetCurrentProcess().ProcessName);
                 if(mainWindow != IntPtr.Zero)
                 {
