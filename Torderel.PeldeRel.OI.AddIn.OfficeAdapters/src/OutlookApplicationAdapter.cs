@@ -303,7 +303,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
         {
           Dictionary<string, int> dictionary = new Dictionary<string, int>();
           dictionary[".MSG"] = 1;
-          this._supportedFileTypes = (IReadOnlyDictionary<string, int>) dictionary;
+          this._supportedFileTypes = dictionary;
         }
         return this._supportedFileTypes;
       }
@@ -316,7 +316,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
     protected override IOfficeDocumentAdapter CreateSpecificDocumentAdapter(object nativeDocument)
     {
       using (IRecorderScope recorderScope = DmsRecorder.RecordScope(Reasons.DebugReason, OutlookAdaptersModule.CreateSpecificDocumentAdapter, this.OutlookApplication.Name, null, this))
-        return (IOfficeDocumentAdapter) new OutlookDocumentAdapter()
+        return new OutlookDocumentAdapter()
         {
           ApplicationAdapter = this,
           NativeDocument = nativeDocument
@@ -344,7 +344,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // Dynamic because the current item may be any Outlook item type; Subject is resolved
             // at run time.
             dynamic currentItem = activeInspector.CurrentItem;
-            scope.RecordInformation(string.Format("currentItem = '{0}'", currentItem != null ? (object) currentItem.Subject : (object) "<null>"));
+            scope.RecordInformation(string.Format("currentItem = '{0}'", currentItem != null ? (object) currentItem.Subject : "<null>"));
             if (currentItem != null)
               officeDocumentAdapter = this.CreateDocumentAdapter((object) currentItem);
           }
@@ -382,7 +382,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       {
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
         dictionary["RequestedOiUseCase"] = OiUseCase.TriggerReload.ToString();
-        infos = (IReadOnlyDictionary<string, string>) dictionary;
+        infos = dictionary;
       }
       return infos;
     }
@@ -683,7 +683,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
       foreach (IOfficeDocumentAdapter selectedItem in (IEnumerable<IOfficeDocumentAdapter>) selectedItems)
       {
         this.Nar(selectedItem.NativeDocument);
-        ((IDisposable) selectedItem).Dispose();
+        selectedItem.Dispose();
       }
       (selectedItems as IList<IOfficeDocumentAdapter>)?.Clear();
     }
