@@ -618,7 +618,7 @@ namespace Torderel.PeldeRel.OI.AddIn.OfficeAdapters
             // reference. The finalizer path skips this and only clears the application references.
             if (disposing)
             {
-                ((IDisposable)OiEntryPoint).Dispose();
+                OiEntryPoint.Dispose();
                 OiEntryPoint = null;
             }
 
