@@ -314,7 +314,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._companyGuidCache ?? (this._companyGuidCache = (IDictionary<Guid, ICompany>) new Dictionary<Guid, ICompany>());
+        return this._companyGuidCache ?? (this._companyGuidCache = new Dictionary<Guid, ICompany>());
       }
     }
 
@@ -322,7 +322,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._companySddGuidCache ?? (this._companySddGuidCache = (IDictionary<Guid, Guid>) new Dictionary<Guid, Guid>());
+        return this._companySddGuidCache ?? (this._companySddGuidCache = new Dictionary<Guid, Guid>());
       }
     }
 
@@ -330,7 +330,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._branchGuidCache ?? (this._branchGuidCache = (IDictionary<Guid, IBranch>) new Dictionary<Guid, IBranch>());
+        return this._branchGuidCache ?? (this._branchGuidCache = new Dictionary<Guid, IBranch>());
       }
     }
 
@@ -342,7 +342,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._branchSddGuidCache ?? (this._branchSddGuidCache = (IDictionary<string, string>) new Dictionary<string, string>());
+        return this._branchSddGuidCache ?? (this._branchSddGuidCache = new Dictionary<string, string>());
       }
     }
 
@@ -350,7 +350,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._subjectGroupGuidCache ?? (this._subjectGroupGuidCache = (IDictionary<Guid, ISubjectGroup>) new Dictionary<Guid, ISubjectGroup>());
+        return this._subjectGroupGuidCache ?? (this._subjectGroupGuidCache = new Dictionary<Guid, ISubjectGroup>());
       }
     }
 
@@ -358,7 +358,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._subjectGroupSddGuidCache ?? (this._subjectGroupSddGuidCache = (IDictionary<string, string>) new Dictionary<string, string>());
+        return this._subjectGroupSddGuidCache ?? (this._subjectGroupSddGuidCache = new Dictionary<string, string>());
       }
     }
 
@@ -366,7 +366,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._costCentreGuidCache ?? (this._costCentreGuidCache = (IDictionary<Guid, ICostCentre>) new Dictionary<Guid, ICostCentre>());
+        return this._costCentreGuidCache ?? (this._costCentreGuidCache = new Dictionary<Guid, ICostCentre>());
       }
     }
 
@@ -374,7 +374,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._costCentreSddGuidCache ?? (this._costCentreSddGuidCache = (IDictionary<string, string>) new Dictionary<string, string>());
+        return this._costCentreSddGuidCache ?? (this._costCentreSddGuidCache = new Dictionary<string, string>());
       }
     }
 
@@ -382,7 +382,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._clientGuidCache ?? (this._clientGuidCache = (IDictionary<Guid, IClient>) new Dictionary<Guid, IClient>());
+        return this._clientGuidCache ?? (this._clientGuidCache = new Dictionary<Guid, IClient>());
       }
     }
 
@@ -390,7 +390,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._clientGuidSddCache ?? (this._clientGuidSddCache = (IDictionary<Guid, Guid>) new Dictionary<Guid, Guid>());
+        return this._clientGuidSddCache ?? (this._clientGuidSddCache = new Dictionary<Guid, Guid>());
       }
     }
 
@@ -398,7 +398,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._orderCache ?? (this._orderCache = (IDictionary<string, IOrder>) new Dictionary<string, IOrder>());
+        return this._orderCache ?? (this._orderCache = new Dictionary<string, IOrder>());
       }
     }
 
@@ -406,7 +406,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._orderSddCache ?? (this._orderSddCache = (IDictionary<string, string>) new Dictionary<string, string>());
+        return this._orderSddCache ?? (this._orderSddCache = new Dictionary<string, string>());
       }
     }
 
@@ -414,7 +414,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._unitNumberCache ?? (this._unitNumberCache = (IDictionary<int, IUnit>) new Dictionary<int, IUnit>());
+        return this._unitNumberCache ?? (this._unitNumberCache = new Dictionary<int, IUnit>());
       }
     }
 
@@ -422,7 +422,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._unitNumberSddCache ?? (this._unitNumberSddCache = (IDictionary<int, int>) new Dictionary<int, int>());
+        return this._unitNumberSddCache ?? (this._unitNumberSddCache = new Dictionary<int, int>());
       }
     }
 
@@ -430,7 +430,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       get
       {
-        return this._clerkSddCache ?? (this._clerkSddCache = (IDictionary<Guid, IClerk>) new Dictionary<Guid, IClerk>());
+        return this._clerkSddCache ?? (this._clerkSddCache = new Dictionary<Guid, IClerk>());
       }
     }
 
@@ -441,13 +441,13 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private ICompany AddCompanyToCacheAndSddCache(Guid companyGuid, bool addToSddCache)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddCompanyToCacheAndSddCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddCompanyToCacheAndSddCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         ICompany companyByGuid = this.CompanyPersistenceService.GetCompanyByGuid(companyGuid);
         // A null result or one whose Guid fails the GuidEquals comparison with the requested Guid
         // means the store lacks the company, which is an error here rather than a cache miss.
         if (companyByGuid == null || !companyByGuid.Guid.GuidEquals(companyGuid.ToString()))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Company does not exist in DMS! Guid: {0}", (object) companyGuid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Company does not exist in DMS! Guid: {0}", companyGuid)));
         // Must run before the loops below, which read the Branches, SubjectGroups and CostCentres
         // collections that FillStructures populates on the company.
         this.CompanyPersistenceService.FillStructures(companyByGuid);
@@ -507,7 +507,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void AddCompanyToCache(ICompany company)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddCompanyToCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddCompanyToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         string str = company.Guid;
         if (!string.IsNullOrEmpty(str))
@@ -531,14 +531,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordError(Reasons.Cache, MasterDataTransferCacheManagerModule.AddCompanyToCache, Namespace.TraceCategory, "No valid guid for company: Id: {0}, Guid: {1}", new object[2]
             {
-              (object) company.Identifier,
-              (object) company.Guid
+              company.Identifier,
+              company.Guid
             });
         }
         else
           DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.AddCompanyToCache, Namespace.TraceCategory, "Empty guid for company: Id: {0}", new object[1]
           {
-            (object) company.Identifier
+            company.Identifier
           });
       }
     }
@@ -549,7 +549,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void ClearAllCompanyCache()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearAllCompanyCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearAllCompanyCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this._companyGuidCache != null)
           this._companyGuidCache.Clear();
@@ -565,7 +565,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void AddBranchToCache(IBranch branch)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddBranchToCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddBranchToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         string str = branch.Guid;
         if (!string.IsNullOrEmpty(str))
@@ -586,14 +586,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordError(Reasons.Cache, MasterDataTransferCacheManagerModule.AddBranchToCache, Namespace.TraceCategory, "No valid guid for branch: Id: {0}, Guid: {1}", new object[2]
             {
-              (object) branch.Identifier,
-              (object) branch.Guid
+              branch.Identifier,
+              branch.Guid
             });
         }
         else
           DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.AddBranchToCache, Namespace.TraceCategory, "Empty guid for branch: Id: {0}", new object[1]
           {
-            (object) branch.Identifier
+            branch.Identifier
           });
       }
     }
@@ -603,7 +603,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void ClearBranchCache()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearBranchCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearBranchCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this._branchGuidCache != null)
           this._branchGuidCache.Clear();
@@ -618,7 +618,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void AddSubjectGroupToCache(ISubjectGroup subjectGroup)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddSubjectGroupToCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddSubjectGroupToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         string str = subjectGroup.Guid;
         if (!string.IsNullOrEmpty(str))
@@ -639,21 +639,21 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordError(Reasons.Cache, MasterDataTransferCacheManagerModule.AddSubjectGroupToCache, Namespace.TraceCategory, "No valid guid for subjectGroup: Id: {0}, Guid: {1}", new object[2]
             {
-              (object) subjectGroup.Identifier,
-              (object) subjectGroup.Guid
+              subjectGroup.Identifier,
+              subjectGroup.Guid
             });
         }
         else
           DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.AddSubjectGroupToCache, Namespace.TraceCategory, "Empty guid for subjectGroup: Id: {0}", new object[1]
           {
-            (object) subjectGroup.Identifier
+            subjectGroup.Identifier
           });
       }
     }
 
     private void ClearSubjectGroupCache()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearSubjectGroupCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearSubjectGroupCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this._subjectGroupGuidCache != null)
           this._subjectGroupGuidCache.Clear();
@@ -668,7 +668,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void AddCostCentreToCache(ICostCentre costCentre)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddCostCentreToCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddCostCentreToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         string str = costCentre.Guid;
         if (!string.IsNullOrEmpty(str))
@@ -689,21 +689,21 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordError(Reasons.Cache, MasterDataTransferCacheManagerModule.AddCostCentreToCache, Namespace.TraceCategory, "No valid guid for costCentre: Id: {0}, Guid: {1}", new object[2]
             {
-              (object) costCentre.Identifier,
-              (object) costCentre.Guid
+              costCentre.Identifier,
+              costCentre.Guid
             });
         }
         else
           DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.AddCostCentreToCache, Namespace.TraceCategory, "Empty guid for costCentre: Id: {0}", new object[1]
           {
-            (object) costCentre.Identifier
+            costCentre.Identifier
           });
       }
     }
 
     private void ClearCostCentreCache()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearCostCentreCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearCostCentreCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this._costCentreGuidCache != null)
           this._costCentreGuidCache.Clear();
@@ -719,13 +719,13 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private IClient AddClientToCache(Guid guid)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddClientToCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddClientToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         IClient clientByGuid = this.ClientPersistenceService.GetClientByGuid(guid);
         // Comparing the returned Guid with GuidEquals guards against the store handing back a
         // different record than the one requested.
         if (clientByGuid == null || !clientByGuid.Guid.GuidEquals(guid.ToString()))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Client does not exist in DMS! Guid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Client does not exist in DMS! Guid: {0}", guid)));
         // An existing entry is overwritten with the newer object; only a new key goes through the
         // 100-entry eviction check.
         if (this.ClientGuidCache.ContainsKey(guid))
@@ -747,11 +747,11 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private IUnit AddUnitToCache(int unitNumber)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddUnitToCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddUnitToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         IUnit unitByNumber = this.UnitPersistenceService.GetUnitByNumber(unitNumber);
         if (unitByNumber == null || unitByNumber.Number != unitNumber)
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Unit does not exist in DMS! Number: {0}", (object) unitNumber)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Unit does not exist in DMS! Number: {0}", unitNumber)));
         if (this.UnitNumberCache.ContainsKey(unitNumber))
         {
           this.UnitNumberCache[unitNumber] = unitByNumber;
@@ -771,7 +771,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void CompanyCacheDmsDbCheckMaxElementsCount()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.CompanyCacheCheckMaxElementsCount, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.CompanyCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this.CompanyGuidCache.Count < 100)
           return;
@@ -788,7 +788,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void BranchCacheDmsDbCheckMaxElementsCount()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.BranchCacheCheckMaxElementsCount, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.BranchCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this.BranchGuidCache.Count < 100)
           return;
@@ -802,7 +802,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void SubjectGroupCacheDmsDbCheckMaxElementsCount()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.SubjectGroupCacheCheckMaxElementsCount, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.SubjectGroupCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this.SubjectGroupGuidCache.Count < 100)
           return;
@@ -816,7 +816,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void CostCentreCacheDmsDbCheckMaxElementsCount()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.CostCentreCacheCheckMaxElementsCount, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.CostCentreCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this.CostCentreGuidCache.Count < 100)
           return;
@@ -831,7 +831,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void ClientCacheDmsDbCheckMaxElementsCount()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClientCacheCheckMaxElementsCount, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClientCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this.ClientGuidCache.Count < 100)
           return;
@@ -845,7 +845,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void OrderCacheDmsDbCheckMaxElementsCount()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.OrderCacheCheckMaxElementsCount, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.OrderCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this.OrderCache.Count < 100)
           return;
@@ -859,7 +859,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void UnitCacheDmsDbCheckMaxElementsCount()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.UnitCacheCheckMaxElementsCount, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.UnitCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this.UnitNumberCache.Count < 100)
           return;
@@ -874,7 +874,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void ClearAllClientCache()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearClientCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearClientCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this._clientGuidCache != null)
           this._clientGuidCache.Clear();
@@ -886,7 +886,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
     private void ClearAllOrderCache()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearOrderCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearOrderCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this._orderCache != null)
           this._orderCache.Clear();
@@ -898,7 +898,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
     private void ClearAllUnitCache()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearAllUnitCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearAllUnitCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this._unitNumberCache != null)
           this._unitNumberCache.Clear();
@@ -914,7 +914,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private void ClearClerkCache()
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearClerkCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClearClerkCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (this._clerkSddCache == null)
           return;
@@ -938,46 +938,46 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
       this.ClearClerkCache();
       // Nulling after clearing means the lazy getters hand out new dictionary instances on their
       // next access.
-      this._companyGuidCache = (IDictionary<Guid, ICompany>) null;
-      this._companySddGuidCache = (IDictionary<Guid, Guid>) null;
-      this._branchGuidCache = (IDictionary<Guid, IBranch>) null;
-      this._branchSddGuidCache = (IDictionary<string, string>) null;
-      this._subjectGroupGuidCache = (IDictionary<Guid, ISubjectGroup>) null;
-      this._subjectGroupSddGuidCache = (IDictionary<string, string>) null;
-      this._costCentreGuidCache = (IDictionary<Guid, ICostCentre>) null;
-      this._costCentreSddGuidCache = (IDictionary<string, string>) null;
-      this._clientGuidCache = (IDictionary<Guid, IClient>) null;
-      this._clientGuidSddCache = (IDictionary<Guid, Guid>) null;
-      this._orderCache = (IDictionary<string, IOrder>) null;
-      this._orderSddCache = (IDictionary<string, string>) null;
-      this._unitNumberCache = (IDictionary<int, IUnit>) null;
-      this._unitNumberSddCache = (IDictionary<int, int>) null;
-      this._clerkSddCache = (IDictionary<Guid, IClerk>) null;
+      this._companyGuidCache = null;
+      this._companySddGuidCache = null;
+      this._branchGuidCache = null;
+      this._branchSddGuidCache = null;
+      this._subjectGroupGuidCache = null;
+      this._subjectGroupSddGuidCache = null;
+      this._costCentreGuidCache = null;
+      this._costCentreSddGuidCache = null;
+      this._clientGuidCache = null;
+      this._clientGuidSddCache = null;
+      this._orderCache = null;
+      this._orderSddCache = null;
+      this._unitNumberCache = null;
+      this._unitNumberSddCache = null;
+      this._clerkSddCache = null;
       // Placeholders are recreated on next use, so an instance obtained before the reset is no
       // longer the shared one afterwards.
-      this._emptyCompany = (ICompany) null;
-      this._emptyBranch = (IBranch) null;
-      this._emptySubjectGroup = (ISubjectGroup) null;
-      this._emptyCostCentre = (ICostCentre) null;
-      this._emptyClient = (IClient) null;
-      this._emptyOrder = (IOrder) null;
-      this._emptyUnit = (IUnit) null;
-      this._emptyClerk = (IClerk) null;
+      this._emptyCompany = null;
+      this._emptyBranch = null;
+      this._emptySubjectGroup = null;
+      this._emptyCostCentre = null;
+      this._emptyClient = null;
+      this._emptyOrder = null;
+      this._emptyUnit = null;
+      this._emptyClerk = null;
       // Services are resolved from the work item again on next use, picking up whatever it holds
       // at that time.
-      this._masterDataTransferEnvironmentService = (IMasterDataTransferEnvironmentService) null;
-      this._companyAndStructureMasterDataTransferManager = (ICompanyAndStructureMasterDataTransferManager) null;
-      this._clientMasterDataTransferManager = (IClientMasterDataTransferManager) null;
-      this._orderMasterDataTransferManager = (IOrderMasterDataTransferManager) null;
-      this._unitMasterDataTransferManager = (IUnitMasterDataTransferManager) null;
-      this._lawyerDataProvider = (ILawyerDataProvider) null;
-      this._branchPersistenceService = (IBranchPersistenceService) null;
-      this._companyPersistenceService = (ICompanyPersistenceService) null;
-      this._subjectGroupPersistenceService = (ISubjectGroupPersistenceService) null;
-      this._costCentrePersistenceService = (ICostCentrePersistenceService) null;
-      this._clientPersistenceService = (IClientPersistenceService) null;
-      this._orderPersistenceService = (IOrderPersistenceService) null;
-      this._unitPersistenceService = (IUnitPersistenceService) null;
+      this._masterDataTransferEnvironmentService = null;
+      this._companyAndStructureMasterDataTransferManager = null;
+      this._clientMasterDataTransferManager = null;
+      this._orderMasterDataTransferManager = null;
+      this._unitMasterDataTransferManager = null;
+      this._lawyerDataProvider = null;
+      this._branchPersistenceService = null;
+      this._companyPersistenceService = null;
+      this._subjectGroupPersistenceService = null;
+      this._costCentrePersistenceService = null;
+      this._clientPersistenceService = null;
+      this._orderPersistenceService = null;
+      this._unitPersistenceService = null;
     }
 
     /// <summary>
@@ -986,7 +986,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public ICompany GetCompanyByGuid(string guid, bool refreshDataFromDataProvider)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, null, Namespace.TraceCategory, this, new object[0]))
       {
         // A null or empty Guid yields the shared empty company instead of an error; any other
         // unparseable text throws below.
@@ -994,7 +994,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           return this.EmptyCompany;
         Guid result;
         if (!Guid.TryParse(guid, out result))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid Value: CompanyGuid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: CompanyGuid: {0}", guid)));
         // A Guid already marked skips the transfer even when a refresh is requested, so a second
         // refreshing call for the same Guid goes straight to the cache lookup.
         if (refreshDataFromDataProvider && !this.CompanyGuidSddCache.ContainsKey(result))
@@ -1005,7 +1005,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           // The options limit the transfer to this one company; the refresh flag is passed on to
           // the options as well.
           DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleCompanyOnly(result, refreshDataFromDataProvider);
-          TransferResult transferResult = this.CompanyAndStructureMasterDataTransferManager.ExecuteMasterDataTransfer((IWaitDialog) null, dataTransferOptions);
+          TransferResult transferResult = this.CompanyAndStructureMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
           int? countSuccessful = transferResult.CountSuccessful;
           // Success needs both a clean result code and a successful count of exactly one; a null
           // count, zero or two all take the warning path.
@@ -1014,7 +1014,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Company does not exist in SDD-Data! Guid: {0}", new object[1]
             {
-              (object) result
+              result
             });
         }
         // Reached on every path: after a successful refresh the company is already here; after a
@@ -1024,7 +1024,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           ICompany gotFromCache = this.CompanyGuidCache[result];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Use Company from Cache Guid: {0}", new object[1]
           {
-            (object) result
+            result
           });
           return gotFromCache;
         }
@@ -1040,13 +1040,13 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public IBranch GetBranchByGuid(string guid)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetBranchByGuid, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetBranchByGuid, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (string.IsNullOrEmpty(guid))
           return this.EmptyBranch;
         Guid result;
         if (!Guid.TryParse(guid, out result))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid Value: BranchGuid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: BranchGuid: {0}", guid)));
         // Cached branches come from here or from a company load, which caches all of that
         // company's branches.
         if (this.BranchGuidCache.ContainsKey(result))
@@ -1054,7 +1054,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           IBranch gotFromCache = this.BranchGuidCache[result];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Use Branch from Cache Guid: {0}", new object[1]
           {
-            (object) result
+            result
           });
           return gotFromCache;
         }
@@ -1062,7 +1062,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // The returned Guid is compared with the caller's original string, not the parsed value; a
         // missing branch throws.
         if (byGuid == null || !byGuid.Guid.GuidEquals(guid))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Branch does not exist in DMS! Guid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Branch does not exist in DMS! Guid: {0}", guid)));
         this.AddBranchToCache(byGuid);
         return byGuid;
       }
@@ -1073,25 +1073,25 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public ISubjectGroup GetSubjectGroupByGuid(string guid)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetSubjectGroupByGuid, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetSubjectGroupByGuid, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (string.IsNullOrEmpty(guid))
           return this.EmptySubjectGroup;
         Guid result;
         if (!Guid.TryParse(guid, out result))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid Value: SubjectGroupGuid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: SubjectGroupGuid: {0}", guid)));
         if (this.SubjectGroupGuidCache.ContainsKey(result))
         {
           ISubjectGroup gotFromCache = this.SubjectGroupGuidCache[result];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Use SubjectGroup from Cache Guid: {0}", new object[1]
           {
-            (object) result
+            result
           });
           return gotFromCache;
         }
         ISubjectGroup byGuid = this.SubjectGroupPersistenceService.GetSubjectGroupByGuid(result);
         if (byGuid == null || !byGuid.Guid.GuidEquals(guid))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("SubjectGroup does not exist in DMS! Guid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("SubjectGroup does not exist in DMS! Guid: {0}", guid)));
         this.AddSubjectGroupToCache(byGuid);
         return byGuid;
       }
@@ -1102,25 +1102,25 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public ICostCentre GetCostCentreByGuid(string guid)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetCostCentreByGuid, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetCostCentreByGuid, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (string.IsNullOrEmpty(guid))
           return this.EmptyCostCentre;
         Guid result;
         if (!Guid.TryParse(guid, out result))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid Value: CostCentreGuid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: CostCentreGuid: {0}", guid)));
         if (this.CostCentreGuidCache.ContainsKey(result))
         {
           ICostCentre gotFromCache = this.CostCentreGuidCache[result];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Use CostCentre from Cache Guid: {0}", new object[1]
           {
-            (object) result
+            result
           });
           return gotFromCache;
         }
         ICostCentre byGuid = this.CostCentrePersistenceService.GetCostCentreByGuid(result);
         if (byGuid == null || !byGuid.Guid.GuidEquals(guid))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("CostCentre does not exist in DMS! Guid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("CostCentre does not exist in DMS! Guid: {0}", guid)));
         this.AddCostCentreToCache(byGuid);
         return byGuid;
       }
@@ -1133,7 +1133,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public void TransferClients(IWaitDialog waitingDialog, IList<Guid> clientGuidList, bool refreshReferencedDataFromDataProvider, DataTransferResult dataTransferResult)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.TransferClients, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.TransferClients, null, Namespace.TraceCategory, this, new object[0]))
       {
         // A null or empty list does nothing, so dataTransferResult is not touched and may be null
         // in that case.
@@ -1171,9 +1171,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         {
           DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.TransferClients, Namespace.TraceCategory, "Not all clients exists in SDD-Data or no Success: ResultCode : {0} CountSuccessful: {1} FilterGuidsCount: {2}", new object[3]
           {
-            (object) transferResult.ResultCode,
-            (object) transferResult.CountSuccessful,
-            (object) clientGuidList.Count
+            transferResult.ResultCode,
+            transferResult.CountSuccessful,
+            clientGuidList.Count
           });
           // Only the SuccessWithError outcome marks the Guids, and then every remaining Guid is
           // marked whether or not that client succeeded; a clean full success leaves them unmarked
@@ -1197,13 +1197,13 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public IClient GetClientByGuid(string guid, bool refreshDataFromDataProvider, DataTransferResult dataTransferResult)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetClientByGuid, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetClientByGuid, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (string.IsNullOrEmpty(guid))
           return this.EmptyClient;
         Guid guid1;
         if (!Guid.TryParse(guid, out guid1))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClientGuid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClientGuid: {0}", guid)));
         // Guids marked earlier by TransferClients or AddClientToSddCache also skip the transfer
         // here.
         if (refreshDataFromDataProvider && !this.ClientGuidSddCache.ContainsKey(guid1))
@@ -1212,7 +1212,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           // ClearCache.
           this.ClientGuidSddCache.Add(guid1, guid1);
           DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleClientOnlyForCache(guid1, refreshDataFromDataProvider);
-          TransferResult transferResult = this.ClientMasterDataTransferManager.ExecuteMasterDataTransfer((IWaitDialog) null, dataTransferOptions);
+          TransferResult transferResult = this.ClientMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
           dataTransferResult.ClientResult.AddResult(transferResult);
           int? countSuccessful = transferResult.CountSuccessful;
           // Exactly one clean success caches the client from the store; otherwise only a warning
@@ -1222,7 +1222,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetClientByGuid, Namespace.TraceCategory, "Client does not exist in SDD-Data! Guid: {0}", new object[1]
             {
-              (object) guid1
+              guid1
             });
         }
         // After a successful refresh the client is found here; otherwise the store load below runs
@@ -1232,7 +1232,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           IClient gotFromCache = this.ClientGuidCache[guid1];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetClientByGuid, Namespace.TraceCategory, "Use Client from Cache Guid: {0}", new object[1]
           {
-            (object) guid1
+            guid1
           });
           return gotFromCache;
         }
@@ -1246,7 +1246,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public void AddClientToSddCache(IClient client)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddClientToSddCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddClientToSddCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         // A null client or a blank Guid is ignored silently, while a non-blank but unparseable
         // Guid throws below.
@@ -1255,7 +1255,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         string str = client.Guid;
         Guid result;
         if (!Guid.TryParse(str, out result))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClientGuid: {0}", (object) str)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClientGuid: {0}", str)));
         // Duplicates are ignored, making repeated calls harmless.
         if (this.ClientGuidSddCache.ContainsKey(result))
           return;
@@ -1269,7 +1269,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public bool SddCacheContainsClient(Guid clientGuid)
     {
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.SddCacheContainsClient, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.SddCacheContainsClient, null, Namespace.TraceCategory, this, new object[0]))
       {
         // Guid.Empty is answered false without a lookup and without recording a scope return
         // value.
@@ -1277,7 +1277,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           return false;
         bool flag = this.ClientGuidSddCache.ContainsKey(clientGuid);
         // Records the answer on the recorder scope for tracing before returning it.
-        scope.SetScopeReturnValue((object) flag);
+        scope.SetScopeReturnValue(flag);
         return flag;
       }
     }
@@ -1288,7 +1288,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public IOrder GetOrderByYearNumber(string yearNumber, bool refreshDataFromDataProvider, DataTransferResult dataTransferResult)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetOrderByYearNumber, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetOrderByYearNumber, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (string.IsNullOrEmpty(yearNumber))
           return this.EmptyOrder;
@@ -1300,7 +1300,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleOrderOnlyForCache(yearNumber, refreshDataFromDataProvider);
           // The order transfer manager also receives dataTransferResult itself; its returned
           // result is added to OrderResult afterwards.
-          TransferResult transferResult = this.OrderMasterDataTransferManager.ExecuteMasterDataTransfer((IWaitDialog) null, dataTransferOptions, dataTransferResult);
+          TransferResult transferResult = this.OrderMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions, dataTransferResult);
           dataTransferResult.OrderResult.AddResult(transferResult);
           int? countSuccessful = transferResult.CountSuccessful;
           // Same exactly-one-clean-success rule as for companies and clients before the order is
@@ -1310,7 +1310,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetOrderByYearNumber, Namespace.TraceCategory, "Order does not exist in SDD-Data! YearNumber: {0}", new object[1]
             {
-              (object) yearNumber
+              yearNumber
             });
         }
         // Cache hit after a successful refresh or an earlier load; otherwise the store load below
@@ -1320,7 +1320,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           IOrder gotFromCache = this.OrderCache[yearNumber];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetOrderByYearNumber, Namespace.TraceCategory, "Use Order from Cache YearNumber: {0}", new object[1]
           {
-            (object) yearNumber
+            yearNumber
           });
           return gotFromCache;
         }
@@ -1334,7 +1334,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public void AddOrderToSddCache(IOrder order)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddOrderToSddCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddOrderToSddCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (order == null || string.IsNullOrWhiteSpace(order.YearNumber))
           return;
@@ -1353,12 +1353,12 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public bool SddCacheContainsOrder(string yearNumber)
     {
-      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.SddCacheContainsOrder, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (IRecorderScope scope = DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.SddCacheContainsOrder, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (string.IsNullOrWhiteSpace(yearNumber))
           return false;
         bool flag = this.OrderSddCache.ContainsKey(yearNumber);
-        scope.SetScopeReturnValue((object) flag);
+        scope.SetScopeReturnValue(flag);
         return flag;
       }
     }
@@ -1370,7 +1370,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public void TransferOrders(IWaitDialog waitingDialog, IList<string> orderYearNumberList, bool refreshReferencedDataFromDataProvider, DataTransferResult dataTransferResult)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.TransferOrders, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.TransferOrders, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (orderYearNumberList == null || orderYearNumberList.Count == 0)
           return;
@@ -1404,9 +1404,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         {
           DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.TransferOrders, Namespace.TraceCategory, "Not all oders exists in KIS-Data or no Success: ResultCode : {0} CountSuccessful: {1} FilterYearNumbersCount: {2}", new object[3]
           {
-            (object) transferResult.ResultCode,
-            (object) transferResult.CountSuccessful,
-            (object) orderYearNumberList.Count
+            transferResult.ResultCode,
+            transferResult.CountSuccessful,
+            orderYearNumberList.Count
           });
           // On SuccessWithError every remaining year number is marked, including any that failed;
           // other failures leave them unmarked so a later call tries again.
@@ -1429,11 +1429,11 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     private IOrder AddOrderToCache(string yearNumber)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddOrderToCache, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddOrderToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
         IOrder byYearNumber = this.OrderPersistenceService.GetOrderByYearNumber(yearNumber);
         if (byYearNumber == null || !byYearNumber.YearNumber.GuidEquals(yearNumber))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Order does not exist in DMS! YearNumber: {0}", (object) yearNumber)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Order does not exist in DMS! YearNumber: {0}", yearNumber)));
         // Existing entries are replaced; a new key first goes through the 100-entry eviction
         // check.
         if (this.OrderCache.ContainsKey(yearNumber))
@@ -1454,7 +1454,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public IUnit GetUnitByNumber(string number, bool refreshFromDataProvider)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetUnitByNumber, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetUnitByNumber, null, Namespace.TraceCategory, this, new object[0]))
       {
         if (string.IsNullOrEmpty(number))
           return this.EmptyUnit;
@@ -1462,14 +1462,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // int.TryParse accepts leading zeros and a sign, so "007" and "7" resolve to the same
         // unit; text that is not an integer throws.
         if (!int.TryParse(number, out result))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid Value: UnitNumber: {0}", (object) number)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: UnitNumber: {0}", number)));
         // The parsed integer is the marker key, so differently written forms of one number share
         // one transfer.
         if (refreshFromDataProvider && !this.UnitNumberSddCache.ContainsKey(result))
         {
           this.UnitNumberSddCache.Add(result, result);
           DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleUnitOnly(result, refreshFromDataProvider);
-          TransferResult transferResult = this.UnitMasterDataTransferManager.ExecuteMasterDataTransfer((IWaitDialog) null, dataTransferOptions);
+          TransferResult transferResult = this.UnitMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
           int? countSuccessful = transferResult.CountSuccessful;
           // Exactly one clean success loads and caches the unit; any other outcome only logs a
           // warning before the lookup below.
@@ -1478,7 +1478,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetUnitByNumber, Namespace.TraceCategory, "Unit does not exist in SDD-Data! UnitNumber: {0}", new object[1]
             {
-              (object) result
+              result
             });
         }
         if (this.UnitNumberCache.ContainsKey(result))
@@ -1486,7 +1486,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           IUnit gotFromCache = this.UnitNumberCache[result];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetUnitByNumber, Namespace.TraceCategory, "Use Unit from Cache UnitNumber: {0}", new object[1]
           {
-            (object) result
+            result
           });
           return gotFromCache;
         }
@@ -1502,7 +1502,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public void InitAllClerksFromDataProvider(FormatTypeResponsibleEmployeeOrPartner formatTypeResponsibleEmployeeOrPartner)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.InitAllClerksFromDataProvider, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.InitAllClerksFromDataProvider, null, Namespace.TraceCategory, this, new object[0]))
       {
         // Fetched before clearing, so if the provider call throws, the previous clerk cache stays
         // intact.
@@ -1516,7 +1516,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           // One unparseable Guid aborts the loop with an exception, leaving only the clerks added
           // before it in the cache.
           if (!Guid.TryParse(clerk.Guid, out result))
-            throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid ClerkGuid: {0}", (object) clerk.Guid)));
+            throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid ClerkGuid: {0}", clerk.Guid)));
           // When the provider returns the same Guid twice, the first clerk is kept and later ones
           // are ignored.
           if (!this.ClerkSddCache.ContainsKey(result))
@@ -1531,14 +1531,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     /// </summary>
     public IClerk GetClerkByGuidFromDataProvider(FormatTypeResponsibleEmployeeOrPartner formatTypeResponsibleEmployeeOrPartner, string guid)
     {
-      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetClerkByGuidFromDataProvider, (string) null, Namespace.TraceCategory, (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.GetClerkByGuidFromDataProvider, null, Namespace.TraceCategory, this, new object[0]))
       {
         // A null or empty Guid yields the shared empty clerk; other unparseable text throws.
         if (string.IsNullOrEmpty(guid))
           return this.EmptyClerk;
         Guid result;
         if (!Guid.TryParse(guid, out result))
-          throw TraceEvent.TraceException((Exception) new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClerkGuid: {0}", (object) guid)));
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClerkGuid: {0}", guid)));
         IClerk clerk;
         if (!this.ClerkSddCache.ContainsKey(result))
         {
@@ -1552,7 +1552,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetClerkByGuidFromDataProvider, Namespace.TraceCategory, "Clerk does not exist in SDD-Data! ClerkGuid: {0}", new object[1]
             {
-              (object) result
+              result
             });
         }
         else
@@ -1562,7 +1562,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           clerk = this.ClerkSddCache[result];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetClerkByGuidFromDataProvider, Namespace.TraceCategory, "Use Clerk from Cache ClerkGuid: {0}", new object[1]
           {
-            (object) result
+            result
           });
         }
         // Returns the cached clerk or whatever the provider returned on a miss, which may be null
