@@ -509,23 +509,23 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddCompanyToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
-        string str = company.Guid;
-        if (!string.IsNullOrEmpty(str))
+        string guidText = company.Guid;
+        if (!string.IsNullOrEmpty(guidText))
         {
-          Guid result;
-          if (Guid.TryParse(str, out result))
+          Guid parsedGuid;
+          if (Guid.TryParse(guidText, out parsedGuid))
           {
             // Replacing an existing key keeps the count unchanged, so it never triggers eviction.
-            if (this.CompanyGuidCache.ContainsKey(result))
+            if (this.CompanyGuidCache.ContainsKey(parsedGuid))
             {
-              this.CompanyGuidCache[result] = company;
+              this.CompanyGuidCache[parsedGuid] = company;
             }
             else
             {
               // Eviction is checked only for new keys: with 100 entries present, adding a 101st
               // Guid first empties the dictionary, leaving just the new company.
               this.CompanyCacheDmsDbCheckMaxElementsCount();
-              this.CompanyGuidCache.Add(result, company);
+              this.CompanyGuidCache.Add(parsedGuid, company);
             }
           }
           else
@@ -567,20 +567,20 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddBranchToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
-        string str = branch.Guid;
-        if (!string.IsNullOrEmpty(str))
+        string guidText = branch.Guid;
+        if (!string.IsNullOrEmpty(guidText))
         {
-          Guid result;
-          if (Guid.TryParse(str, out result))
+          Guid parsedGuid;
+          if (Guid.TryParse(guidText, out parsedGuid))
           {
-            if (this.BranchGuidCache.ContainsKey(result))
+            if (this.BranchGuidCache.ContainsKey(parsedGuid))
             {
-              this.BranchGuidCache[result] = branch;
+              this.BranchGuidCache[parsedGuid] = branch;
             }
             else
             {
               this.BranchCacheDmsDbCheckMaxElementsCount();
-              this.BranchGuidCache.Add(result, branch);
+              this.BranchGuidCache.Add(parsedGuid, branch);
             }
           }
           else
@@ -620,20 +620,20 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddSubjectGroupToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
-        string str = subjectGroup.Guid;
-        if (!string.IsNullOrEmpty(str))
+        string guidText = subjectGroup.Guid;
+        if (!string.IsNullOrEmpty(guidText))
         {
-          Guid result;
-          if (Guid.TryParse(str, out result))
+          Guid parsedGuid;
+          if (Guid.TryParse(guidText, out parsedGuid))
           {
-            if (this.SubjectGroupGuidCache.ContainsKey(result))
+            if (this.SubjectGroupGuidCache.ContainsKey(parsedGuid))
             {
-              this.SubjectGroupGuidCache[result] = subjectGroup;
+              this.SubjectGroupGuidCache[parsedGuid] = subjectGroup;
             }
             else
             {
               this.SubjectGroupCacheDmsDbCheckMaxElementsCount();
-              this.SubjectGroupGuidCache.Add(result, subjectGroup);
+              this.SubjectGroupGuidCache.Add(parsedGuid, subjectGroup);
             }
           }
           else
@@ -670,20 +670,20 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddCostCentreToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
-        string str = costCentre.Guid;
-        if (!string.IsNullOrEmpty(str))
+        string guidText = costCentre.Guid;
+        if (!string.IsNullOrEmpty(guidText))
         {
-          Guid result;
-          if (Guid.TryParse(str, out result))
+          Guid parsedGuid;
+          if (Guid.TryParse(guidText, out parsedGuid))
           {
-            if (this.CostCentreGuidCache.ContainsKey(result))
+            if (this.CostCentreGuidCache.ContainsKey(parsedGuid))
             {
-              this.CostCentreGuidCache[result] = costCentre;
+              this.CostCentreGuidCache[parsedGuid] = costCentre;
             }
             else
             {
               this.CostCentreCacheDmsDbCheckMaxElementsCount();
-              this.CostCentreGuidCache.Add(result, costCentre);
+              this.CostCentreGuidCache.Add(parsedGuid, costCentre);
             }
           }
           else
@@ -992,45 +992,45 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // unparseable text throws below.
         if (string.IsNullOrEmpty(guid))
           return this.EmptyCompany;
-        Guid result;
-        if (!Guid.TryParse(guid, out result))
+        Guid parsedGuid;
+        if (!Guid.TryParse(guid, out parsedGuid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: CompanyGuid: {0}", guid)));
         // A Guid already marked skips the transfer even when a refresh is requested, so a second
         // refreshing call for the same Guid goes straight to the cache lookup.
-        if (refreshDataFromDataProvider && !this.CompanyGuidSddCache.ContainsKey(result))
+        if (refreshDataFromDataProvider && !this.CompanyGuidSddCache.ContainsKey(parsedGuid))
         {
           // Marked before the transfer runs, so a transfer that fails or finds nothing is still
           // not retried until ClearCache.
-          this.CompanyGuidSddCache.Add(result, result);
+          this.CompanyGuidSddCache.Add(parsedGuid, parsedGuid);
           // The options limit the transfer to this one company; the refresh flag is passed on to
           // the options as well.
-          DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleCompanyOnly(result, refreshDataFromDataProvider);
+          DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleCompanyOnly(parsedGuid, refreshDataFromDataProvider);
           TransferResult transferResult = this.CompanyAndStructureMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
           int? countSuccessful = transferResult.CountSuccessful;
           // Success needs both a clean result code and a successful count of exactly one; a null
           // count, zero or two all take the warning path.
           if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && countSuccessful.GetValueOrDefault() == 1 && countSuccessful.HasValue)
-            this.AddCompanyToCacheAndSddCache(result, true);
+            this.AddCompanyToCacheAndSddCache(parsedGuid, true);
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Company does not exist in SDD-Data! Guid: {0}", new object[1]
             {
-              result
+              parsedGuid
             });
         }
         // Reached on every path: after a successful refresh the company is already here; after a
         // failed one or with no refresh, a cache miss falls through to the store load below.
-        if (this.CompanyGuidCache.ContainsKey(result))
+        if (this.CompanyGuidCache.ContainsKey(parsedGuid))
         {
-          ICompany gotFromCache = this.CompanyGuidCache[result];
+          ICompany gotFromCache = this.CompanyGuidCache[parsedGuid];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Use Company from Cache Guid: {0}", new object[1]
           {
-            result
+            parsedGuid
           });
           return gotFromCache;
         }
         // Loads from the store without marking children; this throws if the store lacks the
         // company, including after a transfer that found nothing.
-        return this.AddCompanyToCacheAndSddCache(result, false);
+        return this.AddCompanyToCacheAndSddCache(parsedGuid, false);
       }
     }
 
@@ -1044,27 +1044,27 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
       {
         if (string.IsNullOrEmpty(guid))
           return this.EmptyBranch;
-        Guid result;
-        if (!Guid.TryParse(guid, out result))
+        Guid parsedGuid;
+        if (!Guid.TryParse(guid, out parsedGuid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: BranchGuid: {0}", guid)));
         // Cached branches come from here or from a company load, which caches all of that
         // company's branches.
-        if (this.BranchGuidCache.ContainsKey(result))
+        if (this.BranchGuidCache.ContainsKey(parsedGuid))
         {
-          IBranch gotFromCache = this.BranchGuidCache[result];
+          IBranch gotFromCache = this.BranchGuidCache[parsedGuid];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Use Branch from Cache Guid: {0}", new object[1]
           {
-            result
+            parsedGuid
           });
           return gotFromCache;
         }
-        IBranch byGuid = this.BranchPersistenceService.GetBranchByGuid(result);
+        IBranch branch = this.BranchPersistenceService.GetBranchByGuid(parsedGuid);
         // The returned Guid is compared with the caller's original string, not the parsed value; a
         // missing branch throws.
-        if (byGuid == null || !byGuid.Guid.GuidEquals(guid))
+        if (branch == null || !branch.Guid.GuidEquals(guid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Branch does not exist in DMS! Guid: {0}", guid)));
-        this.AddBranchToCache(byGuid);
-        return byGuid;
+        this.AddBranchToCache(branch);
+        return branch;
       }
     }
 
@@ -1077,23 +1077,23 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
       {
         if (string.IsNullOrEmpty(guid))
           return this.EmptySubjectGroup;
-        Guid result;
-        if (!Guid.TryParse(guid, out result))
+        Guid parsedGuid;
+        if (!Guid.TryParse(guid, out parsedGuid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: SubjectGroupGuid: {0}", guid)));
-        if (this.SubjectGroupGuidCache.ContainsKey(result))
+        if (this.SubjectGroupGuidCache.ContainsKey(parsedGuid))
         {
-          ISubjectGroup gotFromCache = this.SubjectGroupGuidCache[result];
+          ISubjectGroup gotFromCache = this.SubjectGroupGuidCache[parsedGuid];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Use SubjectGroup from Cache Guid: {0}", new object[1]
           {
-            result
+            parsedGuid
           });
           return gotFromCache;
         }
-        ISubjectGroup byGuid = this.SubjectGroupPersistenceService.GetSubjectGroupByGuid(result);
-        if (byGuid == null || !byGuid.Guid.GuidEquals(guid))
+        ISubjectGroup subjectGroup = this.SubjectGroupPersistenceService.GetSubjectGroupByGuid(parsedGuid);
+        if (subjectGroup == null || !subjectGroup.Guid.GuidEquals(guid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("SubjectGroup does not exist in DMS! Guid: {0}", guid)));
-        this.AddSubjectGroupToCache(byGuid);
-        return byGuid;
+        this.AddSubjectGroupToCache(subjectGroup);
+        return subjectGroup;
       }
     }
 
@@ -1106,23 +1106,23 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
       {
         if (string.IsNullOrEmpty(guid))
           return this.EmptyCostCentre;
-        Guid result;
-        if (!Guid.TryParse(guid, out result))
+        Guid parsedGuid;
+        if (!Guid.TryParse(guid, out parsedGuid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: CostCentreGuid: {0}", guid)));
-        if (this.CostCentreGuidCache.ContainsKey(result))
+        if (this.CostCentreGuidCache.ContainsKey(parsedGuid))
         {
-          ICostCentre gotFromCache = this.CostCentreGuidCache[result];
+          ICostCentre gotFromCache = this.CostCentreGuidCache[parsedGuid];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Use CostCentre from Cache Guid: {0}", new object[1]
           {
-            result
+            parsedGuid
           });
           return gotFromCache;
         }
-        ICostCentre byGuid = this.CostCentrePersistenceService.GetCostCentreByGuid(result);
-        if (byGuid == null || !byGuid.Guid.GuidEquals(guid))
+        ICostCentre costCentre = this.CostCentrePersistenceService.GetCostCentreByGuid(parsedGuid);
+        if (costCentre == null || !costCentre.Guid.GuidEquals(guid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("CostCentre does not exist in DMS! Guid: {0}", guid)));
-        this.AddCostCentreToCache(byGuid);
-        return byGuid;
+        this.AddCostCentreToCache(costCentre);
+        return costCentre;
       }
     }
 
@@ -1201,42 +1201,42 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
       {
         if (string.IsNullOrEmpty(guid))
           return this.EmptyClient;
-        Guid guid1;
-        if (!Guid.TryParse(guid, out guid1))
+        Guid parsedGuid;
+        if (!Guid.TryParse(guid, out parsedGuid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClientGuid: {0}", guid)));
         // Guids marked earlier by TransferClients or AddClientToSddCache also skip the transfer
         // here.
-        if (refreshDataFromDataProvider && !this.ClientGuidSddCache.ContainsKey(guid1))
+        if (refreshDataFromDataProvider && !this.ClientGuidSddCache.ContainsKey(parsedGuid))
         {
           // Marked before the transfer, so a failed transfer is not repeated for this Guid until
           // ClearCache.
-          this.ClientGuidSddCache.Add(guid1, guid1);
-          DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleClientOnlyForCache(guid1, refreshDataFromDataProvider);
+          this.ClientGuidSddCache.Add(parsedGuid, parsedGuid);
+          DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleClientOnlyForCache(parsedGuid, refreshDataFromDataProvider);
           TransferResult transferResult = this.ClientMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
           dataTransferResult.ClientResult.AddResult(transferResult);
           int? countSuccessful = transferResult.CountSuccessful;
           // Exactly one clean success caches the client from the store; otherwise only a warning
           // is logged and the lookup below decides.
           if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && countSuccessful.GetValueOrDefault() == 1 && countSuccessful.HasValue)
-            this.AddClientToCache(guid1);
+            this.AddClientToCache(parsedGuid);
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetClientByGuid, Namespace.TraceCategory, "Client does not exist in SDD-Data! Guid: {0}", new object[1]
             {
-              guid1
+              parsedGuid
             });
         }
         // After a successful refresh the client is found here; otherwise the store load below runs
         // and throws if the client is absent.
-        if (this.ClientGuidCache.ContainsKey(guid1))
+        if (this.ClientGuidCache.ContainsKey(parsedGuid))
         {
-          IClient gotFromCache = this.ClientGuidCache[guid1];
+          IClient gotFromCache = this.ClientGuidCache[parsedGuid];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetClientByGuid, Namespace.TraceCategory, "Use Client from Cache Guid: {0}", new object[1]
           {
-            guid1
+            parsedGuid
           });
           return gotFromCache;
         }
-        return this.AddClientToCache(guid1);
+        return this.AddClientToCache(parsedGuid);
       }
     }
 
@@ -1252,14 +1252,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // Guid throws below.
         if (client == null || string.IsNullOrWhiteSpace(client.Guid))
           return;
-        string str = client.Guid;
-        Guid result;
-        if (!Guid.TryParse(str, out result))
-          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClientGuid: {0}", str)));
+        string guidText = client.Guid;
+        Guid parsedGuid;
+        if (!Guid.TryParse(guidText, out parsedGuid))
+          throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClientGuid: {0}", guidText)));
         // Duplicates are ignored, making repeated calls harmless.
-        if (this.ClientGuidSddCache.ContainsKey(result))
+        if (this.ClientGuidSddCache.ContainsKey(parsedGuid))
           return;
-        this.ClientGuidSddCache.Add(result, result);
+        this.ClientGuidSddCache.Add(parsedGuid, parsedGuid);
       }
     }
 
@@ -1275,10 +1275,10 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // value.
         if (clientGuid == Guid.Empty)
           return false;
-        bool flag = this.ClientGuidSddCache.ContainsKey(clientGuid);
+        bool isMarked = this.ClientGuidSddCache.ContainsKey(clientGuid);
         // Records the answer on the recorder scope for tracing before returning it.
-        scope.SetScopeReturnValue(flag);
-        return flag;
+        scope.SetScopeReturnValue(isMarked);
+        return isMarked;
       }
     }
 
@@ -1357,9 +1357,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
       {
         if (string.IsNullOrWhiteSpace(yearNumber))
           return false;
-        bool flag = this.OrderSddCache.ContainsKey(yearNumber);
-        scope.SetScopeReturnValue(flag);
-        return flag;
+        bool isMarked = this.OrderSddCache.ContainsKey(yearNumber);
+        scope.SetScopeReturnValue(isMarked);
+        return isMarked;
       }
     }
 
@@ -1431,21 +1431,21 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.AddOrderToCache, null, Namespace.TraceCategory, this, new object[0]))
       {
-        IOrder byYearNumber = this.OrderPersistenceService.GetOrderByYearNumber(yearNumber);
-        if (byYearNumber == null || !byYearNumber.YearNumber.GuidEquals(yearNumber))
+        IOrder order = this.OrderPersistenceService.GetOrderByYearNumber(yearNumber);
+        if (order == null || !order.YearNumber.GuidEquals(yearNumber))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Order does not exist in DMS! YearNumber: {0}", yearNumber)));
         // Existing entries are replaced; a new key first goes through the 100-entry eviction
         // check.
         if (this.OrderCache.ContainsKey(yearNumber))
         {
-          this.OrderCache[yearNumber] = byYearNumber;
+          this.OrderCache[yearNumber] = order;
         }
         else
         {
           this.OrderCacheDmsDbCheckMaxElementsCount();
-          this.OrderCache.Add(yearNumber, byYearNumber);
+          this.OrderCache.Add(yearNumber, order);
         }
-        return byYearNumber;
+        return order;
       }
     }
 
@@ -1458,41 +1458,41 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
       {
         if (string.IsNullOrEmpty(number))
           return this.EmptyUnit;
-        int result;
+        int parsedNumber;
         // int.TryParse accepts leading zeros and a sign, so "007" and "7" resolve to the same
         // unit; text that is not an integer throws.
-        if (!int.TryParse(number, out result))
+        if (!int.TryParse(number, out parsedNumber))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: UnitNumber: {0}", number)));
         // The parsed integer is the marker key, so differently written forms of one number share
         // one transfer.
-        if (refreshFromDataProvider && !this.UnitNumberSddCache.ContainsKey(result))
+        if (refreshFromDataProvider && !this.UnitNumberSddCache.ContainsKey(parsedNumber))
         {
-          this.UnitNumberSddCache.Add(result, result);
-          DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleUnitOnly(result, refreshFromDataProvider);
+          this.UnitNumberSddCache.Add(parsedNumber, parsedNumber);
+          DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleUnitOnly(parsedNumber, refreshFromDataProvider);
           TransferResult transferResult = this.UnitMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
           int? countSuccessful = transferResult.CountSuccessful;
           // Exactly one clean success loads and caches the unit; any other outcome only logs a
           // warning before the lookup below.
           if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && countSuccessful.GetValueOrDefault() == 1 && countSuccessful.HasValue)
-            this.AddUnitToCache(result);
+            this.AddUnitToCache(parsedNumber);
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetUnitByNumber, Namespace.TraceCategory, "Unit does not exist in SDD-Data! UnitNumber: {0}", new object[1]
             {
-              result
+              parsedNumber
             });
         }
-        if (this.UnitNumberCache.ContainsKey(result))
+        if (this.UnitNumberCache.ContainsKey(parsedNumber))
         {
-          IUnit gotFromCache = this.UnitNumberCache[result];
+          IUnit gotFromCache = this.UnitNumberCache[parsedNumber];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetUnitByNumber, Namespace.TraceCategory, "Use Unit from Cache UnitNumber: {0}", new object[1]
           {
-            result
+            parsedNumber
           });
           return gotFromCache;
         }
         // Throws when the store has no unit with this number, including after a transfer that
         // found nothing.
-        return this.AddUnitToCache(result);
+        return this.AddUnitToCache(parsedNumber);
       }
     }
 
@@ -1512,15 +1512,15 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         this.ClearClerkCache();
         foreach (IClerk clerk in allClerks)
         {
-          Guid result;
+          Guid parsedGuid;
           // One unparseable Guid aborts the loop with an exception, leaving only the clerks added
           // before it in the cache.
-          if (!Guid.TryParse(clerk.Guid, out result))
+          if (!Guid.TryParse(clerk.Guid, out parsedGuid))
             throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid ClerkGuid: {0}", clerk.Guid)));
           // When the provider returns the same Guid twice, the first clerk is kept and later ones
           // are ignored.
-          if (!this.ClerkSddCache.ContainsKey(result))
-            this.ClerkSddCache.Add(result, clerk);
+          if (!this.ClerkSddCache.ContainsKey(parsedGuid))
+            this.ClerkSddCache.Add(parsedGuid, clerk);
         }
       }
     }
@@ -1536,33 +1536,33 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // A null or empty Guid yields the shared empty clerk; other unparseable text throws.
         if (string.IsNullOrEmpty(guid))
           return this.EmptyClerk;
-        Guid result;
-        if (!Guid.TryParse(guid, out result))
+        Guid parsedGuid;
+        if (!Guid.TryParse(guid, out parsedGuid))
           throw TraceEvent.TraceException(new DmsAppComponentsBusinessException(string.Format("Invalid Value: ClerkGuid: {0}", guid)));
         IClerk clerk;
-        if (!this.ClerkSddCache.ContainsKey(result))
+        if (!this.ClerkSddCache.ContainsKey(parsedGuid))
         {
           // A miss always queries the provider; nothing is marked beforehand, so a clerk the
           // provider cannot find is requested again on every call.
-          clerk = this.LawyerDataProvider.GetClerkByGuid(formatTypeResponsibleEmployeeOrPartner, result);
+          clerk = this.LawyerDataProvider.GetClerkByGuid(formatTypeResponsibleEmployeeOrPartner, parsedGuid);
           // The Guid check compares with the caller's original string; a null or mismatching
           // answer is logged but not cached.
           if (clerk != null && clerk.Guid.GuidEquals(guid))
-            this.ClerkSddCache.Add(result, clerk);
+            this.ClerkSddCache.Add(parsedGuid, clerk);
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetClerkByGuidFromDataProvider, Namespace.TraceCategory, "Clerk does not exist in SDD-Data! ClerkGuid: {0}", new object[1]
             {
-              result
+              parsedGuid
             });
         }
         else
         {
           // Entries filled by InitAllClerksFromDataProvider or by earlier single lookups are
           // served here without contacting the provider.
-          clerk = this.ClerkSddCache[result];
+          clerk = this.ClerkSddCache[parsedGuid];
           DmsRecorder.RecordInformation(Reasons.Service, MasterDataTransferCacheManagerModule.GetClerkByGuidFromDataProvider, Namespace.TraceCategory, "Use Clerk from Cache ClerkGuid: {0}", new object[1]
           {
-            result
+            parsedGuid
           });
         }
         // Returns the cached clerk or whatever the provider returned on a miss, which may be null
