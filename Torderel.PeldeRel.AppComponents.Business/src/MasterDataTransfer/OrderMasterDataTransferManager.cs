@@ -229,8 +229,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 							return transferResult;
 						}
 
-						var result1 = this.TransferSingleOrder(waitingDialog, dataTransferOptions, dataTransferOptions.FilterOrders.SearchYearNumber, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
-						transferResult.AddResult(result1);
+						var singleOrderResult = this.TransferSingleOrder(waitingDialog, dataTransferOptions, dataTransferOptions.FilterOrders.SearchYearNumber, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
+						transferResult.AddResult(singleOrderResult);
 						return transferResult;
 					}
 
@@ -293,13 +293,13 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 						}
 
 						var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_SingleTransfer_Progress", "Torderel.PeldeRel.AppComponents.Resources");
-						var result1 = this.TransferOrder(waitingDialog, dataTransferOptions, waitingSubText, orderDataReaderClient, refreshReferencedDataFromDataProvider, dataTransferResult);
+						var clientOrderResult = this.TransferOrder(waitingDialog, dataTransferOptions, waitingSubText, orderDataReaderClient, refreshReferencedDataFromDataProvider, dataTransferResult);
 
-						transferResult.AddResult(result1);
+						transferResult.AddResult(clientOrderResult);
 
 						// After a successful Client transfer, the Manage reader is never opened
 						// for the same year number.
-						if (result1.ResultCode == ResultCode.Successful)
+						if (clientOrderResult.ResultCode == ResultCode.Successful)
 						{
 							workContinuationAllowed = true;
 						}
@@ -325,11 +325,11 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 						}
 
 						var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_SingleTransfer_Progress", "Torderel.PeldeRel.AppComponents.Resources");
-						var result1 = this.TransferOrder(waitingDialog, dataTransferOptions, waitingSubText, orderDataReaderManage, refreshReferencedDataFromDataProvider, dataTransferResult);
+						var manageOrderResult = this.TransferOrder(waitingDialog, dataTransferOptions, waitingSubText, orderDataReaderManage, refreshReferencedDataFromDataProvider, dataTransferResult);
 
-						transferResult.AddResult(result1);
+						transferResult.AddResult(manageOrderResult);
 
-						if (result1.ResultCode == ResultCode.Successful)
+						if (manageOrderResult.ResultCode == ResultCode.Successful)
 						{
 							workContinuationAllowed = true;
 						}						
@@ -369,8 +369,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					if (dataTransferOptions.FilterOrders.NoFilter)
 					{
 						this.ProtocolMasterDataTransferManager.HeaderObject("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_Order_Header_All", 0);
-						var tmpTransferResult1 = this.TransferAllOrders(waitingDialog, formatTypeResponsibleEmployeeOrPartner, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
-						transferResult.AddResult(tmpTransferResult1);
+						var allOrdersResult = this.TransferAllOrders(waitingDialog, formatTypeResponsibleEmployeeOrPartner, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
+						transferResult.AddResult(allOrdersResult);
 					}
 					else
 					{
@@ -378,8 +378,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 						{
 							this.ProtocolMasterDataTransferManager.HeaderObject("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_Order_Header_OrderYear", 0, dataTransferOptions.FilterOrders.FilterOrderYear.Value);
 							var year = dataTransferOptions.FilterOrders.FilterOrderYear.Value;
-							var tmpTransferResult0 = this.TransferAllOrderFilterOrderYear(waitingDialog, formatTypeResponsibleEmployeeOrPartner, year, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
-							transferResult.AddResult(tmpTransferResult0);
+							var orderYearResult = this.TransferAllOrderFilterOrderYear(waitingDialog, formatTypeResponsibleEmployeeOrPartner, year, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
+							transferResult.AddResult(orderYearResult);
 						}
 
 						// Cancellation or a stopping result is checked only between the first
@@ -393,8 +393,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 						if (dataTransferOptions.FilterOrders.ChangesSinceLastTransfer)
 						{
 							this.ProtocolMasterDataTransferManager.HeaderObject("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_Order_Header_Changed", 0);
-							var transferResult2 = this.TransferChangedOrders(waitingDialog, formatTypeResponsibleEmployeeOrPartner, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
-							transferResult.AddResult(transferResult2);
+							var changedOrdersResult = this.TransferChangedOrders(waitingDialog, formatTypeResponsibleEmployeeOrPartner, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
+							transferResult.AddResult(changedOrdersResult);
 						}
 
 						if (!transferResult.CheckContinueWorkAllowed())
@@ -405,8 +405,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 						if (dataTransferOptions.FilterOrders.ReferencingCaseFile)
 						{
 							this.ProtocolMasterDataTransferManager.HeaderObject("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_Order_Header_HavingCaseFile", 0);
-							var transferResult3 = this.TransferAllOrderFilterHavingCaseFile(waitingDialog, formatTypeResponsibleEmployeeOrPartner, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
-							transferResult.AddResult(transferResult3);
+							var havingCaseFileResult = this.TransferAllOrderFilterHavingCaseFile(waitingDialog, formatTypeResponsibleEmployeeOrPartner, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
+							transferResult.AddResult(havingCaseFileResult);
 						}
 
 						if (!transferResult.CheckContinueWorkAllowed())
@@ -421,8 +421,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 						if (dataTransferOptions.FilterOrders.ReferencingClient && dataTransferOptions.FilterOrders.SearchClientGuid != Guid.Empty)
 						{
 							this.ProtocolMasterDataTransferManager.HeaderObject("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_Order_Header_All", 0);
-							var transferResult5 = this.TransferOrdersReferencingClient(waitingDialog, formatTypeResponsibleEmployeeOrPartner, dataTransferOptions.FilterOrders.SearchClientGuid, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
-							transferResult.AddResult(transferResult5);
+							var clientOrdersResult = this.TransferOrdersReferencingClient(waitingDialog, formatTypeResponsibleEmployeeOrPartner, dataTransferOptions.FilterOrders.SearchClientGuid, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
+							transferResult.AddResult(clientOrdersResult);
 						}
 
 						// The list filters run only when their list is non-null and holds at least
@@ -631,8 +631,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_AllClient_Progress", "Torderel.PeldeRel.AppComponents.Resources");
 					var protokolHeaderText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderClient_Header", "Torderel.PeldeRel.AppComponents.Resources");
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);
 				}
 
 				// When the Client pass leaves a result that forbids continuing, the method returns
@@ -648,8 +648,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_AllManage_Progress", "Torderel.PeldeRel.AppComponents.Resources");
 					var protokolHeaderText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderManage_Header", "Torderel.PeldeRel.AppComponents.Resources");
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);
 				}
 
 				// The completion timestamp is written only by this full transfer, and only when
@@ -679,8 +679,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
 					var protokolHeaderText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderClient_Header", "Torderel.PeldeRel.AppComponents.Resources");
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);
 				}
 
 				if (!transferResult.CheckContinueWorkAllowed())
@@ -696,8 +696,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
 					var protokolHeaderText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderManage_Header", "Torderel.PeldeRel.AppComponents.Resources");
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);
 				}
 
 				return transferResult;
@@ -719,8 +719,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_AllClientHavingCaseFile_Progress", "Torderel.PeldeRel.AppComponents.Resources");
 					var protokolHeaderText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderClient_Header", "Torderel.PeldeRel.AppComponents.Resources");
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);
 				}
 
 				return transferResult;
@@ -744,8 +744,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_AllClientChanged_Progress", "Torderel.PeldeRel.AppComponents.Resources");
 					var protokolHeaderText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderClient_Header", "Torderel.PeldeRel.AppComponents.Resources");
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);
 				}
 
 				if (!transferResult.CheckContinueWorkAllowed())
@@ -759,8 +759,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_AllManageChanged_Progress", "Torderel.PeldeRel.AppComponents.Resources");
 					var protokolHeaderText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderManage_Header", "Torderel.PeldeRel.AppComponents.Resources");
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);
 				}
 
 				return transferResult;
@@ -795,8 +795,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
 					var protokolHeaderText = string.Format(this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderClient_Header_HavingSpecificClient", "Torderel.PeldeRel.AppComponents.Resources"), clientBez);
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);					
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);					
 				}
 
 				if (!transferResult.CheckContinueWorkAllowed())
@@ -812,8 +812,8 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
 					var protokolHeaderText = string.Format(this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Protocol_OrderManage_Header_HavingSpecificClient", "Torderel.PeldeRel.AppComponents.Resources"), clientBez);
 
-					var tmpTransferResult1 = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
-					transferResult.AddResult(tmpTransferResult1);					
+					var ordersResult = this.TransferOrders(waitingDialog, protokolHeaderText, waitingSubText, orderDataReader, refreshReferencedDataFromDataProvider, dataTransferResult);
+					transferResult.AddResult(ordersResult);					
 				}
 
 				return transferResult;
@@ -857,14 +857,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					// A null dialog is passed so the nested call can neither overwrite this
 					// progress text nor react to cancellation itself; cancellation is checked at
 					// the top of this loop instead.
-					var result1 = this.TransferSingleOrder(null, dataTransferOptions, yearNumber, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
+					var singleOrderResult = this.TransferSingleOrder(null, dataTransferOptions, yearNumber, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
 
-					if (result1.ResultCode == ResultCode.Successful)
+					if (singleOrderResult.ResultCode == ResultCode.Successful)
 					{
 						countSuccessful++;
 					}
 
-					transferResult.AddResult(result1);
+					transferResult.AddResult(singleOrderResult);
 				}
 
 				// Example: five year numbers, four of them successful, are protocolled as four of
@@ -905,9 +905,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					this.SetWaitingSubText(waitingDialog, string.Format(" {0} {1} von {2}", waitingSubText, actualWork, countCaseFiles));
 					// A null dialog is passed here as well, so only this loop updates progress and
 					// checks cancellation.
-					var result1 = this.TransferOrdersReferencingClient(null, formatTypeResponsibleEmployeeOrPartner, clientGuid, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
+					var clientOrdersResult = this.TransferOrdersReferencingClient(null, formatTypeResponsibleEmployeeOrPartner, clientGuid, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
 
-					transferResult.AddResult(result1);
+					transferResult.AddResult(clientOrdersResult);
 				}
 
 				return transferResult;
