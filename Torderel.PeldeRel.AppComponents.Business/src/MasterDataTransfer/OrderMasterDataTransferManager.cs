@@ -833,16 +833,16 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 				var searchYearNumberList = dataTransferOptions.FilterOrders.SearchYearNumberList;
 				// The list is turned into an array once, so the count and the loop see the same
 				// entries.
-				var searchYearNumberListCount = searchYearNumberList.ToArray();
+				var searchYearNumbers = searchYearNumberList.ToArray();
 
 				int actualWork = 0;
 
-				var countCaseFiles = searchYearNumberListCount.Count();
+				var countYearNumbers = searchYearNumbers.Count();
 				var countSuccessful = 0;
 
 				var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_AllClientSpecificYearNumbers_Progress", "Torderel.PeldeRel.AppComponents.Resources");
 
-				foreach (var yearNumber in searchYearNumberListCount)
+				foreach (var yearNumber in searchYearNumbers)
 				{
 					if (this.CheckWaitingCanceled(waitingDialog, transferResult))
 					{
@@ -853,7 +853,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
 					// Progress is shown as the resource text followed by position and total, for
 					// example " text 3 von 10" for the third of ten year numbers.
-					this.SetWaitingSubText(waitingDialog, string.Format(" {0} {1} von {2}", waitingSubText, actualWork, countCaseFiles));
+					this.SetWaitingSubText(waitingDialog, string.Format(" {0} {1} von {2}", waitingSubText, actualWork, countYearNumbers));
 					// A null dialog is passed so the nested call can neither overwrite this
 					// progress text nor react to cancellation itself; cancellation is checked at
 					// the top of this loop instead.
@@ -869,7 +869,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
 				// Example: five year numbers, four of them successful, are protocolled as four of
 				// five. After a cancellation the total still counts the whole list.
-				this.ProtocolMasterDataTransferManager.ProtokollAndSetCounts(OpCodes.OrderMasterDataTransferManagerModule.TransferOrdersForYearNumbers, Namespace.TraceCategory, transferResult, countSuccessful, countCaseFiles, "Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_MultipleOrder");
+				this.ProtocolMasterDataTransferManager.ProtokollAndSetCounts(OpCodes.OrderMasterDataTransferManagerModule.TransferOrdersForYearNumbers, Namespace.TraceCategory, transferResult, countSuccessful, countYearNumbers, "Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_MultipleOrder");
 				return transferResult;
 			}
 		}
@@ -885,15 +885,15 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 				var transferResult = new TransferResult();
 
 				var searchClientGuidList = dataTransferOptions.FilterOrders.SearchClientGuidList;
-				var searchClientGuidListCount = searchClientGuidList.ToArray();
+				var searchClientGuids = searchClientGuidList.ToArray();
 
 				int actualWork = 0;
 
-				var countCaseFiles = searchClientGuidListCount.Count();
+				var countClients = searchClientGuids.Count();
 
 				var waitingSubText = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_Order_Write_AllReferencingClientGuids_Progress", "Torderel.PeldeRel.AppComponents.Resources");
 
-				foreach (var clientGuid in searchClientGuidListCount)
+				foreach (var clientGuid in searchClientGuids)
 				{
 					if (this.CheckWaitingCanceled(waitingDialog, transferResult))
 					{
@@ -902,7 +902,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
 					actualWork++;
 
-					this.SetWaitingSubText(waitingDialog, string.Format(" {0} {1} von {2}", waitingSubText, actualWork, countCaseFiles));
+					this.SetWaitingSubText(waitingDialog, string.Format(" {0} {1} von {2}", waitingSubText, actualWork, countClients));
 					// A null dialog is passed here as well, so only this loop updates progress and
 					// checks cancellation.
 					var clientOrdersResult = this.TransferOrdersReferencingClient(null, formatTypeResponsibleEmployeeOrPartner, clientGuid, dataTransferOptions.RefreshReferencedDataFromDataProvider, dataTransferResult);
