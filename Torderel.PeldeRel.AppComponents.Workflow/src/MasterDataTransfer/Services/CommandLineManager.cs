@@ -665,14 +665,14 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.Services
                             recorderScope.SetScopeReturnValue(false);
                             return false;
                         }
-                        var rx34 = new Regex("^(ALLEAKTIVENAUFTRAEGE|ALLEAKTIVEN)$", RegexOptions.IgnoreCase);
-                        if (rx34.IsMatch(parameters[2]))
+                        var yearKeywordRx = new Regex("^(ALLEAKTIVENAUFTRAEGE|ALLEAKTIVEN)$", RegexOptions.IgnoreCase);
+                        if (yearKeywordRx.IsMatch(parameters[2]))
                         {
                             // The year must be exactly four ASCII digits starting with 1 or 2, so
                             // 1000 to 2999 are accepted. "2019" passes, while "19", "3001" and
                             // "02019" fail; the year is not compared with the current date.
-                            var yearRx3 = new Regex(@"^[1-2][0-9]{3}$");
-                            valid = yearRx3.IsMatch(parameters[3]);
+                            var yearRx = new Regex(@"^[1-2][0-9]{3}$");
+                            valid = yearRx.IsMatch(parameters[3]);
                             recorderScope.RecordInformation("Year: {0} Result: {1}", parameters[3], valid);
                         }
                         if (!valid)
