@@ -385,8 +385,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
             var bezResource = ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleAddressorOrRecipient", "Torderel.PeldeRel.AppComponents.Resources");
 
-            var bez = string.Format(bezResource, dto.Number);
-            return bez;
+            return string.Format(bezResource, dto.Number);
         }
 
         /// <summary>
@@ -402,8 +401,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
             var bezResource = ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleAddressorOrRecipientIndiv", "Torderel.PeldeRel.AppComponents.Resources");
 
-            var bez = string.Format(bezResource, dto.Number);
-            return bez;
+            return string.Format(bezResource, dto.Number);
         }
 
         /// <summary>

@@ -776,8 +776,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             // string.Format inserts the GUID's default text form, 32 hex digits with hyphens, into
             // the placeholder of the item-name resource.
             string resourceFormat = ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleCaseFile", "Torderel.PeldeRel.AppComponents.Resources");
-            string result = string.Format(resourceFormat, caseFileGuid);
-            return result;
+            return string.Format(resourceFormat, caseFileGuid);
         }
 
         private string GetBez(FilterCaseFiles filter)
@@ -1357,8 +1356,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             // case file.
             using (DmsRecorder.RecordScope(Reasons.Diagnostic, OpCodes.CaseFileMasterDataTransferManagerModule.GetCaseFileByNumberWithGuids, Namespace.TraceCategory, this))
             {
-                ICaseFile result = CaseFilePersistenceService.GetCaseFileByNumber(number);
-                return result;
+                return CaseFilePersistenceService.GetCaseFileByNumber(number);
             }
         }
 

@@ -268,8 +268,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                     // unless the property holds another value. For example, a stored 0 or 2 both
                     // give false and select the row-by-row path.
                     int transferProperty = PropertyPersistenceService.GetProperty("TransClientXml", 1);
-                    var result = transferProperty == 1;
-                    return result;
+                    return transferProperty == 1;
                 }
                 catch (Exception e)
                 {
@@ -297,8 +296,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 {
                     // The package size defaults to 10000 clients. The value is used unchanged both
                     // as list capacity and as the threshold at which a package is saved.
-                    int packageSizeProperty = PropertyPersistenceService.GetProperty("ClientPackSizeXml", 10000);
-                    return packageSizeProperty;
+                    return PropertyPersistenceService.GetProperty("ClientPackSizeXml", 10000);
                 }
                 catch (Exception e)
                 {
@@ -753,8 +751,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             // Builds the protocol name for a guid that was requested but not returned, by filling
             // the single-client resource template with the guid.
             var resourceTemplate = ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleClient", "Torderel.PeldeRel.AppComponents.Resources");
-            var bez = string.Format(resourceTemplate, clientGuid);
-            return bez;
+            return string.Format(resourceTemplate, clientGuid);
         }
 
         private string GetBez(FilterClients filter)
@@ -1341,9 +1338,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             {
                 // Returns the stored DMS client, or null when none exists, which SaveClientToDms
                 // treats as an insert.
-                var client = ClientPersistenceService.GetClientByGuid(guid);
-
-                return client;
+                return ClientPersistenceService.GetClientByGuid(guid);
             }
         }
 

@@ -137,8 +137,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             // Unlike company, client and case file, a unit has no fallback value: only Number is
             // ever inserted.
             var frmtString = resourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleUnit", "Torderel.PeldeRel.AppComponents.Resources");
-            var bez = string.Format(frmtString, dto.Number);
-            return bez;
+            return string.Format(frmtString, dto.Number);
         }
 
         /// <summary>
@@ -162,8 +161,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             }
 
             var frmtString = resourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleInboundDocumentType", "Torderel.PeldeRel.AppComponents.Resources");
-            var bez = string.Format(frmtString, dto.Number);
-            return bez;
+            return string.Format(frmtString, dto.Number);
         }
 
         /// <summary>
@@ -187,8 +185,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             }
 
             var frmtString = resourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleInboundType", "Torderel.PeldeRel.AppComponents.Resources");
-            var bez = string.Format(frmtString, dto.Name);
-            return bez;
+            return string.Format(frmtString, dto.Name);
         }
 
         /// <summary>
@@ -211,8 +208,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             }
 
             var frmtString = resourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleOutboundDocumentType", "Torderel.PeldeRel.AppComponents.Resources");
-            var bez = string.Format(frmtString, dto.Number);
-            return bez;
+            return string.Format(frmtString, dto.Number);
         }
 
         /// <summary>
@@ -236,8 +232,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             }
 
             var frmtString = resourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleOutboundType", "Torderel.PeldeRel.AppComponents.Resources");
-            var bez = string.Format(frmtString, dto.Name);
-            return bez;
+            return string.Format(frmtString, dto.Name);
         }
     }
 }

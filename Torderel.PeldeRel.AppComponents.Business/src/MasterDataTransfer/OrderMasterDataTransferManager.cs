@@ -926,9 +926,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 			}
 
 			var bezFormat = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleOrder", "Torderel.PeldeRel.AppComponents.Resources");
-			var bez = string.Format(bezFormat, yearNumber);
-
-			return bez;
+			return string.Format(bezFormat, yearNumber);
 		}
 
 		/// <summary>
@@ -943,9 +941,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 			}
 
 			var bezFormat = this.ResourceDataManager.Get<string>("Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_SingleOrder", "Torderel.PeldeRel.AppComponents.Resources");
-			var bez = string.Format(bezFormat, order.YearNumber);
-
-			return bez;
+			return string.Format(bezFormat, order.YearNumber);
 		}
 
 		/// <summary>

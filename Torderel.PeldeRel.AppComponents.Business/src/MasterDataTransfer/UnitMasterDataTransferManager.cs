@@ -521,9 +521,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
             // The searched number fills the template's placeholder; for example, number 42 formats
             // the single-unit template with 42.
-            string singleUnit = string.Format(singleUnitTemplate, filter.SearchUnitNumber);
-
-            return singleUnit;
+            return string.Format(singleUnitTemplate, filter.SearchUnitNumber);
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.Comparer
                 b = null;
             }
 
-            var equals = string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
-            return equals;
+            return string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         }
     }
 }
