@@ -245,8 +245,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.Microparts
 		/// <returns>Always True</returns>
 		public bool SetTitle(string strTitle)
 		{
-			bool blnResult = true;
-			return blnResult;
+			return true;
 		}
 
 		public void SetResolveHint(string resolveHint)
