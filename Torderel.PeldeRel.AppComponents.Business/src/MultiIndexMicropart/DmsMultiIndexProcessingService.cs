@@ -329,8 +329,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart {
                 }
                 // ProgressHandler is read here, when the delegate runs, so it is whichever handler
                 // is current at that moment.
-                IReadOnlyCollection<MultiIndexResultDocument> resultList = this.BackendService.ExecuteMultiIndexing(innerFieldList, ProgressHandler, cancellationToken);
-                return resultList;
+                return this.BackendService.ExecuteMultiIndexing(innerFieldList, ProgressHandler, cancellationToken);
             }, fieldList, cancellationToken);
 
             // Each continuation runs for one outcome only and is posted to the synchronization

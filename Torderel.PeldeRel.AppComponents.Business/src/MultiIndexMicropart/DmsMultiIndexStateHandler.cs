@@ -99,8 +99,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
         // A new dictionary is built on every read, so the result is a snapshot: groups or fields
         // added later are missing from it, while the field objects inside it are the same
         // instances the groups hold.
-        IReadOnlyDictionary<string, MultiIndexValueField> returnValue = MapValueFieldGroupsToDictionary();
-        return returnValue;
+        return MapValueFieldGroupsToDictionary();
       }
     }
 
@@ -361,8 +360,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
     private string GetGroupName(MultiIndexValueFieldGroup valueFieldGroup)
     {
       // Example: a GroupName of null or "" gives "<keine Angabe>", and "Adresse" stays "Adresse".
-      string groupName = string.IsNullOrEmpty(valueFieldGroup.GroupName) == true ? "<keine Angabe>" : valueFieldGroup.GroupName;
-      return groupName;
+      return string.IsNullOrEmpty(valueFieldGroup.GroupName) == true ? "<keine Angabe>" : valueFieldGroup.GroupName;
     }
 
     /// <summary>
@@ -477,8 +475,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
 
       // Dictionary implements IReadOnlyDictionary in .NET 4.5, so the cast returns the same
       // object.
-      IReadOnlyDictionary<string, MultiIndexValueField> returnValue = dictionaryReturnValue as IReadOnlyDictionary<string, MultiIndexValueField>;
-      return returnValue;
+      return dictionaryReturnValue as IReadOnlyDictionary<string, MultiIndexValueField>;
     }
 
     /// <summary>

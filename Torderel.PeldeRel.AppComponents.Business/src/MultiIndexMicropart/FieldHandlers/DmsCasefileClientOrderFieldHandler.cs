@@ -915,9 +915,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
       {
         // A List is used on purpose: the later casts to ICollection<MultiIndexValueField> need a
         // collection that can be cleared and added to, and List implements it.
-        var resultGroup = new MultiIndexValueFieldGroup { GroupName = this.SetGroupNameFromCurrentField(currentField), ValueFields = new List<MultiIndexValueField> { currentField } };
-
-        return resultGroup;
+        return new MultiIndexValueFieldGroup { GroupName = this.SetGroupNameFromCurrentField(currentField), ValueFields = new List<MultiIndexValueField> { currentField } };
       }
     }
 

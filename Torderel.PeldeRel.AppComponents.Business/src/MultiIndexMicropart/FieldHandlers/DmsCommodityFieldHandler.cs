@@ -249,8 +249,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                 // The group starts with the current field and a concrete List, so the ICollection
                 // cast in AddDependentField succeeds and the dependent fields can be appended
                 // after it.
-                var fieldGroup = new MultiIndexValueFieldGroup { GroupName = TableName, ValueFields = new List<MultiIndexValueField>() { currentField }, ReplaceExistingGroup = true };
-                return fieldGroup;
+                return new MultiIndexValueFieldGroup { GroupName = TableName, ValueFields = new List<MultiIndexValueField>() { currentField }, ReplaceExistingGroup = true };
             }
         }
 

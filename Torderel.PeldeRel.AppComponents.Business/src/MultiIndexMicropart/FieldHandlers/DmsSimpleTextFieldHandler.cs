@@ -234,9 +234,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
 
             // A null or empty display name falls back to the fixed name Datum; the result comes
             // straight from the full-date validator.
-            Boolean result = FullDateValidator.ValidateFieldValue(field, fieldValue, !String.IsNullOrEmpty(dateFieldName) ? dateFieldName : "Datum", inFuture);
-
-            return result;
+            return FullDateValidator.ValidateFieldValue(field, fieldValue, !String.IsNullOrEmpty(dateFieldName) ? dateFieldName : "Datum", inFuture);
         }
     }
 }
