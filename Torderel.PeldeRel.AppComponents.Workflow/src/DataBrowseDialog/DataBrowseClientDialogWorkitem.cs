@@ -276,9 +276,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                 return null;
             }
 
-            var dataTransferObject = ReadClientDtoFromBrowseObject(browseClient);
-
-            return dataTransferObject;
+            return ReadClientDtoFromBrowseObject(browseClient);
         }
 
         private object ReadClientDtoFromBrowseObject(object selectedData)
@@ -286,9 +284,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             var reader = Services.Get<IDataBrowseClientReader>();
             // Returns null when the reader service is missing; otherwise the reader resolves the
             // client object for the browse row.
-            var client = reader?.ReadClientByBrowseClient(selectedData as IBrowseClient);
-
-            return client;
+            return reader?.ReadClientByBrowseClient(selectedData as IBrowseClient);
         }
 
         private ISmartPartInfo GetLayoutInfo()
