@@ -414,8 +414,6 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 							return transferResult;
 						}
 
-						var _ = dataTransferOptions.FilterOrders.ReferencingSelectedCaseFile;
-
 						// The single-client filter runs only when a non-empty client Guid was
 						// supplied.
 						if (dataTransferOptions.FilterOrders.ReferencingClient && dataTransferOptions.FilterOrders.SearchClientGuid != Guid.Empty)
