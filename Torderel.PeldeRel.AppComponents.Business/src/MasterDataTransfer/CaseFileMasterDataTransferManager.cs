@@ -1448,7 +1448,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                     // other value, such as 0 or 2, selects per-file saving. A read failure is
                     // wrapped in a business exception, which leaves TransferCaseFiles after the
                     // first package is read but before any file is written.
-                    int propValue = PropertyPersistenceService.GetProperty("TransCaseFileXml", 1);
+                    int propValue = PropertyPersistenceService.GetProperty("TransCaseFileXml", MasterDataTransferConsts.TransferCaseFileXmlDefault);
                     bool useXmlMode = (propValue == 1);
                     recordScope.SetScopeReturnValue(useXmlMode);
                     return useXmlMode;
@@ -1473,7 +1473,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                     // Group size for one XML document and one SaveCaseFiles call, with 10000
                     // passed as the default argument. See the grouping in TransferCaseFiles for
                     // how the value is applied.
-                    int propValue = PropertyPersistenceService.GetProperty("CaseFilePackSizeXml", 10000);
+                    int propValue = PropertyPersistenceService.GetProperty("CaseFilePackSizeXml", MasterDataTransferConsts.DefaultCaseFilePackSizeXml);
                     recordScope.SetScopeReturnValue(propValue);
                     return propValue;
                 }
@@ -1497,7 +1497,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                     // Package size passed to every package reader, with 50000 as the default
                     // argument. A read failure is wrapped the same way as for the XML settings and
                     // stops the transfer before any reader is opened.
-                    int propValue = PropertyPersistenceService.GetProperty("CaseFilePackSize", 50000);
+                    int propValue = PropertyPersistenceService.GetProperty("CaseFilePackSize", MasterDataTransferConsts.AverageCaseFilePackSize);
                     recordScope.SetScopeReturnValue(propValue);
                     return propValue;
                 }

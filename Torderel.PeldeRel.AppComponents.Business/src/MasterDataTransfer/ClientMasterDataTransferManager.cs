@@ -267,7 +267,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                     // The stored switch is read with 1 as the default, so XML packages are used
                     // unless the property holds another value. For example, a stored 0 or 2 both
                     // give false and select the row-by-row path.
-                    int transferProperty = PropertyPersistenceService.GetProperty("TransClientXml", 1);
+                    int transferProperty = PropertyPersistenceService.GetProperty("TransClientXml", MasterDataTransferConsts.TransferClientXmlDefault);
                     return transferProperty == 1;
                 }
                 catch (Exception e)
@@ -296,7 +296,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 {
                     // The package size defaults to 10000 clients. The value is used unchanged both
                     // as list capacity and as the threshold at which a package is saved.
-                    return PropertyPersistenceService.GetProperty("ClientPackSizeXml", 10000);
+                    return PropertyPersistenceService.GetProperty("ClientPackSizeXml", MasterDataTransferConsts.DefaultClientPackSizeXml);
                 }
                 catch (Exception e)
                 {

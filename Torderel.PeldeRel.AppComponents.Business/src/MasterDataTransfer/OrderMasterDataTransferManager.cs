@@ -465,7 +465,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 				{
 					// The stored value is read with 1 as its second argument, and XML package mode
 					// is chosen only when the value equals exactly 1.
-					var transferXml = this.PropertyPersistenceService.GetProperty("TransOrderXml", 1);
+					var transferXml = this.PropertyPersistenceService.GetProperty("TransOrderXml", MasterDataTransferConsts.TransferOrderXmlDefault);
 
 					var result = transferXml == 1;
 					scope.SetScopeReturnValue(result);
@@ -498,7 +498,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 					// The number of orders collected before each XML save, read with 10000 as its
 					// second argument. A value of 0 makes every order a package of its own,
 					// because the full check in TransferOrders is true after the first add.
-					var packageSizeXml = this.PropertyPersistenceService.GetProperty("OrderPackSizeXml", 10000);
+					var packageSizeXml = this.PropertyPersistenceService.GetProperty("OrderPackSizeXml", MasterDataTransferConsts.DefaultOrderPackSizeXml);
 
 					scope.SetScopeReturnValue(packageSizeXml);
 					return packageSizeXml;
