@@ -497,7 +497,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 // is also stamped with the modify user "transfer" and index state 0, on insert and
                 // update alike.
                 target.SysModifyUser = "transfer";
-                target.SysIndexState = 0;
+                target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
                 target.Number = source.Number;
                 target.Name = source.Name;
             }

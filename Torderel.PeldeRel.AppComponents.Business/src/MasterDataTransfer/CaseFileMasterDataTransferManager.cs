@@ -1375,7 +1375,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 // Every written reference is marked as modified by "transfer" and has
                 // SysIndexState reset to 0 before the data fields are copied.
                 target.SysModifyUser = "transfer";
-                target.SysIndexState = 0;
+                target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
                 TransferCaseFileReferenceData(target, source);
             }
@@ -1398,7 +1398,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 // assigned as object references, taken from the source after
                 // SetActualReferencedDataAndDefaults resolved them.
                 target.SysModifyUser = "transfer";
-                target.SysIndexState = 0;
+                target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
                 // The reference fields go through the same helper as in
                 // SetRelevantDataToCaseFileReference, so both paths copy an identical field set.

@@ -1236,7 +1236,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                             var insertClientGroup = DmsServiceProvider.GetDto<IClientGroup>();
                             insertClientGroup.Name = clientGroupName;
                             insertClientGroup.SysModifyUser = "transfer";
-                            insertClientGroup.SysIndexState = 0;
+                            insertClientGroup.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
                             ClientGroupPersistenceService.InsertClientGroup(insertClientGroup);
                         }
                     }
@@ -1409,7 +1409,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 // transfer modifier and index state 0. The plain fields are copied first, then the
                 // three reference objects.
                 target.SysModifyUser = "transfer";
-                target.SysIndexState = 0;
+                target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
                 // set client data
                 TransferClientData(target, source);

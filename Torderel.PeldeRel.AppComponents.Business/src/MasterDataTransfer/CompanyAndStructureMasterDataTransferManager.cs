@@ -867,7 +867,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             target.SysModifyUser = "transfer";
             // SysIndexState is reset to 0 on every merged child; the subject group and cost centre
             // copies below do the same.
-            target.SysIndexState = 0;
+            target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
             target.Guid = source.Guid;
             target.Number = source.Number;
             target.Name = source.Name;
@@ -877,7 +877,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         private void TranserRelevantSubjectGroupData(ISubjectGroup target, ISubjectGroup source)
         {
             target.SysModifyUser = "transfer";
-            target.SysIndexState = 0;
+            target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
             target.Guid = source.Guid;
             target.Number = source.Number;
             target.Name = source.Name;
@@ -887,7 +887,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         private void TranserRelevantCostCentreData(ICostCentre target, ICostCentre source)
         {
             target.SysModifyUser = "transfer";
-            target.SysIndexState = 0;
+            target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
             target.Guid = source.Guid;
             target.Number = source.Number;
             target.Name = source.Name;

@@ -724,7 +724,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 				// Every write stamps the same literal modify user and resets SysIndexState to 0,
 				// whether the record is updated or inserted.
 				target.SysModifyUser = "trafoguidid";
-				target.SysIndexState = 0;
+				target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
 				if (!ignoreIdentifier)
 				{
@@ -843,7 +843,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 			// Has no argument guards and writes into target.Company, so it relies on that
 			// reference being non-null on both fetched records and fresh DTOs.
 			target.SysModifyUser = "trafoguidid";
-			target.SysIndexState = 0;
+			target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
 			// The same identifier rule as for companies: only inserts copy the source identifier.
 			if (!ignoreIdentifier)
@@ -956,7 +956,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 			// Also relies on target.Company being non-null, and copies the parent fields from the
 			// saved DMS company.
 			target.SysModifyUser = "trafoguidid";
-			target.SysIndexState = 0;
+			target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
 			if (!ignoreIdentifier)
 			{
@@ -1064,7 +1064,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 			// Also relies on target.Company being non-null, and copies the parent fields from the
 			// saved DMS company.
 			target.SysModifyUser = "trafoguidid";
-			target.SysIndexState = 0;
+			target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
 			if (!ignoreIdentifier)
 			{

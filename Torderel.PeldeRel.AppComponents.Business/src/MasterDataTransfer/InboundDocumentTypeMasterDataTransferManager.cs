@@ -337,7 +337,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // Every transferred row gets the fixed modify user "transfer" and index state 0 instead of
         // values from the source.
         target.SysModifyUser = @"transfer";
-        target.SysIndexState = 0;
+        target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
         // Only these four fields come from the source; the Guid is carried over so the stored row
         // keeps the source's identity.
         target.FriCheck = source.FriCheck;

@@ -287,7 +287,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 Guard.ArgumentNotNull(source, "source");
 
                 target.SysModifyUser = "transfer";
-                target.SysIndexState = 0;
+                target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
                 target.Name = source.Name;
                 target.Active = source.Active;
                 target.Guid = source.Guid;

@@ -1352,7 +1352,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 				// Every inserted or updated order gets the fixed modifier "transfer" and an index
 				// state of 0.
 				target.SysModifyUser = "transfer";
-				target.SysIndexState = 0;
+				target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
 				// Eigentlichen Datenfelder
 				this.TransferOrderData(target, source);

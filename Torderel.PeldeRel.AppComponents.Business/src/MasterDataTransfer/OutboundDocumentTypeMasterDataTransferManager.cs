@@ -304,7 +304,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         Guard.ArgumentNotNull(source, "source");
 
         target.SysModifyUser = "transfer";
-        target.SysIndexState = 0;
+        target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
         target.Number = source.Number;
         target.Name = source.Name;

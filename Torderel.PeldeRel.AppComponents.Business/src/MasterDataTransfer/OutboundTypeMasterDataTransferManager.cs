@@ -331,7 +331,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // The modify user is fixed to "transfer" and the index state to 0 for every transferred
         // row, regardless of the source.
         target.SysModifyUser = @"transfer";
-        target.SysIndexState = 0;
+        target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
         // Name, Active and Guid are the only values copied; keeping the Guid preserves the
         // source's identity in the stored row.
         target.Name = source.Name;

@@ -683,7 +683,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
                 // Every insert and every update is stamped with the fixed user name transfer, and
                 // the index state is reset to 0.
                 target.SysModifyUser = "transfer";
-                target.SysIndexState = 0;
+                target.SysIndexState = MasterDataTransferConsts.SysIndexStateDefault;
 
                 // Only these three fields come from the source. The comparer used in SaveUnitToDms
                 // decides whether this copy runs at all, so a field added here must also be part
