@@ -773,7 +773,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.CompanyCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
-        if (this.CompanyGuidCache.Count < 100)
+        if (this.CompanyGuidCache.Count < MaxCacheCount)
           return;
         // Only the main dictionary is cleared; CompanyGuidSddCache keeps its markers, so a later
         // refresh request for an evicted company skips the transfer and just reloads it from the
@@ -790,7 +790,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.BranchCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
-        if (this.BranchGuidCache.Count < 100)
+        if (this.BranchGuidCache.Count < MaxCacheCount)
           return;
         this.BranchGuidCache.Clear();
         DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.BranchCacheCheckMaxElementsCount, Namespace.TraceCategory, "ClearBranchCache executed.", new object[0]);
@@ -804,7 +804,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.SubjectGroupCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
-        if (this.SubjectGroupGuidCache.Count < 100)
+        if (this.SubjectGroupGuidCache.Count < MaxCacheCount)
           return;
         this.SubjectGroupGuidCache.Clear();
         DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.SubjectGroupCacheCheckMaxElementsCount, Namespace.TraceCategory, "ClearSubjectGroupCache executed.", new object[0]);
@@ -818,7 +818,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.CostCentreCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
-        if (this.CostCentreGuidCache.Count < 100)
+        if (this.CostCentreGuidCache.Count < MaxCacheCount)
           return;
         this.CostCentreGuidCache.Clear();
         DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.CostCentreCacheCheckMaxElementsCount, Namespace.TraceCategory, "ClearCostCentreCache executed.", new object[0]);
@@ -833,7 +833,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.ClientCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
-        if (this.ClientGuidCache.Count < 100)
+        if (this.ClientGuidCache.Count < MaxCacheCount)
           return;
         this.ClientGuidCache.Clear();
         DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.ClientCacheCheckMaxElementsCount, Namespace.TraceCategory, "ClearClientCache executed.", new object[0]);
@@ -847,7 +847,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.OrderCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
-        if (this.OrderCache.Count < 100)
+        if (this.OrderCache.Count < MaxCacheCount)
           return;
         this.OrderCache.Clear();
         DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.OrderCacheCheckMaxElementsCount, Namespace.TraceCategory, "ClearOrderCache executed.", new object[0]);
@@ -861,7 +861,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
     {
       using (DmsRecorder.RecordScope(Reasons.Service, MasterDataTransferCacheManagerModule.UnitCacheCheckMaxElementsCount, null, Namespace.TraceCategory, this, new object[0]))
       {
-        if (this.UnitNumberCache.Count < 100)
+        if (this.UnitNumberCache.Count < MaxCacheCount)
           return;
         this.UnitNumberCache.Clear();
         DmsRecorder.RecordInformation(Reasons.Cache, MasterDataTransferCacheManagerModule.UnitCacheCheckMaxElementsCount, Namespace.TraceCategory, "ClearUnitCache executed.", new object[0]);
