@@ -642,7 +642,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.Services
 			options.Orders = true;
 			// The cast makes the call bind to the overload taking IEnumerable<string>, the same
 			// one used by CreateOptionsForMultipleOrdersWithClient.
-			options.FilterOrders.SetFilterSpecificYearNumber((IEnumerable<string>) orderYearNumberList);
+			options.FilterOrders.SetFilterSpecificYearNumber(orderYearNumberList);
 			options.RefreshReferencedDataFromDataProvider = refreshReferencedDataFromDataProvider;
 			return options;
 		}
