@@ -379,7 +379,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                 {
                     MinimizeBox = false,                    
                     MaximizeBox = false,
-                    Size = (Size)new Size(1024, 768)
+                    Size = new Size(1024, 768)
                 };
             }
 
