@@ -76,7 +76,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             }
         }
 
-        private string SetTitlebarByContext()
+        private string GetTitlebarByContext()
         {
             return "Mandant auswählen";
         }
@@ -307,7 +307,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 
             // Modal and the title are set in both cases, overriding anything the view supplied.
             smartPartInfo.Modal = true;
-            smartPartInfo.Title = SetTitlebarByContext();
+            smartPartInfo.Title = GetTitlebarByContext();
             return smartPartInfo;
         }
 

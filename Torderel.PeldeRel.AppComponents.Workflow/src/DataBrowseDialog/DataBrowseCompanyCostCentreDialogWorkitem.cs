@@ -83,7 +83,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                 throw;
             }
         }
-        private string SetTitlebarByContext()
+        private string GetTitlebarByContext()
         {
             string titlebar = "Kostenträger auswählen";
             
@@ -364,7 +364,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             // Modal and Title are set whatever the info's source, so values from the provider for
             // these two are overwritten.
             windowSmartPartInfo.Modal = true;
-            windowSmartPartInfo.Title = this.SetTitlebarByContext();
+            windowSmartPartInfo.Title = this.GetTitlebarByContext();
 
             return windowSmartPartInfo;
         }

@@ -80,7 +80,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                 throw;
             }
         }
-        private string SetTitlebarByContext()
+        private string GetTitlebarByContext()
         {
             string titlebar = "Kostenstelle auswählen";
             
@@ -357,7 +357,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 
             // Modal and Title override whatever the provider supplied.
             windowSmartPartInfo.Modal = true;
-            windowSmartPartInfo.Title = this.SetTitlebarByContext();
+            windowSmartPartInfo.Title = this.GetTitlebarByContext();
 
             return windowSmartPartInfo;
         }

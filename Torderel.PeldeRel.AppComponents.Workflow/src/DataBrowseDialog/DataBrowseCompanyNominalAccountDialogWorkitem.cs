@@ -72,7 +72,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 		/// auswählen - Aktiver Filter: Mandant 1001". If only FilterDtoType names IClient and
 		/// FilterDto is null, the number interpolates as empty.
 		/// </summary>
-		private string SetTitlebarByContext()
+		private string GetTitlebarByContext()
 		{
 			string titlebarText = "Sachkonto auswählen";
 
@@ -319,7 +319,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 			}
 
 			winInfo.Modal = true;
-			winInfo.Title = SetTitlebarByContext();
+			winInfo.Title = GetTitlebarByContext();
 
 			return winInfo;
 		}

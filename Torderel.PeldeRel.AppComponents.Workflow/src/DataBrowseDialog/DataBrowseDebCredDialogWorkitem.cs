@@ -70,7 +70,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 		/// Aktiver Filter: Mandant 2040". A matching FilterDtoType with a null FilterDto leaves the
 		/// number empty.
 		/// </summary>
-		private string SetTitlebarByContext()
+		private string GetTitlebarByContext()
 		{
 			string titlebarText = "Debitor/Kreditor auswählen";
 
@@ -313,7 +313,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
 			}
 
 			winInfo.Modal = true;
-			winInfo.Title = SetTitlebarByContext();
+			winInfo.Title = GetTitlebarByContext();
 
 			return winInfo;
 		}

@@ -102,7 +102,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
         /// matching filter appends a suffix. Example: Document context with an IClient filter
         /// numbered 4711 gives "Akten auswählen - Aktiver Filter: Mandant 4711".
         /// </summary>
-        private string SetTitlebarByContext()
+        private string GetTitlebarByContext()
         {
             var      dataBrowseContextTitlebar  = string.Empty;
             var      context     = this.ContextInfo.SearchContext;
@@ -384,7 +384,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             }
 
             layoutInfo.Modal = true;
-            layoutInfo.Title = this.SetTitlebarByContext();
+            layoutInfo.Title = this.GetTitlebarByContext();
 
             return layoutInfo;
         }

@@ -63,7 +63,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             }
         }
 
-        private string SetTitlebarByContext()
+        private string GetTitlebarByContext()
         {
             string browseDialogTitle = "Arbeitnehmer auswählen";
             // Either the declared filter type or the runtime filter object marks a client filter.
@@ -306,7 +306,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             // Applied to both supplied and default layouts, so the dialog is always modal and its
             // title always reflects the filter context.
             workspaceLayoutInfo.Modal = true;
-            ((SmartPartInfo)workspaceLayoutInfo).Title = SetTitlebarByContext();
+            ((SmartPartInfo)workspaceLayoutInfo).Title = GetTitlebarByContext();
 
             return workspaceLayoutInfo;
         }

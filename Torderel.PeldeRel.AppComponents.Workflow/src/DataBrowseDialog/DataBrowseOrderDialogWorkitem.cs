@@ -63,7 +63,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             }
         }
 
-        private string SetTitlebarByContext()
+        private string GetTitlebarByContext()
         {
             string browseDialogTitle = "Auftrag auswählen";
             // A client filter is recognised by declared type or by the object itself. With
@@ -304,7 +304,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             // Forced on every layout, so the dialog is modal and titled from the context even when
             // the view supplied settings.
             workspaceLayoutInfo.Modal = true;
-            ((SmartPartInfo)workspaceLayoutInfo).Title = SetTitlebarByContext();
+            ((SmartPartInfo)workspaceLayoutInfo).Title = GetTitlebarByContext();
 
             return workspaceLayoutInfo;
         }
