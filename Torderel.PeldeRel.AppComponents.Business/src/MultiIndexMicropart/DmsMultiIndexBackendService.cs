@@ -95,17 +95,17 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart
 				DmsProtocol.WriteLine(ex.Message, 0);
 				throw;
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				if (DmsExceptionHelper.IsSystemException(ex2))
+				if (DmsExceptionHelper.IsSystemException(ex))
 				{
 					throw;
 				}
-				if (DmsExceptionHelper.IsOfType<DmsAppComponentsBusinessException>(ex2))
+				if (DmsExceptionHelper.IsOfType<DmsAppComponentsBusinessException>(ex))
 				{
 					throw;
 				}
-				throw new DmsAppComponentsBusinessException("ERROR in ExecuteMultiIndexing", ex2);
+				throw new DmsAppComponentsBusinessException("ERROR in ExecuteMultiIndexing", ex);
 			}
 			finally
 			{
