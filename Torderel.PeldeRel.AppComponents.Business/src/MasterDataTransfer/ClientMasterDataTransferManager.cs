@@ -998,9 +998,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
             IList<Guid> existingGuidList = new List<Guid>();
             foreach (var foundClient in clientList)
             {
-                Guid gu;
-                if (Guid.TryParse(foundClient.Guid, out gu) && gu != Guid.Empty)
-                    existingGuidList.Add(gu);
+                Guid foundGuid;
+                if (Guid.TryParse(foundClient.Guid, out foundGuid) && foundGuid != Guid.Empty)
+                    existingGuidList.Add(foundGuid);
             }
 
             // Example: requesting g1, g2 and g3 and getting back clients with g1 and g3 gives
