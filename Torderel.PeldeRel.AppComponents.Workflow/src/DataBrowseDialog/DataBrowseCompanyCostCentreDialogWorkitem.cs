@@ -138,18 +138,18 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
             }
         }
 
-        private IList<object> _companyCostUnitList;
+        private IList<object> _companyCostCentreList;
         /// <summary>
         /// Only RefreshCostCentreData replaces the rows, and each replacement is mirrored into the
         /// GridDataBinding state entry; the value is null until the first refresh.
         /// </summary>
         public IList<object> BrowseList
         {
-            get { return _companyCostUnitList; }
+            get { return _companyCostCentreList; }
             private set
             {
-                _companyCostUnitList = value;
-                this.State["Microparts.DataBrowsing.GridDataBinding"] = _companyCostUnitList;
+                _companyCostCentreList = value;
+                this.State["Microparts.DataBrowsing.GridDataBinding"] = _companyCostCentreList;
             }
         }
         #endregion
@@ -330,9 +330,9 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DataBrowseDialog
                 return null;
             }
 
-            return ReadCompanyCostUnitDtoFromBrowseObject((IBrowseCompanyCostCentre)selectedData);
+            return ReadCompanyCostCentreDtoFromBrowseObject((IBrowseCompanyCostCentre)selectedData);
         }
-        private object ReadCompanyCostUnitDtoFromBrowseObject(object selectedData)
+        private object ReadCompanyCostCentreDtoFromBrowseObject(object selectedData)
         {
             // Looks up the reader service on every call; if it is missing, the null-conditional
             // call yields null instead of throwing.
