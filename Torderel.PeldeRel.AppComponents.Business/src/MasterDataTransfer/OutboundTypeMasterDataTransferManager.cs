@@ -165,14 +165,14 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           var counter = 0;
           // Enumerates the source at most once: an existing array is reused, null becomes an empty
           // array, any other sequence is copied.
-          var docTypes = outboundTypes as IOutboundType[] ?? (outboundTypes == null ? new IOutboundType[0] : outboundTypes.ToArray());
-          var countOfDocTypes = docTypes.Count();
+          var outboundTypesArray = outboundTypes as IOutboundType[] ?? (outboundTypes == null ? new IOutboundType[0] : outboundTypes.ToArray());
+          var countOfOutboundTypes = outboundTypesArray.Count();
           // counter drives the progress text and counts attempts; i counts only successful saves.
           // With 4 outbound types and a DMS exception on the second, the protocol receives 3 of 4.
           var i = 0;
 
-          var waitingTextItemDoc = this.ResourceDataManager.Get<string>(@"Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_OutboundType_Write_Progress", @"Torderel.PeldeRel.AppComponents.Resources");
-          foreach (var outboundType in docTypes)
+          var waitingTextItem = this.ResourceDataManager.Get<string>(@"Torderel_PeldeRel_AppComponents_MasterDataTransfer_Transfer_OutboundType_Write_Progress", @"Torderel.PeldeRel.AppComponents.Resources");
+          foreach (var outboundType in outboundTypesArray)
           {
             try
             {
@@ -186,7 +186,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
               counter++;
               // Progress shows the 1-based position and the total, for example 2 and 4 for the
               // second of four.
-              this.SetWaitingSubText(waitingDialog, string.Format(waitingTextItemDoc, counter, countOfDocTypes));
+              this.SetWaitingSubText(waitingDialog, string.Format(waitingTextItem, counter, countOfOutboundTypes));
               this.SaveOutboundTypeToDms(outboundType, outboundTypeEqualityComparer);
               i++;
             }
@@ -207,7 +207,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           }
           // Reached after completion or cancellation, recording successes against the total under
           // the plural item-name resource.
-          this.ProtocolMasterDataTransferManager.ProtokollAndSetCounts(OpCodes.OutboundTypeMasterDataTransferManagerModule.ExecuteMasterDataTransfer, Namespace.TraceCategory, transferResult, i, countOfDocTypes, @"Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_MultipleOutboundType");
+          this.ProtocolMasterDataTransferManager.ProtokollAndSetCounts(OpCodes.OutboundTypeMasterDataTransferManagerModule.ExecuteMasterDataTransfer, Namespace.TraceCategory, transferResult, i, countOfOutboundTypes, @"Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_MultipleOutboundType");
         }
         catch (DmsAppComponentsBusinessException ex)
         {
