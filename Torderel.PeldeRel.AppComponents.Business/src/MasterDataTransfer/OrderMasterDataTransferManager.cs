@@ -1175,7 +1175,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
 
 				// Example: 120 orders with 3 DMS failures are protocolled as 117 of 120. After a
 				// cancellation the total is still the reader's full count.
-				this.ProtocolMasterDataTransferManager.ProtokollAndSetCounts(OpCodes.OrderMasterDataTransferManagerModule.TransferOrders, Namespace.TraceCategory, transferResult, countSuccessful, (int)countOrders, "Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_MultipleOrder");
+				this.ProtocolMasterDataTransferManager.ProtokollAndSetCounts(OpCodes.OrderMasterDataTransferManagerModule.TransferOrders, Namespace.TraceCategory, transferResult, countSuccessful, countOrders, "Torderel_PeldeRel_AppComponents_MasterDataTransfer_ItemName_MultipleOrder");
 				return transferResult;
 			}
 		}
