@@ -1144,7 +1144,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // once.
         if (this.ClientGuidSddCache.Count > 0)
         {
-          foreach (Guid key in (IEnumerable<Guid>) this.ClientGuidSddCache.Keys)
+          foreach (Guid key in this.ClientGuidSddCache.Keys)
           {
             if (clientGuidList.Contains(key))
               clientGuidList.Remove(key);
@@ -1159,7 +1159,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         if (clientGuidList.Count == 1)
           dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleClientOnlyForCache(clientGuidList[0], refreshReferencedDataFromDataProvider);
         else
-          dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForMultipleClientsOnlyForCache((IEnumerable<Guid>) clientGuidList, refreshReferencedDataFromDataProvider);
+          dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForMultipleClientsOnlyForCache(clientGuidList, refreshReferencedDataFromDataProvider);
         // The wait dialog is passed to the transfer manager; the result is added to ClientResult
         // whatever its outcome.
         TransferResult transferResult = this.ClientMasterDataTransferManager.ExecuteMasterDataTransfer(waitingDialog, dataTransferOptions);
@@ -1180,7 +1180,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           // in this method.
           if (transferResult.ResultCode == ResultCode.SuccessWithError)
           {
-            foreach (Guid key in (IEnumerable<Guid>) clientGuidList)
+            foreach (Guid key in clientGuidList)
             {
               if (!this.ClientGuidSddCache.ContainsKey(key))
                 this.ClientGuidSddCache.Add(key, key);
@@ -1378,7 +1378,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // year number is removed.
         if (this.OrderSddCache.Count > 0)
         {
-          foreach (string key in (IEnumerable<string>) this.OrderSddCache.Keys)
+          foreach (string key in this.OrderSddCache.Keys)
           {
             if (orderYearNumberList.Contains(key))
               orderYearNumberList.Remove(key);
@@ -1412,7 +1412,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           // other failures leave them unmarked so a later call tries again.
           if (transferResult.ResultCode == ResultCode.SuccessWithError)
           {
-            foreach (string key in (IEnumerable<string>) orderYearNumberList)
+            foreach (string key in orderYearNumberList)
             {
               if (!this.OrderSddCache.ContainsKey(key))
                 this.OrderSddCache.Add(key, key);
