@@ -130,12 +130,12 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
                 reportContextContainer.AddHeaderTextsForColumns(new string[] { "Dokumentnummer", "Fehlertext" });
                 // Holds the unique document IDs to process, already de-duplicated by
                 // ReadSelectedDocuments or ReadAllDocuments.
-                IList<string> deleteDocumentIds;
+                IList<string> restoreDocumentIds;
                 int documentCount;
                 //somit ist wohl auch der Aufruf vom Protokoll-Grid mit markierten Dokumenten möglich
                 if (requestData.UseOnlySelected)
                 {
-                    deleteDocumentIds = this.ReadSelectedDocuments(requestData.SelectedDocuments, archiveName);
+                    restoreDocumentIds = this.ReadSelectedDocuments(requestData.SelectedDocuments, archiveName);
                     // The total shown in the status text comes from the request, not from the
                     // de-duplicated list; 4 selected entries with one duplicate run 3 iterations while
                     // the text says "von 4".
@@ -144,14 +144,14 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
                 else
                 {
                     // Without a selection, the mask's cursor is read for AllDocumentsCount entries.
-                    deleteDocumentIds = this.ReadAllDocuments(requestData.Mask, requestData.AllDocumentsCount);
+                    restoreDocumentIds = this.ReadAllDocuments(requestData.Mask, requestData.AllDocumentsCount);
                     documentCount = requestData.AllDocumentsCount;
                 }
                 int actualCounter = 0;
                 // Same loop as the list-based overload: cancellation is checked before each
                 // document, per-document errors become report rows, and anything else aborts the
                 // run.
-                foreach (string documentId in deleteDocumentIds)
+                foreach (string documentId in restoreDocumentIds)
                 {
                     if (this.CheckWaitingCanceled(waitingDialog))
                         break;
@@ -194,15 +194,15 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
             string documentNumber = string.Empty;
             // Declared outside the try so the finally block can close the document and persist
             // protokollEntry even after a caught failure.
-            IDmsDocument deletingDocument = null;
+            IDmsDocument restoringDocument = null;
             IDataQualityInfo protokollEntry = null;
             try
             {
                 //Beim Dokument anmelden
-                deletingDocument = this.DocumentPersistenceService.GetDeletedDocumentByUniqueDocId(documentId, archiveName, false);
+                restoringDocument = this.DocumentPersistenceService.GetDeletedDocumentByUniqueDocId(documentId, archiveName, false);
                 // A null result becomes a workflow exception, which the catch below turns into a
                 // report row carrying this text.
-                if (deletingDocument == null)
+                if (restoringDocument == null)
                     throw new DmsAppComponentsWorkflowException("Dokument ist bereits nicht mehr im Papierkorb oder nicht ladbar!");
                 //Dokument ist noch vorhanden
                 Torderel.PeldeRel.Shared.Interfaces.Services.IUserSchemaPersistenceService userPersisitenceService = DmsServiceProvider.GetService<Torderel.PeldeRel.Shared.Interfaces.Services.IUserSchemaPersistenceService>();
@@ -218,12 +218,12 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
                 // report row for this document keeps an empty number.
                 if (ContextInfo.UniqueNumberColumnForContext.TryGetValue(archiveName, out numberColumnName))
                 {
-                    documentNumber = deletingDocument.Properties.GetPropertyValue(numberColumnName);
+                    documentNumber = restoringDocument.Properties.GetPropertyValue(numberColumnName);
                 }
                 // The index state value 65663 selects a branch that saves only metadata and
                 // prepares an audit entry; every other state takes the full save with a revision
                 // comment.
-                if (deletingDocument.SysIndexState == 65663)
+                if (restoringDocument.SysIndexState == 65663)
                 {
                     //Abgestiegene werden nicht in den Papierkorb verschoben! (Ende)
                     IDataQualityInfo protokollEntryCheck = DmsServiceProvider.GetDto<IDataQualityInfo>();
@@ -235,27 +235,27 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
                     // The state is changed before PrepareDataQualityInfo receives this same
                     // document object; if that call throws, the metadata is not saved and the
                     // finally block only closes the document.
-                    deletingDocument.SysIndexState = 1;//wieder indexiert
+                    restoringDocument.SysIndexState = 1;//wieder indexiert
                     // Assigned only once preparation succeeds. The entry is inserted in the
                     // finally block, so it is also persisted when the save or close below fails
                     // with a caught exception.
-                    protokollEntry = this.PrepareDataQualityInfo(archiveName, deletingDocument, userId);
+                    protokollEntry = this.PrepareDataQualityInfo(archiveName, restoringDocument, userId);
                     // Only metadata is saved in this branch, whereas the other branch saves the
                     // whole modified document.
-                    this.DocumentPersistenceService.SaveModifiedMetadataOnly(deletingDocument, archiveName);
-                    this.DocumentPersistenceService.CloseModifiableDocument(deletingDocument);
+                    this.DocumentPersistenceService.SaveModifiedMetadataOnly(restoringDocument, archiveName);
+                    this.DocumentPersistenceService.CloseModifiableDocument(restoringDocument);
                 }
                 else
                 {
                     //Kommentar im Dokument angeben
-                    deletingDocument.SysIndexState = 0;
+                    restoringDocument.SysIndexState = 0;
                     // The revision comment records who restored the document, using the long name
                     // of the user looked up above.
-                    deletingDocument.Properties.SetPropertyValue("SvRevComment", "Dokument aus dem Papierkorb wiederhergestellt - " + userSchema.LongName);
-                    this.DocumentPersistenceService.SaveModifiedDocument(deletingDocument);
+                    restoringDocument.Properties.SetPropertyValue("SvRevComment", "Dokument aus dem Papierkorb wiederhergestellt - " + userSchema.LongName);
+                    this.DocumentPersistenceService.SaveModifiedDocument(restoringDocument);
                     // Closed inside the try; the finally block closes again only if the document
                     // still reports that it is not read-only.
-                    this.DocumentPersistenceService.CloseModifiableDocument(deletingDocument);
+                    this.DocumentPersistenceService.CloseModifiableDocument(restoringDocument);
                 }
             }
             catch (DmsBusinessException dbex) when (dbex.ErrorCode == 110)
@@ -293,14 +293,14 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
             }
             finally
             {
-                if (deletingDocument != null)
+                if (restoringDocument != null)
                 {
                     // Covers failures between loading and the explicit close calls in the try
                     // block: any loaded document not marked read-only is closed here.
-                    if (!deletingDocument.ReadOnly)
+                    if (!restoringDocument.ReadOnly)
                     {
-                        this.DocumentPersistenceService.CloseModifiableDocument(deletingDocument);
-                        deletingDocument = null;
+                        this.DocumentPersistenceService.CloseModifiableDocument(restoringDocument);
+                        restoringDocument = null;
                     }
                 }
                 // The entry exists only after the state-65663 branch prepared it. An exception
