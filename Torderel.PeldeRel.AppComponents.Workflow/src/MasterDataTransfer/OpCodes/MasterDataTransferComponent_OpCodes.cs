@@ -25,10 +25,9 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
     public sealed class DiagnosticsCockpitModule : AppComponentsComponent
     {
         /// <summary>
-        /// The cast accepts any integer, so 4 need not be a named member of the enum; it is the
-        /// module number every code in this class carries.
+        /// The module number every code in this class carries.
         /// </summary>
-        const AppComponentsComponent.Module MODULE = (Module)4;
+        const AppComponentsComponent.Module MODULE = Module.Diagnostics;
 
         /// <summary>
         /// Unlike every other Create helper here, this one passes 13 instead of 12 as the third
