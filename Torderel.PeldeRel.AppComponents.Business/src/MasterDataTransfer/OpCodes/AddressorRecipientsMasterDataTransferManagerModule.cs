@@ -25,7 +25,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // Every code here shares the fourth value 12. For example, SaveAdressorRecipientToDms
             // becomes (AppComponents, 9, 12, 12, 4, None).
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // The fourth value, 14, identifies case-file codes. For example,
             // TransferSingleCaseFile becomes (AppComponents, 9, 12, 14, 7, None).
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// <summary>
         /// Tags default to OPCodeTags.None, and no field in this class passes any other value.
         /// </summary>
-        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) => new OPCode(OPDomain.OnPremise, 9, 12, (int) MODULE, code, tags);
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) => new OPCode(OPDomain.OnPremise, OPSubsystem, OPLayer, (int) MODULE, code, tags);
 
         public static readonly OPCode ExecuteMasterDataTransfer = Create(1);
         public static readonly OPCode GetClientList = Create(2);

@@ -13,7 +13,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
     public sealed class CompanyAndStructureMasterDataTransferManagerModule: OPCodeHierarchy
     {
         private const MasterDataTransferComponent.Module MODULE = MasterDataTransferComponent.Module.CompanyAndStructureMasterDataTransferManager;
-        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) => new OPCode(OPDomain.OnPremise, 9, 12, (int) MODULE, code, tags);
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) => new OPCode(OPDomain.OnPremise, OPSubsystem, OPLayer, (int) MODULE, code, tags);
 
         /// <summary>
         /// Code 1 also names ExecuteMasterDataTransfer in the client module, so the two values are

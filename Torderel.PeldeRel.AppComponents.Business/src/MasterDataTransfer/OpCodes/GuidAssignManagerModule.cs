@@ -13,7 +13,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
     public sealed class GuidAssignManagerModule: OPCodeHierarchy
     {
         private const MasterDataTransferComponent.Module MODULE = MasterDataTransferComponent.Module.GuidAssignManager;
-        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) => new OPCode(OPDomain.OnPremise, 9, 12, (int) MODULE, code, tags);
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) => new OPCode(OPDomain.OnPremise, OPSubsystem, OPLayer, (int) MODULE, code, tags);
 
         public static readonly OPCode ExecuteAssignGuid = Create(1);
         /// <summary>

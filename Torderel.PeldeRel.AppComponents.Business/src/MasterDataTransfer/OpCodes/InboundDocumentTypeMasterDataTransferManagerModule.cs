@@ -19,7 +19,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // The fourth argument, 10, is what sets this class's codes apart from the other
             // modules, which use 6 to 15. So Delete becomes (AppComponents, 9, 12, 10, 4).
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }

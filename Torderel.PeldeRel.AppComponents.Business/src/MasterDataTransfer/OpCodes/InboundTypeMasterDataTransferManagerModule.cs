@@ -18,7 +18,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // Only this fourth value, 8, sets these codes apart from the outbound types, which use
             // 9. For example, Delete here is (AppComponents, 9, 12, 8, 4, None).
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
             // The fourth value, 13, sets lawyer codes apart from the other transfer modules.
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }

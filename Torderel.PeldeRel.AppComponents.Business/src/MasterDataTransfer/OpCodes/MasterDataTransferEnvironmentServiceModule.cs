@@ -20,7 +20,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         /// </summary>
         static OPCode Create(int code, OPCodeTags tags = 0)
         {
-            return new OPCode(OPDomain.COMPONENT, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.COMPONENT, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
 
         /// <summary>

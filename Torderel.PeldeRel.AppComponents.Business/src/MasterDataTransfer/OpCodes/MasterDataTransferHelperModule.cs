@@ -13,7 +13,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = 0)
         {
-            return new OPCode(OPDomain.COMPONENT, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.COMPONENT, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
 
         public static readonly OPCode DumpXml = Create(1);

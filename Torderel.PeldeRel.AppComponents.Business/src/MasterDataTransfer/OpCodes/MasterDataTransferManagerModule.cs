@@ -12,7 +12,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
     public sealed class MasterDataTransferManagerModule: OPCodeHierarchy
     {
         private const MasterDataTransferComponent.Module MODULE = MasterDataTransferComponent.Module.MasterDataTransferManager;
-        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) => new OPCode(OPDomain.OnPremise, 9, 12, (int) MODULE, code, tags);
+        private static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None) => new OPCode(OPDomain.OnPremise, OPSubsystem, OPLayer, (int) MODULE, code, tags);
 
         public static readonly OPCode ExecuteMasterDataTransfer = Create(1);
         public static readonly OPCode CheckValidMasterDataSystem = Create(2);

@@ -46,7 +46,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // The fourth value, 6, is the lowest among the modules and marks order codes. For
             // example, TransferOrderAsXml becomes (AppComponents, 9, 12, 6, 16, None).
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }

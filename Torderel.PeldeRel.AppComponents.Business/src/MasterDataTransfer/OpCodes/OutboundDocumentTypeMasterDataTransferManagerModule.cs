@@ -18,7 +18,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // The value 11 here and 10 in the inbound document-type class are what keep Delete
             // from these two modules apart in logs.
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }

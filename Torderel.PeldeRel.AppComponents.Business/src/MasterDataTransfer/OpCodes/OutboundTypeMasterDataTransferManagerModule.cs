@@ -18,7 +18,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // The fourth value, 9, identifies this module. SaveOutboundTypeToDms is therefore
             // (AppComponents, 9, 12, 9, 2, None).
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }

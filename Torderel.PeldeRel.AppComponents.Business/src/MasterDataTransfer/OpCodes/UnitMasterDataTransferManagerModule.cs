@@ -29,7 +29,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer.OpCodes
         {
             // Every unit code carries the fourth value 15, the highest among the modules.
             // GetUnitList, for example, is (AppComponents, 9, 12, 15, 5, None).
-            return new OPCode(OPDomain.AppComponents, 9, 12, (int) MODULE, code, tags);
+            return new OPCode(OPDomain.AppComponents, OPSubsystem, OPLayer, (int) MODULE, code, tags);
         }
     }
 }
