@@ -35,7 +35,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
         /// </summary>
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 13, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -103,7 +103,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -135,7 +135,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -161,7 +161,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode BrowseClient = Create(1, OPCodeTags.None);
@@ -193,7 +193,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -233,7 +233,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -272,7 +272,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -292,7 +292,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode RunMasterDataMasterDataTransfer = Create(1, OPCodeTags.None);
@@ -332,7 +332,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -360,7 +360,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -408,7 +408,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
@@ -432,7 +432,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.OpCodes
 
         static OPCode Create(int code, OPCodeTags tags = OPCodeTags.None)
         {
-            return new OPCode(OPDomain.Client, 9, 12, (int)MODULE, code, tags);
+            return new OPCode(OPDomain.Client, OPSubsystem, OPLayer, (int)MODULE, code, tags);
         }
 
         public static readonly OPCode Constructor = Create(1, OPCodeTags.None);
