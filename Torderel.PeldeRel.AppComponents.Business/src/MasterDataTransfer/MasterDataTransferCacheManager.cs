@@ -1006,10 +1006,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           // the options as well.
           DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleCompanyOnly(parsedGuid, refreshDataFromDataProvider);
           TransferResult transferResult = this.CompanyAndStructureMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
-          int? countSuccessful = transferResult.CountSuccessful;
           // Success needs both a clean result code and a successful count of exactly one; a null
           // count, zero or two all take the warning path.
-          if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && countSuccessful.GetValueOrDefault() == 1 && countSuccessful.HasValue)
+          if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && transferResult.CountSuccessful == 1)
             this.AddCompanyToCacheAndSddCache(parsedGuid, true);
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetCompanyByGuid, Namespace.TraceCategory, "Company does not exist in SDD-Data! Guid: {0}", new object[1]
@@ -1164,10 +1163,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // whatever its outcome.
         TransferResult transferResult = this.ClientMasterDataTransferManager.ExecuteMasterDataTransfer(waitingDialog, dataTransferOptions);
         dataTransferResult.ClientResult.AddResult(transferResult);
-        int? countSuccessful = transferResult.CountSuccessful;
         // Everything except a clean code with a successful count equal to the remaining list size
         // counts as incomplete; with [A, C] a count of 1 or null logs the warning.
-        if (transferResult.ResultCode != ResultCode.SuccessWithoutErrors || countSuccessful.GetValueOrDefault() != clientGuidList.Count || !countSuccessful.HasValue)
+        if (transferResult.ResultCode != ResultCode.SuccessWithoutErrors || transferResult.CountSuccessful != clientGuidList.Count)
         {
           DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.TransferClients, Namespace.TraceCategory, "Not all clients exists in SDD-Data or no Success: ResultCode : {0} CountSuccessful: {1} FilterGuidsCount: {2}", new object[3]
           {
@@ -1214,10 +1212,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleClientOnlyForCache(parsedGuid, refreshDataFromDataProvider);
           TransferResult transferResult = this.ClientMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
           dataTransferResult.ClientResult.AddResult(transferResult);
-          int? countSuccessful = transferResult.CountSuccessful;
           // Exactly one clean success caches the client from the store; otherwise only a warning
           // is logged and the lookup below decides.
-          if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && countSuccessful.GetValueOrDefault() == 1 && countSuccessful.HasValue)
+          if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && transferResult.CountSuccessful == 1)
             this.AddClientToCache(parsedGuid);
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetClientByGuid, Namespace.TraceCategory, "Client does not exist in SDD-Data! Guid: {0}", new object[1]
@@ -1302,10 +1299,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           // result is added to OrderResult afterwards.
           TransferResult transferResult = this.OrderMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions, dataTransferResult);
           dataTransferResult.OrderResult.AddResult(transferResult);
-          int? countSuccessful = transferResult.CountSuccessful;
           // Same exactly-one-clean-success rule as for companies and clients before the order is
           // loaded and cached.
-          if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && countSuccessful.GetValueOrDefault() == 1 && countSuccessful.HasValue)
+          if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && transferResult.CountSuccessful == 1)
             this.AddOrderToCache(yearNumber);
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetOrderByYearNumber, Namespace.TraceCategory, "Order does not exist in SDD-Data! YearNumber: {0}", new object[1]
@@ -1397,10 +1393,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
         // must be non-null whenever a transfer runs.
         TransferResult transferResult = this.OrderMasterDataTransferManager.ExecuteMasterDataTransfer(waitingDialog, dataTransferOptions, dataTransferResult);
         dataTransferResult.OrderResult.AddResult(transferResult);
-        int? countSuccessful = transferResult.CountSuccessful;
         // Incomplete means a result code other than SuccessWithoutErrors, or a successful count
         // that is null or differs from the remaining list size.
-        if (transferResult.ResultCode != ResultCode.SuccessWithoutErrors || countSuccessful.GetValueOrDefault() != orderYearNumberList.Count || !countSuccessful.HasValue)
+        if (transferResult.ResultCode != ResultCode.SuccessWithoutErrors || transferResult.CountSuccessful != orderYearNumberList.Count)
         {
           DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.TransferOrders, Namespace.TraceCategory, "Not all oders exists in KIS-Data or no Success: ResultCode : {0} CountSuccessful: {1} FilterYearNumbersCount: {2}", new object[3]
           {
@@ -1470,10 +1465,9 @@ namespace Torderel.PeldeRel.AppComponents.Business.MasterDataTransfer
           this.UnitNumberSddCache.Add(parsedNumber, parsedNumber);
           DataTransferOptions dataTransferOptions = this.MasterDataTransferEnvironmentService.CreateOptionsForSingleUnitOnly(parsedNumber, refreshFromDataProvider);
           TransferResult transferResult = this.UnitMasterDataTransferManager.ExecuteMasterDataTransfer(null, dataTransferOptions);
-          int? countSuccessful = transferResult.CountSuccessful;
           // Exactly one clean success loads and caches the unit; any other outcome only logs a
           // warning before the lookup below.
-          if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && countSuccessful.GetValueOrDefault() == 1 && countSuccessful.HasValue)
+          if (transferResult.ResultCode == ResultCode.SuccessWithoutErrors && transferResult.CountSuccessful == 1)
             this.AddUnitToCache(parsedNumber);
           else
             DmsRecorder.RecordWarning(Reasons.Service, MasterDataTransferCacheManagerModule.GetUnitByNumber, Namespace.TraceCategory, "Unit does not exist in SDD-Data! UnitNumber: {0}", new object[1]
