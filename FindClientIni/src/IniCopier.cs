@@ -16,10 +16,10 @@ namespace FindClientIni
         {
             try
             {
-                string[] strArray;
-                string str = "";
-                int num2 = 0;
-                string str2 = "";
+                string[] drives;
+                string targetPath = "";
+                int copyCount = 0;
+                string commonAppDataPath = "";
                 // With no arguments this index throws before anything is created, and the catch
                 // below ends the program.
                 string dest = args[0];
@@ -27,27 +27,27 @@ namespace FindClientIni
                 // writes into.
                 StringBuilder path = new StringBuilder(260);
                 int num4 = NativeMethods.SHGetFolderPath(IntPtr.Zero, 0x23, IntPtr.Zero, 0, path);
-                str2 = path.ToString();
-                str = str2 + @"\PELDEREL";
-                if (!System.IO.Directory.Exists(str))
+                commonAppDataPath = path.ToString();
+                targetPath = commonAppDataPath + @"\PELDEREL";
+                if (!System.IO.Directory.Exists(targetPath))
                 {
-                    System.IO.Directory.CreateDirectory(str);
+                    System.IO.Directory.CreateDirectory(targetPath);
                 }
-                str = str2 + @"\PELDEREL\PELDEREL.INI";
-                strArray = System.IO.Directory.GetLogicalDrives();
+                targetPath = commonAppDataPath + @"\PELDEREL\PELDEREL.INI";
+                drives = System.IO.Directory.GetLogicalDrives();
                 bool flag = false;
-                foreach (string text2 in strArray)
+                foreach (string drive in drives)
                 {
                     // Drive roots come back with a trailing backslash, such as "E:\", which gives
                     // "E:\configdb\PELDEREL.ini".
-                    string sourceFileName = text2 + @"configdb\PELDEREL.ini";
+                    string sourceFileName = drive + @"configdb\PELDEREL.ini";
                     flag = System.IO.File.Exists(sourceFileName);
                     if (flag)
                     {
                         // Overwrite is on, so if C: and E: both hold the file, E:'s copy remains.
                         // A copy that throws stops the scan for all later drives.
-                        System.IO.File.Copy(sourceFileName, str, true);
-                        num2++;
+                        System.IO.File.Copy(sourceFileName, targetPath, true);
+                        copyCount++;
                     }
                 }
             }
