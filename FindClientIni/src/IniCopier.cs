@@ -26,7 +26,7 @@ namespace FindClientIni
                 // A capacity of 260 matches the classic Windows path limit that the shell call
                 // writes into.
                 StringBuilder path = new StringBuilder(260);
-                int num4 = NativeMethods.SHGetFolderPath(IntPtr.Zero, 0x23, IntPtr.Zero, 0, path);
+                NativeMethods.SHGetFolderPath(IntPtr.Zero, 0x23, IntPtr.Zero, 0, path);
                 commonAppDataPath = path.ToString();
                 targetPath = commonAppDataPath + @"\PELDEREL";
                 if (!System.IO.Directory.Exists(targetPath))
@@ -35,14 +35,12 @@ namespace FindClientIni
                 }
                 targetPath = commonAppDataPath + @"\PELDEREL\PELDEREL.INI";
                 drives = System.IO.Directory.GetLogicalDrives();
-                bool flag = false;
                 foreach (string drive in drives)
                 {
                     // Drive roots come back with a trailing backslash, such as "E:\", which gives
                     // "E:\configdb\PELDEREL.ini".
                     string sourceFileName = drive + @"configdb\PELDEREL.ini";
-                    flag = System.IO.File.Exists(sourceFileName);
-                    if (flag)
+                    if (System.IO.File.Exists(sourceFileName))
                     {
                         // Overwrite is on, so if C: and E: both hold the file, E:'s copy remains.
                         // A copy that throws stops the scan for all later drives.
