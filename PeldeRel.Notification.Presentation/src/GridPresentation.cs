@@ -20,7 +20,6 @@ using Torderel.Framework.Windows.Controls;
 using Torderel.Framework.WorkItemModel;
 using PeldeRel.Notification.Interface;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -70,12 +69,12 @@ namespace PeldeRel.Notification.Presentation
         {
             get
             {
-                using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.get_ResourceDataManager", (object)this, (object[])null))
+                using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.get_ResourceDataManager", this, null))
                 {
                     // Resolved from the work item on first access and kept. If the service lookup
                     // returns null, the field stays null and the lookup runs again next time.
                     IResourceDataManager result = resourceDataManager ?? (resourceDataManager = workItem.Services.Get<IResourceDataManager>());
-                    Tracer.SetMethodReturnValue(trace, (object)result);
+                    Tracer.SetMethodReturnValue(trace, result);
                     return result;
                 }
             }
@@ -88,12 +87,12 @@ namespace PeldeRel.Notification.Presentation
         {
             get
             {
-                using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.get_TokenReplacer", (object)this, (object[])null))
+                using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.get_TokenReplacer", this, null))
                 {
                     // Same lazy pattern as ResourceDataManager: fetched once, then served from the
                     // field.
                     ITokenReplacer result = tokenReplacer ?? (tokenReplacer = workItem.Services.Get<ITokenReplacer>());
-                    Tracer.SetMethodReturnValue(trace, (object)result);
+                    Tracer.SetMethodReturnValue(trace, result);
                     return result;
                 }
             }
@@ -106,11 +105,11 @@ namespace PeldeRel.Notification.Presentation
         {
             get
             {
-                using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.get_EnvironmentManager", (object)this, (object[])null))
+                using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.get_EnvironmentManager", this, null))
                 {
                     // Lazily resolved and cached like the other services.
                     IEnvironmentManager result = environmentManager ?? (environmentManager = workItem.Services.Get<IEnvironmentManager>());
-                    Tracer.SetMethodReturnValue(trace, (object)result);
+                    Tracer.SetMethodReturnValue(trace, result);
                     return result;
                 }
             }
@@ -125,20 +124,20 @@ namespace PeldeRel.Notification.Presentation
         {
             get
             {
-                using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.get_SetFilterColumnsMethod", (object)this, (object[])null))
+                using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.get_SetFilterColumnsMethod", this, null))
                 {
-                    if (setFilterColumnsMethod == (MethodInfo)null)
+                    if (setFilterColumnsMethod == null)
                     {
                         // The filter keeps only methods whose name matches the search value and
                         // that take two parameters, which leaves out any overloads with a
                         // different parameter count.
-                        MemberInfo[] members = typeof(ExtendedGrid).Assembly.GetType("Torderel.Framework.Windows.Controls.FilterOperatorHelper").FindMembers(MemberTypes.All, BindingFlags.Static | BindingFlags.NonPublic, (MemberFilter)((objMemberInfo, objSearch) => objMemberInfo is MethodInfo && objMemberInfo.Name.Equals(objSearch) && ((MethodInfo)objMemberInfo).GetParameters().Length == 2), (object)"SetSupportedFilterOperators");
+                        MemberInfo[] members = typeof(ExtendedGrid).Assembly.GetType("Torderel.Framework.Windows.Controls.FilterOperatorHelper").FindMembers(MemberTypes.All, BindingFlags.Static | BindingFlags.NonPublic, (objMemberInfo, objSearch) => objMemberInfo is MethodInfo && objMemberInfo.Name.Equals(objSearch) && ((MethodInfo)objMemberInfo).GetParameters().Length == 2, "SetSupportedFilterOperators");
                         // Only an unambiguous single match is cached; zero or several matches
                         // leave the field null, and callers then skip filter setup.
                         if (members.Length == 1)
                             setFilterColumnsMethod = members[0] as MethodInfo;
                     }
-                    Tracer.SetMethodReturnValue(trace, (object)setFilterColumnsMethod);
+                    Tracer.SetMethodReturnValue(trace, setFilterColumnsMethod);
                     return setFilterColumnsMethod;
                 }
             }
@@ -150,7 +149,7 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public GridPresentation([ServiceDependency] WorkItem workItem)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ctor", (object)this, new object[] { workItem }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ctor", this, new object[] { workItem }))
                 this.workItem = workItem;
         }
 
@@ -162,7 +161,7 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void FormatGridCombo(object extendedGridCombo)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGridCombo", (object)this, new object[] { extendedGridCombo }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGridCombo", this, new object[] { extendedGridCombo }))
             {
                 // Any other control type, or null, is ignored without an error.
                 if (!(extendedGridCombo is ExtendedGridComboBox extendedGridComboBox))
@@ -171,7 +170,7 @@ namespace PeldeRel.Notification.Presentation
                 object dataSource = dropDownControl.DataSource;
                 // Width available for percentage widths: the combo's own width less 5 pixels. For
                 // a 405-pixel combo this gives 400.
-                decimal num = (decimal)(extendedGridComboBox.Width - 5);
+                decimal num = extendedGridComboBox.Width - 5;
                 if (dropDownControl.DataSource != null)
                 {
                     // Walks down a chain of nested binding sources. The walk stops right after the
@@ -207,7 +206,7 @@ namespace PeldeRel.Notification.Presentation
                     // For a generic list the first type argument is taken as the row type, so
                     // List<Order> yields Order. A non-generic type is used as it is.
                     Type type2 = type1.IsGenericType ? type1.GetGenericArguments()[0] : type1;
-                    if (type2 != (Type)null)
+                    if (type2 != null)
                     {
                         // Only band 0 is configured for the drop-down.
                         IList<GridColumn> columns = dropDownControl.GetColumns(0);
@@ -215,7 +214,7 @@ namespace PeldeRel.Notification.Presentation
                         // position order whatever order the properties are visited in.
                         SortedDictionary<int, ColumnSort> sortedDictionary1 = new SortedDictionary<int, ColumnSort>();
                         SortedDictionary<int, GridColumn> sortedDictionary2 = new SortedDictionary<int, GridColumn>();
-                        foreach (GridColumn gridColumn in (IEnumerable<GridColumn>)columns)
+                        foreach (GridColumn gridColumn in columns)
                         {
                             // Hidden by default: a column stays visible only if its property
                             // carries a ListDropDownInfoAttribute whose Visible is true.
@@ -223,7 +222,7 @@ namespace PeldeRel.Notification.Presentation
                             // Columns are matched to properties by key name; a column with no
                             // matching property stays hidden and keeps its other settings.
                             PropertyInfo property = type2.GetProperty(gridColumn.Key);
-                            if (!(property == (PropertyInfo)null))
+                            if (!(property == null))
                             {
                                 object[] customAttributes = property.GetCustomAttributes(true);
                                 if (customAttributes.Length != 0)
@@ -283,29 +282,29 @@ namespace PeldeRel.Notification.Presentation
                                             switch (downInfoAttribute.SearchStrategy)
                                             {
                                                 case DropDownSearchStrategy.StartsWith:
-                                                    gridColumn.GridCellTextComparer = (IGridCellTextComparer)new StartsWithGridCellTextComparer();
+                                                    gridColumn.GridCellTextComparer = new StartsWithGridCellTextComparer();
                                                     break;
                                                 case DropDownSearchStrategy.Contains:
-                                                    gridColumn.GridCellTextComparer = (IGridCellTextComparer)new ContainsGridCellTextComparer();
+                                                    gridColumn.GridCellTextComparer = new ContainsGridCellTextComparer();
                                                     break;
                                                 case DropDownSearchStrategy.ContainsAlphanumeric:
-                                                    gridColumn.GridCellTextComparer = (IGridCellTextComparer)new ContainsAlphanumericGridCellTextComparer();
+                                                    gridColumn.GridCellTextComparer = new ContainsAlphanumericGridCellTextComparer();
                                                     break;
                                                 case DropDownSearchStrategy.Identical:
-                                                    gridColumn.GridCellTextComparer = (IGridCellTextComparer)new IdenticalGridCellTextComparer();
+                                                    gridColumn.GridCellTextComparer = new IdenticalGridCellTextComparer();
                                                     break;
                                             }
                                             // Only NumericAndAlphanumeric installs a custom
                                             // comparer; every other value leaves the default sort
                                             // comparer in place.
                                             if (downInfoAttribute.SortComparer != SortComparer.Standard && downInfoAttribute.SortComparer == SortComparer.NumericAndAlphanumeric)
-                                                gridColumn.SortComparer = (IComparer)new NumericAndAlphanumericSortComparer();
+                                                gridColumn.SortComparer = new NumericAndAlphanumericSortComparer();
                                             // Percentage of the available width, truncated to an
                                             // int. With 400 available and WidthPercent 25: 400 /
                                             // 100 * 25 = 100 pixels. Zero or less keeps the
                                             // current width.
                                             if (downInfoAttribute.WidthPercent > 0)
-                                                gridColumn.Width = (int)(num / 100M * (decimal)downInfoAttribute.WidthPercent);
+                                                gridColumn.Width = (int)(num / 100M * downInfoAttribute.WidthPercent);
                                         }
                                         // Checked on every attribute independently, so one
                                         // property can carry both a ListDropDownInfoAttribute and
@@ -332,9 +331,9 @@ namespace PeldeRel.Notification.Presentation
                                                 // becomes the caption.
                                                 string str = ResourceDataManager.Get<string>(gridColumn.Key, localizationAttribute.ResourceHandlerKey);
                                                 if (string.IsNullOrEmpty(str))
-                                                    str = ResourceDataManager.Get<string>(string.Format("{0}.{1}", (object)type2.Name, (object)gridColumn.Key), localizationAttribute.ResourceHandlerKey);
+                                                    str = ResourceDataManager.Get<string>(string.Format("{0}.{1}", type2.Name, gridColumn.Key), localizationAttribute.ResourceHandlerKey);
                                                 if (string.IsNullOrEmpty(str))
-                                                    str = ResourceDataManager.Get<string>(string.Format("{0}.{1}", (object)type2.Name, (object)gridColumn.Key) + "_Text", localizationAttribute.ResourceHandlerKey);
+                                                    str = ResourceDataManager.Get<string>(string.Format("{0}.{1}", type2.Name, gridColumn.Key) + "_Text", localizationAttribute.ResourceHandlerKey);
                                                 gridColumn.Caption = str;
                                             }
                                         }
@@ -348,7 +347,7 @@ namespace PeldeRel.Notification.Presentation
                         {
                             // The sorted dictionary's values come out in ascending slot order,
                             // which becomes the order of sort columns on band 0.
-                            dropDownControl.AddSortedColumns(0, new List<ColumnSort>((IEnumerable<ColumnSort>)sortedDictionary1.Values).ToArray());
+                            dropDownControl.AddSortedColumns(0, new List<ColumnSort>(sortedDictionary1.Values).ToArray());
                             // Sorting can move the selected row, so the combo's private stored row
                             // index is compared with the selected row's current index and
                             // overwritten when they differ.
@@ -357,8 +356,8 @@ namespace PeldeRel.Notification.Presentation
                                 // Read through reflection by name; if the combo type has no such
                                 // field, this step is skipped.
                                 FieldInfo field = extendedGridComboBox.GetType().GetField("currentGridRowIndex", BindingFlags.Instance | BindingFlags.NonPublic);
-                                if (field != (FieldInfo)null && (int)field.GetValue((object)extendedGridComboBox) != extendedGridComboBox.SelectedRow.Index)
-                                    field.SetValue((object)extendedGridComboBox, (object)extendedGridComboBox.SelectedRow.Index);
+                                if (field != null && (int)field.GetValue(extendedGridComboBox) != extendedGridComboBox.SelectedRow.Index)
+                                    field.SetValue(extendedGridComboBox, extendedGridComboBox.SelectedRow.Index);
                             }
                         }
                     }
@@ -371,7 +370,7 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void FormatGrid(object extendedGrid)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", (object)this, new object[] { extendedGrid }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", this, new object[] { extendedGrid }))
                 this.FormatGrid(extendedGrid, 0);
         }
 
@@ -381,12 +380,12 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void FormatGrid(object extendedGrid, int bandIndex)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", (object)this, new object[] { extendedGrid, (object)bandIndex }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", this, new object[] { extendedGrid, bandIndex }))
             {
                 if (!(extendedGrid is ExtendedGrid internalExtendedGrid))
                     return;
                 Type type = GridPresentation.DetermineType(internalExtendedGrid);
-                if (type != (Type)null)
+                if (type != null)
                     this.FormatGrid(extendedGrid, type, bandIndex);
             }
         }
@@ -400,10 +399,10 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         private static Type DetermineType(ExtendedGrid internalExtendedGrid)
         {
-            using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DetermineType", (object)null, new object[] { internalExtendedGrid }))
+            using (IMethodTrace trace = Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DetermineType", null, new object[] { internalExtendedGrid }))
             {
                 object dataSource = internalExtendedGrid.DataSource;
-                Type type = (Type)null;
+                Type type = null;
                 // Unwraps to the innermost underlying object, which may be null when a binding
                 // source has no data source.
                 while (dataSource is BindingSource)
@@ -420,12 +419,12 @@ namespace PeldeRel.Notification.Presentation
                 else if (internalExtendedGrid.DataSource != null)
                     type = internalExtendedGrid.DataSource.GetType();
                 // The first type argument of a generic type is taken as the row type.
-                if (type != (Type)null && type.IsGenericType)
+                if (type != null && type.IsGenericType)
                     type = type.GetGenericArguments()[0];
                 // An array type is reduced to its element type, so Order[] becomes Order.
-                if (type != (Type)null && type.IsArray)
+                if (type != null && type.IsArray)
                     type = type.GetElementType();
-                Tracer.SetMethodReturnValue(trace, (object)type);
+                Tracer.SetMethodReturnValue(trace, type);
                 return type;
             }
         }
@@ -435,7 +434,7 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void FormatGrid(object extendedGrid, Type dataSourceType)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", (object)this, new object[] { extendedGrid, (object)dataSourceType }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", this, new object[] { extendedGrid, dataSourceType }))
                 this.FormatGrid(extendedGrid, dataSourceType, 0);
         }
 
@@ -447,26 +446,26 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void FormatGrid(object extendedGrid, Type dataSourceType, int bandIndex)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", (object)this, new object[] { extendedGrid, (object)dataSourceType, (object)bandIndex }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", this, new object[] { extendedGrid, dataSourceType, bandIndex }))
             {
                 if (!(extendedGrid is ExtendedGrid extendedGrid1))
                     return;
                 // Width basis for WidthPercent: grid width less 5 pixels, read before any column
                 // is changed.
-                decimal num = (decimal)(extendedGrid1.Width - 5);
-                if (!(dataSourceType != (Type)null))
+                decimal num = extendedGrid1.Width - 5;
+                if (!(dataSourceType != null))
                     return;
                 IList<GridColumn> columns = extendedGrid1.GetColumns(bandIndex);
                 List<ColumnSort> columnSortList = new List<ColumnSort>();
                 SortedDictionary<int, GridColumn> sortedDictionary = new SortedDictionary<int, GridColumn>();
-                foreach (GridColumn gridColumn in (IEnumerable<GridColumn>)columns)
+                foreach (GridColumn gridColumn in columns)
                 {
                     // Hidden and excluded from the settings dialog by default. Only a
                     // ListInfoAttribute with Visible set brings a column back into both.
                     gridColumn.Visible = false;
                     gridColumn.ExcludeFromSettingsDialog = true;
                     PropertyInfo property = dataSourceType.GetProperty(gridColumn.Key);
-                    if (!(property == (PropertyInfo)null))
+                    if (!(property == null))
                     {
                         Type dataType = property.PropertyType;
                         // A generic property type, such as a nullable int, is reduced to its first
@@ -476,11 +475,11 @@ namespace PeldeRel.Notification.Presentation
                         if (dataType.IsGenericType)
                         {
                             dataType = dataType.GetGenericArguments()[0];
-                            if (this.SetFilterColumnsMethod != (MethodInfo)null)
-                                this.SetFilterColumnsMethod.Invoke((object)null, new object[2]
+                            if (this.SetFilterColumnsMethod != null)
+                                this.SetFilterColumnsMethod.Invoke(null, new object[2]
                                 {
                   gridColumn.PlatformObject,
-                  (object) dataType
+                  dataType
                                 });
                         }
                         object[] customAttributes = property.GetCustomAttributes(true);
@@ -579,11 +578,11 @@ namespace PeldeRel.Notification.Presentation
                                     // As in the drop-down case, only NumericAndAlphanumeric
                                     // changes the comparer.
                                     if (listInfoAttribute.SortComparer != SortComparer.Standard && listInfoAttribute.SortComparer == SortComparer.NumericAndAlphanumeric)
-                                        gridColumn.SortComparer = (IComparer)new NumericAndAlphanumericSortComparer();
+                                        gridColumn.SortComparer = new NumericAndAlphanumericSortComparer();
                                     // Same percentage rule as for drop-downs: with a 605-pixel
                                     // grid and WidthPercent 10, (605 - 5) / 100 * 10 = 60 pixels.
                                     if (listInfoAttribute.WidthPercent > 0)
-                                        gridColumn.Width = (int)(num / 100M * (Decimal)listInfoAttribute.WidthPercent);
+                                        gridColumn.Width = (int)(num / 100M * listInfoAttribute.WidthPercent);
                                 }
                                 // Caption lookup uses the same order of keys as in
                                 // FormatGridCombo, but with the row type passed in by the caller.
@@ -602,9 +601,9 @@ namespace PeldeRel.Notification.Presentation
                                     {
                                         string caption = this.ResourceDataManager.Get<string>(gridColumn.Key, localizationAttribute.ResourceHandlerKey);
                                         if (string.IsNullOrEmpty(caption))
-                                            caption = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", (object)dataSourceType.Name, (object)gridColumn.Key), localizationAttribute.ResourceHandlerKey);
+                                            caption = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key), localizationAttribute.ResourceHandlerKey);
                                         if (string.IsNullOrEmpty(caption))
-                                            caption = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", (object)dataSourceType.Name, (object)gridColumn.Key) + "_Text", localizationAttribute.ResourceHandlerKey);
+                                            caption = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key) + "_Text", localizationAttribute.ResourceHandlerKey);
                                         gridColumn.Caption = caption;
                                     }
                                 }
@@ -632,10 +631,10 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         private static void ApplyConditionalFormat(ExtendedGrid grid, GridColumn column, string conditionValue, FormatStyles conditionStyle)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ApplyConditionalFormat", (object)null, new object[] { (object)grid, (object)column, (object)conditionValue, (object)conditionStyle }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ApplyConditionalFormat", null, new object[] { grid, column, conditionValue, conditionStyle }))
             {
                 // A null grid means there are no rows to style.
-                if (grid == (ExtendedGrid)null)
+                if (grid == null)
                     return;
                 // string.Equals(object) is true only for a string cell value with the same text,
                 // so cells holding numbers, dates or null never match, even if their text would
@@ -656,7 +655,7 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void DisableColumns(object extendedGrid)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", (object)this, new object[] { extendedGrid }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", this, new object[] { extendedGrid }))
                 this.DisableColumns(extendedGrid, 0);
         }
 
@@ -665,12 +664,12 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void DisableColumns(object extendedGrid, int bandIndex)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", (object)this, new object[] { extendedGrid, (object)bandIndex }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", this, new object[] { extendedGrid, bandIndex }))
             {
                 if (!(extendedGrid is ExtendedGrid internalExtendedGrid))
                     return;
                 Type type = GridPresentation.DetermineType(internalExtendedGrid);
-                if (type != (Type)null)
+                if (type != null)
                     this.DisableColumns(extendedGrid, type, bandIndex);
             }
         }
@@ -680,7 +679,7 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void DisableColumns(object extendedGrid, Type dataSourceType)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", (object)this, new object[] { extendedGrid, (object)dataSourceType }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", this, new object[] { extendedGrid, dataSourceType }))
                 this.DisableColumns(extendedGrid, dataSourceType, 0);
         }
 
@@ -691,14 +690,14 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void DisableColumns(object extendedGrid, Type dataSourceType, int bandIndex)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", (object)this, new object[] { extendedGrid, (object)dataSourceType, (object)bandIndex }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", this, new object[] { extendedGrid, dataSourceType, bandIndex }))
             {
-                if (!(extendedGrid is ExtendedGrid extendedGrid1) || !(dataSourceType != (Type)null))
+                if (!(extendedGrid is ExtendedGrid extendedGrid1) || !(dataSourceType != null))
                     return;
-                foreach (GridColumn gridColumn in (IEnumerable<GridColumn>)extendedGrid1.GetColumns(bandIndex))
+                foreach (GridColumn gridColumn in extendedGrid1.GetColumns(bandIndex))
                 {
                     PropertyInfo property = dataSourceType.GetProperty(gridColumn.Key);
-                    if (!(property == (PropertyInfo)null))
+                    if (!(property == null))
                     {
                         // Only ListInfoAttribute instances are requested, inherited ones included.
                         object[] customAttributes = property.GetCustomAttributes(typeof(ListInfoAttribute), true);
@@ -764,7 +763,7 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void ResetLocalization(object extendedGrid)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", (object)this, new object[] { extendedGrid }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", this, new object[] { extendedGrid }))
                 this.ResetLocalization(extendedGrid, 0);
         }
 
@@ -773,12 +772,12 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void ResetLocalization(object extendedGrid, int bandIndex)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", (object)this, new object[] { extendedGrid, (object)bandIndex }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", this, new object[] { extendedGrid, bandIndex }))
             {
                 if (!(extendedGrid is ExtendedGrid internalExtendedGrid))
                     return;
                 Type type = GridPresentation.DetermineType(internalExtendedGrid);
-                if (type != (Type)null)
+                if (type != null)
                     this.ResetLocalization(extendedGrid, type, bandIndex);
             }
         }
@@ -788,7 +787,7 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void ResetLocalization(object extendedGrid, Type dataSourceType)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", (object)this, new object[] { extendedGrid, (object)dataSourceType }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", this, new object[] { extendedGrid, dataSourceType }))
                 this.ResetLocalization(extendedGrid, dataSourceType, 0);
         }
 
@@ -799,21 +798,21 @@ namespace PeldeRel.Notification.Presentation
         /// </summary>
         public void ResetLocalization(object extendedGrid, Type dataSourceType, int bandIndex)
         {
-            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", (object)this, new object[] { extendedGrid, (object)dataSourceType, (object)bandIndex }))
+            using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", this, new object[] { extendedGrid, dataSourceType, bandIndex }))
             {
-                if (!(extendedGrid is ExtendedGrid extendedGrid1) || !(dataSourceType != (Type)null))
+                if (!(extendedGrid is ExtendedGrid extendedGrid1) || !(dataSourceType != null))
                     return;
-                foreach (GridColumn gridColumn in (IEnumerable<GridColumn>)extendedGrid1.GetColumns(bandIndex))
+                foreach (GridColumn gridColumn in extendedGrid1.GetColumns(bandIndex))
                 {
                     PropertyInfo property = dataSourceType.GetProperty(gridColumn.Key);
-                    if (!(property == (PropertyInfo)null))
+                    if (!(property == null))
                     {
                         object[] customAttributes = property.GetCustomAttributes(typeof(LocalizationAttribute), true);
                         // Columns whose property has no LocalizationAttribute, or more than one,
                         // keep their current caption.
                         if (customAttributes.Length == 1)
                         {
-                            foreach (LocalizationAttribute localization in ((IEnumerable)customAttributes).Cast<LocalizationAttribute>().Where<LocalizationAttribute>((Func<LocalizationAttribute, bool>)(localization => localization != null)))
+                            foreach (LocalizationAttribute localization in customAttributes.Cast<LocalizationAttribute>().Where<LocalizationAttribute>(localization => localization != null))
                             {
                                 if (!string.IsNullOrEmpty(localization.ResourceEntry))
                                 {
@@ -822,7 +821,7 @@ namespace PeldeRel.Notification.Presentation
                                         str = this.ResourceDataManager.Get<string>(localization.ResourceEntry + "_Text", localization.ResourceHandlerKey);
                                     // Tokens in the resource text are expanded before the caption
                                     // is set; the text with tokens replaced becomes the caption.
-                                    string text = this.TokenReplacer.ReplaceTokens(str, (object)null);
+                                    string text = this.TokenReplacer.ReplaceTokens(str, null);
                                     gridColumn.Caption = text;
                                 }
                                 else
@@ -832,10 +831,10 @@ namespace PeldeRel.Notification.Presentation
                                     // Number, Order.Number, then Order.Number_Text.
                                     string text = this.ResourceDataManager.Get<string>(gridColumn.Key, localization.ResourceHandlerKey);
                                     if (string.IsNullOrEmpty(text))
-                                        text = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", (object)dataSourceType.Name, (object)gridColumn.Key), localization.ResourceHandlerKey);
+                                        text = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key), localization.ResourceHandlerKey);
                                     if (string.IsNullOrEmpty(text))
-                                        text = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", (object)dataSourceType.Name, (object)gridColumn.Key) + "_Text", localization.ResourceHandlerKey);
-                                    string str = this.TokenReplacer.ReplaceTokens(text, (object)null);
+                                        text = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key) + "_Text", localization.ResourceHandlerKey);
+                                    string str = this.TokenReplacer.ReplaceTokens(text, null);
                                     gridColumn.Caption = str;
                                 }
                             }
