@@ -170,7 +170,7 @@ namespace PeldeRel.Notification.Presentation
                 object dataSource = dropDownControl.DataSource;
                 // Width available for percentage widths: the combo's own width less 5 pixels. For
                 // a 405-pixel combo this gives 400.
-                decimal num = extendedGridComboBox.Width - 5;
+                decimal width = extendedGridComboBox.Width - 5;
                 if (dropDownControl.DataSource != null)
                 {
                     // Walks down a chain of nested binding sources. The walk stops right after the
@@ -187,7 +187,7 @@ namespace PeldeRel.Notification.Presentation
                     // item is used as the object that carries the member property.
                     if (dataSource is BindingSource)
                         dataSource = (dataSource as BindingSource).Current;
-                    Type type1;
+                    Type listType;
                     // Chooses the list type: the property named by the outer binding source's
                     // DataMember, else the property named by the grid's DataMember, else the type
                     // of the unwrapped object itself. A source that is not a binding source is
@@ -195,25 +195,25 @@ namespace PeldeRel.Notification.Presentation
                     if (dropDownControl.DataSource is BindingSource)
                     {
                         if (!string.IsNullOrEmpty(((BindingSource)dropDownControl.DataSource).DataMember))
-                            type1 = dataSource.GetType().GetProperty(((BindingSource)dropDownControl.DataSource).DataMember).PropertyType;
+                            listType = dataSource.GetType().GetProperty(((BindingSource)dropDownControl.DataSource).DataMember).PropertyType;
                         else if (!string.IsNullOrEmpty(dropDownControl.DataMember))
-                            type1 = dataSource.GetType().GetProperty(dropDownControl.DataMember).PropertyType;
+                            listType = dataSource.GetType().GetProperty(dropDownControl.DataMember).PropertyType;
                         else
-                            type1 = dataSource.GetType();
+                            listType = dataSource.GetType();
                     }
                     else
-                        type1 = dropDownControl.DataSource.GetType();
+                        listType = dropDownControl.DataSource.GetType();
                     // For a generic list the first type argument is taken as the row type, so
                     // List<Order> yields Order. A non-generic type is used as it is.
-                    Type type2 = type1.IsGenericType ? type1.GetGenericArguments()[0] : type1;
-                    if (type2 != null)
+                    Type dataSourceType = listType.IsGenericType ? listType.GetGenericArguments()[0] : listType;
+                    if (dataSourceType != null)
                     {
                         // Only band 0 is configured for the drop-down.
                         IList<GridColumn> columns = dropDownControl.GetColumns(0);
                         // Keyed by sort position so that sort columns come out in ascending
                         // position order whatever order the properties are visited in.
-                        SortedDictionary<int, ColumnSort> sortedDictionary1 = new SortedDictionary<int, ColumnSort>();
-                        SortedDictionary<int, GridColumn> sortedDictionary2 = new SortedDictionary<int, GridColumn>();
+                        SortedDictionary<int, ColumnSort> columnSortDictionary = new SortedDictionary<int, ColumnSort>();
+                        SortedDictionary<int, GridColumn> columnsDictionary = new SortedDictionary<int, GridColumn>();
                         foreach (GridColumn gridColumn in columns)
                         {
                             // Hidden by default: a column stays visible only if its property
@@ -221,7 +221,7 @@ namespace PeldeRel.Notification.Presentation
                             gridColumn.Visible = false;
                             // Columns are matched to properties by key name; a column with no
                             // matching property stays hidden and keeps its other settings.
-                            PropertyInfo property = type2.GetProperty(gridColumn.Key);
+                            PropertyInfo property = dataSourceType.GetProperty(gridColumn.Key);
                             if (!(property == null))
                             {
                                 object[] customAttributes = property.GetCustomAttributes(true);
@@ -236,7 +236,7 @@ namespace PeldeRel.Notification.Presentation
                                             // duplicate key, so two properties must not share the
                                             // same Position.
                                             if (downInfoAttribute.Position > 0)
-                                                sortedDictionary2.Add(downInfoAttribute.Position, gridColumn);
+                                                columnsDictionary.Add(downInfoAttribute.Position, gridColumn);
                                             if (downInfoAttribute.Sort)
                                             {
                                                 // An explicit SortPosition gets its own slot. A
@@ -247,12 +247,12 @@ namespace PeldeRel.Notification.Presentation
                                                 // 1 explicitly after it was taken, Add throws
                                                 // ArgumentException.
                                                 if (downInfoAttribute.SortPosition > 0)
-                                                    sortedDictionary1.Add(downInfoAttribute.SortPosition, new ColumnSort(gridColumn.Key, downInfoAttribute.Descending)
+                                                    columnSortDictionary.Add(downInfoAttribute.SortPosition, new ColumnSort(gridColumn.Key, downInfoAttribute.Descending)
                                                     {
                                                         ShowColumn = gridColumn.Visible
                                                     });
-                                                else if (!sortedDictionary1.ContainsKey(1))
-                                                    sortedDictionary1.Add(1, new ColumnSort(gridColumn.Key, downInfoAttribute.Descending)
+                                                else if (!columnSortDictionary.ContainsKey(1))
+                                                    columnSortDictionary.Add(1, new ColumnSort(gridColumn.Key, downInfoAttribute.Descending)
                                                     {
                                                         ShowColumn = gridColumn.Visible
                                                     });
@@ -304,7 +304,7 @@ namespace PeldeRel.Notification.Presentation
                                             // 100 * 25 = 100 pixels. Zero or less keeps the
                                             // current width.
                                             if (downInfoAttribute.WidthPercent > 0)
-                                                gridColumn.Width = (int)(num / 100M * downInfoAttribute.WidthPercent);
+                                                gridColumn.Width = (int)(width / 100M * downInfoAttribute.WidthPercent);
                                         }
                                         // Checked on every attribute independently, so one
                                         // property can carry both a ListDropDownInfoAttribute and
@@ -317,10 +317,10 @@ namespace PeldeRel.Notification.Presentation
                                                 // then the same entry with "_Text" appended. The
                                                 // caption is assigned even when both lookups return
                                                 // empty.
-                                                string str = ResourceDataManager.Get<string>(localizationAttribute.ResourceEntry, localizationAttribute.ResourceHandlerKey);
-                                                if (string.IsNullOrEmpty(str))
-                                                    str = ResourceDataManager.Get<string>(localizationAttribute.ResourceEntry + "_Text", localizationAttribute.ResourceHandlerKey);
-                                                gridColumn.Caption = str;
+                                                string caption = ResourceDataManager.Get<string>(localizationAttribute.ResourceEntry, localizationAttribute.ResourceHandlerKey);
+                                                if (string.IsNullOrEmpty(caption))
+                                                    caption = ResourceDataManager.Get<string>(localizationAttribute.ResourceEntry + "_Text", localizationAttribute.ResourceHandlerKey);
+                                                gridColumn.Caption = caption;
                                             }
                                             else
                                             {
@@ -329,12 +329,12 @@ namespace PeldeRel.Notification.Presentation
                                                 // they are Number, Order.Number and
                                                 // Order.Number_Text; the first non-empty result
                                                 // becomes the caption.
-                                                string str = ResourceDataManager.Get<string>(gridColumn.Key, localizationAttribute.ResourceHandlerKey);
-                                                if (string.IsNullOrEmpty(str))
-                                                    str = ResourceDataManager.Get<string>(string.Format("{0}.{1}", type2.Name, gridColumn.Key), localizationAttribute.ResourceHandlerKey);
-                                                if (string.IsNullOrEmpty(str))
-                                                    str = ResourceDataManager.Get<string>(string.Format("{0}.{1}", type2.Name, gridColumn.Key) + "_Text", localizationAttribute.ResourceHandlerKey);
-                                                gridColumn.Caption = str;
+                                                string caption = ResourceDataManager.Get<string>(gridColumn.Key, localizationAttribute.ResourceHandlerKey);
+                                                if (string.IsNullOrEmpty(caption))
+                                                    caption = ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key), localizationAttribute.ResourceHandlerKey);
+                                                if (string.IsNullOrEmpty(caption))
+                                                    caption = ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key) + "_Text", localizationAttribute.ResourceHandlerKey);
+                                                gridColumn.Caption = caption;
                                             }
                                         }
                                     }
@@ -343,11 +343,11 @@ namespace PeldeRel.Notification.Presentation
                         }
                         // Sort columns are only replaced when at least one property asks for
                         // sorting; otherwise the existing sort of the drop-down is kept.
-                        if (sortedDictionary1.Count > 0)
+                        if (columnSortDictionary.Count > 0)
                         {
                             // The sorted dictionary's values come out in ascending slot order,
                             // which becomes the order of sort columns on band 0.
-                            dropDownControl.AddSortedColumns(0, new List<ColumnSort>(sortedDictionary1.Values).ToArray());
+                            dropDownControl.AddSortedColumns(0, new List<ColumnSort>(columnSortDictionary.Values).ToArray());
                             // Sorting can move the selected row, so the combo's private stored row
                             // index is compared with the selected row's current index and
                             // overwritten when they differ.
@@ -448,16 +448,16 @@ namespace PeldeRel.Notification.Presentation
         {
             using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.FormatGrid", this, new object[] { extendedGrid, dataSourceType, bandIndex }))
             {
-                if (!(extendedGrid is ExtendedGrid extendedGrid1))
+                if (!(extendedGrid is ExtendedGrid grid))
                     return;
                 // Width basis for WidthPercent: grid width less 5 pixels, read before any column
                 // is changed.
-                decimal num = extendedGrid1.Width - 5;
+                decimal width = grid.Width - 5;
                 if (!(dataSourceType != null))
                     return;
-                IList<GridColumn> columns = extendedGrid1.GetColumns(bandIndex);
+                IList<GridColumn> columns = grid.GetColumns(bandIndex);
                 List<ColumnSort> columnSortList = new List<ColumnSort>();
-                SortedDictionary<int, GridColumn> sortedDictionary = new SortedDictionary<int, GridColumn>();
+                SortedDictionary<int, GridColumn> columnsDictionary = new SortedDictionary<int, GridColumn>();
                 foreach (GridColumn gridColumn in columns)
                 {
                     // Hidden and excluded from the settings dialog by default. Only a
@@ -520,7 +520,7 @@ namespace PeldeRel.Notification.Presentation
                                         gridColumn.AllowCountCalculation = true;
                                     // Boolean cells in a read-only grid are made non-editable, so
                                     // check boxes cannot be toggled.
-                                    if (columnType == typeof(bool) && extendedGrid1.ReadOnly)
+                                    if (columnType == typeof(bool) && grid.ReadOnly)
                                         gridColumn.CellActivation = Activation.NoEdit;
                                     // Maps the attribute's alignment to the grid alignment; any
                                     // other value keeps the column's current alignment.
@@ -539,7 +539,7 @@ namespace PeldeRel.Notification.Presentation
                                     // Styles only the rows present in band 0 at this moment; rows
                                     // added after formatting are not restyled by this call.
                                     if (listInfoAttribute.ConditionValue != null)
-                                        GridPresentation.ApplyConditionalFormat(extendedGrid1, gridColumn, listInfoAttribute.ConditionValue, listInfoAttribute.ConditionStyle);
+                                        GridPresentation.ApplyConditionalFormat(grid, gridColumn, listInfoAttribute.ConditionValue, listInfoAttribute.ConditionStyle);
                                     // Sort columns are collected in the order the grid's columns
                                     // are visited, and each keeps its own direction.
                                     if (listInfoAttribute.Sort)
@@ -574,7 +574,7 @@ namespace PeldeRel.Notification.Presentation
                                     // Only the top band can choose the grid's value member; if
                                     // several properties request it, the last column visited wins.
                                     if (listInfoAttribute.ValueMember && bandIndex == 0)
-                                        extendedGrid1.ValueMember = gridColumn.Key;
+                                        grid.ValueMember = gridColumn.Key;
                                     // As in the drop-down case, only NumericAndAlphanumeric
                                     // changes the comparer.
                                     if (listInfoAttribute.SortComparer != SortComparer.Standard && listInfoAttribute.SortComparer == SortComparer.NumericAndAlphanumeric)
@@ -582,7 +582,7 @@ namespace PeldeRel.Notification.Presentation
                                     // Same percentage rule as for drop-downs: with a 605-pixel
                                     // grid and WidthPercent 10, (605 - 5) / 100 * 10 = 60 pixels.
                                     if (listInfoAttribute.WidthPercent > 0)
-                                        gridColumn.Width = (int)(num / 100M * listInfoAttribute.WidthPercent);
+                                        gridColumn.Width = (int)(width / 100M * listInfoAttribute.WidthPercent);
                                 }
                                 // Caption lookup uses the same order of keys as in
                                 // FormatGridCombo, but with the row type passed in by the caller.
@@ -614,12 +614,12 @@ namespace PeldeRel.Notification.Presentation
                 // Applied to band 0 in a single call so that the collected sort columns keep their
                 // relative order.
                 if (columnSortList.Count > 0)
-                    extendedGrid1.AddSortedColumns(0, columnSortList.ToArray());
+                    grid.AddSortedColumns(0, columnSortList.ToArray());
                 // Renumbers display positions from 0 in ascending key order of the positions
                 // dictionary.
-                int num1 = 0;
-                foreach (GridColumn gridColumn in sortedDictionary.Values)
-                    gridColumn.DisplayIndex = num1++;
+                int displayIndex = 0;
+                foreach (GridColumn gridColumn in columnsDictionary.Values)
+                    gridColumn.DisplayIndex = displayIndex++;
             }
         }
 
@@ -692,9 +692,9 @@ namespace PeldeRel.Notification.Presentation
         {
             using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.DisableColumns", this, new object[] { extendedGrid, dataSourceType, bandIndex }))
             {
-                if (!(extendedGrid is ExtendedGrid extendedGrid1) || !(dataSourceType != null))
+                if (!(extendedGrid is ExtendedGrid grid) || !(dataSourceType != null))
                     return;
-                foreach (GridColumn gridColumn in extendedGrid1.GetColumns(bandIndex))
+                foreach (GridColumn gridColumn in grid.GetColumns(bandIndex))
                 {
                     PropertyInfo property = dataSourceType.GetProperty(gridColumn.Key);
                     if (!(property == null))
@@ -708,40 +708,40 @@ namespace PeldeRel.Notification.Presentation
                         }
                         else
                         {
-                            foreach (ListInfoAttribute report in customAttributes)
+                            foreach (ListInfoAttribute listInfoAttribute in customAttributes)
                             {
                                 // Settings-dialog exclusion follows the attribute's own Visible
                                 // flag, before any availability check.
-                                gridColumn.ExcludeFromSettingsDialog = report == null || !report.Visible;
-                                if (report != null)
+                                gridColumn.ExcludeFromSettingsDialog = listInfoAttribute == null || !listInfoAttribute.Visible;
+                                if (listInfoAttribute != null)
                                 {
-                                    bool visible = report.Visible;
+                                    bool visible = listInfoAttribute.Visible;
                                     // A component check replaces the attribute's Visible flag
                                     // instead of combining with it. Because this method only
                                     // hides, a true result simply leaves the column as FormatGrid
                                     // set it.
-                                    if (!string.IsNullOrEmpty(report.InstalledComponent))
+                                    if (!string.IsNullOrEmpty(listInfoAttribute.InstalledComponent))
                                     {
-                                        if (!this.installedComponentsDictionary.ContainsKey(report.InstalledComponent))
+                                        if (!this.installedComponentsDictionary.ContainsKey(listInfoAttribute.InstalledComponent))
                                         {
                                             // The component must be installed successfully and the
                                             // current thread's principal must be allowed to use
                                             // it. The result is cached by component name.
-                                            bool flag = this.EnvironmentManager.GetComponent(report.InstalledComponent).IsSuccessfullyInstalled() && ((NukoPrincipal)Thread.CurrentPrincipal).ApplicationAccessAllowed(report.InstalledComponent);
-                                            this.installedComponentsDictionary.Add(report.InstalledComponent, flag);
+                                            bool isComponentInstalled = this.EnvironmentManager.GetComponent(listInfoAttribute.InstalledComponent).IsSuccessfullyInstalled() && ((NukoPrincipal)Thread.CurrentPrincipal).ApplicationAccessAllowed(listInfoAttribute.InstalledComponent);
+                                            this.installedComponentsDictionary.Add(listInfoAttribute.InstalledComponent, isComponentInstalled);
                                         }
-                                        visible = this.installedComponentsDictionary[report.InstalledComponent];
+                                        visible = this.installedComponentsDictionary[listInfoAttribute.InstalledComponent];
                                     }
                                     // The environment check runs only while the column is still
                                     // visible and a specific environment is named; its result is
                                     // cached per environment value.
-                                    if (visible && report.InstalledEnvironment != InstalledEnvironments.AllEnvironments)
+                                    if (visible && listInfoAttribute.InstalledEnvironment != InstalledEnvironments.AllEnvironments)
                                     {
-                                        if (!this.installedEnvironmentsDictionary.ContainsKey(report.InstalledEnvironment))
-                                            this.installedEnvironmentsDictionary.Add(report.InstalledEnvironment, false);
-                                        visible = this.installedEnvironmentsDictionary[report.InstalledEnvironment];
+                                        if (!this.installedEnvironmentsDictionary.ContainsKey(listInfoAttribute.InstalledEnvironment))
+                                            this.installedEnvironmentsDictionary.Add(listInfoAttribute.InstalledEnvironment, false);
+                                        visible = this.installedEnvironmentsDictionary[listInfoAttribute.InstalledEnvironment];
                                     }
-                                    if (visible && report.InstalledEOBasis != InstalledEOBasis.AllEOBases)
+                                    if (visible && listInfoAttribute.InstalledEOBasis != InstalledEOBasis.AllEOBases)
                                         visible = false;
                                     // Any failed check hides the column and excludes it from the
                                     // settings dialog.
@@ -800,9 +800,9 @@ namespace PeldeRel.Notification.Presentation
         {
             using (Tracer.TraceMethod(Level.Verbose, "PeldeRel.Notification.Presentation.GridPresentation.ResetLocalization", this, new object[] { extendedGrid, dataSourceType, bandIndex }))
             {
-                if (!(extendedGrid is ExtendedGrid extendedGrid1) || !(dataSourceType != null))
+                if (!(extendedGrid is ExtendedGrid grid) || !(dataSourceType != null))
                     return;
-                foreach (GridColumn gridColumn in extendedGrid1.GetColumns(bandIndex))
+                foreach (GridColumn gridColumn in grid.GetColumns(bandIndex))
                 {
                     PropertyInfo property = dataSourceType.GetProperty(gridColumn.Key);
                     if (!(property == null))
@@ -816,26 +816,26 @@ namespace PeldeRel.Notification.Presentation
                             {
                                 if (!string.IsNullOrEmpty(localization.ResourceEntry))
                                 {
-                                    string str = this.ResourceDataManager.Get<string>(localization.ResourceEntry, localization.ResourceHandlerKey);
-                                    if (string.IsNullOrEmpty(str))
-                                        str = this.ResourceDataManager.Get<string>(localization.ResourceEntry + "_Text", localization.ResourceHandlerKey);
+                                    string resourceText = this.ResourceDataManager.Get<string>(localization.ResourceEntry, localization.ResourceHandlerKey);
+                                    if (string.IsNullOrEmpty(resourceText))
+                                        resourceText = this.ResourceDataManager.Get<string>(localization.ResourceEntry + "_Text", localization.ResourceHandlerKey);
                                     // Tokens in the resource text are expanded before the caption
                                     // is set; the text with tokens replaced becomes the caption.
-                                    string text = this.TokenReplacer.ReplaceTokens(str, null);
-                                    gridColumn.Caption = text;
+                                    string caption = this.TokenReplacer.ReplaceTokens(resourceText, null);
+                                    gridColumn.Caption = caption;
                                 }
                                 else
                                 {
                                     // Tries the column key, then RowType.Key, then
                                     // RowType.Key_Text. For row type Order and key Number that is
                                     // Number, Order.Number, then Order.Number_Text.
-                                    string text = this.ResourceDataManager.Get<string>(gridColumn.Key, localization.ResourceHandlerKey);
-                                    if (string.IsNullOrEmpty(text))
-                                        text = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key), localization.ResourceHandlerKey);
-                                    if (string.IsNullOrEmpty(text))
-                                        text = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key) + "_Text", localization.ResourceHandlerKey);
-                                    string str = this.TokenReplacer.ReplaceTokens(text, null);
-                                    gridColumn.Caption = str;
+                                    string resourceText = this.ResourceDataManager.Get<string>(gridColumn.Key, localization.ResourceHandlerKey);
+                                    if (string.IsNullOrEmpty(resourceText))
+                                        resourceText = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key), localization.ResourceHandlerKey);
+                                    if (string.IsNullOrEmpty(resourceText))
+                                        resourceText = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key) + "_Text", localization.ResourceHandlerKey);
+                                    string caption = this.TokenReplacer.ReplaceTokens(resourceText, null);
+                                    gridColumn.Caption = caption;
                                 }
                             }
                         }
