@@ -821,8 +821,7 @@ namespace PeldeRel.Notification.Presentation
                                         resourceText = this.ResourceDataManager.Get<string>(localization.ResourceEntry + "_Text", localization.ResourceHandlerKey);
                                     // Tokens in the resource text are expanded before the caption
                                     // is set; the text with tokens replaced becomes the caption.
-                                    string caption = this.TokenReplacer.ReplaceTokens(resourceText, null);
-                                    gridColumn.Caption = caption;
+                                    gridColumn.Caption = this.TokenReplacer.ReplaceTokens(resourceText, null);
                                 }
                                 else
                                 {
@@ -834,8 +833,7 @@ namespace PeldeRel.Notification.Presentation
                                         resourceText = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key), localization.ResourceHandlerKey);
                                     if (string.IsNullOrEmpty(resourceText))
                                         resourceText = this.ResourceDataManager.Get<string>(string.Format("{0}.{1}", dataSourceType.Name, gridColumn.Key) + "_Text", localization.ResourceHandlerKey);
-                                    string caption = this.TokenReplacer.ReplaceTokens(resourceText, null);
-                                    gridColumn.Caption = caption;
+                                    gridColumn.Caption = this.TokenReplacer.ReplaceTokens(resourceText, null);
                                 }
                             }
                         }
