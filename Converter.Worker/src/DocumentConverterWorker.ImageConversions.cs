@@ -49,7 +49,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 // Aspose is licensed before the converter is created; a nonzero result is passed
@@ -69,7 +69,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 14;   // Zeit um
+                    return (int)ConvertErrorCodes.ErrorTimeOut;   // Zeit um
                 }
 
                 iStep++;
@@ -100,7 +100,7 @@ namespace Converter.Worker
                         doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Too many Pages " + iPageCount.ToString());
                         doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                              + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                        return 13;  // too much Pages
+                        return (int)ConvertErrorCodes.ErrorTooManyPages;  // too much Pages
                     }
 
                     doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Start Convert ");
@@ -130,7 +130,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout III aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 14;   // Zeit um
+                    return (int)ConvertErrorCodes.ErrorTimeOut;   // Zeit um
                 }
 
                 doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SetPDFCompressionType ");
@@ -189,7 +189,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 iStep++;
@@ -200,7 +200,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 14;   // Zeit um
+                    return (int)ConvertErrorCodes.ErrorTimeOut;   // Zeit um
                 }
 
                 iStep++;
@@ -245,7 +245,7 @@ namespace Converter.Worker
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
 
                     viewer.CloseDocument();
-                    return 13;  // too many Pages
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;  // too many Pages
                 }
 
                 iStep++;
@@ -533,7 +533,7 @@ namespace Converter.Worker
             }
             else
             {
-                return 12;
+                return (int)ConvertErrorCodes.ErrorTargetFormat;
             }
 
             // BitmapFrame.Create wraps the source so the encoder accepts it, and only this single
@@ -628,7 +628,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo);
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 step++;
@@ -707,7 +707,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo+", DPI: "+iDPI.ToString());
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 step++;

@@ -64,7 +64,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
             }
 
             // The e-mail conversion passes a different flag set than the PDF-only paths; a
@@ -181,7 +181,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
 
@@ -200,7 +200,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
 
 
@@ -242,7 +242,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 // That call counts pages again with PDFTron and overwrites iPageCount, and its
@@ -296,7 +296,7 @@ namespace Converter.Worker
                 doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                 doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
-                return 12;
+                return (int)ConvertErrorCodes.ErrorTargetFormat;
             }
             //ENDIF
 
@@ -322,7 +322,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2Pdf", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
 
@@ -346,7 +346,7 @@ namespace Converter.Worker
 
                     pdfInverted.Dispose();
 
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
 
 
@@ -407,7 +407,7 @@ namespace Converter.Worker
             )
             {
                 thumbRc = 12;
-                return 12;
+                return (int)ConvertErrorCodes.ErrorTargetFormat;
             }
             //ENDIF
 
@@ -468,7 +468,7 @@ namespace Converter.Worker
                     {
                         doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2XPS", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
                         doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
-                        return 14;
+                        return (int)ConvertErrorCodes.ErrorTimeOut;
                     }
 
                     checkPoint++;
@@ -484,7 +484,7 @@ namespace Converter.Worker
                         doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
                         doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
-                        return 13;
+                        return (int)ConvertErrorCodes.ErrorTooManyPages;
                     }
 
                     checkPoint++;
@@ -709,7 +709,7 @@ namespace Converter.Worker
                 doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                 doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
-                return 12;
+                return (int)ConvertErrorCodes.ErrorTargetFormat;
             }
             //ENDIF
 
@@ -751,7 +751,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPdfStream2XPS", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     pdfInverted.Dispose();
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
                 checkPoint++;
 
@@ -767,7 +767,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     pdfInverted.Dispose();
 
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
 
                 if (xFormat == TargetFormat.Xps)
@@ -885,7 +885,7 @@ namespace Converter.Worker
 
                     quellschonMal.Dispose();
 
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 retval = setAsposeLicense_ex(false, false, false, false, true, false);
@@ -905,7 +905,7 @@ namespace Converter.Worker
 
                     quellschonMal.Dispose();
 
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 checkPoint++;
@@ -946,7 +946,7 @@ namespace Converter.Worker
 
                     quellschonMal.Dispose();
 
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
                 //ENDIF
 
@@ -964,7 +964,7 @@ namespace Converter.Worker
                         doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                         quellschonMal.Dispose();
 
-                        return 13;
+                        return (int)ConvertErrorCodes.ErrorTooManyPages;
                     }
 
                     doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Start Convert ");
@@ -998,7 +998,7 @@ namespace Converter.Worker
 
                     quellschonMal.Dispose();
 
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
                 //ENDIF
 

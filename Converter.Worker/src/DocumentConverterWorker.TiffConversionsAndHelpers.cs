@@ -43,7 +43,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 // Only the Slides licence is requested; once it is recorded as set in this
@@ -63,7 +63,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 // Each slide becomes one TIFF page, so the slide count is the page count.
@@ -75,7 +75,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
                 iStep++;
 
@@ -118,7 +118,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
                 iRetCode = setAsposeLicense_ex(false, false, true, false, false, false);
                 if (iRetCode != 0)
@@ -132,7 +132,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 iPageCount = pres.Slides.Count;
@@ -141,7 +141,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
                 iStep++;
                 pres.Save(sOutFile, Aspose.Slides.Export.SaveFormat.Tiff);
@@ -182,7 +182,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
                 // Both the Words and Email licences are requested. Email reads the MSG here, and
                 // Words rasterises the rendered HTML in ConvertHtmlStream2Tif, which sets no
@@ -261,7 +261,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 // PageCount lays out the document, so this value is the number of TIFF pages the
@@ -273,7 +273,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
 
                 iStep++;
@@ -293,7 +293,7 @@ namespace Converter.Worker
                 {
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Timeout II aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 doc.Save(sOutFile, imageSaveOptions);

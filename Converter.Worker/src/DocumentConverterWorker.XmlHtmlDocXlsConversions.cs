@@ -43,7 +43,7 @@ namespace Converter.Worker
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXML2HTML_PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo);
                     outputhtmlstream.Dispose();
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 step = step + 1;
@@ -305,7 +305,7 @@ namespace Converter.Worker
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertHTML2PDF_XPS", "ERROR: Ungültiges Zielformat " + xFormat);
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertHTML2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo);
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 step = step + 1;
@@ -438,7 +438,7 @@ namespace Converter.Worker
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXML2HTML_TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo);
                     outputhtmlstream.Dispose();
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 step = step + 1;
@@ -533,7 +533,7 @@ namespace Converter.Worker
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     msEmptyDocumentAw.Dispose();
 
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 ret = setAsposeLicense_ex(true, false, false, false, false, false);
@@ -576,7 +576,7 @@ namespace Converter.Worker
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     msEmptyDocumentAw.Dispose();
 
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 myAw.RemoveMacros();
@@ -590,7 +590,7 @@ namespace Converter.Worker
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     msEmptyDocumentAw.Dispose();
 
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
 
                 step = step + 1;
@@ -679,7 +679,7 @@ namespace Converter.Worker
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXls2TIF", "ERROR: Ungültiges Zielformat " + xFormat);
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXls2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
-                    return 12;
+                    return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
                 ret = setAsposeLicense_ex(false, true, false, false, false, false);
@@ -696,7 +696,7 @@ namespace Converter.Worker
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXls2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXls2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 step = step + 1;
@@ -717,7 +717,7 @@ namespace Converter.Worker
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXls2TIF", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXls2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
 
                 step = step + 1;

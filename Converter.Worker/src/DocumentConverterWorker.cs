@@ -817,7 +817,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDocStream.Dispose();
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 // iPageCount is a ref parameter and is set before the limit check, so the caller
@@ -832,7 +832,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDocStream.Dispose();
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
                 iStep++;
 
@@ -887,7 +887,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDdsStream.Dispose();
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 // The page count is always set to 1, so the limit check below fails only when
@@ -899,7 +899,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDdsStream.Dispose();
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
                 iStep++;
 
@@ -952,7 +952,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDsStream.Dispose();
-                    return 14;
+                    return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
                 // Slides count as pages, so a 25-slide presentation with a limit of 20 returns 13
@@ -964,7 +964,7 @@ namespace Converter.Worker
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
                     doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDsStream.Dispose();
-                    return 13;
+                    return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
                 iStep++;
 

@@ -317,7 +317,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
 				"DocumentConverterWorker.CanConvert",
 				"Ende mit Format nicht gefunden bei " + inFile.FullName);
 			// Reached for every unmatched pair and for every source format without its own case.
-			return 12;
+			return (int)ConvertErrorCodes.ErrorTargetFormat;
 
 		}
 		
