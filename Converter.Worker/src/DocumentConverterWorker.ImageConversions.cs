@@ -41,13 +41,13 @@ namespace Converter.Worker
             int iStep = 0;
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "ConvertPdf2Tiff ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "ConvertPdf2Tiff ");
                 // Only TargetFormat.Tif is served here, and the check comes before licensing, so a
                 // misrouted call returns 12 without touching Aspose.
                 if (xFormat != TargetFormat.Tif)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
@@ -66,15 +66,15 @@ namespace Converter.Worker
                 // job costs no conversion work.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTimeOut;   // Zeit um
                 }
 
                 iStep++;
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "New PDFObject ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "New PDFObject ");
 
                 using Aspose.Pdf.Facades.PdfConverter aspPDF = new Aspose.Pdf.Facades.PdfConverter();
 
@@ -97,13 +97,13 @@ namespace Converter.Worker
                     // converts and a 51-page one returns 13 before DoConvert runs.
                     if (iPageCount > iMaxPageToAbort)
                     {
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Too many Pages " + iPageCount.ToString());
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Too many Pages " + iPageCount.ToString());
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                              + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                         return (int)ConvertErrorCodes.ErrorTooManyPages;  // too much Pages
                     }
 
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Start Convert ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Start Convert ");
 
                     // The order BindPdf, DoConvert, SaveAsTIFF is kept: the converter is bound
                     // first, conversion is started here, and the TIFF is written afterwards.
@@ -113,13 +113,13 @@ namespace Converter.Worker
                 {
                     //Workaround weil Bug in aspPDF.BindPdf
                     string msg = ex0.Message;
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: bei Passwort-Workaround aufgetreten " + msg + " - " + iStep.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: bei Passwort-Workaround aufgetreten " + msg + " - " + iStep.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return 24; // "incorrect Password/Workaround";
                 }
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Conversion done ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Conversion done ");
 
                 iStep++;
 
@@ -127,18 +127,18 @@ namespace Converter.Worker
                 // deadline returns 14 and SaveAsTIFF is never reached.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout III aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout III aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTimeOut;   // Zeit um
                 }
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SetPDFCompressionType ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SetPDFCompressionType ");
 
                 // sConvertInfo selects the TIFF compression through SetPDFCompressionType.
                 Aspose.Pdf.Devices.CompressionType xCompressionType = SetPDFCompressionType(sConvertInfo);
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SaveAsTiff ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SaveAsTiff ");
 
                 // Writes all pages into one TIFF at sOutFile; an exception here is caught by the
                 // outer handler and gives 18.
@@ -146,17 +146,17 @@ namespace Converter.Worker
 
                 iStep++;
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "PageCount = " + iPageCount.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "PageCount = " + iPageCount.ToString());
             }
             catch (Exception ex)
             {
                 string msg = ex.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ConvertPdf2Tiff ERROR: " + msg + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ConvertPdf2Tiff ERROR: " + msg + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                      + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 18;
             }
-            doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Ende ");
+            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Ende ");
             // ret still holds the license result, which is 0 on this path.
             return ret;
             #endregion
@@ -183,11 +183,11 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "ConvertPdf2Tiff via GdPicture");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "ConvertPdf2Tiff via GdPicture");
                 if (xFormat != TargetFormat.TifGdPicture)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
@@ -197,8 +197,8 @@ namespace Converter.Worker
                 // Programm-Steuerung
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTimeOut;   // Zeit um
                 }
@@ -218,15 +218,15 @@ namespace Converter.Worker
 
                 iStep++;
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "LoadFromFile ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "LoadFromFile ");
 
                 // DisplayFromFile loads the document. The type check afterwards rejects inputs
                 // that load but are not PDFs, and the document is closed before 2 is returned.
                 viewer.DisplayFromFile(sInFile);
                 if (viewer.GetDocumentType() != GdPicture14.DocumentType.DocumentTypePDF)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: File ist nicht vom Typ PDF ");
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: File ist nicht vom Typ PDF ");
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
 
                     viewer.CloseDocument();
@@ -240,8 +240,8 @@ namespace Converter.Worker
                 iPageCount = viewer.PageCount;
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: Too many Pages " + iPageCount.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERROR: Too many Pages " + iPageCount.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
 
                     viewer.CloseDocument();
@@ -250,7 +250,7 @@ namespace Converter.Worker
 
                 iStep++;
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "Schleife über Seiten ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "Schleife über Seiten ");
 
                 // An empty or whitespace sConvertInfo becomes "0", which the next check maps to
                 // 200. A non-numeric value makes int.Parse throw, which lands in the catch and
@@ -267,11 +267,11 @@ namespace Converter.Worker
                 GdPicture14.GdPictureStatus statSaveAsTIF = viewer.SaveDocumentToTIFF(sOutFile, GdPicture14.TiffCompression.TiffCompressionLZW);
                 iStep++;
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "Close Document ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "Close Document ");
 
                 viewer.CloseDocument();
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "Ende ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF_ex", "Ende ");
 
                 return (int)statSaveAsTIF;
 
@@ -282,8 +282,8 @@ namespace Converter.Worker
                 // Closing in the catch releases the loaded document even when loading, counting or
                 // saving threw.
                 viewer.CloseDocument();
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ConvertPdf2Tiff_ex ERROR: " + msg + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ConvertPdf2Tiff_ex ERROR: " + msg + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                      + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 25;   // GdPicture Exception?
             }
@@ -619,14 +619,14 @@ namespace Converter.Worker
             #region tif2JPG conversion
             int step = 0;
 
-            doLog(1, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ConvertTif2JPG ");
+            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ConvertTif2JPG ");
             try
             {
                 //Ausführung gemäß Parameter unterscheiden 
                 if ((xFormat != TargetFormat.Jpg) && (xFormat != TargetFormat.Png))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo);
                     return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
@@ -678,8 +678,8 @@ namespace Converter.Worker
             {
                 // step tells the failing stage: 1 means licensing threw, 2 means loading, 3 means
                 // saving and 4 means releasing.
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERROR: Exception " + step.ToString() + " : " + ex.Message);
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERROR: Exception " + step.ToString() + " : " + ex.Message);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                      + ", ConvertInfo: " + sConvertInfo);
                 return 31;
             }
@@ -698,14 +698,14 @@ namespace Converter.Worker
             #region Pdf2Png conversion
             int step = 0;
 
-            doLog(1, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ConvertPdf2Png ");
+            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ConvertPdf2Png ");
             try
             {
                 //Ausführung von Parameter (Header) gesteuert 
                 if (xFormat != TargetFormat.Png)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo+", DPI: "+iDPI.ToString());
                     return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
@@ -716,7 +716,7 @@ namespace Converter.Worker
                 if (iDPI == 0)
                 {
                     iDPI = 200;
-                    doLog(2, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "Warning: DPI auf Default 200 gesetzt ");
+                    doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "Warning: DPI auf Default 200 gesetzt ");
                 }
 
                 int iImagingObj;
@@ -791,8 +791,8 @@ namespace Converter.Worker
             {
                 // step tells the failing stage: 1 means licensing threw, 2 means loading, 3 means
                 // selecting, rendering, converting or saving, and 4 means releasing or closing.
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERROR: Exception " + step.ToString() + " : " + ex.Message);
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERROR: Exception " + step.ToString() + " : " + ex.Message);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                      + ", ConvertInfo: " + sConvertInfo);
                 return 49;
             }

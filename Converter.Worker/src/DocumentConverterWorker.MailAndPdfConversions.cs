@@ -44,7 +44,7 @@ namespace Converter.Worker
 
 
             checkPoint++;
-            doLog(1, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ConvertMSG2PDF_XPS ");
+            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ConvertMSG2PDF_XPS ");
 
 
             // Only Xps, Pdf, PdfOhneAttach and Xod are accepted; anything else returns 12 before
@@ -60,8 +60,8 @@ namespace Converter.Worker
 
                 default:
 
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
                     return (int)ConvertErrorCodes.ErrorTargetFormat;
@@ -123,8 +123,8 @@ namespace Converter.Worker
             {
                 string errortext = e.Message;
 
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ConvertMSG2PDF_XPS ERROR: " + errortext + " - " + checkPoint);
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ConvertMSG2PDF_XPS ERROR: " + errortext + " - " + checkPoint);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                 quellschonMal.Dispose();
 
                 // Any exception while reading the mail or writing MHTML yields 7; exceptions
@@ -177,8 +177,8 @@ namespace Converter.Worker
                 // is not cut short, only detected afterwards.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
                     return (int)ConvertErrorCodes.ErrorTimeOut;
@@ -196,8 +196,8 @@ namespace Converter.Worker
                 // mail returns 13.
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
                     return (int)ConvertErrorCodes.ErrorTooManyPages;
@@ -238,8 +238,8 @@ namespace Converter.Worker
                 // once time has run out.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream: Stream , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
 
                     return (int)ConvertErrorCodes.ErrorTimeOut;
@@ -255,8 +255,8 @@ namespace Converter.Worker
             {
                 string errortext = e.Message;
 
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ConvertHtmlStream2PDF_XPS ERROR: " + errortext + " - " + checkPoint);
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream - Stream: , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ConvertHtmlStream2PDF_XPS ERROR: " + errortext + " - " + checkPoint);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2PDF_XPS", "ERRORINFO: InStream - Stream: , OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                 quellschonMal.Dispose();
 
                 // 36 covers load, layout and save exceptions raised in this method, including a
@@ -289,12 +289,12 @@ namespace Converter.Worker
         {
  
             int checkPoint = 0;
-            doLog(1, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ConvertXps2PDF ");
+            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ConvertXps2PDF ");
 
             if (xFormat != TargetFormat.Pdf)
             {
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                 return (int)ConvertErrorCodes.ErrorTargetFormat;
             }
@@ -319,8 +319,8 @@ namespace Converter.Worker
                 // run to completion.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2Pdf", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2Pdf", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
@@ -341,8 +341,8 @@ namespace Converter.Worker
 
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     pdfInverted.Dispose();
 
@@ -359,8 +359,8 @@ namespace Converter.Worker
             {
                 string errortext = e.Message;
 
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ConvertPDF2XPS ERROR: " + errortext + " - " + checkPoint);
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ConvertPDF2XPS ERROR: " + errortext + " - " + checkPoint);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                 return 50;
             }
@@ -448,7 +448,7 @@ namespace Converter.Worker
                 if (pdfDoc == null)
                 {
 
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     return 86;
                 }
 
@@ -466,8 +466,8 @@ namespace Converter.Worker
 
                     if (isTimeOver(iTimeOver))
                     {
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2XPS", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2XPS", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                         return (int)ConvertErrorCodes.ErrorTimeOut;
                     }
 
@@ -481,8 +481,8 @@ namespace Converter.Worker
                     // page more returns 13.
                     if (iPageCount > iMaxPageToAbort)
                     {
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                         return (int)ConvertErrorCodes.ErrorTooManyPages;
                     }
@@ -497,7 +497,7 @@ namespace Converter.Worker
                         // iDPI is unsigned, so the first test only catches zero; 0 or anything
                         // above 1000 falls back to 96, e.g. 0 and 1200 become 96 while 300 is
                         // kept.
-                        doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "Default DPI 96 eingestellt ");
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "Default DPI 96 eingestellt ");
 
                         iDPI = 96; //Set a default.  Higher DPI values
                         //  result in less image compression and more
@@ -553,8 +553,8 @@ namespace Converter.Worker
                 {
                     string errortext = e.Message;
 
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ConvertPDF2XPS ERROR: " + errortext + " - " + checkPoint);
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ConvertPDF2XPS ERROR: " + errortext + " - " + checkPoint);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     // 8 covers thumbnail, page-count and conversion exceptions; the using block
                     // still disposes pdfDoc on the way out.
@@ -582,7 +582,7 @@ namespace Converter.Worker
             catch (Exception e)
             {
                 String exc = e.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "Failed to open " + sInFile + ": " + exc);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "Failed to open " + sInFile + ": " + exc);
 
                 rc =  100;
                 return null ;
@@ -696,7 +696,7 @@ namespace Converter.Worker
 
             String tempOutXODFile = null;
 
-            doLog(1, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ConvertPDFStream2XPS ");
+            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ConvertPDFStream2XPS ");
 
 
             int checkPoint = 0;
@@ -706,8 +706,8 @@ namespace Converter.Worker
                 && xFormat != TargetFormat.Xod
             )
             {
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                 return (int)ConvertErrorCodes.ErrorTargetFormat;
             }
@@ -748,8 +748,8 @@ namespace Converter.Worker
                 // later return.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdfStream2XPS", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdfStream2XPS", "ERROR: Timeout aufgetreten (2) " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     pdfInverted.Dispose();
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
@@ -763,8 +763,8 @@ namespace Converter.Worker
 
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERROR: Zu viele Seiten " + iPageCount + " / " + iMaxPageToAbort);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     pdfInverted.Dispose();
 
                     return (int)ConvertErrorCodes.ErrorTooManyPages;
@@ -839,8 +839,8 @@ namespace Converter.Worker
                 }
                 string errortext = e.Message;
 
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ConvertPDFStream2XPS ERROR: " + errortext + " - " + checkPoint);
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ConvertPDFStream2XPS ERROR: " + errortext + " - " + checkPoint);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                 return 9;
             }
@@ -876,12 +876,12 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "ConvertPdf2Tiff ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "ConvertPdf2Tiff ");
 
                 if (xFormat != TargetFormat.Tif)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     quellschonMal.Dispose();
 
@@ -900,8 +900,8 @@ namespace Converter.Worker
                 // check for timeout
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     quellschonMal.Dispose();
 
@@ -910,7 +910,7 @@ namespace Converter.Worker
 
                 checkPoint++;
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "New PDFObject ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "New PDFObject ");
 
                 // The facade is driven in order: BindPdf loads the file, PageCount is read,
                 // DoConvert renders, SaveAsTIFF writes the output.
@@ -929,8 +929,8 @@ namespace Converter.Worker
                 catch (Exception e1)
                 {
                     string errortext1 = e1.Message;
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2TIF", "ConvertPDF2TIF Check Encryption ERROR: " + errortext1 + " - " + checkPoint);
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPDF2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2TIF", "ConvertPDF2TIF Check Encryption ERROR: " + errortext1 + " - " + checkPoint);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
                     return 28;
                 }
@@ -941,8 +941,8 @@ namespace Converter.Worker
                 // Second deadline check, after binding and before any rendering work.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout II aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout II aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     quellschonMal.Dispose();
 
@@ -960,14 +960,14 @@ namespace Converter.Worker
                     iPageCount = inversionImage.PageCount;
                     if (iPageCount > iMaxPageToAbort)
                     {
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Too many Pages " + iPageCount);
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Too many Pages " + iPageCount);
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                         quellschonMal.Dispose();
 
                         return (int)ConvertErrorCodes.ErrorTooManyPages;
                     }
 
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Start Convert ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Start Convert ");
 
                     // Exceptions from counting or DoConvert return 24, separate from bind (28) and
                     // save (18) failures.
@@ -977,15 +977,15 @@ namespace Converter.Worker
                 {
                     string errortext = e.Message;
 
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: bei Passwort-Workaround aufgetreten " + errortext + " - " + checkPoint);
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: bei Passwort-Workaround aufgetreten " + errortext + " - " + checkPoint);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     quellschonMal.Dispose();
 
                     return 24;
                 }
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Conversion done ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Conversion done ");
 
 
                 checkPoint++;
@@ -993,8 +993,8 @@ namespace Converter.Worker
                 // Third deadline check, between rendering and writing the TIFF.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout III aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: Timeout III aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                     quellschonMal.Dispose();
 
@@ -1002,24 +1002,24 @@ namespace Converter.Worker
                 }
                 //ENDIF
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SetPDFCompressionType ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SetPDFCompressionType ");
                 // The TIFF compression is derived from sConvertInfo by SetPDFCompressionType and
                 // applied when saving.
                 Aspose.Pdf.Devices.CompressionType ct = SetPDFCompressionType(sConvertInfo);
                 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SaveAsTiff ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "vor SaveAsTiff ");
                 inversionImage.SaveAsTIFF(sOutFile, ct);
 
                 checkPoint++;
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "PageCount = " + iPageCount);
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "PageCount = " + iPageCount);
 
             }
             catch (Exception e)
             {
                 string errortext = e.Message;
 
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ConvertPdf2Tiff ERROR: " + errortext + " - " + checkPoint);
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ConvertPdf2Tiff ERROR: " + errortext + " - " + checkPoint);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
                 quellschonMal.Dispose();
 
@@ -1029,7 +1029,7 @@ namespace Converter.Worker
             }
 
 
-            doLog(1, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Ende ");
+            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Ende ");
             quellschonMal.Dispose();
             return retval;
         }

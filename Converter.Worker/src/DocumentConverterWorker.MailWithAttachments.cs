@@ -53,13 +53,13 @@ namespace Converter.Worker
                 // An empty sEmlFile selects the in-memory message, anything else loads that file.
                 // Both branches fill sMailBody, bMailBodyAsPdf, iCountAttaches and mAttaches,
                 // which generatePDFFromMailWithAttaches reads later.
-                doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Start, Email-File: " + inParm.sEmlFile + "!");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Start, Email-File: " + inParm.sEmlFile + "!");
                 // -----------------------------------------------------------------
                 // Version 1 - Zugriff auf einen bereits vorhandenen eMailOutlook-Datensatz
                 // -----------------------------------------------------------------
                 if (inParm.sEmlFile.Equals(""))
                 {
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Body aus Msg-Objekt holen ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Body aus Msg-Objekt holen ");
                     // 19.12.2017 Der Body darf NIE null sein, da Aspose.words sonst einen NPE bekommt
                     if (inParm.msg.Body == null)
                     {
@@ -79,12 +79,12 @@ namespace Converter.Worker
                     // No header is put in front of the body in this branch. iLen is the size of
                     // the resulting PDF in bytes, not the length of the text.
                     inParm.bMailBodyAsPdf = ConvertMailToPdf(inParm.msg.Body, out iLen);
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Body-Länge: " + iLen.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Body-Länge: " + iLen.ToString());
                     // iLen is set to 0 in the catch of ConvertMailToPdf, together with a null byte
                     // array, so this warning marks a failed conversion.
                     if (iLen == 0)
                     {
-                        doLog(2, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Warning: Body-Text ist leer: ");
+                        doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Warning: Body-Text ist leer: ");
                     }
                     // The count starts at the total and is lowered for each attachment without
                     // binary data, while the array keeps the full size. Kept attachments fill the
@@ -92,7 +92,7 @@ namespace Converter.Worker
                     // attachments where the second has no data give slots [A, C, null] and
                     // iCountAttaches 2.
                     inParm.iCountAttaches = inParm.msg.Attachments.Count;
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Anzahl Attaches msg: " + inParm.iCountAttaches.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Anzahl Attaches msg: " + inParm.iCountAttaches.ToString());
 
                     inParm.mAttaches = new EMailAttachDaten[inParm.iCountAttaches];
 
@@ -101,7 +101,7 @@ namespace Converter.Worker
                     {
                         EMailAttachDaten theAttach = new EMailAttachDaten();
 
-                        doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attach auslesen: " + att.FileName);
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attach auslesen: " + att.FileName);
                         // Only attachments that expose BinaryData are taken over; the others are
                         // only logged and counted down.
                         if (att.BinaryData != null)
@@ -151,18 +151,18 @@ namespace Converter.Worker
                         {
                             // The logged number is iAttaches, the next free slot, not the
                             // attachment's position in the list.
-                            doLog(2, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attachment nicht verfügbar " + iAttaches.ToString());
+                            doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attachment nicht verfügbar " + iAttaches.ToString());
                             inParm.iCountAttaches = inParm.iCountAttaches - 1;
                         }
                     }
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Schleife beendet, Attaches jetzt: " + inParm.iCountAttaches.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Schleife beendet, Attaches jetzt: " + inParm.iCountAttaches.ToString());
                 }
                 else
                 {
                     // -----------------------------------------------------------------
                     // Version 2 - Zugriff auf eine Email-File im Filesystem
                     // -----------------------------------------------------------------
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Body aus Msg-FILE holen ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Body aus Msg-FILE holen ");
 
                     QuellFormat tFormat;
                     // The format is chosen by a case-insensitive substring test: any path
@@ -179,7 +179,7 @@ namespace Converter.Worker
                     // getMailMessage returns null when loading fails. The Body access below then
                     // throws, and the method ends in its catch with code 62.
                     Message = getMailMessage(inParm.sEmlFile, null, tFormat);
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Message-Typ = EML ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Message-Typ = EML ");
 
                     i++;    // 1      
                     inParm.sMailBody = Message.Body;
@@ -193,17 +193,17 @@ namespace Converter.Worker
 
                     // Den Body nach PDF konvertieren 
                     inParm.bMailBodyAsPdf = ConvertMailToPdf(sMailComplete, out iLen);
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Body-Länge MSG: " + iLen.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Body-Länge MSG: " + iLen.ToString());
                     if (iLen == 0)
                     {
-                        doLog(2, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Warning: Body-Text MSG ist leer: ");
+                        doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Warning: Body-Text MSG ist leer: ");
                     }
                     i++;    // 2
                     // In this branch the count is not lowered for skipped attachments, so
                     // iCountAttaches stays the total even when slots remain null.
                     inParm.iCountAttaches = Message.Attachments.Count;
 
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Anzahl Attaches: " + inParm.iCountAttaches.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Anzahl Attaches: " + inParm.iCountAttaches.ToString());
 
                     inParm.mAttaches = new EMailAttachDaten[inParm.iCountAttaches];
 
@@ -214,7 +214,7 @@ namespace Converter.Worker
                     int iMapiMsgCnt = 0;
                     foreach (Aspose.Email.Attachment att in Message.Attachments)
                     {
-                        doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attach auslesen: " + att.Name);
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attach auslesen: " + att.Name);
 
                         EMailAttachDaten theAttach = new EMailAttachDaten();
                         System.IO.MemoryStream str = new System.IO.MemoryStream();
@@ -225,9 +225,9 @@ namespace Converter.Worker
                         if (att.Name.Equals("") || att.Name.Equals("InnerMail"))
                         {
                             // 23.4.2019, um eingebettete MAPI-Message Dokumente zu holen
-                            doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Sonderfall MapiMessage ");
+                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Sonderfall MapiMessage ");
                             int iE = getMailFromMapiMessage(inParm.sEmlFile, iMapiMsgCnt, out theAttach);
-                            doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "MapiMessage auslesen, RC: " + iE.ToString());
+                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "MapiMessage auslesen, RC: " + iE.ToString());
                             if (iE == 0)
                             {
                                 inParm.mAttaches[iAttaches] = theAttach;
@@ -235,13 +235,13 @@ namespace Converter.Worker
                             }
                             else
                             {
-                                doLog(2, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Warning: Mapi-Messagen konnte nicht gelesen werden ");
+                                doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Warning: Mapi-Messagen konnte nicht gelesen werden ");
                             }
                         }
                         else
                         {
                             // Normalfall, Attach kann aus der Email extrahiert werden
-                            doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Normalfall Attach ");
+                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Normalfall Attach ");
 
                             // Attachments named winmail.dat or win.dat, compared in upper case,
                             // are skipped. Nothing is stored, the next kept attachment takes the
@@ -256,7 +256,7 @@ namespace Converter.Worker
                                 str.Position = 0;  // Position beachten, sonst scheint der Stream leer zu sein (Position = -1)!!
                                 int iLenTemp = (int)str.Length;
                                 int iOffSetTemp = 0;        // wird in der Doku nicht erklärt, muss aber auf 0 belassen werden, sonst liefern Pdf's keinen richtigen Stream
-                                doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Länge des Attach " + iLenTemp.ToString());
+                                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Länge des Attach " + iLenTemp.ToString());
                                 theAttach.bAttachmentBinaer = new byte[iLenTemp];
 
                                 int iTemp = str.Read(theAttach.bAttachmentBinaer, iOffSetTemp, iLenTemp); // Attachment in den Byte-Stream lesen
@@ -270,19 +270,19 @@ namespace Converter.Worker
                                 // "Angebot.xlsx" gives ".xlsx".
                                 theAttach.sExtension = System.IO.Path.GetExtension(att.Name);
                                 inParm.mAttaches[iAttaches] = theAttach;
-                                doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attach wurde übernommen " + iAttaches.ToString());
+                                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attach wurde übernommen " + iAttaches.ToString());
                                 iAttaches++;
                             }
                         }
                         iMapiMsgCnt++;
                     }
-                    doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Schleife beendet (MSG)");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Schleife beendet (MSG)");
 
                     // -----------------------------------------------------------------
                     // Ende der Version 2
                     // -----------------------------------------------------------------
                 }
-                doLog(1, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Ende der Verarbeitung");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Ende der Verarbeitung");
                 // 0 means the record is filled. Any exception in either branch gives 62, with the
                 // progress marker i in the log.
                 return 0;
@@ -428,17 +428,17 @@ namespace Converter.Worker
             int j = 0;
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Start, Email-File: " + sFileName + ": " + iNr.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Start, Email-File: " + sFileName + ": " + iNr.ToString());
                 MapiMessage eMessage = MapiMessage.FromFile(sFileName);
                 j++;
                 foreach (MapiAttachment att in eMessage.Attachments)
                 {
                     j = j + 10;
-                    doLog(1, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment-Schleife mit " + i.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment-Schleife mit " + i.ToString());
                     if (iNr == i)
                     {
                         j++;
-                        doLog(1, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment gefunden ");
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment gefunden ");
                         eDaten = new EMailAttachDaten();
                         MemoryStream stream = new MemoryStream();
                         // The MAPI attachment is saved, rewound and copied the same way as a
@@ -449,7 +449,7 @@ namespace Converter.Worker
                         int iLenTemp = (int)stream.Length;
                         int iOffSetTemp = 0;        // wird in der Doku nicht erklärt, muss aber auf 0 belassen werden, sonst liefern Pdf's keinen richtigen Stream
                         j++;
-                        doLog(1, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment Länge: " + iLenTemp.ToString());
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment Länge: " + iLenTemp.ToString());
                         eDaten.bAttachmentBinaer = new byte[iLenTemp];
 
                         j++;
@@ -462,7 +462,7 @@ namespace Converter.Worker
                         eDaten.sFileName = att.FileName;
                         eDaten.sExtension = att.Extension ?? System.IO.Path.GetExtension(att.FileName) ?? "";
 
-                        doLog(1, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment beendet " + eDaten.sFileName);
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "Attachment beendet " + eDaten.sFileName);
 
                         return 0;
                     }
@@ -475,7 +475,7 @@ namespace Converter.Worker
                 // Reached when iNr is at or beyond the number of MAPI attachments: it returns 64
                 // with eDaten null. An exception returns 63. In both cases the caller leaves the
                 // slot unfilled.
-                doLog(3, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "ERROR: Attachement nicht gefunden! " + sFileName + ": " + iNr.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "ERROR: Attachement nicht gefunden! " + sFileName + ": " + iNr.ToString());
                 eDaten = null;
                 return 64;
             }
@@ -503,7 +503,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertMailToPdf", "Start Text Konvertierung ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertMailToPdf", "Start Text Konvertierung ");
                 if (sMailBody != null)
                 {
                     documentBuilder.Write(sMailBody);
@@ -519,11 +519,11 @@ namespace Converter.Worker
                 mStream.Position = 0;
                 j++;
                 iLen = mStream.Length;
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertMailToPdf", "Mail-Body-Länge: " + iLen.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertMailToPdf", "Mail-Body-Länge: " + iLen.ToString());
                 bPdf = new byte[iLen];
                 j++;
                 mStream.Read(bPdf, 0, (int)iLen);
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertMailToPdf", "Ende ok: ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertMailToPdf", "Ende ok: ");
                 return bPdf;
             }
             catch (Exception ex)
@@ -573,7 +573,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
 
                 Aspose.Words.Document doc = null;
                 // Text bytes are decoded as UTF-8, so non-ASCII characters such as umlauts are
@@ -582,7 +582,7 @@ namespace Converter.Worker
                 // from a stream.
                 if (quellFormat == QuellFormat.Txt)
                 {
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Verarbeitung TXT-Datei ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Verarbeitung TXT-Datei ");
                     j++;
                     DocumentBuilder documentBuilder = new DocumentBuilder();
                     System.Text.Encoding theEnc = new System.Text.UTF8Encoding();
@@ -596,7 +596,7 @@ namespace Converter.Worker
                 }
                 else
                 {
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Verarbeitung DOC-Datei ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Verarbeitung DOC-Datei ");
                     j++;
                     // ReadByteArray2MemoryStream also reports the length through iLen. Only a
                     // positive length is parsed; 0 ends with 65 before any parsing. The inner try
@@ -604,7 +604,7 @@ namespace Converter.Worker
                     MemoryStream mDocStream = ReadByteArray2MemoryStream(sInFileAsByteArray, out iLen, true);
                     if (iLen > 0)
                     {
-                        doLog(1, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Stream-Länge: " + iLen.ToString());
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Stream-Länge: " + iLen.ToString());
                         try
                         {
                             doc = new Aspose.Words.Document(mDocStream);
@@ -637,7 +637,7 @@ namespace Converter.Worker
                     // content; mPdfStream holds the result for the caller.
                     doc.Sections.Clear();
 
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Ende ok ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "Ende ok ");
                     return 0;
                 }
                 catch (Exception ex)
@@ -704,8 +704,8 @@ namespace Converter.Worker
                 inParm.iMailBodyPages = mTargetPdf.Pages.Count;
                 string sCountAttaches = inParm.iCountAttaches.ToString();
 
-                doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Anzahl Seiten des Body: " + inParm.iMailBodyPages.ToString());
-                doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Anzahl Attaches: " + sCountAttaches);
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Anzahl Seiten des Body: " + inParm.iMailBodyPages.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Anzahl Attaches: " + sCountAttaches);
                 // ------
                 // gibts Attaches, dann dranhängen
                 // ------
@@ -731,7 +731,7 @@ namespace Converter.Worker
                                 // text takes its place, and the run is marked as having warnings.
                                 if (ld.sExtension.ToUpper().Equals(".PDF"))
                                 {
-                                    doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Attach als PDF: " + ld.sFileName + " - " + j.ToString());
+                                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Attach als PDF: " + ld.sFileName + " - " + j.ToString());
                                     j++;
                                     mTemp = new MemoryStream(ld.bAttachmentBinaer);
                                     j++;
@@ -747,11 +747,11 @@ namespace Converter.Worker
                                         j++;
 
                                         ld.isConverted = true;
-                                        doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Attach wurde an PDF angehängt  - " + j.ToString());
+                                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Attach wurde an PDF angehängt  - " + j.ToString());
                                     }
                                     catch (Exception ex)
                                     {
-                                        doLog(3, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "ERROR: Das PDF-Attach konnte nicht eingelesen werden. : " + ld.sFileName + " - " + j.ToString() + ": " + ex.Message);
+                                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "ERROR: Das PDF-Attach konnte nicht eingelesen werden. : " + ld.sFileName + " - " + j.ToString() + ": " + ex.Message);
                                         ld.isConverted = false;
                                         if (mDotCounter == 0)
                                         {
@@ -773,7 +773,7 @@ namespace Converter.Worker
                                 { // -----
                                   // Attachement danach konvertieren
                                   //    hier dann die spezielle Konvertierungen aufrufen
-                                    doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Attach muss konvertiert werden: " + ld.sFileName + " - " + j.ToString());
+                                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Attach muss konvertiert werden: " + ld.sFileName + " - " + j.ToString());
 
                                     // das zum Schluss anzuhängende MemoryStream
                                     MemoryStream outStream = null;
@@ -797,7 +797,7 @@ namespace Converter.Worker
                                     {
                                         ++j;
                                         ld.isConverted = false;
-                                        doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "WARNING: Attach-Format kann nicht nach PDF konvertiert werden: " + ld.sFileName + " - " + j.ToString());
+                                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "WARNING: Attach-Format kann nicht nach PDF konvertiert werden: " + ld.sFileName + " - " + j.ToString());
 
                                         string sText = "";
                                         sText = "Das Attachement " + ld.sFileName + " konnte nicht nach PDF konvertiert werden, das Format ist falsch ";
@@ -811,7 +811,7 @@ namespace Converter.Worker
                                     else
                                     {
                                         ++j;
-                                        doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Aufruf der Konverter-Routine  - " + j.ToString());
+                                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Aufruf der Konverter-Routine  - " + j.ToString());
 
                                         // Each route returns a code and a PDF MemoryStream, and
                                         // the image route also fills ld.sConvertInfo. A format
@@ -859,12 +859,12 @@ namespace Converter.Worker
                                             }
                                             default:
                                             {
-                                                doLog(3, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "ERROR: Es wurde keine Konvertierungsroutine gefunden: " + ld.sFileName + " - " + j.ToString());
+                                                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "ERROR: Es wurde keine Konvertierungsroutine gefunden: " + ld.sFileName + " - " + j.ToString());
                                                 break;
                                             }
                                         }
 
-                                        doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Ergebnis der Attach-Konvertierung: " + i.ToString() + " - " + j.ToString());
+                                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Ergebnis der Attach-Konvertierung: " + i.ToString() + " - " + j.ToString());
 
                                         // i is not reset per attachment, so in the default case it
                                         // still holds the previous code. Success therefore needs
@@ -872,7 +872,7 @@ namespace Converter.Worker
                                         // the notice page.
                                         if (i == 0 && outStream != null && outStream.Length > 0)
                                         {
-                                            doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Stream kann an PDF angehängt werden, Anzahl Seiten: " + ld.iPages.ToString() + " - " + j.ToString());
+                                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Stream kann an PDF angehängt werden, Anzahl Seiten: " + ld.iPages.ToString() + " - " + j.ToString());
                                             // das Konvertierungsergebnis an den Mail-Body anhängen, in einem MemoryStream
                                             ++j;
                                             mTempPdf = openKept(lOpened, outStream);
@@ -882,7 +882,7 @@ namespace Converter.Worker
                                             ld.iPages = mTempPdf.Pages.Count;
                                             ld.isConverted = true;
 
-                                            doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Seiten wurden angehängt  - " + j.ToString());
+                                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Seiten wurden angehängt  - " + j.ToString());
                                         }
                                         else
                                         {
@@ -895,7 +895,7 @@ namespace Converter.Worker
                                                 mDotCounter = 1;
                                             }
 
-                                            doLog(3, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Konvertierung ist fehlgeschlagen.  - " + j.ToString());
+                                            doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Konvertierung ist fehlgeschlagen.  - " + j.ToString());
                                             string sText = "";
                                             // Within this method only the image route sets
                                             // sConvertInfo, so for other formats the notice shows
@@ -930,7 +930,7 @@ namespace Converter.Worker
 
                             if (!sAbortText.Equals(""))
                             {
-                                doLog(2, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Abbruch, zu viele Seiten / zu lange ");
+                                doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Abbruch, zu viele Seiten / zu lange ");
 
                                 long iLen;
                                 // The abort page is appended like a notice page, and
@@ -951,7 +951,7 @@ namespace Converter.Worker
                 // jetzt das PDF sichern
                 // -------
                 j = j + 100;
-                doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Stream auf Platte speichern.  - " + j.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Stream auf Platte speichern.  - " + j.ToString());
 
                 // Body pages are added only now, so the reported total covers body, attachment,
                 // notice and abort pages.
@@ -968,12 +968,12 @@ namespace Converter.Worker
                     {
                         mTempPdf.Dispose();
                     }
-                    doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Pdf wurde erstellt " + inParm.sPDF_XPS_OutFileName + " - " + j.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Pdf wurde erstellt " + inParm.sPDF_XPS_OutFileName + " - " + j.ToString());
                 }
                 else
                 {
                     mTargetPdf.Save(inParm.sPDF_XPS_OutFileName, Aspose.Pdf.SaveFormat.Xps);
-                    doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "XPS wurde erstellt " + inParm.sPDF_XPS_OutFileName + " - " + j.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "XPS wurde erstellt " + inParm.sPDF_XPS_OutFileName + " - " + j.ToString());
                 }
                 j = j + 100;
 
@@ -986,7 +986,7 @@ namespace Converter.Worker
                 {
                     mEmailBody.Dispose();
                 }
-                doLog(1, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Ende.Pdf wurde erstellt " + inParm.sPDF_XPS_OutFileName + " - " + j.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "Ende.Pdf wurde erstellt " + inParm.sPDF_XPS_OutFileName + " - " + j.ToString());
                 // mDotCounter only ever takes the values 0 or 1 in this method. The result is 0 or
                 // 1, and 1 also sets sResponseInfo to the warning text.
                 if (mDotCounter == 0)

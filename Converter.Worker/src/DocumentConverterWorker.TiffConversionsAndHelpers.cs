@@ -37,12 +37,12 @@ namespace Converter.Worker
             Aspose.Slides.Presentation pres = null;
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ConvertPPT2TIF ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ConvertPPT2TIF ");
 
                 if (xFormat != TargetFormat.Tif)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
 
@@ -61,8 +61,8 @@ namespace Converter.Worker
 
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
@@ -73,8 +73,8 @@ namespace Converter.Worker
                 // passes and an 11-slide deck returns 13.
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
                 iStep++;
@@ -86,8 +86,8 @@ namespace Converter.Worker
             catch (Exception e)
             {
                 String sErrText = e.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ConvertPPT2TIF ERROR: " + sErrText + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ConvertPPT2TIF ERROR: " + sErrText + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 21;
             }
             finally
@@ -112,12 +112,12 @@ namespace Converter.Worker
             Aspose.Slides.Presentation pres = null;
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ConvertPPTX2TIF ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ConvertPPTX2TIF ");
 
                 if (xFormat != TargetFormat.Tif)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
                 iRetCode = setAsposeLicense_ex(false, false, true, false, false, false);
@@ -130,8 +130,8 @@ namespace Converter.Worker
                 pres = new Aspose.Slides.Presentation(sInFile);
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
@@ -139,8 +139,8 @@ namespace Converter.Worker
 
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
                 iStep++;
@@ -149,8 +149,8 @@ namespace Converter.Worker
             catch (Exception e)
             {
                 String sErrText = e.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ConvertPPT2TIF ERROR: " + sErrText + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ConvertPPT2TIF ERROR: " + sErrText + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 22;
             }
             finally
@@ -176,12 +176,12 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ConvertMSG2TIF ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ConvertMSG2TIF ");
 
                 if (xFormat != TargetFormat.Tif)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERROR: Ungültiges Zielformat " + xFormat.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTargetFormat;
                 }
                 // Both the Words and Email licences are requested. Email reads the MSG here, and
@@ -223,8 +223,8 @@ namespace Converter.Worker
             catch (Exception e)
             {
                 String sErrText = e.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ConvertMSGTIF ERROR: " + sErrText + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ConvertMSGTIF ERROR: " + sErrText + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 23;
             }
 
@@ -259,8 +259,8 @@ namespace Converter.Worker
 
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
@@ -271,8 +271,8 @@ namespace Converter.Worker
 
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
 
@@ -291,8 +291,8 @@ namespace Converter.Worker
                 // may have used up the time before the costly save.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Timeout II aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERROR: Timeout II aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream: Stream " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
 
@@ -306,8 +306,8 @@ namespace Converter.Worker
             catch (Exception e)
             {
                 String sErrText = e.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ConvertHtmlStream2TIF ERROR: " + sErrText + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream - Stream: " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ConvertHtmlStream2TIF ERROR: " + sErrText + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream - Stream: " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 33;
             }
 
@@ -338,36 +338,36 @@ namespace Converter.Worker
             {
                 s = " ";
             }
-            doLog(1, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Start mit " + s);
+            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Start mit " + s);
 
             if (s.StartsWith("0"))
             {
-                doLog(1, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit CCITT3");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit CCITT3");
                 return Aspose.Pdf.Devices.CompressionType.CCITT3;
             }
             else if (s.StartsWith("1"))
             {
-                doLog(1, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit CCITT4");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit CCITT4");
                 return Aspose.Pdf.Devices.CompressionType.CCITT4;
             }
             else if (s.StartsWith("2"))
             {
-                doLog(1, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit LZW");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit LZW");
                 return Aspose.Pdf.Devices.CompressionType.LZW;
             }
             else if (s.StartsWith("3"))
             {
-                doLog(1, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit None");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit None");
                 return Aspose.Pdf.Devices.CompressionType.None;
             }
             else if (s.StartsWith("4"))
             {
-                doLog(1, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit RLE");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit RLE");
                 return Aspose.Pdf.Devices.CompressionType.RLE;
             }
             else
             {
-                doLog(1, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit Default LZW");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.SetPDFCompressionType", "Return mit Default LZW");
                 return Aspose.Pdf.Devices.CompressionType.LZW;
             }
         }
@@ -379,13 +379,13 @@ namespace Converter.Worker
         {
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.GetFileFormat", "GetFileFormat  ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.GetFileFormat", "GetFileFormat  ");
                 return GetFileFormatStatic(sFile);
             }
             catch (Exception e)
             {
                 String sErrText = e.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.GetFileFormat", "GetFileFormat ERROR: " + sErrText + ", File " + sFile);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFileFormat", "GetFileFormat ERROR: " + sErrText + ", File " + sFile);
                 return QuellFormat.NotSpecified;
             }
         }
@@ -614,7 +614,7 @@ namespace Converter.Worker
             catch (System.Exception e)
             {
                 sErrText = e.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.WriteStream2String", "WriteStream2String ERROR: " + sErrText);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.WriteStream2String", "WriteStream2String ERROR: " + sErrText);
             }
         }
         /// <summary>
@@ -642,7 +642,7 @@ namespace Converter.Worker
             catch (System.Exception e)
             {
                 sErrText = e.Message;
-                doLog(3, nameClass, "DocumentConverterWorker.WriteStream2File", "WriteStream2File ERROR: " + sErrText + ", File: " + sOutFile);
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.WriteStream2File", "WriteStream2File ERROR: " + sErrText + ", File: " + sOutFile);
             }
         }
         /// <summary>
@@ -698,11 +698,11 @@ namespace Converter.Worker
             {
                 switch (logML)
                 {
-                    case 1:
+                    case LogMessageLevelInformation:
                         break;
-                    case 2:
+                    case LogMessageLevelWarning:
                         break;
-                    case 3:
+                    case LogMessageLevelError:
                         break;
                 }
             }

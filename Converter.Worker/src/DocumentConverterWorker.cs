@@ -34,7 +34,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
 
                 Aspose.Cells.Workbook docWorkbook = null;
                 // The position is reset to 0 so that the Workbook constructor reads from the first
@@ -43,14 +43,14 @@ namespace Converter.Worker
                 mXlsStream = ReadByteArray2MemoryStream(sInFileAsByteArray, out iLen, true);
                 iStep++;
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Stream-Länge: " + iLen.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Stream-Länge: " + iLen.ToString());
                 if (iLen > 0)
                 {
                     // CSV has no binary signature, so it is loaded with text load options; every
                     // other source format goes to the plain constructor.
                     if (quellFormat == DocumentConverterWorker.QuellFormat.Csv)
                     {
-                        doLog(1, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Verarbeitung von CSV ");
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Verarbeitung von CSV ");
 
                         Aspose.Cells.TxtLoadOptions Opt1 = new Aspose.Cells.TxtLoadOptions();
                         iStep++;
@@ -66,7 +66,7 @@ namespace Converter.Worker
                     }
                     else
                     {
-                        doLog(1, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Verarbeitung von XLS ");
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Verarbeitung von XLS ");
                         iStep++;
                         try
                         {
@@ -106,12 +106,12 @@ namespace Converter.Worker
                     // the method still holds the object.
                     docWorkbook.Worksheets.Clear();
 
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Ende ok ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "Ende ok ");
                     return 0;
                 }
                 catch (Exception exc)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "ERROR Save XLS as PDF " + exc.Message + ": " + iStep.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "ERROR Save XLS as PDF " + exc.Message + ": " + iStep.ToString());
                     // This catch handles only save failures, so 71 separates a failed PDF export
                     // from a failed load (72/73) or another exception (70).
                     return 71;
@@ -138,7 +138,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
 
                 Aspose.Slides.Presentation prsPresentation = null;
                 mPptStream = ReadByteArray2MemoryStream(sInFileAsByteArray, out iLen, true);
@@ -146,7 +146,7 @@ namespace Converter.Worker
 
                 if (iLen > 0)
                 {
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "Stream-Länge: " + iLen.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "Stream-Länge: " + iLen.ToString());
                     // A constructor failure here is not caught locally, so it reaches the outer
                     // catch and returns 75.
                     prsPresentation = new Aspose.Slides.Presentation(mPptStream);
@@ -174,7 +174,7 @@ namespace Converter.Worker
                 try
                 {
                     prsPresentation.Save(mPdfStream, Aspose.Slides.Export.SaveFormat.Pdf, pdfOpt);
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "Ende ok ");
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "Ende ok ");
                     return 0;
                 }
                 catch (Exception exc)
@@ -209,14 +209,14 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
 
                 mPptxStream = ReadByteArray2MemoryStream(sInFileAsByteArray, out iLen, true);
                 iStep++;
 
                 if (iLen > 0)
                 {
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "Stream-Länge: " + iLen.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "Stream-Länge: " + iLen.ToString());
                     prsPresentation = new Aspose.Slides.Presentation(mPptxStream);
                 }
                 else
@@ -237,7 +237,7 @@ namespace Converter.Worker
                 // output, although the method returns 78.
                 prsPresentation.Save(mPdfStream, Aspose.Slides.Export.SaveFormat.Pdf, pdfOpt);
 
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "Ende ok ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "Ende ok ");
                 return 0;
             }
             catch (Exception exc)
@@ -268,7 +268,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertMsgEml2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertMsgEml2PDFStream", "Start mit Quellformat : " + quellFormat.ToString());
 
                 MemoryStream mHtmlStream = new MemoryStream();
 
@@ -345,7 +345,7 @@ namespace Converter.Worker
                     {
                         ///---- Start TIF ----
 
-                        doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream 1", "Start mit Quellformat : " + quellFormat.ToString() + " Name: " + sFileName);
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream 1", "Start mit Quellformat : " + quellFormat.ToString() + " Name: " + sFileName);
 
                         // The TIF path works on the raw byte array directly and does not call
                         // ReadByteArray2MemoryStream.
@@ -422,7 +422,7 @@ namespace Converter.Worker
                     // path failed.
                     iStep = 10;
 
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream 2", "Start mit Quellformat : " + quellFormat.ToString() + " Name: " + sFileName);
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream 2", "Start mit Quellformat : " + quellFormat.ToString() + " Name: " + sFileName);
 
                     GdPicture14.GdPictureImaging gdImage = new GdPicture14.GdPictureImaging();
 
@@ -490,7 +490,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Start mit Quellformat : " + quellFormat.ToString() + " Name: " + sFileName);
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Start mit Quellformat : " + quellFormat.ToString() + " Name: " + sFileName);
 
                 sConvertInfo = "";
 
@@ -503,7 +503,7 @@ namespace Converter.Worker
                 // The image bytes are copied into a rewound stream; iLen is only logged here and
                 // does not stop an empty input.
                 mImgStream = ReadByteArray2MemoryStream(sInFileAsByteArray, out iLen, true);
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Stream-Länge: " + iLen.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Stream-Länge: " + iLen.ToString());
                 mPdfStream = new MemoryStream();
                 iStep++;
 
@@ -522,7 +522,7 @@ namespace Converter.Worker
                 if (gdStatus != GdPicture14.GdPictureStatus.OK)
                 {
                     sConvertInfo = gdStatus.ToString();
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: PDF von Stream laden " + gdStatus.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: PDF von Stream laden " + gdStatus.ToString());
                     return 85;
                 }
 
@@ -532,7 +532,7 @@ namespace Converter.Worker
                 // The image stream is rewound first, because this call reads from the current
                 // position.
                 iImageID = gdImage.CreateGdPictureImageFromStream(mImgStream);
-                doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Image-ID: " + iImageID.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Image-ID: " + iImageID.ToString());
 
                 // A handle of 0 or less is taken to mean the image could not be created, which
                 // returns 81.
@@ -540,7 +540,7 @@ namespace Converter.Worker
                 {
                     int iMaxPage;
                     iMaxPage = gdImage.TiffGetPageCount(iImageID);
-                    doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Anzahl Seiten: " + iMaxPage.ToString());
+                    doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Anzahl Seiten: " + iMaxPage.ToString());
                     for (int i = 1; i <= iMaxPage; i++)
                     {
                         iStep++;
@@ -551,13 +551,13 @@ namespace Converter.Worker
                             // gdStatus keeps the value from the previous step.
                             gdStatus = gdImage.TiffSelectPage(iImageID, i);
                         }
-                        doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Status nach SelectTiffPage: " + gdStatus.ToString());
+                        doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Status nach SelectTiffPage: " + gdStatus.ToString());
                         if (gdStatus == GdPicture14.GdPictureStatus.OK)
                         {
 
                             iWidth = gdImage.GetWidthInches(iImageID);
                             iHeight = gdImage.GetHeightInches(iImageID);
-                            doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Width/Height: " + iWidth.ToString() + " / " + iHeight.ToString());
+                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Width/Height: " + iWidth.ToString() + " / " + iHeight.ToString());
                             iPage++;
                             iStep++;
                             try
@@ -566,18 +566,18 @@ namespace Converter.Worker
                                 // returned name is used later by DrawImage to place it.
                                 sResource = gdPdf.AddImageFromGdPictureImage(iImageID, false, false);
 
-                                doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Res-Name: " + sResource + "!");
+                                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "Res-Name: " + sResource + "!");
                                 // An empty resource name means nothing can be drawn, so the status
                                 // is set to a non-OK value and the page counts as failed.
                                 if (sResource.Equals(""))
                                 {
                                     gdStatus = GdPicture14.GdPictureStatus.NoPageSpecified;
-                                    doLog(2, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "WARNING: Kein Res-Name gesetzt " + iStep.ToString());
+                                    doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "WARNING: Kein Res-Name gesetzt " + iStep.ToString());
                                 }
                             }
                             catch (Exception exc)
                             {
-                                doLog(3, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: Res-Name konnte nicht gesetzt werden: " + exc.Message + ": " + iStep.ToString());
+                                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: Res-Name konnte nicht gesetzt werden: " + exc.Message + ": " + iStep.ToString());
                                 gdStatus = GdPicture14.GdPictureStatus.GenericError;
                             }
                         }
@@ -596,7 +596,7 @@ namespace Converter.Worker
                             gdStatus = gdPdf.InsertPage((float)iWidth, (float)iHeight, iPage);
                             GdPicture14.GdPictureStatus gdStatus2;
                             gdStatus2 = gdPdf.SelectPage(iPage);
-                            doLog(1, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "SelectPage RC = " + gdStatus2.ToString());
+                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "SelectPage RC = " + gdStatus2.ToString());
                             iStep++;
                             if (gdStatus2 == GdPicture14.GdPictureStatus.OK)
                             {
@@ -605,7 +605,7 @@ namespace Converter.Worker
                             else
                             {
                                 gdStatus = GdPicture14.GdPictureStatus.GeneralError;
-                                doLog(2, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "WARNING: Pdf-SelectPage fehlgeschlagen " + iStep.ToString());
+                                doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "WARNING: Pdf-SelectPage fehlgeschlagen " + iStep.ToString());
                             }
                         }
                         // Every pass counts as either OK or failed; sConvertInfo keeps only the
@@ -625,7 +625,7 @@ namespace Converter.Worker
                     gdStatus = gdImage.ReleaseGdPictureImage(iImageID);
                     if (gdStatus != GdPicture14.GdPictureStatus.OK)
                     {
-                        doLog(2, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "WARNING: ReleaseGdPictureImage fehlgeschlagen " + iStep.ToString() + ": " + gdStatus.ToString());
+                        doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "WARNING: ReleaseGdPictureImage fehlgeschlagen " + iStep.ToString() + ": " + gdStatus.ToString());
                     }
                 }
                 else
@@ -639,7 +639,7 @@ namespace Converter.Worker
                 // TIF page it is saved and the method returns 0; with 0 good pages it returns 84.
                 if (iCountOk == 0)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: Nur fehlerhafte Seiten ok/fail: " + iCountOk.ToString() + "/" + iCountErr.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: Nur fehlerhafte Seiten ok/fail: " + iCountOk.ToString() + "/" + iCountErr.ToString());
                     return 84;
                 }
                 else
@@ -648,7 +648,7 @@ namespace Converter.Worker
                     gdStatus = gdPdf.SaveToStream(mPdfStream);
                     if (gdStatus != GdPicture14.GdPictureStatus.OK)
                     {
-                        doLog(3, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: PDFSaveToStream Rc = " + gdStatus.ToString());
+                        doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: PDFSaveToStream Rc = " + gdStatus.ToString());
                         return 83;
                     }
 
@@ -660,7 +660,7 @@ namespace Converter.Worker
                 gdStatus = gdPdf.CloseDocument();
                 if (gdStatus != GdPicture14.GdPictureStatus.OK)
                 {
-                    doLog(2, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "WARNING: CloseDocument fehlgeschlagen " + iStep.ToString() + ": " + gdStatus.ToString());
+                    doLog(LogMessageLevelWarning, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "WARNING: CloseDocument fehlgeschlagen " + iStep.ToString() + ": " + gdStatus.ToString());
                 }
 
 
@@ -684,18 +684,18 @@ namespace Converter.Worker
             MemoryStream memoryStream = new MemoryStream();
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.ReadByteArray2MemoryStream", "Start mit ResetPosition: " + resetPosition.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ReadByteArray2MemoryStream", "Start mit ResetPosition: " + resetPosition.ToString());
 
                 memoryStream.Write(byteArray, 0, byteArray.Length);
                 iCount = (int)memoryStream.Length;
-                doLog(1, nameClass, "DocumentConverterWorker.ReadByteArray2MemoryStream", "Stream-Länge: " + iCount.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ReadByteArray2MemoryStream", "Stream-Länge: " + iCount.ToString());
                 if (resetPosition)
                 {
                     // Callers pass true, so the returned stream can be read from its start right
                     // away; with false the position stays at the end of the written data.
                     memoryStream.Position = 0;
                 }
-                doLog(1, nameClass, "DocumentConverterWorker.ReadByteArray2MemoryStream", "Ende ok");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ReadByteArray2MemoryStream", "Ende ok");
                 return memoryStream;
 
             }
@@ -723,7 +723,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.CreateEmptyPagePdf", "Start Erstellung ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.CreateEmptyPagePdf", "Start Erstellung ");
 
                 // The icon is inserted only when the flag is set and the icon file exists relative
                 // to the current working directory; otherwise the page holds only the text.
@@ -737,14 +737,14 @@ namespace Converter.Worker
                 iStep++;
 
                 iLen = pdfStream.Length;
-                doLog(1, nameClass, "DocumentConverterWorker.CreateEmptyPagePdf", "Mail-Body-Länge: " + iLen.ToString());
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.CreateEmptyPagePdf", "Mail-Body-Länge: " + iLen.ToString());
                 pdf = new byte[iLen];
                 iStep++;
                 // A single Read is enough for a MemoryStream, which returns all requested bytes
                 // that are available; the array has exactly the stream length.
                 pdfStream.Read(pdf, 0, (int)iLen);
 
-                doLog(1, nameClass, "DocumentConverterWorker.CreateEmptyPagePdf", "Ende ok: ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.CreateEmptyPagePdf", "Ende ok: ");
                 return pdf;
             }
             catch (Exception exc)
@@ -772,7 +772,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.GetFullText_Doc", "GetFullText_Doc ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.GetFullText_Doc", "GetFullText_Doc ");
 
                 // A nonzero license result is returned as it is, before the file is opened, so the
                 // caller receives the license code instead of a code from this method.
@@ -814,8 +814,8 @@ namespace Converter.Worker
                 // never interrupted; only the later steps are skipped.
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDocStream.Dispose();
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
@@ -829,8 +829,8 @@ namespace Converter.Worker
                 // passes and an 11-page document returns 13.
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDocStream.Dispose();
                     return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
@@ -850,8 +850,8 @@ namespace Converter.Worker
             {
                 var sMsg = exc.Message;
                 mPdfDocStream.Dispose();
-                doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "GetFullText_Doc: " + sMsg + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Doc", "GetFullText_Doc: " + sMsg + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 // 42 stands for any exception in the Word path, separate from 43 for workbooks and
                 // 44 for presentations.
                 return 42;
@@ -873,7 +873,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.GetFullText_Xls", "GetFullText_Xls ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.GetFullText_Xls", "GetFullText_Xls ");
 
                 iResult = setAsposeLicense_ex(false, true, false, false, true, false);
                 if (iResult != 0) { return iResult; }
@@ -884,8 +884,8 @@ namespace Converter.Worker
 
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDdsStream.Dispose();
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
@@ -896,8 +896,8 @@ namespace Converter.Worker
 
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDdsStream.Dispose();
                     return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
@@ -917,8 +917,8 @@ namespace Converter.Worker
             {
                 var sMsg = exc.Message;
                 mPdfDdsStream.Dispose();
-                doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "GetFullText_Xls ERROR: " + sMsg + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Xls", "GetFullText_Xls ERROR: " + sMsg + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 43;
             }
         }
@@ -938,7 +938,7 @@ namespace Converter.Worker
 
             try
             {
-                doLog(1, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "GetFullText_Ppt ");
+                doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "GetFullText_Ppt ");
 
                 iResult = setAsposeLicense_ex(false, false, true, false, true, false);
                 if (iResult != 0) { return iResult; }
@@ -949,8 +949,8 @@ namespace Converter.Worker
 
                 if (isTimeOver(iTimeOver))
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERROR: Timeout aufgetreten " + iTimeOver.ToLongTimeString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDsStream.Dispose();
                     return (int)ConvertErrorCodes.ErrorTimeOut;
                 }
@@ -961,8 +961,8 @@ namespace Converter.Worker
 
                 if (iPageCount > iMaxPageToAbort)
                 {
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
-                    doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERROR: Zu viele Seiten " + iPageCount.ToString() + " / " + iMaxPageToAbort.ToString());
+                    doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                     mPdfDsStream.Dispose();
                     return (int)ConvertErrorCodes.ErrorTooManyPages;
                 }
@@ -979,8 +979,8 @@ namespace Converter.Worker
             {
                 var sMsg = exc.Message;
                 mPdfDsStream.Dispose();
-                doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "GetFullText_Ppt ERROR: " + sMsg + " - " + iStep.ToString());
-                doLog(3, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "GetFullText_Ppt ERROR: " + sMsg + " - " + iStep.ToString());
+                doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 return 44;
             }
         }
