@@ -82,12 +82,12 @@ namespace ExportClient
 			try
 			{
 				Hashtable tables = new Hashtable();
-				string s = (string)_saperionApp.Invoke("ReadString", new object[] { "DVOCXQuickInfo", "IndexTables", string.Empty });
-				StringCollection col = SplitString(s);
+				string indexTables = (string)_saperionApp.Invoke("ReadString", new object[] { "DVOCXQuickInfo", "IndexTables", string.Empty });
+				StringCollection col = SplitString(indexTables);
 				foreach (string table in col)
 				{
-					string f = (string)_saperionApp.Invoke("ReadString", new object[] { table.ToUpper(), "CustomExportFields", string.Empty });
-					StringCollection fields = SplitString(f);
+					string customExportFields = (string)_saperionApp.Invoke("ReadString", new object[] { table.ToUpper(), "CustomExportFields", string.Empty });
+					StringCollection fields = SplitString(customExportFields);
 					if (fields.Count > 0)
 					{
 						tables.Add(table.ToUpper(), fields);
@@ -148,8 +148,8 @@ namespace ExportClient
 							LateBoundComHelper app = GetSaperionDocument(saperionCustomProperties.Keys, dokument.UniqueDokID);
 							if (app != null)
 							{
-								string s = (string)app["Dbname"];
-								StringCollection fields = (StringCollection)saperionCustomProperties[s];
+								string dbName = (string)app["Dbname"];
+								StringCollection fields = (StringCollection)saperionCustomProperties[dbName];
 								foreach (string field in fields)
 								{
 									string value = (string)app.Invoke("GetProperty", new object[] { field });
