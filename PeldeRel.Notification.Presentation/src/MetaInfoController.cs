@@ -139,12 +139,12 @@ namespace PeldeRel.Notification.Presentation
             {
                 // Path.GetTempPath ends with a directory separator, so plain concatenation yields
                 // a file directly in the temp folder.
-                string str = Path.GetTempPath() + "lastDMSDocCheck" + guid + ".txt";
-                if (System.IO.File.Exists(str))
+                string lastCheckFile = Path.GetTempPath() + "lastDMSDocCheck" + guid + ".txt";
+                if (System.IO.File.Exists(lastCheckFile))
                 {
                     // In .NET Framework, Encoding.Default is the system ANSI code page, so the
                     // file must be written in that encoding to read back correctly.
-                    var reader = new StreamReader(str, Encoding.Default);
+                    var reader = new StreamReader(lastCheckFile, Encoding.Default);
                     string datetime = reader.ReadToEnd();
                     reader.Close();
                     Tracer.SetMethodReturnValue(datetime);
