@@ -168,7 +168,6 @@ namespace Torderel.TaskCreator.Business.ConsoleArgumentService
                 List<string> liste = new List<string>();
 
                 bool inCommand = false;
-                string tmpstr;
                 int count = 0;
 
                 foreach (string item in array)
@@ -185,8 +184,7 @@ namespace Torderel.TaskCreator.Business.ConsoleArgumentService
                             // [Trigger, which GetArgumentDataListFromList rejects.
                             if (item.Count() > 1)
                             {
-                                tmpstr = item.Remove(item.Count() - 1);
-                                liste.Add(tmpstr);
+                                liste.Add(item.Remove(item.Count() - 1));
                             }
 
                             // Adds the collection even with nothing pending, so [Trigger followed
