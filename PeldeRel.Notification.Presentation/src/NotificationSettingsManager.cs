@@ -467,26 +467,26 @@ namespace PeldeRel.Notification.Presentation
                             // The path is looked up again at save time rather than taken from
                             // ReadData, so it follows the user who is current when saving.
                             filePath = TaskSchedulerManager.GetSettingsForUser(ApplicationUser.UserAccountIdentifier);
-                            foreach (ITask execAction in taskScheduler.Tasks)
+                            foreach (ITask task in taskScheduler.Tasks)
                             {
-                                foreach (IAction action in execAction.Actions)
+                                foreach (IAction action in task.Actions)
                                 {
                                     // Appends a space and the task key to the argument, for
                                     // example "TRUE" with key "abc" becomes "TRUE abc", which
                                     // ReadData splits off again; the caller's action objects are
                                     // changed in place.
-                                    if (action is IExecAction execAction2) execAction2.Argument2 = execAction2.Argument2 + " " + execAction.Key;
+                                    if (action is IExecAction execAction) execAction.Argument2 = execAction.Argument2 + " " + task.Key;
                                 }
                             }
                         }
                         else if (taskScheduler.Type == "Office.File")
                         {
                             filePath = TaskSchedulerManager.GetSettingsForOffice();
-                            foreach (ITask execAction in taskScheduler.Tasks)
+                            foreach (ITask task in taskScheduler.Tasks)
                             {
-                                foreach (IAction action in execAction.Actions)
+                                foreach (IAction action in task.Actions)
                                 {
-                                    if (action is IExecAction execAction2) execAction2.Argument2 = execAction2.Argument2 + " " + execAction.Key;
+                                    if (action is IExecAction execAction) execAction.Argument2 = execAction.Argument2 + " " + task.Key;
                                 }
                             }
                         }
