@@ -684,7 +684,7 @@ namespace PeldeRel.Notification.Presentation
                 else
                 {
                     var name = folder != null ? folder.Label : extendedFilter.Name;
-                    var key1 = folder != null ? folder.Label : extendedFilter.Description;
+                    var hint = folder != null ? folder.Label : extendedFilter.Description;
 
                     // The subentry is built with no additional data, so its RefreshCount never
                     // computes a count; the query is reachable only through the data entry's
@@ -693,7 +693,7 @@ namespace PeldeRel.Notification.Presentation
                     {
                         Text = name,
                         Name = name,
-                        Hint = key1,
+                        Hint = hint,
                     };
                     // addToCollection doubles as the folder flag: true for a context, false for a
                     // filter; it selects image, entry type and data below and ends up in IsFolder.
