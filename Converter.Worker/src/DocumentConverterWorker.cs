@@ -633,17 +633,17 @@ public sealed partial class DocumentConverterWorker:IDisposable
 			// iPageCount is reset, so a converter that stops early leaves 0 rather than the
 			// caller's value.
 			iPageCount = 0;
-			DateTime started;
-			// started3 is the wall-clock start time; it is used only for the duration statistic at
+			DateTime deadline;
+			// started is the wall-clock start time; it is used only for the duration statistic at
 			// the end.
-			DateTime started3 = new DateTime(DateTime.Now.Ticks);
+			DateTime started = new DateTime(DateTime.Now.Ticks);
             
 			// An unrecognized source sets convRes to 2 and returns at once; thumbRes keeps its
 			// preset.
 			if (quellFormat.Equals(QuellFormat.NotSpecified)) { convRes = 2; return;}
-			// Despite its name, started holds the deadline, and the converters receive this
+			// The converters receive the deadline as this
 			// absolute time. A timeout of 30000 puts it 30 seconds after this line runs.
-			started = System.DateTime.Now.AddMilliseconds(timeout);
+			deadline = System.DateTime.Now.AddMilliseconds(timeout);
 			DateTime finished;
 			switch (quellFormat)
 			{
@@ -652,29 +652,29 @@ public sealed partial class DocumentConverterWorker:IDisposable
 					// A Tif target uses the TIF converter. Every other target uses the PDF/XPS
 					// converter, which also handles the optional thumbnail.
 					if (targetFormat == TargetFormat.Tif)
-						iRc = ConvertDoc2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started, quellFormat);
+						iRc = ConvertDoc2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline, quellFormat);
 					else
-						iRc = ConvertDoc2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started, quellFormat, thumbnailFile != null ? thumbnailFile.FullName : null, thumbX, thumbY, thumbQ, out thumbRes);
+						iRc = ConvertDoc2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline, quellFormat, thumbnailFile != null ? thumbnailFile.FullName : null, thumbX, thumbY, thumbQ, out thumbRes);
 					break;
 				case QuellFormat.Xls :
 				case QuellFormat.Csv :
 					if (targetFormat == TargetFormat.Tif)
-						iRc = ConvertXls2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started, quellFormat);
+						iRc = ConvertXls2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline, quellFormat);
 					else
-						iRc = ConvertXLS2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started, quellFormat);
+						iRc = ConvertXLS2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline, quellFormat);
 					break;
 				case QuellFormat.Ppt :
 					if (targetFormat == TargetFormat.Tif)
-						iRc = ConvertPPT2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+						iRc = ConvertPPT2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					else
-						iRc = ConvertPPT2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+						iRc = ConvertPPT2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					break;
 				case QuellFormat.Msg :
 				case QuellFormat.Eml :
 					// Mail to Tif is handled first and leaves the switch directly.
 					if (targetFormat == TargetFormat.Tif)
 					{
-						iRc = ConvertMSG2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+						iRc = ConvertMSG2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 						break;
 					}
 					// Plain Pdf and Xps targets are promoted to their attachment variants, so a
@@ -697,43 +697,43 @@ public sealed partial class DocumentConverterWorker:IDisposable
 						emailData.sPDF_XPS_OutFileName=outFile.FullName;
 						emailData.targetFormat=targetFormat;
 						emailData.iMaxPageToAbort=iMaxPageToAbort;
-						emailData.iTimeOver=started;
+						emailData.iTimeOver=deadline;
 						iRc = ConvertEMailAndAttach2PDF(ref emailData);
 						iPageCount=emailData.iTotalPages;
 						break;
 					}
 					else
-						iRc = ConvertMSG2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+						iRc = ConvertMSG2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					break;
 				case QuellFormat.Xml :  // xml -> html
-					iRc = ConvertXML2HTML_PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+					iRc = ConvertXML2HTML_PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					break;
 				case QuellFormat.Html :  
-					iRc = ConvertHTML2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+					iRc = ConvertHTML2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					break;
 				case QuellFormat.Oft:
 					// Oft sources always use the Doc PDF/XPS converter, even when the target is
 					// Tif.
-					iRc = ConvertDoc2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started, quellFormat, thumbnailFile != null ? thumbnailFile.FullName : null, thumbX, thumbY, thumbQ, out thumbRes);
+					iRc = ConvertDoc2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline, quellFormat, thumbnailFile != null ? thumbnailFile.FullName : null, thumbX, thumbY, thumbQ, out thumbRes);
 					break;
 				case QuellFormat.Pdf :
 					// Pdf sources choose by target: Tif uses ConvertPDF2TIF, TifGdPicture uses
 					// ConvertPDF2TIF_ex, and Png is rendered at iDPI. Any other target goes to the
 					// XPS converter, which also receives iDPI and the thumbnail settings.
 					if (targetFormat == TargetFormat.Tif)
-						iRc = ConvertPDF2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+						iRc = ConvertPDF2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					else if (targetFormat == TargetFormat.TifGdPicture)
-						iRc = ConvertPDF2TIF_ex(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+						iRc = ConvertPDF2TIF_ex(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					else if (targetFormat == TargetFormat.Png)
 						iRc = ConvertPdf2PNG(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iDPI);
 					else
-						iRc = ConvertPDF2XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started, iDPI, thumbnailFile != null ? thumbnailFile.FullName : null, thumbX, thumbY, thumbQ, out thumbRes);
+						iRc = ConvertPDF2XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline, iDPI, thumbnailFile != null ? thumbnailFile.FullName : null, thumbX, thumbY, thumbQ, out thumbRes);
 					break;
 				case QuellFormat.PptX :
 					if (targetFormat == TargetFormat.Tif)
-						iRc = ConvertPPTX2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+						iRc = ConvertPPTX2TIF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					else
-						iRc = ConvertPPTX2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+						iRc = ConvertPPTX2PDF_XPS(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					break;
 				case QuellFormat.Gif :
 					// Gif and Bmp go through the combined image routine, which returns both the
@@ -750,7 +750,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
 						thumbRes = doThumbnail(inFile, thumbnailFile, quellFormat, thumbX, thumbY, thumbQ);
 					break;
 				case QuellFormat.Xps :
-					iRc = ConvertXps2PDF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, started);
+					iRc = ConvertXps2PDF(inFile.FullName, outFile.FullName, targetFormat, sConvertInfo, ref iPageCount, iMaxPageToAbort, deadline);
 					break;
 				case QuellFormat.Jpg :
 					// Jpg sources ignore targetFormat and always go to ConvertJpg2PDF.
@@ -768,9 +768,9 @@ public sealed partial class DocumentConverterWorker:IDisposable
 			finished = new DateTime(DateTime.Now.Ticks);
 			try
 			{
-			// Elapsed time is measured from started3, not from the deadline in started, and is
+			// Elapsed time is measured from started, not from the deadline, and is
 			// logged with the page count.
-			TimeSpan ts = new TimeSpan(finished.Ticks - started3.Ticks);
+			TimeSpan ts = new TimeSpan(finished.Ticks - started.Ticks);
 			doLogForce(
 				nameClass,
 				"DocumentConverterWorker.doConvertFile",
