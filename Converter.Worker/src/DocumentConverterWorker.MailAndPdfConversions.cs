@@ -406,7 +406,7 @@ namespace Converter.Worker
                 && xFormat != TargetFormat.Xod
             )
             {
-                thumbRc = 12;
+                thumbRc = (int)ConvertErrorCodes.ErrorTargetFormat;
                 return (int)ConvertErrorCodes.ErrorTargetFormat;
             }
             //ENDIF

@@ -761,7 +761,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
 					if (targetFormat == TargetFormat.Pdf)
 						iRc = ConvertJpg2PDF(inFile.FullName, outFile.FullName);
 					else
-						iRc = 12;
+						iRc = (int)ConvertErrorCodes.ErrorTargetFormat;
 					break;
 			}
 			
