@@ -575,23 +575,23 @@ namespace Converter.Worker
                     break;
                 case QuellFormat.Jpg:
                     sExt = ".JPG";
-                    iRetCode = 101;
+                    iRetCode = (int)ConvertErrorCodes.ArchivDVD_Info_NothingToDo;
                     break;
                 case QuellFormat.Pdf:
                     sExt = ".PDF";
-                    iRetCode = 101;
+                    iRetCode = (int)ConvertErrorCodes.ArchivDVD_Info_NothingToDo;
                     break;
                 case QuellFormat.Tif:
                     sExt = ".TIF";
-                    iRetCode = 101;
+                    iRetCode = (int)ConvertErrorCodes.ArchivDVD_Info_NothingToDo;
                     break;
                 case QuellFormat.NotSpecified:
                     //Abbruch
-                    iRetCode = 102;
+                    iRetCode = (int)ConvertErrorCodes.ArchivDVD_Info_ConversionNotPossible;
                     break;
                 default:
                     //Abbruch
-                    iRetCode = 102;
+                    iRetCode = (int)ConvertErrorCodes.ArchivDVD_Info_ConversionNotPossible;
                     break;
             }
             return iRetCode;

@@ -209,7 +209,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
 					nameClass,
 					"DocumentConverterWorker.CanConvert",
 					"Ende mit ERROR - FomatNotREcognized ");
-				return 2;
+				return (int)ConvertErrorCodes.FormatNotRecognized;
 			}
 
 			// Returns 0 as soon as a supported pair matches; every break leads to the final log
@@ -355,7 +355,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
 			qf = GetFileFormat(inFile.FullName);
 			// An unrecognized source returns 102 before any target is looked up.
 			if (qf == QuellFormat.NotSpecified)
-				return 102;
+				return (int)ConvertErrorCodes.ArchivDVD_Info_ConversionNotPossible;
 
 			// The caller does not choose the target. GetTargetFormatForArchivDVD picks it from the
 			// source format and supplies the file-name tail to append.
@@ -363,10 +363,10 @@ public sealed partial class DocumentConverterWorker:IDisposable
 
 			// Codes 101 and 102 from the lookup are passed straight back; any other code continues
 			// with the conversion.
-			if (iRc == 101)
-				return 101;
-			if (iRc == 102)
-				return 102;
+			if (iRc == (int)ConvertErrorCodes.ArchivDVD_Info_NothingToDo)
+				return (int)ConvertErrorCodes.ArchivDVD_Info_NothingToDo;
+			if (iRc == (int)ConvertErrorCodes.ArchivDVD_Info_ConversionNotPossible)
+				return (int)ConvertErrorCodes.ArchivDVD_Info_ConversionNotPossible;
 
 			// sOutFile is ref so the caller gets back the name actually written: the stub it
 			// passed in plus the tail from the lookup.
@@ -591,7 +591,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
 				return createThumbnailForImg(inFile.FullName, quellFormat, thumbnailFile.FullName, thumbX, thumbY, thumbQ);
 			}
 			else 
-				return 201; //ImageFormat not recognized
+				return (int)ConvertErrorCodes.Error_ThumbnailFormatNotSupported; //ImageFormat not recognized
     }
 
 		/// <summary>
@@ -623,7 +623,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
 			if (thumbnailFile == null)
 				thumbRes = 0; // kein Thumbnail gefordert = Okay
 			else
-				thumbRes = 201; // Wert, wenn kein Thumbnail angelegt wird
+				thumbRes = (int)ConvertErrorCodes.Error_ThumbnailFormatNotSupported; // Wert, wenn kein Thumbnail angelegt wird
 
 			doLogForce(
 				nameClass,
@@ -640,7 +640,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
             
 			// An unrecognized source sets convRes to 2 and returns at once; thumbRes keeps its
 			// preset.
-			if (quellFormat.Equals(QuellFormat.NotSpecified)) { convRes = 2; return;}
+			if (quellFormat.Equals(QuellFormat.NotSpecified)) { convRes = (int)ConvertErrorCodes.FormatNotRecognized; return;}
 			// The converters receive the deadline as this
 			// absolute time. A timeout of 30000 puts it 30 seconds after this line runs.
 			deadline = System.DateTime.Now.AddMilliseconds(timeout);
