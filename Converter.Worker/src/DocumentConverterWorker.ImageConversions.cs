@@ -116,7 +116,7 @@ namespace Converter.Worker
                     doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERROR: bei Passwort-Workaround aufgetreten " + msg + " - " + iStep.ToString());
                     doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 24; // "incorrect Password/Workaround";
+                    return (int)ConvertErrorCodes.ErrorPDF2TIFF2; // "incorrect Password/Workaround";
                 }
 
                 doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Conversion done ");
@@ -154,7 +154,7 @@ namespace Converter.Worker
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ConvertPdf2Tiff ERROR: " + msg + " - " + iStep.ToString());
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                      + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 18;
+                return (int)ConvertErrorCodes.ErrorPDF2TIFF;
             }
             doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Ende ");
             // ret still holds the license result, which is 0 on this path.
@@ -230,7 +230,7 @@ namespace Converter.Worker
                                          + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
 
                     viewer.CloseDocument();
-                    return 2; // Keine PDF-Datei
+                    return (int)ConvertErrorCodes.FormatNotRecognized; // Keine PDF-Datei
                 }
 
                 iStep++;
@@ -285,7 +285,7 @@ namespace Converter.Worker
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ConvertPdf2Tiff_ex ERROR: " + msg + " - " + iStep.ToString());
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Tiff_ex", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                      + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 25;   // GdPicture Exception?
+                return (int)ConvertErrorCodes.ErrorPDF2TIFF3;   // GdPicture Exception?
             }
             #endregion
         }
@@ -437,8 +437,8 @@ namespace Converter.Worker
                 convRes = 0;
                 if (conversionOutStream == null && thumbnailOutStream == null)
                 {
-                    convRes = 10;
-                    thumbRes = 10;
+                    convRes = (int)ConvertErrorCodes.ErrorIMG2JPG;
+                    thumbRes = (int)ConvertErrorCodes.ErrorIMG2JPG;
                     return;
                 }
 
@@ -478,8 +478,8 @@ namespace Converter.Worker
                 }
                 else
                 {
-                    convRes = 10;
-                    thumbRes = 10;
+                    convRes = (int)ConvertErrorCodes.ErrorIMG2JPG;
+                    thumbRes = (int)ConvertErrorCodes.ErrorIMG2JPG;
                     return;
                 }
 
@@ -506,8 +506,8 @@ namespace Converter.Worker
             {
                 // Both results are set to 10 because the out parameters must be assigned on every
                 // path and the failing stage is not tracked.
-                convRes = 10;
-                thumbRes = 10;
+                convRes = (int)ConvertErrorCodes.ErrorIMG2JPG;
+                thumbRes = (int)ConvertErrorCodes.ErrorIMG2JPG;
             }
         }
 
@@ -671,7 +671,7 @@ namespace Converter.Worker
                 }
                 if (statConvert != GdPicture14.GdPictureStatus.OK)
                 {
-                    return 31;
+                    return (int)ConvertErrorCodes.ErrorTiff2JPG2;
                 }
             }
             catch (Exception ex)
@@ -681,7 +681,7 @@ namespace Converter.Worker
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERROR: Exception " + step.ToString() + " : " + ex.Message);
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertTif2JPG", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                      + ", ConvertInfo: " + sConvertInfo);
-                return 31;
+                return (int)ConvertErrorCodes.ErrorTiff2JPG2;
             }
             return 0;
             #endregion
@@ -794,7 +794,7 @@ namespace Converter.Worker
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERROR: Exception " + step.ToString() + " : " + ex.Message);
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPdf2Png", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString()
                                      + ", ConvertInfo: " + sConvertInfo);
-                return 49;
+                return (int)ConvertErrorCodes.ErrorPdf2Png;
             }
             return 0;
             #endregion

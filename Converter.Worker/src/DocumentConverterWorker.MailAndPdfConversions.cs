@@ -129,7 +129,7 @@ namespace Converter.Worker
 
                 // Any exception while reading the mail or writing MHTML yields 7; exceptions
                 // inside the nested conversion are caught there and come back as its own codes.
-                return 7;
+                return (int)ConvertErrorCodes.ErrorMSG2PDF_XPS;
             }
 
             quellschonMal.Dispose();
@@ -261,7 +261,7 @@ namespace Converter.Worker
 
                 // 36 covers load, layout and save exceptions raised in this method, including a
                 // failure to parse the intermediate PDF in the call above.
-                return 36;
+                return (int)ConvertErrorCodes.ErrorHTMLStream2PDF_XPS;
             } 
            
 
@@ -362,7 +362,7 @@ namespace Converter.Worker
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ConvertPDF2XPS ERROR: " + errortext + " - " + checkPoint);
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXps2PDF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
-                return 50;
+                return (int)ConvertErrorCodes.ErrorXPS2PDF;
             }
            
 
@@ -449,7 +449,7 @@ namespace Converter.Worker
                 {
 
                     doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
-                    return 86;
+                    return (int)ConvertErrorCodes.Error_ConvertPDF2XPS_1;
                 }
 
                 checkPoint++;
@@ -558,7 +558,7 @@ namespace Converter.Worker
 
                     // 8 covers thumbnail, page-count and conversion exceptions; the using block
                     // still disposes pdfDoc on the way out.
-                    return 8;
+                    return (int)ConvertErrorCodes.ErrorPDF2XPS;
                 }
             }
 
@@ -584,7 +584,7 @@ namespace Converter.Worker
                 String exc = e.Message;
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2XPS", "Failed to open " + sInFile + ": " + exc);
 
-                rc =  100;
+                rc =  (int)ConvertErrorCodes.Error_PdfTronOpen;
                 return null ;
             }
 
@@ -842,7 +842,7 @@ namespace Converter.Worker
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ConvertPDFStream2XPS ERROR: " + errortext + " - " + checkPoint);
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDFStream2XPS", "ERRORINFO: OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
 
-                return 9;
+                return (int)ConvertErrorCodes.ErrorPDFStream2XPS;
             }
 
             pdfInverted.Dispose();
@@ -932,7 +932,7 @@ namespace Converter.Worker
                     doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2TIF", "ConvertPDF2TIF Check Encryption ERROR: " + errortext1 + " - " + checkPoint);
                     doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPDF2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                     quellschonMal.Dispose();
-                    return 28;
+                    return (int)ConvertErrorCodes.ErrorPDF2TIFF4;
                 }
 
                 checkPoint++;
@@ -982,7 +982,7 @@ namespace Converter.Worker
 
                     quellschonMal.Dispose();
 
-                    return 24;
+                    return (int)ConvertErrorCodes.ErrorPDF2TIFF2;
                 }
 
                 doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertPDF2TIFF", "Conversion done ");
@@ -1025,7 +1025,7 @@ namespace Converter.Worker
 
                 // 18 catches everything the inner blocks don't handle, including exceptions while
                 // writing the TIFF.
-                return 18;
+                return (int)ConvertErrorCodes.ErrorPDF2TIFF;
             }
 
 

@@ -291,7 +291,7 @@ namespace Converter.Worker
             {
                 doLogForce(nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "EXCEPTION: " + ex.Message + " - " + inParm.sPDF_XPS_OutFileName + " - " + i.ToString());
                 doLogForce(nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "EXCEPTION: Parms: " + inParm.sEmlFile + " - " + inParm.targetFormat.ToString());
-                return 62;
+                return (int)ConvertErrorCodes.Error_getEMailVolltextAndAttaches;
             }
         }
         // 4.11.2019, Holen der Message aus den Byte-Daten eines Streams
@@ -477,14 +477,14 @@ namespace Converter.Worker
                 // slot unfilled.
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "ERROR: Attachement nicht gefunden! " + sFileName + ": " + iNr.ToString());
                 eDaten = null;
-                return 64;
+                return (int)ConvertErrorCodes.Error_getMailFromMapiMessage_2;
             }
             catch (Exception ex)
             {
                 doLogForce(nameClass, "DocumentConverterWorker.getMailFromMapiMessage", "EXCEPTION: " + ex.Message + " - " + j.ToString() +
                                             ": " + sFileName + ": " + iNr.ToString());
                 eDaten = null;
-                return 63;
+                return (int)ConvertErrorCodes.Error_getMailFromMapiMessage_1;
             }
         }
 
@@ -612,13 +612,13 @@ namespace Converter.Worker
                         catch (Exception ex)
                         {
                             doLogForce(nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "ERROR: Stream kann nicht als Doc interpretiert werden " + ex.Message);
-                            return 67;
+                            return (int)ConvertErrorCodes.Error_ConvertDoc2PDFStream_3;
                         }
                     }
                     else
                     {
                         doLogForce(nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "ERROR: Word-Stream hat 0 Byte Länge! ");
-                        return 65;
+                        return (int)ConvertErrorCodes.Error_ConvertDoc2PDFStream_1;
                     }
                 }
                 j++;
@@ -643,13 +643,13 @@ namespace Converter.Worker
                 catch (Exception ex)
                 {
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "ERROR: bei Word-Stream-Save: " + ex.Message + ": " + j.ToString());
-                    return 68;
+                    return (int)ConvertErrorCodes.Error_ConvertDoc2PDFStream_4;
                 }
             }
             catch (Exception ex)
             {
                 doLogForce(nameClass, "DocumentConverterWorker.ConvertDoc2PDFStream", "EXCEPTION: " + ex.Message + ", bei Step: " + j.ToString());
-                return 66;
+                return (int)ConvertErrorCodes.Error_ConvertDoc2PDFStream_2;
             }
         }
 
@@ -1010,7 +1010,7 @@ namespace Converter.Worker
                 inParm.sResponseInfo = ex.Message;
                 doLogForce(nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "EXCEPTION: " + ex.Message + " - <" + inParm.sPDF_XPS_OutFileName + "> - " + j.ToString());
                 doLogForce(nameClass, "DocumentConverterWorker.generatePDFFromMailWithAttaches", "EXCEPTION: Parms: " + inParm.sEmlFile + " - " + inParm.targetFormat.ToString());
-                return 61;
+                return (int)ConvertErrorCodes.Error_generatePDFFromMailWithAttaches;
             }
             finally
             {

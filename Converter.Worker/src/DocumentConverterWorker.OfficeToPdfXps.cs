@@ -99,7 +99,7 @@ namespace Converter.Worker
                     String sError = ex.Message;
                     doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.GetFullText_Eml", "GetFullText_Eml ERROR: " + sError + " - " + iErrStep.ToString());
                     doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.GetFullText_Eml", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                    return 41;
+                    return (int)ConvertErrorCodes.ErrorFullTextEml;
                 }
             }
             catch (Exception ex)
@@ -110,7 +110,7 @@ namespace Converter.Worker
                 mailstream.Dispose();
                 doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.GetFullText_Eml", "GetFullText_Eml ERROR: " + sError + " - " + iErrStep.ToString());
                 doLog(ID_LOG_ERROR, nameClass, "DocumentConverterWorker.GetFullText_Eml", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 45;
+                return (int)ConvertErrorCodes.ErrorFullTextEml2;
             }
         }
         /// <summary>

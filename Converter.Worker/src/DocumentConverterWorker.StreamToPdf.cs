@@ -61,7 +61,7 @@ namespace Converter.Worker
                         catch (Exception exc)
                         {
                             doLogForce(nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "ERROR: CSV-Stream kann nicht als Workbook angelegt werden " + exc.Message + ": " + iStep.ToString());
-                            return 72;
+                            return (int)ConvertErrorCodes.Error_ConvertXls2PDFStream_4;
                         }
                     }
                     else
@@ -75,7 +75,7 @@ namespace Converter.Worker
                         catch (Exception exc)
                         {
                             doLogForce(nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "ERROR: Excel-Stream kann nicht als Workbook angelegt werden " + exc.Message + ": " + iStep.ToString());
-                            return 73;
+                            return (int)ConvertErrorCodes.Error_ConvertXls2PDFStream_5;
                         }
                     }
 
@@ -86,7 +86,7 @@ namespace Converter.Worker
                 else
                 {
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "ERROR: Excel-Stream hat 0 Byte Länge! ");
-                    return 69;
+                    return (int)ConvertErrorCodes.Error_ConvertXls2PDFStream_1;
                 }
 
                 ///---- Konvertierung ----
@@ -114,13 +114,13 @@ namespace Converter.Worker
                     doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "ERROR Save XLS as PDF " + exc.Message + ": " + iStep.ToString());
                     // This catch handles only save failures, so 71 separates a failed PDF export
                     // from a failed load (72/73) or another exception (70).
-                    return 71;
+                    return (int)ConvertErrorCodes.Error_ConvertXls2PDFStream_3;
                 }
             }
             catch (Exception exc)
             {
                 doLogForce(nameClass, "DocumentConverterWorker.ConvertXls2PDFStream", "EXCEPTION: " + exc.Message + ", bei Step: " + iStep.ToString());
-                return 70;
+                return (int)ConvertErrorCodes.Error_ConvertXls2PDFStream_2;
             }
         }
 
@@ -154,7 +154,7 @@ namespace Converter.Worker
                 else
                 {
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "ERROR: Ppt-Stream hat 0 Byte Länge! ");
-                    return 74;
+                    return (int)ConvertErrorCodes.Error_ConvertPpt2PDFStream_1;
                 }
 
                 ///---- Konvertierung ----
@@ -180,7 +180,7 @@ namespace Converter.Worker
                 catch (Exception exc)
                 {
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "ERROR: Ppt-Stream konnte nicht gespeichert werden: " + exc.Message);
-                    return 76;
+                    return (int)ConvertErrorCodes.Error_ConvertPpt2PDFStream_3;
                 }
                 finally
                 {
@@ -190,7 +190,7 @@ namespace Converter.Worker
             catch (Exception exc)
             {
                 doLogForce(nameClass, "DocumentConverterWorker.ConvertPpt2PDFStream", "EXCEPTION: " + exc.Message + ", bei Step: " + iStep.ToString());
-                return 75;
+                return (int)ConvertErrorCodes.Error_ConvertPpt2PDFStream_2;
             }
         }
 
@@ -222,7 +222,7 @@ namespace Converter.Worker
                 else
                 {
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "ERROR: PptX-Stream hat 0 Byte Länge! ");
-                    return 77;
+                    return (int)ConvertErrorCodes.Error_ConvertPptX2PDFStream_1;
                 }
 
                 ///---- Konvertierung ----
@@ -243,7 +243,7 @@ namespace Converter.Worker
             catch (Exception exc)
             {
                 doLogForce(nameClass, "DocumentConverterWorker.ConvertPptX2PDFStream", "EXCEPTION: " + exc.Message + ", bei Step: " + iStep.ToString());
-                return 78;
+                return (int)ConvertErrorCodes.Error_ConvertPptX2PDFStream_2;
             }
             finally
             {
@@ -305,7 +305,7 @@ namespace Converter.Worker
                 else
                 {
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertMsgEml2PDFStream", "ERROR: MsgEml-Stream hat 0 Byte Länge! ");
-                    return 79;
+                    return (int)ConvertErrorCodes.Error_ConvertMsgEml2PDFStream_1;
                 }
                 iStep++;
 
@@ -314,7 +314,7 @@ namespace Converter.Worker
             catch (Exception exc)
             {
                 doLogForce(nameClass, "DocumentConverterWorker.ConvertMsgEml2PDFStream", "EXCEPTION: " + exc.Message + ", bei Step: " + iStep.ToString());
-                return 80;
+                return (int)ConvertErrorCodes.Error_ConvertMsgEml2PDFStream_2;
             }
 
         }
@@ -409,7 +409,7 @@ namespace Converter.Worker
                         sConvertInfo = exc.Message;
                         // 82 marks an exception on the TIF path, separate from 83 for the other
                         // formats.
-                        return 82;
+                        return (int)ConvertErrorCodes.Error_ConvertImage2PDFStream_2;
                     }
                 }
 
@@ -454,7 +454,7 @@ namespace Converter.Worker
                 {
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertImage2PDFStream 2", "EXCEPTION: " + exc.Message + ", bei Step: " + iStep.ToString());
                     sConvertInfo = exc.Message;
-                    return 83;
+                    return (int)ConvertErrorCodes.Error_ConvertImage2PDFStream_3;
                 }
             }
             catch (Exception exc)
@@ -463,7 +463,7 @@ namespace Converter.Worker
                 sConvertInfo = exc.Message;
                 // The outer catch gets only what the two inner blocks did not handle; each inner
                 // block has its own catch, so this is the last fallback, with code 84.
-                return 84;
+                return (int)ConvertErrorCodes.Error_ConvertImage2PDFStream_4;
             }
         }
 
@@ -523,7 +523,7 @@ namespace Converter.Worker
                 {
                     sConvertInfo = gdStatus.ToString();
                     doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: PDF von Stream laden " + gdStatus.ToString());
-                    return 85;
+                    return (int)ConvertErrorCodes.Error_ConvertImage2PDFStream_5;
                 }
 
                 mImgStream.Position = 0;
@@ -631,7 +631,7 @@ namespace Converter.Worker
                 else
                 {
                     doLogForce(nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: keine Image-ID gesetzt! ");
-                    return 81;
+                    return (int)ConvertErrorCodes.Error_ConvertImage2PDFStream_1;
                 }
 
                 iStep = 100;
@@ -640,7 +640,7 @@ namespace Converter.Worker
                 if (iCountOk == 0)
                 {
                     doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: Nur fehlerhafte Seiten ok/fail: " + iCountOk.ToString() + "/" + iCountErr.ToString());
-                    return 84;
+                    return (int)ConvertErrorCodes.Error_ConvertImage2PDFStream_4;
                 }
                 else
                 {
@@ -649,7 +649,7 @@ namespace Converter.Worker
                     if (gdStatus != GdPicture14.GdPictureStatus.OK)
                     {
                         doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "ERROR: PDFSaveToStream Rc = " + gdStatus.ToString());
-                        return 83;
+                        return (int)ConvertErrorCodes.Error_ConvertImage2PDFStream_3;
                     }
 
                 }
@@ -670,7 +670,7 @@ namespace Converter.Worker
             {
                 doLogForce(nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "EXCEPTION: " + exc.Message + ", bei Step: " + iStep.ToString());
                 sConvertInfo = exc.Message;
-                return 82;
+                return (int)ConvertErrorCodes.Error_ConvertImage2PDFStream_2;
             }
         }
 
@@ -854,7 +854,7 @@ namespace Converter.Worker
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Doc", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
                 // 42 stands for any exception in the Word path, separate from 43 for workbooks and
                 // 44 for presentations.
-                return 42;
+                return (int)ConvertErrorCodes.ErrorFullTextDoc;
             }
         }
 
@@ -919,7 +919,7 @@ namespace Converter.Worker
                 mPdfDdsStream.Dispose();
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Xls", "GetFullText_Xls ERROR: " + sMsg + " - " + iStep.ToString());
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Xls", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 43;
+                return (int)ConvertErrorCodes.ErrorFullTextXls;
             }
         }
 
@@ -981,7 +981,7 @@ namespace Converter.Worker
                 mPdfDsStream.Dispose();
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "GetFullText_Ppt ERROR: " + sMsg + " - " + iStep.ToString());
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.GetFullText_Ppt", "ERRORINFO: InFile: " + sInFile + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 44;
+                return (int)ConvertErrorCodes.ErrorFullTextPpt;
             }
         }
 

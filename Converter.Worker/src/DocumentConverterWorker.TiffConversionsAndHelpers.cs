@@ -88,7 +88,7 @@ namespace Converter.Worker
                 String sErrText = e.Message;
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ConvertPPT2TIF ERROR: " + sErrText + " - " + iStep.ToString());
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPT2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 21;
+                return (int)ConvertErrorCodes.ErrorPPT2TIFF;
             }
             finally
             {
@@ -151,7 +151,7 @@ namespace Converter.Worker
                 String sErrText = e.Message;
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ConvertPPT2TIF ERROR: " + sErrText + " - " + iStep.ToString());
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertPPTX2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 22;
+                return (int)ConvertErrorCodes.ErrorPPTX2TIFF;
             }
             finally
             {
@@ -225,7 +225,7 @@ namespace Converter.Worker
                 String sErrText = e.Message;
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ConvertMSGTIF ERROR: " + sErrText + " - " + iStep.ToString());
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertMSG2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 23;
+                return (int)ConvertErrorCodes.ErrorMSG2TIFF;
             }
 
             return iRetCode;
@@ -308,7 +308,7 @@ namespace Converter.Worker
                 String sErrText = e.Message;
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ConvertHtmlStream2TIF ERROR: " + sErrText + " - " + iStep.ToString());
                 doLog(LogMessageLevelError, nameClass, "DocumentConverterWorker.ConvertHtmlStream2TIF", "ERRORINFO: InStream - Stream: " + ", OutFile: " + sOutFile + ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort.ToString() + ", iTimeOver: " + iTimeOver.ToString());
-                return 33;
+                return (int)ConvertErrorCodes.ErrorHtmlStream2TIF;
             }
 
             return iRetCode;

@@ -148,7 +148,7 @@ namespace Converter.Worker
                         doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXML2HTML_PDF_XPS", "ERROR: Exception bei normalem XPS " + step + " : " + awE.Message);
                         doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXML2HTML_PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                                 ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo);
-                        return 39;
+                        return (int)ConvertErrorCodes.ErrorXML2HTML_PDF_XPS_3;
 
                     }
 
@@ -267,7 +267,7 @@ namespace Converter.Worker
                 outputhtmlstream.Dispose();
                 if (myDocument != null)
                 { myDocument.Close(); }
-                return 38;
+                return (int)ConvertErrorCodes.ErrorXML2HTML_PDF_XPS_2;
             }
 
             return ret;
@@ -319,7 +319,7 @@ namespace Converter.Worker
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertHTML2PDF_XPS", "ERROR: Exception " + step + " : File konnte nicht gelesen werden");
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertHTML2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                             ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo);
-                    return 51;
+                    return (int)ConvertErrorCodes.ErrorHTML2PDF_XPS_1;
                 }
 
                 outputhtmlstream.Position = 0;
@@ -414,7 +414,7 @@ namespace Converter.Worker
                 doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertHTML2PDF_XPS", "ERROR: Exception " + step + " : " + E.Message);
                 doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertHTML2PDF_XPS", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                         ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo);
-                return 52;
+                return (int)ConvertErrorCodes.ErrorHTML2PDF_XPS_2;
             }
 
             return ret;
@@ -490,7 +490,7 @@ namespace Converter.Worker
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXML2HTML_TIF", "ConvertXML2HTML_TIF ERROR: " + ExceptionMessage + " - " + step);
                     doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXML2HTML_TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                     ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
-                    return 34;
+                    return (int)ConvertErrorCodes.ErrorXML2HTML_TIF_1;
                 }
 
                 step = step + 1;
@@ -506,7 +506,7 @@ namespace Converter.Worker
                         ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo);
 
                 outputhtmlstream.Dispose();
-                return 35;
+                return (int)ConvertErrorCodes.ErrorXML2HTML_TIF_2;
             }
 
             return ret;
@@ -612,7 +612,7 @@ namespace Converter.Worker
                 doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertDoc2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                         ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
                 msEmptyDocumentAw.Dispose();
-                return 19;
+                return (int)ConvertErrorCodes.ErrorDOC2TIFF;
             }
 
             msEmptyDocumentAw.Dispose();
@@ -734,7 +734,7 @@ namespace Converter.Worker
                 doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXls2TIF", "ConvertXls2TIF ERROR: " + ExceptionMessage + " - " + step);
                 doLog(WorkerLogLevels.Warning, nameClass, "DocumentConverterWorker.ConvertXls2TIF", "ERRORINFO: InFile: " + sInFile + ", OutFile: " + sOutFile +
                         ", Format: " + xFormat.ToString() + ", ConvertInfo: " + sConvertInfo + ", iMaxPage: " + iMaxPageToAbort + ", iTimeOver: " + iTimeOver);
-                return 20;
+                return (int)ConvertErrorCodes.ErrorXLS2TIFF;
             }
 
             return ret;

@@ -907,7 +907,7 @@ public sealed partial class DocumentConverterWorker:IDisposable
 					nameClass,
 					"DocumentConverterWorker.ConvertEMailAndAttach2PDF",
 					"EXCEPTION: Parms: " + inParm.sEmlFile + " - " + inParm.targetFormat.ToString());
-				return 60;
+				return (int)ConvertErrorCodes.Error_ConvertEMailAndAttach2PDF;
 			}
 		}
 
