@@ -77,18 +77,18 @@ namespace ExportClient
 				StreamReader input = File.OpenText(filename);
 				try
 				{
-					string str;
-					while ((str = input.ReadLine()) != null)
+					string line;
+					while ((line = input.ReadLine()) != null)
 					{
-						string guid = ValidateGuid(str);
+						string guid = ValidateGuid(line);
 						if (guid != null)
 						{
 							collection.Add(guid);
 						}
 						else
 						{
-							_logger.Log(LevTypes.Error, String.Format("Invalid GUID '{0}' in file {1}", str, filename));
-							throw new ApplicationException(string.Format("Die GUID '{0}' ist ungültig.", str));
+							_logger.Log(LevTypes.Error, String.Format("Invalid GUID '{0}' in file {1}", line, filename));
+							throw new ApplicationException(string.Format("Die GUID '{0}' ist ungültig.", line));
 						}
 					}
 				}
