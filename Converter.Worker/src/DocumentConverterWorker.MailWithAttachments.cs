@@ -217,7 +217,7 @@ namespace Converter.Worker
                         doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Attach auslesen: " + att.Name);
 
                         EMailAttachDaten theAttach = new EMailAttachDaten();
-                        System.IO.MemoryStream str = new System.IO.MemoryStream();
+                        System.IO.MemoryStream attachmentStream = new System.IO.MemoryStream();
                         // An attachment with an empty name or the name InnerMail is fetched again
                         // through MapiMessage instead of being saved directly. Example: an unnamed
                         // third attachment has iMapiMsgCnt 2, so the third MAPI attachment is
@@ -252,17 +252,17 @@ namespace Converter.Worker
                                 // copied into an array of exactly the stream length. For a
                                 // MemoryStream, Read delivers all remaining bytes, so iTemp equals
                                 // that length.
-                                att.Save(str);
-                                str.Position = 0;  // Position beachten, sonst scheint der Stream leer zu sein (Position = -1)!!
-                                int iLenTemp = (int)str.Length;
+                                att.Save(attachmentStream);
+                                attachmentStream.Position = 0;  // Position beachten, sonst scheint der Stream leer zu sein (Position = -1)!!
+                                int iLenTemp = (int)attachmentStream.Length;
                                 int iOffSetTemp = 0;        // wird in der Doku nicht erklärt, muss aber auf 0 belassen werden, sonst liefern Pdf's keinen richtigen Stream
                                 doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.getEMailVolltextAndAttaches", "Länge des Attach " + iLenTemp.ToString());
                                 theAttach.bAttachmentBinaer = new byte[iLenTemp];
 
-                                int iTemp = str.Read(theAttach.bAttachmentBinaer, iOffSetTemp, iLenTemp); // Attachment in den Byte-Stream lesen
+                                int iTemp = attachmentStream.Read(theAttach.bAttachmentBinaer, iOffSetTemp, iLenTemp); // Attachment in den Byte-Stream lesen
 
-                                str.Close();
-                                str.Dispose();
+                                attachmentStream.Close();
+                                attachmentStream.Dispose();
 
                                 theAttach.iAttachmentLength = iTemp;
                                 theAttach.sFileName = att.Name;
