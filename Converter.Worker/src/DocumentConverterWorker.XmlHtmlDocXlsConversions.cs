@@ -201,9 +201,9 @@ namespace Converter.Worker
                 float hfvmargin = float.Parse("0");
                 step = step + 1;
 
-                var text = new StreamReader(outputhtmlstream);
+                var htmlReader = new StreamReader(outputhtmlstream);
                 step = step + 1;
-                string htmlString = text.ReadToEnd();
+                string htmlString = htmlReader.ReadToEnd();
                 step = step + 1;
                 HtmlToPdfElement htmlToPdfElement2 = new HtmlToPdfElement(htmlString, "");
                 step = step + 1;
@@ -346,9 +346,9 @@ namespace Converter.Worker
                 float hfvmargin = float.Parse("0");
                 step = step + 1;
 
-                var text = new StreamReader(outputhtmlstream);
+                var htmlReader = new StreamReader(outputhtmlstream);
                 step = step + 1;
-                string htmlString = text.ReadToEnd();
+                string htmlString = htmlReader.ReadToEnd();
                 step = step + 1;
                 HtmlToPdfElement htmlToPdfElement2 = new HtmlToPdfElement(htmlString, "");
                 step = step + 1;
@@ -403,9 +403,9 @@ namespace Converter.Worker
                 step = step + 1;
 
                 outputhtmlstream.Close();
-                text.Close();
+                htmlReader.Close();
                 outputhtmlstream.Dispose();
-                text.Dispose();
+                htmlReader.Dispose();
 
 
             }
