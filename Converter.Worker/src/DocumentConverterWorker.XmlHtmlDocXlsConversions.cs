@@ -205,17 +205,17 @@ namespace Converter.Worker
                 step = step + 1;
                 string htmlString = htmlReader.ReadToEnd();
                 step = step + 1;
-                HtmlToPdfElement htmlToPdfElement2 = new HtmlToPdfElement(htmlString, "");
+                HtmlToPdfElement htmlToPdfElement = new HtmlToPdfElement(htmlString, "");
                 step = step + 1;
 
-                htmlToPdfElement2.FitWidth = true;
-                htmlToPdfElement2.EmbedFonts = false;
-                htmlToPdfElement2.LiveUrlsEnabled = false;
-                htmlToPdfElement2.JavaScriptEnabled = true;
-                htmlToPdfElement2.PdfBookmarkOptions.HtmlElementSelectors = null;
+                htmlToPdfElement.FitWidth = true;
+                htmlToPdfElement.EmbedFonts = false;
+                htmlToPdfElement.LiveUrlsEnabled = false;
+                htmlToPdfElement.JavaScriptEnabled = true;
+                htmlToPdfElement.PdfBookmarkOptions.HtmlElementSelectors = null;
                 step = step + 1;
 
-                page.AddElement(htmlToPdfElement2);
+                page.AddElement(htmlToPdfElement);
 
                 if (xFormat == TargetFormat.Tif)
                 {
@@ -350,17 +350,17 @@ namespace Converter.Worker
                 step = step + 1;
                 string htmlString = htmlReader.ReadToEnd();
                 step = step + 1;
-                HtmlToPdfElement htmlToPdfElement2 = new HtmlToPdfElement(htmlString, "");
+                HtmlToPdfElement htmlToPdfElement = new HtmlToPdfElement(htmlString, "");
                 step = step + 1;
 
-                htmlToPdfElement2.FitWidth = true;
-                htmlToPdfElement2.EmbedFonts = false;
-                htmlToPdfElement2.LiveUrlsEnabled = false;
-                htmlToPdfElement2.JavaScriptEnabled = true;
-                htmlToPdfElement2.PdfBookmarkOptions.HtmlElementSelectors = null;
+                htmlToPdfElement.FitWidth = true;
+                htmlToPdfElement.EmbedFonts = false;
+                htmlToPdfElement.LiveUrlsEnabled = false;
+                htmlToPdfElement.JavaScriptEnabled = true;
+                htmlToPdfElement.PdfBookmarkOptions.HtmlElementSelectors = null;
                 step = step + 1;
 
-                page.AddElement(htmlToPdfElement2);
+                page.AddElement(htmlToPdfElement);
 
                 if (xFormat == TargetFormat.Tif)
                 {
