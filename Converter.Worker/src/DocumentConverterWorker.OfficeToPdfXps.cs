@@ -226,7 +226,7 @@ namespace Converter.Worker
             // treats it like any Word file.
             if (quellFormat == QuellFormat.Txt)
             {
-                DocumentBuilder doc2 = new DocumentBuilder();
+                DocumentBuilder builder = new DocumentBuilder();
                 // Encoding.Default is the system ANSI code page, so the text is decoded with it
                 // unless the file starts with a byte order mark, which this StreamReader
                 // constructor detects.
@@ -237,12 +237,12 @@ namespace Converter.Worker
                     // an empty file yields a document with no written lines.
                     while ((sLine = sr.ReadLine()) != null)
                     {
-                        doc2.Writeln(sLine);
+                        builder.Writeln(sLine);
                     }
                 }
                 using (Stream sb = new MemoryStream())
                 {
-                    doc2.Document.Save(sb, Aspose.Words.SaveFormat.Doc);
+                    builder.Document.Save(sb, Aspose.Words.SaveFormat.Doc);
                     sb.Position = 0;
                     doc = new Document(sb);
                 }
