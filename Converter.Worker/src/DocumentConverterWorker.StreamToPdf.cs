@@ -594,11 +594,11 @@ namespace Converter.Worker
                             // iPage grows only for pages whose selection succeeded, so inserted
                             // PDF pages are numbered 1, 2, 3 … without gaps.
                             gdStatus = gdPdf.InsertPage((float)iWidth, (float)iHeight, iPage);
-                            GdPicture14.GdPictureStatus gdStatus2;
-                            gdStatus2 = gdPdf.SelectPage(iPage);
-                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "SelectPage RC = " + gdStatus2.ToString());
+                            GdPicture14.GdPictureStatus selectPageStatus;
+                            selectPageStatus = gdPdf.SelectPage(iPage);
+                            doLog(LogMessageLevelInformation, nameClass, "DocumentConverterWorker.ConvertImage2PDFStream", "SelectPage RC = " + selectPageStatus.ToString());
                             iStep++;
-                            if (gdStatus2 == GdPicture14.GdPictureStatus.OK)
+                            if (selectPageStatus == GdPicture14.GdPictureStatus.OK)
                             {
                                 gdStatus = gdPdf.DrawImage(sResource, 0, 0, (float)iWidth, (float)iHeight);
                             }
