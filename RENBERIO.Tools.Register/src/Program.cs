@@ -819,9 +819,9 @@ namespace RENBERIO.Tools.Register
                     return;
                 }
 
-                var tmpValue = IniFile.Read(iniFileName, "MSOffice.Setup", oi3OfficeAw, string.Empty, 50);
+                var iniValue = IniFile.Read(iniFileName, "MSOffice.Setup", oi3OfficeAw, string.Empty, 50);
                 // A missing or whitespace-only entry is treated as no opt-out.
-                if (string.IsNullOrWhiteSpace(tmpValue))
+                if (string.IsNullOrWhiteSpace(iniValue))
                 {
                     DmsTracer.TraceInformation("\t IsOiMSOffAwOff() bei " + oi3OfficeAw + " ergibt, dass die OI hierfür nicht ausgeschaltet werden soll. Somit keine Deaktivierung notwendig.");
                     return;
@@ -829,7 +829,7 @@ namespace RENBERIO.Tools.Register
 
                 // The text-to-bool conversion is delegated to the DMS type converter; if it
                 // throws, the catch below only logs, so the add-in stays registered.
-                if (!DmsServiceProvider.GetService<IDmsTypeConverter>().ConvertTo<string, bool>(tmpValue))
+                if (!DmsServiceProvider.GetService<IDmsTypeConverter>().ConvertTo<string, bool>(iniValue))
                 {
                     // The key name is upper-cased before matching; Outlook's key ends in
                     // OutlookConnect rather than Connect, matching the key that RegOi writes for
