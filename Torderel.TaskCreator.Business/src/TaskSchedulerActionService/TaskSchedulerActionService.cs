@@ -144,10 +144,10 @@ namespace Torderel.TaskCreator.Business.TaskSchedulerActionService
         {
             // The path is first passed through GetKomponentPath, and the result, not the raw
             // input, must be an existing directory before it is stored.
-            var tmpPath = FileSystemService.GetKomponentPath(workingDirectoryPath);
-            if (Directory.Exists(tmpPath))
+            var komponentPath = FileSystemService.GetKomponentPath(workingDirectoryPath);
+            if (Directory.Exists(komponentPath))
             {
-                execAction.WorkingDirectory = tmpPath;
+                execAction.WorkingDirectory = komponentPath;
             }
             else
             {
@@ -157,8 +157,8 @@ namespace Torderel.TaskCreator.Business.TaskSchedulerActionService
 
         public void SetActionPath(string actionPath, IExecAction execAction)
         {
-            var tmpPath = FileSystemService.GetKomponentPath(actionPath);
-            SetActionPathForExecAction(tmpPath, execAction);
+            var komponentPath = FileSystemService.GetKomponentPath(actionPath);
+            SetActionPathForExecAction(komponentPath, execAction);
         }
 
         public void SetActionPathForExecAction(string actionPath, IExecAction execAction)
