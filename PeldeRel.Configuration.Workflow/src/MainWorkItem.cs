@@ -108,17 +108,17 @@ namespace PeldeRel.Configuration.Workflow
       {
         // Without an access controller, both the login check and the group check are skipped and
         // start-up goes on.
-        ISaperionAccessController service1 = this.Services.Get<ISaperionAccessController>();
-        if (service1 != null)
+        ISaperionAccessController accessController = this.Services.Get<ISaperionAccessController>();
+        if (accessController != null)
         {
-          if (!service1.UserLogin())
+          if (!accessController.UserLogin())
           {
             // Returning before base.OnRunStarted means a failed login never creates the content
             // work item.
             this.Services.Get<IPresentationManager>(true).CloseShell(this.shellWorkspace);
             return;
           }
-          if (!service1.IsCurrentUserMemberOfGroups())
+          if (!accessController.IsCurrentUserMemberOfGroups())
           {
             // The user is shown message DMS90057 and the shell then closes; as with a failed
             // login, nothing further starts.
@@ -132,11 +132,11 @@ namespace PeldeRel.Configuration.Workflow
         // if it is not already present.
         if (!this.Services.Get<IInstalledEnvironmentManager>().IsDmsAllInOne() && this.Services.Get<IEnvironmentManager>().GetComponent("K0000150").IsSuccessfullyInstalled())
         {
-          IPlugInManager service2 = this.Services.Get<IPlugInManager>();
-          if (!service2.PlugIns.Contains("Torderel.Framework.Security"))
+          IPlugInManager plugInManager = this.Services.Get<IPlugInManager>();
+          if (!plugInManager.PlugIns.Contains("Torderel.Framework.Security"))
           {
-            service2.LoadPlugIn("Torderel.Framework.Security");
-            service2.ActivatePlugIns();
+            plugInManager.LoadPlugIn("Torderel.Framework.Security");
+            plugInManager.ActivatePlugIns();
           }
           this.Services.Get<ISecurityManager>().ExtendPrincipal("K0000150", "", "1.0", AuthorizationEntryScope.Caller);
           // Code on this thread that reads Thread.CurrentPrincipal then gets the principal built
