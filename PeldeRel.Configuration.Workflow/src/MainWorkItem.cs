@@ -82,7 +82,7 @@ namespace PeldeRel.Configuration.Workflow
         return;
       // Only the shell stored by Run gets this far. Clearing the manager stops
       // OnApplicationHeartbeat from querying statuses once that shell is gone.
-      this.actionManager = (IActionManager) null;
+      this.actionManager = null;
       IApplicationIdleService service = this.Services.Get<IApplicationIdleService>(false);
       if (service == null || !service.Enabled)
         return;
@@ -104,7 +104,7 @@ namespace PeldeRel.Configuration.Workflow
 
     protected override void OnRunStarted()
     {
-      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.MainWorkItem, "OnRunStarted", "PeldeRel.Configuration", (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.MainWorkItem, "OnRunStarted", "PeldeRel.Configuration", this, new object[0]))
       {
         // Without an access controller, both the login check and the group check are skipped and
         // start-up goes on.
@@ -149,13 +149,13 @@ namespace PeldeRel.Configuration.Workflow
         // The content work item is added only after the base start, the presentation update and
         // activation, and it is run at once.
         ContentWorkItem contentWorkItem = this.WorkItems.AddNew<ContentWorkItem>("PeldeRel.Configuration.ContentWorkItem");
-        ((WorkItem) contentWorkItem).Run();
+        contentWorkItem.Run();
       }
     }
 
     public void Run(IShellWorkspace shell)
     {
-      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.MainWorkItem, "Run", "PeldeRel.Configuration", (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.MainWorkItem, "Run", "PeldeRel.Configuration", this, new object[0]))
       {
         // The shell is stored before base.Run so that it is already set for start-up code such as
         // the CloseShell calls in OnRunStarted and for the Shell getter, which returns null until

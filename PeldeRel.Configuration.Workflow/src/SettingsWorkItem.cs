@@ -38,32 +38,32 @@ namespace PeldeRel.Configuration.Workflow
 
     protected override void OnRunStarted()
     {
-      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "OnRunStarted", "PeldeRel.Configuration", (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "OnRunStarted", "PeldeRel.Configuration", this, new object[0]))
       {
         base.OnRunStarted();
-        this.State["PeldeRel.Configuration.SettingsCollection"] = (object) this.settingscollection;
+        this.State["PeldeRel.Configuration.SettingsCollection"] = this.settingscollection;
         this.Activate();
       }
     }
 
     protected override void OnActivated()
     {
-      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "OnActivated", "PeldeRel.Configuration", (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "OnActivated", "PeldeRel.Configuration", this, new object[0]))
       {
         base.OnActivated();
         // The smart part is created only on the first activation and reused afterward; each
         // activation shows it again when a deck workspace was injected.
         if (this.smartPart == null)
-          this.smartPart = this.Services.Get<ISmartPartManager>().AddNewSmartPart(this.smartPartKey, this.smartPartKey, (UIWorkItem) this);
+          this.smartPart = this.Services.Get<ISmartPartManager>().AddNewSmartPart(this.smartPartKey, this.smartPartKey, this);
         if (this.deckWorkspace == null)
           return;
-        this.deckWorkspace.Show((object) this.smartPart);
+        this.deckWorkspace.Show(this.smartPart);
       }
     }
 
     public bool SaveSettings()
     {
-      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "SaveSettings", "PeldeRel.Configuration", (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "SaveSettings", "PeldeRel.Configuration", this, new object[0]))
       {
         // flag, set only by a Yes answer, lets entries with IniFile 1 be written; storeSettings,
         // set only by Cancel, is the return value. Without the scheme key no question is asked, so
@@ -76,7 +76,7 @@ namespace PeldeRel.Configuration.Workflow
           {
             // The old and new scheme codes are both turned into descriptions for message DMS90016;
             // a code outside the known list shows as an empty string.
-            MessageResult messageResult = this.Services.Get<IMessageManager>().Show<MessageResult>((UIWorkItem) this, "DMS90016", (object) this.GetDescriptionForSzenario(this.settingscollection["TORDEREL DMS-Modell.Scheme"].OriginalValue), (object) this.GetDescriptionForSzenario(this.settingscollection["TORDEREL DMS-Modell.Scheme"].Value));
+            MessageResult messageResult = this.Services.Get<IMessageManager>().Show<MessageResult>(this, "DMS90016", this.GetDescriptionForSzenario(this.settingscollection["TORDEREL DMS-Modell.Scheme"].OriginalValue), this.GetDescriptionForSzenario(this.settingscollection["TORDEREL DMS-Modell.Scheme"].Value));
             if (messageResult == MessageResult.Yes)
               flag = true;
             else if (messageResult == MessageResult.Cancel)
@@ -86,7 +86,7 @@ namespace PeldeRel.Configuration.Workflow
           {
             // This is reached only when the scheme is unchanged; a changed install scenario on its
             // own asks DMS90028, with the same handling of Yes and Cancel.
-            MessageResult messageResult = this.Services.Get<IMessageManager>().Show<MessageResult>((UIWorkItem) this, "DMS90028", new object[0]);
+            MessageResult messageResult = this.Services.Get<IMessageManager>().Show<MessageResult>(this, "DMS90028", new object[0]);
             if (messageResult == MessageResult.Yes)
               flag = true;
             else if (messageResult == MessageResult.Cancel)
@@ -108,7 +108,7 @@ namespace PeldeRel.Configuration.Workflow
                 this.Services.Get<ISaperionAccessController>().WriteString("TORDEREL Szenario", "Value", dmsSetting.Value, 1);
               }
               else if (dmsSetting.Value == "05_Unt" || dmsSetting.Value == "06_BO" || dmsSetting.Value == "07_Pub")
-                this.Services.Get<IDmsDataManger>().SetSysTorderelScheme((string) null);
+                this.Services.Get<IDmsDataManger>().SetSysTorderelScheme(null);
               else if (dmsSetting.Value != dmsSetting.OriginalValue)
               {
                 // For the codes 05_Unt, 06_BO and 07_Pub the scheme is cleared and nothing is
@@ -137,7 +137,7 @@ namespace PeldeRel.Configuration.Workflow
 
     private string GetDescriptionForSzenario(string value)
     {
-      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "GetDescriptionForSzenario", "PeldeRel.Configuration", (object) this, new object[0]))
+      using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "GetDescriptionForSzenario", "PeldeRel.Configuration", this, new object[0]))
       {
         // Any code outside the seven listed, null included, falls to the default and yields this
         // empty string.
