@@ -65,11 +65,11 @@ namespace PeldeRel.Configuration.Workflow
     {
       using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "SaveSettings", "PeldeRel.Configuration", this, new object[0]))
       {
-        // flag, set only by a Yes answer, lets entries with IniFile 1 be written; storeSettings,
+        // confirmed, set only by a Yes answer, lets entries with IniFile 1 be written; cancelled,
         // set only by Cancel, is the return value. Without the scheme key no question is asked, so
         // both stay false.
-        bool flag = false;
-        bool storeSettings = false;
+        bool confirmed = false;
+        bool cancelled = false;
         if (this.settingscollection.ContainsKey("TORDEREL DMS-Modell.Scheme"))
         {
           if (this.settingscollection["TORDEREL DMS-Modell.Scheme"].OriginalValue != this.settingscollection["TORDEREL DMS-Modell.Scheme"].Value)
@@ -78,9 +78,9 @@ namespace PeldeRel.Configuration.Workflow
             // a code outside the known list shows as an empty string.
             MessageResult messageResult = this.Services.Get<IMessageManager>().Show<MessageResult>(this, "DMS90016", this.GetDescriptionForSzenario(this.settingscollection["TORDEREL DMS-Modell.Scheme"].OriginalValue), this.GetDescriptionForSzenario(this.settingscollection["TORDEREL DMS-Modell.Scheme"].Value));
             if (messageResult == MessageResult.Yes)
-              flag = true;
+              confirmed = true;
             else if (messageResult == MessageResult.Cancel)
-              storeSettings = true;
+              cancelled = true;
           }
           else if (this.settingscollection.ContainsKey("Installszenario") && this.settingscollection["Installszenario"].OriginalValue != this.settingscollection["Installszenario"].Value)
           {
@@ -88,9 +88,9 @@ namespace PeldeRel.Configuration.Workflow
             // own asks DMS90028, with the same handling of Yes and Cancel.
             MessageResult messageResult = this.Services.Get<IMessageManager>().Show<MessageResult>(this, "DMS90028", new object[0]);
             if (messageResult == MessageResult.Yes)
-              flag = true;
+              confirmed = true;
             else if (messageResult == MessageResult.Cancel)
-              storeSettings = true;
+              cancelled = true;
           }
         }
         foreach (KeyValuePair<string, IDmsSetting> keyValuePair in this.settingscollection)
@@ -98,7 +98,7 @@ namespace PeldeRel.Configuration.Workflow
           IDmsSetting dmsSetting = keyValuePair.Value;
           if (dmsSetting.IniFile == 1)
           {
-            if (flag)
+            if (confirmed)
             {
               if (dmsSetting.Key == "Installszenario")
               {
@@ -124,14 +124,14 @@ namespace PeldeRel.Configuration.Workflow
             // Only a key that splits into exactly two parts is written: "TORDEREL
             // DMS-Modell.Scheme" gives section "TORDEREL DMS-Modell" and key "Scheme", while
             // "a.b.c" gives three parts and is skipped.
-            string[] strArray = keyValuePair.Key.Split('.');
-            if (strArray.Length == 2 && dmsSetting.Value != dmsSetting.OriginalValue)
-              this.Services.Get<ISaperionAccessController>().WriteString(strArray[0], strArray[1], dmsSetting.Value, 1);
+            string[] sectionAndKey = keyValuePair.Key.Split('.');
+            if (sectionAndKey.Length == 2 && dmsSetting.Value != dmsSetting.OriginalValue)
+              this.Services.Get<ISaperionAccessController>().WriteString(sectionAndKey[0], sectionAndKey[1], dmsSetting.Value, 1);
           }
         }
         // True only when the user cancelled one of the questions; the dotted-key writes above have
         // already happened by then.
-        return storeSettings;
+        return cancelled;
       }
     }
 
