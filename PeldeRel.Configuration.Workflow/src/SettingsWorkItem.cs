@@ -139,9 +139,8 @@ namespace PeldeRel.Configuration.Workflow
     {
       using (DmsRecorder.RecordScope(Reasons.Entering, Interface.OpCodes.KonfigToolWorkflowModule.SettingsWorkItem, "GetDescriptionForSzenario", "PeldeRel.Configuration", this, new object[0]))
       {
-        // Any code outside the seven listed, null included, falls to the default and yields this
+        // Any code outside the seven listed, null included, falls to the default and yields an
         // empty string.
-        string empty = string.Empty;
         switch (value)
         {
           case "01_STB":
@@ -159,7 +158,7 @@ namespace PeldeRel.Configuration.Workflow
           case "07_Pub":
             return "Public Sector";
           default:
-            return empty;
+            return string.Empty;
         }
       }
     }
