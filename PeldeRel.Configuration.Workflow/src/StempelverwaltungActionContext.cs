@@ -6,7 +6,6 @@
  */
 using Torderel.Framework.ActionModel;
 using Torderel.Framework.ServiceModel;
-using Torderel.Framework.WorkItemModel;
 
 namespace PeldeRel.Configuration.Workflow
 {
@@ -59,12 +58,12 @@ namespace PeldeRel.Configuration.Workflow
       // Returning early leaves the status as it was rather than setting it.
       if (this.workItem == null)
         return;
-      Interface.Services.ISaperionAccessController service = ((WorkItem) this.workItem).Services.Get<Interface.Services.ISaperionAccessController>();
+      Interface.Services.ISaperionAccessController service = this.workItem.Services.Get<Interface.Services.ISaperionAccessController>();
       if (service != null)
       {
         // The selected entry is read from the work item's State; anything that is not an IStempel
         // counts as no selection.
-        Interface.Business.IStempel state = ((WorkItem) this.workItem).State["PeldeRel.Configuration.StempelSelectedEntry"] as Interface.Business.IStempel;
+        Interface.Business.IStempel state = this.workItem.State["PeldeRel.Configuration.StempelSelectedEntry"] as Interface.Business.IStempel;
         // A selected entry whose Gueltigkeit is not 0 and whose GueltigkeitText is not "mehrere
         // Benutzer" can be edited by anyone. Every other case, including no selection, needs
         // membership in the admin group.
@@ -84,10 +83,10 @@ namespace PeldeRel.Configuration.Workflow
     {
       if (this.workItem == null)
         return;
-      Interface.Services.ISaperionAccessController service = ((WorkItem) this.workItem).Services.Get<Interface.Services.ISaperionAccessController>();
+      Interface.Services.ISaperionAccessController service = this.workItem.Services.Get<Interface.Services.ISaperionAccessController>();
       if (service != null)
       {
-        Interface.Business.IStempel state = ((WorkItem) this.workItem).State["PeldeRel.Configuration.StempelSelectedEntry"] as Interface.Business.IStempel;
+        Interface.Business.IStempel state = this.workItem.State["PeldeRel.Configuration.StempelSelectedEntry"] as Interface.Business.IStempel;
         // This is the same rule as for editing, so edit and delete are enabled under the same
         // conditions for the same selection.
         if (state != null && state.Gueltigkeit != 0 && state.GueltigkeitText != "mehrere Benutzer")

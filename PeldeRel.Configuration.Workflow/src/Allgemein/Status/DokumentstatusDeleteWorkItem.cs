@@ -133,7 +133,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
 
                 if (this.shellWorkspace != null)
                 {
-                    ((Form)(object)this.shellWorkspace.MainWindow.PlatformObject).Name = "DokumentstatusDeleteView";
+                    ((Form)this.shellWorkspace.MainWindow.PlatformObject).Name = "DokumentstatusDeleteView";
                     // Closing the window by hand ends the work item through this handler.
                     this.shellWorkspace.SmartPartClosing += this.ShellWorkspaceSmartPartClosing;
                 }
@@ -232,7 +232,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
                     // The window is hidden before the documents are moved and is not shown again
                     // in this method.
                     if (this.shellWorkspace != null)
-                        ((Form)(object)this.shellWorkspace.MainWindow.PlatformObject).Visible = false;
+                        ((Form)this.shellWorkspace.MainWindow.PlatformObject).Visible = false;
 
                     // Document numbers are read once up front; their count is later passed as the
                     // total number of documents.
