@@ -245,7 +245,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         private void FirePropertyChanged(string property)
         {
             if (this.PropertyChanged != null)
-                this.PropertyChanged((object) this, new PropertyChangedEventArgs(property));
+                this.PropertyChanged(this, new PropertyChangedEventArgs(property));
         }
     }
 }

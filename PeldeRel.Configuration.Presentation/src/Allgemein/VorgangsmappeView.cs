@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using PeldeRel.Configuration.Interface.Services;
 using Torderel.Framework;
 using Torderel.Framework.PresentationModel.SmartParts;
-using Torderel.Framework.WorkItemModel;
 
 namespace PeldeRel.Configuration.Presentation.Allgemein
 {
@@ -29,7 +28,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
             base.OnLoad(e);
             // The service may be absent; then no lists are filled, but SetBindings still runs, so
             // the bound combo boxes start with no items.
-            var saperionAccessController = ((WorkItem)Controller.WorkItem).Services.Get<ISaperionAccessController>();
+            var saperionAccessController = Controller.WorkItem.Services.Get<ISaperionAccessController>();
             if (saperionAccessController != null)
             {
                 cmbArchive.DataSource = new List<string>() { "Dokumente", "Belege" };

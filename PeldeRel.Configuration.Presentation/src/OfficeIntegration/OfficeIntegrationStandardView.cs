@@ -17,7 +17,6 @@ using PeldeRel.Configuration.Interface.Services;
 using Torderel.Framework.ObjectBuilder;
 using Torderel.Framework.PresentationModel.SmartParts;
 using Torderel.Framework.Windows.Controls;
-using Torderel.Framework.WorkItemModel;
 using IContainer = System.ComponentModel.IContainer;
 
 namespace PeldeRel.Configuration.Presentation.OfficeIntegration
@@ -114,7 +113,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
 
             // Each smart part is registered under a fresh GUID and the controller's work item, so
             // tabs never share an id.
-            e.TabInfo.SmartPart = ((WorkItem)this.Controller.WorkItem).Services.Get<ISmartPartManager>()
+            e.TabInfo.SmartPart = this.Controller.WorkItem.Services.Get<ISmartPartManager>()
                 .AddNewSmartPart(Guid.NewGuid().ToString(), smartPartNames[e.Index], this.Controller.WorkItem);
         }
 
@@ -122,7 +121,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
         {
             base.OnLoad(e);
 
-            IDmsDataManger dmsDataManger = ((WorkItem)Controller.WorkItem).Services.Get<IDmsDataManger>();
+            IDmsDataManger dmsDataManger = Controller.WorkItem.Services.Get<IDmsDataManger>();
 
             // The reset button is hidden when IsBo() is true or the install scenario is 5 or 8.
             if (dmsDataManger.IsBo() || dmsDataManger.GetInstallSzenario() == 5 || dmsDataManger.GetInstallSzenario() == 8)
@@ -148,7 +147,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
                 cmbOutlookSendMode.DisplayMember = "Value";
                 cmbOutlookSendMode.ValueMember = "Key";
 
-                string sendmode = ((WorkItem)this.Controller.WorkItem).Services.Get<IOfficeIntegrationService>().ReadOutlookSendMode();
+                string sendmode = this.Controller.WorkItem.Services.Get<IOfficeIntegrationService>().ReadOutlookSendMode();
 
                 // A stored mode that is not in the table leaves the combo box without a selection.
                 // For example, "Always Archive" selects the item shown as "Archivierung immer an".
@@ -276,7 +275,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
             if (cmbOutlookSendMode.SelectedItem != null)
             {
                 KeyValuePair<string, string> selectedItem = (KeyValuePair<string, string>)cmbOutlookSendMode.SelectedItem;
-                ((WorkItem)this.Controller.WorkItem).State["PeldeRel.Configuration.OutlookSendMode"] = selectedItem.Key;
+                this.Controller.WorkItem.State["PeldeRel.Configuration.OutlookSendMode"] = selectedItem.Key;
             }
         }
 
