@@ -57,27 +57,27 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
             // Section name for the settings; each binding key is section, a dot and the control's
             // Tag. For example, "TORDEREL Vorgangsmappe.I_ARCHIV" plus "IndexMask" gives "TORDEREL
             // Vorgangsmappe.I_ARCHIV.IndexMask".
-            string bla = "TORDEREL Vorgangsmappe";
-            Controller.ReadSetting(bla, rbIndexmaskOpenSelect.Tag.ToString(), 0);
-            Controller.ReadSetting(bla, cmbArchive.Tag.ToString(), 0);
-            Controller.ReadSetting(bla, rbSearchmaskOpenSelect.Tag.ToString(), 0);
-            Controller.ReadSetting(bla, cmbProof.Tag.ToString(), 0);
-            Controller.ReadSetting(bla, chkShowOnRevisionIndexmask.Tag.ToString(), 0);
-            Controller.ReadSetting(bla, chkShowOnRevisionSearchmask.Tag.ToString(), 0);
+            string section = "TORDEREL Vorgangsmappe";
+            Controller.ReadSetting(section, rbIndexmaskOpenSelect.Tag.ToString(), 0);
+            Controller.ReadSetting(section, cmbArchive.Tag.ToString(), 0);
+            Controller.ReadSetting(section, rbSearchmaskOpenSelect.Tag.ToString(), 0);
+            Controller.ReadSetting(section, cmbProof.Tag.ToString(), 0);
+            Controller.ReadSetting(section, chkShowOnRevisionIndexmask.Tag.ToString(), 0);
+            Controller.ReadSetting(section, chkShowOnRevisionSearchmask.Tag.ToString(), 0);
 
-            bla = "TORDEREL Vorgangsmappe.I_ARCHIV";
-            Controller.ReadSetting(bla, cmbDocsIndexmask.Tag.ToString(), 0);
-            Controller.ReadSetting(bla, cmbProofIndexmask.Tag.ToString(), 0);
+            section = "TORDEREL Vorgangsmappe.I_ARCHIV";
+            Controller.ReadSetting(section, cmbDocsIndexmask.Tag.ToString(), 0);
+            Controller.ReadSetting(section, cmbProofIndexmask.Tag.ToString(), 0);
             // OnPropertyChanged writes the chosen form into the setting's Value as soon as the
             // selection changes, not only when the control is validated.
-            cmbDocsIndexmask.DataBindings.Add("SelectedValue", Controller.DmsSettingsCollection[bla + "." + cmbDocsIndexmask.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            cmbProofIndexmask.DataBindings.Add("SelectedValue", Controller.DmsSettingsCollection[bla + "." + cmbProofIndexmask.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            cmbDocsIndexmask.DataBindings.Add("SelectedValue", Controller.DmsSettingsCollection[section + "." + cmbDocsIndexmask.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            cmbProofIndexmask.DataBindings.Add("SelectedValue", Controller.DmsSettingsCollection[section + "." + cmbProofIndexmask.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
 
-            bla = "TORDEREL Vorgangsmappe.I_BELEG";
-            Controller.ReadSetting(bla, cmbDocsSearchmask.Tag.ToString(), 0);
-            Controller.ReadSetting(bla, cmbProofSearchmask.Tag.ToString(), 0);
-            cmbDocsSearchmask.DataBindings.Add("SelectedValue", Controller.DmsSettingsCollection[bla + "." + cmbDocsSearchmask.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            cmbProofSearchmask.DataBindings.Add("SelectedValue", Controller.DmsSettingsCollection[bla + "." + cmbProofSearchmask.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            section = "TORDEREL Vorgangsmappe.I_BELEG";
+            Controller.ReadSetting(section, cmbDocsSearchmask.Tag.ToString(), 0);
+            Controller.ReadSetting(section, cmbProofSearchmask.Tag.ToString(), 0);
+            cmbDocsSearchmask.DataBindings.Add("SelectedValue", Controller.DmsSettingsCollection[section + "." + cmbDocsSearchmask.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            cmbProofSearchmask.DataBindings.Add("SelectedValue", Controller.DmsSettingsCollection[section + "." + cmbProofSearchmask.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
         }
 
         /// <summary>
