@@ -61,16 +61,14 @@ namespace PeldeRel.Configuration.Presentation.Dap
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			bool flag = IsOfficeVersionSupported();
-			if (flag)
+			if (IsOfficeVersionSupported())
 			{
 				tableLayoutPanel1.RowStyles[2].Height = 0f;
 				tableLayoutPanel1.RowStyles[3].Height = 0f;
 				extendedLabel3.Visible = false;
 				extendedLinkLabel1.Visible = false;
 			}
-			bool flag2 = Controller.WorkItem.Services.Get<ISaperionAccessController>().IsCurrentUserMemberOfAdminGroup();
-			if (flag2)
+			if (Controller.WorkItem.Services.Get<ISaperionAccessController>().IsCurrentUserMemberOfAdminGroup())
 			{
 				tableLayoutPanel1.RowStyles[4].Height = 0f;
 				tableLayoutPanel1.RowStyles[5].Height = 0f;
