@@ -100,9 +100,9 @@ namespace PeldeRel.Configuration.Presentation.Dap
 			string name = "Word.Application\\CurVer";
 			try
 			{
-				string[] array = Registry.GetValue(root + "\\" + name, string.Empty, string.Empty).ToString().Split('.');
-				int num;
-				if (array.Length == 3 && int.TryParse(array[2], out num) && num > 12)
+				string[] versionParts = Registry.GetValue(root + "\\" + name, string.Empty, string.Empty).ToString().Split('.');
+				int majorVersion;
+				if (versionParts.Length == 3 && int.TryParse(versionParts[2], out majorVersion) && majorVersion > 12)
 				{
 					return true;
 				}
