@@ -73,10 +73,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Verschlagwortungsknigge
                 // and in the key handler to fetch the edit and delete actions.
                 ICommandBarControlTemplate editRow =
                     grdCheck.CommandBarHost.AddNewControlTemplate("PeldeRel.Configuration.Presentation.VerschlagwortungskniggeCheckEditRowAction", "Bearbeiten", CommandBarControlTemplateStyle.VisualStudioMenu);
-                ICommandBarControlTemplate editRow1 =
+                ICommandBarControlTemplate deleteRow =
                     grdCheck.CommandBarHost.AddNewControlTemplate("PeldeRel.Configuration.Presentation.VerschlagwortungskniggeCheckDeleteAction", "Löschen", CommandBarControlTemplateStyle.VisualStudioMenu);
                 template.AddControlTemplate(editRow);
-                template.AddControlTemplate(editRow1);
+                template.AddControlTemplate(deleteRow);
                 grdCheck.BodyContextMenuKey = name;
 
 
