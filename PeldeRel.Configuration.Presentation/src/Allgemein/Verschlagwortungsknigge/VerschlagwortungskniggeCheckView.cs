@@ -85,10 +85,9 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Verschlagwortungsknigge
                 #region HeaderContextMenu
                 // Removes the hide-column and grid-settings entries from the grid's header menu;
                 // First throws InvalidOperationException if either entry is absent.
-                ICommandBarControlTemplate temp = grdCheck.CommandBarHost.GetControlTemplate("Torderel.Framework.Windows.Controls.GridHeaderContextMenu");
-                ICommandBarControlTemplate temp2 = temp;
-                temp2.RemoveControlTemplate(temp2.ControlTemplates.Where(x => x.Name == "Torderel.Framework.Windows.Controls.HideColumn").First());
-                temp.RemoveControlTemplate(temp.ControlTemplates.Where(x => x.Name == "Torderel.Framework.Windows.Controls.GridSettings").First());
+                ICommandBarControlTemplate headerContextMenu = grdCheck.CommandBarHost.GetControlTemplate("Torderel.Framework.Windows.Controls.GridHeaderContextMenu");
+                headerContextMenu.RemoveControlTemplate(headerContextMenu.ControlTemplates.Where(x => x.Name == "Torderel.Framework.Windows.Controls.HideColumn").First());
+                headerContextMenu.RemoveControlTemplate(headerContextMenu.ControlTemplates.Where(x => x.Name == "Torderel.Framework.Windows.Controls.GridSettings").First());
                 #endregion
 
                 // Binding the controller's own list instance lets later refills appear without
