@@ -106,9 +106,9 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
                 this.grdFieldMapping.OwnerWorkItem = Controller.WorkItem;
                 // The menu item's key equals the ActionTarget name of DeleteSelectedGridRow, which
                 // ties the "Löschen" entry to that method.
-                ICommandBarControlTemplate cm = grdFieldMapping.CommandBarHost.AddNewControlTemplate("bodyContextMenu", "bodyContextMenu", CommandBarControlTemplateStyle.ContextMenu);
-                ICommandBarControlTemplate cm1 = grdFieldMapping.CommandBarHost.AddNewControlTemplate("PeldeRel.Configuration.Presentation.OfficeIntegrationDeleteFieldMapping", "Löschen", CommandBarControlTemplateStyle.ContextMenuItem);
-                cm.AddControlTemplate(cm1);
+                ICommandBarControlTemplate bodyContextMenu = grdFieldMapping.CommandBarHost.AddNewControlTemplate("bodyContextMenu", "bodyContextMenu", CommandBarControlTemplateStyle.ContextMenu);
+                ICommandBarControlTemplate deleteFieldMapping = grdFieldMapping.CommandBarHost.AddNewControlTemplate("PeldeRel.Configuration.Presentation.OfficeIntegrationDeleteFieldMapping", "Löschen", CommandBarControlTemplateStyle.ContextMenuItem);
+                bodyContextMenu.AddControlTemplate(deleteFieldMapping);
                 grdFieldMapping.BodyContextMenuKey = "bodyContextMenu";
 
                 // Queries the action status first and then publishes ActivateActionContext with
