@@ -63,11 +63,11 @@ namespace PeldeRel.Configuration.Workflow
       {
         // The selected entry is read from the work item's State; anything that is not an IStempel
         // counts as no selection.
-        Interface.Business.IStempel state = this.workItem.State["PeldeRel.Configuration.StempelSelectedEntry"] as Interface.Business.IStempel;
+        Interface.Business.IStempel selectedStempel = this.workItem.State["PeldeRel.Configuration.StempelSelectedEntry"] as Interface.Business.IStempel;
         // A selected entry whose Gueltigkeit is not 0 and whose GueltigkeitText is not "mehrere
         // Benutzer" can be edited by anyone. Every other case, including no selection, needs
         // membership in the admin group.
-        if (state != null && state.Gueltigkeit != 0 && state.GueltigkeitText != "mehrere Benutzer")
+        if (selectedStempel != null && selectedStempel.Gueltigkeit != 0 && selectedStempel.GueltigkeitText != "mehrere Benutzer")
         {
           status.Executable = true;
           return;
@@ -86,10 +86,10 @@ namespace PeldeRel.Configuration.Workflow
       Interface.Services.ISaperionAccessController service = this.workItem.Services.Get<Interface.Services.ISaperionAccessController>();
       if (service != null)
       {
-        Interface.Business.IStempel state = this.workItem.State["PeldeRel.Configuration.StempelSelectedEntry"] as Interface.Business.IStempel;
+        Interface.Business.IStempel selectedStempel = this.workItem.State["PeldeRel.Configuration.StempelSelectedEntry"] as Interface.Business.IStempel;
         // This is the same rule as for editing, so edit and delete are enabled under the same
         // conditions for the same selection.
-        if (state != null && state.Gueltigkeit != 0 && state.GueltigkeitText != "mehrere Benutzer")
+        if (selectedStempel != null && selectedStempel.Gueltigkeit != 0 && selectedStempel.GueltigkeitText != "mehrere Benutzer")
         {
           status.Executable = true;
           return;
