@@ -46,15 +46,15 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
           // Stops at the root work item or as soon as a host has been cached.
           for (WorkItem wi = base.WorkItem; wi != null && this.actionSourceHost == null; wi = wi.Parent)
           {
-            var assHosts = wi.Items.FindByType<IActionSourceHost>();
+            var actionSourceHosts = wi.Items.FindByType<IActionSourceHost>();
 
             // A work item holding zero or several hosts is skipped and the search moves to its
             // parent; for example, two hosts here and one in the parent yields the parent's host.
-            if (assHosts.Count == 1)
+            if (actionSourceHosts.Count == 1)
             {
-              var assHostsEnumerator = assHosts.GetEnumerator();
-              assHostsEnumerator.MoveNext();
-              this.actionSourceHost = assHostsEnumerator.Current;
+              var actionSourceHostsEnumerator = actionSourceHosts.GetEnumerator();
+              actionSourceHostsEnumerator.MoveNext();
+              this.actionSourceHost = actionSourceHostsEnumerator.Current;
             }
           }
         }
