@@ -253,7 +253,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                 this.seitenNummer++;
             }
 
-            string text1 = this.lblHeader.Text;
             int posY1 = 0;
 
             // Every printed text uses these 10-point sans-serif fonts, not the on-screen label
@@ -270,7 +269,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
             // Later pages start with posY1 at 0 and go straight to the cause groups.
             if (this.seitenNummer < 2)
             {
-                e.Graphics.MeasureString(text1, dmsFont, e.MarginBounds.Size, StringFormat.GenericTypographic, out chars, out lNr);
+                e.Graphics.MeasureString(this.lblHeader.Text, dmsFont, e.MarginBounds.Size, StringFormat.GenericTypographic, out chars, out lNr);
                 // Datum
                 e.Graphics.DrawString(System.DateTime.Today.ToShortDateString(), dmsFont, Brushes.Black, new RectangleF(e.MarginBounds.Width + 20, 80, e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
 
