@@ -593,10 +593,10 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
 									}
 								}
 
-								var list2 = Parent.State["PeldeRel.Configuration.OfficeIntegrationProfileQueryList"] as System.Collections.Generic.List<OiProfileQuery>;
+								var queryProfiles = Parent.State["PeldeRel.Configuration.OfficeIntegrationProfileQueryList"] as System.Collections.Generic.List<OiProfileQuery>;
 								// The query child has no fallback and stays null when no profile
 								// is named "Abfragen".
-								childProfileQuery = list2?.SingleOrDefault(item => item.Name == "Abfragen");
+								childProfileQuery = queryProfiles?.SingleOrDefault(item => item.Name == "Abfragen");
 
 								// In this mode Ddc and mask hold the expected child profile names
 								// rather than the values used in the other modes.
