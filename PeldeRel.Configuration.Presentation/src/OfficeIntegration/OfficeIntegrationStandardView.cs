@@ -153,7 +153,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
                 // For example, "Always Archive" selects the item shown as "Archivierung immer an".
                 if (StartupSendModeStringMappings.ContainsKey(sendmode))
                 {
-                    KeyValuePair<string, string> item = StartupSendModeStringMappings.SingleOrDefault(item1 => item1.Key == sendmode);
+                    KeyValuePair<string, string> item = StartupSendModeStringMappings.SingleOrDefault(mapping => mapping.Key == sendmode);
                     cmbOutlookSendMode.SelectedItem = item;
                 }
             }
