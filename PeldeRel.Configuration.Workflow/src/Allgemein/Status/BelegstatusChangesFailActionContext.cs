@@ -263,7 +263,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
                 // Ignores closes of other smart parts and closes that happen while the work item
                 // is already terminating, which keeps Terminate from running twice when Close has
                 // started termination.
-                if (!ReferenceEquals(((WorkspaceEventArgs)e).SmartPart, ((Torderel.Framework.PresentationModel.IWindow)this.smartPart).PlatformObject) || this.Status == WorkItemStatus.Terminating)
+                if (!ReferenceEquals(e.SmartPart, ((Torderel.Framework.PresentationModel.IWindow)this.smartPart).PlatformObject) || this.Status == WorkItemStatus.Terminating)
                 {
                     return;
                 }

@@ -143,7 +143,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Verschlagwortungsknigge
                 // Terminates only for this work item's own view and only once: if termination is
                 // already under way the close is ignored, so a close raised during Terminate does
                 // not start it again.
-                if (!ReferenceEquals(((WorkspaceEventArgs)e).SmartPart, ((IWindow)this.smartPart).PlatformObject) || Status == WorkItemStatus.Terminating)
+                if (!ReferenceEquals(e.SmartPart, ((IWindow)this.smartPart).PlatformObject) || Status == WorkItemStatus.Terminating)
                 {
                     return;
                 }
