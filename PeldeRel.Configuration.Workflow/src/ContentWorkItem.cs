@@ -607,7 +607,7 @@ namespace PeldeRel.Configuration.Workflow
                     this.itemExplorerWorkItem.RemoveItem(konfigNode);
                 }
 
-                var officeIntegrationNode = new HierarchicalCollectionItem(null)
+                var arbeitsplatzIntegrationNode = new HierarchicalCollectionItem(null)
                 {
                     Data = null,
                     Presentation = new ItemExplorerBasePresentation
@@ -621,7 +621,7 @@ namespace PeldeRel.Configuration.Workflow
                 };
                 // This folder and its notification page are always added, so the tree is never
                 // empty and OnRunStarted always finds a first page to open.
-                this.itemExplorerWorkItem.AddItem(officeIntegrationNode, res);
+                this.itemExplorerWorkItem.AddItem(arbeitsplatzIntegrationNode, res);
 
                 var desktopbenachrichtigungView = new HierarchicalCollectionItem(null)
                 {
@@ -635,14 +635,14 @@ namespace PeldeRel.Configuration.Workflow
                         },
                     IsFolder = false
                 };
-                this.itemExplorerWorkItem.AddItem(desktopbenachrichtigungView, officeIntegrationNode.Children);
+                this.itemExplorerWorkItem.AddItem(desktopbenachrichtigungView, arbeitsplatzIntegrationNode.Children);
 
                 // Both conditions are needed. A user outside the admin group gets the Hinweis page
                 // even with a supported Word version, and an admin gets it whenever the registry
                 // check fails.
                 if (this.IsOfficeVersionSupported() && this.Services.Get<ISaperionAccessController>().IsCurrentUserMemberOfAdminGroup())
                 {
-                    var officeIntegrationNode1 = new HierarchicalCollectionItem(null)
+                    var officeIntegrationNode = new HierarchicalCollectionItem(null)
                     {
                         Data = null,
                         Presentation = new ItemExplorerBasePresentation
@@ -654,7 +654,7 @@ namespace PeldeRel.Configuration.Workflow
                         IsFolder = true,
                         Expanded = true
                     };
-                    this.itemExplorerWorkItem.AddItem(officeIntegrationNode1, res);
+                    this.itemExplorerWorkItem.AddItem(officeIntegrationNode, res);
 
                     // All four Office pages use the same work item key and pass the application
                     // name as the value; CollectionNodeExecute combines both into a separate child
@@ -671,7 +671,7 @@ namespace PeldeRel.Configuration.Workflow
                             },
                         IsFolder = false
                     };
-                    this.itemExplorerWorkItem.AddItem(officeIntegrationStandardViewWord, officeIntegrationNode1.Children);
+                    this.itemExplorerWorkItem.AddItem(officeIntegrationStandardViewWord, officeIntegrationNode.Children);
 
                     var officeIntegrationStandardViewExcel = new HierarchicalCollectionItem(null)
                     {
@@ -685,7 +685,7 @@ namespace PeldeRel.Configuration.Workflow
                             },
                         IsFolder = false
                     };
-                    this.itemExplorerWorkItem.AddItem(officeIntegrationStandardViewExcel, officeIntegrationNode1.Children);
+                    this.itemExplorerWorkItem.AddItem(officeIntegrationStandardViewExcel, officeIntegrationNode.Children);
 
                     var officeIntegrationStandardViewPPT = new HierarchicalCollectionItem(null)
                     {
@@ -699,7 +699,7 @@ namespace PeldeRel.Configuration.Workflow
                             },
                         IsFolder = false
                     };
-                    this.itemExplorerWorkItem.AddItem(officeIntegrationStandardViewPPT, officeIntegrationNode1.Children);
+                    this.itemExplorerWorkItem.AddItem(officeIntegrationStandardViewPPT, officeIntegrationNode.Children);
 
                     var officeIntegrationStandardViewOutlook = new HierarchicalCollectionItem(null)
                     {
@@ -713,13 +713,13 @@ namespace PeldeRel.Configuration.Workflow
                             },
                         IsFolder = false
                     };
-                    this.itemExplorerWorkItem.AddItem(officeIntegrationStandardViewOutlook, officeIntegrationNode1.Children);
+                    this.itemExplorerWorkItem.AddItem(officeIntegrationStandardViewOutlook, officeIntegrationNode.Children);
                 }
                 else
                 {
                     // The folder has the same text as in the branch above, so the tree always
                     // shows one Office Integration folder, here holding a single notice page.
-                    var officeIntegrationNode12 = new HierarchicalCollectionItem(null)
+                    var officeIntegrationNode = new HierarchicalCollectionItem(null)
                     {
                         Data = null,
                         Presentation = new ItemExplorerBasePresentation
@@ -731,7 +731,7 @@ namespace PeldeRel.Configuration.Workflow
                         IsFolder = true,
                         Expanded = true
                     };
-                    this.itemExplorerWorkItem.AddItem(officeIntegrationNode12, res);
+                    this.itemExplorerWorkItem.AddItem(officeIntegrationNode, res);
 
                     var officeIntegrationNotSupportedView = new HierarchicalCollectionItem(null)
                     {
@@ -745,7 +745,7 @@ namespace PeldeRel.Configuration.Workflow
                             },
                         IsFolder = false
                     };
-                    this.itemExplorerWorkItem.AddItem(officeIntegrationNotSupportedView, officeIntegrationNode12.Children);
+                    this.itemExplorerWorkItem.AddItem(officeIntegrationNotSupportedView, officeIntegrationNode.Children);
                 }
 
                 // Top-level order: Allgemein when it has pages, then Arbeitsplatz Integration,
