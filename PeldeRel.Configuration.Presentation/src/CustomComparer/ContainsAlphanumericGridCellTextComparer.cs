@@ -86,10 +86,9 @@ namespace PeldeRel.Configuration.Presentation.CustomComparer
 
 			// A null on either side gives false. An empty search text is contained in every
 			// string, so it matches any non-null cell value.
-			bool compResult = (normalizedSearchText != null &&
+			return (normalizedSearchText != null &&
 							   normalizedFormattedValue != null &&
 							   normalizedFormattedValue.ToUpper(System.Globalization.CultureInfo.CurrentCulture).Contains(normalizedSearchText.ToUpper(System.Globalization.CultureInfo.CurrentCulture)));
-			return compResult;
 		}
 
 		/// <summary>

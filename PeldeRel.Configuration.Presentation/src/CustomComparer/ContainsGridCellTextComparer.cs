@@ -95,10 +95,9 @@ namespace PeldeRel.Configuration.Presentation.CustomComparer
 
 			// A null on either side gives false; otherwise both sides are upper-cased with the
 			// current culture and the value must contain the search text.
-			bool compResult = (normalizedSearchText != null &&
+			return (normalizedSearchText != null &&
 							   normalizedFormattedValue != null &&
 							   normalizedFormattedValue.ToUpper(System.Globalization.CultureInfo.CurrentCulture).Contains(normalizedSearchText.ToUpper(System.Globalization.CultureInfo.CurrentCulture)));
-			return compResult;
 		}
 
 		/// <summary>

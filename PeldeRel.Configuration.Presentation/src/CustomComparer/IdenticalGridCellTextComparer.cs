@@ -81,9 +81,8 @@ namespace PeldeRel.Configuration.Presentation.CustomComparer
 			// Either side being null gives false. Otherwise both substituted texts are upper-cased
 			// with the current culture, so texts that differ only in letter case after
 			// substitution compare equal.
-			bool compResult = (normalizedFormattedValue != null && normalizedSearchText != null 
+			return (normalizedFormattedValue != null && normalizedSearchText != null 
 							&& normalizedFormattedValue.ToUpper(System.Globalization.CultureInfo.CurrentCulture).Equals(normalizedSearchText.ToUpper(System.Globalization.CultureInfo.CurrentCulture)));
-			return compResult;
 		}
 
 		/// <summary>

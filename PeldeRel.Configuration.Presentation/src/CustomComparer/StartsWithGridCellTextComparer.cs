@@ -101,8 +101,7 @@ namespace PeldeRel.Configuration.Presentation.CustomComparer
 
 			// A null on either side gives false. An empty search text is a prefix of every string,
 			// so it matches any non-null value.
-			bool compResult = (normalizedFormattedValue != null && normalizedSearchText != null && normalizedFormattedValue.StartsWith(normalizedSearchText, StringComparison.OrdinalIgnoreCase));
-			return compResult;
+			return (normalizedFormattedValue != null && normalizedSearchText != null && normalizedFormattedValue.StartsWith(normalizedSearchText, StringComparison.OrdinalIgnoreCase));
 		}
 
 		/// <summary>
