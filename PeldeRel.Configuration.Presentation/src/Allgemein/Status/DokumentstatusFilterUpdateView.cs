@@ -228,7 +228,6 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
       Stf.Alignment = StringAlignment.Center;
       Stf.LineAlignment = StringAlignment.Far;
       int Per;
-      string needWrapSting = lblHinweisOben.Text;
       int ypos = 0;
       using (Font fontpr = new Font(FontFamily.GenericSansSerif, 10))
       using (Font fontpr2 = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold))
@@ -241,7 +240,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
       // Only the first page gets the header texts; later pages start the table at y = 100.
       if (seitenNummer < 2)
       {
-        e.Graphics.MeasureString(needWrapSting, fontpr, e.MarginBounds.Size, StringFormat.GenericTypographic, out Per, out int lines);
+        e.Graphics.MeasureString(lblHinweisOben.Text, fontpr, e.MarginBounds.Size, StringFormat.GenericTypographic, out Per, out int lines);
         //Datum drucken
         e.Graphics.DrawString(DateTime.Today.ToShortDateString(), fontpr, Brushes.Black, new RectangleF(e.MarginBounds.Width + 20, 80, e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
         e.Graphics.DrawString(this.lblHinweisOben.Text, fontpr, Brushes.Black, new RectangleF(80, 100, e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
