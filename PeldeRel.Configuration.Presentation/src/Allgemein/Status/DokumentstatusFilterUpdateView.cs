@@ -230,7 +230,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
       int Per;
       int ypos = 0;
       using (Font fontpr = new Font(FontFamily.GenericSansSerif, 10))
-      using (Font fontpr2 = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold))
+      using (Font fontprBold = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold))
       using (Stf)
       {
       e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
@@ -247,7 +247,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
         // Vertical offsets use each label's on-screen pixel height. With heights 72, 23, 23 and
         // 23, the texts land at y 100, 182, 205 and 228, and the table starts at 251.
         ypos = ypos + (this.lblHinweisOben.Height + 10);
-        e.Graphics.DrawString(this.lblHinweisOben2.Text, fontpr2, Brushes.Black, new RectangleF(80, ypos + 100, e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
+        e.Graphics.DrawString(this.lblHinweisOben2.Text, fontprBold, Brushes.Black, new RectangleF(80, ypos + 100, e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
         ypos = ypos + (this.lblHinweisOben2.Height + 10);
         e.Graphics.DrawString(this.lblHinweisOben4.Text, fontpr, Brushes.Black, new RectangleF(80, ypos + 100, e.MarginBounds.Width, e.MarginBounds.Height), StringFormat.GenericTypographic);
         ypos = ypos + (this.lblHinweisOben4.Height + 10);
