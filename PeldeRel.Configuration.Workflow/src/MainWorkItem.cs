@@ -122,7 +122,7 @@ namespace PeldeRel.Configuration.Workflow
           {
             // The user is shown message DMS90057 and the shell then closes; as with a failed
             // login, nothing further starts.
-            this.Services.Get<IMessageManager>().Show("DMS90057", new object[0]);
+            this.Services.Get<IMessageManager>().Show("DMS90057");
             this.Services.Get<IPresentationManager>(true).CloseShell(this.shellWorkspace);
             return;
           }

@@ -86,7 +86,7 @@ namespace PeldeRel.Configuration.Workflow
           {
             // This is reached only when the scheme is unchanged; a changed install scenario on its
             // own asks DMS90028, with the same handling of Yes and Cancel.
-            MessageResult messageResult = this.Services.Get<IMessageManager>().Show<MessageResult>(this, "DMS90028", new object[0]);
+            MessageResult messageResult = this.Services.Get<IMessageManager>().Show<MessageResult>(this, "DMS90028");
             if (messageResult == MessageResult.Yes)
               confirmed = true;
             else if (messageResult == MessageResult.Cancel)

@@ -282,7 +282,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                     // Any COM failure during the fill shows DMS90014; the partly built workbook is
                     // still displayed by finally.
                     Controller.WorkItem.Services.Get<IMessageManager>()
-                        .Show(Controller.WorkItem, "DMS90014", new object[0]);
+                        .Show(Controller.WorkItem, "DMS90014");
                 }
                 finally
                 {
@@ -312,7 +312,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 // Unlike the catch path, this path shows the message only if the service is
                 // available.
                 if (messageManager != null)
-                    messageManager.Show(Controller.WorkItem, "DMS90015", new object[0]);
+                    messageManager.Show(Controller.WorkItem, "DMS90015");
             }
         }
 
