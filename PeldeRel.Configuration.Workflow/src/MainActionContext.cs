@@ -54,7 +54,7 @@ namespace PeldeRel.Configuration.Workflow
     [ActionStatus("Tree.Hide")]
     [ActionStatus("Tree.VisibilityDialog")]
     [ActionStatus("Tree.Delete")]
-    public void ChangeTreeCommandStatusEnable(CommandStatusQueryResult status)
+    public void DisableTreeCommands(CommandStatusQueryResult status)
     {
       // Both flags are cleared for every tree command listed above, so none of them can be shown
       // or run while this handler answers.
