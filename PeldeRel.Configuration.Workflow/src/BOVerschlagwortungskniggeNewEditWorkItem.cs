@@ -353,13 +353,13 @@ namespace PeldeRel.Configuration.Workflow
                                 bool isChanged = false;
                                 if (gridRowBeschreibung.ArpBereichBez != boBetreff.ArpBereichBez && boBetreff.ArpBereichBez != "<mehrfache Werte>" && ArpManager != null)
                                 {
-                                    var arpBereichIch = ArpManager.GetBereichCollection();
+                                    var arpBereiche = ArpManager.GetBereichCollection();
                                     // A fresh area collection gets a placeholder with the marker
                                     // name and Id 99999 and replaces the State entry, so the
                                     // marker value has a matching item. SaveChanges never copies
                                     // an area, folder or register Id of 99999.
-                                    arpBereichIch.Add(new ArpBereich() { Name = "<mehrfache Werte>", NameDms = "<mehrfache Werte>", Id = 99999 });
-                                    State["PeldeRel.Configuration.Verschlagwortungsknigge.BeschreibungBereichColletion"] = arpBereichIch;
+                                    arpBereiche.Add(new ArpBereich() { Name = "<mehrfache Werte>", NameDms = "<mehrfache Werte>", Id = 99999 });
+                                    State["PeldeRel.Configuration.Verschlagwortungsknigge.BeschreibungBereichColletion"] = arpBereiche;
                                     boBetreff.ArpBereichBez = "<mehrfache Werte>";
                                     boBetreff.ArpBereichId = 99999;
                                     isChanged = true;
@@ -376,13 +376,13 @@ namespace PeldeRel.Configuration.Workflow
                                 // goes under the area whose Id equals this row's area Id.
                                 if (boBetreff.ArpOrdnerBez != gridRowBeschreibung.ArpOrdnerBez && gridRowBeschreibung.ArpOrdnerBez != "<mehrfache Werte>" && !isChanged && ArpManager != null)
                                 {
-                                    var arpBereichIch = ArpManager.GetBereichCollection();
-                                    foreach (var arpBereichI in arpBereichIch)
+                                    var arpBereiche = ArpManager.GetBereichCollection();
+                                    foreach (var arpBereich in arpBereiche)
                                     {
-                                        if (arpBereichI.Id == gridRowBeschreibung.ArpBereichId)
+                                        if (arpBereich.Id == gridRowBeschreibung.ArpBereichId)
                                         {
-                                            arpBereichI.Ordner.Add(new ArpOrdner(arpBereichI) { Name = "<mehrfache Werte>", Id = 99999 });
-                                            State["PeldeRel.Configuration.Verschlagwortungsknigge.BeschreibungBereichColletion"] = arpBereichIch;
+                                            arpBereich.Ordner.Add(new ArpOrdner(arpBereich) { Name = "<mehrfache Werte>", Id = 99999 });
+                                            State["PeldeRel.Configuration.Verschlagwortungsknigge.BeschreibungBereichColletion"] = arpBereiche;
                                             boBetreff.ArpOrdnerBez = "<mehrfache Werte>";
                                             boBetreff.ArpOrdnerId = 99999;
                                             isChanged = true;
