@@ -380,7 +380,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
 
 				if (!string.IsNullOrEmpty(profileName))
 				{
-					var selectedOiApplication = (OiApplication)GetSelectedOiApplication();
+					var selectedOiApplication = GetSelectedOiApplication();
 
 					if (oiProfile != null)
 					{
@@ -463,7 +463,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
 							// profile. Both start active with an empty mapping list.
 							if (selectedOiApplication == OiApplication.Outlook)
 							{
-								var archiveMailProfile = new OiProfileArchiveMail((OiApplication)selectedOiApplication)
+								var archiveMailProfile = new OiProfileArchiveMail(selectedOiApplication)
 								{
 									Name = profileName,
 									SectionKey = sectionKey,
@@ -488,7 +488,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
 							}
 							else
 							{
-								var archiveProfile = new OiProfileArchive((OiApplication)selectedOiApplication)
+								var archiveProfile = new OiProfileArchive(selectedOiApplication)
 								{
 									Name = profileName,
 									SectionKey = sectionKey,
@@ -529,7 +529,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
 								mask = "SUCHE_UNIVERSAL";
 							}
 
-							var profileQuery = new OiProfileQuery((OiApplication)selectedOiApplication)
+							var profileQuery = new OiProfileQuery(selectedOiApplication)
 							{
 								Name = profileName,
 								SectionKey = sectionKey,
@@ -604,7 +604,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
 								mask = "Abfragen";
 							}
 
-							var profileAdd = new OiProfileAdd((OiApplication)selectedOiApplication)
+							var profileAdd = new OiProfileAdd(selectedOiApplication)
 							{
 								Name = profileName,
 								SectionKey = sectionKey,
@@ -646,7 +646,7 @@ namespace PeldeRel.Configuration.Workflow.OfficeIntegration
 								mask = "SUCHE_UNIVERSAL";
 							}
 
-							var profileInsert = new OiProfileInsert((OiApplication)selectedOiApplication)
+							var profileInsert = new OiProfileInsert(selectedOiApplication)
 							{
 								Name = profileName,
 								SectionKey = sectionKey,
