@@ -178,8 +178,8 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
                 this.State["PeldeRel.Configuration.BelegstatusChangesFailFilterData"] = this.Services.Get<IDmsDataManger>().GetFilterWhereStatusChange("Beleg.Belegstatus", this.oldStatus.StatusBez);
                 // Both statuses must implement ICloneable; State receives the objects returned by
                 // Clone, not the injected instances.
-                this.State["PeldeRel.Configuration.BelegstatusChangesFailOldStatus"] = ((ICloneable)this.oldStatus).Clone();
-                this.State["PeldeRel.Configuration.BelegstatusChangesFailNewStatus"] = ((ICloneable)this.newStatus).Clone();
+                this.State["PeldeRel.Configuration.BelegstatusChangesFailOldStatus"] = this.oldStatus.Clone();
+                this.State["PeldeRel.Configuration.BelegstatusChangesFailNewStatus"] = this.newStatus.Clone();
                 // The counts and error list are passed through as received, including null when
                 // their key was not registered.
                 this.State["PeldeRel.Configuration.BelegstatusChangesFailCountOfFailedBelege"] = this.countOfFailedBelege;

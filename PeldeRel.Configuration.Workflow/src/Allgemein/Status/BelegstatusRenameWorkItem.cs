@@ -218,7 +218,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
 			{
 				// Collected before anything is changed; this list drives the worker loop and
 				// supplies the total document count passed to the failure report.
-				IList<string> dokuNrList = this.DmsDataManger.ExistDocumentsWithBelegStatus(this.selectedStatus as PeldeRel.Configuration.Interface.Business.IStatus);
+				IList<string> dokuNrList = this.DmsDataManger.ExistDocumentsWithBelegStatus(this.selectedStatus);
 				// If the new name already exists, message DMS90046 is shown and the method returns
 				// without Terminate, so the dialog stays open for another try.
 				if(this.Services.Get<IDmsDataManger>().ExistBelegstatus(belegstatus) == false)
@@ -271,7 +271,7 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
 							// The old status is queried again after the run. Example: 10 documents
 							// had it and 2 failed or were skipped after a cancel, so the count is
 							// 2 and the else branch runs.
-							IList<string> removeOldStatusDocuNrList = this.DmsDataManger.ExistDocumentsWithBelegStatus(this.selectedStatus as PeldeRel.Configuration.Interface.Business.IStatus);
+							IList<string> removeOldStatusDocuNrList = this.DmsDataManger.ExistDocumentsWithBelegStatus(this.selectedStatus);
 							// Only when no document still carries the old status is it deleted
 							// outright.
 							if(removeOldStatusDocuNrList.Count == 0)

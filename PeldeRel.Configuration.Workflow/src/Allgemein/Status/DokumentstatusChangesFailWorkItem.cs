@@ -133,10 +133,9 @@ namespace PeldeRel.Configuration.Workflow.Allgemein.Status
                 // The filter is built for the field Document.DokuStatus with the old status's
                 // StatusBez, so the view sees the documents still holding the old status.
                 State[@"PeldeRel.Configuration.DokumentstatusChangesFailFilterData"] = Services.Get<IDmsDataManger>().GetFilterWhereStatusChange(@"Document.DokuStatus", this.oldStatus.StatusBez);
-                // The Clone() results are stored rather than the injected instances; the cast
-                // throws InvalidCastException if the IStatus implementation is not ICloneable.
-                State[@"PeldeRel.Configuration.DokumentstatusChangesFailOldStatus"] = ((ICloneable)this.oldStatus).Clone();
-                State[@"PeldeRel.Configuration.DokumentstatusChangesFailNewStatus"] = ((ICloneable)this.newStatus).Clone();
+                // The Clone() results are stored rather than the injected instances.
+                State[@"PeldeRel.Configuration.DokumentstatusChangesFailOldStatus"] = this.oldStatus.Clone();
+                State[@"PeldeRel.Configuration.DokumentstatusChangesFailNewStatus"] = this.newStatus.Clone();
                 State[@"PeldeRel.Configuration.DokumentstatusChangesFailCountOfFailedDocuments"] = this.countOfFailedDocuments;
                 // Unlike the statuses, the error list is stored as the same reference, so changes
                 // to it are visible through State.
