@@ -54,9 +54,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 {
                     for (WorkItem workItem = WorkItem; workItem != null && actionSourceHost == null; workItem = workItem.Parent)
                     {
-                        // The cast requires Items to be a ManagedObjectCollection<object>; any
-                        // other collection type throws InvalidCastException here.
-                        ICollection<IActionSourceHost> hosts = ((ManagedObjectCollection<object>) workItem.Items).FindByType<IActionSourceHost>();
+                        ICollection<IActionSourceHost> hosts = workItem.Items.FindByType<IActionSourceHost>();
                         if (hosts.Count == 1)
                             actionSourceHost = hosts.First();
                     }

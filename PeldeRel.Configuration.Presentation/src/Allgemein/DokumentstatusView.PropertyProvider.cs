@@ -14,7 +14,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 // must already be set.
                 if (gridPresentation == null)
                 {
-                    gridPresentation = (PeldeRel.Configuration.Interface.IGridPresentation)this.Controller.WorkItem.Services.Get<PeldeRel.Configuration.Interface.IGridPresentation>();
+                    gridPresentation = this.Controller.WorkItem.Services.Get<PeldeRel.Configuration.Interface.IGridPresentation>();
                 }
                 return gridPresentation;
             }

@@ -42,7 +42,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 {
                     for (WorkItem workItem = WorkItem; workItem != null && actionSourceHost == null; workItem = workItem.Parent)
                     {
-                        ICollection<IActionSourceHost> hosts = ((ManagedObjectCollection<object>) workItem.Items).FindByType<IActionSourceHost>();
+                        ICollection<IActionSourceHost> hosts = workItem.Items.FindByType<IActionSourceHost>();
                         if (hosts.Count == 1)
                             actionSourceHost = hosts.First();
                     }
