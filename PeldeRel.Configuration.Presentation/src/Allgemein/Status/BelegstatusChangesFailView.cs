@@ -422,7 +422,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
                     e.Graphics.FillRectangle(
                         Brushes.LightGray,
-                        new Rectangle(80, (int)y, 500,
+                        new Rectangle(80, y, 500,
                                             topForHeaderRow));
 
                     e.Graphics.DrawRectangle(
@@ -433,7 +433,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
                     e.Graphics.DrawString(
                         "Beleg-Nr.",
                         normalFont, Brushes.Black,
-                        new Rectangle(83, (int)y,
+                        new Rectangle(83, y,
                                                 500, topForHeaderRow),
                         StringFormat.GenericTypographic);
                     aclListClone = aclList.ToList();
@@ -484,18 +484,18 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
                     e.Graphics.FillRectangle(
                         Brushes.LightGray,
-                        new Rectangle(80, (int)y, 500,
+                        new Rectangle(80, y, 500,
                                                 topForHeaderRow));
 
                     e.Graphics.DrawRectangle(
                         Pens.Black,
-                        80, (int)y, 500,
+                        80, y, 500,
                         topForHeaderRow);
 
                     e.Graphics.DrawString(
                         "Beleg-Nr.",
                         normalFont, Brushes.Black,
-                        new Rectangle(83, (int)y,
+                        new Rectangle(83, y,
                                                 500, topForHeaderRow),
                         StringFormat.GenericTypographic);
                     checkedOutListClone = checkedOutList.ToList();
@@ -541,18 +541,18 @@ namespace PeldeRel.Configuration.Presentation.Allgemein.Status
 
                     e.Graphics.FillRectangle(
                         Brushes.LightGray,
-                        new Rectangle(80, (int)y, 500,
+                        new Rectangle(80, y, 500,
                                             topForHeaderRow));
 
                     e.Graphics.DrawRectangle(
                         Pens.Black,
-                        80, (int)y, 500,
+                        80, y, 500,
                         topForHeaderRow);
 
                     e.Graphics.DrawString(
                         "Beleg-Nr.",
                         normalFont, Brushes.Black,
-                        new Rectangle(83, (int)y,
+                        new Rectangle(83, y,
                                                 500, topForHeaderRow),
                         StringFormat.GenericTypographic);
                     lockedListClone = lockedList.ToList();
