@@ -110,10 +110,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
             // SetInstallationsSzenario indexes at its end.
             this.Controller.DmsSettingsCollection.Add("Installszenario", dmssetting);
 
-            const string key = "TORDEREL DMS-Modell";
+            const string section = "TORDEREL DMS-Modell";
             // The scheme is needed only for scenarios 3 and 4, where the number alone cannot tell
             // the lawyer option from the two interdisciplinary options.
-            string scheme = this.Controller.ReadSetting(key, "Scheme", 1);
+            string scheme = this.Controller.ReadSetting(section, "Scheme", 1);
 
             // The handlers are detached so that the programmatic Checked changes below don't run
             // them. Otherwise each handler would overwrite the scheme Value, reset the add-on
