@@ -25,46 +25,46 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
         {
             // Group prefix; the full key is prefix, a dot, then the control's Tag, e.g. "TORDEREL
             // A_Kopieren.PE_RESET".
-            string KEY = "TORDEREL A_Kopieren";
+            string section = "TORDEREL A_Kopieren";
 
             // Each setting is read through the controller before DmsSettingsCollection is indexed
             // with the same prefix and Tag in the binding lines below.
-            this.Controller.ReadSetting(KEY, chkPeInformationReset.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, chkPaInformationReset.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, chkPeriodReset.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, chkReminderReset.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, chkCreaterReset.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, cmbDocState.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkPeInformationReset.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkPaInformationReset.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkPeriodReset.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkReminderReset.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkCreaterReset.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, cmbDocState.Tag.ToString(), 0);
             
 
             // With OnPropertyChanged, the setting's Value is written as soon as the box is ticked,
             // not when the control is validated.
-            this.chkPeInformationReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkPeInformationReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.chkPaInformationReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkPaInformationReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.chkPeriodReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkPeriodReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.chkReminderReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkReminderReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.chkCreaterReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkCreaterReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkPeInformationReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkPeInformationReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkPaInformationReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkPaInformationReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkPeriodReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkPeriodReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkReminderReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkReminderReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkCreaterReset.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkCreaterReset.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
             // The combo box binds SelectedValue rather than Checked, so the stored Value is a
             // status text from the combo box's list.
-            this.cmbDocState.DataBindings.Add("SelectedValue", this.Controller.DmsSettingsCollection[KEY + "." + this.cmbDocState.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.cmbDocState.DataBindings.Add("SelectedValue", this.Controller.DmsSettingsCollection[section + "." + this.cmbDocState.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
             
             // The link controls carry the same Tags as the copy controls, so only this prefix
             // keeps their entries apart, e.g. "TORDEREL A_KopierenLink.PE_RESET".
-            KEY = "TORDEREL A_KopierenLink";
+            section = "TORDEREL A_KopierenLink";
 
-            this.Controller.ReadSetting(KEY, chkPeInformationResetLink.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, chkPaInformationResetLink.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, chkPeriodResetLink.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, chkReminderResetLink.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, chkCreaterResetLink.Tag.ToString(), 0);
-            this.Controller.ReadSetting(KEY, cmbDocStateLink.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkPeInformationResetLink.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkPaInformationResetLink.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkPeriodResetLink.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkReminderResetLink.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, chkCreaterResetLink.Tag.ToString(), 0);
+            this.Controller.ReadSetting(section, cmbDocStateLink.Tag.ToString(), 0);
 
-            this.chkPeInformationResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkPeInformationResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.chkPaInformationResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkPaInformationResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.chkPeriodResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkPeriodResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.chkReminderResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkReminderResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.chkCreaterResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[KEY + "." + this.chkCreaterResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
-            this.cmbDocStateLink.DataBindings.Add("SelectedValue", this.Controller.DmsSettingsCollection[KEY + "." + this.cmbDocStateLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkPeInformationResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkPeInformationResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkPaInformationResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkPaInformationResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkPeriodResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkPeriodResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkReminderResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkReminderResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.chkCreaterResetLink.DataBindings.Add("Checked", this.Controller.DmsSettingsCollection[section + "." + this.chkCreaterResetLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
+            this.cmbDocStateLink.DataBindings.Add("SelectedValue", this.Controller.DmsSettingsCollection[section + "." + this.cmbDocStateLink.Tag], "Value", false, DataSourceUpdateMode.OnPropertyChanged);
         }
 
         /// <summary>
