@@ -171,8 +171,7 @@ namespace PeldeRel.Configuration.Presentation.OfficeIntegration
                 // is a value in InvalidProfileList.
                 if (Controller.InvalidProfileList.Where(w => w.Value == profile).Any())
                 {
-                    OiProfileQuery oiProfileQuery = profile;
-                    if (oiProfileQuery != null && oiProfileQuery.Status?.UsageState == OiProfileUseageState.UsableLimited)
+                    if (profile != null && profile.Status?.UsageState == OiProfileUseageState.UsableLimited)
                     {
                         // The Image column is made visible and styled the first time an invalid
                         // profile turns up.
