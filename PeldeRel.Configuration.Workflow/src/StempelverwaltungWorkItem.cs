@@ -619,7 +619,7 @@ namespace PeldeRel.Configuration.Workflow
         {
           // The fifth field holds parts separated by '°'. Six parts and three parts are the two
           // handled layouts. Any other count keeps only the path, scaling and position.
-          var temp = values[4].Split('°');
+          var textParts = values[4].Split('°');
 
           result.Pfad = values[0];
           // Skaliert is set only for "1" or "5". Any other value leaves it as the new Stempel has
@@ -634,16 +634,16 @@ namespace PeldeRel.Configuration.Workflow
           result.Position = int.Parse(values[2]);
 
           // Änderung ab Update 6.5
-          if (temp.Length == 6)
+          if (textParts.Length == 6)
           {
             // Example: "a.bmp,5,2,0,Hallo~°°Arial°10°1°0" gives Pfad a.bmp, Skaliert 5, Position 2
             // and Text Hallo. Name is a, taken from the file name because the second part is
             // empty. The rest are Schriftart Arial, Textgroesse 10, TextForm 1 and Textfarbe 0.
             result.Name = string.Empty;
-            result.Text = temp[0].Replace("~", string.Empty);
-            if (!string.IsNullOrEmpty(temp[1]))
+            result.Text = textParts[0].Replace("~", string.Empty);
+            if (!string.IsNullOrEmpty(textParts[1]))
             {
-              result.Name = temp[1];
+              result.Name = textParts[1];
             }
             else if (!string.IsNullOrEmpty(result.Pfad))
             {
@@ -653,19 +653,19 @@ namespace PeldeRel.Configuration.Workflow
               result.Name = pathInfo.Extension.Length == 0 ? pathInfo.Name : pathInfo.Name.Replace(pathInfo.Extension, string.Empty);
             }
 
-            result.Schriftart = temp[2];
-            result.Textgroesse = int.Parse(temp[3]);
-            result.TextForm = int.Parse(temp[4]);
-            result.Textfarbe = int.Parse(temp[5]);
+            result.Schriftart = textParts[2];
+            result.Textgroesse = int.Parse(textParts[3]);
+            result.TextForm = int.Parse(textParts[4]);
+            result.Textfarbe = int.Parse(textParts[5]);
           }
-          else if (temp.Length == 3)
+          else if (textParts.Length == 3)
           {
             // In the three-part layout only text, name and font come from the entry. Size, form
             // and colour are fixed to 8, 0 and 0.
-            result.Text = temp[0].Replace("~", string.Empty);
-            if (!string.IsNullOrEmpty(temp[1]))
+            result.Text = textParts[0].Replace("~", string.Empty);
+            if (!string.IsNullOrEmpty(textParts[1]))
             {
-              result.Name = temp[1];
+              result.Name = textParts[1];
             }
             else if (!string.IsNullOrEmpty(result.Pfad))
             {
@@ -675,7 +675,7 @@ namespace PeldeRel.Configuration.Workflow
 
             // Question marks are removed and one trailing "0" is dropped, e.g. "Arial?0" becomes
             // "Arial".
-            var font = temp[2].Replace("?", string.Empty);
+            var font = textParts[2].Replace("?", string.Empty);
             if (font.EndsWith("0"))
             {
               font = font.Substring(0, font.Length - 1);
