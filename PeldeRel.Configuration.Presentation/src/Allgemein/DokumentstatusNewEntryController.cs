@@ -36,10 +36,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 // found.
                 if (this.actionSourceHost == null)
                 {
-                    WorkItem temp = this.WorkItem;
-                    while (temp != null && this.actionSourceHost == null)
+                    WorkItem workItem = this.WorkItem;
+                    while (workItem != null && this.actionSourceHost == null)
                     {
-                        ICollection<IActionSourceHost> collection = temp.Items.FindByType<IActionSourceHost>();
+                        ICollection<IActionSourceHost> collection = workItem.Items.FindByType<IActionSourceHost>();
                         if (collection.Count == 1)
                         {
                             IEnumerator<IActionSourceHost> enumerator = collection.GetEnumerator();
@@ -47,7 +47,7 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                             this.actionSourceHost = enumerator.Current;
                         }
 
-                        temp = temp.Parent;
+                        workItem = workItem.Parent;
                     }
                 }
 
