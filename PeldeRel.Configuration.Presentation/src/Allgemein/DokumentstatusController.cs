@@ -120,10 +120,10 @@ namespace PeldeRel.Configuration.Presentation.Allgemein
                 this.DokumentstatusData.Clear();
                 // If the new value is not an IList<IStatus>, the list stays empty but the reset
                 // and notification still happen.
-                IList<IStatus> temp = e.NewValue as IList<IStatus>;
-                if (temp != null)
+                IList<IStatus> newStatuses = e.NewValue as IList<IStatus>;
+                if (newStatuses != null)
                 {
-                    foreach (IStatus status in temp)
+                    foreach (IStatus status in newStatuses)
                     {
                         // Each added status forwards its own property changes through
                         // DokumentstatusPropertyChanged.
