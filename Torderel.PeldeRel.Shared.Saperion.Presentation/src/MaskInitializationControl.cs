@@ -311,7 +311,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     {
                         // Only records with SysIndexState below 65000 are considered, and when
                         // several areas share a description, the first one returned wins.
-                        var foundArea = dataModelAccess.Read(a => a.Description == areaName && a.SysIndexState < 65000).FirstOrDefault();
+                        var foundArea = dataModelAccess.Read(a => a.Description == areaName && a.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst).FirstOrDefault();
                         if (foundArea != null && foundArea.Identifier > 0)
                         {
                             SetFieldByName(MaskConstants.FieldNames.FilingSystem.Area.Id, nativeMask,
@@ -346,7 +346,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     if (dataModelAccess != null)
                     {
                         // Same filter and first-match rule as the area query.
-                        var foundFolder = dataModelAccess.Read(f => f.Name == folderName && f.SysIndexState < 65000).FirstOrDefault();
+                        var foundFolder = dataModelAccess.Read(f => f.Name == folderName && f.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst).FirstOrDefault();
                         if (foundFolder != null && foundFolder.Identifier > 0)
                         {
                             SetFieldByName(MaskConstants.FieldNames.FilingSystem.Folder.Id, nativeMask,
@@ -381,7 +381,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     var dataModelAccess = dataModelAccessService.AsDataModelAccess<IRegister>();
                     if (dataModelAccess != null)
                     {
-                        var foundRegister = dataModelAccess.Read(r => r.Name == registerName && r.SysIndexState < 65000).FirstOrDefault();
+                        var foundRegister = dataModelAccess.Read(r => r.Name == registerName && r.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst).FirstOrDefault();
                         if (foundRegister != null && foundRegister.Identifier > 0)
                         {
                             SetFieldByName(MaskConstants.FieldNames.FilingSystem.Register.Id, nativeMask,
@@ -423,7 +423,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     var dataModelAccess = dataModelAccessService.AsDataModelAccess<IClient>();
                     if (dataModelAccess != null)
                     {
-                        var foundClient = dataModelAccess.Read(c => c.Number == clientNumber && c.SysIndexState < 65000).FirstOrDefault();
+                        var foundClient = dataModelAccess.Read(c => c.Number == clientNumber && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst).FirstOrDefault();
                         // Client identifiers are strings, so a match counts only when its
                         // Identifier is non-empty, not when it is positive.
                         if (foundClient != null && !string.IsNullOrEmpty(foundClient.Identifier))
@@ -446,7 +446,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     var dataModelAccess = dataModelAccessService.AsDataModelAccess<IClient>();
                     if (dataModelAccess != null)
                     {
-                        var foundClient = dataModelAccess.Read(c => c.Name == clientName && c.SysIndexState < 65000).FirstOrDefault();
+                        var foundClient = dataModelAccess.Read(c => c.Name == clientName && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst).FirstOrDefault();
                         if (foundClient != null && !string.IsNullOrEmpty(foundClient.Identifier))
                         {
                             SetFieldByName(MaskConstants.TemporaryFieldNames.ClientId, nativeMask,
@@ -484,7 +484,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     var dataModelAccess = dataModelAccessService.AsDataModelAccess<IOrder>();
                     if (dataModelAccess != null)
                     {
-                        var foundOrder = dataModelAccess.Read(o => o.Name == orderName && o.SysIndexState < 65000).FirstOrDefault();
+                        var foundOrder = dataModelAccess.Read(o => o.Name == orderName && o.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst).FirstOrDefault();
                         // An order without a YearNumber is treated as not found, and nothing is
                         // written.
                         if (foundOrder != null && !string.IsNullOrEmpty(foundOrder.YearNumber))
@@ -526,7 +526,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     {
                         // Matches on the nested CaseFileReference.Rubrum, with the same
                         // SysIndexState filter and first-match rule as the other lookups.
-                        var foundLawfile = dataModelAccess.Read(c => c.CaseFileReference.Rubrum == lawfileRubrum && c.SysIndexState < 65000).FirstOrDefault();
+                        var foundLawfile = dataModelAccess.Read(c => c.CaseFileReference.Rubrum == lawfileRubrum && c.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst).FirstOrDefault();
                         if (foundLawfile != null && !string.IsNullOrEmpty(foundLawfile.CaseFileReference.Number))
                         {
                             SetFieldByName(MaskConstants.TemporaryFieldNames.LawfileNumber, nativeMask,

@@ -106,7 +106,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
 
           // Rows with a SysIndexState of 65000 or more are not matched. When no area is found,
           // nothing is written and false is returned, so a typed description stays.
-          var area = AreaDataAccess.ReadSingle(a => a.Identifier == id && a.SysIndexState < 65000);
+          var area = AreaDataAccess.ReadSingle(a => a.Identifier == id && a.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
           if (area != null)
           {

@@ -133,7 +133,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 {
                     // Matches the name exactly and skips records whose SysIndexState is 65000 or
                     // higher.
-                    var extendedTopicSelectResult = ExtendedTopicDataAccess.ReadSingle(topic => topic.Name == sourceValue && topic.SysIndexState < 65000);
+                    var extendedTopicSelectResult = ExtendedTopicDataAccess.ReadSingle(topic => topic.Name == sourceValue && topic.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                     if (extendedTopicSelectResult != null)
                     {
                         // A known topic locks the subject control, if configuration allows it,

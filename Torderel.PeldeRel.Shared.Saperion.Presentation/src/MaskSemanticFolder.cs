@@ -80,7 +80,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                 if (isInteger)
                 {
                     var folder 
-                        = FolderDataAccess.ReadSingle(f => f.Identifier == id && f.SysIndexState < 65000);
+                        = FolderDataAccess.ReadSingle(f => f.Identifier == id && f.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
                     // Example: Folder.Id "5" names folder 5 in area 2. With Area.Id "2" only
                     // Folder.Description becomes the folder name. With Area.Id "9" the else branch

@@ -84,7 +84,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation
                     // Only a record with this identifier and a SysIndexState below 65000 is
                     // accepted; otherwise register is null and the fields are cleared.
                     var register 
-                        = RegisterDataAccess.ReadSingle(r => r.Identifier == id && r.SysIndexState < 65000);
+                        = RegisterDataAccess.ReadSingle(r => r.Identifier == id && r.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 
                     // Example: Register.Id holds "42" and register 42 belongs to folder 7. With
                     // Folder.Id "7" only the description is set to the register's name. With

@@ -46,7 +46,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
 
         protected override bool IsDeleted(IClient record)
         {
-            return record.SysIndexState >= 65000;
+            return record.SysIndexState >= (int)DmsSysIndexState.DmsSysIndexStateJobFirst;
         }
 
         private sealed class Row : IBrowseClient

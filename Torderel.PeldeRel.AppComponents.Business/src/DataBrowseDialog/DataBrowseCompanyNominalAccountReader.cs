@@ -56,7 +56,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
 
         protected override bool IsDeleted(ICompanyNominalAccount record)
         {
-            return record.SysIndexState >= 65000;
+            return record.SysIndexState >= (int)DmsSysIndexState.DmsSysIndexStateJobFirst;
         }
 
         private sealed class Row : IBrowseCompanyNominalAccount

@@ -52,7 +52,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.DataBrowseDialog
 
         protected override bool IsDeleted(IEmployee record)
         {
-            return record.SysIndexState >= 65000;
+            return record.SysIndexState >= (int)DmsSysIndexState.DmsSysIndexStateJobFirst;
         }
 
         private sealed class Row : IBrowseEmployee

@@ -147,7 +147,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
                 // mask unchanged.
                 IExtendedTopic currentElement =
                     ExtendedTopicDataAccess
-                        .Read(e => e.Name == currentExtendedTopic && e.SysIndexState < 65000)
+                        .Read(e => e.Name == currentExtendedTopic && e.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst)
                         .FirstOrDefault();
 
                 if (currentElement != null)
@@ -194,7 +194,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
                         IOutboundDocumentType outboundTypeElement =
                             OutboundDocumentTypeDataModelAccess
                                 .Read(outboundType => outboundType.Name == outbound &&
-                                                      outboundType.SysIndexState < 65000)
+                                                      outboundType.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst)
                                 .FirstOrDefault();
 
                         if (outboundTypeElement != null && !string.IsNullOrEmpty(outboundTypeElement.Name))
@@ -209,7 +209,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
                     {
                         IInboundDocumentType inboundTypeElement =
                             InboundDocumentTypeDataModelAccess
-                                .Read(inboundType => inboundType.Name == inbound && inboundType.SysIndexState < 65000)
+                                .Read(inboundType => inboundType.Name == inbound && inboundType.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst)
                                 .FirstOrDefault();
 
                         if (inboundTypeElement != null && !string.IsNullOrEmpty(inboundTypeElement.Name))

@@ -137,7 +137,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.Presentation.MaskSemantics
                 // If several records share the name, only the first is used.
                 IExtendedTopic currentElement =
                     ExtendedTopicDataAccess
-                        .Read(e => e.Name == currentExtendedTopic && e.SysIndexState < 65000)
+                        .Read(e => e.Name == currentExtendedTopic && e.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst)
                         .FirstOrDefault();
 
                 if (currentElement != null)

@@ -544,7 +544,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<IRecordType> dataAccess = DataAccessService.AsDataModelAccess<IRecordType>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(recType => recType.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(recType => recType.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 foreach (var recordType in dataModels)
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -575,7 +575,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<IRecordState> dataAccess = DataAccessService.AsDataModelAccess<IRecordState>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(recState => recState.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(recState => recState.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 foreach (var recordState in dataModels)
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -602,7 +602,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<IDocumentState> dataAccess = DataAccessService.AsDataModelAccess<IDocumentState>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(docState => docState.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(docState => docState.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 foreach (var documentState in dataModels)
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -630,7 +630,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<IObject01> dataAccess = DataAccessService.AsDataModelAccess<IObject01>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(obj01 => obj01.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(obj01 => obj01.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 foreach (var object01 in dataModels)
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -656,7 +656,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<IObject02> dataAccess = DataAccessService.AsDataModelAccess<IObject02>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(obj02 => obj02.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(obj02 => obj02.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 foreach (var object02 in dataModels)
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -682,7 +682,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<IObject03> dataAccess = DataAccessService.AsDataModelAccess<IObject03>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(obj03 => obj03.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(obj03 => obj03.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 foreach (var object03 in dataModels)
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -712,7 +712,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<IClient> dataAccess = DataAccessService.AsDataModelAccess<IClient>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(client => client.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(client => client.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 				foreach (var client in dataModels.OrderBy(c => SortOrder.OrderByNumbering(c.Number)))
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -780,7 +780,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                 IDmsDataModelAccess<ICompanyCostCentre> dataAccess = DataAccessService.AsDataModelAccess<ICompanyCostCentre>();
                 if (dataAccess != null)
                 {
-                    var dataModels = dataAccess.Read(costCentre => costCentre.SysIndexState < 65000);
+                    var dataModels = dataAccess.Read(costCentre => costCentre.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 					foreach (var casCenter in dataModels.OrderBy(cost => SortOrder.OrderByNumbering(cost.Number)))
                     {
                         DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -800,7 +800,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
                 IDmsDataModelAccess<ICompanyCostUnit> dataAccess = DataAccessService.AsDataModelAccess<ICompanyCostUnit>();
                 if (dataAccess != null)
                 {
-                    var dataModels = dataAccess.Read(costUnit => costUnit.SysIndexState < 65000);
+                    var dataModels = dataAccess.Read(costUnit => costUnit.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 					foreach (var costUnit in dataModels.OrderBy(cost => SortOrder.OrderByNumbering(cost.Number)))
                     {
                         DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -833,7 +833,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<ICompanyNominalAccount> dataAccess = DataAccessService.AsDataModelAccess<ICompanyNominalAccount>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(account => account.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(account => account.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 				foreach (var account in dataModels.OrderBy(acc => SortOrder.OrderByNumbering(acc.AccountNumber)))
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -862,7 +862,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<ICompanyContractState> dataAccess = DataAccessService.AsDataModelAccess<ICompanyContractState>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(contract => contract.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(contract => contract.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 foreach (var contractState in dataModels)
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -889,7 +889,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<ICompanyOrderfile> dataAccess = DataAccessService.AsDataModelAccess<ICompanyOrderfile>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(orderCaseFile => orderCaseFile.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(orderCaseFile => orderCaseFile.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
 				foreach (var orderFile in dataModels.OrderBy(ocf => SortOrder.OrderByNumbering(ocf.Number)))
                 {
                     DataRow dataRow = editingInfo.ListOfValues.Tables[0].NewRow();
@@ -920,7 +920,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<ICompanyIncident> dataAccess = DataAccessService.AsDataModelAccess<ICompanyIncident>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(compIncident => compIncident.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(compIncident => compIncident.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 IEnumerable<ICompanyIncident> orderedDataModels;
                 if (String.Equals(editingInfo.Field.PhysicalName, "VORGANG_NR", StringComparison.OrdinalIgnoreCase))
                 {
@@ -963,7 +963,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             IDmsDataModelAccess<ICompanyProject> dataAccess = DataAccessService.AsDataModelAccess<ICompanyProject>();
             if (dataAccess != null)
             {
-                var dataModels = dataAccess.Read(compProj => compProj.SysIndexState < 65000);
+                var dataModels = dataAccess.Read(compProj => compProj.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
                 IEnumerable<ICompanyProject> orderedDataModels;
                 if (String.Equals(editingInfo.Field.PhysicalName, "PROJEKT_NR", StringComparison.OrdinalIgnoreCase))
                 {

@@ -212,7 +212,7 @@ namespace Torderel.PeldeRel.AppComponents.Business.MultiIndexMicropart.FieldHand
             {
                 // Only users whose SysIndexState is below 65000 are read; users at or above that
                 // value never appear in the list.
-                users = userAccess.Read(user => user.SysIndexState < 65000);
+                users = userAccess.Read(user => user.SysIndexState < (int)DmsSysIndexState.DmsSysIndexStateJobFirst);
             }
 
             return users;
