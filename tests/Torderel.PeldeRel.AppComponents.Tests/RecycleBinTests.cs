@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Torderel.Framework.Messages;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.AppComponents.Presentation.Microparts;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.DocumentActions;
@@ -66,6 +67,26 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             Assert.Equal(new[] { first.GetProperty("DOKU_NR"), second.GetProperty("DOKU_NR") }.OrderBy(n => n), records.Select(r => r.OldValuesDictionary["DOKU_NR"]).OrderBy(n => n));
             Assert.All(records, record => Assert.Equal(0, record.State));
             Assert.All(records, record => Assert.Equal("OCR", record.NewValuesDictionary["SYSMODIFYUSER"]));
+        }
+
+        [Theory]
+        [InlineData(MessageResult.Yes, true, true)]
+        [InlineData(MessageResult.No, true, false)]
+        [InlineData(MessageResult.Cancel, false, true)]
+        public void DeletePrerequisites_AskWhetherOnlyTheSelectedDocuments_NoGoesOnWithAllDocuments(MessageResult answer, bool goesOn, bool onlySelected)
+        {
+            var request = new MultiIndexRequestData { ArchiveName = "I_ARCHIV", AllDocumentsCount = 5, SelectedDocumentsCount = 2, UseOnlySelected = true };
+            var prerequisites = (IDmsPrerequisitesBaseWorkItem)AppComponents.Service<IWorkItemManager>().GetWorkItem(AppComponents.RootWorkItem, "Torderel.PeldeRel.AppComponents.DocumentActions.DeletePrerequisitesWorkitem");
+            AppComponents.Messages.Answer = answer;
+            try
+            {
+                Assert.Equal(goesOn, prerequisites.QueryDocumentList(request));
+            }
+            finally
+            {
+                AppComponents.Messages.Answer = MessageResult.OK;
+            }
+            Assert.Equal(onlySelected, request.UseOnlySelected);
         }
 
         [Fact]

@@ -3,7 +3,7 @@
  * only on the selected ones. QueryDocumentList calls ExistsDocuments first, and calls
  * SelectDocumentList only if that passes. SelectDocumentList shows a question and writes the
  * answer into requestData.UseOnlySelected for later steps. A false return means the run should not
- * go on; on every false path either a message was shown or the user answered No or Cancel.
+ * go on; on every false path either a message was shown or the user answered Cancel.
  */
 using Torderel.PeldeRel.AppComponents.PrivateInterface.DocumentActions;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.OpCodes;
@@ -91,7 +91,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DeleteService
             if (requestData == null)
                 throw new ArgumentNullException("requestData", "NO request-data given!");
             // Without a selection the method returns false after a message, even if
-            // AllDocumentsCount is positive, so a run over all documents is never approved here.
+            // AllDocumentsCount is positive; a run over all documents needs a selection and No.
             if (requestData.SelectedDocumentsCount > 0)
             {
                 MessageResult mr;
@@ -107,14 +107,15 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.DeleteService
                 }
                 switch (mr)
                 {
-                    // Only Yes returns true. No sets UseOnlySelected to false but still returns
-                    // false, and Cancel or any other result leaves UseOnlySelected unchanged.
+                    // Yes and No return true, setting UseOnlySelected to true or false; Cancel or
+                    // any other result returns false and leaves UseOnlySelected unchanged.
                     case MessageResult.Yes:
                         requestData.UseOnlySelected = true;
                         retVal = true;
                         break;
                     case MessageResult.No:
                         requestData.UseOnlySelected = false;
+                        retVal = true;
                         break;
                     case MessageResult.Cancel:
                     default:
