@@ -1,12 +1,14 @@
 /*
  * The master-data transfer through the orchestrator work item, as the tool's wizard hands it the
  * options of the command line: companies and clients of the master-data system into the DMS
- * database, with the transfer protocol; the environment checks that refuse a run.
+ * database, with the transfer protocol; the environment checks that refuse a run; the trace level
+ * that the one-record transfers raise while they run.
  */
 using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Torderel.Framework.Diagnostics;
 using Torderel.Framework.WorkItemModel;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Business.MasterDataTransfer;
 using Torderel.PeldeRel.AppComponents.PrivateInterface.Workflow.MasterDataTransfer;
@@ -14,6 +16,7 @@ using Torderel.PeldeRel.Shared.Interfaces;
 using Torderel.PeldeRel.Shared.Interfaces.DomainModel;
 using Torderel.PeldeRel.Shared.Interfaces.Services;
 using Xunit;
+using TransferTraceManager = Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.Services.TraceManager;
 
 namespace Torderel.PeldeRel.AppComponents.Tests
 {
@@ -118,6 +121,30 @@ namespace Torderel.PeldeRel.AppComponents.Tests
             Assert.Equal(existing.Identifier, updated.Identifier);
             Assert.Equal("Neuer Name", updated.Name);
             Assert.True(AppComponents.Service<IConfigurationService>().GetSysTorderel().GuidIdMapping);
+        }
+
+        [Theory]
+        [InlineData(Level.Debug, Level.Warning, Level.Debug)]
+        [InlineData(Level.Warning, Level.Info, Level.Info)]
+        public void TraceManager_RaisesTheTraceLevelToTheMoreDetailedOfTracerAndSetup_AndResetsIt(Level current, Level setup, Level during)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(AppComponents.Settings, "Configuration", "Torderel.PeldeRel.AppComponents.MasterDataTransfer.PlugIn")).FullName;
+            File.WriteAllText(Path.Combine(folder, "TraceManagerSetup.xml"), $"<TraceManager TracingEnabled='true' TraceLevel='{setup}'/>");
+            Level before = Tracer.TraceManager.TraceLevel;
+            Tracer.TraceManager.TraceLevel = current;
+            try
+            {
+                var traceManager = new TransferTraceManager(AppComponents.RootWorkItem);
+                traceManager.ActivateDflTracing();
+                Assert.Equal(during, Tracer.TraceManager.TraceLevel);
+                traceManager.ResetDflTracing();
+                Assert.Equal(current, Tracer.TraceManager.TraceLevel);
+            }
+            finally
+            {
+                File.Delete(Path.Combine(folder, "TraceManagerSetup.xml"));
+                Tracer.TraceManager.TraceLevel = before;
+            }
         }
 
         [Fact]

@@ -171,14 +171,19 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.Services
         private TraceLevel GetHighestTraceLevel(TraceLevel traceLevel1, TraceLevel traceLevel2)
         {
             // Each later check overrides the earlier ones, so the order of precedence is Detail,
-            // then Warning, then Debug, then Info, then Error. When neither argument matches any
+            // then Debug, then Info, then Warning, then Error. When neither argument matches any
             // of these, the result is Unspecified. Example: Info and Debug give Debug, and Debug
-            // and Warning give Warning.
+            // and Warning give Debug.
             var result = TraceLevel.Unspecified;
 
             if (traceLevel1 == TraceLevel.Error || traceLevel2 == TraceLevel.Error)
             {
                 result = TraceLevel.Error;
+            }
+
+            if (traceLevel1 == TraceLevel.Warning || traceLevel2 == TraceLevel.Warning)
+            {
+                result = TraceLevel.Warning;
             }
 
             if (traceLevel1 == TraceLevel.Info || traceLevel2 == TraceLevel.Info)
@@ -189,11 +194,6 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.MasterDataTransfer.Services
             if (traceLevel1 == TraceLevel.Debug || traceLevel2 == TraceLevel.Debug)
             {
                 result = TraceLevel.Debug;
-            }
-
-            if (traceLevel1 == TraceLevel.Warning || traceLevel2 == TraceLevel.Warning)
-            {
-                result = TraceLevel.Warning;
             }
 
             if (traceLevel1 == TraceLevel.Detail || traceLevel2 == TraceLevel.Detail)
