@@ -44,7 +44,7 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
         }
 
         [Fact]
-        public void ArchivingADmsDocumentAgainChecksInARevisionWithTheProfilesComment()
+        public void ArchivingADmsDocumentAgainChecksInTheNextRevisionWithTheProfilesComment()
         {
             var document = host.Open("Protokoll", Encoding.UTF8.GetBytes("Protokoll"));
             host.AddIn.Archive(new RibbonControl("cmdArchive"));
@@ -55,6 +55,7 @@ namespace Torderel.PeldeRel.OI.AddIn.Tests
 
             var archived = OfficeHost.Archived(document);
             Assert.NotEqual(revision, archived.RevisionUid);
+            Assert.Equal("1", archived.GetProperty("SvRevVersion"));
             Assert.Equal("Office Revision", archived.GetProperty("SvRevComment"));
             Assert.Equal(1, archived.NumElems);
             Assert.True(document.Saved);

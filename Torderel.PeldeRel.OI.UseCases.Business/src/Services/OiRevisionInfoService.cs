@@ -418,11 +418,12 @@ namespace Torderel.PeldeRel.OI.UseCases.Business.Services
                 throw new ArgumentNullException(nameof(revisionInfo), "NO revision-info!");
             }
 
-            // Only the comment is written here, to the SvRevComment property; the revision number
-            // isn't set by this method.
+            // The number goes to the SvRevVersion property and the comment to SvRevComment.
             using (var rs = DmsRecorder.RecordScope(Reasons.Action, Opcodes.SetCurrentRevisionInfo, dmsDocument.Subject))
             {
                 // set as properties directly
+                dmsDocument.Properties.SetPropertyValue(
+                    "SvRevVersion", revisionInfo.Number.ToString());
                 dmsDocument.Properties.SetPropertyValue(
                     "SvRevComment", revisionInfo.Comment);
 
