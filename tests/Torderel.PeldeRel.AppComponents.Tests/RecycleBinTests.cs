@@ -70,13 +70,15 @@ namespace Torderel.PeldeRel.AppComponents.Tests
         }
 
         [Theory]
-        [InlineData(MessageResult.Yes, true, true)]
-        [InlineData(MessageResult.No, true, false)]
-        [InlineData(MessageResult.Cancel, false, true)]
-        public void DeletePrerequisites_AskWhetherOnlyTheSelectedDocuments_NoGoesOnWithAllDocuments(MessageResult answer, bool goesOn, bool onlySelected)
+        [InlineData("Delete", MessageResult.Yes, true, true)]
+        [InlineData("Delete", MessageResult.No, true, false)]
+        [InlineData("Delete", MessageResult.Cancel, false, true)]
+        [InlineData("Purge", MessageResult.No, true, false)]
+        [InlineData("Restore", MessageResult.No, true, false)]
+        public void Prerequisites_AskWhetherOnlyTheSelectedDocuments_NoGoesOnWithAllDocuments(string action, MessageResult answer, bool goesOn, bool onlySelected)
         {
             var request = new MultiIndexRequestData { ArchiveName = "I_ARCHIV", AllDocumentsCount = 5, SelectedDocumentsCount = 2, UseOnlySelected = true };
-            var prerequisites = (IDmsPrerequisitesBaseWorkItem)AppComponents.Service<IWorkItemManager>().GetWorkItem(AppComponents.RootWorkItem, "Torderel.PeldeRel.AppComponents.DocumentActions.DeletePrerequisitesWorkitem");
+            var prerequisites = (IDmsPrerequisitesBaseWorkItem)AppComponents.Service<IWorkItemManager>().GetWorkItem(AppComponents.RootWorkItem, "Torderel.PeldeRel.AppComponents.DocumentActions." + action + "PrerequisitesWorkitem");
             AppComponents.Messages.Answer = answer;
             try
             {

@@ -21,7 +21,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.PurgeService
     public sealed class DmsPurgePrerequisitesWorkItem : DmsBaseMicropartWorkItem, IDmsPrerequisitesBaseWorkItem
     {
         /// <summary>
-        /// Returns true only when documents exist and the user answered Yes to the selection
+        /// Returns true only when documents exist and the user answered Yes or No to the selection
         /// question. The selection dialog is never shown when the existence check fails.
         /// </summary>
         public bool QueryDocumentList(MultiIndexRequestData requestData)
@@ -89,8 +89,8 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.PurgeService
                     messageResult = MessageManager.Show<MessageResult>("DMS89101",
                         requestData.SelectedDocumentsCount);
                 }
-                // Only Yes returns true. No clears UseOnlySelected but still returns false, and
-                // any other answer leaves the flag unchanged and returns false.
+                // Yes and No return true, setting UseOnlySelected to true or false; any other
+                // answer leaves the flag unchanged and returns false.
                 if (messageResult == MessageResult.Yes)
                 {
                     requestData.UseOnlySelected = true;
@@ -99,6 +99,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.PurgeService
                 else if (messageResult == MessageResult.No)
                 {
                     requestData.UseOnlySelected = false;
+                    result = true;
                 }
             }
             else

@@ -1,7 +1,7 @@
 /*
  * Checks whether a restore can start and whether it should use only the selected documents.
  * QueryDocumentList first rejects requests that have no documents at all, then asks the user about
- * the selection. It returns true only when the user confirms, and it writes the choice into
+ * the selection. It returns true when the user answers Yes or No, and it writes the choice into
  * requestData.UseOnlySelected.
  */
 using Torderel.PeldeRel.AppComponents.PrivateInterface.DocumentActions;
@@ -79,8 +79,8 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
                     resultMessage = this.MessageManager.Show<MessageResult>("DMS89301", requestData.SelectedDocumentsCount);
                 }
 
-                // Only Yes returns true. No sets UseOnlySelected to false but still returns false,
-                // and any other answer leaves the flag untouched.
+                // Yes and No return true, setting UseOnlySelected to true or false; any other
+                // answer leaves the flag untouched and returns false.
                 if(resultMessage == MessageResult.Yes)
                 {
                     requestData.UseOnlySelected = true;
@@ -89,6 +89,7 @@ namespace Torderel.PeldeRel.AppComponents.Workflow.RestoreService
                 else if(resultMessage == MessageResult.No)
                 {
                     requestData.UseOnlySelected = false;
+                    ret = true;
                 }
             }
             else
