@@ -29,9 +29,11 @@ namespace PeldeRel.MobileClient.Presentation.Controls
             this.DocumentPath = filePath;
 
             // These settings are applied on every call, and enabling the context menu here
-            // overrides the designer's disabled setting. The false argument keeps the navigation
+            // overrides the designer's disabled setting. Navigation stays allowed, since the
+            // browser refuses every navigation after its first page otherwise and a later call
+            // would leave the previous document shown. The false argument keeps the navigation
             // in this control rather than a new window.
-            this.DocumentWebBrowser.AllowNavigation = false;
+            this.DocumentWebBrowser.AllowNavigation = true;
             this.DocumentWebBrowser.AllowWebBrowserDrop = false;
             this.DocumentWebBrowser.IsWebBrowserContextMenuEnabled = true;
             this.DocumentWebBrowser.Navigate(filePath, false);
