@@ -60,9 +60,9 @@ namespace PeldeRel.MobileClient.Business
 
     /// <summary>
     /// Takes the smaller of the width and height ratios so the page fits both limits, and
-    /// overwrites the other target field with the fitted size. Example: box 800x600, page 1700x2200
-    /// gives ratios 0.47 and 0.27, so the scale is 600/2200 and the width (int)463.6 = 463; the
-    /// field keeps 463 for later calls.
+    /// fits the other side to it. Example: box 800x600, page 1700x2200 gives ratios 0.47 and 0.27,
+    /// so the scale is 600/2200 and the width (int)463.6 = 463; the target box stays 800x600 for
+    /// later calls.
     /// </summary>
     private Image DrawMeAnImage(int pageIndex)
     {
@@ -70,19 +70,21 @@ namespace PeldeRel.MobileClient.Business
       int srcWidth = gfx.Width;
       int srcHeight = gfx.Height;
 
+      int width = _targetWidth;
+      int height = _targetHeight;
       double scaleFactor;
       if (_targetWidth / (double)srcWidth < _targetHeight / (double)srcHeight)
       {
         scaleFactor = _targetWidth / (double)srcWidth;
-        _targetHeight = (int)(scaleFactor * srcHeight);
+        height = (int)(scaleFactor * srcHeight);
       }
       else
       {
         scaleFactor = _targetHeight / (double)srcHeight;
-        _targetWidth = (int)(scaleFactor * srcWidth);
+        width = (int)(scaleFactor * srcWidth);
       }
 
-      Bitmap bmp = new Bitmap(_targetWidth, _targetHeight, PixelFormat.Format24bppRgb);
+      Bitmap bmp = new Bitmap(width, height, PixelFormat.Format24bppRgb);
       bmp.SetResolution(gfx.HorizontalResolution, gfx.VerticalResolution);
 
       Graphics gfxOut = Graphics.FromImage(bmp);
@@ -90,7 +92,7 @@ namespace PeldeRel.MobileClient.Business
       gfxOut.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
       gfxOut.DrawImage(gfx,
-          new Rectangle(0, 0, _targetWidth, _targetHeight),
+          new Rectangle(0, 0, width, height),
           new Rectangle(0, 0, srcWidth, srcHeight),
           GraphicsUnit.Pixel);
 

@@ -1,11 +1,13 @@
 /*
  * The viewer's business jobs on a copy of the example export: loading the index with its choice
  * lists, the AND and OR filters, the full-text filter's alternatives, the document tree of a
- * document with revisions and the details of a revision.
+ * document with revisions and the details of a revision, and an image page fitted into a box.
  */
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -100,6 +102,21 @@ namespace PeldeRel.MobileClient.Tests
       Assert.Equal(2, details.RevisionNr);
       Assert.Equal("Unterschriebene Fassung", details.RevisionComment);
       Assert.Equal("Werkvertrag Umbau", details.IndexData["betreff"]);
+    }
+
+    [Fact]
+    public void AnImagePageIsFittedIntoTheSameBoxOnEveryRead()
+    {
+      string file = Path.Combine(_export, "Hochformat.png");
+      using (var page = new Bitmap(1700, 2200))
+        page.Save(file, ImageFormat.Png);
+      using var image = DisplayImageObject.FromFile(file, false);
+      image.TargetWidth = 800;
+      image.TargetHeigth = 600;
+
+      Assert.Equal(new Size(463, 600), image.ResizedImage.Size);
+      Assert.Equal(new Size(463, 600), image.ResizedImage.Size);
+      Assert.Equal(800, image.TargetWidth);
     }
   }
 }
