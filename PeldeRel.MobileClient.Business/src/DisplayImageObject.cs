@@ -115,9 +115,10 @@ namespace PeldeRel.MobileClient.Business
     {
       Image bmp;
 
+      // The stream stays open: the image reads its data from it for as long as it lives, and a
+      // memory stream holds nothing that needs releasing before then.
       MemoryStream stream = PageAsStream(pageIndex);
       bmp = Image.FromStream(stream);
-      stream.Dispose();
 
       return bmp;
     }
