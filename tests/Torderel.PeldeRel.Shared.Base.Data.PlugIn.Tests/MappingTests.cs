@@ -41,6 +41,11 @@ namespace Torderel.PeldeRel.Shared.Base.Data.PlugIn.Tests
             Assert.Equal("([ARP_BEREICH_LINK] = @P0)", new ProbeManager<IFolder>().Where(out parameters, f => f.Area.Identifier == 7));
             Assert.Equal("([RA_AKTEN_NR] = @P0)", new ProbeManager<ICaseFile>().Where(out parameters, c => c.CaseFileReference.Number == "2021/17"));
 
+            // A nullable column compared with a plain value inside && (the compiler converts the value).
+            int partner = 12;
+            Assert.Equal("(([RA_PARTNER] = @P0) AND ([RA_PARTNER_NR] =   (@P1)))", new ProbeManager<ICaseFile>().Where(out parameters, c => c.Partner == "Berg" && c.PartnerNumber == partner));
+            Assert.Equal(12, parameters["@P1"]);
+
             // A property without a column cannot be filtered on.
             Assert.Throws<InvalidFilterCriteriaException>(() => clients.Where(out parameters, c => c.PartnerId == 1));
         }

@@ -1,10 +1,10 @@
 /*
  * Base visitor for turning filter lambdas into SQL. It folds reads of captured variables into
- * constants by compiling and running them. It drops Convert nodes so that a conversion never
- * changes what a later pass sees. Its static helpers let derived visitors tell a column access
- * from a plain value. Apart from these overrides it walks the tree depth-first like
- * ExpressionVisitor. LinqToSqlConverter derives from it and also uses bare instances to
- * pre-evaluate operands without writing any SQL text.
+ * constants by compiling and running them. It keeps each Convert node around its visited operand,
+ * so that a rebuilt comparison keeps operands of one type. Its static helpers let derived visitors
+ * tell a column access from a plain value. Apart from these overrides it walks the tree
+ * depth-first like ExpressionVisitor. LinqToSqlConverter derives from it and also uses bare
+ * instances to pre-evaluate operands without writing any SQL text.
  */
 using System;
 using System.Linq.Expressions;
@@ -58,10 +58,11 @@ namespace Torderel.PeldeRel.Shared.Base.Data.Linq
             // hack !!
             if(unaryNode.NodeType == ExpressionType.Convert)
             {
-               // The conversion itself is dropped and only its operand is visited. A conversion
-               // such as int to int? around a captured value therefore still yields the evaluated
-               // constant.
-               return Visit(unaryNode.Operand);
+               // The operand is visited and the conversion kept around it, so a comparison such as
+               // c.PartnerNumber == partner (int to int?) is rebuilt with operands of one type. A
+               // captured null becomes a null constant of the converted type.
+               Expression operand = Visit(unaryNode.Operand);
+               return IsNullValue(operand) ? Expression.Constant(null, unaryNode.Type) : unaryNode.Update(operand);
             }
 
             return base.VisitUnary(unaryNode);
