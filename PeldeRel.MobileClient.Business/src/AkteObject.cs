@@ -1,9 +1,9 @@
 /*
  * Holds AkteNummer, AkteKurzRubrum and AkteReferat and turns them into an exact-match filter
  * expression over RA_AKTEN_NR, RA_RUBRUM and RA_REFERAT. Each setter stores its value in one of
- * three private map structs and then rebuilds the shared SearchCriterias list from all three, so
- * SearchString joins three clauses with AND. Until a setter has run, the list is empty and
- * SearchString is empty. DisplayValue joins number and caption for display.
+ * three private map structs and then rebuilds the shared SearchCriterias list from the fields set
+ * so far, so SearchString joins their clauses with AND. Until a setter has run, the list is empty
+ * and SearchString is empty. DisplayValue joins number and caption for display.
  */
 using PeldeRel.MobileClient.Data;
 using PeldeRel.MobileClient.Interface;
@@ -33,15 +33,15 @@ namespace PeldeRel.MobileClient.Business
     /// </summary>
     private void UpdateBaseValues()
     {
-      // Rebuilds the list from all three maps every time, so a field never set still adds a
-      // clause; with only AkteNummer set to 123 the result is RA_AKTEN_NR = '123' AND RA_RUBRUM =
-      // '' AND RA_REFERAT = ''.
-      SearchCriterias = new System.Collections.Generic.List<string> 
-      {
-        _akteNummerMap.SearchCriteria,
-        _akteKurzRubrumMap.SearchCriteria,
-        _akteReferatMap.SearchCriteria
-      };
+      // Rebuilds the list from the maps every time; a field never set adds no clause, so with
+      // only AkteNummer set to 123 the result is RA_AKTEN_NR = '123'.
+      SearchCriterias = new System.Collections.Generic.List<string>();
+      if (_akteNummerMap.AkteNummer != null)
+        SearchCriterias.Add(_akteNummerMap.SearchCriteria);
+      if (_akteKurzRubrumMap.AkteKurzRubrum != null)
+        SearchCriterias.Add(_akteKurzRubrumMap.SearchCriteria);
+      if (_akteReferatMap.AkteReferat != null)
+        SearchCriterias.Add(_akteReferatMap.SearchCriteria);
     }
 
     /// <summary>

@@ -61,6 +61,8 @@ namespace PeldeRel.MobileClient.Tests
 
       var and = _logic.GetFilteredDataAnd(new List<object> { musterbau, new EmptyAkteObject(), volltext, datum, null }).ResultSetFiltered;
       Assert.Equal(new[] { "Rechnung Dachdeckerarbeiten" }, and.Rows.Cast<DataRow>().Select(r => r["BETREFF"]));
+      var akte = _logic.GetFilteredDataAnd(new List<object> { new AkteObject { AkteNummer = "0815" } }).ResultSetFiltered;
+      Assert.Equal(new[] { "Schreiben Lagerumzug" }, akte.Rows.Cast<DataRow>().Select(r => r["BETREFF"]));
 
       var schreiben = _logic.GetText();
       schreiben.Text = "Lagerumzug";
