@@ -263,5 +263,28 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                 Assert.Equal("0", proposed["ARP_REGISTER_ID"]);
             }
         }
+
+        [Fact]
+        public void ARP_LeavesADocumentWhoseFolderIdNoLongerExists_ToTheUser()
+        {
+            var runner = new DQToolRunner(new[] { typeof(ARPEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
+            {
+                database.Execute("INSERT INTO N_ARP_BEREICH (ARP_BEREICH_ID, ARP_BEREICH_BEZ, ARP_BEREICH_BEZ_DMS, SYSINDEXSTATE) VALUES (990001, 'DQ Bereich', 'DQ Bereich', 0)");
+                database.Execute("INSERT INTO N_ARP_ORDNER (ARP_ORDNER_ID, ARP_ORDNER_BEZ, ARP_BEREICH_LINK, SYSINDEXSTATE) VALUES (990002, 'DQ Ordner', 990001, 0), (990004, 'DQ Ablage', 990001, 0)");
+                // The register's name lies in both folders of the area, so it points to no one folder.
+                database.Execute("INSERT INTO N_ARP_REGISTER (ARP_REGISTER_ID, ARP_REGISTER_BEZ, ARP_ORDNER_LINK, SYSINDEXSTATE) VALUES (990003, 'DQ Register', 990002, 0), (990005, 'DQ Register', 990004, 0)");
+                database.InsertArchive(Id + 1, 240071, Guid.NewGuid().ToString());
+                database.Execute("UPDATE I_ARCHIV SET ARP_BEREICH_ID = 990001, ARP_BEREICH_BEZ = 'DQ Bereich', ARP_ORDNER_ID = 990009, ARP_ORDNER_BEZ = 'Alter Ordner', " +
+                                 "ARP_REGISTER_ID = 990003, ARP_REGISTER_BEZ = 'DQ Register' WHERE XXSYSID = @id", "@id", Id + 1);
+                var plugIn = runner.PlugIns.Single();
+
+                runner.Run(plugIn);
+
+                var document = Documents(runner, plugIn)[Id + 1];
+                Assert.Contains("FindDeadFolder", document.IssueKeys);
+                Assert.Equal(DQToolValidationType.UserInput, document.Validation.ValidationType);
+            }
+        }
     }
 }

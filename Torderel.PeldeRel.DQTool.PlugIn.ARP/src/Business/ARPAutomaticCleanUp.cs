@@ -244,14 +244,14 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Business
             using (DmsRecorder.RecordScope(currentReason: Reasons.FailureDetection, opUid: AutomaticCleanUpModule.FindValuesForDeadOrdner,
                 args: "", "Torderel.PeldeRel.DQTool.PlugIn", arg1: this))
             {
-                // Same structure as the dead-register pass, but it checks the area ID instead of
-                // the folder ID, together with the register ID and its folder link.
+                // Same structure as the dead-register pass one level up: it checks the area ID and
+                // the folder ID, together with the folder's area link.
                 foreach (var g in GetGroupsByIssueKey(Resources.IssueKeyFindDeadFolder))
                 {
                     var document = g.Documents[0];
                     var bereichId = int.Parse(GetTemporryField("ARP_BEREICH_ID", document));
-                    var registerId = int.Parse(GetTemporryField("ARP_REGISTER_ID", document));
-                    if (!(SharedLayerAccess.ExistBereichId(bereichId) && SharedLayerAccess.ExistRegisterId(registerId)) || !SharedLayerAccess.ExistsOrdnerByRegisterId(registerId))
+                    var ordnerId = int.Parse(GetTemporryField("ARP_ORDNER_ID", document));
+                    if (!(SharedLayerAccess.ExistBereichId(bereichId) && SharedLayerAccess.ExistOrdnerId(ordnerId)) || !SharedLayerAccess.ExistsBereichByOrdnerId(ordnerId))
                     {
                         document.Validation.ValidationType = DQToolValidationType.UserInput;
                         document.Validation.ErrorText = string.Format(format: Resources.DocumentErrorTextOrdner, arg0: document.Validation.IncorrectData["ARP_ORDNER_BEZ"].Value, arg1: document.Validation.IncorrectData["ARP_BEREICH_BEZ"].Value, arg2: document.Validation.IncorrectData["ARP_REGISTER_BEZ"].Value);
