@@ -18,6 +18,14 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
         {
         }
 
+        /// <summary>
+        /// Wraps an existing object, as CreateObject does for every one the host hands out.
+        /// </summary>
+        public OutlinerLevel(object o)
+            : base(o)
+        {
+        }
+
         public string DefName
         {
             get { return (string) this["DefName"]; }
@@ -50,7 +58,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
 
         public static object CreateObject(object o)
         {
-            return o == null ? null : new OutlinerLevel();
+            return o == null ? null : new OutlinerLevel(o);
         }
     }
 }

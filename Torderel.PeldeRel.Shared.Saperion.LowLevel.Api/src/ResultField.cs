@@ -16,6 +16,14 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
         {
         }
 
+        /// <summary>
+        /// Wraps an existing object, as CreateObject does for every one the host hands out.
+        /// </summary>
+        public ResultField(object o)
+            : base(o)
+        {
+        }
+
         public string Name
         {
             get { return (string) this["Name"]; }
@@ -34,7 +42,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
 
         public static object CreateObject(object o)
         {
-            return o == null ? null : new ResultField();
+            return o == null ? null : new ResultField(o);
         }
     }
 }

@@ -2,14 +2,16 @@
  * The archive access of 033 on the archive client stand-in, as the program calls it: login against
  * the user list, documents whose index values are stored, loaded and changed, queries in the
  * archive's dialect, the index form of a document and the search of a query mask, locks, the
- * administration of users and access rights, and the client's INI settings. The tests share the
- * one session of the process, so they run one after the other in this class.
+ * administration of users and access rights, the client's INI settings, and the wrappers of the
+ * objects that the client hands out. The tests share the one session of the process, so they run
+ * one after the other in this class.
  */
 using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Torderel.PeldeRel.Shared.Interfaces;
+using Torderel.PeldeRel.Shared.Saperion;
 using Torderel.PeldeRel.Shared.Saperion.Interfaces.Infrastructure;
 using Xunit;
 
@@ -205,6 +207,26 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api.Tests
             application.Login("OCR", "geheim");
             application.DeleteUser(name);
             Assert.Null(application.SearchUser(name));
+        }
+
+        [Fact]
+        public void OutlinerLevelsAndResultFields_ReadTheObjectsTheyWrap()
+        {
+            var level = (IOutlinerLevel)OutlinerLevel.CreateObject(new HostObject());
+            var field = (IResultField)ResultField.CreateObject(new HostObject());
+
+            Assert.Equal("Akte", level.DefName);
+            Assert.Equal("RA_AKTEN_NR", level.TargetField);
+            Assert.Equal("Akte", field.Name);
+            Assert.Equal(2, field.Sort);
+        }
+
+        public class HostObject
+        {
+            public string DefName => "Akte";
+            public string TargetField => "RA_AKTEN_NR";
+            public string Name => "Akte";
+            public int Sort => 2;
         }
 
         [Fact]
