@@ -216,7 +216,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
         {
             using (DmsRecorder.RecordScope(Reasons.Dms, OpCodes.SaperionDocumentModule.LoadLink))
             {
-                Invoke("Load", null); 
+                Invoke("LoadLink", null); 
             }
         }
 
@@ -224,7 +224,7 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api
         {
             using (DmsRecorder.RecordScope(Reasons.Dms, OpCodes.SaperionDocumentModule.LoadLink, "uid={0}", uid))
             {
-                Invoke("Load", uid);
+                Invoke("LoadLink", uid);
                 
             }
         }

@@ -221,12 +221,29 @@ namespace Torderel.PeldeRel.Shared.Saperion.LowLevel.Api.Tests
             Assert.Equal(2, field.Sort);
         }
 
+        [Fact]
+        public void LoadLink_LoadsTheLink()
+        {
+            var host = new HostObject();
+            var document = new Document(host);
+
+            document.LoadLink();
+            Assert.Equal("LoadLink", host.Called);
+            document.LoadLink("0A1B");
+            Assert.Equal("LoadLink 0A1B", host.Called);
+        }
+
         public class HostObject
         {
             public string DefName => "Akte";
             public string TargetField => "RA_AKTEN_NR";
             public string Name => "Akte";
             public int Sort => 2;
+            public string Called;
+            public void Load() => Called = "Load";
+            public void Load(string uid) => Called = "Load " + uid;
+            public void LoadLink() => Called = "LoadLink";
+            public void LoadLink(string uid) => Called = "LoadLink " + uid;
         }
 
         [Fact]
