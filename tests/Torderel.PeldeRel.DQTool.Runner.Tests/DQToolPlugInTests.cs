@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Torderel.PeldeRel.DQTool.PlugIn.ARP;
+using Torderel.PeldeRel.DQTool.PlugIn.ARP.Data;
 using Torderel.PeldeRel.DQTool.PlugIn.DeletedMandantData;
 using Torderel.PeldeRel.DQTool.PlugIn.DokuBelegNummer;
 using Torderel.PeldeRel.DQTool.PlugIn.Interface;
@@ -284,6 +285,21 @@ namespace Torderel.PeldeRel.DQTool.Runner.Tests
                 var document = Documents(runner, plugIn)[Id + 1];
                 Assert.Contains("FindDeadFolder", document.IssueKeys);
                 Assert.Equal(DQToolValidationType.UserInput, document.Validation.ValidationType);
+            }
+        }
+
+        [Fact]
+        public void ARP_FindsAFolderByItsNameInTheGivenArea_WhenAnotherAreaHasAFolderOfTheSameName()
+        {
+            var runner = new DQToolRunner(new[] { typeof(ARPEntryPoint).Assembly });
+            using (var database = new TestDatabase(runner))
+            {
+                database.Execute("INSERT INTO N_ARP_BEREICH (ARP_BEREICH_ID, ARP_BEREICH_BEZ, ARP_BEREICH_BEZ_DMS, SYSINDEXSTATE) VALUES (990001, 'DQ Bereich', 'DQ Bereich', 0), (990006, 'DQ Archiv', 'DQ Archiv', 0)");
+                database.Execute("INSERT INTO N_ARP_ORDNER (ARP_ORDNER_ID, ARP_ORDNER_BEZ, ARP_BEREICH_LINK, SYSINDEXSTATE) VALUES (990002, 'DQ Ordner', 990001, 0), (990007, 'DQ Ordner', 990006, 0)");
+                var structure = new ARPSharedLayerAccess(runner.RootWorkItem);
+
+                Assert.Equal(990002, structure.GetOrdnerIdByBez("DQ Ordner", 990001));
+                Assert.Equal(990007, structure.GetOrdnerIdByBez("DQ Ordner", 990006));
             }
         }
     }

@@ -399,7 +399,8 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
 
         /// <summary>
         /// Returns the id of the one folder whose Name equals the description, or 0 when no folder
-        /// or more than one folder matches. The name search runs over the folders of all areas.
+        /// or more than one folder matches. The name search runs over the folders of the area
+        /// bereichLink, or over those of all areas when bereichLink is 0.
         /// </summary>
         public int GetOrdnerIdByBez(string description, int bereichLink) 
         {
@@ -409,7 +410,7 @@ namespace Torderel.PeldeRel.DQTool.PlugIn.ARP.Data
                 int returnId = 0;
                 if (Ordner != null)
                 {
-                    IList<int> temp = Ordner.Where(ord => ord.Name == description)
+                    IList<int> temp = Ordner.Where(ord => ord.Name == description && (bereichLink == 0 || ord.Area.Identifier == bereichLink))
                         .Select(ord => ord.Identifier).ToList();
                     if (temp.Count == 1)
                         returnId = temp[0];
