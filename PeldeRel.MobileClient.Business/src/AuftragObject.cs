@@ -1,8 +1,7 @@
 /*
  * Holds an order's number and name and builds an AND-joined exact-match filter over AUFTRAG_AJ_NR
  * and AUFTRAG_BEZ. Either setter stores its value in the matching map struct and rebuilds the
- * whole criteria list from both, so the filter always has two clauses once any value is set;
- * before that SearchString is empty.
+ * criteria list from the values set so far; before that SearchString is empty.
  */
 using PeldeRel.MobileClient.Data;
 using PeldeRel.MobileClient.Interface;
@@ -23,13 +22,13 @@ namespace PeldeRel.MobileClient.Business
 
     private void UpdateBaseValues()
     {
-      // The number clause comes first; with only AuftragBezeichnung set to X the filter reads
-      // AUFTRAG_AJ_NR = '' AND AUFTRAG_BEZ = 'X'.
-      SearchCriterias = new System.Collections.Generic.List<string> 
-      {
-        _auftragNummerMap.SearchCriteria,
-        _auftragBezeichnungMap.SearchCriteria
-      };
+      // The number clause comes first; a value never set adds no clause, so with only
+      // AuftragBezeichnung set to X the filter reads AUFTRAG_BEZ = 'X'.
+      SearchCriterias = new System.Collections.Generic.List<string>();
+      if (_auftragNummerMap.AuftragNummer != null)
+        SearchCriterias.Add(_auftragNummerMap.SearchCriteria);
+      if (_auftragBezeichnungMap.AuftragBezeichnung != null)
+        SearchCriterias.Add(_auftragBezeichnungMap.SearchCriteria);
     }
 
     public override int? UniqueId

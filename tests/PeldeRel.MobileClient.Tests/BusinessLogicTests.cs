@@ -63,6 +63,8 @@ namespace PeldeRel.MobileClient.Tests
       Assert.Equal(new[] { "Rechnung Dachdeckerarbeiten" }, and.Rows.Cast<DataRow>().Select(r => r["BETREFF"]));
       var akte = _logic.GetFilteredDataAnd(new List<object> { new AkteObject { AkteNummer = "0815" } }).ResultSetFiltered;
       Assert.Equal(new[] { "Schreiben Lagerumzug" }, akte.Rows.Cast<DataRow>().Select(r => r["BETREFF"]));
+      var auftrag = _logic.GetFilteredDataAnd(new List<object> { new AuftragObject { AuftragBezeichnung = "Neubau Halle" } }).ResultSetFiltered;
+      Assert.Equal(new[] { "Rechnung Dachdeckerarbeiten" }, auftrag.Rows.Cast<DataRow>().Select(r => r["BETREFF"]));
 
       var schreiben = _logic.GetText();
       schreiben.Text = "Lagerumzug";
