@@ -1174,8 +1174,9 @@ namespace PeldeRel.Notification.Presentation
 
         /// <summary>
         /// Sets or clears the error mark for a time text: exactly two colon parts are needed, and
-        /// an hour above 23 or a minute above 59 marks the field; for example "25:00" and "7" are
-        /// marked while "07:30" and an empty field are not.
+        /// an hour or minute that is no number, is negative, or lies above 23 or 59 marks the
+        /// field; for example "25:00", "ab:30", "-1:00" and "7" are marked while "07:30" and an
+        /// empty field are not.
         /// </summary>
         private void IsTimeOk(Control timeField)
         {
@@ -1192,22 +1193,16 @@ namespace PeldeRel.Notification.Presentation
                     if (timeString.Length == 2)
                     {
                         int hours;
-                        if (int.TryParse(timeString[0], out hours))
+                        if (!int.TryParse(timeString[0], out hours) || hours < 0 || hours > 23)
                         {
-                            if (hours >= 0 & hours > 23)
-                            {
-                                timeIsOk = false;
-                            }
+                            timeIsOk = false;
                         }
 
                         int minutes;
 
-                        if (int.TryParse(timeString[1], out minutes))
+                        if (!int.TryParse(timeString[1], out minutes) || minutes < 0 || minutes > 59)
                         {
-                            if (minutes >= 0 & minutes > 59)
-                            {
-                                timeIsOk = false;
-                            }
+                            timeIsOk = false;
                         }
                     }
                     else

@@ -174,9 +174,12 @@ namespace PeldeRel.Notification.Tests
                         var time = Ui.Find<ExtendedTextBox>(page, "txtTimeStamp");
                         var errors = (ErrorProvider)typeof(SelectCondition).GetField("errorProvider", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
                         MethodInfo validating = typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance);
-                        time.Text = "25:00";
-                        validating.Invoke(time, new object[] { new CancelEventArgs() });
-                        rejected = errors.GetError(time).Length > 0;
+                        rejected = new[] { "25:00", "ab:30", "-1:00", "07:-5" }.All(text =>
+                        {
+                            time.Text = text;
+                            validating.Invoke(time, new object[] { new CancelEventArgs() });
+                            return errors.GetError(time).Length > 0;
+                        });
                         time.Text = "07:30";
                         validating.Invoke(time, new object[] { new CancelEventArgs() });
                         accepted = errors.GetError(time).Length == 0;
