@@ -279,7 +279,7 @@ namespace PeldeRel.Notification.Presentation
         /// <summary>
         /// When the grid gets focus, a selected row is copied into the time field and weekday boxes
         /// and the area switches to editing that row; without a selection the fields are cleared
-        /// for a new entry.
+        /// and the area switches to a new entry.
         /// </summary>
         private void GrdPointOfTimesEnter(object sender, EventArgs e)
         {
@@ -325,6 +325,8 @@ namespace PeldeRel.Notification.Presentation
                 this.chkFriday.Checked = false;
                 this.chkSaturday.Checked = false;
                 this.chkSunday.Checked = false;
+
+                this.newEntryPointsOfTime = true;
             }
         }
 
@@ -349,7 +351,7 @@ namespace PeldeRel.Notification.Presentation
 
         /// <summary>
         /// Same loading as on grid focus, but taken from the new selection in the event arguments;
-        /// clearing the selection empties the fields and shows the label for a new entry.
+        /// clearing the selection empties the fields and switches to a new entry with its label.
         /// </summary>
         private void GrdPointOfTimesSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -394,6 +396,8 @@ namespace PeldeRel.Notification.Presentation
                 this.chkFriday.Checked = false;
                 this.chkSaturday.Checked = false;
                 this.chkSunday.Checked = false;
+
+                this.newEntryPointsOfTime = true;
             }
         }
         #endregion

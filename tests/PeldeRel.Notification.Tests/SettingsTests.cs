@@ -165,6 +165,7 @@ namespace PeldeRel.Notification.Tests
                 string[] captions = null;
                 bool rejected = false, accepted = false;
                 int rowsLeft = -1;
+                Exception addError = null;
                 using (var ui = new Ui(
                     OnSettings(2, view => Ui.ClickLink(Ui.Find<ExtendedLinkLabel>(Overview(view).Controls[1], "lnkEditNotification"))),
                     Ui.When<SelectCondition>(page => Ui.Find<ExtendedGrid>(page, "grdPointOfTimes").Rows.Count == 1, page =>
@@ -184,6 +185,12 @@ namespace PeldeRel.Notification.Tests
                         validating.Invoke(time, new object[] { new CancelEventArgs() });
                         accepted = errors.GetError(time).Length == 0;
                         typeof(Control).GetMethod("OnEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { EventArgs.Empty });
+                        // A row selected and deselected again leaves a new entry, which is added.
+                        grid.Rows[0].Selected = true;
+                        grid.ClearSelection();
+                        time.Text = "12:00";
+                        Ui.Find<ExtendedCheckBox>(page, "chkTuesday").Checked = true;
+                        addError = Record.Exception(() => Ui.Find<Button>(page, "cmdEdit").PerformClick());
                         Rectangle cell = grid.GetCellDisplayRectangle(0, 0, false);
                         ContextMenuStrip menu = grid.ShowBodyContextMenu(new Point(cell.X + 2, cell.Y + 2));
                         menu.Items[0].PerformClick();
@@ -201,8 +208,10 @@ namespace PeldeRel.Notification.Tests
                 Assert.Equal(new[] { "Zeitpunkt", "Mo", "Di", "Mi", "Do", "Fr", "Sa", "So" }, captions);
                 Assert.True(rejected);
                 Assert.True(accepted);
-                Assert.Equal(0, rowsLeft);
-                Assert.Empty(Notification.Tasks(notification.UserFile)[1].Elements("CalendarTrigger"));
+                Assert.Null(addError);
+                Assert.Equal(1, rowsLeft);
+                var trigger = Notification.Tasks(notification.UserFile)[1].Elements("CalendarTrigger").Single();
+                Assert.Equal(new[] { "12", "0" }, new[] { "StartHour", "StartMinute" }.Select(name => (string)trigger.Attribute(name)));
             }
         }
 
