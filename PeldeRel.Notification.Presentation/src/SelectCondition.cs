@@ -989,8 +989,8 @@ namespace PeldeRel.Notification.Presentation
 
         /// <summary>
         /// Carries a grid change over to the scheduler data: in new-entry mode with a time present
-        /// it creates a calendar trigger for the appended row, otherwise it rewrites the trigger of
-        /// the selected row from the edit fields.
+        /// it creates a calendar trigger for the appended row, outside new-entry mode it rewrites
+        /// the trigger of the selected row from the edit fields.
         /// </summary>
         private void GrdPointOfTimesDataSourceChanged(object sender, EventArgs e)
         {
@@ -1067,7 +1067,7 @@ namespace PeldeRel.Notification.Presentation
                         }
                     }
                 }
-                else if(this.selectedRowIndex > -1)
+                else if(!this.newEntryPointsOfTime && this.selectedRowIndex > -1)
                 {
                     // In mode 3 every TriggerTimeStamp trigger is enabled, so this list has the
                     // same order as the grid rows.
@@ -1351,10 +1351,11 @@ namespace PeldeRel.Notification.Presentation
                         this.selectedRowIndex = -1;
                     }
 
-                    this.grdPointOfTimes.DataSource = this.pointOfTimes;
-
-                    // Back to new-entry mode, matching the emptied fields.
+                    // Back to new-entry mode, matching the emptied fields, before the rebind, so
+                    // the data-source handler rewrites no remaining trigger.
                     this.newEntryPointsOfTime = true;
+
+                    this.grdPointOfTimes.DataSource = this.pointOfTimes;
                 }
             }
         }

@@ -210,8 +210,9 @@ namespace PeldeRel.Notification.Tests
                 Assert.True(accepted);
                 Assert.Null(addError);
                 Assert.Equal(1, rowsLeft);
+                // Deleting the first point in time leaves the other one with its weekdays.
                 var trigger = Notification.Tasks(notification.UserFile)[1].Elements("CalendarTrigger").Single();
-                Assert.Equal(new[] { "12", "0" }, new[] { "StartHour", "StartMinute" }.Select(name => (string)trigger.Attribute(name)));
+                Assert.Equal(new[] { "12", "0", "Tuesday" }, new[] { "StartHour", "StartMinute", "DaysOfWeek" }.Select(name => (string)trigger.Attribute(name)));
             }
         }
 
