@@ -209,9 +209,13 @@ namespace PeldeRel.Notification.Presentation
                     this.Controller.SettingsSchedulerPresentationData != null &&
                     this.Controller.SettingsSchedulerPresentationData.Triggers.Count > 0)
                 {
-                    // Only the first trigger's Tag decides the mode, even when the list also holds
-                    // triggers of other modes.
-                    switch (this.Controller.SettingsSchedulerPresentationData.Triggers[0].Tag)
+                    // The first enabled trigger's Tag decides the mode, as the mode handler
+                    // disables the triggers of the other modes; without an enabled trigger the
+                    // first one decides.
+                    ITrigger modeTrigger = this.Controller.SettingsSchedulerPresentationData.Triggers.FirstOrDefault(trigger => trigger.Enabled) ??
+                                           this.Controller.SettingsSchedulerPresentationData.Triggers[0];
+
+                    switch (modeTrigger.Tag)
                     {
                         case "TriggerInterval":
                             this.optSetTimeMonitoring.SelectedValue = 1;
@@ -230,11 +234,9 @@ namespace PeldeRel.Notification.Presentation
                         // gives 4; any other untagged trigger leaves the option set unselected.
                         default:
 
-                            if (this.Controller.SettingsSchedulerPresentationData.Triggers[0].Type == "LogonTrigger")
+                            if (modeTrigger.Type == "LogonTrigger")
                             {
-                                var triggerOneTime =
-                                    this.Controller.SettingsSchedulerPresentationData.Triggers[0] as
-                                        ILogonTrigger;
+                                var triggerOneTime = modeTrigger as ILogonTrigger;
 
                                 if (triggerOneTime != null)
                                 {

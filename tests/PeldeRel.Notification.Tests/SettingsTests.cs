@@ -217,6 +217,43 @@ namespace PeldeRel.Notification.Tests
         }
 
         [Fact]
+        public void ANotificationSwitchedToFixedTimesOpensWithThemAgain()
+        {
+            using (var notification = new Notification())
+            {
+                Notification.Write(notification.UserFile, Notification.Schedules);
+                object mode = null;
+                Func<bool> edit = Ui.When<SettingsView>(view => Ui.Find<SelectFilter>() == null,
+                    view => Ui.ClickLink(Ui.Find<ExtendedLinkLabel>(Overview(view).Controls[0], "lnkEditNotification")));
+                using (var ui = new Ui(
+                    edit,
+                    Ui.When<SelectCondition>(page => true, page =>
+                    {
+                        Ui.Find<ExtendedOptionSet>(page, "optSetTimeMonitoring").SelectedValue = 3;
+                        Ui.Find<ExtendedTextBox>(page, "txtTimeStamp").Text = "08:30";
+                        Ui.Find<Button>(page, "cmdEdit").PerformClick();
+                        Ui.Click(page, "Next");
+                    }),
+                    Ui.When<SelectFilter>(page => true, page => Ui.Click(page, "Finish")),
+                    edit,
+                    Ui.When<SelectCondition>(page => true, page =>
+                    {
+                        mode = Ui.Find<ExtendedOptionSet>(page, "optSetTimeMonitoring").SelectedValue;
+                        Ui.Click(page, "Next");
+                    }),
+                    Ui.When<SelectFilter>(page => true, page => Ui.Click(page, "Finish")),
+                    OnSettings(2, view => Ui.Click(view, "OK"))))
+                {
+                    notification.Run(SettingsWorkItem);
+                    Assert.True(ui.Done);
+                }
+
+                Assert.Equal(3, mode);
+                Assert.Equal(new[] { "CalendarTrigger" }, Notification.Tasks(notification.UserFile)[0].Elements().Where(element => element.Name != "ExecAction").Select(element => element.Name.LocalName));
+            }
+        }
+
+        [Fact]
         public void TheOfficeProfileIsReadOnlyForAUserWhoIsNoAdministrator()
         {
             using (var notification = new Notification())
