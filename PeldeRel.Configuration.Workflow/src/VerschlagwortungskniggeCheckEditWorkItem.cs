@@ -380,34 +380,35 @@ namespace PeldeRel.Configuration.Workflow
                                     }
                                 }
                                 // PaStatus, PeStatus and HandakteCheck use null instead of the
-                                // marker to mean mixed values. SaveChanges writes them to rows
-                                // only when they are non-null.
+                                // marker to mean mixed values, also when a row's own value is
+                                // null. SaveChanges writes them to rows only when they are
+                                // non-null.
                                 if (betreff.PaStatus != bet.PaStatus)
                                 {
-                                    if (bet.PaStatus != null)
+                                    if (betreff.PaStatus != null)
                                     {
                                         betreff.PaStatus = null;
                                     }
                                 }
                                 if (betreff.PeStatus != bet.PeStatus)
                                 {
-                                    if (bet.PeStatus != null)
+                                    if (betreff.PeStatus != null)
                                     {
                                         betreff.PeStatus = null;
                                     }
                                 }
                                 if (betreff.HandakteCheck != bet.HandakteCheck)
                                 {
-                                    if (bet.HandakteCheck != null)
+                                    if (betreff.HandakteCheck != null)
                                     {
                                         betreff.HandakteCheck = null;
                                     }
                                 }
-                                // Formatregel gets the text marker, but only when the differing
-                                // row's own value is non-null.
+                                // Formatregel gets the text marker, also when the differing
+                                // row's own value is null.
                                 if (betreff.Formatregel != bet.Formatregel)
                                 {
-                                    if (bet.Formatregel != null)
+                                    if (betreff.Formatregel != "<mehrfache Werte>")
                                     {
                                         betreff.Formatregel = "<mehrfache Werte>";
                                     }
