@@ -425,11 +425,12 @@ namespace PeldeRel.Configuration.Workflow
         if (saperionAccessController != null)
         {
           // withCheck true (from OnRunStarted) imports only when the stored value is empty or "0".
-          // withCheck false (from ReadNew) always imports.
+          // withCheck false (from ReadNew) always imports. That import, and one after a failed or
+          // cancelled import (which stores "0"), clears the tables first.
           var trafoPassed = this.Services.Get<IDmsDataManger>().GetEigenschaftenValue("TrafoStempelPassed");
           if (string.IsNullOrEmpty(trafoPassed) || trafoPassed == "0" || !withCheck)
           {
-            if (!withCheck && saperionAccessController.IsCurrentUserMemberOfAdminGroup())
+            if ((!withCheck || trafoPassed == "0") && saperionAccessController.IsCurrentUserMemberOfAdminGroup())
             {
               // Datenbanktabel löschen die nur für den Trafo verwendet wird
               this.Services.Get<IDmsDataManger>().ClearStempelTables();
@@ -521,10 +522,11 @@ namespace PeldeRel.Configuration.Workflow
                 {
                   this.worker.DoWork -= doWork;
                   this.worker.RunWorkerCompleted -= completed;
-                  // On completion the progress closes and TrafoStempelPassed is stored as "1". As
-                  // a result, a later OnRunStarted with withCheck true skips the import.
+                  // On completion the progress closes and TrafoStempelPassed is stored as "1", or as
+                  // "0" when the import failed or was cancelled. As a result, a later OnRunStarted
+                  // with withCheck true skips only a finished import and runs a failed one again.
                   waitingProgress.Close();
-                  this.Services.Get<IDmsDataManger>().SetEigenschaftenValue("TrafoStempelPassed", "1");
+                  this.Services.Get<IDmsDataManger>().SetEigenschaftenValue("TrafoStempelPassed", e.Error == null && !e.Cancelled ? "1" : "0");
 
                   // Status setzen
                   this._trafoStempelPassed = null;
