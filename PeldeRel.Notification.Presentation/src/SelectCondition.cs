@@ -1159,14 +1159,15 @@ namespace PeldeRel.Notification.Presentation
         }
 
         /// <summary>
-        /// Only marks the field through the error provider; the event is not cancelled, so focus
-        /// can still leave the field.
+        /// Marks the field through the error provider and cancels the event for a marked time, so
+        /// focus stays in the field and the time is neither applied nor written to a trigger.
         /// </summary>
         private void TxtIntervalWithTimeStampValidating(object sender, CancelEventArgs e)
         {
             using (Tracer.TraceMethod(sender, e))
             {
                 this.IsTimeOk(this.txtIntervalWithTimeStamp);
+                e.Cancel = this.errorProvider.GetError(this.txtIntervalWithTimeStamp).Length > 0;
             }
         }
 
@@ -1175,6 +1176,7 @@ namespace PeldeRel.Notification.Presentation
             using (Tracer.TraceMethod(sender, e))
             {
                 this.IsTimeOk(this.txtTimeStamp);
+                e.Cancel = this.errorProvider.GetError(this.txtTimeStamp).Length > 0;
             }
         }
 

@@ -175,15 +175,18 @@ namespace PeldeRel.Notification.Tests
                         var time = Ui.Find<ExtendedTextBox>(page, "txtTimeStamp");
                         var errors = (ErrorProvider)typeof(SelectCondition).GetField("errorProvider", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
                         MethodInfo validating = typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance);
+                        // A marked time also keeps the focus, so it is not applied.
                         rejected = new[] { "25:00", "ab:30", "-1:00", "07:-5" }.All(text =>
                         {
                             time.Text = text;
-                            validating.Invoke(time, new object[] { new CancelEventArgs() });
-                            return errors.GetError(time).Length > 0;
+                            var args = new CancelEventArgs();
+                            validating.Invoke(time, new object[] { args });
+                            return errors.GetError(time).Length > 0 && args.Cancel;
                         });
                         time.Text = "07:30";
-                        validating.Invoke(time, new object[] { new CancelEventArgs() });
-                        accepted = errors.GetError(time).Length == 0;
+                        var validArgs = new CancelEventArgs();
+                        validating.Invoke(time, new object[] { validArgs });
+                        accepted = errors.GetError(time).Length == 0 && !validArgs.Cancel;
                         typeof(Control).GetMethod("OnEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { EventArgs.Empty });
                         // A row selected and deselected again leaves a new entry, which is added.
                         grid.Rows[0].Selected = true;
