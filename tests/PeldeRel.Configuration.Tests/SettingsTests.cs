@@ -67,14 +67,14 @@ namespace PeldeRel.Configuration.Tests
                 var data = KonfigTool.Service<IDmsDataManger>();
                 var archive = KonfigTool.Service<ISaperionAccessController>();
                 data.SetEigenschaftenValue("TrafoStempelPassed", "0");
-                archive.WriteString("Stamps", "Count", "2");
-                archive.WriteString("Stamps", "Stamp1", "eins.bmp,1,2,0,Eins~°°Arial°10°1°0");
-                archive.WriteString("Stamps", "Stamp2", "zwei.bmp,1,oben,0,Zwei~°°Arial°10°1°0");
+                archive.WriteString("Stamps", "Count", "2", 1);
+                archive.WriteString("Stamps", "Stamp1", "eins.bmp,1,2,0,Eins~°°Arial°10°1°0", 1);
+                archive.WriteString("Stamps", "Stamp2", "zwei.bmp,1,oben,0,Zwei~°°Arial°10°1°0", 1);
                 try
                 {
                     StartStampPage();
                     string failed = data.GetEigenschaftenValue("TrafoStempelPassed");
-                    archive.WriteString("Stamps", "Stamp2", "zwei.bmp,1,2,0,Zwei~°°Arial°10°1°0");
+                    archive.WriteString("Stamps", "Stamp2", "zwei.bmp,1,2,0,Zwei~°°Arial°10°1°0", 1);
                     StartStampPage();
 
                     Assert.Equal("0", failed);
@@ -83,7 +83,7 @@ namespace PeldeRel.Configuration.Tests
                 }
                 finally
                 {
-                    archive.WriteString("Stamps", "Count", "0");
+                    archive.WriteString("Stamps", "Count", "0", 1);
                 }
             }
         }
