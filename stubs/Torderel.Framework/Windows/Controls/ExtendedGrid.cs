@@ -98,6 +98,7 @@ namespace Torderel.Framework.Windows.Controls
             {
                 if (BindingContext == null)
                     BindingContext = new BindingContext();
+                binding = true;
                 if (value != null && ReferenceEquals(value, base.DataSource))
                 {
                     rebinding = true;
@@ -105,7 +106,6 @@ namespace Torderel.Framework.Windows.Controls
                     rebinding = false;
                 }
                 childBands.Clear();
-                binding = true;
                 base.DataSource = value;
                 ClearSelection();
                 binding = false;
