@@ -1084,13 +1084,16 @@ namespace PeldeRel.Notification.Presentation
                     this.calendarTriggerTimeStamp.DaysOfWeek.Clear();
 
                     // With an empty time field the trigger keeps its start time and only its
-                    // weekdays change; a non-empty time needs both colon parts.
+                    // weekdays change; a text without a colon sets only the hour.
                     if (!string.IsNullOrEmpty(this.txtTimeStamp.Text))
                     {
                         string[] timeString = this.txtTimeStamp.Text.Split(':');
 
                         this.calendarTriggerTimeStamp.StartHour = int.Parse(timeString[0]);
-                        this.calendarTriggerTimeStamp.StartMinute = int.Parse(timeString[1]);
+                        if (timeString.Length == 2)
+                        {
+                            this.calendarTriggerTimeStamp.StartMinute = int.Parse(timeString[1]);
+                        }
                     }
 
                     if (this.chkMonday.Checked)

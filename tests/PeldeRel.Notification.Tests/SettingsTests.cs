@@ -165,7 +165,7 @@ namespace PeldeRel.Notification.Tests
                 string[] captions = null;
                 bool rejected = false, accepted = false;
                 int rowsLeft = -1;
-                Exception addError = null;
+                Exception addError = null, editError = null;
                 using (var ui = new Ui(
                     OnSettings(2, view => Ui.ClickLink(Ui.Find<ExtendedLinkLabel>(Overview(view).Controls[1], "lnkEditNotification"))),
                     Ui.When<SelectCondition>(page => Ui.Find<ExtendedGrid>(page, "grdPointOfTimes").Rows.Count == 1, page =>
@@ -199,6 +199,10 @@ namespace PeldeRel.Notification.Tests
                         menu.Items[0].PerformClick();
                         menu.Close();
                         rowsLeft = grid.Rows.Count;
+                        // A bare hour changes the hour of the selected point in time.
+                        grid.Rows[0].Selected = true;
+                        time.Text = "13";
+                        editError = Record.Exception(() => Ui.Find<Button>(page, "cmdEdit").PerformClick());
                         Ui.Click(page, "Next");
                     }),
                     Ui.When<SelectFilter>(page => true, page => Ui.Click(page, "Finish")),
@@ -213,9 +217,10 @@ namespace PeldeRel.Notification.Tests
                 Assert.True(accepted);
                 Assert.Null(addError);
                 Assert.Equal(1, rowsLeft);
+                Assert.Null(editError);
                 // Deleting the first point in time leaves the other one with its weekdays.
                 var trigger = Notification.Tasks(notification.UserFile)[1].Elements("CalendarTrigger").Single();
-                Assert.Equal(new[] { "12", "0", "Tuesday" }, new[] { "StartHour", "StartMinute", "DaysOfWeek" }.Select(name => (string)trigger.Attribute(name)));
+                Assert.Equal(new[] { "13", "0", "Tuesday" }, new[] { "StartHour", "StartMinute", "DaysOfWeek" }.Select(name => (string)trigger.Attribute(name)));
             }
         }
 
