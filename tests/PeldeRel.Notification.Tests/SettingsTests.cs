@@ -218,7 +218,8 @@ namespace PeldeRel.Notification.Tests
                 Assert.Null(addError);
                 Assert.Equal(1, rowsLeft);
                 Assert.Null(editError);
-                // Deleting the first point in time leaves the other one with its weekdays.
+                // Deleting the first point in time leaves the other one with its weekdays, and the
+                // bare hour applied to it changes only its hour.
                 var trigger = Notification.Tasks(notification.UserFile)[1].Elements("CalendarTrigger").Single();
                 Assert.Equal(new[] { "13", "0", "Tuesday" }, new[] { "StartHour", "StartMinute", "DaysOfWeek" }.Select(name => (string)trigger.Attribute(name)));
             }

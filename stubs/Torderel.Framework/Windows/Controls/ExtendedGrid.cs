@@ -3,9 +3,9 @@
  * on a read-only DataGridView with whole-row selection. Band 0 are the rows of the data source
  * (its columns come from the row type); the rows of a list property of the row type form band 1,
  * whose columns keep their settings but which the stand-in does not show. Assigning the data
- * source again, even the same list, shows its rows anew and raises DataSourceChanged once; no row
- * is selected then. A selection change raises SelectionChanging and then SelectionChanged with the
- * selected rows, a
+ * source again, even the same list, shows its rows anew and raises DataSourceChanged once and no
+ * selection change; no row is selected then. A selection change raises SelectionChanging and
+ * then SelectionChanged with the selected rows, a
  * double click on a row DoubleClickSelectedRow. Sorting sorts the data source when it can. A right
  * click selects the row under the mouse and opens the context menu that the command bar template
  * BodyContextMenuKey describes (the owner work item's command bar host, when none is set); its
